@@ -1,0 +1,10 @@
+using UnityEngine;
+/// <summary>
+/// Row of the buff table; IconId is kept as text here, unlike the int IconId on FItem.
+/// </summary>
+public class Buff {
+	public int id;
+	public string EffectName;
+	public string IconId;
+	public int buffEffect;
+}

@@ -1,0 +1,10 @@
+public class Item_Action : Item {
+	
+    void Start()
+    {
+    }
+	
+	void Update () {
+	
+	}
+}

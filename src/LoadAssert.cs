@@ -1,0 +1,32 @@
+using UnityEngine;
+using System.Collections;
+
+public class LoadAssert : MonoBehaviour
+{
+    public string assertFilePath = string.Empty;
+
+	// Use this for initialization
+	void Start () {
+	   
+	}
+	
+    // Update is called once per frame
+    void Update()
+    {
+       
+    }
+
+    public IEnumerator LoadTestAsset(string filename, LoadAssertSuccess callBackFunc)
+    { 
+        // This yield does not stop the coroutine, so the load is still attempted with an empty
+        // path.
+        if(assertFilePath==string.Empty)
+        {
+            yield return false;
+        }
+        // The filename must begin with a separator, because assertFilePath has no trailing slash.
+        WWW bundle = new WWW("file:///" + assertFilePath + filename);
+        yield return bundle;
+        callBackFunc(bundle);
+    }
+}

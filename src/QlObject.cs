@@ -1,0 +1,9 @@
+/// <summary>
+/// Common base type for the script's syntax nodes.
+/// </summary>
+public abstract class QlObject
+{
+	protected QlObject()
+	{
+	}
+}
