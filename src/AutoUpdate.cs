@@ -135,11 +135,11 @@ public class AutoUpdate : MonoBehaviour
             }
             if(dengluUI.activeSelf)
             {
-                UIAnimCtr.AnimPos(dengluUI, 0.2f ,new Vector3(995, 1000, 900), false);
+                UIAnimCtr.AnimPos(dengluUI, new float[]{0.2f}, new Vector3[]{new Vector3(995, 1000, 900)}, false);
             }
             else if(chooseServerUI.activeSelf)
             {
-                UIAnimCtr.AnimPos(chooseServerUI, 0.2f ,new Vector3(995, 1000, 900), false);
+                UIAnimCtr.AnimPos(chooseServerUI, new float[]{0.2f}, new Vector3[]{new Vector3(995, 1000, 900)}, false);
             }
             sliderView.SetActive(true);
             

@@ -438,7 +438,7 @@ public class Bag_Generic : MonoBehaviour
         * 控制长按显示和拖拽及释放
         * *******************************
         */
-    protected void OnPress(bool pressed)
+    protected virtual void OnPress(bool pressed)
     {
 
         if (!isEnabled)
@@ -539,7 +539,7 @@ public class Bag_Generic : MonoBehaviour
     }
 
     // Drop结束
-    protected void CompleteDrop(GameObject source)
+    protected virtual void CompleteDrop(GameObject source)
     {
     }
 

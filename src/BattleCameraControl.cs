@@ -153,7 +153,7 @@ public class BattleCameraControl : MonoBehaviour
         if(Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
         {
             // Touches that start on a UI element are left to the UI and do not move the camera.
-            if (0 != Input.touchCount && SceneCameraControl.Raycast(Input.touches[0].position, out UICamera.lastHit))
+            if (0 != Input.touchCount && SceneCameraControl.Raycast(Input.touches[0].position, ref UICamera.lastHit))
             {
                 return;
             }
@@ -262,7 +262,7 @@ public class BattleCameraControl : MonoBehaviour
             }
             if (Input.GetMouseButton(0))
             {
-                if (SceneCameraControl.Raycast(Input.mousePosition, out UICamera.lastHit))
+                if (SceneCameraControl.Raycast(Input.mousePosition, ref UICamera.lastHit))
                 {
                     return;
                 }
@@ -301,7 +301,7 @@ public class BattleCameraControl : MonoBehaviour
             }
             if (Input.GetMouseButton(1))
             {
-                if (SceneCameraControl.Raycast(Input.mousePosition, out UICamera.lastHit))
+                if (SceneCameraControl.Raycast(Input.mousePosition, ref UICamera.lastHit))
                 {
                     return;
                 }

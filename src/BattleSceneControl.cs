@@ -94,6 +94,7 @@ public enum RalmeviaGuideButtonID
     PotentialMerGuide,
     SkillChartGuide,
     ZhuJieMian_ZhaoMu,
+    JoyshakeGuide,
 }
 
 

@@ -460,7 +460,7 @@ public class Battle_Ctr : QJBase
 	{
 		// Without a battle scene EndBattle returns at once, so a second Invoke or call after
 		// cleanup does nothing.
-		if (null != scene)
+		if (null != this.scene)
 		{		
 			//恢复摄像机
 			battleEndMoveCamera();
@@ -556,8 +556,8 @@ public class Battle_Ctr : QJBase
 			}
 			// The scene is destroyed and cleared before the later steps, which is what makes a
 			// repeat call stop at the null check above.
-			Destroy(scene.gameObject);
-			scene = null;
+			Destroy(this.scene.gameObject);
+			this.scene = null;
 		}
 		else
 		{

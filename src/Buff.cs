@@ -7,4 +7,12 @@ public class Buff {
 	public string EffectName;
 	public string IconId;
 	public int buffEffect;
+
+	public Buff()
+	{
+		id = -1;
+		EffectName = string.Empty;
+		IconId = string.Empty;
+		buffEffect = -1;
+	}
 }

@@ -257,4 +257,76 @@ public class CGlobal {
         if (Team_AcceptMessage.Instance() != null) { Team_AcceptMessage.Instance().ClearRefuseMember(); }
 			
     }
+
+    //物品表类型, 同 ITEM_TYPE_ITEM_*
+    public enum ITEM_TYPE
+    {
+        ITEM_EQUIP = ITEM_TYPE_ITEM_EQUIP,
+        ITEM_FUWEN = ITEM_TYPE_ITEM_FUWEN,
+    }
+
+    //技能表职业: 1-4 为阵营, 5 为佣兵
+    public enum SCHOOLIDS
+    {
+        MERCENARY = 5,
+    }
+
+    //传送表 type: 3 流金岁月塔, 4 九道轮回
+    public enum SceneType
+    {
+        SCENE_REGION_TOWERPRO = 3,
+        SCENE_TYPE_SSTOWN = 4,
+    }
+
+    //任务条件类型: 1 对话, 2 击杀, 3 物品
+    public enum TaskCondition
+    {
+        eODT_NPC = 1,
+        eODT_Monster = 2,
+        eODT_Item = 3,
+    }
+
+    //活动表 page (充值类活动页)
+    public enum ActivityType
+    {
+        Activity_Set = 3,
+        VIP_Set = 3,
+    }
+
+    //活动表 actType: 2 累充奖励, 4 限时充值
+    public enum ActivityItemType
+    {
+        VIPActivity_ChargeAward = 2,
+        NormalActivity_LimitTimeActivity = 4,
+    }
+
+    //竞技场消息ID
+    public enum MsgContentID
+    {
+        MSG_Other = MsgId.MSG_SINGLE_PVP,                   //单人pvp战斗 402
+        MSG_New_ChallengeInfo = MsgId.MSG_SINGLE_PVP_DATA,  //挑战对手数据 403
+        MSG_Rank_ChallengeInfo = MsgId.MSG_RANK_LIST_DATA,  //排行榜 404
+        MSG_MultiSignUp = MsgId.MSG_MULTI_SIGNUP,           //竞技场报名 406
+        MSG_Bet = MsgId.MSG_MULTI_BET,                      //投注 407
+        MSG_Observe = MsgId.MSG_MULTI_OBSERVE,              //观看 408
+        MSG_GetPrize = MsgId.MSG_MULTI_GET_PRIZE,           //领取奖池 410
+        MSG_Match_Teams = MsgId.MSG_MATCH_TEAM,             //匹配阵容 412
+    }
+
+    //无内容消息的长度
+    public enum SendMessageType
+    {
+        SENDMESSAGE_SIMP = 0,
+    }
+
+    //战斗数据类型, 同战报中的 type 字节
+    public enum Type
+    {
+        HPCHANGE = 1,
+        MPCHANGE = 2,
+        ADDBUFF = 3,
+        REMOVEBUFF = 4,
+        DAMAGE = 5,
+        PERFORMSKILL = 6,
+    }
 }

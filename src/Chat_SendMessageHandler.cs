@@ -82,7 +82,7 @@ public class Chat_SendMessageHandler
         if (type == 0)//判断是否有广播道具
         {
             Item_Mgr instance = Item_Mgr.Instance();
-            Item item = instance.GetItemByID(CHAT_NEED_ITEM_ID);
+            Item item = instance.GetItemByID(CHAT_NEED_ITEM_ID) as Item;
             if (item == null)
             {
                 if (null != UITable_Parent.Instance())

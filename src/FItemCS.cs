@@ -51,7 +51,7 @@ public class TeleportAndTown
 	public byte enterParty;
 	public string sceneTitle;
 	public string describe;
-	public int ralateNpc_ID;
+	public int ralateNpc_ID = -1;
 	/// <summary>
 	/// Created empty with each row, so reading items never meets null even when a scene lists
 	/// nothing.

@@ -366,7 +366,7 @@ public class Home_ResMessageHandler : MonoBehaviour {
 		byte result=ReadData.Singleton().ReadByte();
 		if(result==0){
 			Person_RoleInfo person=Person_RoleInfo.Instance();
-			person.buildingUpQueueCounts=person.buildingUpQueueCounts+1;
+			person.buildingUpQueueCounts=(byte)(person.buildingUpQueueCounts+1);
 			if(Home_Ctr.IsAtSelfHome()){
 				Home_MainUI.Instance().ReShowBuildUpQueue();
 			}

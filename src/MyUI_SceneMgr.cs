@@ -12,6 +12,30 @@ public class MyUI_SceneMgr : MonoBehaviour
     private const int MAX_DEPTH = 9999;
     private const int MIN_DEPTH = 600;
 
+    //UI编号
+    public enum SCENES
+    {
+        RST_FUBEN = 21,                     //副本选择
+    }
+
+    public class UITYPE
+    {
+        public const int HINTFLOAT = 10;    //浮动提示
+    }
+
+    public enum UI_NODE
+    {
+        NOTICE_UI = 10,                     //浮动提示
+        SIGN_UI = 59,                       //每日签到
+        FIRST_RECHARGE = 94,                //首充界面
+        ACTIVITY_LOGIN_REWARD_UI = 154,     //登陆奖励 (Activity_Reward)
+    }
+
+    public enum WinInfo
+    {
+        OPEN_ONE_TIP_UI = 10,               //浮动提示
+    }
+
     /// <summary>
     /// Set in Awake and cleared in OnDestroy, so Instance() returns null before Awake and after
     /// this object is destroyed.
@@ -797,7 +821,7 @@ public class MyUI_SceneMgr : MonoBehaviour
     /// </summary>
     /// <param name="num"></param>
     /// <param name="pos"></param>
-    public void BatNumShow(int num, Vector3 pos, bool inverse, bool isCrit, Battle_Str battleStr)
+    public void BatNumShow(int num, Vector3 pos, bool inverse, bool isCrit = false, Battle_Str battleStr = null)
     {
         if (num == 0 || UIFollow.Instance() == null) return;
 
@@ -819,7 +843,7 @@ public class MyUI_SceneMgr : MonoBehaviour
         return depthSize * (ui_scenes.Count + 1);
     }
 
-    public void DisableAllUiButChat(bool bDisable, bool hideTopMemu, bool hideExpBar)
+    public void DisableAllUiButChat(bool bDisable, bool hideTopMemu, bool hideExpBar = false)
     {
         for (int i = 0; i < ui_scenes.Count; ++i)
         {

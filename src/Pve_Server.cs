@@ -889,7 +889,7 @@ public class Pve_Server : QJBase
 		int sqd=ReadData.Singleton ().ReadInt ();
 
 
-		Transform monsterT = pveMgr.MonsterCr(monster);
+		pveMgr.MonsterCr(monster);
 		Battle_Ctr.TreasureHuntMonster = true;
 
 		print ("monstre  id"+monster.Id);

@@ -11,4 +11,14 @@ public class Skill {
 	public string BAEffect;
 	public string skillName;
 	public string effectSound;
+
+	public Skill()
+	{
+		id = -1;
+		Attack_type = -1;
+		SkillAnim = string.Empty;
+		AEffect = string.Empty;
+		BAEffect = string.Empty;
+		effectSound = string.Empty;
+	}
 }

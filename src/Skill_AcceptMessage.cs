@@ -11,13 +11,6 @@ public class skillDetailInfor
     public int specialisty;
 }
 
-public class skillInforGet
-{
-    public int count;
-
-    public List<skillDetailInfor> skillDetail = new List<skillDetailInfor>();
-}
-
 /**********************************技能学习槽背填战斗技能***********************************/
 public class skillEquipInforDetial
 {

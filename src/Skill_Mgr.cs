@@ -6,6 +6,13 @@ using System.Collections.Generic;
 /// </summary>
 public class Skill_Mgr
 {
+		//灵修(心法): 第一个心法格子的编号, 以及 judgeRise_Heart 返回的可升级状态
+		public enum eLingXiu
+		{
+				eLingXiuSkill1 = 500,
+				up_can_lingxiu = 4,
+		}
+
 		#region 静态函数与构造函数
 		private static Skill_Mgr m_skillmgr;
 		private List<MyUI_SlotData> Skills = new List<MyUI_SlotData>();

@@ -40,7 +40,7 @@ public class StrengthenUIGuide : BaseUIGuide
                 if (equipStrength.sprit.atlas != null)
                 {
                     dragHandPos.gameObject.SetActive(true);
-                    dragHandPos.GetComponent<HandAnimGuide>().SetSourceTarget(equipStrength.sprit.transform, targetPos);
+                    dragHandPos.GetComponent<HandAnimGuide>().SetSourceTarget(equipStrength.sprit.transform, targetPos, 1.5f);
                     break;
                 }
             }

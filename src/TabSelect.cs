@@ -7,6 +7,11 @@ using System.Collections.Generic;
 /// </summary>
 public class TabSelect : MonoBehaviour {
 
+	//标签编号, 从1开始
+	public enum SelectIndex
+	{
+		Select1 = 1,
+	}
 	
 	/// <summary>
 	/// Static, so the current tab is shared by every instance; OnEnable puts it back to 1.

@@ -41,6 +41,19 @@ public class TextInGame : MonoBehaviour
 /// </summary>
 public class Activity 
 {
+	//page: 充值类活动页
+	public enum Activity_Type
+	{
+		Activity_SubType1_Charge = 3,
+	}
+
+	//actType: 2 累计充值, 3 月卡
+	public enum ActivitySubType
+	{
+		Activity_SubType2_Charge_AccumulateCharge = 2,
+		Activity_SubType2_Charge_MonthCard = 3,
+	}
+
 	public int id ;
 	public string Activity_title ;
 	public string Activity_content_title ;

@@ -24,7 +24,7 @@ public class UIAnimCtr : MonoBehaviour {
 	/// Tween chain: step i moves to target[i] over time[i], and the next step is invoked once that
 	/// step's time has elapsed.
 	/// </summary>
-	static public void AnimPos(GameObject obj, float[] time, Vector3[] target, bool loop)
+	static public void AnimPos(GameObject obj, float[] time, Vector3[] target, bool loop = false)
 	{
 		if(time.Length != target.Length)
 		{

@@ -1,0 +1,30 @@
+using UnityEngine;
+
+/// <summary>
+/// The battle controller under the name PVP_Server uses for single-arena battles: the same
+/// Battle_Ctr (groups, round queue, StartBattle), so the battle scene must carry this component in
+/// place of a plain Battle_Ctr for PVP data to arrive.
+/// </summary>
+public class Pvp_Mgr : Battle_Ctr
+{
+	public static new Pvp_Mgr Instance()
+	{
+		return Battle_Ctr.Instance() as Pvp_Mgr;
+	}
+
+	/// <summary>
+	/// Empties both groups and the round queue before a new battle is read.
+	/// </summary>
+	public void DataClear()
+	{
+		Reset();
+	}
+
+	/// <summary>
+	/// A null round (no top-level actions) is skipped.
+	/// </summary>
+	public void SaveBatInfo(RoundInfo info)
+	{
+		SaveBatInfos(info);
+	}
+}
