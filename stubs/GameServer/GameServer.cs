@@ -1,0 +1,162 @@
+// Stand-in for the game server, which is not rebuilt: TCP on the client's port, the server list over HTTP.
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+
+/// <summary>
+/// Answers each request by id with one method (the partial files group them by subsystem:
+/// LoginHandlers, SceneHandlers, PlayerHandlers). State is in memory: accounts -> roles, and each
+/// role's RoleState. Handlers run one at a time under stateLock.
+/// </summary>
+public partial class GameServer
+{
+    public delegate void Handler(Session session, PacketReader request);
+
+    public const int DefaultTcpPort = 17255;
+    public const int DefaultHttpPort = 17280;
+
+    Dictionary<int, Handler> handlers = new Dictionary<int, Handler>();
+    readonly object stateLock = new object();
+    static readonly object logLock = new object();
+
+    // account -> its role ids; role id -> role
+    Dictionary<string, List<long>> accounts = new Dictionary<string, List<long>>();
+    Dictionary<long, RoleState> roles = new Dictionary<long, RoleState>();
+    long nextRoleId = 10001;
+
+    TcpListener listener;
+    Thread acceptThread;
+    List<Session> sessions = new List<Session>();
+    ServerListHttp http;
+    int tcpPort;
+
+    public GameServer()
+    {
+        RegisterLogin();
+        RegisterScene();
+        RegisterPlayer();
+    }
+
+    public int TcpPort
+    {
+        get { return tcpPort; }
+    }
+
+    public void Start(int tcpPort, int httpPort)
+    {
+        this.tcpPort = tcpPort;
+        http = new ServerListHttp(tcpPort);
+        http.Start(httpPort);
+
+        listener = new TcpListener(IPAddress.Loopback, tcpPort);
+        listener.Start();
+        acceptThread = new Thread(AcceptLoop);
+        acceptThread.IsBackground = true;
+        acceptThread.Start();
+        Log("game server on 127.0.0.1:" + tcpPort + ", server list on http://127.0.0.1:" + httpPort + "/");
+    }
+
+    public void Stop()
+    {
+        if (listener != null)
+        {
+            listener.Stop();
+            listener = null;
+        }
+        if (http != null)
+        {
+            http.Stop();
+            http = null;
+        }
+        List<Session> open;
+        lock (sessions)
+        {
+            open = new List<Session>(sessions);
+            sessions.Clear();
+        }
+        foreach (Session session in open)
+        {
+            session.Close();
+        }
+    }
+
+    void AcceptLoop()
+    {
+        TcpListener own = listener;
+        while (true)
+        {
+            TcpClient client;
+            try
+            {
+                client = own.AcceptTcpClient();
+            }
+            catch (Exception)
+            {
+                return;
+            }
+            Session session = new Session(this, client);
+            lock (sessions)
+            {
+                sessions.Add(session);
+            }
+            session.Start();
+        }
+    }
+
+    internal void Closed(Session session)
+    {
+        lock (sessions)
+        {
+            sessions.Remove(session);
+        }
+    }
+
+    //one request content: the handler of its id, or a log line
+    internal void Dispatch(Session session, MsgContent content)
+    {
+        Handler handler;
+        if (!handlers.TryGetValue(content.Msg_Id, out handler))
+        {
+            Log(content.Msg_Id + " -> not answered (no handler)");
+            return;
+        }
+        lock (stateLock)
+        {
+            session.CurrentRequest = content.Msg_Id;
+            handler(session, new PacketReader(content.Msg_Content));
+        }
+    }
+
+    public static void Log(string text)
+    {
+        lock (logLock)
+        {
+            Console.WriteLine("[server] " + text);
+        }
+    }
+
+    RoleState GetRole(long id)
+    {
+        RoleState role;
+        roles.TryGetValue(id, out role);
+        return role;
+    }
+
+    List<long> RolesOf(string account)
+    {
+        List<long> ids;
+        if (!accounts.TryGetValue(account, out ids))
+        {
+            ids = new List<long>();
+            accounts[account] = ids;
+        }
+        return ids;
+    }
+
+    static long NowMillis()
+    {
+        return (long)(DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalMilliseconds;
+    }
+}

@@ -1,0 +1,207 @@
+// Stand-in for the game server (not rebuilt): account, role list, create/delete role, enter game.
+using System.Collections.Generic;
+
+public partial class GameServer
+{
+    void RegisterLogin()
+    {
+        handlers[113] = AccountLogin;
+        handlers[123] = GetRoleList;
+        handlers[124] = DeleteRole;
+        handlers[102] = CreateRole;
+        handlers[101] = EnterGame;
+        handlers[103] = RoleInfo;
+    }
+
+    // Login types whose 113 starts with a long uid (Person_RequestServer.accentLogin): DL, 91iOS,
+    // 91Android, XM, Duoku, Wandou, AppChina, 91iOS_TB.
+    static readonly int[] uidLoginTypes = new int[] { 3, 4, 5, 7, 8, 14, 46, 47 };
+
+    //113 b loginType + by type -> b 0, b loginType [13: str channel, str uid] [60: str kyUid]
+    void AccountLogin(Session session, PacketReader request)
+    {
+        int loginType = request.ReadByte();
+        string account;
+        if (System.Array.IndexOf(uidLoginTypes, loginType) >= 0)
+        {
+            account = loginType + ":" + request.ReadLong();
+        }
+        else if (loginType == 2 || loginType == 52)
+        {
+            // PP: b n, n raw bytes
+            account = loginType + ":" + System.BitConverter.ToString(request.ReadBytes(request.ReadByte()));
+        }
+        else if (request.Remaining > 0)
+        {
+            string name = request.ReadString();
+            account = loginType == 0 ? name : loginType + ":" + name;
+        }
+        else
+        {
+            account = loginType + ":";
+        }
+        session.Account = account;
+        session.Role = null;
+        session.Entered = false;
+        RolesOf(account);
+
+        PacketWriter reply = new PacketWriter().Byte(0).Byte(loginType);
+        if (loginType == 13)
+        {
+            reply.String("standin").String(account);
+        }
+        else if (loginType == 60)
+        {
+            reply.String(account);
+        }
+        session.Reply(113, reply, "ok (account " + account + ")");
+    }
+
+    //123 -> b n, {l id, b camp, s level, str name, b m, {s slot, i itemId}*m}*n
+    void GetRoleList(Session session, PacketReader request)
+    {
+        if (session.Account == null)
+        {
+            Log("123 before 113: not answered");
+            return;
+        }
+        List<long> ids = RolesOf(session.Account);
+        PacketWriter reply = new PacketWriter().Byte(ids.Count);
+        foreach (long id in ids)
+        {
+            RoleState role = roles[id];
+            reply.Long(role.Id).Byte(role.Camp).Short(role.Level).String(role.Name);
+            List<BagItem> worn = new List<BagItem>();
+            foreach (BagItem item in role.Items)
+            {
+                if (item.Pos < 0)
+                {
+                    worn.Add(item);
+                }
+            }
+            reply.Byte(worn.Count);
+            foreach (BagItem item in worn)
+            {
+                reply.Short(item.Pos).Int(item.ItemId);
+            }
+        }
+        session.Reply(123, reply, "ok (" + ids.Count + " roles)");
+    }
+
+    //124 l roleId -> b 0, l roleId | b 1
+    void DeleteRole(Session session, PacketReader request)
+    {
+        long id = request.ReadLong();
+        if (session.Account == null || !RolesOf(session.Account).Contains(id))
+        {
+            session.Reply(124, new PacketWriter().Byte(1), "refused (not this account's role)");
+            return;
+        }
+        RolesOf(session.Account).Remove(id);
+        roles.Remove(id);
+        session.Reply(124, new PacketWriter().Byte(0).Long(id));
+    }
+
+    //102 b camp, str name -> b 0, l newRoleId | b 1, b reason (0 empty, 1 taken, 2 illegal, 3 too long)
+    void CreateRole(Session session, PacketReader request)
+    {
+        byte camp = request.ReadByte();
+        string name = request.ReadString();
+        int reason = -1;
+        if (session.Account == null || camp < 1 || camp > 4)
+        {
+            reason = 2;
+        }
+        else if (name.Trim().Length == 0)
+        {
+            reason = 0;
+        }
+        else if (name.Length > 12)
+        {
+            reason = 3;
+        }
+        else
+        {
+            foreach (RoleState other in roles.Values)
+            {
+                if (other.Name == name)
+                {
+                    reason = 1;
+                }
+            }
+        }
+        if (reason >= 0)
+        {
+            session.Reply(102, new PacketWriter().Byte(1).Byte(reason), "refused (reason " + reason + ")");
+            return;
+        }
+
+        RoleState role = new RoleState(nextRoleId++, session.Account, camp, name);
+        roles[role.Id] = role;
+        RolesOf(session.Account).Add(role.Id);
+        session.Reply(102, new PacketWriter().Byte(0).Long(role.Id), "ok (role " + role.Id + ")");
+    }
+
+    //101 l roleId -> b 0 (1 when the role is not this account's)
+    void EnterGame(Session session, PacketReader request)
+    {
+        long id = request.ReadLong();
+        if (session.Account == null || !RolesOf(session.Account).Contains(id))
+        {
+            session.Reply(101, new PacketWriter().Byte(1), "refused (not this account's role)");
+            return;
+        }
+        session.Role = roles[id];
+        session.Reply(101, new PacketWriter().Byte(0));
+    }
+
+    //103 l roleId -> the role record (Person_RoleInfo.Initis). The first one for the session's own
+    // role is followed by what the main city waits for: 2 and the player pushes.
+    void RoleInfo(Session session, PacketReader request)
+    {
+        long id = request.ReadLong();
+        RoleState role = GetRole(id);
+        if (role == null)
+        {
+            Log("103 for unknown role " + id + ": not answered");
+            return;
+        }
+        session.Reply(103, WriteRoleRecord(role));
+        if (session.Role == role && !session.Entered)
+        {
+            session.Entered = true;
+            session.Push(2, new PacketWriter().Long(NowMillis()));
+            PushPlayerData(session, role);
+        }
+    }
+
+    // Person_RoleInfo.Initis, field by field
+    static PacketWriter WriteRoleRecord(RoleState role)
+    {
+        PacketWriter w = new PacketWriter();
+        w.Long(role.Id).String(role.Name).Byte(role.Camp).Short(role.Level);
+        w.Int(role.MaxExp == -1 ? -1 : role.Exp).Int(role.MaxExp);
+        w.Int(role.MaxHP).Int(0).Int(role.MaxMP).Int(0);
+        w.Short(role.Force).Short(0).Short(role.Spirit).Short(0).Short(role.Inforce).Short(0);
+        w.Short(role.Agility).Short(0).Short(role.Endurance).Short(0);
+        w.Int(role.OutAttack).Int(0).Int(role.OutDefence).Int(0).Int(role.InAttack).Int(0).Int(role.InDefence).Int(0);
+        // violence, duck, hit, avoid rates, each with its addition
+        w.Int(5).Int(0).Int(5).Int(0).Int(90).Int(0).Int(5).Int(0);
+        w.Int(role.SceneId).Int(role.Gold).Int(role.Diamond);
+        // matrix id, formation position
+        w.Byte(0).Byte(0).Short(role.Energy);
+        w.Byte(role.SkillSlotCount).Byte(role.SpecialistPoint).Int(role.Renown).Byte(role.Rank);
+        w.Int(role.BattleTimes).Int(role.BattleWins).Short(role.RemainChallenge);
+        w.Int(role.SkillPoints).Int(role.Wuhun);
+        // build queue count, soldier count
+        w.Byte(1).Byte(0);
+        // last free gambling, sign-in, military reward, pvp rank reward
+        w.Long(0).Long(0).Long(0).Long(0);
+        // daily task group, general recruit count and the three next recruit times
+        w.Int(0).Byte(0).Long(0).Long(0).Long(0);
+        w.Byte(role.VipLevel).Int(role.VipMoney);
+        // fuwen index (1-based, 0 none), dld total score
+        w.Byte(0).Int(0);
+        return w;
+    }
+}

@@ -1,0 +1,78 @@
+// Stand-in for the game server (not rebuilt): skills, bag, tasks, home and what follows the role record.
+public partial class GameServer
+{
+    void RegisterPlayer()
+    {
+        handlers[501] = QuerySkills;
+        handlers[1201] = HomeInfo;
+    }
+
+    // The pushes the client waits for once its role record arrived (start.md §3).
+    void PushPlayerData(Session session, RoleState role)
+    {
+        PushBag(session, role);
+        PushTasks(session, role);
+        PushDungeons(session, role);
+        // 1208 mercenaries: i n (none kept)
+        session.Push(1208, new PacketWriter().Int(0));
+        // 718 buffs: b n (none kept)
+        session.Push(718, new PacketWriter().Byte(0));
+        // 117 staging awards: s n (none)
+        session.Push(117, new PacketWriter().Short(0));
+    }
+
+    //501 -> b 0, b n, {i id, s level, b type, i pickup(-1 none), b specialist}*n
+    void QuerySkills(Session session, PacketReader request)
+    {
+        RoleState role = session.Role;
+        if (role == null)
+        {
+            session.Reply(501, new PacketWriter().Byte(1), "refused (no role)");
+            return;
+        }
+        PacketWriter w = new PacketWriter().Byte(0).Byte(role.Skills.Count);
+        foreach (int id in role.Skills.Keys)
+        {
+            w.Int(id).Short(role.Skills[id]).Byte(0).Int(-1).Byte(0);
+        }
+        session.Reply(501, w, "ok (" + role.Skills.Count + " skills)");
+    }
+
+    //1201 l roleId -> l roleId, b buildings, b hasOwner (no buildings and no slave owner are kept)
+    void HomeInfo(Session session, PacketReader request)
+    {
+        long id = request.ReadLong();
+        session.Reply(1201, new PacketWriter().Long(id).Byte(0).Byte(0));
+    }
+
+    //701 push: s slots, s n, {i itemId, i count, s pos, b strengthTimes, b attrs, b runes}*n
+    void PushBag(Session session, RoleState role)
+    {
+        PacketWriter w = new PacketWriter().Short(role.BagSlots).Short(role.Items.Count);
+        foreach (BagItem item in role.Items)
+        {
+            w.Int(item.ItemId).Int(item.Count).Short(item.Pos).Byte(0).Byte(0).Byte(0);
+        }
+        session.Push(701, w);
+    }
+
+    //801 push: i done, {i taskId, l lastComplete, b times}*, i accepted, {i taskId, b c, {i conditionId, b value}*c}*
+    void PushTasks(Session session, RoleState role)
+    {
+        PacketWriter w = new PacketWriter().Int(role.DoneTasks.Count);
+        foreach (int id in role.DoneTasks.Keys)
+        {
+            w.Int(id).Long(role.DoneTasks[id]).Byte(1);
+        }
+        w.Int(role.AcceptedTasks.Count);
+        foreach (int id in role.AcceptedTasks.Keys)
+        {
+            w.Int(id).Byte(role.AcceptedTasks[id].Count);
+            foreach (int condition in role.AcceptedTasks[id].Keys)
+            {
+                w.Int(condition).Byte(role.AcceptedTasks[id][condition]);
+            }
+        }
+        session.Push(801, w);
+    }
+}
