@@ -15,7 +15,7 @@ public class UIGrid : MonoBehaviour
 	public float cellWidth = 200f;
 	public float cellHeight = 200f;
 	public bool repositionNow = false;
-	public bool sorted = false;
+	public bool sorted = true;
 	public bool hideInactive = true;
 
 	bool mStarted = false;

@@ -13,7 +13,7 @@ public class UITable : MonoBehaviour
 	public int columns = 0;
 	public Direction direction = Direction.Down;
 	public Vector2 padding = Vector2.zero;
-	public bool sorted = false;
+	public bool sorted = true;
 	public bool hideInactive = true;
 	public bool repositionNow = false;
 

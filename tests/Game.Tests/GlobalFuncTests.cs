@@ -67,4 +67,18 @@ public class GlobalFuncTests
         Assert.Equal(126, GlobalFunc.equipSaleCoin(sword));
         Assert.Equal(0, GlobalFunc.equipmentBattleValue(null));
     }
+
+    [Fact]
+    public void ItemScriptsCompileIntoTheItemRow()
+    {
+        AutoUpdate.versionFilePath = "no-version.txt";
+        AutoUpdate.tableFilePath = "no-table/";
+        FItem sword = QJFile.Instance().GetFItem(2001);
+        Assert.Null(sword.itemF);
+        Assert.Equal(12, ((Item_Equip)sword.itemM).add_waigong);
+
+        FuntionListNext.cur_obj = new Item_Equip();
+        GlobalFunc.ScripCompEnd("{ noSuchFunction(1); }", "broken");
+        GlobalFunc.ScripCompEnd("{ broken", "broken");
+    }
 }
