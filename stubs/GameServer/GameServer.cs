@@ -37,7 +37,27 @@ public partial class GameServer
         RegisterLogin();
         RegisterScene();
         RegisterPlayer();
+        RegisterBag();
+        RegisterSkillHome();
+        RegisterTeamBattle();
+        RegisterArena();
+        RegisterTask();
+        RegisterDaily();
+        RegisterSocial();
+        RegisterShop();
+        RegisterFamily();
     }
+
+    // each subsystem's file implements its own (a partial method left out is not called)
+    partial void RegisterBag();
+    partial void RegisterSkillHome();
+    partial void RegisterTeamBattle();
+    partial void RegisterArena();
+    partial void RegisterTask();
+    partial void RegisterDaily();
+    partial void RegisterSocial();
+    partial void RegisterShop();
+    partial void RegisterFamily();
 
     public int TcpPort
     {

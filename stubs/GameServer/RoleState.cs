@@ -22,7 +22,7 @@ public class BagItem
 /// The per-role state. Attributes are computed from the camp (the values of Resources roleSelect)
 /// and the level.
 /// </summary>
-public class RoleState
+public partial class RoleState
 {
     //main city: teleport row 1 (MainCity02)
     public const int MainCitySceneId = 1;

@@ -12,16 +12,25 @@ namespace UnityEngine
         private static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
 
         // Text comes from Resources/<path>.txt|.xml|.bytes beside the program; other
-        // assets get a blank placeholder; a prefab (GameObject, Transform) is not there, so null.
+        // assets get a blank placeholder; a prefab (GameObject, Transform) is the template
+        // host/ registered (Frames.RegisterPrefab), else null.
         public static Object Load(string path)
         {
+            GameObject prefab = Prefabs.Load(path);
+            if (prefab != null) return prefab;
             return LoadText(path);
         }
 
         public static Object Load(string path, Type systemTypeInstance)
         {
-            if (systemTypeInstance == null || systemTypeInstance == typeof(Object) || systemTypeInstance == typeof(TextAsset)) return LoadText(path);
-            if (systemTypeInstance == typeof(GameObject) || systemTypeInstance == typeof(Transform)) return null;
+            if (systemTypeInstance == null || systemTypeInstance == typeof(Object)) return Load(path);
+            if (systemTypeInstance == typeof(TextAsset)) return LoadText(path);
+            if (systemTypeInstance == typeof(GameObject)) return Prefabs.Load(path);
+            if (systemTypeInstance == typeof(Transform))
+            {
+                GameObject prefab = Prefabs.Load(path);
+                return prefab != null ? prefab.transform : null;
+            }
             if (!typeof(Object).IsAssignableFrom(systemTypeInstance) || systemTypeInstance.IsAbstract) return null;
             string key = systemTypeInstance.FullName + "|" + path;
             lock (cache)

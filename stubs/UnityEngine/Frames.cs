@@ -125,6 +125,12 @@ namespace UnityEngine
             sceneBuilders.Add(build);
         }
 
+        // A prefab under Resources: Resources.Load(path) gives the template the builder makes (once).
+        public static void RegisterPrefab(string path, Func<GameObject> build)
+        {
+            Prefabs.Register(path, build);
+        }
+
         // Thread-safe: the action runs on the main thread at the start of the next Step.
         public static void RunOnMainThread(Action a)
         {
@@ -163,6 +169,7 @@ namespace UnityEngine
             Quit = false;
             Time.fixedDeltaTime = 0.02f;
             Resources.ClearCache();
+            Prefabs.Clear();
             PlayerPrefs.ClearCache();
             Input.Reset();
         }
