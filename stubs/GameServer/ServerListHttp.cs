@@ -105,7 +105,11 @@ public class ServerListHttp
                 contentType = "text/xml; charset=utf-8";
                 text = ServerListXml();
             }
-            else if (path == VersionPath || path == PrototypePath || path == ClientLogPath || path.StartsWith(FilesPath))
+            else if (path == VersionPath)
+            {
+                text = "AllElementDatabase.assetbundle\t1\nshaolin_modelbase.assetbundle\t1\nbaihua_modelbase.assetbundle\t1\npenglai_modelbase.assetbundle\t1\nzhongnan_modelbase.assetbundle\t1\n";
+            }
+            else if (path == PrototypePath || path == ClientLogPath || path.StartsWith(FilesPath))
             {
                 // nothing to update, nothing to download, logs dropped
             }

@@ -249,14 +249,17 @@ namespace UnityEngine
     {
     }
 
-    // The bundles of the downloads: empty.
+    // The bundles of the downloads: empty but for a main asset host/ registered.
     public sealed class AssetBundle : Object
     {
         internal AssetBundle()
         {
         }
 
-        public Object mainAsset { get { return null; } }
+        // The bundle's file name: its main asset is what host/ registered for it (Frames.RegisterBundle).
+        internal string m_Name;
+
+        public Object mainAsset { get { return Prefabs.LoadBundle(m_Name); } }
 
         public Object Load(string name, Type type)
         {

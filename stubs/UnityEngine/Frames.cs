@@ -131,6 +131,12 @@ namespace UnityEngine
             Prefabs.Register(path, build);
         }
 
+        // An asset bundle: the mainAsset of a bundle file of that name (once its WWW has loaded the file).
+        public static void RegisterBundle(string fileName, Func<Object> mainAsset)
+        {
+            Prefabs.RegisterBundle(fileName, mainAsset);
+        }
+
         // Thread-safe: the action runs on the main thread at the start of the next Step.
         public static void RunOnMainThread(Action a)
         {

@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine: the prefabs that host/ supplies, kept as assets as Unity keeps them under Resources.
+// Stand-in for the Unity engine: the prefabs (under Resources) and the asset bundles' main assets that
+// host/ supplies, kept as assets as Unity keeps them.
 using System;
 using System.Collections.Generic;
 
@@ -8,6 +9,8 @@ namespace UnityEngine
     {
         private static readonly Dictionary<string, Func<GameObject>> builders = new Dictionary<string, Func<GameObject>>();
         private static readonly Dictionary<string, GameObject> built = new Dictionary<string, GameObject>();
+        private static readonly Dictionary<string, Func<Object>> bundleBuilders = new Dictionary<string, Func<Object>>();
+        private static readonly Dictionary<string, Object> bundleAssets = new Dictionary<string, Object>();
 
         internal static void Register(string path, Func<GameObject> build)
         {
@@ -37,10 +40,41 @@ namespace UnityEngine
             return prefab;
         }
 
+        internal static void RegisterBundle(string fileName, Func<Object> build)
+        {
+            bundleBuilders[fileName] = build;
+            bundleAssets.Remove(fileName);
+        }
+
+        // The main asset of the bundle file of that name, built once; null when nothing is registered.
+        internal static Object LoadBundle(string fileName)
+        {
+            if (fileName == null) return null;
+            Object asset;
+            if (bundleAssets.TryGetValue(fileName, out asset)) return asset;
+            Func<Object> build;
+            if (!bundleBuilders.TryGetValue(fileName, out build)) return null;
+            Frames.BeginDefer();
+            try
+            {
+                asset = build();
+                GameObject go = asset as GameObject;
+                if (go != null) MakeAsset(go);
+            }
+            finally
+            {
+                Frames.EndDefer();
+            }
+            bundleAssets[fileName] = asset;
+            return asset;
+        }
+
         internal static void Clear()
         {
             builders.Clear();
             built.Clear();
+            bundleBuilders.Clear();
+            bundleAssets.Clear();
         }
 
         // Out of the scene: never woken, never found, never destroyed by a level load.

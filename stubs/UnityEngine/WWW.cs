@@ -48,7 +48,14 @@ namespace UnityEngine
             get
             {
                 if (!m_Done || m_Error != null) return null;
-                if (m_AssetBundle == null) m_AssetBundle = new AssetBundle();
+                if (m_AssetBundle == null)
+                {
+                    m_AssetBundle = new AssetBundle();
+                    string file = m_Url;
+                    int query = file.IndexOf('?');
+                    if (query >= 0) file = file.Substring(0, query);
+                    m_AssetBundle.m_Name = Path.GetFileName(file);
+                }
                 return m_AssetBundle;
             }
         }

@@ -1,0 +1,30 @@
+// The asset bundles' main assets (files downloaded into the cache's Hz/ folder by AutoUpdate and read
+// by DressUp_Mgr): the equipment database, with no elements, and the four camps' base bodies.
+using UnityEngine;
+
+public static class Bundles
+{
+	public static void Register()
+	{
+		Frames.RegisterBundle("AllElementDatabase.assetbundle", Database);
+		Frames.RegisterBundle("shaolin_modelbase.assetbundle", delegate() { return BaseBody("shaolin"); });
+		Frames.RegisterBundle("baihua_modelbase.assetbundle", delegate() { return BaseBody("baihua"); });
+		Frames.RegisterBundle("penglai_modelbase.assetbundle", delegate() { return BaseBody("penglai"); });
+		Frames.RegisterBundle("zhongnan_modelbase.assetbundle", delegate() { return BaseBody("zhongnan"); });
+	}
+
+	static Object Database()
+	{
+		return new EquipElementScriptObj();
+	}
+
+	// A skeleton with its renderer and animations; the camera follows its bone Bip01.
+	static Object BaseBody(string camp)
+	{
+		GameObject body = Build.Root(camp + "_modelbase");
+		body.AddComponent<SkinnedMeshRenderer>();
+		body.AddComponent<Animation>();
+		Build.Child(body, "Bip01");
+		return body;
+	}
+}

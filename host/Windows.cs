@@ -1,0 +1,216 @@
+// The prefabs the start path loads (Resources "A_NewUIPerfabs/…", "UI/…") and the ones its scenes refer
+// to ("Host/…"), each with only the widgets its code touches.
+using UnityEngine;
+
+public static class Windows
+{
+	public static void Register()
+	{
+		Frames.RegisterPrefab("A_NewUIPerfabs/CreateRole", CreateRole);
+		Frames.RegisterPrefab("A_NewUIPerfabs/ErrorTip", ErrorTip);
+		Frames.RegisterPrefab("A_NewUIPerfabs/Loading", Loading);
+		Frames.RegisterPrefab("A_NewUIPerfabs/MainCityUI", MainCityUI);
+		Frames.RegisterPrefab("UI/PromptMessage", PromptMessage);
+		Frames.RegisterPrefab("Host/Mask", Mask);
+		Frames.RegisterPrefab("Host/Shadow", Shadow);
+		Frames.RegisterPrefab("Host/FollowCam", FollowCam);
+		Frames.RegisterPrefab("Host/Name", Name);
+		Frames.RegisterPrefab("Host/LevelUp", LevelUp);
+		Frames.RegisterPrefab("Host/DirectionArrow", DirectionArrow);
+	}
+
+	// Role creation (no role yet) and role choice (several roles).
+	static GameObject CreateRole()
+	{
+		GameObject root = Build.Root("CreateRole");
+		CreateRoleUI ui = root.AddComponent<CreateRoleUI>();
+
+		GameObject uiObj = Build.Child(root, "UI");
+		ui.UIObj = uiObj;
+		Build.Add<UIAnchor>(uiObj, "Anchor");
+		GameObject createUI = Build.Child(uiObj, "CreateUI");
+		ui.createUI = createUI;
+		ui.serverLabel = Build.Label(createUI, "ServerLabel", string.Empty);
+
+		GameObject scroll = Build.Child(createUI, "MyScrollView");
+		ui.myScrollView = scroll;
+		ui.myScrollArgs = scroll.AddComponent<MyScrollArgs>();
+		string[] camps = { "Shaolin", "Baihua", "Penglai", "Zhongnan" };
+		foreach (string camp in camps)
+		{
+			Build.Child(scroll, camp).AddComponent<BoxCollider>();
+		}
+
+		GameObject create = Build.Child(createUI, "RightCreate");
+		ui.rightCreateObj = create;
+		ui.campName = Build.Label(create, "CampName", string.Empty);
+		ui.shiju1 = Build.Label(create, "Shiju1", string.Empty);
+		ui.shiju2 = Build.Label(create, "Shiju2", string.Empty);
+		ui.shiju3 = Build.Label(create, "Shiju3", string.Empty);
+		ui.shiju4 = Build.Label(create, "Shiju4", string.Empty);
+		ui.lidao = Build.Add<UISlider>(create, "Lidao");
+		ui.neili = Build.Add<UISlider>(create, "Neili");
+		ui.shenfa = Build.Add<UISlider>(create, "Shenfa");
+		ui.jingu = Build.Add<UISlider>(create, "Jingu");
+		UIInput nameInput = Build.Add<UIInput>(create, "NameInput");
+		nameInput.gameObject.AddComponent<BoxCollider>();
+		nameInput.label = Build.Label(nameInput.gameObject, "Label", string.Empty);
+		ui.createRoleNameLabel = nameInput.label;
+		Build.Button(create, "RandomBtn", root, "RandomRoleName");
+		Build.Button(create, "EnsureBtn", root, "EnsureButton");
+		Build.Button(create, "BackBtn", root, "BackFromCreateRole");
+
+		GameObject select = Build.Child(createUI, "RightSelect");
+		ui.rightSelectObj = select;
+		GameObject grid = Build.Child(select, "ItemGrid");
+		ui.itemGrid = grid.AddComponent<UIGrid>();
+		grid.AddComponent<UIDraggablePanel>();
+		ui.itemPrefab = RoleItem(select, root);
+		Build.Button(select, "EnsureBtn", root, "EnsureButton");
+		GameObject delete = Build.Child(select, "DeleteDialog");
+		ui.deleteDialog = delete;
+		UIInput deleteInput = Build.Add<UIInput>(delete, "DeleteInput");
+		deleteInput.label = Build.Label(deleteInput.gameObject, "Label", string.Empty);
+		ui.doDeleteInput = deleteInput;
+		Build.Button(delete, "OkBtn", root, "DoDeleteMyRole");
+		Build.Button(delete, "CancelBtn", root, "CancelDeleteMyRole");
+		delete.SetActive(false);
+
+		// The 3D stage: one parent per camp for the models, and the parent of the chosen roles.
+		GameObject stage = Build.Child(root, "Role3D");
+		ui.createRole3D = stage;
+		ui.shaolinParent = Build.Child(stage, "Shaolin").transform;
+		ui.baihuaParent = Build.Child(stage, "Baihua").transform;
+		ui.penglaiParent = Build.Child(stage, "Penglai").transform;
+		ui.zhongnanParent = Build.Child(stage, "Zhongnan").transform;
+		ui.myModelParent = Build.Child(stage, "MyModels").transform;
+		return root;
+	}
+
+	// One role in the role choice list, cloned per role: clicking it shows that role, its delete
+	// button sends the item (the button's parent).
+	static GameObject RoleItem(GameObject parent, GameObject createRole)
+	{
+		GameObject item = Build.Button(parent, "RoleItem", createRole, "ChangeMyRole");
+		Build.Add<UISprite>(item, "Head");
+		Build.Label(item, "Level", string.Empty);
+		Build.Label(item, "Name", string.Empty);
+		Build.Button(item, "DeleteBtn", createRole, "DeleteMyRole");
+		item.SetActive(false);
+		return item;
+	}
+
+	// A message with one button (OK, or the caller's), which quits unless told otherwise.
+	static GameObject ErrorTip()
+	{
+		GameObject root = Build.Root("ErrorTip");
+		ErrorTip tip = root.AddComponent<ErrorTip>();
+		tip.des = Build.Label(root, "Des", string.Empty);
+		GameObject ok = Build.Button(root, "OkBtn", root, "ErrorYes");
+		Build.Label(ok, "Label", "确定");
+		return root;
+	}
+
+	static GameObject Loading()
+	{
+		GameObject root = Build.Root("Loading");
+		Loading loading = root.AddComponent<Loading>();
+		Build.Add<UITexture>(root, "SceneCard");
+		loading.progress = Build.Label(root, "Progress", string.Empty);
+		loading.loadingTip = Build.Label(root, "LoadingTip", string.Empty);
+		return root;
+	}
+
+	// UI 1, the main-city screen: the head portraits (own, and the master's when enslaved) and the
+	// main-screen buttons' CreateSecondaryUI with the marks it shows on the way in.
+	static GameObject MainCityUI()
+	{
+		GameObject root = Build.Root("MainCityUI");
+		root.AddComponent<MyUI_Id>().Id = 1;
+		MainCityUIShow show = root.AddComponent<MainCityUIShow>();
+		show.menuTweenObj = new GameObject[0];
+		GameObject topLeft = Build.Child(root, "AnchorTopLeft");
+		topLeft.AddComponent<UIAnchor>();
+		show.headSprite = Build.Add<UISprite>(topLeft, "Head");
+		show.headSprite.gameObject.AddComponent<BoxCollider>();
+		show.headPrisionSprite = Build.Child(topLeft, "HeadPrision");
+		show.headPrisionSprite.SetActive(false);
+		show.masterHeadObj = Build.Child(topLeft, "MasterHead");
+		show.masterHead = Build.Add<UISprite>(show.masterHeadObj, "Head");
+		show.masterName = Build.Label(show.masterHeadObj, "Name", string.Empty);
+		show.masterLevel = Build.Label(show.masterHeadObj, "Level", string.Empty);
+		show.salveLeftTime = Build.Label(show.masterHeadObj, "LeftTime", string.Empty);
+		show.masterHeadObj.SetActive(false);
+
+		CreateSecondaryUI buttons = root.AddComponent<CreateSecondaryUI>();
+		GameObject topRight = Build.Child(root, "AnchorTopRight");
+		topRight.AddComponent<UIAnchor>();
+		buttons.VIPlevel = Build.Label(topRight, "VIPlevel", string.Empty);
+		buttons.FubenExit = Build.Child(topRight, "FubenExit");
+		buttons.FubenExit.SetActive(false);
+		GameObject right = Build.Child(root, "AnchorRight");
+		right.AddComponent<UIAnchor>();
+		buttons.taskTraceObj = Build.Child(right, "TaskTrace");
+		GameObject bottom = Build.Child(root, "AnchorBottom");
+		bottom.AddComponent<UIAnchor>();
+		buttons.newMailAndMessage = Build.Child(bottom, "NewMail");
+		buttons.newMailAndMessage.SetActive(false);
+		buttons.newFriendRequest = Build.Child(bottom, "NewFriendRequest");
+		buttons.newFriendRequest.SetActive(false);
+		buttons.castObj = Build.Child(bottom, "Cast");
+		buttons.chatCastObj = Build.Child(bottom, "ChatCast");
+		return root;
+	}
+
+	// UI 10, a short floating message.
+	static GameObject PromptMessage()
+	{
+		GameObject root = Build.Root("PromptMessage");
+		root.AddComponent<UIAnchor>();
+		PromptMessage message = root.AddComponent<PromptMessage>();
+		message.tip = Build.Child(root, "Tip");
+		Build.Add<UISlicedSprite>(message.tip, "Background");
+		message.messageLabel = Build.Label(message.tip, "Label", string.Empty);
+		return root;
+	}
+
+	// Blocks the screen while the bundled data is copied.
+	static GameObject Mask()
+	{
+		GameObject root = Build.Root("Mask");
+		root.AddComponent<BoxCollider>();
+		return root;
+	}
+
+	static GameObject Shadow()
+	{
+		return Build.Root("Yinying");
+	}
+
+	static GameObject FollowCam()
+	{
+		return Build.Root("FollowCam");
+	}
+
+	// The name over a character's head.
+	static GameObject Name()
+	{
+		GameObject root = Build.Root("Name");
+		Build.Label(root, "Label", string.Empty);
+		return root;
+	}
+
+	static GameObject LevelUp()
+	{
+		GameObject root = Build.Root("LevelUp");
+		root.AddComponent<AudioPlay>();
+		return root;
+	}
+
+	static GameObject DirectionArrow()
+	{
+		GameObject root = Build.Root("DirectionArrow");
+		root.AddComponent<Daily_TreasureHuntArrow>();
+		return root;
+	}
+}
