@@ -43,12 +43,7 @@ public static class Program
 			maxFrames = MainCityFrames;
 		}
 
-		Frames.RegisterScene(BootScene.Name, BootScene.Create);
-		Frames.RegisterScene(LoginScene.Name, LoginScene.Create);
-		Frames.RegisterScene(MainCityScene.Name, MainCityScene.Create);
-		Frames.RegisterScene(HomeScene.Name, HomeScene.Create);
-		Windows.Register();
-		Bundles.Register();
+		Scenes.Setup();
 		User user = userName != null ? new User(userName) : null;
 
 		Application.LoadLevel(BootScene.Name);
@@ -94,5 +89,19 @@ public static class Program
 		}
 		Console.WriteLine("[host] stopped after " + frame + " frames");
 		return 0;
+	}
+}
+
+public static class Scenes
+{
+	// The scenes in build order, the prefabs and the bundles' models (the tests start the game the same way).
+	public static void Setup()
+	{
+		Frames.RegisterScene(BootScene.Name, BootScene.Create);
+		Frames.RegisterScene(LoginScene.Name, LoginScene.Create);
+		Frames.RegisterScene(MainCityScene.Name, MainCityScene.Create);
+		Frames.RegisterScene(HomeScene.Name, HomeScene.Create);
+		Windows.Register();
+		Bundles.Register();
 	}
 }

@@ -143,7 +143,7 @@ namespace UnityEngine
             if (a != null) mainThread.Enqueue(a);
         }
 
-        // Destroys everything and forgets scenes, time, cached assets and PlayerPrefs (for tests).
+        // Destroys everything and forgets scenes, cached assets and PlayerPrefs (for tests); the clock runs on.
         public static void Reset()
         {
             inStep = false;
@@ -169,8 +169,6 @@ namespace UnityEngine
             sceneBuilders.Clear();
             loadedLevel = -1;
             loadedLevelName = "";
-            time = 0f;
-            frameCount = 0;
             DeltaTime = 1f / 30f;
             Quit = false;
             Time.fixedDeltaTime = 0.02f;

@@ -1,0 +1,66 @@
+using System;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+
+// The tests' start: the game server stand-in in-process on the client's port, and the game started as host/ starts it.
+// Tests that use it share port 17255 and the game's singletons, so they run in the collection "Game".
+public static class GameHarness
+{
+    public const int HttpPort = 17281;
+    public static GameServer server;
+
+    // A fresh server and a fresh game, which a new user plays (host's User) from the boot scene to the main city.
+    public static User EnterMainCity(string roleName)
+    {
+        StartGame();
+        User user = new User(roleName);
+        bool inCity = RunUntil(delegate
+        {
+            user.Frame();
+            return Application.loadedLevelName == CGlobal.SCENE_NAME && GameObject.FindWithTag("Player") != null;
+        }, 3000);
+        if (!inCity)
+        {
+            throw new Exception("the main city was not reached");
+        }
+        return user;
+    }
+
+    // The boot scene loaded against a fresh server; the caller plays on from there.
+    public static void StartGame()
+    {
+        if (server != null)
+        {
+            server.Stop();
+        }
+        Frames.Reset();
+        System.Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + HttpPort);
+        System.Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "game-tests-" + System.Environment.ProcessId));
+        server = new GameServer();
+        server.Start(GameServer.DefaultTcpPort, HttpPort);
+        Scenes.Setup();
+        Application.LoadLevel("Loading_login");
+    }
+
+    // Steps frames until the condition holds; a short sleep lets replies arrive without game time racing ahead.
+    public static bool RunUntil(Func<bool> condition, int maxFrames)
+    {
+        for (int i = 0; i < maxFrames; i++)
+        {
+            if (condition())
+            {
+                return true;
+            }
+            Frames.Step();
+            Thread.Sleep(1);
+        }
+        return condition();
+    }
+
+    // Runs frames for a while (replies to what was just sent).
+    public static void Wait(int frames)
+    {
+        RunUntil(delegate { return false; }, frames);
+    }
+}
