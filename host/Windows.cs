@@ -2,7 +2,7 @@
 // to ("Host/…"), each with only the widgets its code touches.
 using UnityEngine;
 
-public static class Windows
+public static partial class Windows
 {
 	public static void Register()
 	{
@@ -17,7 +17,27 @@ public static class Windows
 		Frames.RegisterPrefab("Host/Name", Name);
 		Frames.RegisterPrefab("Host/LevelUp", LevelUp);
 		Frames.RegisterPrefab("Host/DirectionArrow", DirectionArrow);
+		RegisterBag();
+		RegisterSkillHome();
+		RegisterTeamBattle();
+		RegisterArena();
+		RegisterTask();
+		RegisterDaily();
+		RegisterSocial();
+		RegisterShop();
+		RegisterFamily();
 	}
+
+	// each subsystem's windows, in Windows.<Area>.cs (a partial method left out is not called)
+	static partial void RegisterBag();
+	static partial void RegisterSkillHome();
+	static partial void RegisterTeamBattle();
+	static partial void RegisterArena();
+	static partial void RegisterTask();
+	static partial void RegisterDaily();
+	static partial void RegisterSocial();
+	static partial void RegisterShop();
+	static partial void RegisterFamily();
 
 	// Role creation (no role yet) and role choice (several roles).
 	static GameObject CreateRole()
