@@ -27,17 +27,19 @@ public static class BootScene
 		pveMgr.Yinying = Build.Prefab("Host/Shadow").transform;
 		pveMgr.FollowCam = Build.Prefab("Host/FollowCam").transform;
 		pveMgr.ClamList = new Transform[0];
-		// Battle_Server reaches the battle through Battle_Ctr.Instance(); the arena's Pvp_Mgr is one.
-		Pvp_Mgr battle = server.AddComponent<Pvp_Mgr>();
+		// Tagged "Battle" (PVE_State and Battle_Matrix find it): Battle_Server reaches the battle through
+		// Battle_Ctr.Instance(); the arena's Pvp_Mgr is one. Its battle scene is Host/BattleScene.
+		GameObject battleObj = Build.Child(server, "Battle");
+		battleObj.tag = "Battle";
+		Pvp_Mgr battle = battleObj.AddComponent<Pvp_Mgr>();
 		battle.Bt_prefabs = new Transform[0];
-		battle.Bt_scenes = new Transform[0];
-		server.AddComponent<Battle_Server>();
+		battle.Bt_scenes = new Transform[] { Build.Prefab("Host/BattleScene").transform };
+		battleObj.AddComponent<Battle_Server>().b_ctr = battle;
 		server.AddComponent<PVP_Server>();
 		server.AddComponent<TaskServer>();
 		// Holds the quest path across the scene change it asks for.
 		server.AddComponent<TaskListen>();
 		server.AddComponent<Skill_AcceptMessage>();
-		server.AddComponent<Team_AcceptMessage>();
 		server.AddComponent<Activity_ResMessageHandler>();
 		server.AddComponent<Award_ResMessageHandler>();
 		server.AddComponent<BattleTop_ResMessageHandler>();
@@ -54,5 +56,9 @@ public static class BootScene
 		GameObject message = Build.Child(server, "Message");
 		message.tag = "Message";
 		message.AddComponent<Person_Message>();
+		// Team_SendMessage looks for the refusals Team_AcceptMessage keeps on this object; TextInGame
+		// loads GameText (the invite's words).
+		message.AddComponent<Team_AcceptMessage>();
+		message.AddComponent<TextInGame>();
 	}
 }

@@ -24,7 +24,11 @@ public static class Bundles
 		GameObject body = Build.Root(camp + "_modelbase");
 		body.AddComponent<SkinnedMeshRenderer>();
 		body.AddComponent<Animation>();
-		Build.Child(body, "Bip01");
+		GameObject bip = Build.Child(body, "Bip01");
+		// the bones a fighter's effects hang on (DressUp_Mgr.CreateBattleEquipedModel)
+		Build.Child(bip, "Bip01 Footsteps");
+		GameObject spine = Build.Child(Build.Child(bip, "Bip01 Pelvis"), "Bip01 Spine");
+		Build.Child(Build.Child(Build.Child(Build.Child(spine, "Bip01 Spine1"), "Bip01 Neck"), "Bip01 Head"), "Bip01 HeadNub");
 		return body;
 	}
 }

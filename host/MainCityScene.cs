@@ -1,5 +1,6 @@
 // The main city, the scene the teleport table names for scene id 1 (CGlobal.SCENE_NAME, "MainCity02"):
-// its camera, its UI root and the model maker; the characters come from the 302 reply.
+// its camera, its UI root with the main screen (UI 1: the one opened on the way in goes with the Login
+// scene) and the model maker; the characters come from the 302 reply.
 using UnityEngine;
 
 public static class MainCityScene
@@ -16,5 +17,6 @@ public static class MainCityScene
 		Build.Root("DressUp_Mgr").AddComponent<DressUp_Mgr>();
 
 		UiRoot.Create(Build.Root("UI"));
+		Object.Instantiate(Build.Prefab("A_NewUIPerfabs/MainCityUI"));
 	}
 }

@@ -101,6 +101,7 @@ public static class Scenes
 		Frames.RegisterScene(LoginScene.Name, LoginScene.Create);
 		Frames.RegisterScene(MainCityScene.Name, MainCityScene.Create);
 		Frames.RegisterScene(HomeScene.Name, HomeScene.Create);
+		Frames.RegisterScene(DungeonScene.Name, DungeonScene.Create);
 		Windows.Register();
 		Bundles.Register();
 	}

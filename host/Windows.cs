@@ -11,6 +11,8 @@ public static partial class Windows
 		Frames.RegisterPrefab("A_NewUIPerfabs/Loading", Loading);
 		Frames.RegisterPrefab("A_NewUIPerfabs/MainCityUI", MainCityUI);
 		Frames.RegisterPrefab("UI/PromptMessage", PromptMessage);
+		Frames.RegisterPrefab("UI/RightTips", RightTips);
+		Frames.RegisterPrefab("UI/TopTips", TopTips);
 		Frames.RegisterPrefab("Host/Mask", Mask);
 		Frames.RegisterPrefab("Host/Shadow", Shadow);
 		Frames.RegisterPrefab("Host/FollowCam", FollowCam);
@@ -178,7 +180,26 @@ public static partial class Windows
 		buttons.newFriendRequest = Build.Child(bottom, "NewFriendRequest");
 		buttons.newFriendRequest.SetActive(false);
 		buttons.castObj = Build.Child(bottom, "Cast");
+		// The home button, whose collider is off while a monster closes in; a fight hides the menus.
+		show.buttonHome = Build.Child(bottom, "HomeBtn");
+		show.buttonHome.AddComponent<BoxCollider>();
+		DisableButChat hide = root.AddComponent<DisableButChat>();
+		hide.disableUIs = new GameObject[] { right, topRight };
+		hide.topMenu = topLeft;
+		hide.expBar = Build.Child(bottom, "ExpBar");
 		buttons.chatCastObj = Build.Child(bottom, "ChatCast");
+
+		// The menu on another player (Player.OnClick): head, name, level and the action list.
+		Player_ClientOtherRole other = root.AddComponent<Player_ClientOtherRole>();
+		GameObject menu = Build.Child(topLeft, "ClientRole");
+		other.clientRole = menu.transform;
+		Player_ClientRoleInit init = menu.AddComponent<Player_ClientRoleInit>();
+		init.sprite = Build.Add<UISprite>(menu, "Head");
+		init.playerName = Build.Label(menu, "Name", string.Empty);
+		init.playerLevel = Build.Label(menu, "Level", string.Empty);
+		init.propList = Build.Add<MyUIPopupList>(menu, "Actions");
+		init.propList.textLabel = Build.Label(init.propList.gameObject, "Label", string.Empty);
+		menu.SetActive(false);
 		return root;
 	}
 
@@ -191,6 +212,21 @@ public static partial class Windows
 		message.tip = Build.Child(root, "Tip");
 		Build.Add<UISlicedSprite>(message.tip, "Background");
 		message.messageLabel = Build.Label(message.tip, "Label", string.Empty);
+		return root;
+	}
+
+	// The main screen's sliding notices (Player_ClientOtherRole): task accepted/complete, level up.
+	static GameObject RightTips()
+	{
+		GameObject root = Build.Root("RightTips");
+		Build.Add<UISprite>(root, "Sprite");
+		return root;
+	}
+
+	static GameObject TopTips()
+	{
+		GameObject root = Build.Root("TopTips");
+		Build.Add<UISprite>(root, "Sprite");
 		return root;
 	}
 

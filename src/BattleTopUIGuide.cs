@@ -20,11 +20,10 @@ public class BattleTopUIGuide : BaseUIGuide
 
         int taskId = task.ID;
         guide = QJFile.Instance().GetGuideByTaskId(taskId);
-        // No return after this DestroySelf, so the flag below is still set even when the guide
-        // does not match.
         if (guide == null || guide.buttonId != guideId)
         {
             DestroySelf();
+            return;
         }
 
         hasGuideBattleTop = true;

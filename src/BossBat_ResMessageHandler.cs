@@ -60,7 +60,7 @@ public class BossBat_ResMessageHandler : MonoBehaviour {
         // The left-time parts are days, hours, minutes and seconds turned into total seconds:
         // 0,1,2,3 gives 3723.
         int remainTime = cutime[0] * 86400 + cutime[1] * 3600 + cutime[2] * 60 + cutime[3]; 
-        BossBatBloodUI.OpenBossBloodUI(remainTime, curHp, totalHp, bossId, sceneId);
+        BossBatBloodUI.OpenBossBloodUI(remainTime, totalHp, curHp, sceneId, bossId);
     }
 
     void BossDisappear (byte[] message)

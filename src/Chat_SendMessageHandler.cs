@@ -36,12 +36,8 @@ public class Chat_SendMessageHandler
         }
         DateTime now = System.DateTime.Now;
         TimeSpan inter = now - chatState.lastSendChatMessageTime;
-        // Only Minutes and Seconds are checked, so a gap of 1 hour and 1 second passes the
-        // 0-minute test and is also blocked.
-        int m = inter.Minutes;
-        int s = inter.Seconds;
 
-        if (m <= 0 && s < MESSAGE_SEND_TIME)
+        if (inter.TotalSeconds < MESSAGE_SEND_TIME)
         {
             if (null != UITable_Parent.Instance())
             {

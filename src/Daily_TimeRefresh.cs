@@ -5,11 +5,11 @@ using System.Collections.Generic;
 public class Daily_TimeRefresh : MonoBehaviour {
 
 	/// <summary>
-	/// The daily reset fires at 23:59:59 server time.
+	/// The daily reset fires at midnight server time, and again each midnight after.
 	/// </summary>
-	private const int refreshTimeHour = 23;
-	private const int refreshTimeMinute = 59;
-	private const int refreshTimeSeconds = 59;
+	private const int refreshTimeHour = 0;
+	private const int refreshTimeMinute = 0;
+	private const int refreshTimeSeconds = 0;
 	private const float refreshTime = 60f;
 
 	private static Daily_TimeRefresh dailyTimeRefresh;
@@ -34,12 +34,13 @@ public class Daily_TimeRefresh : MonoBehaviour {
 	public void startTiming()
 	{
 		systemTimeInServer = TimeControl.SwitchServerTime (CGlobal.SystemTime);
-		DateTime refreshTime = new DateTime (systemTimeInServer.Year , systemTimeInServer.Month , systemTimeInServer.Day , refreshTimeHour , refreshTimeMinute , refreshTimeSeconds);
+		DateTime refreshTime = new DateTime (systemTimeInServer.Year , systemTimeInServer.Month , systemTimeInServer.Day , refreshTimeHour , refreshTimeMinute , refreshTimeSeconds).AddDays (1);
 
 		// The delay is computed from the server-adjusted time.
 		TimeSpan refreshSpan = refreshTime - systemTimeInServer;
 		float invokeTime = (float)refreshSpan.TotalSeconds;
 
+		CancelInvoke ("timeRefresh");
 		Invoke ("timeRefresh" , invokeTime);
 	}
 
@@ -49,6 +50,7 @@ public class Daily_TimeRefresh : MonoBehaviour {
 
 		Daily_SendMessageHandler msgHandler = new Daily_SendMessageHandler ();
 		msgHandler.getDailyTaskInfo ();
+		startTiming ();
 	}
 
 	/// <summary>

@@ -99,7 +99,7 @@ public class FuntionListFront
 		{
 			Item_Fuwen f = cur_obj as Item_Fuwen;
 			if (f != null)
-				f.add_hp = 1 + nvalue;
+				f.add_hp *= 1 + nvalue;
 		}
 	}
 	public void increaseMpBonusRate(int nvalue)

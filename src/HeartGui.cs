@@ -146,8 +146,8 @@ public class HeartGui : MonoBehaviour
                 
                     Home_Building lingxiu = Home_PlayerDataManage.getInstance().getLingXiuDianBuilding();
                     // The training building's level lowers the cost: with 220 base points at level
-                    // 10 the divisor is 1.2, giving 183 after rounding down.
-                    int needLingxiu =(int)Mathf.Floor( next.up_req_lingxiu / (1.1f + lingxiu.buildingLevel * 0.01f));
+                    // 10 the divisor is 1.2, giving 183 after rounding down; no hall counts as level 0.
+                    int needLingxiu =(int)Mathf.Floor( next.up_req_lingxiu / (1.1f + (lingxiu != null ? lingxiu.buildingLevel : 0) * 0.01f));
                     if (Person_RoleInfo.Instance() != null && Person_RoleInfo.Instance().skillPoints >= needLingxiu)
                     {
                         count_LX.color = Color.green;
@@ -287,7 +287,7 @@ public class HeartGui : MonoBehaviour
                 Home_Building lingxiu = Home_PlayerDataManage.getInstance().getLingXiuDianBuilding();
                 // Same discounted cost as shown in updateWindow, so the check matches the
                 // displayed number.
-                int needLingxiu = (int)Mathf.Floor(next.up_req_lingxiu / (1.1f + lingxiu.buildingLevel * 0.01f));
+                int needLingxiu = (int)Mathf.Floor(next.up_req_lingxiu / (1.1f + (lingxiu != null ? lingxiu.buildingLevel : 0) * 0.01f));
 
                 //检查灵修，检查等级
                 if (roleInfo.skillPoints < needLingxiu)

@@ -85,7 +85,7 @@ public class Land_Mgr : MonoBehaviour {
 			stateArray[landId - 1] = Land_Ctr.LandState.PLANT_SEED;
 			lands[landId - 1].PlantSeed(plantId);
 			lands[landId - 1].UpdateAll();
-			if (Land_Mgr.Instance() != null) {
+			if (LandUI_Mgr.Instance() != null) {
 				LandUI_Mgr.Instance().ShowTime(landId);
 			}
 		}
@@ -99,7 +99,7 @@ public class Land_Mgr : MonoBehaviour {
 			stateArray[landId - 1] = Land_Ctr.LandState.CLEAN;
 			lands[landId - 1].WipeOut();
 			lands[landId - 1].UpdateAll();
-			if (Land_Mgr.Instance() != null) {
+			if (LandUI_Mgr.Instance() != null) {
 				LandUI_Mgr.Instance().UnShowTime(landId);
 			}
 		}
@@ -114,7 +114,7 @@ public class Land_Mgr : MonoBehaviour {
 		} else if (stateArray[landId - 1] == Land_Ctr.LandState.PLANT_GROW) {
 			stateArray[landId - 1] = Land_Ctr.LandState.PLANT_MATURE;
 			lands[landId - 1].UpdateAll();
-			if (Land_Mgr.Instance() != null) {
+			if (LandUI_Mgr.Instance() != null) {
 				// At maturity the timer marker is swapped for the harvest marker.
 				LandUI_Mgr.Instance().ShowReapFlag(landId);
 				LandUI_Mgr.Instance().UnShowTime(landId);
@@ -129,7 +129,7 @@ public class Land_Mgr : MonoBehaviour {
 		stateArray[landId - 1] = Land_Ctr.LandState.CLEAN;
 		lands[landId - 1].WipeOut();
 		lands[landId - 1].UpdateAll();
-		if (Land_Mgr.Instance() != null) {
+		if (LandUI_Mgr.Instance() != null) {
 			LandUI_Mgr.Instance().UnShowReapFlag(landId);
 		}
 	}

@@ -18,11 +18,10 @@ public class LoadAssert : MonoBehaviour
 
     public IEnumerator LoadTestAsset(string filename, LoadAssertSuccess callBackFunc)
     { 
-        // This yield does not stop the coroutine, so the load is still attempted with an empty
-        // path.
+        // No path set: nothing is loaded and the callback is not called.
         if(assertFilePath==string.Empty)
         {
-            yield return false;
+            yield break;
         }
         // The filename must begin with a separator, because assertFilePath has no trailing slash.
         WWW bundle = new WWW("file:///" + assertFilePath + filename);

@@ -11,6 +11,7 @@ public class MsgGenerate : MonoBehaviour {
 	System.Timers.Timer system_time;
 	
 	bool isNowMidnight;//到了0点，重新刷新商品折扣
+	bool isSlaveCheck;//到了5分钟，在主线程检查监牢
 	
 	int timeCount = 1;
 	void Start () {
@@ -126,15 +127,15 @@ public class MsgGenerate : MonoBehaviour {
 			CGlobal.SystemTime += 1000;
 
 			timeCount ++;
-			// The counter runs 0 to 999, so checks fall at 0, 300, 600 and 900; the gap from 900
-			// to the next 0 is only 100 ticks.
-			if(timeCount>=1000)
+			// The counter runs 0 to 899, so checks fall at 0, 300 and 600, 300 ticks apart.
+			if(timeCount>=900)
 			{
 				timeCount = 0;
 			}
 			
 			if(timeCount%300==0){
-				    JudgeIsHaveSlave();
+				    // The tip list is the main thread's, so ShowTipsInQueue runs the check.
+				    isSlaveCheck = true;
 					JudgeIsHaveHeroCanChallenge();
 			}
 			// This must run on every tick: it compares only the current second with the one
@@ -154,7 +155,6 @@ public class MsgGenerate : MonoBehaviour {
 		DateTime temp = TimeControl.SwitchServerTime(CGlobal.SystemTime-1000);
 		if(CurrentTime.Day != temp.Day)
 		{
-			ShopMgr.Instance().ClearPurchaseRecord();
 			isNowMidnight=true;
 		}
 	}
@@ -200,6 +200,11 @@ public class MsgGenerate : MonoBehaviour {
 	void ShowTipsInQueue()
 	{
 		
+		if(isSlaveCheck)
+		{
+			isSlaveCheck = false;
+			JudgeIsHaveSlave();
+		}
 		TipControl tc = TipControl.ShareInstance();
 		foreach(TipPrototype tp in tc.tipList)//遍历队列显示特殊提示
 		{
@@ -233,6 +238,7 @@ public class MsgGenerate : MonoBehaviour {
 			// The flag is cleared first so the reset runs once per day: UI refresh, five general
 			// recruits and reset missions.
 			isNowMidnight =false;
+			ShopMgr.Instance().ClearPurchaseRecord();
 			if(TaobaoShop.instance()!=null){
 			
 				

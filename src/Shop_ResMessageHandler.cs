@@ -64,7 +64,8 @@ public class Shop_ResMessageHandler : MonoBehaviour
     }
 
     /// <summary>
-    /// A status byte of 0 means success. The local purchase record is not updated here.
+    /// A status byte of 0 means success; the commodity id and the count bought follow, and the
+    /// count goes into the local purchase record.
     /// </summary>
     private void purchaseCommodity(byte[] message)
     {
@@ -75,6 +76,7 @@ public class Shop_ResMessageHandler : MonoBehaviour
             if (success == 0)
             {
                 int commodityId = rd.ReadInt();
+                ShopMgr.Instance().AddPurchaseRecord(commodityId, rd.ReadInt());
 
                 List<GenguAddItem> allGenguItemList = QJFile.Instance().GetAllGenguAddItem();
                 for (int i = 0; i < allGenguItemList.Count; i++)

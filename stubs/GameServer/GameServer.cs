@@ -32,6 +32,14 @@ public partial class GameServer
     ServerListHttp http;
     int tcpPort;
 
+    // What an operator sets (run as is: none of them): the lowest client version the server list
+    // names (null: the client's own), the download address of a forced update (113 is answered with
+    // push 3), and how many players wait ahead in the login queue (one gets in per 113).
+    public string MinClientVersion;
+    public string UpdateUrl;
+    public int LoginQueue;
+    HashSet<string> frozenAccounts = new HashSet<string>();
+
     public GameServer()
     {
         RegisterLogin();
@@ -67,7 +75,7 @@ public partial class GameServer
     public void Start(int tcpPort, int httpPort)
     {
         this.tcpPort = tcpPort;
-        http = new ServerListHttp(tcpPort);
+        http = new ServerListHttp(this, tcpPort);
         http.Start(httpPort);
 
         listener = new TcpListener(IPAddress.Loopback, tcpPort);
@@ -131,6 +139,28 @@ public partial class GameServer
         {
             sessions.Remove(session);
         }
+        lock (stateLock)
+        {
+            LeaveScene(session);
+            SocialClosed(session);
+        }
+    }
+
+    //the other open sessions (under stateLock)
+    List<Session> OtherSessions(Session session)
+    {
+        List<Session> others = new List<Session>();
+        lock (sessions)
+        {
+            foreach (Session other in sessions)
+            {
+                if (other != session)
+                {
+                    others.Add(other);
+                }
+            }
+        }
+        return others;
     }
 
     //one request content: the handler of its id, or a log line
@@ -145,7 +175,16 @@ public partial class GameServer
         lock (stateLock)
         {
             session.CurrentRequest = content.Msg_Id;
-            handler(session, new PacketReader(content.Msg_Content));
+            try
+            {
+                handler(session, new PacketReader(content.Msg_Content));
+            }
+            catch (Exception e)
+            {
+                // a request it cannot read: push 1, b reason (1 unknown)
+                Log(content.Msg_Id + " -> error (" + e.Message + ")");
+                session.Push(1, new PacketWriter().Byte(1));
+            }
         }
     }
 
@@ -173,6 +212,36 @@ public partial class GameServer
             accounts[account] = ids;
         }
         return ids;
+    }
+
+    // The account a role belongs to, another role for an account, a frozen account (101 answers 3):
+    // what the operators do on a real server, here for the tests.
+    public string AccountOf(long roleId)
+    {
+        lock (stateLock)
+        {
+            RoleState role = GetRole(roleId);
+            return role != null ? role.Account : null;
+        }
+    }
+
+    public long AddRole(string account, byte camp, string name)
+    {
+        lock (stateLock)
+        {
+            RoleState role = new RoleState(nextRoleId++, account, camp, name);
+            roles[role.Id] = role;
+            RolesOf(account).Add(role.Id);
+            return role.Id;
+        }
+    }
+
+    public void FreezeAccount(string account)
+    {
+        lock (stateLock)
+        {
+            frozenAccounts.Add(account);
+        }
     }
 
     static long NowMillis()

@@ -11,6 +11,7 @@ public partial class GameServer
         handlers[102] = CreateRole;
         handlers[101] = EnterGame;
         handlers[103] = RoleInfo;
+        handlers[114] = AcceptPush;
     }
 
     // Login types whose 113 starts with a long uid (Person_RequestServer.accentLogin): DL, 91iOS,
@@ -40,6 +41,31 @@ public partial class GameServer
         {
             account = loginType + ":";
         }
+        if (UpdateUrl != null)
+        {
+            // 3: six state bytes, str address, b status (1: str download address follows)
+            session.Push(3, new PacketWriter().Byte(0).Byte(0).Byte(0).Byte(0).Byte(0).Byte(0).String(string.Empty).Byte(1).String(UpdateUrl));
+            return;
+        }
+        if (LoginQueue > 0)
+        {
+            session.Reply(113, new PacketWriter().Byte(2).Short(LoginQueue), "queued (" + LoginQueue + " ahead)");
+            LoginQueue--;
+            return;
+        }
+        // the account's earlier connection is told (104, b 1 logged in elsewhere) and dropped
+        foreach (Session other in OtherSessions(session))
+        {
+            if (other.Account == account)
+            {
+                other.Push(104, new PacketWriter().Byte(1));
+                LeaveScene(other);
+                other.Account = null;
+                other.Role = null;
+                other.Close();
+            }
+        }
+        LeaveScene(session);
         session.Account = account;
         session.Role = null;
         session.Entered = false;
@@ -142,7 +168,7 @@ public partial class GameServer
         session.Reply(102, new PacketWriter().Byte(0).Long(role.Id), "ok (role " + role.Id + ")");
     }
 
-    //101 l roleId -> b 0 (1 when the role is not this account's)
+    //101 l roleId -> b 0 (1 when the role is not this account's, 3 when the account is frozen)
     void EnterGame(Session session, PacketReader request)
     {
         long id = request.ReadLong();
@@ -151,8 +177,24 @@ public partial class GameServer
             session.Reply(101, new PacketWriter().Byte(1), "refused (not this account's role)");
             return;
         }
+        if (frozenAccounts.Contains(session.Account))
+        {
+            session.Reply(101, new PacketWriter().Byte(3), "refused (account frozen)");
+            return;
+        }
         session.Role = roles[id];
         session.Reply(101, new PacketWriter().Byte(0));
+    }
+
+    //114 b accept, [1: str token] -> b 0 (the token is not kept: no pushes are sent)
+    void AcceptPush(Session session, PacketReader request)
+    {
+        byte accept = request.ReadByte();
+        if (accept == 1)
+        {
+            request.ReadString();
+        }
+        session.Reply(114, new PacketWriter().Byte(0));
     }
 
     //103 l roleId -> the role record (Person_RoleInfo.Initis). The first one for the session's own
@@ -161,9 +203,9 @@ public partial class GameServer
     {
         long id = request.ReadLong();
         RoleState role = GetRole(id);
-        if (role == null)
+        if (role == null || session.Role == null)
         {
-            Log("103 for unknown role " + id + ": not answered");
+            Log("103 for role " + id + " before a role entered the game, or unknown: not answered");
             return;
         }
         session.Reply(103, WriteRoleRecord(role));
@@ -189,19 +231,19 @@ public partial class GameServer
         w.Int(5).Int(0).Int(5).Int(0).Int(90).Int(0).Int(5).Int(0);
         w.Int(role.SceneId).Int(role.Gold).Int(role.Diamond);
         // matrix id, formation position
-        w.Byte(0).Byte(0).Short(role.Energy);
+        w.Byte(role.MatrixId).Byte(role.MatrixPos).Short(role.Energy);
         w.Byte(role.SkillSlotCount).Byte(role.SpecialistPoint).Int(role.Renown).Byte(role.Rank);
         w.Int(role.BattleTimes).Int(role.BattleWins).Short(role.RemainChallenge);
         w.Int(role.SkillPoints).Int(role.Wuhun);
         // build queue count, soldier count
-        w.Byte(1).Byte(0);
+        w.Byte(role.BuildQueueCount).Byte(role.SoldierSlots);
         // last free gambling, sign-in, military reward, pvp rank reward
         w.Long(0).Long(0).Long(0).Long(0);
         // daily task group, general recruit count and the three next recruit times
-        w.Int(0).Byte(0).Long(0).Long(0).Long(0);
+        w.Int(0).Byte(role.GeneralRecruitCount).Long(role.GeneralRecruitNext).Long(role.GoodRecruitNext).Long(role.BestRecruitNext);
         w.Byte(role.VipLevel).Int(role.VipMoney);
         // fuwen index (1-based, 0 none), dld total score
-        w.Byte(0).Int(0);
+        w.Byte(role.RuneIndex + 1).Int(0);
         return w;
     }
 }

@@ -13,12 +13,13 @@ public partial class GameServer
         PushBag(session, role);
         PushTasks(session, role);
         PushDungeons(session, role);
-        // 1208 mercenaries: i n (none kept)
-        session.Push(1208, new PacketWriter().Int(0));
-        // 718 buffs: b n (none kept)
-        session.Push(718, new PacketWriter().Byte(0));
+        // 1208 mercenaries: i n, {record}*n (SkillHomeHandlers)
+        session.Push(1208, WriteMercenaries(role));
+        PushBuffs(session, role);
         // 117 staging awards: s n (none)
         session.Push(117, new PacketWriter().Short(0));
+        PushSocialOnEnter(session, role);
+        PushShopOnEnter(session, role);
     }
 
     //501 -> b 0, b n, {i id, s level, b type, i pickup(-1 none), b specialist}*n
@@ -33,7 +34,7 @@ public partial class GameServer
         PacketWriter w = new PacketWriter().Byte(0).Byte(role.Skills.Count);
         foreach (int id in role.Skills.Keys)
         {
-            w.Int(id).Short(role.Skills[id]).Byte(0).Int(-1).Byte(0);
+            w.Int(id).Short(role.Skills[id]).Byte(0).Int(role.BarSlot(id)).Byte(role.Specialized.Contains(id) ? 1 : 0);
         }
         session.Reply(501, w, "ok (" + role.Skills.Count + " skills)");
     }
@@ -51,7 +52,8 @@ public partial class GameServer
         PacketWriter w = new PacketWriter().Short(role.BagSlots).Short(role.Items.Count);
         foreach (BagItem item in role.Items)
         {
-            w.Int(item.ItemId).Int(item.Count).Short(item.Pos).Byte(0).Byte(0).Byte(0);
+            w.Int(item.ItemId).Int(item.Count).Short(item.Pos);
+            WriteForging(w, item);
         }
         session.Push(701, w);
     }

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 /// <summary>
 /// One item of a role: in the bag (pos >= 0) or worn (pos -1 hat .. -6 shoes, CGlobal.ITEM_TYPE_EQUIP_*).
 /// </summary>
-public class BagItem
+public partial class BagItem
 {
     public int ItemId;
     public int Count;
@@ -73,7 +73,7 @@ public partial class RoleState
         Camp = camp;
         Name = name;
         // 金疮药 ×5; the common attack and the camp's first skill (StudySkill)
-        Items.Add(new BagItem(101, 5, 0));
+        Items.Add(new BagItem(101, 5, 1));
         Skills[1000] = 1;
         Skills[10001 + camp * 100] = 1;
     }

@@ -52,7 +52,8 @@ public partial class GameServer
     }
 
     //302 i sceneId -> b 0, i sceneId, i players, i npcs, i monsters, i treasures, then the lists
-    // (Pve_Server 302); b 1 (nothing follows) for a scene the stand-in does not know
+    // (Pve_Server 302); b 1 (nothing follows) for a scene the stand-in does not know. The players
+    // already there get 303 with this one, those of the scene left get 304.
     void EnterScene(Session session, PacketReader request)
     {
         int sceneId = request.ReadInt();
@@ -63,22 +64,22 @@ public partial class GameServer
             session.Reply(302, new PacketWriter().Byte(1), "empty (unknown scene " + sceneId + ")");
             return;
         }
+        LeaveScene(session);
         if (role.SceneId != sceneId)
         {
             role.SceneId = sceneId;
             role.X = scene.SpawnX;
             role.Y = scene.SpawnY;
         }
+        List<Session> peers = ScenePeers(session, sceneId);
 
         PacketWriter w = new PacketWriter().Byte(0).Int(sceneId);
-        w.Int(1).Int(scene.Npcs.Length).Int(scene.Monsters.Length).Int(0);
-        // the own player only: no team, camp, position, name, level, worn items, alive, no buffs
-        w.Long(role.Id).Byte(0).Byte(role.Camp).Float(role.X).Float(role.Y).String(role.Name).Short(role.Level);
-        for (int pos = -1; pos >= -6; pos--)
+        w.Int(1 + peers.Count).Int(scene.Npcs.Length).Int(scene.Monsters.Length).Int(0);
+        WriteScenePlayer(w, role);
+        foreach (Session peer in peers)
         {
-            w.Int(role.Worn(pos));
+            WriteScenePlayer(w, peer.Role);
         }
-        w.Byte(0).Long(0).Byte(0).Int(0);
         for (int i = 0; i < scene.Npcs.Length; i++)
         {
             w.Int((int)scene.Npcs[i][0]).Float(scene.Npcs[i][1]).Float(scene.Npcs[i][2]).Short(0).String(scene.NpcNames[i]);
@@ -88,26 +89,87 @@ public partial class GameServer
             // id, index, position, comment parameter, no egg rule
             w.Int((int)scene.Monsters[i][0]).Int(i).Float(scene.Monsters[i][1]).Float(scene.Monsters[i][2]).Short(0).Int(-1);
         }
-        session.Reply(302, w, "ok (scene " + sceneId + ")");
+        session.Reply(302, w, "ok (scene " + sceneId + ", " + peers.Count + " other players)");
+        session.InScene = true;
+
+        // 303 b n, {l id, b team(0), str name, s level, b camp, f x, f y, worn, b dead, l battle, b immobile, i buffs}
+        PacketWriter enter = new PacketWriter().Byte(1).Long(role.Id).Byte(0).String(role.Name).Short(role.Level).Byte(role.Camp).Float(role.X).Float(role.Y);
+        WriteWornAndState(enter, role);
+        foreach (Session peer in peers)
+        {
+            peer.Push(303, enter);
+        }
     }
 
-    //305 f x, f z, i sceneId: kept, no reply
+    // 302's player: l id, b team (none), b camp, f x, f y, str name, s level, worn, state
+    static void WriteScenePlayer(PacketWriter w, RoleState role)
+    {
+        w.Long(role.Id).Byte(0).Byte(role.Camp).Float(role.X).Float(role.Y).String(role.Name).Short(role.Level);
+        WriteWornAndState(w, role);
+    }
+
+    // hat .. shoes (-1 .. -6), alive, not fighting, not immobile, no buffs
+    static void WriteWornAndState(PacketWriter w, RoleState role)
+    {
+        for (int pos = -1; pos >= -6; pos--)
+        {
+            w.Int(role.Worn(pos));
+        }
+        w.Byte(0).Long(0).Byte(0).Int(0);
+    }
+
+    //the other sessions whose role is in the scene (under stateLock)
+    List<Session> ScenePeers(Session session, int sceneId)
+    {
+        List<Session> peers = new List<Session>();
+        foreach (Session other in OtherSessions(session))
+        {
+            if (other.InScene && other.Role != null && other.Role.SceneId == sceneId)
+            {
+                peers.Add(other);
+            }
+        }
+        return peers;
+    }
+
+    //the session's role leaves its scene: 304 l roleId to the players there
+    void LeaveScene(Session session)
+    {
+        if (!session.InScene || session.Role == null)
+        {
+            return;
+        }
+        session.InScene = false;
+        foreach (Session peer in ScenePeers(session, session.Role.SceneId))
+        {
+            peer.Push(304, new PacketWriter().Long(session.Role.Id));
+        }
+    }
+
+    //305 f x, f z, i sceneId: kept, no reply; the other players in the scene get 306 l id, f x, f z
     void Walk(Session session, PacketReader request)
     {
         float x = request.ReadFloat();
         float z = request.ReadFloat();
         int sceneId = request.ReadInt();
-        if (session.Role != null && session.Role.SceneId == sceneId)
+        RoleState role = session.Role;
+        if (role == null || !session.InScene || role.SceneId != sceneId)
         {
-            session.Role.X = x;
-            session.Role.Y = z;
+            Log("305 -> dropped (not in scene " + sceneId + ")");
+            return;
         }
+        role.X = x;
+        role.Y = z;
         Log("305 -> no reply (" + x + ", " + z + ")");
+        foreach (Session peer in ScenePeers(session, sceneId))
+        {
+            peer.Push(306, new PacketWriter().Long(role.Id).Float(x).Float(z));
+        }
     }
 
     //301 push: s n, {i dungeonId, l lastComplete, b resetCount, l lastReset}*n
     void PushDungeons(Session session, RoleState role)
     {
-        session.Push(301, new PacketWriter().Short(0));
+        session.Push(301, WriteDungeons(role));
     }
 }

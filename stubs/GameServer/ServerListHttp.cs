@@ -19,11 +19,13 @@ public class ServerListHttp
     public const string ClientLogPath = "/client_log.php";
 
     TcpListener listener;
+    GameServer server;
     int gamePort;
     int httpPort;
 
-    public ServerListHttp(int gamePort)
+    public ServerListHttp(GameServer server, int gamePort)
     {
+        this.server = server;
         this.gamePort = gamePort;
     }
 
@@ -178,26 +180,35 @@ public class ServerListHttp
     }
 
     // LoginControl.UITest: data/version, data/announcement, data/server_item with every tag it
-    // parses. One server, 127.0.0.1; version_number is the client's own version, so no update.
+    // parses. version_number is the client's own version (no update) unless the server names a
+    // higher one. Two servers, both this stand-in: 本地服 at 127.0.0.1, and 内部测试服 at localhost,
+    // hidden (shown after ten taps, LoginControl.HiddenFunc).
     string ServerListXml()
     {
-        string baseUrl = "http://127.0.0.1:" + httpPort;
-        string clientVersion = new Server().clientVersion;
+        string clientVersion = server.MinClientVersion != null ? server.MinClientVersion : new Server().clientVersion;
         StringBuilder xml = new StringBuilder();
         xml.Append("<?xml version=\"1.0\" encoding=\"UTF-8\"?>\n<data>\n");
-        xml.Append("  <version><version_number>" + clientVersion + "</version_number><url></url></version>\n");
+        xml.Append("  <version><version_number>" + clientVersion + "</version_number><url>" + server.UpdateUrl + "</url></version>\n");
         xml.Append("  <announcement><announcement_item>本地替身服务器</announcement_item></announcement>\n");
+        AppendServer(xml, 1, "127.0.0.1", "本地服", 0, 1);
+        AppendServer(xml, 2, "localhost", "内部测试服", 1, 2);
+        xml.Append("</data>\n");
+        return xml.ToString();
+    }
+
+    void AppendServer(StringBuilder xml, int id, string ip, string name, int hidden, int order)
+    {
+        string baseUrl = "http://127.0.0.1:" + httpPort;
         xml.Append("  <server_item>");
-        xml.Append("<server_id>1</server_id>");
-        xml.Append("<server_ip>127.0.0.1</server_ip>");
-        xml.Append("<server_name>本地服</server_name>");
+        xml.Append("<server_id>" + id + "</server_id>");
+        xml.Append("<server_ip>" + ip + "</server_ip>");
+        xml.Append("<server_name>" + name + "</server_name>");
         xml.Append("<server_port>" + gamePort + "</server_port>");
         xml.Append("<version_url>" + baseUrl + VersionPath + "</version_url>");
         xml.Append("<prototype_url>" + baseUrl + PrototypePath + "</prototype_url>");
         xml.Append("<file_url>" + baseUrl + FilesPath + "</file_url>");
         xml.Append("<client_log_url>" + baseUrl + ClientLogPath + "</client_log_url>");
-        xml.Append("<hot>0</hot><recommend>1</recommend><hidden>0</hidden><disabled>0</disabled><order>1</order><new>1</new>");
-        xml.Append("</server_item>\n</data>\n");
-        return xml.ToString();
+        xml.Append("<hot>0</hot><recommend>1</recommend><hidden>" + hidden + "</hidden><disabled>0</disabled><order>" + order + "</order><new>1</new>");
+        xml.Append("</server_item>\n");
     }
 }

@@ -19,6 +19,8 @@ public class Session
     public RoleState Role;
     // the role record and the pushes after it were sent
     public bool Entered;
+    // in Role.SceneId since its 302: the other players there see it
+    public bool InScene;
     // id of the request being answered, for the log
     public int CurrentRequest;
 

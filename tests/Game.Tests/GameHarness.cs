@@ -32,6 +32,11 @@ public static class GameHarness
     {
         if (server != null)
         {
+            // the previous game logs out as an account switch does, which clears the game's own singletons
+            if (Server.Instance() != null && Person_RoleInfo.Instance().Id != 0)
+            {
+                PlateformConnect.ChangeAccount();
+            }
             server.Stop();
         }
         Frames.Reset();

@@ -1,10 +1,21 @@
+using System;
+using System.Collections.Generic;
+using System.Net.Sockets;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
 // A. Login, account and role; B. scene and movement: through the game's own screens, server and stand-ins.
 [Collection("Game")]
-public class LoginTests
+public class LoginTests : IDisposable
 {
+    // The start and confirm buttons take one tap in two seconds of game time, which runs on from
+    // test to test: the next test's user must not tap within them.
+    public void Dispose()
+    {
+        GameHarness.Wait(61);
+    }
+
     [Fact]
     public void NewUserCreatesARoleAndReachesTheMainCity()
     {
@@ -14,6 +25,9 @@ public class LoginTests
         Assert.Equal(1, role.sceneID);
         Assert.Equal("MainCity02", Application.loadedLevelName);
         Assert.Empty(CGlobal.changeSceneList);
+        // A1: the list's two servers; the hidden one stays out of the choice
+        Assert.Equal(2, LoginControl.ipNameList.Count);
+        Assert.Equal("本地服", LoginControl.selectedServer.name);
     }
 
     [Fact]
@@ -22,5 +36,490 @@ public class LoginTests
         GameHarness.EnterMainCity("甲");
         GameHarness.EnterMainCity("乙");
         Assert.Equal("乙", Person_RoleInfo.Instance().name);
+    }
+
+    // A6, A9: the screen refuses a name with a space or over six characters, the server one another
+    // account holds; back goes to the server choice.
+    [Fact]
+    public void TheCreationScreenRefusesBadAndTakenNames()
+    {
+        GameHarness.StartGame();
+        GameHarness.server.AddRole("8:1", 1, "张三");
+        TapStart();
+        CreateRoleUI ui = RoleScreen();
+        Assert.True(ui.rightCreateObj.activeSelf);
+        Assert.Equal("角色名不能包含空格或者换行符", Confirm(ui, "李 逍遥"));
+        Assert.Equal("角色名不能超过6个字符", Confirm(ui, "欧阳李逍遥大侠"));
+        Assert.Equal("角色名已经存在", Confirm(ui, "张三"));
+
+        Click(ui.rightCreateObj.transform.Find("BackBtn").gameObject);
+        GameHarness.Wait(30);
+        Assert.True(ui == null);
+        Assert.True(GameObject.Find("LoginControl/ChooseServerUI").activeSelf);
+    }
+
+    // A13, A5: the SDK's logout reloads the sign-in; signing in again enters the one role at once.
+    [Fact]
+    public void AfterLogoutTheRoleLogsInAgain()
+    {
+        GameHarness.EnterMainCity("甲");
+        long id = Person_RoleInfo.Instance().Id;
+        Logout();
+        Assert.Equal("Login", Application.loadedLevelName);
+        Assert.Null(LoginControl.ipNameList);
+        TapStart();
+        Assert.True(GameHarness.RunUntil(InCity, 1500));
+        Assert.Equal(id, Person_RoleInfo.Instance().Id);
+        Assert.Equal("甲", Person_RoleInfo.Instance().name);
+    }
+
+    // A5, A7: two roles are offered; the one tapped enters the city.
+    [Fact]
+    public void WithTwoRolesTheChosenOneEntersTheCity()
+    {
+        GameHarness.EnterMainCity("甲");
+        long second = GameHarness.server.AddRole(GameHarness.server.AccountOf(Person_RoleInfo.Instance().Id), 2, "乙");
+        Logout();
+        TapStart();
+        CreateRoleUI ui = RoleScreen();
+        Assert.True(ui.rightSelectObj.activeSelf);
+        Assert.Equal(2, ui.itemGrid.transform.childCount);
+        Assert.Equal("乙", ui.itemGrid.transform.Find("1/Name").GetComponent<UILabel>().text);
+
+        Click(ui.itemGrid.transform.Find("1").gameObject);
+        Click(ui.rightSelectObj.transform.Find("EnsureBtn").gameObject);
+        Assert.True(GameHarness.RunUntil(InCity, 1500));
+        Assert.Equal(second, Person_RoleInfo.Instance().Id);
+        Assert.Equal(2, Person_RoleInfo.Instance().camp);
+    }
+
+    // A8: a role goes only once "删除" is typed; without roles the screen returns to the server choice.
+    [Fact]
+    public void DeletingRolesNeedsTheWordAndEndsAtTheServerChoice()
+    {
+        GameHarness.EnterMainCity("甲");
+        long first = Person_RoleInfo.Instance().Id;
+        string account = GameHarness.server.AccountOf(first);
+        long second = GameHarness.server.AddRole(account, 3, "乙");
+        Logout();
+        TapStart();
+        CreateRoleUI ui = RoleScreen();
+
+        Click(ui.itemGrid.transform.Find("0/DeleteBtn").gameObject);
+        Assert.True(ui.deleteDialog.activeSelf);
+        ui.doDeleteInput.label.text = "删";
+        Click(ui.deleteDialog.transform.Find("OkBtn").gameObject);
+        GameHarness.Wait(30);
+        Assert.Equal("输入“删除”", ui.doDeleteInput.label.text);
+        Assert.Equal(account, GameHarness.server.AccountOf(first));
+
+        ui.doDeleteInput.label.text = "删除";
+        Click(ui.deleteDialog.transform.Find("OkBtn").gameObject);
+        Assert.True(GameHarness.RunUntil(delegate { return GameHarness.server.AccountOf(first) == null && !ui.deleteDialog.activeSelf; }, 300));
+        GameHarness.Wait(2);
+        Assert.Equal(1, ui.itemGrid.transform.childCount);
+        Assert.Equal("乙", ui.itemGrid.transform.Find("0/Name").GetComponent<UILabel>().text);
+
+        Click(ui.itemGrid.transform.Find("0/DeleteBtn").gameObject);
+        ui.doDeleteInput.label.text = "删除";
+        Click(ui.deleteDialog.transform.Find("OkBtn").gameObject);
+        Assert.True(GameHarness.RunUntil(delegate { return ui == null; }, 300));
+        Assert.Null(GameHarness.server.AccountOf(second));
+        GameHarness.Wait(30);
+        Assert.True(GameObject.Find("LoginControl/ChooseServerUI").activeSelf);
+    }
+
+    // A4: the queue window counts down with each renewed login (every 10 s) until the role list
+    // comes; cancelling closes the connection and goes back to the server choice.
+    [Fact]
+    public void TheLoginQueueCountsDownOrIsCancelled()
+    {
+        GameHarness.StartGame();
+        GameHarness.server.LoginQueue = 2;
+        TapStart();
+        Assert.True(GameHarness.RunUntil(delegate { return Person_Message.queueObj != null; }, 300));
+        ErrorTip tip = Person_Message.queueObj.GetComponent<ErrorTip>();
+        Assert.Equal("排队人数:2", tip.des.text);
+        Assert.True(GameHarness.RunUntil(delegate { return tip.des.text == "排队人数:1"; }, 400));
+        CreateRoleUI ui = RoleScreen();
+        Assert.True(Person_Message.queueObj == null);
+
+        GameHarness.StartGame();
+        GameHarness.server.LoginQueue = 5;
+        TapStart();
+        Assert.True(GameHarness.RunUntil(delegate { return Person_Message.queueObj != null; }, 300));
+        Assert.Equal("取消", Person_Message.queueObj.GetComponentInChildren<UIButtonMessage>().GetComponentInChildren<UILabel>().text);
+        Click(Person_Message.queueObj.GetComponentInChildren<UIButtonMessage>().gameObject);
+        GameHarness.Wait(400);
+        Assert.True(Person_Message.queueObj == null);
+        Assert.Null(UnityEngine.Object.FindObjectOfType(typeof(CreateRoleUI)));
+        Assert.True(GameObject.Find("LoginControl/ChooseServerUI").activeSelf);
+        Assert.Equal(4, GameHarness.server.LoginQueue);
+    }
+
+    // A1, A12: a list naming a higher version offers the download; a forced update (push 3) too.
+    [Fact]
+    public void ATooOldClientIsSentToTheDownload()
+    {
+        GameHarness.StartGame();
+        LoginControl.ipNameList = null;
+        GameHarness.server.MinClientVersion = "1.0.1";
+        GameHarness.server.UpdateUrl = "http://127.0.0.1/game.apk";
+        Assert.True(GameHarness.RunUntil(delegate { return TipText() != null; }, 300));
+        Assert.Equal("游戏版本过低，请下载最新版本", TipText());
+        Assert.Equal("http://127.0.0.1/game.apk", Person_Message.Instance().downLoadAddress);
+
+        GameHarness.StartGame();
+        LoginControl.ipNameList = null;
+        GameHarness.server.UpdateUrl = "http://127.0.0.1/new.apk";
+        TapStart();
+        Assert.True(GameHarness.RunUntil(delegate { return TipText() != null; }, 600));
+        Assert.Equal("游戏版本过低，请下载最新版本", TipText());
+        Assert.Equal("http://127.0.0.1/new.apk", Person_Message.Instance().downLoadAddress);
+        Assert.Null(UnityEngine.Object.FindObjectOfType(typeof(CreateRoleUI)));
+    }
+
+    // A2: ten taps show the hidden server, which can then be chosen.
+    [Fact]
+    public void TenTapsShowTheHiddenServer()
+    {
+        GameHarness.StartGame();
+        LoginControl.ipNameList = null;
+        StartButton();
+        LoginControl login = LoginControl.ShareInstance();
+        Transform grid = login.canLoginGrid.transform;
+        Assert.True(GameHarness.RunUntil(delegate { return grid.childCount == 2; }, 30));
+        GameObject hidden = grid.GetChild(1).gameObject;
+        Assert.False(hidden.activeSelf);
+        for (int i = 0; i < 10; i++)
+        {
+            login.SendMessage("HiddenFunc");
+        }
+        Assert.True(hidden.activeSelf);
+        Click(hidden);
+        Assert.Equal("内部测试服", LoginControl.selectedServer.name);
+        Assert.Equal("当前服务器：内部测试服", login.chooseServerUIServerName.text);
+    }
+
+    // A11: the account signing in on another phone puts this one out (104).
+    [Fact]
+    public void SigningInElsewhereIsTold()
+    {
+        GameHarness.EnterMainCity("甲");
+        OtherPhone other = new OtherPhone();
+        other.SignIn(PlateformConnect.duokuUid);
+        Assert.True(GameHarness.RunUntil(delegate { return TipText() != null; }, 300));
+        Assert.Equal("该帐号在其他地方登录", TipText());
+        other.Close();
+    }
+
+    // A11: a frozen account's role is not let in.
+    [Fact]
+    public void AFrozenAccountIsTold()
+    {
+        GameHarness.EnterMainCity("甲");
+        GameHarness.server.FreezeAccount(GameHarness.server.AccountOf(Person_RoleInfo.Instance().Id));
+        Logout();
+        TapStart();
+        CommonDialog dialog = null;
+        Assert.True(GameHarness.RunUntil(delegate { dialog = (CommonDialog)UnityEngine.Object.FindObjectOfType(typeof(CommonDialog)); return dialog != null; }, 600));
+        Assert.Equal("您的帐号已被冻结，请及时联系GM。", dialog.message.text);
+        GameHarness.Wait(60);
+        Assert.Equal("Login", Application.loadedLevelName);
+    }
+
+    // A14: the old register button asks for the role record again (103).
+    [Fact]
+    public void TheRegisterButtonReloadsTheRoleRecord()
+    {
+        GameHarness.EnterMainCity("甲");
+        Person_RoleInfo.Instance().gold = 0;
+        new GameObject("Register").AddComponent<Register>().SendMessage("OnClick");
+        Assert.True(GameHarness.RunUntil(delegate { return Person_RoleInfo.Instance().gold == 1000; }, 300));
+    }
+
+    // A11: a request the server cannot read is answered with error 1, which drops what waits on replies.
+    [Fact]
+    public void AServerErrorClearsThePendingSceneChange()
+    {
+        GameHarness.EnterMainCity("甲");
+        CGlobal.changeSceneList.Add(100001);
+        Server.Instance().SendMessages(new MsgContent(124, 0, new byte[0]));
+        Assert.True(GameHarness.RunUntil(delegate { return CGlobal.changeSceneList.Count == 0; }, 300));
+    }
+
+    // A17: the settings menu of the game-building login screen turns sound off; help and more reach the SDK.
+    [Fact]
+    public void TheLoginSettingsMenuTurnsSoundOff()
+    {
+        GameHarness.StartGame();
+        GameObject root = new GameObject("Login");
+        GameObject menu = new GameObject("Menu");
+        menu.transform.parent = root.transform;
+        AudioListener listener = root.AddComponent<AudioListener>();
+        LoginControlForGameBuilding settings = menu.AddComponent<LoginControlForGameBuilding>();
+        settings.settingPanel = new GameObject("SettingPanel");
+        settings.settingPanel.SetActive(false);
+        settings.checkOn = new GameObject("On").AddComponent<UICheckbox>();
+        settings.checkOff = new GameObject("Off").AddComponent<UICheckbox>();
+        SystemSetting_EntityMgr.Instance().SetPlayAudio(true);
+
+        settings.SendMessage("doSetting");
+        Assert.True(settings.settingPanel.activeSelf);
+        Assert.True(settings.checkOn.isChecked);
+        settings.SendMessage("onCheckedClick", settings.checkOff.gameObject);
+        Assert.False(SystemSetting_EntityMgr.Instance().GetPlayAudio());
+        Assert.False(listener.enabled);
+        settings.SendMessage("doHelp");
+        settings.SendMessage("doMore");
+        settings.SendMessage("doAbout");
+        SystemSetting_EntityMgr.Instance().SetPlayAudio(true);
+    }
+
+    // B1, B6: 302 loads the dungeon the teleport table names and back; the world map refuses the
+    // scene the role is in and teleports to another after the dialog's OK.
+    [Fact]
+    public void SceneChangeAndTheWorldMapTeleport()
+    {
+        GameHarness.EnterMainCity("甲");
+        Sence_RequestServer.Instance().SenceChange(100001);
+        Assert.Contains(100001, CGlobal.changeSceneList);
+        Assert.True(GameHarness.RunUntil(delegate { return Application.loadedLevelName == "Fuben01" && GameObject.FindWithTag("Player") != null; }, 600));
+        Assert.Empty(CGlobal.changeSceneList);
+        Assert.Equal(100001, Person_RoleInfo.Instance().sceneID);
+        Assert.Equal(1, Person_RoleInfo.Instance().lastSceneID);
+
+        WorldMap map = new GameObject("WorldMap").AddComponent<WorldMap>();
+        map.names = new string[] { "清河镇", "竹林小径" };
+        map.ids = new int[] { 1, 100001 };
+        map.SendMessage("GoMap1");
+        Click(Dialog("您确定要传送到竹林小径吗?").yesButton.gameObject);
+        GameHarness.Wait(2);
+        Assert.Equal("您已处于目标场景", ((PromptMessage)UnityEngine.Object.FindObjectOfType(typeof(PromptMessage))).messageLabel.text);
+        Assert.Empty(CGlobal.changeSceneList);
+
+        map.SendMessage("GoMap0");
+        Click(Dialog("您确定要传送到清河镇吗?").yesButton.gameObject);
+        Assert.True(GameHarness.RunUntil(InCity, 600));
+        Assert.Equal(1, Person_RoleInfo.Instance().sceneID);
+        Assert.Empty(CGlobal.changeSceneList);
+    }
+
+    // B3, B2: a player already in the city is there on arrival (302) and walks (306); our walk
+    // reaches them (305 -> 306), not during a scene change; they leave (304) and come back (303).
+    [Fact]
+    public void OtherPlayersInTheSceneWalkLeaveAndEnter()
+    {
+        GameHarness.StartGame();
+        OtherPhone other = new OtherPhone();
+        long otherId = other.Enter(42, "路人", 1);
+        User user = new User("甲");
+        Assert.True(GameHarness.RunUntil(delegate { user.Frame(); return InCity(); }, 3000));
+        Player seen = Pve_Mgr.Instance().GetPlayerById(otherId);
+        Assert.Equal("OtherPlayer", seen.gameObject.tag);
+        Assert.Equal("路人", seen.Name);
+
+        // B5: tapping them opens the menu on them (once the main screen is up)
+        Assert.True(GameHarness.RunUntil(delegate { return CreateSecondaryUI.Instance() != null; }, 300));
+        seen.SendMessage("OnClick");
+        Player_ClientRoleInit menu = CreateSecondaryUI.Instance().GetComponent<Player_ClientOtherRole>().clientRole.GetComponent<Player_ClientRoleInit>();
+        Assert.True(menu.gameObject.activeSelf);
+        Assert.Equal("4", menu.sprite.spriteName);
+        Assert.Equal(new string[] { "邀请组队", "私聊", "进入家园", "加为好友", "加入黑名单" }, menu.propList.items.ToArray());
+        menu.SendMessage("Cancel");
+
+        other.Send(305, new PacketWriter().Float(12f).Float(14f).Int(1));
+        Assert.True(GameHarness.RunUntil(delegate { return Vector2.Distance(new Vector2(seen.transform.position.x, seen.transform.position.z), new Vector2(12f, 14f)) < 0.5f; }, 300));
+
+        Player me = GameObject.FindWithTag("Player").GetComponent<Player>();
+        CGlobal.changeSceneList.Add(1);
+        me.ClickFloor(new Vector3(5f, me.transform.position.y, 6f));
+        CGlobal.changeSceneList.Clear();
+        me.ClickFloor(new Vector3(8f, me.transform.position.y, 9f));
+        PacketReader walk = other.Next(306);
+        Assert.Equal(Person_RoleInfo.Instance().Id, walk.ReadLong());
+        Assert.Equal(8f, walk.ReadFloat());
+        Assert.Equal(9f, walk.ReadFloat());
+        Assert.Null(other.Next(306));
+
+        other.Close();
+        Assert.True(GameHarness.RunUntil(delegate { return Pve_Mgr.Instance().GetPlayerById(otherId) == null; }, 300));
+        GameObject floor = new GameObject("Floor");
+        floor.tag = "Floor";
+        floor.AddComponent<Click_Floor>();
+        OtherPhone again = new OtherPhone();
+        again.SignIn(42);
+        again.Send(101, new PacketWriter().Long(otherId));
+        again.Send(302, new PacketWriter().Int(1));
+        Assert.True(GameHarness.RunUntil(delegate { return Pve_Mgr.Instance().GetPlayerById(otherId) != null; }, 300));
+        again.Close();
+    }
+
+    // ---- helpers ----
+
+    static bool InCity()
+    {
+        return Application.loadedLevelName == CGlobal.SCENE_NAME && GameObject.FindWithTag("Player") != null;
+    }
+
+    static void Click(GameObject go)
+    {
+        go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+    }
+
+    static GameObject StartButton()
+    {
+        GameObject start = null;
+        Assert.True(GameHarness.RunUntil(delegate
+        {
+            start = GameObject.Find("LoginControl/ChooseServerUI/StartBtn");
+            return start != null && start.activeInHierarchy && start.collider.enabled;
+        }, 600));
+        return start;
+    }
+
+    // The start button of the server choice (signs in with the Duoku stand-in).
+    static void TapStart()
+    {
+        GameHarness.Wait(61);
+        Click(StartButton());
+    }
+
+    // The role screen once it has set itself up (creation or choice).
+    static CreateRoleUI RoleScreen()
+    {
+        CreateRoleUI ui = null;
+        Assert.True(GameHarness.RunUntil(delegate
+        {
+            ui = (CreateRoleUI)UnityEngine.Object.FindObjectOfType(typeof(CreateRoleUI));
+            return ui != null && ui.rightCreateObj.activeSelf != ui.rightSelectObj.activeSelf;
+        }, 1500));
+        return ui;
+    }
+
+    // Types a name and confirms (the button takes one tap in two seconds); the message shown.
+    static string Confirm(CreateRoleUI ui, string name)
+    {
+        GameHarness.Wait(61);
+        ui.rightCreateObj.transform.Find("NameInput").GetComponent<UIInput>().text = name;
+        Click(ui.rightCreateObj.transform.Find("EnsureBtn").gameObject);
+        GameHarness.RunUntil(delegate { return TipText() != null; }, 300);
+        string text = TipText();
+        foreach (UnityEngine.Object tip in UnityEngine.Object.FindObjectsOfType(typeof(ErrorTip)))
+        {
+            UnityEngine.Object.DestroyImmediate(((ErrorTip)tip).gameObject);
+        }
+        return text;
+    }
+
+    static CommonDialog Dialog(string text)
+    {
+        CommonDialog dialog = null;
+        Assert.True(GameHarness.RunUntil(delegate { dialog = (CommonDialog)UnityEngine.Object.FindObjectOfType(typeof(CommonDialog)); return dialog != null; }, 30));
+        Assert.Equal(text, dialog.message.text);
+        return dialog;
+    }
+
+    static string TipText()
+    {
+        ErrorTip tip = (ErrorTip)UnityEngine.Object.FindObjectOfType(typeof(ErrorTip));
+        return tip != null ? tip.des.text : null;
+    }
+
+    // The Duoku SDK tells the game its user logged out: back to the sign-in, everything cleared.
+    static void Logout()
+    {
+        GameObject.Find("Server").SendMessage("OnDuokuCallback", "logout");
+        Assert.True(GameHarness.RunUntil(delegate { return GameObject.Find("LoginControl/ChooseServerUI") != null; }, 300));
+    }
+}
+
+// Another player's phone: its own connection to the stand-in, in the game's frames.
+public class OtherPhone
+{
+    TcpClient client;
+    List<MsgContent> received = new List<MsgContent>();
+
+    public OtherPhone()
+    {
+        client = new TcpClient("127.0.0.1", GameServer.DefaultTcpPort);
+        Thread reader = new Thread(delegate()
+        {
+            try
+            {
+                Msg msg;
+                while ((msg = Server.ReadMsg(client.GetStream())) != null)
+                {
+                    lock (received)
+                    {
+                        received.AddRange(msg.msg_content);
+                    }
+                }
+            }
+            catch (Exception)
+            {
+            }
+        });
+        reader.IsBackground = true;
+        reader.Start();
+    }
+
+    public void Send(int id, PacketWriter data)
+    {
+        byte[] bytes = data.ToArray();
+        Msg msg = new Msg();
+        msg.Msg_ServerVersion = string.Empty;
+        msg.msg_content.Add(new MsgContent(id, bytes.Length, bytes));
+        msg.Msg_Count = 1;
+        Server.WriteMsg(client.GetStream(), msg);
+    }
+
+    // The next message of this id (taken from those received), or null after two seconds.
+    public PacketReader Next(int id)
+    {
+        for (int i = 0; i < 200; i++)
+        {
+            lock (received)
+            {
+                for (int j = 0; j < received.Count; j++)
+                {
+                    if (received[j].Msg_Id == id)
+                    {
+                        PacketReader reader = new PacketReader(received[j].Msg_Content);
+                        received.RemoveAt(j);
+                        return reader;
+                    }
+                }
+            }
+            Thread.Sleep(10);
+        }
+        return null;
+    }
+
+    // Duoku sign-in (113) of the user uid.
+    public void SignIn(long uid)
+    {
+        Send(113, new PacketWriter().Byte(8).Long(uid).String("other"));
+        Assert.Equal(0, Next(113).ReadByte());
+    }
+
+    // Signs in as a new user, creates a role and enters the scene; its role id.
+    public long Enter(long uid, string name, int sceneId)
+    {
+        SignIn(uid);
+        Send(102, new PacketWriter().Byte(4).String(name));
+        PacketReader created = Next(102);
+        Assert.Equal(0, created.ReadByte());
+        long id = created.ReadLong();
+        Send(101, new PacketWriter().Long(id));
+        Assert.Equal(0, Next(101).ReadByte());
+        Send(302, new PacketWriter().Int(sceneId));
+        Assert.Equal(0, Next(302).ReadByte());
+        return id;
+    }
+
+    public void Close()
+    {
+        client.Close();
     }
 }

@@ -1,0 +1,200 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+// C. Bag and items: the game's senders (Bag_RequestServer) and UI handlers, the server stand-in, and
+// Bag_ReceiveMessage filling Item_Mgr, Bag_Mgr and Person_RoleInfo.
+[Collection("Game")]
+public class BagTests
+{
+    // a roll the test chooses (the server's BagDice)
+    public class Dice : System.Random
+    {
+        int value;
+        public Dice(int value) { this.value = value; }
+        public override int Next(int maxValue) { return Math.Min(value, maxValue - 1); }
+    }
+
+    public static long Enter(string name)
+    {
+        GameHarness.EnterMainCity(name);
+        return Person_RoleInfo.Instance().Id;
+    }
+
+    // the server gives an item (707 gain) and the client holds it; its bag slot
+    public static int Give(int itemId, int count)
+    {
+        int before = Item_Mgr.Instance().getItemCountByID(itemId);
+        GameHarness.server.BagGive(Person_RoleInfo.Instance().Id, itemId, count);
+        Assert.True(GameHarness.RunUntil(delegate { return Item_Mgr.Instance().getItemCountByID(itemId) == before + count; }, 300));
+        return Item_Mgr.Instance().GetItemByID(itemId).Slot;
+    }
+
+    public static RoleState Role()
+    {
+        return GameHarness.server.BagRole(Person_RoleInfo.Instance().Id);
+    }
+
+    public static void Until(Func<bool> condition)
+    {
+        Assert.True(GameHarness.RunUntil(condition, 300));
+    }
+
+    static Item At(int slot)
+    {
+        return Item_Mgr.Instance().GetItem(slot) as Item;
+    }
+
+    // a bag cell as the bag screen holds it (it registers with Bag_Mgr)
+    static Bag_Grid Grid(int slot)
+    {
+        GameObject go = new GameObject("Grid" + slot);
+        Bag_Grid grid = go.AddComponent<Bag_Grid>();
+        grid.slot = slot;
+        grid.icon = go.AddComponent<UISprite>();
+        grid.label = new GameObject("Label").AddComponent<UILabel>();
+        grid.label.transform.parent = go.transform;
+        grid.sale = new GameObject("Sale");
+        return grid;
+    }
+
+    [Fact]
+    public void TheBagListArrivesAfterTheRoleRecord()
+    {
+        Enter("背包");
+        Assert.Equal(12, Bag_Mgr.Instance().GridCount);
+        Assert.Equal(12, Bag_Ui.largeNumber);
+        Assert.Equal(101, At(1).Id);
+        Assert.Equal(5, At(1).count);
+    }
+
+    [Fact]
+    public void GainsArriveAsItemChangesWithASystemNotice()
+    {
+        Enter("得宝");
+        int slot = Give(3101, 1);
+        Item_Equip armor = At(slot) as Item_Equip;
+        Assert.Equal("精铁护甲", armor.Name);
+        Assert.Equal(-3, armor.EquipSlot);
+        Assert.Single(armor.ach_attris);
+        Chat_Message[] notices = Chat_MessageRecord.getInstance().getChatSystemRecord();
+        Assert.True(Array.Exists(notices, delegate(Chat_Message m) { return m != null && m.content.Contains("<精铁护甲>"); }));
+    }
+
+    [Fact]
+    public void AMovedItemKeepsItsNewSlotThroughATidy()
+    {
+        Enter("挪位");
+        Give(3011, 2);
+        Bag_RequestServer.Move(1, 7);
+        Until(delegate { return Role().ItemAt(7) != null; });
+        Assert.Equal(101, Role().ItemAt(7).ItemId);
+        Assert.False(Bag_Ui.isDrag);
+
+        Bag_RequestServer.TidyBag();
+        Until(delegate { return At(7) == null; });
+        Assert.Equal(101, At(1).Id);
+        Assert.Equal(3011, At(2).Id);
+    }
+
+    [Fact]
+    public void ExpandingTheBagSpendsDiamondsFromTheTable()
+    {
+        Enter("扩包");
+        int diamond = Person_RoleInfo.Instance().diamond;
+        Bag_RequestServer.LargeBag();
+        Until(delegate { return Bag_Ui.largeNumber == 16; });
+        Assert.Equal(diamond - 20, Person_RoleInfo.Instance().diamond);
+
+        // the server refuses when the diamonds are short (bagExpend 16 -> 20 costs 40)
+        Role().Diamond = 10;
+        Person_RoleInfo.Instance().diamond = 10;
+        Bag_RequestServer.LargeBag();
+        GameHarness.Wait(50);
+        Assert.Equal(16, Bag_Ui.largeNumber);
+        Assert.Equal(10, Person_RoleInfo.Instance().diamond);
+    }
+
+    [Fact]
+    public void SellingTakesTheCountAndPaysGold()
+    {
+        Enter("卖药");
+        int gold = Person_RoleInfo.Instance().gold;
+        Bag_RequestServer.Sale(1, 2);
+        // a second sale while the first is pending is refused by the client (record -700)
+        Bag_RequestServer.Sale(1, 1);
+        Until(delegate { return !Home_PlayerDataManage.getInstance().idContains(-700L); });
+        Assert.Equal(3, At(1).count);
+        Assert.Equal(gold + 20, Person_RoleInfo.Instance().gold);
+        Assert.Equal(3, Role().ItemAt(1).Count);
+    }
+
+    [Fact]
+    public void UsingAGiftBoxGivesItsItemsAndGold()
+    {
+        Enter("开箱");
+        int slot = Give(3001, 1);
+        int gold = Person_RoleInfo.Instance().gold;
+        Bag_RequestServer.Use((short)slot);
+        Until(delegate { return !CGlobal.isHaveSameMsgId(709); });
+        Assert.Null(At(slot));
+        Assert.Equal(7, Item_Mgr.Instance().getItemCountByID(101));
+        Assert.Equal(gold + 200, Person_RoleInfo.Instance().gold);
+
+        // equipment cannot be used: nothing changes, the pending 709 is cleared
+        int armor = Give(3101, 1);
+        Bag_RequestServer.Use((short)armor);
+        Until(delegate { return !CGlobal.isHaveSameMsgId(709); });
+        Assert.NotNull(At(armor));
+    }
+
+    [Fact]
+    public void ABuffItemAddsItsBuffAndUsingItAgainRenewsIt()
+    {
+        Enter("修炼");
+        Give(3002, 2);
+        Bag_RequestServer.Use((short)Item_Mgr.Instance().GetItemByID(3002).Slot);
+        Until(delegate { return Person_RoleInfo.Instance().getAllBuff().ContainsKey(3002); });
+        long firstEnd = Person_RoleInfo.Instance().getAllBuff()[3002];
+        GameHarness.Wait(20);
+        // 720 removes the old one before 719 adds the new one (a second add would throw)
+        Bag_RequestServer.Use((short)Item_Mgr.Instance().GetItemByID(3002).Slot);
+        Until(delegate { return Item_Mgr.Instance().getItemCountByID(3002) == 0 && !CGlobal.isHaveSameMsgId(709); });
+        Assert.True(Person_RoleInfo.Instance().getAllBuff()[3002] >= firstEnd);
+        Assert.True(Role().Buffs.ContainsKey(3002));
+    }
+
+    [Fact]
+    public void PuttingOnAndTakingOffEquipmentMovesItBetweenBagAndBody()
+    {
+        Enter("穿戴");
+        int slot = Give(3101, 1);
+        Grid(slot).SetSelect(true);
+        Grid(-3);
+        Bag_RequestServer.PutOnEquipment((short)slot);
+        Until(delegate { return !Home_PlayerDataManage.getInstance().idContains(-700L); });
+        Assert.Equal(3101, Item_Mgr.Instance().GetItem(-3).Id);
+        Assert.Equal(3101, Role().ItemAt(-3).ItemId);
+
+        Bag_RequestServer.TakeOffEquipment(-3, (short)slot);
+        Until(delegate { return !Home_PlayerDataManage.getInstance().idContains(-700L); });
+        Assert.Null(Item_Mgr.Instance().GetItem(-3));
+        Assert.Equal(3101, At(slot).Id);
+        Assert.Equal(3101, Role().ItemAt(slot).ItemId);
+    }
+
+    [Fact]
+    public void OtherCampsWeaponsAreRefusedAndGainsBeyondAFullBagWaitInTheTemporaryBag()
+    {
+        Enter("规矩");
+        RoleState role = Role();
+        int sword = Give(2002, 1);
+        Bag_RequestServer.PutOnEquipment((short)sword);
+        Until(delegate { return !Home_PlayerDataManage.getInstance().idContains(-700L); });
+        Assert.Null(role.ItemAt(-5));
+
+        GameHarness.server.BagGive(role.Id, 3101, 11);
+        Until(delegate { return Item_Mgr.Instance().getBagState() == 1; });
+        Assert.Equal(3101, role.ItemAt(13).ItemId);
+    }
+}

@@ -1,0 +1,97 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+// L. Battle: a monster of the first dungeon closes in on the player, PVE_State sends 401, the stand-in
+// answers a whole battle script, and Battle_Ctr plays it on the frame loop to its end and award.
+[Collection("Game")]
+public class BattleTests
+{
+    public const int Dungeon = 100001;
+
+    // A new role in the first dungeon, its three monsters made.
+    public static void EnterDungeon(string name)
+    {
+        GameHarness.EnterMainCity(name);
+        Sence_RequestServer.Instance().SenceChange(Dungeon);
+        Assert.True(GameHarness.RunUntil(delegate
+        {
+            return Application.loadedLevelName == "Fuben01" && GameObject.FindWithTag("Player") != null
+                && Pve_Mgr.Instance().GetAllMonsters().Count == 3;
+        }, 600));
+    }
+
+    // The player stands next to a monster: it closes in and starts the fight.
+    public static void Touch(Transform monster)
+    {
+        GameObject.FindWithTag("Player").transform.position = monster.position + new Vector3(1f, 0f, 0f);
+    }
+
+    // the reward lines of the award panel (UI 12), empty until it shows
+    public static string AwardText()
+    {
+        GameObject panel = MyUI_SceneMgr.Instance().GetSceneObj(12);
+        return panel != null ? panel.GetComponent<Battle_AwardPanel>().describe_battleText.text : string.Empty;
+    }
+
+    [Fact]
+    public void TouchingAMonsterPlaysTheFightToItsAward()
+    {
+        EnterDungeon("侠客");
+        Person_RoleInfo role = Person_RoleInfo.Instance();
+        int exp = role.experience;
+        Transform monster = Pve_Mgr.Instance().GetMonsterByIndex(0);
+        Touch(monster);
+
+        Assert.True(GameHarness.RunUntil(delegate { return Battle_Scene.Instance() != null; }, 300));
+        Assert.True(MyUI_SceneMgr.Instance().HasOpened(44));
+        Assert.Equal(1, Battle_Ctr.Instance().Group_self.Count);
+        Assert.Equal("山贼", Battle_Ctr.Instance().GetFirstEnemey().m_name);
+
+        Assert.True(GameHarness.RunUntil(delegate { return AwardText() != string.Empty; }, 3000));
+        Assert.Null(Battle_Scene.Instance());
+        Assert.True(Battle_Ctr.Instance().GetIsWin());
+        BattleGains gains = Battle_Ctr.Instance().GetBattleGains();
+        Assert.Equal(30, gains.experience);
+        Assert.Equal("元宝： 20\n经验： 30\n", AwardText());
+        Assert.Equal(2, Pve_Mgr.Instance().GetAllMonsters().Count);
+        Assert.True(GameHarness.RunUntil(delegate { return role.experience == exp + 30; }, 100));
+    }
+
+    [Fact]
+    public void TheFormationsMercenaryFightsBesideTheRole()
+    {
+        GameHarness.EnterMainCity("镖师");
+        Person_RoleInfo role = Person_RoleInfo.Instance();
+        Team_SendMessage.ChangeMatrix(2);
+        Assert.True(GameHarness.RunUntil(delegate { return Team_Mgr.Instance().GetMatrixIndex() == 2; }, 100));
+        Assert.Equal(5, Team_Mgr.Instance().GetMatrixPosition());
+
+        // a free recruit goes to cell 1, then to cell 3; one mercenary may fight, a second costs 10
+        // diamonds (1209)
+        new Home_SendMessageHandler().addSoldier(1, 1);
+        Assert.True(GameHarness.RunUntil(delegate { return Home_PlayerDataManage.getInstance().getAllSoldierInfos().Count == 1; }, 100));
+        long soldier = Home_PlayerDataManage.getInstance().getAllSoldierInfos()[0].id;
+        Team_SendMessage.soldierEquipUp(soldier, 1);
+        Team_SendMessage.soldierEquipDown(1);
+        Team_SendMessage.soldierEquipUp(soldier, 3);
+        // the role's own cell is not a mercenary's
+        Team_SendMessage.soldierEquipUp(soldier, 5);
+        int diamonds = role.diamond;
+        new Home_SendMessageHandler().upSoldierCounts();
+        Assert.True(GameHarness.RunUntil(delegate { return role.haveSoldierCounts == 2; }, 100));
+        Assert.True(GameHarness.RunUntil(delegate { return role.diamond == diamonds - 10; }, 100));
+
+        Sence_RequestServer.Instance().SenceChange(Dungeon);
+        Assert.True(GameHarness.RunUntil(delegate { return Pve_Mgr.Instance() != null && Pve_Mgr.Instance().GetAllMonsters().Count == 3 && GameObject.FindWithTag("Player") != null; }, 600));
+        Touch(Pve_Mgr.Instance().GetMonsterByIndex(1));
+        Assert.True(GameHarness.RunUntil(delegate { return Battle_Scene.Instance() != null; }, 300));
+        List<PlayerInfo> self = Battle_Ctr.Instance().Group_self;
+        Assert.Equal(2, self.Count);
+        Assert.Equal(3, self[0].m_index);
+        Assert.Equal(soldier, self[0].m_id);
+        Assert.Equal(5, self[1].m_index);
+        Assert.Equal(role.Id, self[1].m_id);
+        Assert.True(GameHarness.RunUntil(delegate { return AwardText() != string.Empty; }, 3000));
+    }
+}

@@ -1,0 +1,106 @@
+using UnityEngine;
+using Xunit;
+
+// I. Prison and slaves: players to capture, capturing, the slave's work, release, ransom, the notices.
+[Collection("Game")]
+public class PrisonTests
+{
+    static Home_PlayerDataManage Home()
+    {
+        return Home_PlayerDataManage.getInstance();
+    }
+
+    // the own role and another player, and the first prison holding that player
+    static Home_Building Captured(RoleState role, RoleState other)
+    {
+        Home_Building prison = Home().getPrisonBuilding(role.Id)[0];
+        new Home_SendMessageHandler().prisonSlave(other.Id, prison.playerBuildingId, other.Name);
+        Assert.True(SkillHome.Until(delegate { return prison.salveId == other.Id && prison.prisonState == 1; }));
+        return prison;
+    }
+
+    [Fact]
+    public void PlayersToCaptureAndEnemiesAreListed()
+    {
+        RoleState role = SkillHome.Enter("监牢甲");
+        RoleState other = GameHarness.server.AddOtherRole("路人甲", 2, 5);
+        GameHarness.server.AddOtherRole("高手", 3, 40);
+        new Home_SendMessageHandler().getPrisonPlayers(0);
+        Assert.True(SkillHome.Until(delegate { return Home().getAllCanSalves().Count == 1; }));
+        Assert.Equal("路人甲", Home().getAllCanSalves()[0].name);
+
+        Assert.Equal(0, GameHarness.server.Enslave(other, role, -1));
+        new Home_SendMessageHandler().getPrisonEnemys();
+        Assert.True(SkillHome.Until(delegate { return Home().getAllEnemys().Count == 1; }));
+    }
+
+    [Fact]
+    public void APlayerIsCapturedButNotTwiceNorFromFarAbove()
+    {
+        RoleState role = SkillHome.Enter("监牢乙");
+        RoleState other = GameHarness.server.AddOtherRole("路人乙", 1, 3);
+        RoleState strong = GameHarness.server.AddOtherRole("高手乙", 1, 30);
+        Home_Building prison = Captured(role, other);
+        Assert.Equal("路人乙", prison.salveName);
+
+        Home_Building second = Home().getPrisonBuilding(role.Id)[1];
+        new Home_SendMessageHandler().prisonSlave(strong.Id, second.playerBuildingId, strong.Name);
+        new Home_SendMessageHandler().prisonSlave(other.Id, second.playerBuildingId, other.Name);
+        GameHarness.Wait(30);
+        Assert.Equal(CGlobal.QJ_NONE, second.salveId);
+    }
+
+    [Fact]
+    public void ASlaveWorksIsSpedUpAndItsGainCollected()
+    {
+        RoleState role = SkillHome.Enter("监牢丙");
+        Home_Building prison = Captured(role, GameHarness.server.AddOtherRole("路人丙", 4, 1));
+        // the reply names no prison: it is the one chosen in the prison view
+        GameObject view = new GameObject("Prisons");
+        Home_PrisionCtr ctr = view.AddComponent<Home_PrisionCtr>();
+        typeof(Home_PrisionCtr).GetField("curSelectedPrision", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(ctr, prison);
+
+        new Home_SendMessageHandler().slaveProduce(prison.playerBuildingId, 2);
+        Assert.True(SkillHome.Until(delegate { return prison.prisonState == 2; }));
+        Assert.True(Home_BuildingUpQueue.getIntance().buildingTimeInDictionaryByPlayerBuildingId(-prison.playerBuildingId));
+
+        // not done yet: nothing to collect
+        new Home_SendMessageHandler().getSlaveGain(prison.playerBuildingId, 2);
+        GameHarness.Wait(20);
+        Assert.Equal(0, Person_RoleInfo.Instance().skillPoints);
+
+        new Home_SendMessageHandler().addSlaveProduceSpeed(prison.playerBuildingId);
+        Assert.True(SkillHome.Until(delegate { return prison.prisonState == 3; }));
+        new Home_SendMessageHandler().getSlaveGain(prison.playerBuildingId, 2);
+        Assert.True(SkillHome.Until(delegate { return prison.prisonState == 1 && Person_RoleInfo.Instance().skillPoints == 10; }));
+        Object.Destroy(view);
+    }
+
+    [Fact]
+    public void ASlaveIsReleased()
+    {
+        RoleState role = SkillHome.Enter("监牢丁");
+        RoleState other = GameHarness.server.AddOtherRole("路人丁", 2, 1);
+        Home_Building prison = Captured(role, other);
+        new Home_SendMessageHandler().releaseSlave(prison.playerBuildingId);
+        Assert.True(SkillHome.Until(delegate { return prison.prisonState == 0 && prison.salveName == string.Empty; }));
+        Assert.Equal(0, other.OwnerId);
+    }
+
+    [Fact]
+    public void AnEnslavedRoleIsToldAndBuysItselfFree()
+    {
+        RoleState role = SkillHome.Enter("监牢戊");
+        RoleState master = GameHarness.server.AddOtherRole("恶霸", 1, 5);
+        Assert.Equal(0, GameHarness.server.Enslave(master, role, -1));
+        Assert.True(SkillHome.Until(delegate { return Home().getSlaveOwner(role.Id) != null; }));
+        Assert.Equal("恶霸", Home().getSlaveOwner(role.Id).ownerName);
+
+        // a fight with a master of higher level is lost; 50 diamonds set the slave free
+        new Home_SendMessageHandler().slaveRansom(1);
+        GameHarness.Wait(20);
+        Assert.NotNull(Home().getSlaveOwner(role.Id));
+        new Home_SendMessageHandler().slaveRansom(2);
+        Assert.True(SkillHome.Until(delegate { return Home().getSlaveOwner(role.Id) == null && Person_RoleInfo.Instance().diamond == 50; }));
+    }
+}

@@ -1,0 +1,57 @@
+using UnityEngine;
+using Xunit;
+
+// QL3/QL4/QL6 beyond QlInterpreterTests: the item functions of each script part applied to a rune and to
+// equipment, and the interpreter's own test scene.
+[Collection("Game")]
+public class QlItemScriptTests
+{
+    [Fact]
+    public void RuneAndEquipmentRatesMultiplyTheirBonusInEveryPart()
+    {
+        Item_Fuwen rune = new Item_Fuwen();
+        FuntionList.cur_obj = rune;
+        GlobalFunc.ScripCompMid("{ testRune(1, 11001, { increaseMaxHpBonus(100); increaseHpBonusRate(1); increaseMaxMpBonus(50); increaseMpBonusRate(2); }); }", "rune");
+        Assert.Equal(200, rune.add_hp);
+        Assert.Equal(150, rune.add_mp);
+
+        Item_Fuwen front = new Item_Fuwen();
+        FuntionListFront.cur_obj = front;
+        GlobalFunc.ScripCompFirst("{ increaseMaxHpBonus(100); increaseHpBonusRate(1); }", "rune");
+        Assert.Equal(200, front.add_hp);
+
+        Item_Fuwen end = new Item_Fuwen();
+        FuntionListNext.cur_obj = end;
+        GlobalFunc.ScripCompEnd("{ increaseMaxHpBonus(100); increaseHpBonusRate(1); }", "rune");
+        Assert.Equal(200, end.add_hp);
+
+        Item_Equip sword = new Item_Equip();
+        FuntionList.cur_obj = sword;
+        GlobalFunc.ScripCompMid("{ testEquipment(-5, 2001, { increaseMaxHpBonus(100); increaseHpBonusRate(1); }); dropRuledItem(1, 2); }", "sword");
+        Assert.Equal(200, sword.add_hp);
+        Assert.Equal(100, sword.baseHp);
+    }
+
+    [Fact]
+    public void InterpreterTestSceneRunsItsScripts()
+    {
+        Frames.Reset();
+        System.IO.TextWriter console = System.Console.Out;
+        System.IO.StringWriter log = new System.IO.StringWriter();
+        System.Console.SetOut(log);
+        try
+        {
+            new GameObject("ScriptTest").AddComponent<ScriptTest>();
+            Frames.Step();
+        }
+        finally
+        {
+            System.Console.SetOut(console);
+        }
+        // all 11 scripts ran: CR, LF and CRLF alike, nested blocks and both branches
+        string text = log.ToString();
+        Assert.Equal(7, text.Split("print digit : 20").Length - 1);
+        Assert.Equal(6, text.Split("hello world").Length - 1);
+        Assert.Contains("print digit : 21", text);
+    }
+}
