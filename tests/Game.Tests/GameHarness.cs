@@ -40,6 +40,11 @@ public static class GameHarness
             server.Stop();
         }
         Frames.Reset();
+        // a player starts the next game more than the buttons' 2-second throttle later
+        for (int i = 0; i < 70; i++)
+        {
+            Frames.Step();
+        }
         System.Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + HttpPort);
         System.Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "game-tests-" + System.Environment.ProcessId));
         server = new GameServer();

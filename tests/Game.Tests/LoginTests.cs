@@ -7,15 +7,8 @@ using Xunit;
 
 // A. Login, account and role; B. scene and movement: through the game's own screens, server and stand-ins.
 [Collection("Game")]
-public class LoginTests : IDisposable
+public class LoginTests
 {
-    // The start and confirm buttons take one tap in two seconds of game time, which runs on from
-    // test to test: the next test's user must not tap within them.
-    public void Dispose()
-    {
-        GameHarness.Wait(61);
-    }
-
     [Fact]
     public void NewUserCreatesARoleAndReachesTheMainCity()
     {
