@@ -28,7 +28,7 @@ public class MyUI_SceneMgr : MonoBehaviour
         NOTICE_UI = 10,                     //浮动提示
         SIGN_UI = 59,                       //每日签到
         FIRST_RECHARGE = 94,                //首充界面
-        ACTIVITY_LOGIN_REWARD_UI = 154,     //登陆奖励 (Activity_Reward)
+        ACTIVITY_LOGIN_REWARD_UI = 77,      //登陆奖励 (Activity_Reward)
     }
 
     public enum WinInfo
