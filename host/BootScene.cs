@@ -37,6 +37,7 @@ public static class BootScene
 		battleObj.AddComponent<Battle_Server>().b_ctr = battle;
 		server.AddComponent<PVP_Server>();
 		server.AddComponent<TaskServer>();
+		Windows.AddTaskUI(server);
 		// Holds the quest path across the scene change it asks for.
 		server.AddComponent<TaskListen>();
 		server.AddComponent<Skill_AcceptMessage>();

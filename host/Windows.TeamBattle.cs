@@ -1,6 +1,7 @@
 // The fight's assets the game loads itself: the battle scene Battle_Ctr builds (Host/BattleScene), the
 // monster of the first dungeon (Monster/monster_201), UI 44 the fight screen with the blood bars, UI 12
-// the award panel, and the gate left where the last monster fell (DynamicPrefab/mainCityGate).
+// the award panel, the gate left where the last monster fell (DynamicPrefab/mainCityGate), and UI 53/54
+// the camera guides of the first fight (raise/lower, zoom).
 using UnityEngine;
 
 public static partial class Windows
@@ -12,6 +13,41 @@ public static partial class Windows
 		Frames.RegisterPrefab("A_NewUIPerfabs/Battle_UIScene", BattleUI);
 		Frames.RegisterPrefab("A_NewUIPerfabs/Battle_AwardPanel", AwardPanel);
 		Frames.RegisterPrefab("DynamicPrefab/mainCityGate", Gate);
+		Frames.RegisterPrefab("A_NewUIPerfabs/BattleHighGuide", HighGuide);
+		Frames.RegisterPrefab("A_NewUIPerfabs/BattleScaleGuide", ScaleGuide);
+	}
+
+	// UI 53: the swipe hint (down and up arrows, the hand) and the guide kid's place.
+	static GameObject HighGuide()
+	{
+		GameObject root = Build.Root("BattleHighGuide");
+		root.AddComponent<MyUI_Id>().Id = 53;
+		BattleHighGuide guide = root.AddComponent<BattleHighGuide>();
+		guide.down = Build.Add<UISprite>(root, "Down").gameObject;
+		guide.up = Build.Add<UISprite>(root, "Up").gameObject;
+		guide.hand = Build.Add<UISprite>(root, "Hand").gameObject;
+		guide.kidGuideParent = Build.Child(root, "Kid").transform;
+		guide.helpInfor = "上下滑动可以调整战斗视角";
+		return root;
+	}
+
+	// UI 54: the pinch hint, two pairs of arrows on each side, and the guide kid's place.
+	static GameObject ScaleGuide()
+	{
+		GameObject root = Build.Root("BattleScaleGuide");
+		root.AddComponent<MyUI_Id>().Id = 54;
+		BattleScaleGuide guide = root.AddComponent<BattleScaleGuide>();
+		guide.leftRightParent = Build.Child(root, "LeftRight");
+		guide.leftLeftParent = Build.Child(root, "LeftLeft");
+		guide.rightLeftParent = Build.Child(root, "RightLeft");
+		guide.rightRightParent = Build.Child(root, "RightRight");
+		guide.leftRightArrow = Build.Add<UISprite>(guide.leftRightParent, "Arrow").gameObject;
+		guide.leftLeftArrow = Build.Add<UISprite>(guide.leftLeftParent, "Arrow").gameObject;
+		guide.rightLeftArrow = Build.Add<UISprite>(guide.rightLeftParent, "Arrow").gameObject;
+		guide.rightRightArrow = Build.Add<UISprite>(guide.rightRightParent, "Arrow").gameObject;
+		guide.kidGuideParent = Build.Child(root, "Kid").transform;
+		guide.helpInfor = "双指缩放可以拉近镜头";
+		return root;
 	}
 
 	// Battle scene 1: each group's nine cells (1..9, 5 in the middle) register with Battle_Ctr when it is

@@ -170,6 +170,7 @@ public static partial class Windows
 		buttons.VIPlevel = Build.Label(topRight, "VIPlevel", string.Empty);
 		buttons.FubenExit = Build.Child(topRight, "FubenExit");
 		buttons.FubenExit.SetActive(false);
+		MainScreenSceneName(topRight);
 		GameObject right = Build.Child(root, "AnchorRight");
 		right.AddComponent<UIAnchor>();
 		buttons.taskTraceObj = Build.Child(right, "TaskTrace");

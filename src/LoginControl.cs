@@ -99,7 +99,7 @@ public class LoginControl : MonoBehaviour
 				string lowestVersion = versionNode.SelectSingleNode("version_number").InnerText; 
 				string newVersionUrl = versionNode.SelectSingleNode ("url").InnerText;
 				Person_Message.Instance().downLoadAddress = newVersionUrl;
-				if (Server.Instance().clientVersion.CompareTo(lowestVersion) == -1)
+				if (new System.Version(Server.Instance().clientVersion) < new System.Version(lowestVersion))
 				{
 					if (!string.IsNullOrEmpty(newVersionUrl))
 					{

@@ -41,11 +41,11 @@ public class Msg_Delay : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// The time argument is not used; the send time is always taken from DateTime.Now.
+	/// The send time is the one given.
 	/// </summary>
 	public void addMsgTime(int msgId, DateTime time){
 		if(!noResMsg.Contains(msgId)){
-			lastSendMessageTime = DateTime.Now;
+			lastSendMessageTime = time;
 			// Duplicates are kept, so two sends of the same id need two replies before that id is
 			// cleared.
 			sendMessageIds.Add(msgId);

@@ -13,11 +13,13 @@ public class Pvp_Mgr : Battle_Ctr
 	}
 
 	/// <summary>
-	/// Empties both groups and the round queue before a new battle is read.
+	/// Empties both groups and the round queue before a new battle is read. The battle is an
+	/// arena one (type 2), whose end reopens the arena window.
 	/// </summary>
 	public void DataClear()
 	{
 		Reset();
+		battleType = 2;
 	}
 
 	/// <summary>

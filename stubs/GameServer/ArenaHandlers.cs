@@ -9,6 +9,13 @@ public partial class GameServer
     const int ArenaPageSize = 10;
     const long BattleTopCooldown = 5 * 60 * 1000;
     const int DldWinScore = 10;
+    // the shop's BattleTop attempts (commodity 6001, constant increase_battle_chance_goods_id): not
+    // an item kept in the bag, each one an attempt
+    const int BattleTopTimesItemId = 6001;
+    // where the world boss stands in its scene
+    const float BossX = 10f;
+    const float BossY = 16f;
+    const string BossName = "BOSS";
 
     // Both rankings open with the same ten defenders (ids 6001-6010, strongest first); a role joins at
     // the bottom the first time it asks. Index 0 is rank 1.
@@ -43,6 +50,17 @@ public partial class GameServer
         handlers[1903] = BossRankList;
         handlers[423] = DldAttack;
         SeedRankings();
+
+        // the boss stands in its scene for the roles that come in while it lives
+        Handler enterScene = handlers[302];
+        handlers[302] = delegate(Session session, PacketReader request)
+        {
+            enterScene(session, request);
+            if (bossHp > 0 && session.Role != null && session.Role.SceneId == bossScene)
+            {
+                session.Push(309, new PacketWriter().Int(bossNpc).Float(BossX).Float(BossY).Short(0).String(BossName));
+            }
+        };
     }
 
     // a role's state, for the tests that set up a case (a full bag, a long streak)
@@ -51,6 +69,15 @@ public partial class GameServer
         lock (stateLock)
         {
             return GetRole(id);
+        }
+    }
+
+    // a role that joins the arena ranking (at the bottom) without asking, as another player would
+    public void JoinArena(RoleState role)
+    {
+        lock (stateLock)
+        {
+            RankIn(arenaRanks, role);
         }
     }
 
@@ -516,6 +543,7 @@ public partial class GameServer
                 role.BossDamage = 0;
             }
             PushAll(1901, new PacketWriter().Int(bossScene).Int(bossNpc).Int(bossHp).Int(bossMaxHp).Long(bossEnd));
+            ShowNpc(bossScene, bossNpc, BossX, BossY, BossName);
         }
     }
 
@@ -535,6 +563,10 @@ public partial class GameServer
             if (bossHp == 0)
             {
                 PushAll(1902, new PacketWriter().Int(bossScene));
+                foreach (Session s in SessionsInScene(bossScene))
+                {
+                    s.Push(319, new PacketWriter().Int(bossNpc));
+                }
             }
         }
     }
@@ -563,7 +595,7 @@ public partial class GameServer
     }
 
     //423 l rivalId -> 401 battle (type 5). The winner gains 10 points (119 to each side); both sides
-    // get the fight marker (120), the loser the dead state (122), and 424 the win/fail counts.
+    // get the fight marker (120) and 424 the win/fail counts; the loser is dead (122) until it revives (317).
     void DldAttack(Session session, PacketReader request)
     {
         RoleState role = session.Role;
@@ -596,9 +628,9 @@ public partial class GameServer
             s.Push(119, new PacketWriter().Int(side == winner ? DldWinScore : 0));
             s.Push(120, new PacketWriter().Long(role.Id).Long(fightEnd));
             s.Push(120, new PacketWriter().Long(rival.Id).Long(fightEnd));
-            s.Push(122, new PacketWriter().Long(loser.Id).Byte(1));
             s.Push(424, counts);
         }
+        DldDefeated(loser);
     }
 
     void PushAll(int id, PacketWriter data)

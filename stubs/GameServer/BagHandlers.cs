@@ -11,7 +11,7 @@ using System.IO;
 public static class ItemTable
 {
     // Items columns
-    public const int Type = 2, LevelReq = 3, Clamp = 4, MaxCount = 6, SalePrice = 7, Quality = 8, EquipPos = 9, RuneExp = 17;
+    public const int Type = 2, LevelReq = 3, Clamp = 4, LifeTime = 5, MaxCount = 6, SalePrice = 7, Quality = 8, EquipPos = 9, RuneExp = 17;
 
     static Dictionary<string, List<string[]>> tables = new Dictionary<string, List<string[]>>();
     static readonly object tablesLock = new object();
@@ -179,8 +179,43 @@ public partial class GameServer
         {
             w.Int(item.ItemId).Short(item.Pos).Int(item.Count);
             WriteForging(w, item);
+            ScheduleExpiry(session.Role, item);
         }
         session.Push(707, w);
+    }
+
+    // the timers of the items given with a shelf life
+    List<System.Threading.Timer> expiryTimers = new List<System.Threading.Timer>();
+
+    //an item whose Items row has a LifeTime (seconds in the stand-in) expires that long after it is given
+    void ScheduleExpiry(RoleState role, BagItem item)
+    {
+        int seconds = ItemTable.Int(item.ItemId, ItemTable.LifeTime);
+        if (seconds <= 0 || item.Expires != 0)
+        {
+            return;
+        }
+        item.Expires = NowMillis() + seconds * 1000L;
+        expiryTimers.Add(new System.Threading.Timer(delegate { Expire(role, item); }, null, seconds * 1000, System.Threading.Timeout.Infinite));
+    }
+
+    //716 push: b n, {s slot}*n; then 706 takes it from the bag
+    void Expire(RoleState role, BagItem item)
+    {
+        lock (stateLock)
+        {
+            if (!role.Items.Remove(item))
+            {
+                return;
+            }
+            Log("716 -> item " + item.ItemId + " in slot " + item.Pos + " expired");
+            Session session = BagSessionOf(role);
+            if (session != null)
+            {
+                session.Push(716, new PacketWriter().Byte(1).Short(item.Pos));
+                PushTaken(session, item.Pos, item.Count);
+            }
+        }
     }
 
     //706 push per slot: s slot, i count taken

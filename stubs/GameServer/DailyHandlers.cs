@@ -197,6 +197,11 @@ public partial class GameServer
         role.DailyOf(taskId).Rewarded = true;
         session.Reply(1103, new PacketWriter().Byte(0).Int(taskId));
         GiveDaily(session, role, row.Gold, row.Diamond, row.Exp, row.ItemId, row.ItemCount);
+        if (row.Type == 5)
+        {
+            // the next online reward starts counting: the list again, with it
+            PushDailyTasks(session, role, true);
+        }
     }
 
     //1104 b type (1 free, 2 gold, 3 diamonds) -> b 0, i prize (tdbk id), b free | b 5 bag full | b 6 refused

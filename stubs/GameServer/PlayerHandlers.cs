@@ -4,7 +4,6 @@ public partial class GameServer
     void RegisterPlayer()
     {
         handlers[501] = QuerySkills;
-        handlers[1201] = HomeInfo;
     }
 
     // The pushes the client waits for once its role record arrived (start.md §3).
@@ -39,11 +38,48 @@ public partial class GameServer
         session.Reply(501, w, "ok (" + role.Skills.Count + " skills)");
     }
 
-    //1201 l roleId -> l roleId, b buildings, b hasOwner (no buildings and no slave owner are kept)
-    void HomeInfo(Session session, PacketReader request)
+    // The experience rule, for every area where the role gains experience: a level takes Level * 100
+    // (RoleState.MaxExp, QuestGainExp), a new level fills the energy up to FullEnergy again and each
+    // tenth level lets one more mercenary fight. 105 i gain; on a new level 106 l id s level, 107 s
+    // energy added, 1224 b mercenaries that may fight, and the role record (103) with the new level,
+    // experience and attributes.
+    public const short FullEnergy = 100;
+
+    public void GiveExp(Session session, RoleState role, int exp)
     {
-        long id = request.ReadLong();
-        session.Reply(1201, new PacketWriter().Long(id).Byte(0).Byte(0));
+        if (exp == 0)
+        {
+            return;
+        }
+        int oldLevel = role.Level;
+        bool up = role.QuestGainExp(exp);
+        session.Push(105, new PacketWriter().Int(exp));
+        if (!up)
+        {
+            return;
+        }
+        session.Push(106, new PacketWriter().Long(role.Id).Short(role.Level));
+        if (role.Energy < FullEnergy)
+        {
+            session.Push(107, new PacketWriter().Short(FullEnergy - role.Energy));
+            role.Energy = FullEnergy;
+        }
+        if (role.Level / 10 > oldLevel / 10)
+        {
+            role.SoldierSlots += (byte)(role.Level / 10 - oldLevel / 10);
+            session.Push(1224, new PacketWriter().Byte(role.SoldierSlots));
+        }
+        session.Push(103, WriteRoleRecord(role));
+    }
+
+    // The same for an online role the server itself gives experience to.
+    public void GiveExp(RoleState role, int exp)
+    {
+        Session session = OnlineSession(role);
+        if (session != null)
+        {
+            GiveExp(session, role, exp);
+        }
     }
 
     //701 push: s slots, s n, {i itemId, i count, s pos, b strengthTimes, b attrs, b runes}*n

@@ -21,4 +21,6 @@ public partial class RoleState
     public int DldScore;
     public int DldWins;
     public int DldFails;
+    // dead (122) until revived
+    public bool DldDead;
 }

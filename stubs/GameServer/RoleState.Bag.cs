@@ -24,6 +24,8 @@ public partial class BagItem
     public byte Strength;
     public List<BagAttr> Attrs = new List<BagAttr>();
     public SortedDictionary<byte, int> Runes = new SortedDictionary<byte, int>();
+    // when an item with a shelf life expires (ms), 0 for none
+    public long Expires;
 }
 
 public partial class RoleState

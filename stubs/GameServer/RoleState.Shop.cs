@@ -48,7 +48,7 @@ public partial class RoleState
     {
         foreach (BagItem item in Items)
         {
-            if (item.Pos >= 0 && item.ItemId == itemId)
+            if (item.Pos > 0 && item.Pos <= BagSlots && item.ItemId == itemId)
             {
                 return item;
             }
@@ -56,10 +56,10 @@ public partial class RoleState
         return null;
     }
 
-    //the first empty bag slot, -1 when the bag is full
+    //the first empty bag slot (1..BagSlots, as Item_Mgr numbers them), -1 when the bag is full
     int FreeSlot(List<int> taken)
     {
-        for (int pos = 0; pos < BagSlots; pos++)
+        for (int pos = 1; pos <= BagSlots; pos++)
         {
             bool used = taken.Contains(pos);
             foreach (BagItem item in Items)

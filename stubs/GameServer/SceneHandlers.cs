@@ -35,6 +35,7 @@ public partial class GameServer
     {
         handlers[302] = EnterScene;
         handlers[305] = Walk;
+        handlers[317] = SceneOption;
 
         // 1 清河镇 (MainCity02): 林长老 and 赵铁匠; 100001 竹林小径 (Fuben01): three 山贼
         AddScene(new StandInScene(RoleState.MainCitySceneId, 10f, 10f,
@@ -165,6 +166,40 @@ public partial class GameServer
         {
             peer.Push(306, new PacketWriter().Long(role.Id).Float(x).Float(z));
         }
+    }
+
+    // The city well's interaction (a JSON type 2, SceneJHUI): option 1 leaves (free), option 2 prays
+    // for 10 diamonds; texts as GlobalFunc.ResolveStringToCostAndDes reads them.
+    public const string WellOptions = "{\"type\":2,\"msg\":\"古井\",\"entry\":{\"1\":\"resolve:离开\",\"2\":\"resolve:祈福;costType:comsume_diamond;costCount:10\"}}";
+    const int WellDiamonds = 10;
+
+    //317 b action(1), str optionKey -> b 1, str json: a JSON type 1 message saying what came of it;
+    // a role dead in the dragon-boat war revives instead (DldRelive, the same message)
+    void SceneOption(Session session, PacketReader request)
+    {
+        byte action = request.ReadByte();
+        string key = request.ReadString();
+        RoleState role = session.Role;
+        if (role != null && role.DldDead)
+        {
+            DldRelive(session, new PacketReader(new PacketWriter().Byte(action).String(key).ToArray()));
+            return;
+        }
+        string msg = "你离开了古井";
+        if (role != null && key == "2")
+        {
+            if (role.Diamond < WellDiamonds)
+            {
+                msg = "钻石不足";
+            }
+            else
+            {
+                role.Diamond -= WellDiamonds;
+                session.Push(703, new PacketWriter().Int(-WellDiamonds));
+                msg = "祈福成功";
+            }
+        }
+        session.Reply(317, new PacketWriter().Byte(1).String("{\"type\":1,\"msg\":\"" + msg + "\"}"), msg);
     }
 
     //301 push: s n, {i dungeonId, l lastComplete, b resetCount, l lastReset}*n

@@ -1,6 +1,6 @@
 // Stand-in for the game server (not rebuilt): shop (1301-1303), recharge (1501) and the payment
 // platform's notice, VIP (115), staging and charge awards (116, 118, 125), gift codes (1401), the
-// login reward (1601) and the limited-time recharge activity (1603/1604).
+// login reward (1601/1602) and the limited-time recharge activity (1603/1604).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -48,15 +48,50 @@ public partial class GameServer
         handlers[1401] = GiftCodeRedeem;
         handlers[1601] = LoginRewardTake;
         handlers[1603] = LimitRewardTake;
+
+        // the login reward is offered once the role stands in its first scene
+        Handler enterScene = handlers[302];
+        handlers[302] = delegate(Session session, PacketReader request)
+        {
+            enterScene(session, request);
+            if (session.Role != null && session.Entered && loginRewardOffered.Add(session))
+            {
+                OfferLoginRewardLater(session);
+            }
+        };
     }
 
     // After the role record: today's purchase record and the charge awards taken. (The login reward
-    // offer, 1602, is not pushed here: its window would open on the loading screen and go with it,
-    // leaving a dead entry in MyUI_SceneMgr's window list.)
+    // offer, 1602, waits for the first scene: its window opens in the scene's UI and would go with
+    // the login screen.)
     void PushShopOnEnter(Session session, RoleState role)
     {
         session.Push(1301, WritePurchaseRecord(role));
         session.Push(125, WriteChargeAwardRecord(role));
+    }
+
+    HashSet<Session> loginRewardOffered = new HashSet<Session>();
+    List<System.Threading.Timer> loginRewardTimers = new List<System.Threading.Timer>();
+
+    // The client loads the scene in the frame that reads the 302 reply, so the offer comes a second
+    // later, in the loaded scene.
+    void OfferLoginRewardLater(Session session)
+    {
+        loginRewardTimers.Add(new System.Threading.Timer(delegate { OfferLoginReward(session); }, null, 1000, System.Threading.Timeout.Infinite));
+    }
+
+    //1602 push: b type (0 login reward), i itemId, str description (not taken today, still on line)
+    void OfferLoginReward(Session session)
+    {
+        lock (stateLock)
+        {
+            RoleState role = session.Role;
+            if (role == null || SocialSessionOf(role.Id) != session || role.LoginRewardDay == DateTime.Today)
+            {
+                return;
+            }
+            session.Push(1602, new PacketWriter().Byte(0).Int(LoginRewardItemId).String("每日登录奖励"));
+        }
     }
 
     // A table of src/Resources as QJFile reads it: cells split on tab and line breaks, empties
@@ -299,6 +334,10 @@ public partial class GameServer
         {
             role.Gold += gained;
             session.Push(702, new PacketWriter().Int(gained));
+        }
+        else if (int.Parse(commodity[1]) == BattleTopTimesItemId)
+        {
+            AddBattleTopTimes(role, gained);
         }
         else
         {

@@ -1,4 +1,4 @@
-// Stand-in for the game server (not rebuilt): mail and private messages (1001-1004), chat (901-906)
+// Stand-in for the game server (not rebuilt): mail and private messages (1001-1004), chat (902-906)
 // and friends (1701-1713).
 using System.Collections.Generic;
 
@@ -269,6 +269,24 @@ public partial class GameServer
             if (reaches && to.InChat && !to.BlackList.Contains(role.Id))
             {
                 other.Push(904, new PacketWriter().Byte(channel).Long(role.Id).String(role.Name).Byte(1).String(text));
+            }
+        }
+    }
+
+    /// <summary>
+    /// An announcement of the game's operators: 902 to every role on line and in chat, b type (2 system,
+    /// 1 rumour), str text.
+    /// </summary>
+    public void ChatBroadcast(byte type, string text)
+    {
+        lock (stateLock)
+        {
+            foreach (Session other in SocialOnline())
+            {
+                if (other.Role.InChat)
+                {
+                    other.Push(902, new PacketWriter().Byte(type).String(text));
+                }
             }
         }
     }

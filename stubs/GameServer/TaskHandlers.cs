@@ -14,6 +14,8 @@ public partial class GameServer
     static Dictionary<int, StandInTask> TaskRows()
     {
         Dictionary<int, StandInTask> rows = new Dictionary<int, StandInTask>();
+        // 1000 the welcome task (no objective), asked for by the welcome screen and the sign-in window
+        AddTask(rows, new StandInTask(1000, 1, -1, 50, 0, 10, new int[0][], new StandInCondition[0]));
         // 1001 talk to 102; 1002 kill 3×201 in 100001; 1003 talk to 101, the camp's weapon
         AddTask(rows, new StandInTask(1001, 1, -1, 100, 0, 50, new int[][] { new int[] { 101, 2 } },
             new StandInCondition[] { new StandInCondition(1, 1, 102, 1) }));
@@ -24,6 +26,8 @@ public partial class GameServer
             new StandInCondition[] { new StandInCondition(3, 1, 101, 1) }));
         // 7001 side task at 林长老 with no objective and a story on accepting (StoryMessage 1)
         AddTask(rows, new StandInTask(7001, 2, -1, 50, 0, 20, new int[0][], new StandInCondition[0]));
+        // 7002 side task at 林长老 with no objective whose hand-in breaks a golden egg (break_egg_rule 1)
+        AddTask(rows, new StandInTask(7002, 2, -1, 30, 0, 10, new int[0][], new StandInCondition[0]));
         return rows;
     }
 
@@ -242,6 +246,10 @@ public partial class GameServer
     void TalkToNpc(Session session, PacketReader request)
     {
         int npcId = request.ReadInt();
+        if (ArenaNpc(session, npcId, request))
+        {
+            return;
+        }
         if (session.Role != null)
         {
             AdvanceTasks(session, session.Role, 1, npcId, 1);

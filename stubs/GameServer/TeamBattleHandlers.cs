@@ -771,7 +771,7 @@ public partial class GameServer
         session.Reply(614, new PacketWriter().Byte(0));
     }
 
-    //615 i dupId, b page -> b n, {str name, b camp, s level}*n (ten a page)
+    //615 i dupId, b page (1 the first) -> b n, {str name, b camp, s level}*n (ten a page)
     void QueryDuplication(Session session, PacketReader request)
     {
         int dup = request.ReadInt();
@@ -781,7 +781,7 @@ public partial class GameServer
         {
             list = new List<RoleState>();
         }
-        int first = Math.Min(list.Count, page * 10);
+        int first = Math.Min(list.Count, Math.Max(0, page - 1) * 10);
         int n = Math.Min(10, list.Count - first);
         PacketWriter w = new PacketWriter().Byte(n);
         for (int i = first; i < first + n; i++)

@@ -84,6 +84,7 @@ namespace UnityEngine
     {
         internal bool m_Enabled = true;
         internal bool m_Awoken;
+        internal bool m_DestroyCalled;
         internal bool m_On;
         internal bool m_Queued;
 
@@ -144,7 +145,11 @@ namespace UnityEngine
                 m_On = false;
                 Message("OnDisable");
             }
-            if (m_Awoken) Message("OnDestroy");
+            if (m_Awoken && !m_DestroyCalled)
+            {
+                m_DestroyCalled = true;
+                Message("OnDestroy");
+            }
             Deactivated();
         }
     }

@@ -432,11 +432,28 @@ namespace UnityEngine
         internal override void DestroyNow()
         {
             if (m_Destroyed) return;
+            // As in Unity, the whole hierarchy gets its OnDisable/OnDestroy before any of it reads as destroyed.
+            CallOnDestroying();
+            DestroyHierarchy();
+        }
+
+        private void CallOnDestroying()
+        {
             foreach (Component c in m_Components.ToArray())
             {
-                if (!(c is Transform)) c.DestroyNow();
+                if (!(c is Transform) && !c.m_Destroyed) c.OnDestroying();
             }
-            foreach (Transform child in m_Transform.m_Children.ToArray()) child.gameObject.DestroyNow();
+            foreach (Transform child in m_Transform.m_Children.ToArray()) child.gameObject.CallOnDestroying();
+        }
+
+        private void DestroyHierarchy()
+        {
+            foreach (Component c in m_Components.ToArray())
+            {
+                if (!(c is Transform)) c.m_Destroyed = true;
+            }
+            m_Components.RemoveAll(delegate(Component c) { return !(c is Transform); });
+            foreach (Transform child in m_Transform.m_Children.ToArray()) child.gameObject.DestroyHierarchy();
             m_Destroyed = true;
             m_Transform.m_Destroyed = true;
             Transform parent = m_Transform.m_Parent;

@@ -203,4 +203,55 @@ public class ArenaTests
         Assert.Equal(0, record.grid.transform.childCount);
         Assert.Equal(0, teams.teamGrid.transform.childCount);
     }
+
+    // the ranking page that holds the given rank
+    static PVP_RoleInfo RankListed(PVP_ChallengeOther ui, int rank)
+    {
+        ui.SendMessage("GoRank");
+        if (rank > 10)
+        {
+            Assert.True(GameHarness.RunUntil(delegate { return ui.parentGrids[1].transform.childCount > 0; }, 500));
+            ui.PageNext();
+        }
+        PVP_RoleInfo found = null;
+        Assert.True(GameHarness.RunUntil(delegate
+        {
+            found = ui.getAllRoleInfos().Find(delegate(PVP_RoleInfo r) { return r.m_index == rank; });
+            return found != null;
+        }, 500));
+        return found;
+    }
+
+    [Fact]
+    public void ChallengeFromTheRankingEndsAsAnArenaBattle()
+    {
+        GameHarness.EnterMainCity("榜挑战");
+        PVP_ChallengeOther ui = OpenArena();
+        ui.SelectRankPlayer(RankListed(ui, 10));
+        ui.SendMessage("ChallengeRankList");
+        Assert.True(GameHarness.RunUntil(delegate { return Person_RoleInfo.Instance().battleTimes == 1; }, 500));
+        Assert.Equal(2, Battle_Ctr.Instance().battleType);
+        Assert.Equal(1, ServerRole().BattleWins);
+        Person_RequestServer.ChallengeRoleInfo(1);
+        Assert.True(GameHarness.RunUntil(delegate { return ui.GetMyIndex() == 10; }, 500));
+    }
+
+    [Fact]
+    public void AnOpponentsHomeIsVisitedFromLevelTen()
+    {
+        GameHarness.EnterMainCity("串门");
+        RoleState neighbour = GameHarness.server.AddOtherRole("邻居", 2, 12);
+        GameHarness.server.JoinArena(neighbour);
+        PVP_ChallengeOther ui = OpenArena();
+        ui.SelectRankPlayer(RankListed(ui, 11));
+
+        // level 1: the window refuses
+        ui.SendMessage("GoHome");
+        GameHarness.Wait(20);
+        Assert.False(Home_Ctr.IsAtHome());
+
+        Person_RoleInfo.Instance().level = 10;
+        ui.SendMessage("GoHome");
+        Assert.True(GameHarness.RunUntil(delegate { return Home_Ctr.IsAtHome() && Home_Ctr.homeOwnerId == neighbour.Id; }, 500));
+    }
 }

@@ -197,4 +197,67 @@ public class BagTests
         Until(delegate { return Item_Mgr.Instance().getBagState() == 1; });
         Assert.Equal(3101, role.ItemAt(13).ItemId);
     }
+
+    [Fact]
+    public void AnItemWithAShelfLifeExpiresFromTheBag()
+    {
+        Enter("限时");
+        int slot = Give(3003, 1);
+        Assert.Equal(3003, Role().ItemAt(slot).ItemId);
+        // Items LifeTime 2: 716 names the slot, 706 takes it
+        Assert.True(GameHarness.RunUntil(delegate { return Item_Mgr.Instance().getItemCountByID(3003) == 0; }, 5000));
+        Assert.Null(Role().ItemAt(slot));
+        Assert.Null(At(slot));
+    }
+
+    [Fact]
+    public void TooltipsShowAnItemAndTheForgeShowsOneTooltipAtATime()
+    {
+        Enter("看看");
+        GameObject cell = new GameObject("Cell");
+        ClickShowToolTips click = cell.AddComponent<ClickShowToolTips>();
+        click.createPos = new GameObject("TipPos").transform;
+        // nothing set: a click shows nothing
+        cell.SendMessage("OnClick");
+        Assert.Equal(0, click.createPos.childCount);
+        click.SetItemId(101);
+        cell.SendMessage("OnClick");
+        ToolTipsItemShow tip = click.createPos.GetChild(0).GetComponentInChildren<ToolTipsItemShow>();
+        Assert.Equal("金疮药", tip.textLabels[0].text);
+        Assert.Equal("行走江湖必备的疗伤药。", tip.textLabels[3].text);
+        Assert.Equal("99", tip.textLabels[5].text);
+        // a second click reuses the shown tooltip
+        cell.SendMessage("OnClick");
+        Assert.Equal(1, click.createPos.childCount);
+
+        // D7: the forge's compare tooltips
+        GameObject forge = new GameObject("StrengthTip");
+        EquipStrengthToolTip compare = forge.AddComponent<EquipStrengthToolTip>();
+        compare.equipToolTip = new GameObject("EquipTip");
+        compare.itemToolTip = new GameObject("ItemTip");
+        compare.openItemToolTip();
+        compare.openEquipToolTip();
+        Assert.True(compare.equipToolTip.activeSelf);
+        Assert.False(compare.itemToolTip.activeSelf);
+        compare.closeToolTip();
+        Assert.False(compare.equipToolTip.activeSelf);
+    }
+
+    [Fact]
+    public void TheMainScreenWarnsOfItemsInTheTemporaryBag()
+    {
+        Enter("满包");
+        CreateSecondaryUI main = CreateSecondaryUI.Instance();
+        // nothing waits: no warning
+        main.gameObject.SendMessage("PromptTips");
+        Assert.Null(GameObject.Find("CommonPromptDialog(Clone)"));
+
+        GameHarness.server.BagGive(Role().Id, 3101, 12);
+        Until(delegate { return Item_Mgr.Instance().getBagState() == 1; });
+        main.gameObject.SendMessage("PromptTips");
+        Assert.Equal("请整理临时背包", GameObject.Find("CommonPromptDialog(Clone)").GetComponent<CommonPromptDialog>().message.text);
+        main.PromptHasBagTemp = new GameObject("BagTempMark");
+        main.CloseBagTemp();
+        Assert.False(main.PromptHasBagTemp.activeSelf);
+    }
 }

@@ -94,4 +94,62 @@ public class BattleTests
         Assert.Equal(role.Id, self[1].m_id);
         Assert.True(GameHarness.RunUntil(delegate { return AwardText() != string.Empty; }, 3000));
     }
+
+    [Fact]
+    public void TheSkipButtonEndsTheFightAtOnce()
+    {
+        EnterDungeon("急客");
+        Touch(Pve_Mgr.Instance().GetMonsterByIndex(0));
+        Assert.True(GameHarness.RunUntil(delegate { return Battle_Scene.Instance() != null; }, 300));
+        // the fight has begun (the scene and the fight screen started)
+        GameHarness.Wait(2);
+        GameObject skip = MyUI_SceneMgr.Instance().GetSceneObj(44).GetComponent<Battle_UIScene>().skipBatButton;
+        Assert.True(skip.activeSelf);
+        skip.SendMessage("OnClick");
+        GameHarness.Wait(2);
+        Assert.Null(Battle_Scene.Instance());
+        Assert.False(MyUI_SceneMgr.Instance().HasOpened(44));
+        Assert.True(GameHarness.RunUntil(delegate { return AwardText() == "元宝： 20\n经验： 30\n"; }, 30));
+    }
+
+    // the guide kid the UI root holds (guidePrefabs[1])
+    static void GuideKid()
+    {
+        Frames.RegisterPrefab("BattleTests/Kid", delegate
+        {
+            GameObject kid = new GameObject("Kid");
+            RalmeviaGuideKidShow show = kid.AddComponent<RalmeviaGuideKidShow>();
+            show.chatBg = kid.AddComponent<UISprite>();
+            show.chatLabel = new GameObject("Label").AddComponent<UILabel>();
+            show.chatLabel.transform.parent = kid.transform;
+            return kid;
+        });
+        MyUI_SceneMgr.Instance().guidePrefabs = new GameObject[] { null, Resources.Load("BattleTests/Kid") as GameObject };
+    }
+
+    [Fact]
+    public void Task1005sFightPlaysTheLocalScriptAfterTheCameraGuides()
+    {
+        EnterDungeon("新手");
+        GuideKid();
+        // accepted, as the task list marks it
+        TaskMgr.Instance().GetTaskByTaskID(1005).hasAccept = true;
+        Touch(Pve_Mgr.Instance().GetMonsterByIndex(1));
+
+        // the local script (camp 1's line of LocalBattle): the camp's young hero against two bandits;
+        // the fight waits for the raise/lower guide (UI 53), then the zoom guide (UI 54)
+        Assert.True(GameHarness.RunUntil(delegate { return MyUI_SceneMgr.Instance().HasOpened(53); }, 300));
+        Assert.Equal("少侠", Battle_Ctr.Instance().Group_self[0].m_name);
+        Assert.Equal(2, Battle_Ctr.Instance().Group_enmy.Count);
+        Assert.True(Battle_Ctr.Instance().IsGuidingHigh());
+        Assert.True(GameHarness.RunUntil(delegate { return MyUI_SceneMgr.Instance().HasOpened(54); }, 300));
+        Assert.False(MyUI_SceneMgr.Instance().HasOpened(53));
+        Assert.True(GameHarness.RunUntil(delegate { return !MyUI_SceneMgr.Instance().HasOpened(54); }, 300));
+
+        Assert.True(GameHarness.RunUntil(delegate { return MyUI_SceneMgr.Instance().HasOpened(12); }, 3000));
+        Assert.True(Battle_Ctr.Instance().GetIsWin());
+        Assert.Null(Pve_Mgr.Instance().GetMonsterByIndex(1));
+        // the server saw no fight
+        Assert.Empty(BagTests.Role().Killed);
+    }
 }

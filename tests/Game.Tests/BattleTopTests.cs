@@ -78,7 +78,7 @@ public class BattleTopTests
     }
 
     [Fact]
-    public void StreakAndRankRewardsAndBoughtAttempts()
+    public void StreakAndRankRewards()
     {
         GameHarness.EnterMainCity("领赏");
         BattleTop_SendMessageHandler send = new BattleTop_SendMessageHandler();
@@ -105,8 +105,19 @@ public class BattleTopTests
         Assert.True(GameHarness.RunUntil(delegate { return ServerRole().TopLastRankReward != 0; }, 500));
         GameHarness.Wait(10);
         Assert.Equal(gold + 1500, Person_RoleInfo.Instance().gold);
+    }
 
-        GameHarness.server.AddBattleTopTimes(ServerRole(), 2);
+    [Fact]
+    public void AttemptsAreBoughtInTheShop()
+    {
+        ShopTests.EnterWithFreshShop("买战帖");
+        Refresh(new BattleTop_SendMessageHandler());
+        int diamonds = Person_RoleInfo.Instance().diamond;
+        // the commodity BattleTopUI.AddChallengeTimes opens the shop at: 10 diamonds an attempt
+        int commodity = QJFile.Instance().getConstantTableValue("increase_battle_chance_goods_id");
+        ShopMgr.Instance().PurchaseCommodity(commodity, 2);
         Assert.True(GameHarness.RunUntil(delegate { return Data().battleTopCanBattleTimes == 7; }, 500));
+        GameHarness.Wait(10);
+        Assert.Equal(diamonds - 20, Person_RoleInfo.Instance().diamond);
     }
 }

@@ -17,11 +17,9 @@ public class ChatTests
         return record[Count(record) - 1];
     }
 
-    // a fresh game whose chat record and bag start empty (as after an account change), not just after a send
+    // a fresh game (the account change empties the chat record and the bag), not just after a send
     static void Enter(string name)
     {
-        Chat_MessageRecord.getInstance().clearAllChatPlayerData();
-        Item_Mgr.Instance().clearAllBagPlayerData();
         PlayerPrefs.DeleteKey("MaskingWorld");
         ShopTests.EnterWithFreshShop(name);
         Chat_State.Instance().lastSendChatMessageTime = DateTime.Now.AddSeconds(-10);
@@ -88,6 +86,8 @@ public class ChatTests
         {
             GameObject go = new GameObject("ChatMasking");
             Chat_MessageMasking masking = go.AddComponent<Chat_MessageMasking>();
+            masking.worldBox = new GameObject("World").AddComponent<CheckButton>();
+            masking.worldBox.checkSprite = masking.worldBox.gameObject.AddComponent<UISprite>();
             go.SendMessage("MaskingWorldMessage", true);
 
             // the other player buys a horn and speaks in the world, then in the scene: only the scene line is kept
@@ -116,5 +116,18 @@ public class ChatTests
             GameHarness.Wait(30);
             Assert.Equal(0, Count(Chat_MessageRecord.getInstance().getChatSceneRecord()));
         }
+    }
+
+    [Fact]
+    public void BroadcastsGoToTheSystemAndRumourRecords()
+    {
+        Enter("听广播");
+        // V3: an operators' announcement (system) and a rumour
+        GameHarness.server.ChatBroadcast(2, "今晚八点停服维护");
+        Assert.True(GameHarness.RunUntil(delegate { return Count(Chat_MessageRecord.getInstance().getChatSystemRecord()) == 1; }, 300));
+        Assert.Equal("今晚八点停服维护", Last(Chat_MessageRecord.getInstance().getChatSystemRecord()).content);
+        GameHarness.server.ChatBroadcast(1, "有人在竹林小径拾得神兵");
+        Assert.True(GameHarness.RunUntil(delegate { return Count(Chat_MessageRecord.getInstance().getChatCastRecord()) == 1; }, 300));
+        Assert.Equal("有人在竹林小径拾得神兵", Last(Chat_MessageRecord.getInstance().getChatCastRecord()).content);
     }
 }

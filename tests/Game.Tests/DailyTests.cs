@@ -48,18 +48,21 @@ public class DailyTests
         Assert.True(TaskTests.Prompted("领奖成功"));
     }
 
-    [Fact(Skip = "unfinished")]
+    [Fact]
     public void SigningInMarksTodayCountsTheDailyTaskAndEarnsTheFirstMilestone()
     {
         GameHarness.EnterMainCity("签到");
         Daily_SignInTime sign = Daily_SignInTime.getIntance();
+        // the month's sign-ins, as the sign-in window asks for them when it starts
+        Send().getSignInsOfMonth();
         Assert.True(Until(delegate { return sign.hadGetSignData; }));
         Assert.False(sign.todaySing());
 
         Send().signIn();
-        Assert.True(Until(delegate { return sign.todaySing() && Daily(7101).taskState == 1; }));
-        Assert.Equal(1, sign.signInCounts);
+        Assert.True(Until(delegate { return sign.signInCounts == 1 && Daily(7101).taskState == 1; }));
         Assert.Equal(2, sign.getSignInAwardList()[0]);
+        // today counts as done once its reward is taken too
+        Assert.False(sign.todaySing());
 
         // a second sign-in the same day is refused
         Send().signIn();
@@ -70,6 +73,7 @@ public class DailyTests
         Send().getAllSignInEncourage();
         Assert.True(Until(delegate { return sign.getSignInAwardList()[0] == 1; }));
         Assert.True(Until(delegate { return Person_RoleInfo.Instance().gold == gold + 100; }));
+        Assert.True(sign.todaySing());
     }
 
     [Fact]
@@ -88,7 +92,7 @@ public class DailyTests
         Assert.Equal(drawn, Person_RoleInfo.Instance().lastFreeGemblingTime);
     }
 
-    [Fact(Skip = "unfinished")]
+    [Fact]
     public void RingQuestIsTalkedThroughStarredFinishedAtOnceAndRewarded()
     {
         GameHarness.EnterMainCity("环形");
@@ -98,7 +102,8 @@ public class DailyTests
         Task_RequestServer.MutualTask(102, 0, string.Empty);
         Assert.True(Until(delegate { return Daily(7201).taskState == 1; }));
         Send().dailyTaskEncourage(7201);
-        Assert.True(Until(delegate { return Data().getCurrentXingHuanTianShuTask().taskId == 7202; }));
+        Assert.True(Until(delegate { return Daily(7201).taskState == 2; }));
+        Assert.Equal(7202, Data().getCurrentXingHuanTianShuTask().taskId);
 
         int diamond = Person_RoleInfo.Instance().diamond;
         Send().xingHuanTianShuStartUpata(7202);
@@ -114,8 +119,8 @@ public class DailyTests
         Assert.True(Until(delegate { return Daily(7203).taskState == 2; }));
     }
 
-    [Fact(Skip = "unfinished")]
-    public void TreasureDiggingHeroKillResetAndEggs()
+    [Fact]
+    public void TreasureDiggingAndHeroKillResets()
     {
         GameHarness.EnterMainCity("挖宝");
         Assert.True(Until(delegate { return Data().getTreasureMapExtraTaskPrototype() != null; }));
@@ -132,9 +137,90 @@ public class DailyTests
         Assert.Equal(2, Pve_Mgr.Instance().getDumplicationById(100001).resetCount);
 
         // not enough diamonds for the gold dig
-        Person_RoleInfo.Instance().diamond = 0;
+        BagTests.Role().Diamond = 0;
         Send().kaiXinXunBaoExcavation(3, 1);
         Assert.True(Until(delegate { return TaskTests.Prompted("钻石不足"); }));
+    }
+
+    [Fact]
+    public void AHandedInTaskWithACardLotteryBreaksOneGoldenEggWithoutVip()
+    {
+        GameHarness.EnterMainCity("砸蛋");
+        Task_RequestServer.AcceptTask(7002);
+        Assert.True(Until(delegate { return TaskMgr.Instance().GetTaskByTaskID(7002).IsComplete; }));
+        Task_RequestServer.CompleteTask(7002);
+        Assert.True(Until(delegate { return Daily_HeroKillReward.Instance() != null; }));
+        Daily_HeroKillReward eggs = Daily_HeroKillReward.Instance();
+
+        Click(eggs.egg[0].transform.Find("Button").gameObject);
+        Assert.True(GameHarness.RunUntil(delegate { return eggs.taskRewardMsg.text.Contains("金蛋奖励"); }, 200));
+        Assert.Equal("egg_broken", eggs.egg[0].spriteName);
+        // a second egg needs VIP
+        GameHarness.Wait(40);
+        Click(eggs.egg[1].transform.Find("Button").gameObject);
+        GameHarness.Wait(100);
+        Assert.Equal("egg", eggs.egg[1].spriteName);
+    }
+
+    static void Click(GameObject button)
+    {
+        button.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+    }
+
+    [Fact]
+    public void TheOnlineRewardIsClaimedAndTheNextOneCountsDown()
+    {
+        GameHarness.EnterMainCity("在线");
+        // the timer tasks come with the list the client asks for (as at the daily refresh)
+        Send().getDailyTaskInfo();
+        Assert.True(Until(delegate { return Data().GetCurTimerRewardDailyTask() != null; }));
+        Assert.Equal(7501, Data().GetCurTimerRewardDailyTask().taskId);
+        // its 0 minutes are up: the main screen's icon lights once the countdown passes zero
+        Assert.True(Until(delegate { return FuliUI.isHaveFuli(); }));
+
+        // the welfare window's online panel takes it
+        FuliUI.OnlinePanel online = new FuliUI.OnlinePanel();
+        GameObject panel = new GameObject("Online");
+        online.parentGrid = panel.AddComponent<UIGrid>();
+        online.lastTimeLabel = panel.AddComponent<UILabel>();
+        online.getRewardBtn = panel.AddComponent<UIImageButton>();
+        panel.AddComponent<BoxCollider>();
+        online.getRewardBtn.target = panel.AddComponent<UISprite>();
+        online.InitPanel();
+        Assert.True(online.getRewardBtn.collider.enabled);
+        int diamond = Person_RoleInfo.Instance().diamond;
+        online.GetReward();
+        Assert.True(Until(delegate { return Person_RoleInfo.Instance().diamond == diamond + 5; }));
+
+        // the ten-minute one follows and counts down a second at a time
+        Assert.True(Until(delegate { return Data().GetCurTimerRewardDailyTask() != null && Data().GetCurTimerRewardDailyTask().taskId == 7502; }));
+        Assert.Equal("00:10:00", TimerReward.Instance().GetLeftSecondsStr());
+        GameHarness.Wait(31);
+        Assert.StartsWith("00:09:5", TimerReward.Instance().GetLeftSecondsStr());
+        Assert.False(FuliUI.isHaveFuli());
+    }
+
+    [Fact]
+    public void AnActivityReminderBlinksUntilClosedAndAPromptGoesOnSure()
+    {
+        GameHarness.EnterMainCity("提醒");
+        DailyActivity_Remind remind = new GameObject("Remind").AddComponent<DailyActivity_Remind>();
+        remind.sprite = remind.gameObject.AddComponent<UISprite>();
+        GameHarness.Wait(17);
+        Assert.False(remind.sprite.enabled);
+        GameHarness.Wait(16);
+        Assert.True(remind.sprite.enabled);
+        remind.CloseFick();
+        GameHarness.Wait(40);
+        Assert.True(remind.sprite.enabled);
+
+        Daily_Prompt prompt = new GameObject("Prompt").AddComponent<Daily_Prompt>();
+        prompt.promptLabel = prompt.gameObject.AddComponent<UILabel>();
+        prompt.SetInfo("寻宝活动开始了");
+        Assert.Equal("寻宝活动开始了", prompt.promptLabel.text);
+        prompt.SendMessage("Sure");
+        GameHarness.Wait(1);
+        Assert.Null(GameObject.Find("Prompt"));
     }
 
     [Fact]

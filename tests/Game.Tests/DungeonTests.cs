@@ -68,4 +68,27 @@ public class DungeonTests
         Assert.Equal(5, pve.GetFbTodayResetCountById(BattleTests.Dungeon));
         Assert.Equal(0, Person_RoleInfo.Instance().diamond);
     }
+
+    [Fact]
+    public void TheOldModelChooserSwitchesBetweenSingleAndTeam()
+    {
+        GameObject screen = new GameObject("DupModelSelect");
+        screen.SetActive(false);
+        PVE_DupModelSelect select = screen.AddComponent<PVE_DupModelSelect>();
+        select.parentObj = new GameObject("Parent");
+        select.prefabObjs = new GameObject[] { new GameObject("Single"), new GameObject("Team") };
+        PVE_DupModelSelect.sceneID = 0;
+        screen.SetActive(true);
+        GameHarness.Wait(1);
+        Assert.Equal("Single(Clone)", select.parentObj.transform.GetChild(0).name);
+        screen.SendMessage("TeamModel");
+        GameHarness.Wait(1);
+        Assert.Equal(1, select.parentObj.transform.childCount);
+        Assert.Equal("Team(Clone)", select.parentObj.transform.GetChild(0).name);
+        // the chosen model again changes nothing
+        screen.SendMessage("TeamModel");
+        screen.SendMessage("SingleModel");
+        GameHarness.Wait(1);
+        Assert.Equal("Single(Clone)", select.parentObj.transform.GetChild(0).name);
+    }
 }

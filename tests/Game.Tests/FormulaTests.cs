@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 // TS. Test scripts, formulas and the chat masking preferences. (TS3's callback targets run in
-// QlInterpreterTests through QlInterpreterTest.Main; TS5's replay scene is the battle section's L7.)
+// QlInterpreterTests through QlInterpreterTest.Main.)
 [Collection("Game")]
 public class FormulaTests
 {
@@ -69,6 +69,24 @@ public class FormulaTests
         Assert.Equal(Vector3.zero, player.transform.position);
         raise(new Vector3(3f, 0f, 4f), CGlobal.HIT_FLOOR);
         Assert.True(Frames.RunUntil(delegate { return Vector3.Distance(player.transform.position, new Vector3(3f, 0f, 4f)) < 0.4f; }, 300));
+    }
+
+    // TS5 (L7): the replay scene reads its units (PeopleInfo) and rounds (RoundInfo), logs them and plays them.
+    [Fact]
+    public void ReplaySceneLogsAndPlaysTheRoundsOfItsTables()
+    {
+        BattleTests.EnterDungeon("试刀人");
+        BattleSceneControl replay = new GameObject("BattleScene").AddComponent<BattleSceneControl>();
+        replay.b_ctr = Battle_Ctr.Instance();
+        GameHarness.Wait(2);
+        Assert.Equal("少侠", Battle_Ctr.Instance().Group_self[0].m_name);
+        Assert.Equal("山贼", Battle_Ctr.Instance().Group_enmy[0].m_name);
+        string log = File.ReadAllText(Application.dataPath + "\\BattleLog.txt");
+        Assert.Contains("Friend: 5  Use Skill: 1000", log);
+        Assert.Contains("Target Damage:-300\nCurrent Blood:0", log);
+
+        // a second later the fight plays to its end panel
+        Assert.True(GameHarness.RunUntil(delegate { return MyUI_SceneMgr.Instance().HasOpened(12); }, 3000));
     }
 
     [Fact]

@@ -103,7 +103,7 @@ public class GuideTests
         Assert.False(guides.isTaskLockedUI(78, false));
     }
 
-    [Fact(Skip = "unfinished")]
+    [Fact]
     public void AcceptedTaskRunsTheSkillArrowAfterTheMenuOpens()
     {
         GameHarness.EnterMainCity("引路人");
@@ -118,6 +118,8 @@ public class GuideTests
         arrow.arrowHost = Prefab("GuideTests/ArrowHost", delegate { return new GameObject("ArrowHost"); });
         screen.AddComponent<GameGuideAcceptController>();
         screen.SetActive(true);
+        // the main screen takes its instance when it starts
+        Assert.True(GameHarness.RunUntil(delegate { return MainCityUIShow.Instance() != null; }, 10));
         MainCityUIShow.Instance().isMenuOpen = false;
 
         GameGuideManager.instance().checkGuideByAcceptTask(1002);
@@ -225,6 +227,79 @@ public class GuideTests
         GameObject over = GameObject.Find("GuideOverUI(Clone)");
         Assert.NotNull(over);
         Assert.True(GameHarness.RunUntil(delegate { return over == null; }, 300));
+    }
+
+    // A screen holding guide T for the given button, enabled after setup; null when the guide dropped itself.
+    static T Screen<T>(RalmeviaGuideButtonID id, System.Action<T> setup) where T : BaseUIGuide
+    {
+        GameObject screen = new GameObject(typeof(T).Name);
+        screen.SetActive(false);
+        T guide = screen.AddComponent<T>();
+        guide.guideId = id;
+        if (setup != null)
+        {
+            setup(guide);
+        }
+        screen.SetActive(true);
+        GameHarness.Wait(1);
+        return guide == null ? null : guide;
+    }
+
+    static GameObject[] Steps(BaseUIGuide guide, int count)
+    {
+        GameObject[] buttons = new GameObject[count];
+        for (int i = 0; i < count; i++)
+        {
+            buttons[i] = Button(guide.gameObject, "Btn" + i);
+        }
+        guide.allBtns = buttons;
+        guide.stepEnableBtns = buttons;
+        guide.buttonGuideParents = new GameObject[count];
+        guide.arrowGuideParents = new GameObject[count];
+        guide.kidGuideParents = new GameObject[0];
+        return buttons;
+    }
+
+    [Fact]
+    public void ScreenGuidesKeepTheirOwnRules()
+    {
+        GameHarness.EnterMainCity("引路人");
+        GuidePrefabs();
+        Accepted(1002);
+        RalmeviaGuideButtonID id = RalmeviaGuideButtonID.FubenFirstGuide;
+
+        // the ranking and arena screens guide once a session; the arena's lists stop scrolling meanwhile
+        Assert.NotNull(Screen<BattleTopUIGuide>(id, null));
+        Assert.Null(Screen<BattleTopUIGuide>(id, null));
+        UIDraggablePanel list = new GameObject("List").AddComponent<UIDraggablePanel>();
+        Assert.NotNull(Screen<PVPUIGuide>(id, delegate(PVPUIGuide g) { g.dragPanels = new[] { list }; }));
+        Assert.False(list.enabled);
+        Assert.Null(Screen<PVPUIGuide>(id, delegate(PVPUIGuide g) { g.dragPanels = new UIDraggablePanel[0]; }));
+        // another button's guide drops itself
+        Assert.Null(Screen<StrengthenUIGuide>(RalmeviaGuideButtonID.QiangHuaGuide, null));
+
+        // the mercenary upgrade guide locks the mercenary list at its first step
+        UpgradeMerGuide upgrade = Screen<UpgradeMerGuide>(id, delegate(UpgradeMerGuide g) { g.leftMerGrid = Child(g.gameObject, "Mers").AddComponent<UIGrid>(); });
+        GameObject mer = Button(upgrade.leftMerGrid.gameObject, "Mer1");
+        GameObject[] buttons = Steps(upgrade, 2);
+        upgrade.ShowNextGuide();
+        Assert.False(mer.collider.enabled);
+        Assert.True(buttons[0].collider.enabled);
+        Assert.False(buttons[1].collider.enabled);
+
+        // the decompose guide says its line at step 1 and goes on by itself when the line is over
+        DecomposeUIGuide decompose = Screen<DecomposeUIGuide>(id, null);
+        buttons = Steps(decompose, 3);
+        GameObject spots = Child(decompose.gameObject, "Spots");
+        decompose.kidGuideParents = new[] { Child(spots, "Spot0"), Child(spots, "Spot1") };
+        decompose.ShowNextGuide();
+        decompose.ShowNextGuide();
+        RalmeviaGuideKidShow kid = spots.GetComponentInChildren<RalmeviaGuideKidShow>();
+        Assert.True(buttons[1].collider.enabled);
+        Assert.True(GameHarness.RunUntil(delegate { return kid.chatLabel.text == "点击赵铁匠进入竹林小径"; }, 300));
+        Assert.True(GameHarness.RunUntil(delegate { return kid == null; }, 300));
+        Assert.True(buttons[2].collider.enabled);
+        Assert.False(buttons[1].collider.enabled);
     }
 
     static ZhuJieMianGuide MainScreenGuide()
@@ -380,6 +455,66 @@ public class GuideTests
 
     }
 
+    // Guide row 11001 ties task 11001 to AddZhenfaPosGuide1.
+    [Fact]
+    public void FormationHintDragsTheFirstSoldierLeftOutToAFreeCell()
+    {
+        RoleState role = SkillHome.Enter("引路人");
+        Home_PlayerDataManage home = Home_PlayerDataManage.getInstance();
+        new Home_SendMessageHandler().addSoldier(1, 1);
+        Assert.True(SkillHome.Until(delegate { return home.getAllSoldierInfos().Count == 1; }));
+        new Home_SendMessageHandler().addSoldier(1, 0);
+        Assert.True(SkillHome.Until(delegate { return home.getAllSoldierInfos().Count == 2; }));
+        List<Home_SoldierInfo> soldiers = home.getAllSoldierInfos();
+        // the first one dragged to cell 8, as the formation screen sends and records it
+        Team_SendMessage.soldierEquipUp(soldiers[0].id, 8);
+        home.updateFormationIndex(soldiers[0].id, 8);
+        Assert.True(SkillHome.Until(delegate { return role.Formation.ContainsKey(8); }));
+        Accepted(11001);
+
+        GameObject screen = new GameObject("ZhenfaScreen");
+        screen.SetActive(false);
+        AddZhenfaPosUIGuide hint = screen.AddComponent<AddZhenfaPosUIGuide>();
+        hint.guideId = RalmeviaGuideButtonID.AddZhenfaPosGuide1;
+        hint.dragPanel = Child(screen, "Panel").AddComponent<UIDraggablePanel>();
+        hint.closeBtn = Button(screen, "CloseBtn").AddComponent<UIImageButton>();
+        hint.effectObj = Child(screen, "Effect");
+        hint.effectObj.AddComponent<TweenScale>().duration = 0.1f;
+        hint.effectObj.SetActive(false);
+        HandMove hand = Child(screen, "Hand").AddComponent<HandMove>();
+        hand.hand = Child(hand.gameObject, "HandSprite").AddComponent<UISprite>();
+        hand.soldier = Child(hand.gameObject, "Soldier").AddComponent<UISlicedSprite>();
+        hand.footer = Child(hand.gameObject, "Footer").AddComponent<UISprite>();
+        hand.moveTime = 0.2f;
+        hint.moveGuide = hand;
+        screen.SetActive(true);
+        GameHarness.Wait(2);
+        Assert.True(hint.effectObj.activeSelf);
+        Assert.False(hint.closeBtn.collider.enabled);
+        Assert.False(hint.dragPanel.enabled);
+
+        // after the effect the hand drags the second soldier (one row down) towards cell 4, as 8 is taken
+        Assert.True(GameHarness.RunUntil(delegate { return hand.hand.enabled; }, 100));
+        Assert.False(hint.effectObj.activeSelf);
+        Assert.Equal(soldiers[1].model.ToLower(), hand.soldier.spriteName);
+        Assert.Equal("MerType" + soldiers[1].GetMerType(), hand.footer.spriteName);
+        Assert.Equal(-90f, hand.transform.localPosition.y);
+        Assert.True(GameHarness.RunUntil(delegate { return Vector3.Distance(hand.transform.localPosition, new Vector3(538.4258f, 89f, 0f)) < 0.01f; }, 100));
+        hint.StopGuide();
+        Assert.False(hand.hand.enabled);
+        Assert.True(hint.closeBtn.collider.enabled);
+        Assert.True(hint.dragPanel.enabled);
+
+        // shown once a session
+        GameObject again = new GameObject("ZhenfaScreen2");
+        AddZhenfaPosUIGuide second = again.AddComponent<AddZhenfaPosUIGuide>();
+        second.guideId = RalmeviaGuideButtonID.AddZhenfaPosGuide1;
+        second.effectObj = Child(again, "Effect");
+        second.effectObj.SetActive(false);
+        GameHarness.Wait(2);
+        Assert.False(second.effectObj.activeSelf);
+    }
+
     [Fact]
     public void WelcomeScreenAsksForTheFirstTask()
     {
@@ -390,19 +525,12 @@ public class GuideTests
         Camera ui = MyUI_SceneMgr.Instance().myCamera;
         Assert.Equal(1 << LayerMask.NameToLayer("Default"), ui.cullingMask);
 
-        System.IO.TextWriter console = System.Console.Out;
-        System.IO.StringWriter log = new System.IO.StringWriter();
-        System.Console.SetOut(log);
-        try
-        {
-            welcome.SendMessage("CloseHuanying");
-            // the stand-in logs each request it takes (task 1000 has no quest row yet, so no 802 reply)
-            Assert.True(GameHarness.RunUntil(delegate { return log.ToString().Contains("[server] 802") && log.ToString().Contains("1000"); }, 300));
-        }
-        finally
-        {
-            System.Console.SetOut(console);
-        }
+        TaskData first = TaskMgr.Instance().GetTaskByTaskID(1000);
+        Assert.False(first.hasAccept);
+        welcome.SendMessage("CloseHuanying");
+        // the 802 reply marks the welcome task accepted; having no objective, it is done at once
+        Assert.True(GameHarness.RunUntil(delegate { return first.hasAccept; }, 300));
+        Assert.True(first.IsComplete);
         Object.Destroy(welcome);
         GameHarness.Wait(2);
         Assert.NotEqual(1 << LayerMask.NameToLayer("Default"), ui.cullingMask);

@@ -1,17 +1,14 @@
 using System;
+using Object = UnityEngine.Object;
 using UnityEngine;
 using Xunit;
 
 // The shared start of the skill, home, mercenary and prison tests.
 public static class SkillHome
 {
-    // A new role in the main city with its skills and its home loaded. The home, skill and queue
-    // singletons are emptied first, as the game does when the account changes (PlateformConnect.ChangeAccount).
+    // A new role in the main city with its skills and its home loaded.
     public static RoleState Enter(string name)
     {
-        Home_PlayerDataManage.getInstance().clearAllHomePlayerData();
-        Home_BuildingUpQueue.getIntance().clearAllPlayerBuildingUpQueue();
-        Skill_Mgr.Instance().clearForReset();
         GameHarness.EnterMainCity(name);
         Assert.True(GameHarness.RunUntil(delegate
         {
@@ -113,5 +110,109 @@ public class HomeTests
         Assert.Equal("酒馆 Lv.1", Home_Ctr.Instance().allNames[0].text);
         Assert.Equal("灵修殿 Lv.1", Home_Ctr.Instance().allNames[1].text);
         Assert.Equal("监牢 Lv.1", Home_Ctr.Instance().allNames[2].text);
+    }
+
+    // G1: another player's home, from level 10 on; its screen offers the way back and the capture
+    // (not the build queue); its empty prisons hide their names. Back home, the own screen returns.
+    [Fact]
+    public void AnotherPlayersHomeIsVisitedFromLevel10()
+    {
+        RoleState role = SkillHome.Enter("家园己");
+        RoleState other = GameHarness.server.AddOtherRole("邻居", 2, 12);
+        CreateSecondaryUI.GoHome(other.Id, other.Name, other.Level);
+        Assert.True(SkillHome.Until(delegate { return ShopTests.Prompted("人物等级达到10才可执行该操作"); }));
+        Assert.False(Home_Ctr.IsAtHome());
+
+        SkillHome.Update(role, delegate { role.Level = 10; });
+        CreateSecondaryUI.GoHome(other.Id, other.Name, other.Level);
+        Assert.True(SkillHome.Until(delegate { return Home_Ctr.IsAtHome() && Home_Ctr.homeOwnerId == other.Id; }));
+        Home_MainUI ui = Home_MainUI.Instance();
+        Assert.True(ui.backHomeButton.activeSelf && ui.slaveButton.activeSelf);
+        Assert.False(ui.buildingUpQueue.activeSelf);
+        Assert.False(Home_Ctr.Instance().prisionNames[0].activeSelf);
+
+        Click(ui.backHomeButton);
+        Assert.True(Home_Ctr.IsAtSelfHome());
+        Assert.True(ui.buildingUpQueue.activeSelf && Home_Ctr.Instance().prisionNames[0].activeSelf);
+        Assert.False(ui.backHomeButton.activeSelf);
+    }
+
+    // G7, B12: the main screen's home button enters the own home (the camera goes to the home's spot),
+    // the home screen's button returns to the city (the camera back at the role).
+    [Fact]
+    public void TheHomeIsEnteredFromTheMainScreenAndLeftForTheCity()
+    {
+        SkillHome.Enter("家园庚");
+        CreateSecondaryUI.Instance().EnterHome();
+        Assert.True(SkillHome.Until(delegate { return Home_Ctr.IsAtSelfHome(); }));
+        Assert.Equal(Home_Ctr.Instance().HomeCam.transform.position, Camera.main.transform.position);
+
+        Click(Home_MainUI.Instance().transform.Find("ReturnMainCity").gameObject);
+        Assert.False(Home_Ctr.IsAtHome());
+        Assert.Equal(GameObject.FindWithTag("Player").transform.position, Camera.main.transform.position);
+        Assert.True(Camera.main.GetComponent<SceneCameraControl>().enabled);
+    }
+
+    // G6: the home screen shows the upgrade in the queue's first slot with its countdown; its speed-up
+    // asks for the diamonds the time left costs.
+    [Fact]
+    public void TheBuildQueueShowsOnTheHomeScreen()
+    {
+        RoleState role = SkillHome.Enter("家园辛");
+        SkillHome.Update(role, delegate { role.Level = 10; });
+        CreateSecondaryUI.Instance().EnterHome();
+        Assert.True(SkillHome.Until(delegate { return Home_Ctr.IsAtSelfHome(); }));
+        Home_MainUI ui = Home_MainUI.Instance();
+        Assert.Equal("队列1", ui.buildingUpInfors[0].text);
+        Assert.Equal("开启", ui.button2Label.text);
+
+        new Home_SendMessageHandler().buildingUp(Home_PlayerDataManage.getInstance().getJiuGuanBuilding().playerBuildingId);
+        Assert.True(SkillHome.Until(delegate { return ui.buildingUpInfors[0].text == "酒馆1→2"; }));
+        // the countdown runs on the server clock (CGlobal.SystemTime, a second a second)
+        Assert.True(SkillHome.Until(delegate { return ui.buildingUpInfors[1].text != "-"; }));
+        Assert.Matches("^00:(10:00|09:5[0-9])$", ui.buildingUpInfors[1].text);
+        Assert.Equal("酒馆 Lv.2", Home_Ctr.Instance().allNames[0].text);
+        Click(ui.transform.Find("BuildingUpQueue/SpeedUp1").gameObject);
+        Assert.True(SkillHome.Until(delegate { return Dialog() != null; }));
+        Assert.Equal("是否花费47钻石清除建筑物冷却时间", Dialog().message.text);
+    }
+
+    // G9: one finger dragging up and to the right turns the view round its centre and raises it.
+    [Fact]
+    public void TheHomeCameraTurnsAndRisesWithADrag()
+    {
+        SkillHome.Enter("家园壬");
+        GameObject center = new GameObject("HomeCenter");
+        GameObject cam = new GameObject("HomeCamera");
+        cam.AddComponent<Camera>();
+        HomeCameraControl control = cam.AddComponent<HomeCameraControl>();
+        control.target = center.transform;
+        GameHarness.Wait(2);
+        float height = control.height;
+        try
+        {
+            Input.touchList = new Touch[] { new Touch(new Vector2(100, 100), Vector2.zero, TouchPhase.Began) };
+            GameHarness.Wait(1);
+            Input.touchList = new Touch[] { new Touch(new Vector2(160, 150), new Vector2(60, 50), TouchPhase.Moved) };
+            GameHarness.Wait(1);
+        }
+        finally
+        {
+            Input.touchList = new Touch[0];
+        }
+        Assert.True(control.height > height);
+        Assert.True(center.transform.eulerAngles.y > 0f);
+        Object.Destroy(cam);
+        Object.Destroy(center);
+    }
+
+    public static void Click(GameObject go)
+    {
+        go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+    }
+
+    public static CommonDialog Dialog()
+    {
+        return (CommonDialog)Object.FindObjectOfType(typeof(CommonDialog));
     }
 }

@@ -24,8 +24,7 @@ public class InfrastructureTests
         role.runBattlingMsg();
         Assert.False(role.getSelfBattling());
         int after = role.experience;
-        Assert.True(after > exp);
-        Assert.Equal(0, (after - exp) % 30);
+        Assert.Equal(exp + 30, after);
         // the held list is emptied: running again adds nothing
         role.runBattlingMsg();
         Assert.Equal(after, role.experience);
@@ -85,6 +84,135 @@ public class InfrastructureTests
             AutoUpdate.versionFilePath = version;
             AutoUpdate.tableFilePath = tables;
         }
+    }
+
+    [Fact]
+    public void LoginDownloadsOnlyTheBundlesWhoseVersionChanged()
+    {
+        GameHarness.StartGame();
+        string dir = Application.temporaryCachePath + "/127_0_0_1/";
+        if (Directory.Exists(dir))
+        {
+            Directory.Delete(dir, true);
+        }
+        Directory.CreateDirectory(dir + "Hz");
+        // an earlier run fetched every bundle the server lists (version 1), the first one at version 0
+        string[] camps = { "shaolin", "baihua", "penglai", "zhongnan" };
+        string versions = "AllElementDatabase.assetbundle\t0\n";
+        foreach (string camp in camps)
+        {
+            File.WriteAllText(dir + "Hz/" + camp + "_modelbase.assetbundle", "kept");
+            versions += camp + "_modelbase.assetbundle\t1\n";
+        }
+        File.WriteAllText(dir + "version.txt", versions);
+        User user = new User("守夜人");
+        Assert.True(GameHarness.RunUntil(delegate { user.Frame(); return GameObject.FindWithTag("Player") != null; }, 3000));
+
+        Assert.True(File.Exists(dir + "Hz/AllElementDatabase.assetbundle"));
+        foreach (string camp in camps)
+        {
+            Assert.Equal("kept", File.ReadAllText(dir + "Hz/" + camp + "_modelbase.assetbundle"));
+        }
+        Assert.StartsWith("AllElementDatabase.assetbundle\t1\nshaolin_modelbase.assetbundle\t1\n", File.ReadAllText(dir + "version.txt"));
+        Assert.Equal(dir + "Table/", AutoUpdate.tableFilePath);
+    }
+
+    [Fact]
+    public void MailIsKeptOnTheDeviceUntilItExpires()
+    {
+        MailTests.EnterWithEmptyMailBox("守夜人");
+        Assert.True(GameHarness.RunUntil(delegate { return Mail_DataManager.GetInstance().GetAllMails().Count == 1; }, 300));
+        long id = new List<long>(Mail_DataManager.GetInstance().GetAllMails().Keys)[0];
+        Mail_DataManager.GetInstance().UpdateMailAccess(id);
+        string file = Application.temporaryCachePath + "/127_0_0_1/mail/" + Person_RoleInfo.Instance().Id + "/mail.dat";
+        Assert.Contains("江湖来信", File.ReadAllText(file));
+
+        // read back as the next login of this role reads it
+        Mail_DataManager.GetInstance().ClearAllData();
+        MailPrototype kept = Mail_DataManager.GetInstance().GetMailPrototypeById(id);
+        Assert.Equal(1, kept.access);
+        Assert.Equal("江湖来信", kept.mailList[0].mailTitle);
+        Assert.Equal(2, kept.mailList[0].items[101]);
+
+        // a system mail is kept five days
+        long now = CGlobal.SystemTime;
+        CGlobal.SystemTime = now + 6L * 24 * 3600 * 1000;
+        Mail_DataManager.GetInstance().ClearAllData();
+        Assert.Empty(Mail_DataManager.GetInstance().GetAllMails());
+        CGlobal.SystemTime = now;
+    }
+
+    static void Touches(params Touch[] touches)
+    {
+        Input.touchList = touches;
+        Frames.Step();
+    }
+
+    [Fact]
+    public void SceneCameraTrailsThePlayerAndTurnsAndZoomsByTouch()
+    {
+        GameHarness.EnterMainCity("守夜人");
+        SceneCameraControl cam = Camera.main.GetComponent<SceneCameraControl>();
+        Transform player = GameObject.FindWithTag("Player").transform;
+        // (no floor is hit here, so heights are left out: the player stands at the "none" height)
+        GameHarness.Wait(60);
+        Vector3 offset = cam.transform.position - cam.target.position;
+        Assert.Equal(cam.distance, new Vector2(offset.x, offset.z).magnitude, 1);
+        try
+        {
+            // one finger sliding a quarter of the screen turns the view a quarter round the player
+            float yaw = cam.getRotateTarget().eulerAngles.y;
+            Touches(new Touch(new Vector2(100, 100), Vector2.zero, TouchPhase.Began));
+            Touches(new Touch(new Vector2(100 + Screen.width / 4f, 100), Vector2.zero, TouchPhase.Moved));
+            Assert.True(SceneCameraControl.CamRoting);
+            Assert.Equal((yaw + 90f) % 360f, cam.getRotateTarget().eulerAngles.y, 1);
+
+            // two fingers spread by a quarter: a quarter nearer, the height kept in proportion
+            float distance = cam.distance;
+            float rate = cam.height / cam.distance;
+            Touch first = new Touch(new Vector2(100, 100), Vector2.zero, TouchPhase.Stationary);
+            Touches(first, new Touch(new Vector2(300, 100), Vector2.zero, TouchPhase.Began));
+            Touches(first, new Touch(new Vector2(350, 100), Vector2.zero, TouchPhase.Moved));
+            Assert.Equal(distance * 0.75f, cam.distance, 3);
+            Assert.Equal(rate, cam.height / cam.distance, 3);
+        }
+        finally
+        {
+            Touches();
+        }
+        Assert.False(SceneCameraControl.CamRoting);
+        // the camera eases to the new view behind the player
+        GameHarness.Wait(90);
+        offset = cam.transform.position - player.position;
+        Assert.Equal(cam.distance, new Vector2(offset.x, offset.z).magnitude, 1);
+    }
+
+    [Fact]
+    public void FollowersKeepTheirPlace()
+    {
+        GameHarness.EnterMainCity("守夜人");
+        Transform target = new GameObject("Target").transform;
+        target.position = new Vector3(5f, 1f, 5f);
+        MySmoothFollow follow = new GameObject("FollowCam").AddComponent<MySmoothFollow>();
+        follow.target = target;
+        // each fighter's bar sits further back than the last
+        UIFollow bars = new GameObject("UIFollow").AddComponent<UIFollow>();
+        GameObject bar = new GameObject("Bar");
+        bar.AddComponent<UIPosConvert>();
+        bars.Blood = bar.transform;
+        Transform firstBar = bars.CrFollowUI(target);
+        Transform secondBar = bars.CrFollowUI(target);
+        Assert.Same(target, secondBar.GetComponent<UIPosConvert>().target);
+        Assert.Equal(firstBar.localPosition.z - 2f, secondBar.localPosition.z);
+        // a name faces the way the camera looks
+        BillBoard board = new GameObject("Npc").AddComponent<BillBoard>();
+        board.Name = new GameObject("Name").transform;
+
+        GameHarness.Wait(120);
+        Vector3 behind = follow.transform.position - target.position;
+        Assert.Equal(follow.distance, new Vector2(behind.x, behind.z).magnitude, 1);
+        Assert.Equal(follow.height, behind.y, 1);
+        Assert.Equal(Camera.main.transform.rotation, board.Name.rotation);
     }
 
     class Receiver : MonoBehaviour

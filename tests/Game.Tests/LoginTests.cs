@@ -348,6 +348,86 @@ public class LoginTests
         again.Close();
     }
 
+    // A1: versions compare by their numbers, so 1.10 is above the lowest 1.9 and no download is asked.
+    [Fact]
+    public void ATwoDigitVersionIsNotTakenForAnOldOne()
+    {
+        GameHarness.StartGame();
+        LoginControl.ipNameList = null;
+        GameHarness.server.MinClientVersion = "1.9.0";
+        Assert.True(GameHarness.RunUntil(delegate { return Server.Instance() != null; }, 100));
+        Server.Instance().clientVersion = "1.10.0";
+        StartButton();
+        Assert.Null(TipText());
+    }
+
+    // A15: experience adds up (105); a new level (106, 107, then the record) sets level and
+    // experience and fills the energy spent.
+    [Fact]
+    public void ExperienceRaisesTheLevelAndRefillsEnergy()
+    {
+        GameHarness.EnterMainCity("甲");
+        RoleState role = GameHarness.server.FindRoleByName("甲");
+        role.Energy = 80;
+        GameHarness.server.PushRoleRecord(role);
+        Assert.True(GameHarness.RunUntil(delegate { return Person_RoleInfo.Instance().ernergy == 80; }, 300));
+
+        GameHarness.server.GiveExp(role, 60);
+        Assert.True(GameHarness.RunUntil(delegate { return Person_RoleInfo.Instance().experience == 60; }, 300));
+        GameHarness.server.GiveExp(role, 90);
+        Assert.True(GameHarness.RunUntil(delegate { return Person_RoleInfo.Instance().level == 2; }, 300));
+        Assert.Equal(50, Person_RoleInfo.Instance().experience);
+        Assert.Equal(200, Person_RoleInfo.Instance().maxExperience);
+        Assert.Equal(100, Person_RoleInfo.Instance().ernergy);
+    }
+
+    // A16: a paid recharge raises the VIP level (115), shown on the main screen.
+    [Fact]
+    public void TheVipLevelShowsOnTheMainScreen()
+    {
+        GameHarness.EnterMainCity("甲");
+        RechargeTests.PayAnswers pay = GameObject.Find("Server").AddComponent<RechargeTests.PayAnswers>();
+        try
+        {
+            com.bratedex.uaa.duoku.DuokuAPIs.PayAsPaid = true;
+            new Recharge_SendMessageHandler().RechargeDiamond(6f, 1);
+            Assert.True(GameHarness.RunUntil(delegate { return pay.last != null; }, 300));
+        }
+        finally
+        {
+            com.bratedex.uaa.duoku.DuokuAPIs.PayAsPaid = false;
+        }
+        GameHarness.server.PaymentPaid(long.Parse(pay.last.Split('#')[1]));
+        Assert.True(GameHarness.RunUntil(delegate { return CreateSecondaryUI.Instance().VIPlevel.text == "VIP1"; }, 300));
+    }
+
+    // B9: the scene's options (a JSON type 2): a paid one asks first and its answer (317) is told;
+    // closing sends the free one.
+    [Fact]
+    public void ASceneOptionCostsDiamondsAndClosingTakesTheFreeOne()
+    {
+        GameHarness.EnterMainCity("甲");
+        GameObject go = new GameObject("SceneJHUI");
+        SceneJHUI ui = go.AddComponent<SceneJHUI>();
+        ui.titleLabel = new GameObject("Title").AddComponent<UILabel>();
+        ui.parentGrid = new GameObject("Grid").AddComponent<UIGrid>();
+        ui.itemPrefeb = new GameObject("Item");
+        ui.itemPrefeb.AddComponent<SceneJHItem>().desLabel = ui.itemPrefeb.AddComponent<UILabel>();
+        ui.UpdateUIWithData((JsonSelectOptions)NpcJsonManager.CovertJsonToPrototype(GameServer.WellOptions));
+        Assert.Equal("古井", ui.titleLabel.text);
+        GameObject pray = ui.parentGrid.transform.GetChild(1).gameObject;
+        Assert.Equal("祈福", pray.GetComponent<UILabel>().text);
+
+        pray.SendMessage("SelecetOption");
+        Click(Dialog("你需要花费10钻石来执行此操作").yesButton.gameObject);
+        Assert.True(GameHarness.RunUntil(delegate { return ShopTests.Prompted("祈福成功"); }, 300));
+        Assert.True(GameHarness.RunUntil(delegate { return Person_RoleInfo.Instance().diamond == 90; }, 300));
+        go.SendMessage("CloseUI");
+        Assert.True(GameHarness.RunUntil(delegate { return ShopTests.Prompted("你离开了古井"); }, 300));
+        UnityEngine.Object.Destroy(go);
+        UnityEngine.Object.Destroy(ui.itemPrefeb);
+    }
+
     // ---- helpers ----
 
     static bool InCity()

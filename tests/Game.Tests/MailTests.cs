@@ -1,17 +1,17 @@
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
+using UnityEngine;
 using Xunit;
 
-// T. Mail and private messages: through the game's senders, Server, the stand-in and Mail_ResMessageHandler.
+// T. Mail and private messages: through the game's senders, Server, the stand-in and Mail_ResMessageHandler,
+// and the mail window's own code (MailUI) with the widgets its prefab would give it.
 [Collection("Game")]
 public class MailTests
 {
-    // Each game in this process plays role 10001 on the same server, so the mail box (a static
-    // manager over a file per role) is emptied first.
+    // Each game in this process plays role 10001, so the mail box the last game kept on the device
+    // (a file per role) is emptied first.
     public static User EnterWithEmptyMailBox(string name)
     {
-        typeof(Mail_DataManager).GetField("m_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         string dataDir = Path.Combine(Path.GetTempPath(), "game-tests-" + System.Environment.ProcessId);
         if (Directory.Exists(dataDir))
         {
@@ -30,6 +30,199 @@ public class MailTests
             return mail;
         }
         return null;
+    }
+
+    static GameObject Child(GameObject parent, string name)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.parent = parent.transform;
+        return go;
+    }
+
+    static UILabel Label(GameObject parent, string name)
+    {
+        return Child(parent, name).AddComponent<UILabel>();
+    }
+
+    static UIImageButton ImageButton(GameObject parent, string name)
+    {
+        UIImageButton button = Child(parent, name).AddComponent<UIImageButton>();
+        button.gameObject.AddComponent<BoxCollider>();
+        button.target = Label(button.gameObject, "Label").gameObject.AddComponent<UISprite>();
+        button.normalSprite = "normal";
+        button.disabledSprite = "disabled";
+        return button;
+    }
+
+    static UIInput Input(GameObject parent, string name)
+    {
+        UIInput input = Child(parent, name).AddComponent<UIInput>();
+        input.label = Label(input.gameObject, "Label");
+        return input;
+    }
+
+    // A template as a prefab holds it: out of sight until cloned.
+    static GameObject Template(string name)
+    {
+        GameObject go = new GameObject(name);
+        go.SetActive(false);
+        return go;
+    }
+
+    static GameObject Bubble(string name)
+    {
+        GameObject go = Template(name);
+        go.AddComponent<BoxCollider>();
+        Label(go, "Time");
+        Label(go, "Content");
+        Child(go, "Background");
+        return go;
+    }
+
+    // UI 73 with the widgets MailUI and its list rows read.
+    public static MailUI MailWindow()
+    {
+        GameObject root = new GameObject("MailUI");
+        root.SetActive(false);
+        MailUI ui = root.AddComponent<MailUI>();
+        ui.basePanel = Child(root, "Base");
+        ui.personMsgListPanel = Child(root, "PersonMsgList");
+        ui.personMsgGrid = Child(ui.personMsgListPanel, "Grid").AddComponent<UIGrid>();
+        ui.systemMailListPanel = Child(root, "SystemMailList");
+        ui.systemMailGrid = Child(ui.systemMailListPanel, "Grid").AddComponent<UIGrid>();
+        ui.personMsgWritePanel = Child(root, "Write");
+        ui.targetNameInput = Input(ui.personMsgWritePanel, "Name");
+        ui.targetContentInput = Input(ui.personMsgWritePanel, "Content");
+        ui.personMsgContentPanel = Child(root, "PersonMsgContent");
+        ui.personMsgContentTitle = Label(ui.personMsgContentPanel, "Title");
+        ui.personMsgContentDragPanel = Child(ui.personMsgContentPanel, "Drag").AddComponent<UIDraggablePanel>();
+        ui.personMsgContentItemParent = ui.personMsgContentDragPanel.transform;
+        ui.personMsgContentLabel = Label(ui.personMsgContentPanel, "Label");
+        ui.personMsgReplyInput = Input(ui.personMsgContentPanel, "Reply");
+        ui.systemMailContentPanel = Child(root, "SystemMailContent");
+        ui.systemMailContentTitle = Label(ui.systemMailContentPanel, "Title");
+        ui.systemMailContentTime = Label(ui.systemMailContentPanel, "Time");
+        ui.systemMailContentContent = Label(ui.systemMailContentPanel, "Content");
+        ui.systemMailContentGrid = Child(ui.systemMailContentPanel, "Grid").AddComponent<UIGrid>();
+        ui.getAwardBtn = ImageButton(ui.systemMailContentPanel, "GetAward");
+        ui.personMsgContentPanel.SetActive(false);
+        ui.systemMailContentPanel.SetActive(false);
+        ui.personMsgWritePanel.SetActive(false);
+        ui.personMsgBtn = ImageButton(root, "PersonMsgBtn");
+        ui.systemMailBtn = ImageButton(root, "SystemMailBtn");
+        ui.allSelectBtnLabel = Label(root, "AllSelect");
+        ui.allSelectObj = Child(root, "SelectBar").AddComponent<TweenPosition>();
+        ui.allSelectObj.to = new Vector3(0, 50, 0);
+        ui.allSelectObj.duration = 0.1f;
+        ui.allSelectObj.enabled = false;
+        ui.allSelectObj.gameObject.SetActive(false);
+        ui.allSelectObjMethods = new UITweener.Method[] { UITweener.Method.EaseIn, UITweener.Method.EaseOut };
+
+        GameObject row = Template("ListItem");
+        row.AddComponent<BoxCollider>();
+        MailListItem item = row.AddComponent<MailListItem>();
+        item.titleLabel = Label(row, "Title");
+        item.timeLabel = Label(row, "Time");
+        item.unReadMark = Child(row, "UnRead");
+        item.selectBox = Child(row, "SelectBox");
+        item.selectMark = Child(row, "SelectMark");
+        ui.listItemPrefab = row;
+        ui.personMsgLeftPrefab = Bubble("Left");
+        ui.personMsgRightPrefab = Bubble("Right");
+        GameObject award = Template("AwardItem");
+        AwardItem awardItem = award.AddComponent<AwardItem>();
+        awardItem.sprite = Child(award, "Icon").AddComponent<UISprite>();
+        awardItem.labelcount = Label(award, "Count");
+        ui.awardItemPrefab = award;
+        root.SetActive(true);
+        GameHarness.Wait(1);
+        return ui;
+    }
+
+    static void Tap(Component widget)
+    {
+        widget.gameObject.SendMessage("OnClick");
+    }
+
+    static void Tap(MailUI ui, string method)
+    {
+        ui.gameObject.SendMessage(method);
+    }
+
+    [Fact]
+    public void TheWindowListsBothBoxesAndReadsASystemMail()
+    {
+        EnterWithEmptyMailBox("读信人");
+        GameHarness.RunUntil(delegate { return WelcomeMail() != null; }, 300);
+        MailUI ui = MailWindow();
+        // T2: private messages first (none), then the system mail box
+        Assert.True(ui.personMsgListPanel.activeSelf);
+        Assert.Equal(0, ui.personMsgGrid.transform.childCount);
+        Tap(ui, "SelectSystemMail");
+        Assert.True(ui.systemMailListPanel.activeSelf);
+        Assert.False(ui.systemMailBtn.collider.enabled);
+        Transform row = ui.systemMailGrid.transform.GetChild(0);
+        Assert.Equal("江湖来信", row.GetComponent<MailListItem>().titleLabel.text);
+        Assert.True(row.Find("UnRead").gameObject.activeSelf);
+
+        // T6: the mail, its two potions, and read from now on
+        Tap(row);
+        Assert.True(ui.systemMailContentPanel.activeSelf);
+        Assert.Equal("欢迎来到清河镇，附上金疮药两瓶。", ui.systemMailContentContent.text);
+        Assert.Equal("2", ui.systemMailContentGrid.transform.GetChild(0).GetComponent<AwardItem>().labelcount.text);
+        Assert.True(ui.getAwardBtn.collider.enabled);
+        Assert.Equal(1, WelcomeMail().access);
+        Tap(ui, "ReturnSystemMail");
+        GameHarness.Wait(1);
+        Assert.True(ui.systemMailListPanel.activeSelf);
+        Assert.Equal(0, ui.systemMailContentGrid.transform.childCount);
+    }
+
+    [Fact]
+    public void AConversationOpensWithItsMessages()
+    {
+        EnterWithEmptyMailBox("聊天人");
+        using (OtherPlayer other = new OtherPlayer("来信人"))
+        {
+            other.Send(1001, new PacketWriter().Byte(0).Long(Person_RoleInfo.Instance().Id).String("好久不见"));
+            Assert.True(GameHarness.RunUntil(delegate { return Mail_DataManager.GetInstance().GetPersonMsgPrototypeById(other.Id) != null; }, 300));
+            MailUI ui = MailWindow();
+            // T3: the conversation, a bubble per message, read once opened
+            Tap(ui.personMsgGrid.transform.GetChild(0));
+            Assert.True(ui.personMsgContentPanel.activeSelf);
+            Assert.Equal("来信人", ui.personMsgContentTitle.text);
+            Transform bubble = ui.personMsgContentItemParent.GetChild(0);
+            Assert.Equal("好久不见", bubble.Find("Content").GetComponent<UILabel>().text);
+            Assert.Equal(1, Mail_DataManager.GetInstance().GetPersonMsgPrototypeById(other.Id).access);
+            Tap(ui, "ReturnPersonMsg");
+            Assert.Equal(0, ui.personMsgContentItemParent.childCount);
+            Assert.True(ui.personMsgListPanel.activeSelf);
+        }
+    }
+
+    [Fact]
+    public void SelectedMailsAreDeletedOnTheDevice()
+    {
+        EnterWithEmptyMailBox("删信人");
+        GameHarness.RunUntil(delegate { return WelcomeMail() != null; }, 300);
+        MailUI ui = MailWindow();
+        Tap(ui, "SelectSystemMail");
+        // T8: pick every mail, cancel, then pick again and delete
+        Tap(ui, "StartDeleteSystemMail");
+        GameHarness.RunUntil(delegate { return !ui.allSelectObj.enabled; }, 100);
+        Tap(ui, "AllSelect");
+        Assert.Equal("反选", ui.allSelectBtnLabel.text);
+        Tap(ui, "CancelDelete");
+        GameHarness.RunUntil(delegate { return !ui.allSelectObj.gameObject.activeSelf; }, 100);
+        Assert.NotNull(WelcomeMail());
+
+        Tap(ui, "StartDeleteSystemMail");
+        GameHarness.RunUntil(delegate { return !ui.allSelectObj.enabled; }, 100);
+        Tap(ui.systemMailGrid.transform.GetChild(0));
+        Tap(ui, "DoDelete");
+        Assert.Null(WelcomeMail());
+        GameHarness.Wait(1);
+        Assert.Equal(0, ui.systemMailGrid.transform.childCount);
     }
 
     [Fact]
@@ -56,6 +249,8 @@ public class MailTests
         Assert.True(GameHarness.RunUntil(delegate { return WelcomeMail().mailList[0].items.Count == 0; }, 300));
         GameHarness.Wait(10);
         Assert.Equal(before + 2, ((Item)Item_Mgr.Instance().GetItemByID(101)).count);
+        // in a bag slot as the client numbers them
+        Assert.InRange(Item_Mgr.Instance().GetItemByID(101).Slot, 1, BagTests.Role().BagSlots);
 
         // an emptied mail is not sent again (the sender checks the attachments first)
         new Mail_SendMessageHandler().GetMailItems(mailId);

@@ -61,6 +61,8 @@ public class MercenaryTests
         RoleState role = SkillHome.Enter("佣兵丙");
         new Home_SendMessageHandler().MultiRecruit();
         Assert.True(SkillHome.Until(delegate { return Home().getAllSoldierInfos().Count == 5 && Person_RoleInfo.Instance().diamond == 55; }));
+        // UI 108 shows one egg each
+        Assert.Equal(5, MultiRecruitWindow().parentGrid.transform.childCount);
         SkillHome.Update(role, delegate { role.Diamond = 40; });
         new Home_SendMessageHandler().MultiRecruit();
         GameHarness.Wait(20);
@@ -170,5 +172,39 @@ public class MercenaryTests
         new Home_SendMessageHandler().UpSoldierPotential(mer.id, 2);
         GameHarness.Wait(20);
         Assert.Equal(10, Home().getSoldierById(mer.id).atkPotential);
+    }
+
+    // H15: a tap on an egg of UI 108 swings the hammer, shakes and breaks the egg and shows the head.
+    [Fact]
+    public void AnEggBreaksToShowTheMercenary()
+    {
+        SkillHome.Enter("佣兵子");
+        new Home_SendMessageHandler().MultiRecruit();
+        Assert.True(SkillHome.Until(delegate { return MultiRecruitWindow() != null; }));
+        EggScript egg = MultiRecruitWindow().parentGrid.transform.GetChild(0).GetComponent<EggScript>();
+        Assert.False(egg.headObj.activeSelf);
+        Assert.Equal("monster_201", egg.merheadSp.spriteName);
+
+        egg.SendMessage("OnClick");
+        Assert.True(egg.hammerRotateCenter.activeSelf);
+        Assert.True(SkillHome.Until(delegate { return egg.headObj.activeSelf; }));
+        Assert.Equal("egg02", egg.egg.spriteName);
+        Assert.False(egg.egg.transform.parent.gameObject.activeSelf);
+    }
+
+    // H14: the tenth level lets a second mercenary fight (1224).
+    [Fact]
+    public void TheTenthLevelLetsASecondMercenaryFight()
+    {
+        RoleState role = SkillHome.Enter("佣兵丑");
+        Assert.Equal(1, Person_RoleInfo.Instance().haveSoldierCounts);
+        GameHarness.server.GiveExp(role, 4500);
+        Assert.True(SkillHome.Until(delegate { return Person_RoleInfo.Instance().haveSoldierCounts == 2; }));
+        Assert.Equal(10, Person_RoleInfo.Instance().level);
+    }
+
+    static Home_MultiRecruit MultiRecruitWindow()
+    {
+        return (Home_MultiRecruit)Object.FindObjectOfType(typeof(Home_MultiRecruit));
     }
 }

@@ -103,4 +103,47 @@ public class PrisonTests
         new Home_SendMessageHandler().slaveRansom(2);
         Assert.True(SkillHome.Until(delegate { return Home().getSlaveOwner(role.Id) == null && Person_RoleInfo.Instance().diamond == 50; }));
     }
+
+    // I1: a tap on the empty prison in the home opens its window with its level and the players to
+    // capture; one is captured from there and named on the prison's board.
+    [Fact]
+    public void AnEmptyPrisonsWindowCapturesAPlayer()
+    {
+        SkillHome.Enter("监牢己");
+        RoleState other = GameHarness.server.AddOtherRole("路人己", 2, 1);
+        CreateSecondaryUI.Instance().EnterHome();
+        Assert.True(SkillHome.Until(delegate { return Home_Ctr.IsAtSelfHome(); }));
+        HomeTests.Click(Home_PrisionCtr.Instance().transform.Find("Prison1").gameObject);
+        Home_PrisionUI ui = null;
+        Assert.True(SkillHome.Until(delegate
+        {
+            ui = Home_PrisionUI.Instance();
+            return ui != null && ui.availablePlayer.transform.Find("Infor/mingzi").GetComponent<UILabel>().text != string.Empty;
+        }));
+        Assert.Equal("Lv.1", ui.prisionLevel.text);
+        Assert.Equal("监牢1级：奴隶产出10点", ui.upgradeInfos[0].text);
+        Assert.Equal("路人己", ui.availablePlayer.transform.Find("Infor/mingzi").GetComponent<UILabel>().text);
+
+        HomeTests.Click(ui.availablePlayer);
+        Assert.True(SkillHome.Until(delegate { return HomeTests.Dialog() != null; }));
+        Assert.Equal("确定要抓获路人己吗", HomeTests.Dialog().message.text);
+        HomeTests.Click(HomeTests.Dialog().yesButton.gameObject);
+        Assert.True(SkillHome.Until(delegate { return Home_Ctr.Instance().allNames[2].text == "路人己"; }));
+        Assert.Equal(Person_RoleInfo.Instance().Id, other.OwnerId);
+    }
+
+    // I11: an enslaved role sees its master's head, level and the time left on the main screen.
+    [Fact]
+    public void TheMastersHeadShowsOnTheMainScreen()
+    {
+        RoleState role = SkillHome.Enter("监牢庚");
+        Assert.Equal(0, GameHarness.server.Enslave(GameHarness.server.AddOtherRole("恶霸乙", 3, 5), role, -1));
+        MainCityUIShow show = CreateSecondaryUI.Instance().GetComponent<MainCityUIShow>();
+        Assert.True(SkillHome.Until(delegate { return show.masterHeadObj.activeSelf && show.salveLeftTime.text != string.Empty; }));
+        Assert.Equal("主人恶霸乙", show.masterName.text);
+        Assert.Equal("3", show.masterHead.spriteName);
+        Assert.Equal("5", show.masterLevel.text);
+        // a whole day left shows as 00:00:00 (the days are not shown), then 23:59:59
+        Assert.Matches("^(00:00:00|23:59:5[0-9])$", show.salveLeftTime.text);
+    }
 }

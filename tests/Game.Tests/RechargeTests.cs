@@ -111,19 +111,20 @@ public class RechargeTests
     }
 
     [Fact]
-    public void DailyLoginRewardIsTakenOnce()
+    public void DailyLoginRewardIsOfferedInTheCityAndTakenOnce()
     {
+        // a new process: no offer seen yet (the flag is static and outlives an account change)
+        Activity_Reward.canGetReward = false;
         GameHarness.EnterMainCity("签到人");
-        // the reward window as the offer (1602) fills it
-        GameObject go = new GameObject("ActivityReward");
-        Activity_Reward window = go.AddComponent<Activity_Reward>();
-        window.desLabel = new GameObject("Des").AddComponent<UILabel>();
-        window.itemName = new GameObject("ItemName").AddComponent<UILabel>();
-        window.SetContent(101, "每日登录奖励");
-        Assert.Equal("金疮药", window.itemName.text);
+        // 1602 comes once the city has loaded: the window waits hidden with the offer
+        Assert.True(GameHarness.RunUntil(delegate { return Activity_Reward.canGetReward; }, 3000));
+        Transform window = MyUI_SceneMgr.Instance().OpenUI(77, true);
+        Assert.False(window.gameObject.activeSelf);
+        window.gameObject.SetActive(true);
+        Assert.Equal("金疮药", window.GetComponent<Activity_Reward>().itemName.text);
 
         int potions = ShopTests.Count(101);
-        go.SendMessage("GetReward");
+        window.Find("GetBtn").gameObject.SendMessage("OnClick");
         Assert.True(GameHarness.RunUntil(delegate { return ShopTests.Prompted("领奖成功"); }, 300));
         Assert.True(GameHarness.RunUntil(delegate { return ShopTests.Count(101) == potions + 1; }, 300));
         Assert.False(Activity_Reward.canGetReward);
@@ -132,5 +133,34 @@ public class RechargeTests
         new Activity_SendMessageHandler().GetLoginReward();
         GameHarness.Wait(30);
         Assert.Equal(potions + 1, ShopTests.Count(101));
+    }
+
+    [Fact]
+    public void FirstEntryShowsTheActivitiesWithTheirTabs()
+    {
+        Activity_Reward.canGetReward = false;
+        GameHarness.EnterMainCity("看公告");
+        // X9: the first scene load opens page 1 on its first activity
+        Activity_UIShow ui = Activity_UIShow.getInstance();
+        Assert.NotNull(ui);
+        Assert.True(GameHarness.RunUntil(delegate { return ui.activityTitle.text == "欢迎来到清河镇"; }, 10));
+        Assert.False(ui.duiHuanObj.activeSelf);
+
+        // the second tab is the gift-code box; an empty code is not sent
+        ui.activityGrid.transform.GetChild(1).gameObject.SendMessage("OnClick");
+        Assert.True(ui.duiHuanObj.activeSelf);
+        ui.duiHuanObj.transform.Find("GetAwardBtn").gameObject.SendMessage("OnClick");
+        Assert.True(ShopTests.Prompted("请输入兑换码"));
+        ui.RedemptionCodeLabel.text = "QJ9002";
+        ui.duiHuanObj.transform.Find("GetAwardBtn").gameObject.SendMessage("OnClick");
+        Assert.True(GameHarness.RunUntil(delegate { return ShopTests.Prompted("兑换成功"); }, 300));
+
+        // "don't show again" keeps today's time for this role when the window closes
+        ui.transform.Find("DontShowBtn").gameObject.SendMessage("OnClick");
+        ui.transform.Find("CloseBtn").gameObject.SendMessage("OnClick");
+        GameHarness.Wait(2);
+        Assert.Null(Activity_UIShow.getInstance());
+        long kept = long.Parse(SystemSetting_EntityMgr.Instance().GetActiveTime(Person_RoleInfo.Instance().Id.ToString()));
+        Assert.InRange(kept, CGlobal.SystemTime - 5000, CGlobal.SystemTime);
     }
 }

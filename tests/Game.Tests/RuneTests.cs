@@ -97,4 +97,27 @@ public class RuneTests
         BagTests.Until(delegate { return FuWenEncourage.Current_Index == 2; });
         Assert.Equal(diamond - 100, Person_RoleInfo.Instance().diamond);
     }
+
+    [Fact]
+    public void TheRuneWordsPanelOpensAndClosesOnEachClick()
+    {
+        GameObject button = new GameObject("RuneWordsBtn");
+        RuneWords words = button.AddComponent<RuneWords>();
+        words.parentObj = new GameObject("Panel");
+        words.prefabObj = new GameObject("Words");
+        button.SendMessage("OnClick");
+        Assert.Equal(1, words.parentObj.transform.childCount);
+        button.SendMessage("OnClick");
+        GameHarness.Wait(1);
+        Assert.Equal(0, words.parentObj.transform.childCount);
+
+        // the other button shows and hides a panel of the window, hidden at first
+        GameObject other = new GameObject("ShowRuneWordsBtn");
+        ShowRuneWords show = other.AddComponent<ShowRuneWords>();
+        show.runeWords = new GameObject("RuneWordsPanel");
+        GameHarness.Wait(1);
+        Assert.False(show.runeWords.activeSelf);
+        other.SendMessage("OnClick");
+        Assert.True(show.runeWords.activeSelf);
+    }
 }

@@ -18,9 +18,9 @@ public class ShopTests
         return false;
     }
 
-    // ShopMgr keeps the Server it was first made with, which may be an earlier test's game (its
-    // timer thread reaches ShopMgr too), so the manager is made again in this game, with today's
-    // record emptied as MsgGenerate's daily reset does.
+    // ShopMgr keeps the Server it was first made with, and an account change does not drop it: in
+    // the game that Server lives for the whole run, here each game has its own. So the manager is
+    // made again in this game, with today's record emptied as MsgGenerate's daily reset does.
     public static void EnterWithFreshShop(string name)
     {
         GameHarness.EnterMainCity(name);
@@ -107,5 +107,39 @@ public class ShopTests
         Assert.True(GameHarness.RunUntil(delegate { return Prompted("成功购买元宝"); }, 300));
         Assert.Equal(gold + 1000, Person_RoleInfo.Instance().gold);
         Assert.Equal(diamond - 10, Person_RoleInfo.Instance().diamond);
+    }
+
+    [Fact]
+    public void TodaysPurchaseRecordComesOnEntry()
+    {
+        GameHarness.EnterMainCity("老主顾");
+        // bought earlier today (on the server), then the role's data as a login sends it (1301 among it)
+        RoleState role = BagTests.Role();
+        role.TodayPurchases()[9001] = 3;
+        GameHarness.server.PushLoginData(role);
+        Assert.True(GameHarness.RunUntil(delegate { return ShopMgr.Instance().GetCommodityPurchaseLeftCount(9001) == 2; }, 300));
+        Assert.Equal(15, ShopMgr.Instance().GetCurCommodityPrice(9001, 1));
+    }
+
+    [Fact]
+    public void AFullBagRefusesTheGoods()
+    {
+        EnterWithFreshShop("满包人");
+        RoleState role = BagTests.Role();
+        int free = 0;
+        for (int pos = 1; pos <= role.BagSlots; pos++)
+        {
+            if (role.ItemAt(pos) == null)
+            {
+                free++;
+            }
+        }
+        BagTests.Give(2002, free);
+        int diamond = Person_RoleInfo.Instance().diamond;
+        // commodity 2: a horn, which has no stack in the bag yet
+        ShopMgr.Instance().PurchaseCommodity(2, 1);
+        GameHarness.Wait(30);
+        Assert.Equal(diamond, Person_RoleInfo.Instance().diamond);
+        Assert.Equal(0, Count(47));
     }
 }

@@ -30,7 +30,111 @@ public class TaskTests
         GetMissionPrize.nowData = task;
     }
 
-    [Fact(Skip = "unfinished")]
+    static Npc_Npc Npc(int npcId)
+    {
+        return Pve_Mgr.Instance().GetNpcById(npcId).GetComponent<Npc_Npc>();
+    }
+
+    // The scroll over an NPC: its material, or the completed scroll (which keeps its own).
+    static string Scroll(int npcId)
+    {
+        Task_JuanZhou scroll = Npc(npcId).GetComponentInChildren<Task_JuanZhou>();
+        return scroll == null ? null : scroll.name.StartsWith("Complete") ? "Complete" : scroll.meshRender.material.name;
+    }
+
+    // The player walks up to the NPC and taps it.
+    static void TapNpc(int npcId)
+    {
+        GameObject.FindWithTag("Player").transform.position = Npc(npcId).transform.position + new Vector3(1f, 0f, 0f);
+        Npc(npcId).SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+    }
+
+    static void Click(GameObject button)
+    {
+        button.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+    }
+
+    [Fact]
+    public void AnNpcListsItsTasksAndOneIsTakenFromItsRewardDialog()
+    {
+        GameHarness.EnterMainCity("问路");
+        // the elder offers main tasks (yellow scroll); the smith has nothing yet
+        Assert.Equal("Yellow", Scroll(101));
+        Assert.Null(Scroll(102));
+
+        TapNpc(101);
+        Assert.True(GameHarness.RunUntil(delegate { return getmission.Instance() != null; }, 100));
+        getmission dialog = getmission.Instance();
+        missionDate row = null;
+        foreach (missionDate each in dialog.parent.GetComponentsInChildren<missionDate>())
+        {
+            if (each.myTask.ID == 1001)
+            {
+                row = each;
+            }
+        }
+        Assert.Equal("主", row.MianOrBranch.text);
+        Click(row.gameObject);
+        Assert.True(GameHarness.RunUntil(delegate { return dialog.getPrizePanel.activeSelf; }, 300));
+        GetMissionPrize prize = dialog.getPrizePanel.GetComponent<GetMissionPrize>();
+        Assert.Equal(Task(1001).BeginDes, prize.missionDscribe.text);
+        // the potions, the gold and the experience
+        Assert.Equal(3, prize.parent.transform.childCount);
+
+        Click(prize.changeButton);
+        Assert.True(GameHarness.RunUntil(delegate { return Task(1001).hasAccept; }, 300));
+        // the task ends at the smith: grey there until it is done
+        Assert.Equal("Gray", Scroll(102));
+    }
+
+    [Fact]
+    public void TappingTheNpcOfATalkObjectiveGathersForThreeSeconds()
+    {
+        GameHarness.EnterMainCity("采集");
+        Task_RequestServer.AcceptTask(1001);
+        Assert.True(GameHarness.RunUntil(delegate { return Task(1001).hasAccept; }, 500));
+        TapNpc(102);
+        GameHarness.Wait(1);
+        Task_Collect bar = Object.FindObjectOfType<Task_Collect>();
+        Assert.NotNull(bar);
+        GameHarness.Wait(60);
+        Assert.False(Task(1001).IsComplete);
+        Assert.True(GameHarness.RunUntil(delegate { return Task(1001).IsComplete; }, 100));
+        Assert.Null(Object.FindObjectOfType<Task_Collect>());
+        Assert.Equal("Complete", Scroll(102));
+    }
+
+    [Fact]
+    public void EnteringTheAreaOfATalkObjectivePlaysItsCutsceneFor14Seconds()
+    {
+        GameHarness.EnterMainCity("过场");
+        GameObject zone = new GameObject("TaskRange");
+        zone.AddComponent<BoxCollider>().isTrigger = true;
+        TaskRangeDetect detect = zone.AddComponent<TaskRangeDetect>();
+        detect.detectConditionType = 1;
+        detect.cutScenePref = new GameObject("CutScene");
+        detect.cutScenePref.AddComponent<Camera>();
+        detect.SceneEffect = new GameObject("Effect").transform;
+        detect.SceneEffect.gameObject.SetActive(false);
+        Collider player = GameObject.FindWithTag("Player").collider;
+        GameObject mainCamera = Camera.main.gameObject;
+
+        // nothing while no such task is accepted
+        zone.SendMessage("OnTriggerEnter", player);
+        Assert.False(detect.SceneEffect.gameObject.activeSelf);
+
+        Task_RequestServer.AcceptTask(1001);
+        Assert.True(GameHarness.RunUntil(delegate { return Task(1001).hasAccept; }, 500));
+        zone.SendMessage("OnTriggerEnter", player);
+        Assert.False(mainCamera.activeSelf);
+        Assert.True(detect.SceneEffect.gameObject.activeSelf);
+        Assert.NotNull(GameObject.Find("CutScene(Clone)"));
+        Assert.True(GameHarness.RunUntil(delegate { return mainCamera.activeSelf; }, 14 * 30 + 10));
+        GameHarness.Wait(1);
+        Assert.Null(GameObject.Find("CutScene(Clone)"));
+    }
+
+    [Fact]
     public void MainTaskIsAcceptedTalkedThroughAndHandedInForItsReward()
     {
         GameHarness.EnterMainCity("接任务");
@@ -55,7 +159,7 @@ public class TaskTests
         Assert.Same(Task(1002), TaskMgr.Instance().getCanZhuTaskList());
     }
 
-    [Fact(Skip = "unfinished")]
+    [Fact]
     public void TasksAreRefusedOutOfOrderAndCanBeGivenUp()
     {
         GameHarness.EnterMainCity("乱序");

@@ -285,4 +285,51 @@ public class TeamTests
         Assert.Equal(95, Person_RoleInfo.Instance().ernergy);
         other.Close();
     }
+
+    [Fact]
+    public void AnUnansweredInviteIsRefusedAfter15SecondsAndAtOnceInADungeon()
+    {
+        GameHarness.EnterMainCity("子");
+        OtherPlayer leader = new OtherPlayer("午");
+        leader.Send(601, new PacketWriter().Long(Person_RoleInfo.Instance().Id).String("清河镇").Int(1));
+        Assert.True(GameHarness.RunUntil(delegate { return Dialog() != null; }, 100));
+        GameHarness.Wait(14 * 30);
+        Assert.NotNull(Dialog());
+        Assert.Equal(2, leader.Next(608).ReadByte());
+        GameHarness.Wait(2);
+        Assert.Null(Dialog());
+
+        // in a dungeon no dialog opens
+        Sence_RequestServer.Instance().SenceChange(BattleTests.Dungeon);
+        Assert.True(GameHarness.RunUntil(delegate { return Application.loadedLevelName == "Fuben01" && GameObject.FindWithTag("Player") != null; }, 600));
+        leader.Send(601, new PacketWriter().Long(Person_RoleInfo.Instance().Id).String("清河镇").Int(1));
+        Assert.Equal(2, leader.Next(608).ReadByte());
+        Assert.Null(Dialog());
+        leader.Close();
+    }
+
+    [Fact]
+    public void TheOldDungeonSignUpListShowsWhoSignedUp()
+    {
+        GameHarness.EnterMainCity("报名");
+        GameObject gui = new GameObject("SignUp");
+        gui.tag = "Gui";
+        Team_GUiShowList list = gui.AddComponent<Team_GUiShowList>();
+        list.teamInforShow = gui.AddComponent<UILabel>();
+        // no dungeon chosen yet: nothing is sent
+        gui.SendMessage("signUp");
+        gui.SendMessage("copy1");
+        gui.SendMessage("signUp");
+        gui.SendMessage("copy1");
+        Assert.True(GameHarness.RunUntil(delegate { return list.teamInforShow.text.StartsWith("\n报名 "); }, 100));
+        Assert.Single(Team_AcceptMessage.Instance().teamInfor);
+
+        gui.SendMessage("cancelSignUp");
+        Assert.True(GameHarness.RunUntil(delegate { return Team_AcceptMessage.Instance().teamInfor.Count == 0; }, 100));
+        // cancelling again is refused (614 b 1): the list stays as it is
+        gui.SendMessage("copy1");
+        gui.SendMessage("cancelSignUp");
+        GameHarness.Wait(20);
+        Assert.Equal(string.Empty, list.teamInforShow.text);
+    }
 }

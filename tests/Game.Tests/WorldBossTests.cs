@@ -6,7 +6,7 @@ using Xunit;
 [Collection("Game")]
 public class WorldBossTests
 {
-    [Fact(Skip = "hM unfinished: see the report")]
+    [Fact]
     public void BossBarFollowsTheBossUntilItFalls()
     {
         GameHarness.EnterMainCity("屠龙");
@@ -26,7 +26,7 @@ public class WorldBossTests
         Assert.True(GameHarness.RunUntil(delegate { return BossBatBloodUI.Instance() == null; }, 500));
     }
 
-    [Fact(Skip = "hM unfinished: see the report")]
+    [Fact]
     public void DamageRankingShowsOwnRankAndRows()
     {
         GameHarness.EnterMainCity("伏魔");
@@ -60,6 +60,56 @@ public class WorldBossTests
         Assert.Equal("1", ui.selfRankLabel.text);
         Assert.Equal("清河镇", ui.targetSceneLabel.text);
         Assert.Equal(10, ui.itemGrid.transform.childCount);
+    }
+
+    // a role in the main city when the boss (NPC 6101) appears there and stands at (10, 16)
+    static BossBatBloodUI Appear(string name)
+    {
+        GameHarness.EnterMainCity(name);
+        Assert.True(GameHarness.RunUntil(delegate { return CreateSecondaryUI.Instance() != null; }, 500));
+        GameHarness.server.StartWorldBoss(1, 6101, 1000, 120);
+        Assert.True(GameHarness.RunUntil(delegate { return BossBatBloodUI.Instance() != null && Pve_Mgr.Instance().GetNpcById(6101) != null; }, 500));
+        return BossBatBloodUI.Instance();
+    }
+
+    [Fact]
+    public void TheBarWalksToTheBoss()
+    {
+        BossBatBloodUI bar = Appear("寻龙");
+        RoleState me = GameHarness.server.ArenaRole(Person_RoleInfo.Instance().Id);
+        bar.SendMessage("FindPath");
+        Assert.True(TaskListen.Instance().IsAutoPath());
+        Assert.True(GameHarness.RunUntil(delegate { return Vector2.Distance(new Vector2(me.X, me.Y), new Vector2(10f, 16f)) < 2f; }, 1500));
+    }
+
+    [Fact]
+    public void BeatenByTheBossARoleRevivesForDiamonds()
+    {
+        BossBatBloodUI bar = Appear("复活者");
+        RoleState me = GameHarness.server.ArenaRole(Person_RoleInfo.Instance().Id);
+        Player player = Pve_Mgr.Instance().GetPlayerById(me.Id);
+        GameHarness.server.KillByBoss(me);
+        Assert.True(GameHarness.RunUntil(delegate { return player.dLDIsDie == 1; }, 500));
+
+        // talking to the boss offers the revive (JSON type 7)
+        Task_RequestServer.MutualTask(6101);
+        Assert.True(GameHarness.RunUntil(delegate { return GameObject.Find("CommonDialog(Clone)") != null; }, 500));
+        CommonDialog dialog = GameObject.Find("CommonDialog(Clone)").GetComponent<CommonDialog>();
+        Assert.Equal("花费10元宝立即复活", dialog.message.text);
+
+        // too few diamonds: still dead
+        me.Diamond = 5;
+        bar.SendMessage("DiamondRelive");
+        GameHarness.Wait(20);
+        Assert.Equal(1, player.dLDIsDie);
+
+        me.Diamond = 30;
+        int diamonds = Person_RoleInfo.Instance().diamond;
+        bar.SendMessage("DiamondRelive");
+        Assert.True(GameHarness.RunUntil(delegate { return player.dLDIsDie == 0; }, 500));
+        GameHarness.Wait(5);
+        Assert.Equal(20, me.Diamond);
+        Assert.Equal(diamonds - 10, Person_RoleInfo.Instance().diamond);
     }
 
     static AwardItem[] Rewards(GameObject parent, string name)
