@@ -1,5 +1,6 @@
 // The asset bundles' main assets (files downloaded into the cache's Hz/ folder by AutoUpdate and read
-// by DressUp_Mgr): the equipment database, with no elements, and the four camps' base bodies.
+// by DressUp_Mgr): the equipment database, with no elements, and the four camps' base bodies, whose
+// attack clip strikes by its event.
 using UnityEngine;
 
 public static class Bundles
@@ -23,12 +24,24 @@ public static class Bundles
 	{
 		GameObject body = Build.Root(camp + "_modelbase");
 		body.AddComponent<SkinnedMeshRenderer>();
-		body.AddComponent<Animation>();
+		AddAttackClip(body.AddComponent<Animation>());
 		GameObject bip = Build.Child(body, "Bip01");
 		// the bones a fighter's effects hang on (DressUp_Mgr.CreateBattleEquipedModel)
 		Build.Child(bip, "Bip01 Footsteps");
 		GameObject spine = Build.Child(Build.Child(bip, "Bip01 Pelvis"), "Bip01 Spine");
 		Build.Child(Build.Child(Build.Child(Build.Child(spine, "Bip01 Spine1"), "Bip01 Neck"), "Bip01 Head"), "Bip01 HeadNub");
 		return body;
+	}
+
+	// The attack clip the Skill table names ("Attack"), as a fighter's model holds it: half-way through,
+	// its event lands the blow (Battle_Obj.OnAttack).
+	public static void AddAttackClip(Animation animation)
+	{
+		AnimationClip clip = new AnimationClip();
+		AnimationEvent hit = new AnimationEvent();
+		hit.functionName = "OnAttack";
+		hit.time = 0.5f;
+		clip.AddEvent(hit);
+		animation.AddClip(clip, "Attack");
 	}
 }

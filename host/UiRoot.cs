@@ -34,6 +34,8 @@ public static class UiRoot
 		mgr.NamePrefab = Build.Prefab("Host/Name").transform;
 		mgr.levelUpPrefab = Build.Prefab("Host/LevelUp");
 		mgr.directionArrow = Build.Prefab("Host/DirectionArrow");
+		mgr.BattleNum = Build.Prefab("Host/BattleNum").transform;
+		mgr.BattleString = Build.Prefab("Host/BattleString").transform;
 		mgr.guidePrefabs = new GameObject[0];
 		mgr.dyfont = new UIFont[0];
 		return mgr;

@@ -1,5 +1,6 @@
 // The bag's assets the game loads itself: the common tooltip (A_NewUIPerfabs/ToolTips_Common) that
-// ClickShowToolTips puts under its createPos: its item half in full, of its equipment half the name and icon.
+// ClickShowToolTips puts under its createPos: its item half in full, of its equipment half the name and icon;
+// and UI 80 the four gold packs the bag, the forge and the rune lottery open (Show_BuyCoin).
 using UnityEngine;
 
 public static partial class Windows
@@ -7,6 +8,7 @@ public static partial class Windows
 	static partial void RegisterBag()
 	{
 		Frames.RegisterPrefab("A_NewUIPerfabs/ToolTips_Common", ToolTips);
+		Frames.RegisterPrefab("A_NewUIPerfabs/Show_BuyCoin", BuyCoin);
 	}
 
 	static GameObject ToolTips()
@@ -32,6 +34,26 @@ public static partial class Windows
 		for (int i = 0; i < itemShow.textLabels.Length; i++)
 		{
 			itemShow.textLabels[i] = Build.Label(item, "Text" + i, string.Empty);
+		}
+		return root;
+	}
+
+	// Each pack: icon, name, diamonds; a tap asks before buying.
+	static GameObject BuyCoin()
+	{
+		GameObject root = Build.Root("Show_BuyCoin");
+		root.AddComponent<MyUI_Id>().Id = 80;
+		Show_BuyCoin ui = root.AddComponent<Show_BuyCoin>();
+		Build.Button(root, "CloseBtn", root, "buttonClose");
+		ui.commondityIcon = new UISprite[4];
+		ui.commodityName = new UILabel[4];
+		ui.needDiamond = new UILabel[4];
+		for (int i = 0; i < 4; i++)
+		{
+			GameObject pack = Build.Button(root, "Pack" + (i + 1), root, "button" + (i + 1) + "Buy");
+			ui.commondityIcon[i] = Build.Add<UISprite>(pack, "Icon");
+			ui.commodityName[i] = Build.Label(pack, "Name", string.Empty);
+			ui.needDiamond[i] = Build.Label(pack, "Diamond", string.Empty);
 		}
 		return root;
 	}

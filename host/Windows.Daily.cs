@@ -1,5 +1,6 @@
 // The daily windows the game opens itself: UI 47, the scene title; the main screen's scene name, which
-// also carries the online timer and its icon; UI 62, the golden eggs after a boss fight or a task.
+// also carries the online timer and its icon; UI 62, the golden eggs after a boss fight or a task;
+// UI 58 the ring quest, UI 87 the bounty, and UI 75 the pop-up when a ring or bounty task is done.
 using UnityEngine;
 
 public static partial class Windows
@@ -8,6 +9,124 @@ public static partial class Windows
 	{
 		Frames.RegisterPrefab("UI/SceneTitle", SceneTitle);
 		Frames.RegisterPrefab("A_NewUIPerfabs/HeroKillReward", HeroKillReward);
+		Frames.RegisterPrefab("A_NewUIPerfabs/XinhuanUI", XinhuanUI);
+		Frames.RegisterPrefab("A_NewUIPerfabs/ShangjinUI", ShangjinUI);
+		Frames.RegisterPrefab("A_NewUIPerfabs/DailyChainComplete", DailyChainComplete);
+	}
+
+	// UI 58: the ring count and progress, the target and its map, the stars, the rewards of this ring
+	// and of the whole chain, and the refresh / follow / finish / claim / close buttons.
+	static GameObject XinhuanUI()
+	{
+		GameObject root = Build.Root("XinhuanUI");
+		root.AddComponent<MyUI_Id>().Id = 58;
+		xinhuanShow show = root.AddComponent<xinhuanShow>();
+		show.completeReward_label1 = Build.Add<UISprite>(root, "Total1");
+		show.completeReward_label2 = Build.Add<UISprite>(root, "Total2");
+		show.description1 = Build.Label(root, "Description1", string.Empty);
+		show.description3 = Build.Label(root, "Description3", string.Empty);
+		show.myProgress = Build.Add<UISlider>(root, "Progress");
+		show.myProgressText = Build.Label(root, "ProgressText", string.Empty);
+		show.ShowCount = Build.Add<UISlicedSprite>(root, "Count1");
+		show.ShowCount2 = Build.Add<UISlicedSprite>(root, "Count2");
+		show.destination = Build.Label(root, "Destination", string.Empty);
+		show.map = Build.Label(root, "Map", string.Empty);
+		show.star = new UISlicedSprite[5];
+		for (int i = 0; i < 5; i++)
+		{
+			show.star[i] = Build.Add<UISlicedSprite>(root, "Star" + (i + 1));
+		}
+		show.afterFiveCircle = Awards(root, "ChainAward");
+		show.nowCircle = Awards(root, "RingAward");
+		show.lingqu_btn = Build.Add<UISlicedSprite>(Build.Button(root, "ClaimBtn", root, "getPrizeFiveOther"), "Sprite");
+		show.wangcheng_btn = ImageButton(root, "FinishBtn", "finish").gameObject;
+		show.shuaxing_btn = ImageButton(root, "RefreshBtn", "refresh").gameObject;
+		show.grayAtlas = Build.Add<UIAtlas>(root, "GrayAtlas");
+		show.colorAtlas = Build.Add<UIAtlas>(root, "ColorAtlas");
+		Build.Button(root, "FollowBtn", root, "follow");
+		Build.Button(root, "CloseBtn", root, "close");
+		return root;
+	}
+
+	// UI 87: as the ring quest, with a border per star level.
+	static GameObject ShangjinUI()
+	{
+		GameObject root = Build.Root("ShangjinUI");
+		root.AddComponent<MyUI_Id>().Id = 87;
+		ShangjinShow show = root.AddComponent<ShangjinShow>();
+		show.countDes = Build.Label(root, "Total", string.Empty);
+		show.myProgress = Build.Add<UISlider>(root, "Progress");
+		show.myProgressText = Build.Label(root, "ProgressText", string.Empty);
+		show.destination = Build.Label(root, "Destination", string.Empty);
+		show.map = Build.Label(root, "Map", string.Empty);
+		show.normalBorders = new UISprite[5];
+		show.selectedBorders = new UISprite[5];
+		for (int i = 0; i < 5; i++)
+		{
+			show.normalBorders[i] = Build.Add<UISprite>(root, "Border" + (i + 1));
+			show.selectedBorders[i] = Build.Add<UISprite>(root, "Selected" + (i + 1));
+		}
+		show.afterFiveCircle = Awards(root, "ChainAward");
+		show.nowCircle = Awards(root, "TaskAward");
+		show.lingqu_btn = ImageButton(root, "ClaimBtn", "GetExtraPrize");
+		show.wangcheng_btn = ImageButton(root, "FinishBtn", "Finish");
+		show.shuaxing_btn = ImageButton(root, "RefreshBtn", "Refresh");
+		Build.Button(root, "FollowBtn", root, "Follow");
+		Build.Button(root, "CloseBtn", root, "Close");
+		return root;
+	}
+
+	// Five reward cells (icon, count) with their tooltips.
+	static AwardItem[] Awards(GameObject parent, string name)
+	{
+		AwardItem[] items = new AwardItem[5];
+		for (int i = 0; i < 5; i++)
+		{
+			items[i] = Build.Add<AwardItem>(parent, name + (i + 1));
+			items[i].sprite = Build.Add<UISprite>(items[i].gameObject, "Icon");
+			items[i].labelcount = Build.Label(items[i].gameObject, "Count", string.Empty);
+			items[i].gameObject.AddComponent<ClickShowToolTips>();
+		}
+		return items;
+	}
+
+	// A button with its normal and disabled sprites.
+	static UIImageButton ImageButton(GameObject parent, string name, string functionName)
+	{
+		GameObject button = Build.Button(parent, name, parent, functionName);
+		UIImageButton image = button.AddComponent<UIImageButton>();
+		image.target = Build.Add<UISprite>(button, "Sprite");
+		image.normalSprite = "Button_Normal";
+		image.disabledSprite = "Button_Disabled";
+		return image;
+	}
+
+	// UI 75: the ring (xinhuanComplete) or bounty (ShangjinComplete) count done of the total; the
+	// one not wanted is removed by who opens it.
+	static GameObject DailyChainComplete()
+	{
+		GameObject root = Build.Root("DailyChainComplete");
+		root.AddComponent<MyUI_Id>().Id = 75;
+		UISlicedSprite[] digits = new UISlicedSprite[4];
+		for (int i = 0; i < 4; i++)
+		{
+			digits[i] = Build.Add<UISlicedSprite>(root, "Digit" + (i + 1));
+		}
+		xinhuanComplete ring = root.AddComponent<xinhuanComplete>();
+		ring.number_1 = digits[0];
+		ring.number_2 = digits[1];
+		ring.total_1 = digits[2];
+		ring.total_2 = digits[3];
+		ring.shangjinLabel = Build.Label(root, "ShangjinLabel", "赏金");
+		ShangjinComplete bounty = root.AddComponent<ShangjinComplete>();
+		bounty.number_1 = digits[0];
+		bounty.number_2 = digits[1];
+		bounty.total_1 = digits[2];
+		bounty.total_2 = digits[3];
+		bounty.xinghuanLabel = Build.Label(root, "XinghuanLabel", "星环");
+		Build.Button(root, "ContinueBtn", root, "buttonContinue");
+		Build.Button(root, "CloseBtn", root, "buttonColse");
+		return root;
 	}
 
 	// The scene's name shown on entering the main city.

@@ -1,7 +1,8 @@
 // The fight's assets the game loads itself: the battle scene Battle_Ctr builds (Host/BattleScene), the
 // monster of the first dungeon (Monster/monster_201), UI 44 the fight screen with the blood bars, UI 12
 // the award panel, the gate left where the last monster fell (DynamicPrefab/mainCityGate), and UI 53/54
-// the camera guides of the first fight (raise/lower, zoom).
+// the camera guides of the first fight (raise/lower, zoom), and the numbers and words that float up from
+// a fighter that is hit (the UI root's BattleNum, BattleString).
 using UnityEngine;
 
 public static partial class Windows
@@ -15,6 +16,32 @@ public static partial class Windows
 		Frames.RegisterPrefab("DynamicPrefab/mainCityGate", Gate);
 		Frames.RegisterPrefab("A_NewUIPerfabs/BattleHighGuide", HighGuide);
 		Frames.RegisterPrefab("A_NewUIPerfabs/BattleScaleGuide", ScaleGuide);
+		Frames.RegisterPrefab("Host/BattleNum", BattleNum);
+		Frames.RegisterPrefab("Host/BattleString", BattleString);
+	}
+
+	// A damage or heal number: the sign, then up to seven digits.
+	static GameObject BattleNum()
+	{
+		GameObject root = Build.Root("BattleNum");
+		Battle_Num num = root.AddComponent<Battle_Num>();
+		num.numRoot = root;
+		num.pics = new Transform[8];
+		for (int i = 0; i < num.pics.Length; i++)
+		{
+			num.pics[i] = Build.Add<UISprite>(root, "Pic" + i).transform;
+		}
+		return root;
+	}
+
+	// A word (dodge, critical, counter) shown as one sprite.
+	static GameObject BattleString()
+	{
+		GameObject root = Build.Root("BattleString");
+		Battle_Str str = root.AddComponent<Battle_Str>();
+		str.strRoot = root;
+		str.pics = new Transform[] { Build.Add<UISprite>(root, "Pic0").transform };
+		return root;
 	}
 
 	// UI 53: the swipe hint (down and up arrows, the hand) and the guide kid's place.
@@ -95,7 +122,7 @@ public static partial class Windows
 	static GameObject Monster()
 	{
 		GameObject root = Build.Root("monster_201");
-		root.AddComponent<Animation>();
+		Bundles.AddAttackClip(root.AddComponent<Animation>());
 		root.AddComponent<BoxCollider>().size = new Vector3(1f, 2f, 1f);
 		Battle_Obj fighter = root.AddComponent<Battle_Obj>();
 		fighter.MoveSpeed = 9f;

@@ -143,6 +143,18 @@ public static partial class Windows
 		return root;
 	}
 
+	static GameObject TeamMateHead(GameObject parent, string name)
+	{
+		GameObject panel = Build.Child(parent, name);
+		TeamMate_RoleInit init = panel.AddComponent<TeamMate_RoleInit>();
+		init.sprite = Build.Add<UISprite>(panel, "Head");
+		init.playerName = Build.Label(panel, "Name", string.Empty);
+		init.playerLevel = Build.Label(panel, "Level", string.Empty);
+		init.propList = Build.Add<MyUIPopupList>(panel, "Menu");
+		panel.SetActive(false);
+		return panel;
+	}
+
 	// UI 1, the main-city screen: the head portraits (own, and the master's when enslaved) and the
 	// main-screen buttons' CreateSecondaryUI with the marks it shows on the way in.
 	static GameObject MainCityUI()
@@ -163,6 +175,10 @@ public static partial class Windows
 		show.masterLevel = Build.Label(show.masterHeadObj, "Level", string.Empty);
 		show.salveLeftTime = Build.Label(show.masterHeadObj, "LeftTime", string.Empty);
 		show.masterHeadObj.SetActive(false);
+		// The three teammates' heads under the own head, shown in a team.
+		show.duiyuanPanel1 = TeamMateHead(topLeft, "Duiyuan1");
+		show.duiyuanPanel2 = TeamMateHead(topLeft, "Duiyuan2");
+		show.duiyuanPanel3 = TeamMateHead(topLeft, "Duiyuan3");
 
 		CreateSecondaryUI buttons = root.AddComponent<CreateSecondaryUI>();
 		GameObject topRight = Build.Child(root, "AnchorTopRight");
@@ -189,6 +205,14 @@ public static partial class Windows
 		hide.topMenu = topLeft;
 		hide.expBar = Build.Child(bottom, "ExpBar");
 		buttons.chatCastObj = Build.Child(bottom, "ChatCast");
+		// The slot offering to wear new equipment.
+		buttons.PromptUseEquip = Build.Child(bottom, "PromptUseEquip");
+		AwardItem promptItem = buttons.PromptUseEquip.AddComponent<AwardItem>();
+		promptItem.sprite = Build.Add<UISprite>(buttons.PromptUseEquip, "Icon");
+		promptItem.levelSprite = Build.Add<UISprite>(buttons.PromptUseEquip, "Grade");
+		promptItem.labelName = Build.Label(buttons.PromptUseEquip, "Name", string.Empty);
+		promptItem.labelcount = Build.Label(buttons.PromptUseEquip, "Count", string.Empty);
+		buttons.PromptUseEquip.SetActive(false);
 
 		// The menu on another player (Player.OnClick): head, name, level and the action list.
 		Player_ClientOtherRole other = root.AddComponent<Player_ClientOtherRole>();

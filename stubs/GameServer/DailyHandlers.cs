@@ -16,8 +16,9 @@ public partial class GameServer
         new StandInDaily(7301, 3, 1, -1, -1, 300, 0, 0, 0, 0),        // treasure hunt extra reward
         new StandInDaily(7501, 5, 0, -1, -1, 0, 5, 0, 0, 0),          // online reward at once
         new StandInDaily(7502, 5, 10, 7501, -1, 0, 10, 0, 0, 0),      // online reward after 10 minutes
-        new StandInDaily(7601, 6, 1, -1, 102, 300, 0, 150, 0, 0),     // bounty: see 赵铁匠
-        new StandInDaily(7602, 6, 1, 7601, -1, 600, 0, 300, 0, 0),    // bounty reward
+        new StandInDaily(7601, 6, 1, -1, 101, 300, 0, 150, 0, 0),     // bounty: see 林长老
+        new StandInDaily(7602, 6, 1, 7601, 201, 300, 0, 150, 0, 0),   // bounty: beat a 山贼 in 竹林小径
+        new StandInDaily(7603, 6, 1, 7602, -1, 600, 0, 300, 0, 0),    // bounty reward
     };
 
     // Resources constant_table
@@ -150,7 +151,7 @@ public partial class GameServer
         }
     }
 
-    // talking to a ring or bounty target moves that task on
+    // talking to a ring or bounty target (or beating it, for a monster) moves that task on
     void DailyTalk(Session session, int npcId)
     {
         if (session.Role == null)

@@ -3,7 +3,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// One daily task as Resources dailyTask has it: type 1 daily, 2 ring, 3 treasure-hunt extra, 5 online timer,
-/// 6 bounty; a chain task (2, 6) opens when its predecessor's reward was taken. Count is minutes for type 5.
+/// 6 bounty; a chain task (2, 6) opens when its predecessor's reward was taken, and is done by talking to its
+/// target NPC or beating its target monster (TargetNpc). Count is minutes for type 5.
 /// </summary>
 public class StandInDaily
 {

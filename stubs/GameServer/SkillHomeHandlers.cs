@@ -311,6 +311,11 @@ public partial class GameServer
         foreach (HomeBuilding building in owner.Buildings)
         {
             w.Int(building.Type).Long(building.Id).Short(building.Level).Long(building.UpgradeEnd);
+            // an enslavement that has run out ends here (the owner's Home_PrisionUpdate empties it then)
+            if (building.SlaveId != 0 && building.SlaveEnd != 0 && building.SlaveEnd <= now)
+            {
+                FreeSlave(building);
+            }
             RoleState slave = building.SlaveId != 0 ? GetRole(building.SlaveId) : null;
             if (slave == null)
             {

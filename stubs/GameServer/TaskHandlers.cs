@@ -239,6 +239,7 @@ public partial class GameServer
         if (session.Role != null)
         {
             AdvanceTasks(session, session.Role, 2, monsterId, count);
+            DailyTalk(session, monsterId);
         }
     }
 

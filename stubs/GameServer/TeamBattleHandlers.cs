@@ -15,6 +15,7 @@ public partial class GameServer
     static readonly Dictionary<int, int> dungeonOfScene = new Dictionary<int, int>
     {
         { 100001, 1001 },
+        { 5101, 5100 },
     };
     // a reset (315) costs diamonds; the party queue matches this many roles
     const int ResetDiamonds = 20;
@@ -43,6 +44,9 @@ public partial class GameServer
         handlers[625] = DungeonQueue;
         handlers[627] = DungeonLeaveQueue;
         handlers[1209] = MoreSoldiers;
+
+        // 5101 the dragon-city trial's first floor (Fuben01): one 山贼
+        AddScene(new StandInScene(5101, 2f, 2f, new float[0][], new string[0], new float[][] { new float[] { 201, 10f, 10f } }));
     }
 
     //the session of a role in the game (under stateLock)

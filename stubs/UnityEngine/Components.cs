@@ -232,6 +232,31 @@ namespace UnityEngine
     {
     }
 
+    // A clip's event: when the playing clip passes time, functionName is sent to the animated
+    // GameObject with stringParameter.
+    public sealed class AnimationEvent
+    {
+        public string functionName = string.Empty;
+        public float time;
+        public string stringParameter = string.Empty;
+    }
+
+    // A clip asset, shared by the models that hold it; its owner adds its events. Every stand-in clip
+    // lasts one second.
+    public sealed class AnimationClip : Object
+    {
+        private readonly List<AnimationEvent> m_Events = new List<AnimationEvent>();
+
+        public float length { get { return 1f; } }
+
+        public void AddEvent(AnimationEvent evt)
+        {
+            m_Events.Add(evt);
+        }
+
+        internal List<AnimationEvent> Events { get { return m_Events; } }
+    }
+
     public sealed class AnimationState : TrackedReference
     {
         private readonly string m_Name;
@@ -239,6 +264,9 @@ namespace UnityEngine
         private WrapMode m_WrapMode = WrapMode.Default;
         private int m_Layer;
         internal float m_StartTime;
+        // the clip time last sampled for events
+        internal float m_Sampled;
+        internal AnimationClip m_Clip;
 
         internal AnimationState(string name)
         {
@@ -249,15 +277,21 @@ namespace UnityEngine
         public float speed { get { return m_Speed; } set { m_Speed = value; } }
         public WrapMode wrapMode { get { return m_WrapMode; } set { m_WrapMode = value; } }
         public int layer { get { return m_Layer; } set { m_Layer = value; } }
-        // Every stand-in clip lasts one second.
-        public float length { get { return 1f; } }
+        public float length { get { return m_Clip != null ? m_Clip.length : 1f; } }
     }
 
-    // Clips are made on first use; a clip plays for its length unless it loops.
+    // States are made on first use, with the clip added under that name if there is one; a clip plays
+    // for its length unless it loops. Playing clips with events are sampled once a frame after Update
+    // (Frames.Step): each event the clip's time passes is sent to the GameObject.
     public sealed class Animation : Behaviour, IEnumerable
     {
+        private static readonly List<Animation> sampled = new List<Animation>();
+
         private readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
         private AnimationState playing;
+        // the clips the model's asset holds, by state name (copied by Instantiate)
+        [SerializeField] private List<string> m_ClipNames = new List<string>();
+        [SerializeField] private List<AnimationClip> m_Clips = new List<AnimationClip>();
 
         public AnimationState this[string name]
         {
@@ -267,10 +301,19 @@ namespace UnityEngine
                 if (!states.TryGetValue(name, out s))
                 {
                     s = new AnimationState(name);
+                    int i = m_ClipNames.IndexOf(name);
+                    if (i >= 0) s.m_Clip = m_Clips[i];
                     states[name] = s;
                 }
                 return s;
             }
+        }
+
+        public void AddClip(AnimationClip clip, string newName)
+        {
+            m_ClipNames.Add(newName);
+            m_Clips.Add(clip);
+            this[newName].m_Clip = clip;
         }
 
         public bool isPlaying { get { return playing != null && IsPlaying(playing.name); } }
@@ -279,6 +322,8 @@ namespace UnityEngine
         {
             playing = this[animation];
             playing.m_StartTime = Time.time;
+            playing.m_Sampled = -1f;
+            if (playing.m_Clip != null && playing.m_Clip.Events.Count > 0 && !sampled.Contains(this)) sampled.Add(this);
             return true;
         }
 
@@ -309,6 +354,32 @@ namespace UnityEngine
         public IEnumerator GetEnumerator()
         {
             return new List<AnimationState>(states.Values).GetEnumerator();
+        }
+
+        internal static void SampleAll()
+        {
+            foreach (Animation a in sampled.ToArray())
+            {
+                if (!a.SampleEvents()) sampled.Remove(a);
+            }
+        }
+
+        // Sends the events between the last sample and now, once through the clip (until a handler
+        // plays another); false once it is done.
+        private bool SampleEvents()
+        {
+            AnimationState s = playing;
+            if (m_Destroyed || !m_On || s == null || s.m_Clip == null) return false;
+            float start = s.m_StartTime;
+            float now = Math.Min((Time.time - start) * Math.Abs(s.speed), s.length);
+            foreach (AnimationEvent e in s.m_Clip.Events.ToArray())
+            {
+                if (m_Destroyed || playing != s || s.m_StartTime != start) return true;
+                if (e.time > s.m_Sampled && e.time <= now) gameObject.SendMessage(e.functionName, e.stringParameter);
+            }
+            if (playing != s || s.m_StartTime != start) return true;
+            s.m_Sampled = now;
+            return now < s.length;
         }
     }
 

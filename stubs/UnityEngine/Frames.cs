@@ -54,7 +54,7 @@ namespace UnityEngine
         // ---- public entry ----
 
         // One frame: queued main-thread actions, Start, FixedUpdate, Update, invokes and coroutines,
-        // LateUpdate, end-of-frame coroutines, then the destroys and level loads of the frame.
+        // the animations' events, LateUpdate, end-of-frame coroutines, then the destroys and level loads of the frame.
         public static void Step()
         {
             inStep = true;
@@ -89,6 +89,7 @@ namespace UnityEngine
                 CallAll("Update");
                 RunInvokes();
                 ResumeCoroutines(Normal);
+                Animation.SampleAll();
                 CallAll("LateUpdate");
                 ResumeCoroutines(EndOfFrame);
                 RunDestroys();

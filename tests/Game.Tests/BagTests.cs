@@ -260,4 +260,142 @@ public class BagTests
         main.CloseBagTemp();
         Assert.False(main.PromptHasBagTemp.activeSelf);
     }
+
+    // UI 56, the bag and character panel, as its prefab gives it: the stats, the model's stage, 16
+    // cells (13-16 beyond the 12 open), the tabs (tab 3 the items on a page of cells), the buttons.
+    static void RegisterBagWindow()
+    {
+        Frames.RegisterPrefab("A_NewUIPerfabs/PersonUI", delegate
+        {
+            GameObject root = Build.Root("PersonUI");
+            root.tag = "Gui";
+            root.AddComponent<MyUI_Id>().Id = 56;
+            Bag_Ui ui = root.AddComponent<Bag_Ui>();
+            ui.gold_V = Build.Label(root, "Gold", string.Empty);
+            ui.largelabel = Build.Label(root, "Large", string.Empty);
+            ui.CharacterName = Build.Label(root, "Name", string.Empty);
+            ui.Anim = Build.Child(root, "Anim").transform;
+            ui.bagCrModal = Build.Add<Bag_CrModal>(root, "Model");
+            ui.Tooltip_sale = Build.Child(root, "SaleTip");
+            Build.Button(root, "BuyCoin", root, "buttonBuyCoin");
+
+            AttributePanel stats = Build.Add<AttributePanel>(root, "Stats");
+            stats.bg = Build.Child(stats.gameObject, "Bg");
+            stats.content = Build.Child(stats.gameObject, "Content");
+            GameObject rows = Build.Add<UIGrid>(stats.content, "Rows").gameObject;
+            stats.itemHost = Build.Child(rows, "Row");
+            stats.itemHostDetail = Build.Child(rows, "DetailRow");
+            foreach (GameObject row in new GameObject[] { stats.itemHost, stats.itemHostDetail })
+            {
+                Build.Label(row, "name", string.Empty);
+                Build.Label(row, "value", string.Empty);
+            }
+            ui.attributePanel = stats;
+
+            GameObject bag = Build.Child(root, "Bag");
+            for (int slot = 1; slot <= 16; slot++)
+            {
+                Bag_Grid grid = Build.Add<Bag_Grid>(bag, "Grid" + slot);
+                grid.slot = slot;
+                grid.gameObject.AddComponent<BoxCollider>();
+                grid.icon = Build.Add<UISprite>(grid.gameObject, "Icon");
+                grid.label = Build.Label(grid.gameObject, "Count", string.Empty);
+                grid.sale = Build.Child(grid.gameObject, "Sale");
+            }
+
+            TabSelect tabs = root.AddComponent<TabSelect>();
+            tabs.tabItems = new GameObject[6];
+            tabs.tabbtn = new GameObject[6];
+            for (int i = 0; i < 6; i++)
+            {
+                tabs.tabItems[i] = Build.Child(root, "Tab" + (i + 1));
+                tabs.tabbtn[i] = Build.Button(root, "TabBtn" + (i + 1), root, "SelectTable" + (i + 1));
+            }
+            tabs.equipTab = Build.Child(root, "Page");
+            tabs.equipTab.SetActive(false);
+            for (int i = 0; i < 16; i++)
+            {
+                Bag_Generic cell = Build.Add<Bag_Generic>(tabs.equipTab, "Cell" + i);
+                cell.sprit = Build.Add<UISlicedSprite>(cell.gameObject, "Icon");
+                cell.m_amount = Build.Label(cell.gameObject, "Count", string.Empty);
+                cell.sale = Build.Child(cell.gameObject, "Sale");
+            }
+            tabs.itemTabParent = Build.Add<UIGrid>(tabs.tabItems[2], "Pages").gameObject;
+            tabs.itemTabParent.AddComponent<Bag_Generic_Data>().Type = (int)TYPE.BAG_TASK;
+            ui.tabSelect = tabs;
+            return root;
+        });
+    }
+
+    // C1: the main screen's button opens the bag on the role's money, stats and model, the first 12
+    // cells open; the items tab lays the bag out on a page; the model's stage is hidden and shown.
+    [Fact]
+    public void TheBagOpensOnItsCellsTabsAndTheRolesModel()
+    {
+        Enter("开包");
+        RegisterBagWindow();
+        CreateSecondaryUI.Instance().PersonUI();
+        GameHarness.Wait(2);
+        Bag_Ui ui = Bag_Ui.Instance();
+        Assert.Equal(Person_RoleInfo.Instance().gold.ToString("###,###"), ui.gold_V.text);
+        Assert.Equal("12", ui.largelabel.text);
+        Assert.Equal(Person_RoleInfo.Instance().ernergy.ToString(), ui.attributePanel.itemHost.transform.Find("value").GetComponent<UILabel>().text);
+        Assert.Equal(string.Empty, Grid(ui, 12).icon.spriteName);
+        Assert.Equal("suozhu01", Grid(ui, 13).icon.spriteName);
+        Assert.Equal("5", Grid(ui, 1).label.text);
+        Assert.Equal(1, ui.bagCrModal.transform.childCount);
+
+        ui.gameObject.SendMessage("SelectTable3");
+        Assert.Equal(3, TabSelect.select);
+        Assert.False(ui.tabSelect.tabItems[0].activeSelf);
+        Bag_Generic first = ui.tabSelect.itemTabParent.GetComponentInChildren<Bag_Generic>();
+        Assert.Equal(1, first.Slot);
+        Assert.Equal("5", first.m_amount.text);
+
+        ui.closePersonMomel();
+        Assert.False(ui.bagCrModal.gameObject.activeSelf);
+        ui.openPersonMomel();
+        Assert.True(ui.bagCrModal.gameObject.activeSelf);
+
+        // the same button closes it
+        CreateSecondaryUI.Instance().PersonUI();
+        GameHarness.Wait(2);
+        Assert.Null(Bag_Ui.Instance());
+    }
+
+    static Bag_Grid Grid(Bag_Ui ui, int slot)
+    {
+        return ui.transform.Find("Bag/Grid" + slot).GetComponent<Bag_Grid>();
+    }
+
+    // C16: the bag's button opens the gold packs (UI 80); a pack asks first: "no" buys nothing,
+    // "yes" pays its diamonds for its gold.
+    [Fact]
+    public void GoldPacksAreBoughtFromTheBag()
+    {
+        ShopTests.EnterWithFreshShop("买元宝");
+        RegisterBagWindow();
+        CreateSecondaryUI.Instance().PersonUI();
+        GameHarness.Wait(2);
+        HomeTests.Click(Bag_Ui.Instance().transform.Find("BuyCoin").gameObject);
+        GameHarness.Wait(1);
+        Show_BuyCoin packs = (Show_BuyCoin)UnityEngine.Object.FindObjectOfType(typeof(Show_BuyCoin));
+        Assert.Equal("五千元宝", packs.commodityName[1].text);
+        Assert.Equal("45", packs.needDiamond[1].text);
+
+        int gold = Person_RoleInfo.Instance().gold;
+        int diamond = Person_RoleInfo.Instance().diamond;
+        HomeTests.Click(packs.transform.Find("Pack2").gameObject);
+        Until(delegate { return HomeTests.Dialog() != null; });
+        Assert.Equal("确定是否购买五千元宝元宝？", HomeTests.Dialog().message.text);
+        HomeTests.Click(HomeTests.Dialog().cancelButton.gameObject);
+        GameHarness.Wait(20);
+        Assert.Equal(diamond, Person_RoleInfo.Instance().diamond);
+
+        HomeTests.Click(packs.transform.Find("Pack2").gameObject);
+        Until(delegate { return HomeTests.Dialog() != null; });
+        HomeTests.Click(HomeTests.Dialog().yesButton.gameObject);
+        Until(delegate { return Person_RoleInfo.Instance().gold == gold + 5000; });
+        Assert.Equal(diamond - 45, Person_RoleInfo.Instance().diamond);
+    }
 }

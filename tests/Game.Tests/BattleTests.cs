@@ -48,6 +48,19 @@ public class BattleTests
         Assert.Equal(1, Battle_Ctr.Instance().Group_self.Count);
         Assert.Equal("山贼", Battle_Ctr.Instance().GetFirstEnemey().m_name);
 
+        // each blow lands as the attack clip's event fires: the health bars drop, the bandit dies
+        int cell = Battle_Ctr.Instance().GetFirstEnemey().m_index;
+        Assert.True(GameHarness.RunUntil(delegate { return Battle_Ctr.Instance().GetBatObj(1, cell) != null; }, 100));
+        Battle_Obj bandit = Battle_Ctr.Instance().GetBatObj(1, cell).GetComponent<Battle_Obj>();
+        BloodValueProgress bars = MyUI_SceneMgr.Instance().GetSceneObj(44).GetComponent<BloodValueProgress>();
+        int hp = bandit.GetHp();
+        Assert.True(GameHarness.RunUntil(delegate { return bandit.GetHp() < hp; }, 300));
+        Assert.True(bars.enemyCurValue < 1f);
+        Assert.True(GameHarness.RunUntil(delegate { return bandit.GetHp() == 0; }, 1000));
+        Assert.Equal(0f, bars.enemyCurValue);
+        Assert.True(bars.selfCurValue < 1f);
+        Assert.True(bandit.animation.IsPlaying("Dead"));
+
         Assert.True(GameHarness.RunUntil(delegate { return AwardText() != string.Empty; }, 3000));
         Assert.Null(Battle_Scene.Instance());
         Assert.True(Battle_Ctr.Instance().GetIsWin());

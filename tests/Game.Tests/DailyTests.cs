@@ -251,4 +251,214 @@ public class DailyTests
         // the server clock ticks on its own timer; the reset is applied on the main thread
         Assert.True(GameHarness.RunUntil(delegate { return Person_RoleInfo.Instance().generalRecruitCount == 5; }, 4000));
     }
+
+    static GameObject Child(GameObject parent, string name)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.parent = parent.transform;
+        return go;
+    }
+
+    static UILabel Label(GameObject parent, string name)
+    {
+        return Child(parent, name).AddComponent<UILabel>();
+    }
+
+    static UIImageButton ImageButton(GameObject parent, string name)
+    {
+        GameObject go = Child(parent, name);
+        go.AddComponent<BoxCollider>();
+        UIImageButton button = go.AddComponent<UIImageButton>();
+        button.target = Child(go, "Sprite").AddComponent<UISprite>();
+        button.disabledSprite = "Button_Disabled";
+        return button;
+    }
+
+    // An entry of the activity hub: its collider (off until opened) and its lock mark.
+    static GameObject Entry(GameObject hub, string name)
+    {
+        GameObject entry = Child(hub, name);
+        entry.AddComponent<BoxCollider>().enabled = false;
+        Child(entry, "renwuzhuangtai").AddComponent<UISprite>();
+        return entry;
+    }
+
+    // The tag on an entry that opens the window of the given id.
+    static DailyActivity_Tag Tag(GameObject entry, int windowId)
+    {
+        DailyActivity_Tag tag = entry.AddComponent<DailyActivity_Tag>();
+        tag.tagPrefab = new GameObject("Window" + windowId);
+        tag.tagPrefab.AddComponent<MyUI_Id>().Id = windowId;
+        tag.isOpened = entry.transform.Find("renwuzhuangtai").gameObject;
+        return tag;
+    }
+
+    [Fact]
+    public void TheActivityHubOpensWhatTheLevelAllowsAndATagOpensItsWindow()
+    {
+        RoleState role = SkillHome.Enter("活动");
+        SkillHome.Update(role, delegate { role.Level = 18; });
+        // UI 48 as its entries stand
+        GameObject hub = new GameObject("ActivityUI");
+        hub.AddComponent<MyUI_Id>().Id = 48;
+        DailyActivity_Activity activity = hub.AddComponent<DailyActivity_Activity>();
+        activity.signIn = Entry(hub, "SignIn");
+        activity.tiandibaoku = Entry(hub, "Treasury");
+        activity.today = Entry(hub, "Today");
+        activity.huanleyao = Entry(hub, "Huanleyao");
+        activity.leitai = Entry(hub, "Arena");
+        activity.xinhuan = Entry(hub, "Ring");
+        activity.LCSL = Entry(hub, "Tower");
+        activity.shangjin = Entry(hub, "Bounty");
+        activity.jiudao = Entry(hub, "Jiudao");
+        activity.herokill = Entry(hub, "HeroKill");
+        GameHarness.Wait(1);
+        Assert.True(activity.xinhuan.collider.enabled);
+        Assert.True(activity.leitai.collider.enabled);
+        Assert.False(activity.shangjin.collider.enabled);
+        Assert.True(activity.shangjin.transform.Find("renwuzhuangtai").gameObject.activeSelf);
+
+        // the bounty (level 22) is still locked; the ring quest opens its window
+        Tag(activity.shangjin, 87).SendMessage("OnClick");
+        Assert.True(GameHarness.RunUntil(delegate { return TaskTests.Prompted("等级不足,尚未开启"); }, 100));
+        Assert.Null(ShangjinShow.Instance());
+        Tag(activity.xinhuan, 58).SendMessage("OnClick");
+        GameHarness.Wait(1);
+        Assert.NotNull(xinhuanShow.Instance());
+    }
+
+    [Fact]
+    public void TheTreasureHuntListsItsMapsAndTravelsToOne()
+    {
+        GameHarness.EnterMainCity("寻宝");
+        // UI 60: the map strip with its arrows, the first map's entry, and the extra reward
+        GameObject root = new GameObject("TreasureHunt");
+        Daily_TreasureHunt hunt = root.AddComponent<Daily_TreasureHunt>();
+        hunt.leftArrow = Child(root, "Left");
+        hunt.leftArrow.AddComponent<BoxCollider>();
+        hunt.rightArrow = Child(root, "Right");
+        hunt.rightArrow.AddComponent<BoxCollider>();
+        hunt.mapGrid = Child(root, "Maps").AddComponent<UIGrid>();
+        GameObject map = Child(hunt.mapGrid.gameObject, "Map");
+        hunt.sceneMap = map.AddComponent<Daily_SceneMap>();
+        hunt.sceneMap.level = Label(map, "Level");
+        hunt.sceneMap.mapName = Label(map, "Name");
+        hunt.sceneMap.mapMsg = Label(map, "Message");
+        hunt.sceneMap.buttonMsg = Label(map, "ButtonText");
+        hunt.sceneMap.button = ImageButton(map, "GoBtn");
+        hunt.sceneMap.mapTex = Child(map, "Card").AddComponent<UITexture>();
+        hunt.sceneMap.mapTex.material = new Material((Material)null);
+        hunt.itemGrid = Child(root, "Rewards").AddComponent<UIGrid>();
+        GameObject reward = Child(hunt.itemGrid.gameObject, "Reward");
+        reward.AddComponent<ClickShowToolTips>();
+        Child(reward, "Item").AddComponent<UISprite>();
+        Label(reward, "Label");
+        Child(reward, "Back_bian").AddComponent<UISlicedSprite>();
+        hunt.rewardItem = reward.transform;
+        hunt.rewardButton = ImageButton(root, "RewardBtn");
+        hunt.rewardButtonLabel = Label(root, "RewardText");
+        Assert.True(Until(delegate { return Data().getTreasureMapExtraTaskPrototype() != null; }));
+        GameHarness.Wait(1);
+
+        // 竹林小径 is open, 断崖古道 needs level 40; the extra reward waits for a hunt
+        Assert.Equal("竹林小径", hunt.sceneMap.mapName.text);
+        Assert.Equal("开始寻宝", hunt.sceneMap.buttonMsg.text);
+        Daily_SceneMap cliff = hunt.mapGrid.GetComponentsInChildren<Daily_SceneMap>()[1];
+        Assert.Equal("等级不足", cliff.buttonMsg.text);
+        Assert.False(cliff.button.collider.enabled);
+        Assert.Equal("300", reward.transform.Find("Label").GetComponent<UILabel>().text);
+        Assert.Equal("尚未\n寻宝", hunt.rewardButtonLabel.text);
+        Assert.False(hunt.leftArrow.activeSelf);
+
+        hunt.sceneMap.SendMessage("GoTreasureHunt");
+        Assert.True(GameHarness.RunUntil(delegate { return Application.loadedLevelName == "Fuben01" && Person_RoleInfo.Instance().sceneID == 100001; }, 600));
+    }
+
+    [Fact]
+    public void TimeLimitedMissionsShowTodaysWindowsAndOneWalksToItsNpc()
+    {
+        GameHarness.EnterMainCity("限时");
+        // UI 88: the first row (the template the others are cloned from) and the grid
+        GameObject root = new GameObject("TimeLimitMission");
+        TimeLimitMission window = root.AddComponent<TimeLimitMission>();
+        window.grid = Child(root, "Grid").AddComponent<UIGrid>();
+        GameObject row = Child(window.grid.gameObject, "Row");
+        TimeLimitMission_Item item = row.AddComponent<TimeLimitMission_Item>();
+        item.btnStart = ImageButton(row, "StartBtn");
+        item.s_icon = Child(row, "Icon").AddComponent<UISprite>();
+        item.s_frame = Child(row, "Frame").AddComponent<UISprite>();
+        item.l_name = Label(row, "Name");
+        item.l_level = Label(row, "Level");
+        item.l_desc = Label(row, "Desc");
+        window.itemHost = item;
+        GameHarness.Wait(1);
+
+        TimeLimitMission_Item[] rows = window.grid.GetComponentsInChildren<TimeLimitMission_Item>();
+        Assert.Equal(2, rows.Length);
+        Assert.Equal("拜见铁匠", rows[0].l_name.text);
+        Assert.Equal("赵铁匠今日收徒，剩余[00ff00]00:00:00[-]", rows[0].l_desc.text);
+        Assert.True(rows[0].btnStart.isEnabled);
+        // the ring quest's level is not reached
+        Assert.Equal("[ff0000]LV.18[-]", rows[1].l_level.text);
+        Assert.False(rows[1].btnStart.isEnabled);
+
+        // the main screen's tip: a window is open today, the list is redrawn and the icon flashes
+        TimeLimitMissionController tip = new GameObject("TimeLimitTip").AddComponent<TimeLimitMissionController>();
+        rows[0].l_name.text = string.Empty;
+        tip.resetTimes();
+        tip.refrushUI();
+        Assert.Equal("拜见铁匠", rows[0].l_name.text);
+        Assert.NotNull(tip.GetComponent<UIAnimCtr>());
+
+        rows[0].SendMessage("btnStartClick");
+        Assert.True(TaskListen.Instance().IsAutoPath());
+        Assert.True(TaskTests.WalkedTo(102));
+    }
+
+    [Fact]
+    public void TheQuickFunctionListWalksToAFeatureOrOpensItsWindow()
+    {
+        GameHarness.EnterMainCity("快捷");
+        // UI 84: the experience and item tabs (a grid each), their buttons and the entry prefab
+        GameObject root = new GameObject("FastFunctionUI");
+        FastFunctionUI list = root.AddComponent<FastFunctionUI>();
+        list.expPanel = Child(root, "ExpPanel");
+        list.expPanel.AddComponent<UIDraggablePanel>();
+        Child(list.expPanel, "Grid").AddComponent<UIGrid>();
+        list.itemPanel = Child(root, "ItemPanel");
+        list.itemPanel.AddComponent<UIDraggablePanel>();
+        Child(list.itemPanel, "Grid").AddComponent<UIGrid>();
+        list.expButton = ImageButton(root, "ExpBtn");
+        list.expButton.pressedSprite = "Tab_Pressed";
+        list.expButton.normalSprite = "Tab_Normal";
+        list.itemButton = ImageButton(root, "ItemBtn");
+        list.prefab = TaskTests.Prefab("DailyTests/FastFunctionItem", delegate
+        {
+            GameObject entry = new GameObject("FastFunctionItem");
+            FastFunctionItem fast = entry.AddComponent<FastFunctionItem>();
+            fast.namelabel = Label(entry, "Name");
+            fast.levelLabel = Label(entry, "Level");
+            fast.levelStaticLabel = Label(entry, "LevelText");
+            fast.desLabel = Label(entry, "Desc");
+            fast.recommendStars = new GameObject[] { Child(entry, "Star1"), Child(entry, "Star2"), Child(entry, "Star3") };
+            fast.button = ImageButton(entry, "GoBtn");
+            return entry;
+        });
+        GameHarness.Wait(1);
+
+        FastFunctionItem walk = list.expPanel.GetComponentInChildren<FastFunctionItem>();
+        Assert.Equal("拜见赵铁匠", walk.namelabel.text);
+        Assert.False(walk.recommendStars[2].activeSelf);
+        Assert.False(list.itemPanel.activeSelf);
+        list.SendMessage("SelectItemPanel");
+        Assert.True(list.itemPanel.activeSelf);
+        // the ring quest opens at level 18
+        FastFunctionItem ring = list.itemPanel.GetComponentInChildren<FastFunctionItem>();
+        Assert.False(ring.button.collider.enabled);
+        Assert.Equal(Color.red, ring.levelLabel.color);
+
+        list.SendMessage("GoFunction", walk.button.gameObject);
+        Assert.True(TaskListen.Instance().IsAutoPath());
+        Assert.True(TaskTests.WalkedTo(102));
+    }
 }

@@ -206,4 +206,100 @@ public class ForgeTests
         GameHarness.Wait(50);
         Assert.NotNull(Equip(des));
     }
+
+    // UI 5, the forge window, as its prefab gives it: the strengthen slots, the workshop's six tabs
+    // (a button, a panel and a page parent listing its items each), a page of cells, the money.
+    static void RegisterForgeWindow()
+    {
+        string[] tabs = { "qianghua", "xiangqian", "hecheng", "chongzhu", "ClickEquipDivide", "ClickEquipInheritance" };
+        int[] types = { (int)TYPE.BAG_STRENGTH, (int)TYPE.BAG_GEM, (int)TYPE.BAG_COMPOSITE, (int)TYPE.BAG_REFINE, (int)TYPE.BAG_EQUIP, (int)TYPE.BAG_EQUIP };
+        Frames.RegisterPrefab("A_NewUIPerfabs/StrengthUI", delegate
+        {
+            GameObject root = Build.Root("StrengthUI");
+            root.AddComponent<MyUI_Id>().Id = 5;
+            StrengthShow strength = root.AddComponent<StrengthShow>();
+            strength.mainSlot = Slot<Bag_EquipStrength>(root, "Main");
+            strength.extSlot = Slot<Bag_EquipStrength>(root, "Ext");
+            for (int i = 0; i < strength.strengthStars.Length; i++)
+            {
+                strength.strengthStars[i] = Build.Add<UISprite>(root, "Star" + i);
+            }
+            strength.probabilityLabel = Labels(root, 1)[0];
+
+            EquipChangeManage manage = root.AddComponent<EquipChangeManage>();
+            manage.roleInfo = Labels(root, 4);
+            manage.myScroll = Build.Add<UIScrollBar>(root, "Scroll");
+            manage.equipChangeInterface = new GameObject[6];
+            manage.equipCreateByObj = new GameObject[6];
+            manage.strengthTab = new UIImageButton[6];
+            manage.allGenericData = new Bag_Generic_Data[6];
+            for (int i = 0; i < 6; i++)
+            {
+                manage.strengthTab[i] = Build.Button(root, tabs[i], root, tabs[i]).AddComponent<UIImageButton>();
+                manage.equipChangeInterface[i] = Build.Child(root, "Panel" + i);
+                manage.equipCreateByObj[i] = Build.Child(root, "Pages" + i);
+                manage.allGenericData[i] = manage.equipCreateByObj[i].AddComponent<Bag_Generic_Data>();
+                manage.allGenericData[i].Type = types[i];
+            }
+            manage.equipCreatePre = new GameObject[] { Build.Prefab("ForgeTests/Page") };
+            return root;
+        });
+        // the page, a prefab of its own: 20 cells
+        Frames.RegisterPrefab("ForgeTests/Page", delegate
+        {
+            GameObject page = Build.Root("Page");
+            for (int i = 0; i < 20; i++)
+            {
+                Bag_Generic cell = Slot<Bag_Generic>(page, "Cell" + i);
+                cell.sprit = Build.Add<UISlicedSprite>(cell.gameObject, "Icon");
+                cell.m_amount = Build.Label(cell.gameObject, "Count", string.Empty);
+            }
+            return page;
+        });
+    }
+
+    static int[] Listed(Bag_Generic_Data data)
+    {
+        System.Collections.Generic.List<int> slots = new System.Collections.Generic.List<int>();
+        foreach (Bag_Generic cell in data.GetItems())
+        {
+            if (cell.Slot != CGlobal.QJ_NONE)
+            {
+                slots.Add(cell.Slot);
+            }
+        }
+        slots.Sort();
+        return slots.ToArray();
+    }
+
+    // D1: the main screen's button opens the forge on its strengthen tab with the role's gold; a tab
+    // button shows its panel on a page of its items and can't be pressed again; the button closes it.
+    [Fact]
+    public void TheForgeOpensOnItsTabsEachListingItsItems()
+    {
+        BagTests.Enter("炼化");
+        RegisterForgeWindow();
+        int armor = BagTests.Give(3101, 1);
+        int stone = BagTests.Give(3011, 2);
+        CreateSecondaryUI.Instance().StrengthenUI();
+        GameHarness.Wait(2);
+        EquipChangeManage manage = EquipChangeManage.getInstance();
+        Assert.Equal(Person_RoleInfo.Instance().gold.ToString("###,###"), manage.roleInfo[0].text);
+        Assert.True(manage.equipChangeInterface[0].activeSelf);
+        // the strengthen tab: the equipment and the stone, not the potion
+        Assert.Equal(new int[] { armor, stone }, Listed(manage.allGenericData[0]));
+
+        HomeTests.Click(manage.strengthTab[3].gameObject);
+        Assert.Equal(3, manage.equipChange);
+        Assert.False(manage.equipChangeInterface[0].activeSelf);
+        Assert.True(manage.equipChangeInterface[3].activeSelf);
+        Assert.False(manage.strengthTab[3].isEnabled);
+        Assert.Equal(new int[] { armor }, Listed(manage.allGenericData[3]));
+        Assert.Equal(1, manage.equipCreateByObj[3].transform.childCount);
+        Assert.Equal(0, manage.equipCreateByObj[0].transform.childCount);
+
+        CreateSecondaryUI.Instance().StrengthenUI();
+        GameHarness.Wait(2);
+        Assert.Null(EquipChangeManage.getInstance());
+    }
 }

@@ -206,6 +206,55 @@ public class HomeTests
         Object.Destroy(center);
     }
 
+    // G8: in the own home, a tap on the tavern opens UI 50, on the lingxiu hall UI 13; the home
+    // screen's buttons open the mercenaries (UI 92) and the tasks (UI 28). The windows' own jobs are
+    // tested with them (the mercenaries' here with its prefab, the others as bare windows).
+    [Fact]
+    public void TheBuildingsAndButtonsOpenTheHomesWindows()
+    {
+        SkillHome.Enter("家园癸");
+        MercenaryTests.RegisterMercenaryWindow();
+        int[] ids = { 50, 13, 28 };
+        string[] names = { "Home_WineUI", "XinfaUI", "TaskUI" };
+        for (int i = 0; i < ids.Length; i++)
+        {
+            int id = ids[i];
+            Frames.RegisterPrefab("A_NewUIPerfabs/" + names[i], delegate
+            {
+                GameObject window = Build.Root("Window" + id);
+                window.AddComponent<MyUI_Id>().Id = id;
+                return window;
+            });
+        }
+        CreateSecondaryUI.Instance().EnterHome();
+        Assert.True(SkillHome.Until(delegate { return Home_Ctr.IsAtSelfHome(); }));
+
+        Click(Home_Ctr.Instance().transform.Find("JiuGuan").gameObject);
+        Assert.Equal(1, Opened(50));
+        Click(Home_Ctr.Instance().transform.Find("LingXiuDian").gameObject);
+        Assert.Equal(1, Opened(13));
+        Click(Home_MainUI.Instance().soldierButton);
+        GameHarness.Wait(2);
+        Assert.Equal(1, Opened(92));
+        Assert.NotNull(Home_MercenaryUI.Instance());
+        Click(Home_MainUI.Instance().transform.Find("Task").gameObject);
+        Assert.Equal(1, Opened(28));
+    }
+
+    // the windows of that id in the scene (not the prefab)
+    static int Opened(int id)
+    {
+        int count = 0;
+        foreach (Object found in Object.FindObjectsOfType(typeof(MyUI_Id)))
+        {
+            if (((MyUI_Id)found).Id == id)
+            {
+                count++;
+            }
+        }
+        return count;
+    }
+
     public static void Click(GameObject go)
     {
         go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);

@@ -428,6 +428,33 @@ public class LoginTests
         UnityEngine.Object.Destroy(ui.itemPrefeb);
     }
 
+    // B8: the arrival title (UI 47, sceneTitle) shows the town's picture, fades and closes itself; a
+    // scene change shows the loading screen with a tip of the tips table and its progress, gone with
+    // the old scene.
+    [Fact]
+    public void TheLoadingScreenAndTheArrivalTitle()
+    {
+        GameHarness.EnterMainCity("丙");
+        Transform window = MyUI_SceneMgr.Instance().OpenUI(47, false);
+        sceneTitle title = window.gameObject.AddComponent<sceneTitle>();
+        title.pic = new GameObject("Pic").AddComponent<UISlicedSprite>();
+        title.pic.transform.parent = window;
+        GameHarness.Wait(2);
+        Assert.Equal("qinghezhen", title.pic.spriteName);
+        Assert.True(GameHarness.RunUntil(delegate { return title.pic.color.a < 1f; }, 60));
+        Assert.True(GameHarness.RunUntil(delegate { return window == null; }, 120));
+
+        Sence_RequestServer.Instance().SenceChange(100001);
+        Loading loading = Sence_RequestServer.Instance().LoadingObj.GetComponent<Loading>();
+        string tips = ((TextAsset)Resources.Load("tips")).text.Replace("\r", string.Empty) + "\n";
+        Assert.Contains("\t" + loading.loadingTip.text + "\n", tips);
+        GameHarness.Wait(1);
+        Assert.Matches("^[0-9]+%$", loading.progress.text);
+        Assert.True(GameHarness.RunUntil(delegate { return Application.loadedLevelName == "Fuben01"; }, 600));
+        GameHarness.Wait(2);
+        Assert.True(loading == null);
+    }
+
     // ---- helpers ----
 
     static bool InCity()

@@ -207,4 +207,150 @@ public class MercenaryTests
     {
         return (Home_MultiRecruit)Object.FindObjectOfType(typeof(Home_MultiRecruit));
     }
+
+    static UIImageButton ImageButton(GameObject parent, string name, GameObject target, string functionName)
+    {
+        UIImageButton button = Build.Button(parent, name, target, functionName).AddComponent<UIImageButton>();
+        button.target = Build.Add<UISprite>(button.gameObject, "Background");
+        button.normalSprite = "normal";
+        button.disabledSprite = "disabled";
+        return button;
+    }
+
+    static UILabel[] Labels(GameObject parent, string name, int count)
+    {
+        UILabel[] labels = new UILabel[count];
+        for (int i = 0; i < count; i++)
+        {
+            labels[i] = Build.Label(parent, name + i, string.Empty);
+        }
+        return labels;
+    }
+
+    // UI 92, the mercenaries' window, as its prefab gives it: the list on the left (its row a prefab
+    // of its own), the tabs, the info panel (model, soul points, stats, skills, loyalty, stars,
+    // buttons) and the talent panel; the star and potential panels only as panels.
+    public static void RegisterMercenaryWindow()
+    {
+        Frames.RegisterPrefab("A_NewUIPerfabs/Home_MercenaryUI", delegate
+        {
+            GameObject root = Build.Root("Home_MercenaryUI");
+            root.AddComponent<MyUI_Id>().Id = 92;
+            Home_MercenaryUI ui = root.AddComponent<Home_MercenaryUI>();
+            ui.leftMerGrid = Build.Add<UIGrid>(root, "LeftList");
+            ui.leftMerPrefab = Build.Prefab("MercenaryTests/Row");
+            string[] tabs = { "SelectMerInforPanel", "SelectMerTalentPanel", "SelectMerStarPanel", "SelectedPotentialPanel", "SelectedInheritancePanel" };
+            ui.tagBtns = new UIImageButton[4];
+            for (int i = 0; i < tabs.Length; i++)
+            {
+                UIImageButton tab = ImageButton(root, tabs[i], root, tabs[i]);
+                if (i < 4)
+                {
+                    ui.tagBtns[i] = tab;
+                }
+            }
+            ui.merStarPanel = Build.Child(root, "StarPanel");
+            ui.starStarParent = Build.Child(ui.merStarPanel, "Stars").transform;
+            ui.merPotentialPanel = Build.Child(root, "PotentialPanel");
+
+            GameObject infor = Build.Child(root, "InforPanel");
+            ui.merInforPanel = infor;
+            ui.inforModelParent = Build.Child(infor, "Model").transform;
+            ui.inforWuhunLabel = Build.Label(infor, "Wuhun", string.Empty);
+            ui.inforStateLabels = Labels(infor, "State", 6);
+            ui.inforLoyaltyLabel = Build.Label(infor, "Loyalty", string.Empty);
+            ui.inforDeadLine = Build.Label(infor, "DeadLine", string.Empty);
+            ui.inforSkillDess = Labels(infor, "SkillDes", 2);
+            ui.inforSkills = new UISprite[2];
+            ui.inforSkillSpecials = new GameObject[2];
+            GameObject tooltip = Build.Child(infor, "SkillTooltip");
+            tooltip.SetActive(false);
+            for (int i = 0; i < 2; i++)
+            {
+                ui.inforSkills[i] = Build.Add<UISprite>(infor, "Skill" + i);
+                ui.inforSkills[i].gameObject.AddComponent<BoxCollider>();
+                ui.inforSkills[i].gameObject.AddComponent<Home_SoldierSkill>().tooltip = tooltip;
+                ui.inforSkillSpecials[i] = Build.Child(infor, "Special" + i);
+            }
+            ui.inforStarParent = Build.Child(infor, "Stars").transform;
+            for (int i = 0; i < 12; i++)
+            {
+                ImageButton(ui.inforStarParent.gameObject, "Star" + i, null, string.Empty);
+            }
+            string[] buttons = { "StartLevelUp", "StartFeedLoyalty", "StartStudySkill", "ConvertToWuhun" };
+            ui.inforAllBtns = new UIImageButton[4];
+            for (int i = 0; i < 4; i++)
+            {
+                ui.inforAllBtns[i] = ImageButton(infor, buttons[i], root, buttons[i]);
+            }
+
+            GameObject talent = Build.Child(root, "TalentPanel");
+            ui.merTalentPanel = talent;
+            ui.talentMerHead = Build.Add<UISprite>(talent, "Head");
+            ui.talentMerName = Build.Label(talent, "Name", string.Empty);
+            ui.talentMerLevel = Build.Label(talent, "Level", string.Empty);
+            ui.talentCurStates = Labels(talent, "Cur", 5);
+            ui.talentNewStates = Labels(talent, "New", 5);
+            ui.talentCostGold = Build.Label(talent, "Gold", string.Empty);
+            ui.talentCostDiamond = Build.Label(talent, "Diamond", string.Empty);
+            ui.talentAllArrow = Build.Child(talent, "Arrows").transform;
+            ui.talentRefreshObj = Build.Child(talent, "Refresh");
+            ui.talentOkCancelObj = Build.Child(talent, "OkCancel");
+            ui.talentOkCancelObj.SetActive(false);
+            return root;
+        });
+        // a row of the list: the name, the "fighting" mark, the background a selection changes
+        Frames.RegisterPrefab("MercenaryTests/Row", delegate
+        {
+            GameObject row = Build.Root("Mercenary");
+            row.AddComponent<BoxCollider>();
+            Home_MercenaryItem item = row.AddComponent<Home_MercenaryItem>();
+            item.nameLable = Build.Label(row, "Name", string.Empty);
+            item.battleSprite = Build.Add<UISlicedSprite>(row, "Battle");
+            item.bgSprite = Build.Add<UISlicedSprite>(row, "Bg");
+            item.selectedSprite = "selected";
+            item.unSelectedSprite = "unselected";
+            return row;
+        });
+    }
+
+    // H4: the window lists the mercenaries and shows the first one's info; a tap on another shows
+    // its own; its main skill's tip; the talent tab; the inheritance tab is only a notice.
+    [Fact]
+    public void TheMercenariesWindowShowsTheOneTappedOnItsPanels()
+    {
+        RoleState role = SkillHome.Enter("佣兵寅");
+        Recruited(role);
+        new Home_SendMessageHandler().addSoldier(1, 0);
+        Assert.True(SkillHome.Until(delegate { return Home().getAllSoldierInfos().Count == 2; }));
+        RegisterMercenaryWindow();
+        MyUI_SceneMgr.Instance().OpenUI(92, true);
+        GameHarness.Wait(2);
+        Home_MercenaryUI ui = Home_MercenaryUI.Instance();
+        Home_MercenaryItem first = ui.leftMerGrid.transform.GetChild(0).GetComponent<Home_MercenaryItem>();
+        Home_MercenaryItem second = ui.leftMerGrid.transform.GetChild(1).GetComponent<Home_MercenaryItem>();
+        Assert.Equal("selected", first.bgSprite.spriteName);
+        Assert.Equal("等级：1", ui.inforStateLabels[0].text);
+        Assert.Contains("气血：" + first.GetItemInfor().hp, ui.inforStateLabels[1].text);
+        Assert.Equal("0/50", ui.inforWuhunLabel.text);
+        Assert.Equal(1, ui.inforModelParent.childCount);
+        Assert.False(ui.tagBtns[0].isEnabled);
+
+        HomeTests.Click(second.gameObject);
+        Assert.Equal("unselected", first.bgSprite.spriteName);
+        Assert.Equal("selected", second.bgSprite.spriteName);
+        Assert.Contains("气血：" + second.GetItemInfor().hp, ui.inforStateLabels[1].text);
+        HomeTests.Click(ui.inforSkills[0].gameObject);
+        Assert.Equal(second.GetItemInfor().mainSkillId, Home_MercenarySkillTooltipp.mskill.ID);
+
+        HomeTests.Click(ui.tagBtns[1].gameObject);
+        Assert.True(ui.merTalentPanel.activeSelf);
+        Assert.False(ui.merInforPanel.activeSelf);
+        Assert.Equal("1", ui.talentMerLevel.text);
+        Assert.Equal("100/" + Person_RoleInfo.Instance().gold, ui.talentCostGold.text);
+
+        HomeTests.Click(ui.transform.Find("SelectedInheritancePanel").gameObject);
+        Assert.True(SkillHome.Until(delegate { return ShopTests.Prompted("此功能尚未开启，敬请期待"); }));
+        Assert.True(ui.merTalentPanel.activeSelf);
+    }
 }

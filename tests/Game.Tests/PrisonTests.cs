@@ -146,4 +146,76 @@ public class PrisonTests
         // a whole day left shows as 00:00:00 (the days are not shown), then 23:59:59
         Assert.Matches("^(00:00:00|23:59:5[0-9])$", show.salveLeftTime.text);
     }
+
+    // I12: in the own home, a prison whose slave's time ends is emptied when it ends (Home_PrisionUpdate
+    // waits for that moment on the server clock), and the next home from the server agrees.
+    [Fact]
+    public void APrisonIsEmptiedWhenItsSlavesTimeEnds()
+    {
+        RoleState role = SkillHome.Enter("监牢辛");
+        Home_Building prison = Captured(role, GameHarness.server.AddOtherRole("路人辛", 2, 1));
+        long end = CGlobal.SystemTime + 3000;
+        role.Building(prison.playerBuildingId).SlaveEnd = end;
+        new Home_SendMessageHandler().getHomeInfo(role.Id);
+        Assert.True(SkillHome.Until(delegate { return Home().getPrisonBuilding(role.Id)[0].salveEndTime == end; }));
+        prison = Home().getPrisonBuilding(role.Id)[0];
+        CreateSecondaryUI.Instance().EnterHome();
+        Assert.True(SkillHome.Until(delegate { return Home_Ctr.IsAtSelfHome() && Home_Ctr.Instance().allNames[2].text == "路人辛"; }));
+
+        // the clock runs a second a second on its own thread
+        System.DateTime giveUp = System.DateTime.Now.AddSeconds(6);
+        while (CGlobal.SystemTime <= end && System.DateTime.Now < giveUp)
+        {
+            System.Threading.Thread.Sleep(50);
+        }
+        Assert.True(SkillHome.Until(delegate { return prison.prisonState == 0 && prison.salveId == CGlobal.QJ_NONE; }));
+        Assert.Equal("监牢 Lv.1", Home_Ctr.Instance().allNames[2].text);
+
+        new Home_SendMessageHandler().getHomeInfo(role.Id);
+        Assert.True(SkillHome.Until(delegate { return role.Building(prison.playerBuildingId).SlaveId == 0; }));
+        Assert.Equal(0, GameHarness.server.FindRoleByName("路人辛").OwnerId);
+    }
+
+    // I12: every 5 minutes of the clock, a prison whose slave's gain waits to be collected has the
+    // main screen's helper say so.
+    [Fact]
+    public void AWaitingGainIsToldEveryFiveMinutes()
+    {
+        RoleState role = SkillHome.Enter("监牢壬");
+        Home_Building prison = Captured(role, GameHarness.server.AddOtherRole("路人壬", 2, 1));
+        GameObject view = new GameObject("Prisons");
+        Home_PrisionCtr ctr = view.AddComponent<Home_PrisionCtr>();
+        typeof(Home_PrisionCtr).GetField("curSelectedPrision", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(ctr, prison);
+        new Home_SendMessageHandler().slaveProduce(prison.playerBuildingId, 2);
+        Assert.True(SkillHome.Until(delegate { return prison.prisonState == 2; }));
+        new Home_SendMessageHandler().addSlaveProduceSpeed(prison.playerBuildingId);
+        Assert.True(SkillHome.Until(delegate { return prison.prisonState == 3; }));
+        Object.Destroy(view);
+
+        // the main screen's helper and its kid
+        Frames.RegisterPrefab("PrisonTests/Kid", delegate
+        {
+            GameObject kid = Build.Root("Kid");
+            RalmeviaGuideKidShow show = kid.AddComponent<RalmeviaGuideKidShow>();
+            show.chatBg = Build.Add<UISprite>(kid, "Bg");
+            show.chatLabel = Build.Label(kid, "Label", string.Empty);
+            show.showWordSpace = 0.01f;
+            return kid;
+        });
+        MyUI_SceneMgr.Instance().guidePrefabs = new GameObject[] { null, Build.Prefab("PrisonTests/Kid") };
+        ZhuJieMianGuide helper = new GameObject("ZhuJieMianGuide").AddComponent<ZhuJieMianGuide>();
+        helper.xunbaoKidParent = new GameObject("XunbaoKid").transform;
+
+        // the 5-minute mark is the next tick of the clock
+        MsgGenerate clock = (MsgGenerate)Object.FindObjectOfType(typeof(MsgGenerate));
+        typeof(MsgGenerate).GetField("timeCount", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(clock, 299);
+        UILabel said = null;
+        Assert.True(GameHarness.RunUntil(delegate
+        {
+            System.Threading.Thread.Sleep(10);
+            said = helper.xunbaoKidParent.GetComponentInChildren<UILabel>();
+            return said != null && said.text == "家园内现在可收获武魂和灵修";
+        }, 400));
+        Object.Destroy(helper.gameObject);
+    }
 }

@@ -146,4 +146,94 @@ public class SkillTests
         Object.Destroy(window);
         Object.Destroy(slotObj);
     }
+
+    // UI 3, the skill window, as its prefab gives it: the two tabs ("0" skills, "1" chart), the
+    // list's grid and its row (a prefab of its own), the selected skill's details, the buttons.
+    static void RegisterSkillWindow()
+    {
+        Frames.RegisterPrefab("A_NewUIPerfabs/SkillUI", delegate
+        {
+            GameObject root = Build.Root("SkillUI");
+            root.AddComponent<MyUI_Id>().Id = 3;
+            Skill_GUI ui = root.AddComponent<Skill_GUI>();
+            ui.skillTabs = new UIImageButton[] {
+                Build.Button(root, "0", root, "SelectedTab").AddComponent<UIImageButton>(),
+                Build.Button(root, "1", root, "SelectedTab").AddComponent<UIImageButton>() };
+            ui.skillPanel = Build.Child(root, "SkillPanel");
+            ui.chartPanel = Build.Child(root, "ChartPanel");
+            ui.parent = Build.Add<UIGrid>(ui.skillPanel, "List");
+            ui.prefab = Build.Prefab("SkillTests/Row");
+            ui.specializeButton = Build.Button(ui.skillPanel, "Specialize", root, "SpecializeSkill");
+            Build.Label(ui.specializeButton, "Label", "专精");
+            ui.fetch = Build.Button(ui.skillPanel, "Fetch", root, "equipAllSkill");
+            Build.Label(ui.fetch, "Label", string.Empty);
+            ui.skillIcon = Build.Add<UISlicedSprite>(ui.skillPanel, "Icon");
+            ui.specialistCount = Build.Label(ui.skillPanel, "SpecialistCount", string.Empty);
+            ui.Name = Build.Label(ui.skillPanel, "Name", string.Empty);
+            ui.rate = Build.Label(ui.skillPanel, "Rate", string.Empty);
+            ui.cur_Level = Build.Label(ui.skillPanel, "Level", string.Empty);
+            ui.PlayerLevel = Build.Label(ui.skillPanel, "PlayerLevel", string.Empty);
+            ui.skillBookNeedNum = Build.Label(ui.skillPanel, "Books", string.Empty);
+            ui.describe = Build.Label(ui.skillPanel, "Describe", string.Empty);
+            ui.nextDescribe = Build.Label(ui.skillPanel, "NextDescribe", string.Empty);
+            ui.specializeDescribe = Build.Label(ui.skillPanel, "SpecializeDescribe", string.Empty);
+            ui.rateC = Build.Label(ui.skillPanel, "RateC", string.Empty);
+            ui.decribeC = Build.Label(ui.skillPanel, "DescribeC", string.Empty);
+            ui.nextdexribeC = Build.Label(ui.skillPanel, "NextDescribeC", string.Empty);
+            ui.specializeC = Build.Label(ui.skillPanel, "SpecializeC", string.Empty);
+            ui.skillType = Build.Label(ui.skillPanel, "Type", string.Empty);
+            ui.skillUnit = Build.Label(ui.skillPanel, "Unit", string.Empty);
+            return root;
+        });
+        // a row of the list: the cell (a tap selects it), its mark, name and level, its buttons
+        Frames.RegisterPrefab("SkillTests/Row", delegate
+        {
+            GameObject row = Build.Root("Row");
+            Skill_Slot slot = Build.Add<Skill_Slot>(row, "Slot");
+            slot.gameObject.AddComponent<BoxCollider>();
+            slot.bg = Build.Child(row, "Selected");
+            slot.rise = Build.Add<UISlicedSprite>(row, "Rise");
+            slot.favoritor = Build.Add<UISlicedSprite>(row, "Favoritor");
+            slot.equip = Build.Add<UISlicedSprite>(row, "Equip");
+            slot.nameAndLevel = Build.Label(row, "NameAndLevel", string.Empty);
+            slot.upbutton = Build.Button(row, "Up", slot.gameObject, "openUpGUI");
+            slot.zjbutton = Build.Button(row, "Specialize", slot.gameObject, "skill_zhuanjing");
+            return row;
+        });
+    }
+
+    // F2: the main screen's button opens the skills of the role's camp; a tap on one shows its
+    // details; the chart tab shows the chart; the button closes the window.
+    [Fact]
+    public void TheSkillWindowListsTheCampsSkillsAndShowsTheOneTapped()
+    {
+        RoleState role = SkillHome.Enter("技能庚");
+        RegisterSkillWindow();
+        CreateSecondaryUI.Instance().SendMessage("FightSkill");
+        GameHarness.Wait(2);
+        Skill_GUI ui = Skill_GUI.Instance();
+        Skill_Slot row = ui.parent.GetComponentInChildren<Skill_Slot>();
+        Assert.Single(ui.parent.GetComponentsInChildren<Skill_Slot>());
+        Skill_Dat heart = Skill(10001 + role.Camp * 100);
+        Assert.Equal(500, row.Slot);
+        Assert.Equal(heart.name + "[1/" + heart.GetMaxLevel() + "]", row.nameAndLevel.text);
+
+        HomeTests.Click(row.gameObject);
+        Assert.True(row.IsSelect());
+        Assert.True(row.bg.activeSelf);
+        Assert.Equal(heart.name, ui.Name.text);
+        Assert.Equal("1", ui.cur_Level.text);
+        Assert.Equal(heart.GetLevel(1).Descript, ui.describe.text);
+        Assert.Equal(heart.GetLevel(2).Descript, ui.nextDescribe.text);
+
+        HomeTests.Click(ui.skillTabs[1].gameObject);
+        Assert.False(ui.skillPanel.activeSelf);
+        Assert.True(ui.chartPanel.activeSelf);
+        HomeTests.Click(ui.skillTabs[0].gameObject);
+        Assert.True(ui.skillPanel.activeSelf);
+
+        CreateSecondaryUI.Instance().SendMessage("FightSkill");
+        GameHarness.Wait(2);
+        Assert.Null(Skill_GUI.Instance());
+    }
 }

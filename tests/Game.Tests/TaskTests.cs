@@ -23,6 +23,19 @@ public class TaskTests
         return false;
     }
 
+    // A window (a dialog, a prompt) shows this text.
+    public static bool Shows(string text)
+    {
+        foreach (UILabel label in Object.FindObjectsOfType<UILabel>())
+        {
+            if (label.text == text)
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
     // The NPC whose dialog the hand-in comes from, as clicking it sets it.
     static void TalkingTo(int npcId, TaskData task)
     {
@@ -52,6 +65,109 @@ public class TaskTests
     static void Click(GameObject button)
     {
         button.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+    }
+
+    // A prefab the window holds (cloned as the game clones it).
+    public static GameObject Prefab(string path, System.Func<GameObject> build)
+    {
+        Frames.RegisterPrefab(path, build);
+        return Resources.Load(path) as GameObject;
+    }
+
+    static GameObject Child(GameObject parent, string name)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.parent = parent.transform;
+        return go;
+    }
+
+    static UILabel Label(GameObject parent, string name)
+    {
+        return Child(parent, name).AddComponent<UILabel>();
+    }
+
+    // The player walked up to the NPC (TaskListen stops once the player does).
+    public static bool WalkedTo(int npcId)
+    {
+        return GameHarness.RunUntil(delegate
+        {
+            return !TaskListen.Instance().IsAutoPath()
+                && Vector3.Distance(GameObject.FindWithTag("Player").transform.position, Npc(npcId).transform.position) <= 2f;
+        }, 1500);
+    }
+
+    // The main screen's task trace (Task_Main) with its title item, as the main screen holds it.
+    public static Task_Main MainTrace()
+    {
+        GameObject root = new GameObject("TaskTrace");
+        Task_Main trace = root.AddComponent<Task_Main>();
+        trace.taskHand = Child(root, "Hand");
+        trace.taskTrace = Child(root, "Trace");
+        trace.taskGrid = Child(trace.taskTrace, "Grid").AddComponent<UIGrid>();
+        trace.taskItemPrefab = Prefab("TaskTests/TitleItem", delegate
+        {
+            GameObject title = new GameObject("TitleItem");
+            title.AddComponent<BoxCollider>();
+            Task_TitleItem item = title.AddComponent<Task_TitleItem>();
+            item.contentGrid = Child(title, "Grid").AddComponent<UIGrid>();
+            item.contentItemPrefab = Prefab("TaskTests/ContentItem", delegate
+            {
+                GameObject content = new GameObject("ContentItem");
+                content.AddComponent<Task_ContentItem>().content = Label(content, "Label");
+                return content;
+            });
+            return title;
+        });
+        trace.xinghuanPrefab = Prefab("TaskTests/RingItem", delegate { return new GameObject("RingItem"); });
+        trace.XHLabel = Label(root, "RingLabel");
+        trace.SJLabel = Label(root, "BountyLabel");
+        GameHarness.Wait(1);
+        return trace;
+    }
+
+    static UILabel TraceText(Task_Main trace)
+    {
+        return trace.taskGrid.GetComponentInChildren<Task_ContentItem>().content;
+    }
+
+    // UI 28, the task log: the task rows (fly / hand-in buttons), the selected task's text, target and
+    // rewards, and the accept / give-up buttons.
+    static Task_Control TaskLog()
+    {
+        GameObject root = new GameObject("TaskUI");
+        root.AddComponent<MyUI_Id>().Id = 28;
+        Task_Control log = root.AddComponent<Task_Control>();
+        MissisonGrid grid = new MissisonGrid();
+        grid.taskGrid = Child(root, "TaskGrid").AddComponent<UIGrid>();
+        grid.taskAwardGrid = Child(root, "AwardGrid").AddComponent<UIGrid>();
+        grid.taskItemPrefab = Prefab("TaskTests/TaskItem", delegate
+        {
+            GameObject row = new GameObject("TaskItem");
+            row.AddComponent<BoxCollider>();
+            Task_Item item = row.AddComponent<Task_Item>();
+            item.TaskContentLabel = Label(row, "Name");
+            item.background = Child(row, "Background").AddComponent<UISlicedSprite>();
+            item.flyButton = Child(row, "FlyBtn");
+            item.ReceviceButton = Child(row, "HandInBtn");
+            item.finish = Child(row, "Finish");
+            item.unfinish = Child(row, "Unfinish");
+            return row;
+        });
+        grid.taskAwardPrefab = Prefab("TaskTests/TaskAward", delegate
+        {
+            GameObject award = new GameObject("TaskAward");
+            award.AddComponent<AwardItem>().labelcount = Label(award, "Count");
+            award.AddComponent<ClickShowToolTips>();
+            return award;
+        });
+        typeof(Task_Control).GetField("missionGrid", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(log, grid);
+        log.taskDes = Label(root, "Describe");
+        log.taskTarget = Label(root, "Target");
+        log.accept_btn = Child(root, "AcceptBtn");
+        log.delet_btn = Child(root, "GiveUpBtn");
+        log.toolTipsPos = Child(root, "ToolTips").transform;
+        GameHarness.Wait(1);
+        return log;
     }
 
     [Fact]
@@ -200,5 +316,110 @@ public class TaskTests
         Assert.True(GameHarness.RunUntil(delegate { return StoryShow.Instance().pageLabel.text == "2/2"; }, 500));
         next.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
         Assert.True(GameHarness.RunUntil(delegate { return StoryShow.Instance() == null; }, 500));
+    }
+
+    [Fact]
+    public void TheTaskLogShowsTheAcceptedTaskAndItsButtonWalksToTheTarget()
+    {
+        GameHarness.EnterMainCity("任务簿");
+        Task_RequestServer.AcceptTask(1001);
+        Assert.True(GameHarness.RunUntil(delegate { return Task(1001).hasAccept; }, 500));
+        Task_Control log = TaskLog();
+        Assert.Equal(1001, log.GetCurTaskId());
+        Assert.Equal(Task(1001).BeginDes, log.taskDes.text);
+        Assert.Equal("前往清河镇与赵铁匠交谈", log.taskTarget.text);
+        Assert.True(log.delet_btn.activeSelf);
+        Assert.False(log.accept_btn.activeSelf);
+        // the potions, the gold and the experience
+        Assert.Equal(3, log.transform.Find("AwardGrid").childCount);
+
+        // the row's go button: to 赵铁匠, whom the player talks to on arrival
+        Task_Item row = null;
+        foreach (Task_Item each in log.GetComponentsInChildren<Task_Item>())
+        {
+            if (each.GetID() == 1001)
+            {
+                row = each;
+            }
+        }
+        row.fly();
+        Assert.True(TaskListen.Instance().IsAutoPath());
+        Assert.True(GameHarness.RunUntil(delegate { return Task(1001).IsComplete; }, 1500));
+        Assert.True(Vector3.Distance(GameObject.FindWithTag("Player").transform.position, Npc(102).transform.position) <= 2f);
+    }
+
+    [Fact]
+    public void TheMainScreenTracesTheMainTaskAndTappingItWalksToTheTarget()
+    {
+        GameHarness.EnterMainCity("追踪");
+        Task_Main trace = MainTrace();
+        Assert.Equal("无主线任务", TraceText(trace).text);
+
+        Task_RequestServer.AcceptTask(1001);
+        Assert.True(GameHarness.RunUntil(delegate { return TraceText(trace).text == "初入清河"; }, 500));
+        Click(trace.taskGrid.GetComponentInChildren<Task_TitleItem>().gameObject);
+        Assert.True(GameHarness.RunUntil(delegate { return Task(1001).IsComplete; }, 1500));
+        Task_ContentItem item = trace.taskGrid.GetComponentInChildren<Task_ContentItem>();
+        Assert.Equal(item.completeColor, item.content.color);
+
+        trace.SetTraceName("前往赵铁匠处");
+        Assert.Equal("前往赵铁匠处", TraceText(trace).text);
+        trace.UnshowTaskTrace();
+        Assert.False(trace.taskTrace.activeSelf);
+        trace.ShowTaskTrace();
+        Assert.True(trace.taskTrace.activeSelf);
+    }
+
+    [Fact]
+    public void TheSmithListsTheBambooPathAndItsEntryTakesThePlayerIn()
+    {
+        GameHarness.EnterMainCity("老副本");
+        GameObject window = new GameObject("TaskFuBen");
+        Task_FuBen fuben = window.AddComponent<Task_FuBen>();
+        fuben.parentObj = Child(window, "Parent");
+        fuben.fubenName = Label(window, "Name");
+        // the NPC's dungeon list; each entry opens the normal / hard choice (PVE_EnterDuplication)
+        GameObject enter = Prefab("TaskTests/EnterDuplication", delegate
+        {
+            GameObject panel = new GameObject("EnterDuplication");
+            panel.AddComponent<PVE_EnterDuplication>().parentObj = Child(panel, "Model");
+            return panel;
+        });
+        GameObject list = Prefab("TaskTests/FuBenList", delegate
+        {
+            GameObject root = new GameObject("FuBenList");
+            GameObject entry = Child(root, "Entry");
+            Task_FuBenItem item = entry.AddComponent<Task_FuBenItem>();
+            item.icon = Child(entry, "Icon").AddComponent<UISprite>();
+            item.taskName = Label(entry, "Name");
+            item.prefab = enter;
+            return root;
+        });
+        Task_FuBenItem dungeon = fuben.CreateContent(list, 102).GetComponentInChildren<Task_FuBenItem>();
+        GameHarness.Wait(1);
+        Assert.Equal("赵铁匠", fuben.fubenName.text);
+        Assert.Equal("竹林小径", dungeon.taskName.text);
+        Assert.Equal(100001, dungeon.GetGeneralID());
+        Assert.Equal("Fuben_Monster_huang", dungeon.icon.spriteName);
+
+        dungeon.OnClick();
+        PVE_EnterDuplication.Instance().Gerneral();
+        Assert.True(GameHarness.RunUntil(delegate { return Application.loadedLevelName == "Fuben01" && Person_RoleInfo.Instance().sceneID == 100001; }, 600));
+    }
+
+    [Fact]
+    public void ADungeonEntryNeedsTheEnergyItCosts()
+    {
+        GameHarness.EnterMainCity("没精力");
+        Person_RoleInfo.Instance().ernergy = 0;
+        GameObject entry = new GameObject("Entry");
+        Task_FuBenItem item = entry.AddComponent<Task_FuBenItem>();
+        item.icon = entry.AddComponent<UISprite>();
+        item.taskName = Label(entry, "Name");
+        item.SetGeneralID(100001);
+        GameHarness.Wait(1);
+        Assert.Equal("Fuben_Monster_hui", item.icon.spriteName);
+        item.OnClick();
+        Assert.True(GameHarness.RunUntil(delegate { return Shows("精力值不足"); }, 100));
     }
 }

@@ -332,4 +332,141 @@ public class TeamTests
         GameHarness.Wait(20);
         Assert.Equal(string.Empty, list.teamInforShow.text);
     }
+
+    // a head (list row or formation cell): its collider and drag, its icon and type sprites
+    static GameObject Head(GameObject parent)
+    {
+        GameObject head = Build.Child(parent, "ItemP");
+        head.AddComponent<BoxCollider>();
+        Item_Drag drag = head.AddComponent<Item_Drag>();
+        drag.headSprite = Build.Add<UISlicedSprite>(head, "Item");
+        drag.otherMoveSprites = new UISprite[0];
+        Build.Add<UISprite>(head, "Footer");
+        return head;
+    }
+
+    static UIImageButton ImageButton(GameObject parent, string name)
+    {
+        GameObject go = Build.Child(parent, name);
+        go.AddComponent<BoxCollider>();
+        go.AddComponent<UISlicedSprite>();
+        return go.AddComponent<UIImageButton>();
+    }
+
+    // UI 2 (TeamControl) with the widgets its code reads: the list (a row template in a grid in a
+    // panel, rows clicked to choose them), the nine formation cells, the party buttons and the
+    // details of the chosen unit. It wakes at once (Awake paints the list).
+    static TeamControl TeamWindow()
+    {
+        GameObject root = new GameObject("TeamUI");
+        root.SetActive(false);
+        TeamControl team = root.AddComponent<TeamControl>();
+        GameObject grid = Build.Child(Build.Add<UIPanel>(root, "ListPanel").gameObject, "Grid");
+        grid.AddComponent<UIGrid>();
+        GameObject row = Build.Child(grid, "Row");
+        UIButtonMessage choose = row.AddComponent<UIButtonMessage>();
+        choose.target = root;
+        choose.functionName = "SelectedListItem";
+        Head(Build.Child(Build.Child(row, "TeamList"), "TeamHead"));
+        Build.Label(row, "Playername", string.Empty);
+        Build.Label(row, "Playerlevel", string.Empty);
+        Build.Label(row, "Playerstate", string.Empty);
+        GameObject bg = Build.Child(row, "BgAndState");
+        Build.Add<UISlicedSprite>(bg, "Bg");
+        Build.Add<UISprite>(bg, "CurState");
+        team.leftListItem = row;
+
+        GameObject matrix = Build.Child(root, "Matrix");
+        for (int i = 1; i <= 9; i++)
+        {
+            Head(Build.Child(matrix, i.ToString()));
+        }
+        team.rightSelectedmatrix = new GameObject[] { matrix };
+        team.partyView = Build.Child(root, "PartyView");
+        GameObject buttons = Build.Child(team.partyView, "Buttons");
+        foreach (string name in new string[] { "Button_Tichu", "Button_Jiesan", "Button_Likai", "Button_Zhuanrang" })
+        {
+            ImageButton(buttons, name);
+        }
+        team.merceryView = Build.Child(root, "MerView");
+        team.partyBtn = ImageButton(root, "PartyBtn");
+        team.mercernaryBtn = ImageButton(root, "MerBtn");
+        team.partyBg = Build.Add<UISlicedSprite>(root, "PartyBg");
+        team.mercernaryBg = Build.Add<UISlicedSprite>(root, "MerBg");
+        team.canHoldMercernaryCount = Build.Label(root, "MerCount", string.Empty);
+
+        GameObject panel = Build.Child(Build.Child(root, "Anchor"), "StaticPanel");
+        Build.Label(Build.Child(panel, "Explain"), "Name", string.Empty);
+        GameObject values = Build.Child(panel, "SX_Grid");
+        foreach (string name in new string[] { "Level", "HP", "Atk", "Def", "mAtk", "mDef" })
+        {
+            Build.Label(Build.Child(values, name), "shuzhi", string.Empty);
+        }
+        root.SetActive(true);
+        return team;
+    }
+
+    static string Detail(TeamControl team, string path)
+    {
+        return team.transform.FindChild("Anchor/StaticPanel/" + path).GetComponent<UILabel>().text;
+    }
+
+    [Fact]
+    public void AMembersDetailsShowWhenChosenInTheTeamWindow()
+    {
+        OtherPlayer other = FormTeam("子");
+        TeamControl team = TeamWindow();
+        // the role's own details first; each member has a row named for its id
+        Assert.Equal("子", Detail(team, "Explain/Name"));
+        Transform row = team.leftListItem.transform.parent.FindChild(other.Id.ToString());
+        Assert.Equal("子乙", row.FindChild("Playername").GetComponent<UILabel>().text);
+        Assert.Equal("队员", row.FindChild("Playerstate").GetComponent<UILabel>().text);
+
+        // chosen, the member's record is asked for (103) and shown
+        row.gameObject.SendMessage("OnClick");
+        Assert.True(GameHarness.RunUntil(delegate { return Detail(team, "Explain/Name") == "子乙"; }, 100));
+        Assert.Equal("1", Detail(team, "SX_Grid/Level/shuzhi"));
+        Assert.Equal(Team_Mgr.Instance().GetTeamDatabyId(other.Id).maxHP.ToString(), Detail(team, "SX_Grid/HP/shuzhi"));
+        Assert.NotEqual("0", Detail(team, "SX_Grid/HP/shuzhi"));
+        other.Close();
+    }
+
+    [Fact]
+    public void AFullFormationTakesNoMoreMercenaries()
+    {
+        GameHarness.EnterMainCity("丑");
+        // two recruits (free, then paid), the first in cell 1: the one mercenary the role may take
+        for (int i = 1; i <= 2; i++)
+        {
+            new Home_SendMessageHandler().addSoldier(1, i == 1 ? 1 : 0);
+            Assert.True(GameHarness.RunUntil(delegate { return Home_PlayerDataManage.getInstance().getAllSoldierInfos().Count == i; }, 100));
+        }
+        Home_SoldierInfo first = Home_PlayerDataManage.getInstance().getAllSoldierInfos()[0];
+        Home_SoldierInfo second = Home_PlayerDataManage.getInstance().getAllSoldierInfos()[1];
+        // as the window's drop does: told to the server, then kept here
+        Team_SendMessage.soldierEquipUp(first.id, 1);
+        Home_PlayerDataManage.getInstance().updateFormationIndex(first.id, 1);
+        if (GameObject.Find("Game") == null)
+        {
+            Camera camera = Build.Child(Build.Root("Game"), "Camera").AddComponent<Camera>();
+            Build.Child(Build.Child(camera.transform.parent.gameObject, "Cursor"), "Anchor - Center");
+        }
+        TeamControl team = TeamWindow();
+        GameHarness.Wait(1);
+        Assert.Equal("default", team.rightSelectedmatrix[0].transform.FindChild("2/ItemP/Item").GetComponent<UISprite>().spriteName);
+
+        // the second recruit's head dropped on the empty cell 2 is refused
+        Transform grid = team.leftListItem.transform.parent;
+        GameObject head = grid.FindChild(second.id.ToString()).FindChild("TeamList/TeamHead/ItemP").gameObject;
+        object hit = new RaycastHit();
+        typeof(RaycastHit).GetField("m_Collider", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+            .SetValue(hit, team.rightSelectedmatrix[0].transform.FindChild("2/ItemP").collider);
+        UICamera.lastHit = (RaycastHit)hit;
+        head.SendMessage("OnPress", false);
+        Assert.Equal("不能再携带更多的佣兵了", Tip());
+        GameHarness.Wait(5);
+        Assert.True(second.matrixIndex < 1);
+        Assert.Equal("default", team.rightSelectedmatrix[0].transform.FindChild("2/ItemP/Item").GetComponent<UISprite>().spriteName);
+        Assert.NotEqual("default", team.rightSelectedmatrix[0].transform.FindChild("1/ItemP/Item").GetComponent<UISprite>().spriteName);
+    }
 }

@@ -1,0 +1,221 @@
+using UnityEngine;
+using Xunit;
+
+// R. Ring quests (UI 58, xinhuanShow) and bounty quests (UI 87, ShangjinShow): the windows the game opens,
+// their buttons → Daily_SendMessageHandler / TaskListen → the stand-in → Daily_ResMessageHandler →
+// Daily_DataManage and back into the window.
+[Collection("Game")]
+public class RingQuestTests
+{
+    static Daily_DataManage Data()
+    {
+        return Daily_DataManage.getInstance();
+    }
+
+    static DailyTaskPrototype Daily(int id)
+    {
+        return Data().getDailyTaskPrototypeById(id);
+    }
+
+    static bool Until(System.Func<bool> condition)
+    {
+        return GameHarness.RunUntil(delegate { return condition(); }, 500);
+    }
+
+    // A new role at the level given, its home and daily tasks loaded.
+    static RoleState Enter(string name, short level)
+    {
+        RoleState role = SkillHome.Enter(name);
+        SkillHome.Update(role, delegate { role.Level = level; });
+        Assert.True(Until(delegate { return Data().GetCurrentShangjinTask() != null; }));
+        return role;
+    }
+
+    static xinhuanShow Ring()
+    {
+        MyUI_SceneMgr.Instance().OpenUI(58, true);
+        GameHarness.Wait(1);
+        return xinhuanShow.Instance();
+    }
+
+    static ShangjinShow Bounty()
+    {
+        MyUI_SceneMgr.Instance().OpenUI(87, true);
+        GameHarness.Wait(1);
+        return ShangjinShow.Instance();
+    }
+
+    static void Press(Component window, string button)
+    {
+        HomeTests.Click(window.transform.Find(button).gameObject);
+    }
+
+    // The spend dialog's OK.
+    static void Confirm()
+    {
+        Assert.True(GameHarness.RunUntil(delegate { return HomeTests.Dialog() != null; }, 100));
+        HomeTests.Click(HomeTests.Dialog().yesButton.gameObject);
+    }
+
+    [Fact]
+    public void TheTaskTraceOpensTheRingQuestFromLevel18()
+    {
+        RoleState role = Enter("星环", 1);
+        Task_Main trace = TaskTests.MainTrace();
+        Assert.Equal("[ff0000]功能未激活[-]", trace.XHLabel.text);
+        trace.SendMessage("OpenXHBtnClick");
+        Assert.True(GameHarness.RunUntil(delegate { return TaskTests.Prompted("您等级不足，功能未激活"); }, 100));
+        Assert.Null(xinhuanShow.Instance());
+
+        SkillHome.Update(role, delegate { role.Level = 18; });
+        trace.SendMessage("OpenXHBtnClick");
+        GameHarness.Wait(1);
+        xinhuanShow ring = xinhuanShow.Instance();
+        Assert.Equal("[37ff10]赵铁匠[-]  [ff960d][0/1][-]", ring.destination.text);
+        Assert.Equal("[00660e]清河镇[-]", ring.map.text);
+        Assert.Equal("星环环数 : 0/2", ring.myProgressText.text);
+        Assert.Equal("200", ring.nowCircle[0].labelcount.text);
+        Assert.Equal("500", ring.afterFiveCircle[0].labelcount.text);
+    }
+
+    [Fact]
+    public void FollowingTheRingQuestWalksToItsTargetAndTalks()
+    {
+        Enter("随环", 18);
+        xinhuanShow ring = Ring();
+        Press(ring, "FollowBtn");
+        GameHarness.Wait(1);
+        Assert.Null(xinhuanShow.Instance());
+        Assert.True(Until(delegate { return Daily(7201).taskState == 1; }));
+        Assert.True(TaskTests.WalkedTo(102));
+    }
+
+    [Fact]
+    public void TheTaskTraceOpensTheBountyFromLevel22()
+    {
+        RoleState role = Enter("赏金", 18);
+        Task_Main trace = TaskTests.MainTrace();
+        trace.SendMessage("OpenSJBtnClick");
+        Assert.True(GameHarness.RunUntil(delegate { return TaskTests.Prompted("您等级不足，功能未激活"); }, 100));
+        Assert.Null(ShangjinShow.Instance());
+
+        SkillHome.Update(role, delegate { role.Level = 22; });
+        trace.SendMessage("OpenSJBtnClick");
+        GameHarness.Wait(1);
+        ShangjinShow bounty = ShangjinShow.Instance();
+        Assert.Equal("[37ff10]林长老[-]  [ff960d][0/1][-]", bounty.destination.text);
+        Assert.Equal("0/2", bounty.myProgressText.text);
+        Assert.Equal("300", bounty.nowCircle[0].labelcount.text);
+        Assert.False(bounty.lingqu_btn.collider.enabled);
+    }
+
+    [Fact]
+    public void TheBountyStarIsRaisedForDiamonds()
+    {
+        RoleState role = Enter("揭令", 22);
+        ShangjinShow bounty = Bounty();
+        int diamond = Person_RoleInfo.Instance().diamond;
+        Press(bounty, "RefreshBtn");
+        Confirm();
+        Assert.True(Until(delegate { return bounty.selectedBorders[0].gameObject.activeSelf; }));
+        Assert.Equal(1, Daily(7601).startLevel);
+        Assert.True(Until(delegate { return Person_RoleInfo.Instance().diamond == diamond - 10; }));
+
+        // with no diamonds the recharge offer comes instead
+        SkillHome.Update(role, delegate { role.Diamond = 0; });
+        Press(bounty, "RefreshBtn");
+        Confirm();
+        Assert.True(GameHarness.RunUntil(delegate { return TaskTests.Shows("您的钻石不足，请前往充值"); }, 100));
+        Assert.Equal(1, Daily(7601).startLevel);
+    }
+
+    [Fact]
+    public void TheBountyIsFinishedAtOnceFromVip4()
+    {
+        RoleState role = Enter("速成", 22);
+        ShangjinShow bounty = Bounty();
+        Press(bounty, "FinishBtn");
+        Assert.True(GameHarness.RunUntil(delegate { return TaskTests.Shows("对不起，您还未成为VIP4级用户,赶紧去充值体验吧!"); }, 100));
+        HomeTests.Dialog().SendMessage("Cancel");
+        GameHarness.Wait(1);
+
+        SkillHome.Update(role, delegate { role.VipLevel = 4; });
+        Assert.True(Until(delegate { return VIP_DataManage.getInstance().getPlayerVIPLevel() == 4; }));
+        int diamond = Person_RoleInfo.Instance().diamond;
+        int gold = Person_RoleInfo.Instance().gold;
+        Press(bounty, "FinishBtn");
+        Confirm();
+        Assert.True(Until(delegate { return Daily(7601).taskState == 2; }));
+        Assert.True(Until(delegate { return Person_RoleInfo.Instance().diamond == diamond - 20 && Person_RoleInfo.Instance().gold == gold + 300; }));
+        Assert.Equal(7602, Data().GetCurrentShangjinTask().taskId);
+    }
+
+    [Fact]
+    public void TheBountyRewardsAreClaimedAndTheExtraPrizeAtTheEnd()
+    {
+        RoleState role = Enter("领赏", 22);
+        // 林长老 seen: the reward of the bounty done, as the activity list's tag claims it
+        Task_RequestServer.MutualTask(101, 0, string.Empty);
+        Assert.True(Until(delegate { return Daily(7601).taskState == 1; }));
+        ShangjinShow.GetReward();
+        Assert.True(Until(delegate { return Daily(7601).taskState == 2; }));
+        // the 山贼 left to VIP 4's finish at once
+        SkillHome.Update(role, delegate { role.VipLevel = 4; });
+        new Daily_SendMessageHandler().xingHuanTianShuComplete(7602);
+        Assert.True(Until(delegate { return Daily(7602).taskState == 2; }));
+
+        // the list again (as at the daily refresh) redraws the open window: the extra prize is due
+        ShangjinShow bounty = Bounty();
+        Assert.False(bounty.lingqu_btn.collider.enabled);
+        new Daily_SendMessageHandler().getDailyTaskInfo();
+        Assert.True(Until(delegate { return bounty.lingqu_btn.collider.enabled; }));
+        Assert.True(TaskTests.Shows("恭喜完成赏金任务，请领取额外奖励"));
+        int gold = Person_RoleInfo.Instance().gold;
+        Press(bounty, "ClaimBtn");
+        Assert.False(bounty.lingqu_btn.collider.enabled);
+        Assert.True(Until(delegate { return Daily(7603).taskState == 2 && Person_RoleInfo.Instance().gold == gold + 600; }));
+    }
+
+    [Fact]
+    public void FollowingTheBountyWalksToItsTargetAndTalks()
+    {
+        Enter("随赏", 22);
+        ShangjinShow bounty = Bounty();
+        Press(bounty, "FollowBtn");
+        GameHarness.Wait(1);
+        Assert.Null(ShangjinShow.Instance());
+        Assert.True(Until(delegate { return Daily(7601).taskState == 1; }));
+        Assert.True(TaskTests.WalkedTo(101));
+    }
+
+    [Fact]
+    public void ABountyMonsterBeatenPopsUpItsCountAfterTheBattle()
+    {
+        Enter("讨伐", 10);
+        Task_RequestServer.MutualTask(101, 0, string.Empty);
+        Assert.True(Until(delegate { return Daily(7601).taskState == 1; }));
+        ShangjinShow.GetReward();
+        Assert.True(Until(delegate { return Daily(7601).taskState == 2; }));
+        Assert.Equal(7602, Data().GetCurrentShangjinTask().taskId);
+
+        Sence_RequestServer.Instance().SenceChange(BattleTests.Dungeon);
+        Assert.True(GameHarness.RunUntil(delegate { return Application.loadedLevelName == "Fuben01" && Pve_Mgr.Instance().GetAllMonsters().Count == 3; }, 600));
+        BattleTests.Touch(Pve_Mgr.Instance().GetAllMonsters()[0]);
+        Assert.True(GameHarness.RunUntil(delegate { return BattleTests.AwardText() != string.Empty; }, 3000));
+        Assert.True(Data().shangjinTaskComplete);
+
+        HomeTests.Click(MyUI_SceneMgr.Instance().GetSceneObj(12).transform.Find("CloseBtn").gameObject);
+        GameObject popUp = MyUI_SceneMgr.Instance().GetSceneObj(75);
+        GameHarness.Wait(1);
+        Assert.True(popUp.GetComponent<xinhuanComplete>() == null);
+        ShangjinComplete done = popUp.GetComponent<ShangjinComplete>();
+        Assert.Equal("2", done.number_2.spriteName);
+        Assert.Equal("2", done.total_2.spriteName);
+
+        // on: the reward of the task done, and the bounty window
+        HomeTests.Click(popUp.transform.Find("ContinueBtn").gameObject);
+        Assert.True(Until(delegate { return Daily(7602).taskState == 2; }));
+        Assert.NotNull(ShangjinShow.Instance());
+        Assert.Null(MyUI_SceneMgr.Instance().GetSceneObj(75));
+    }
+}
