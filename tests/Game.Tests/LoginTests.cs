@@ -199,11 +199,11 @@ public class LoginTests
     public void SigningInElsewhereIsTold()
     {
         GameHarness.EnterMainCity("甲");
-        OtherPhone other = new OtherPhone();
+        OtherPlayer other = new OtherPlayer();
         other.SignIn(PlateformConnect.duokuUid);
         Assert.True(GameHarness.RunUntil(delegate { return TipText() != null; }, 300));
         Assert.Equal("该帐号在其他地方登录", TipText());
-        other.Close();
+        other.Dispose();
     }
 
     // A11: a frozen account's role is not let in.
@@ -304,7 +304,7 @@ public class LoginTests
     public void OtherPlayersInTheSceneWalkLeaveAndEnter()
     {
         GameHarness.StartGame();
-        OtherPhone other = new OtherPhone();
+        OtherPlayer other = new OtherPlayer();
         long otherId = other.Enter(42, "路人", 1);
         User user = new User("甲");
         Assert.True(GameHarness.RunUntil(delegate { user.Frame(); return InCity(); }, 3000));
@@ -335,17 +335,17 @@ public class LoginTests
         Assert.Equal(9f, walk.ReadFloat());
         Assert.Null(other.Next(306));
 
-        other.Close();
+        other.Dispose();
         Assert.True(GameHarness.RunUntil(delegate { return Pve_Mgr.Instance().GetPlayerById(otherId) == null; }, 300));
         GameObject floor = new GameObject("Floor");
         floor.tag = "Floor";
         floor.AddComponent<Click_Floor>();
-        OtherPhone again = new OtherPhone();
+        OtherPlayer again = new OtherPlayer();
         again.SignIn(42);
         again.Send(101, new PacketWriter().Long(otherId));
         again.Send(302, new PacketWriter().Int(1));
         Assert.True(GameHarness.RunUntil(delegate { return Pve_Mgr.Instance().GetPlayerById(otherId) != null; }, 300));
-        again.Close();
+        again.Dispose();
     }
 
     // A1: versions compare by their numbers, so 1.10 is above the lowest 1.9 and no download is asked.
@@ -531,95 +531,5 @@ public class LoginTests
     {
         GameObject.Find("Server").SendMessage("OnDuokuCallback", "logout");
         Assert.True(GameHarness.RunUntil(delegate { return GameObject.Find("LoginControl/ChooseServerUI") != null; }, 300));
-    }
-}
-
-// Another player's phone: its own connection to the stand-in, in the game's frames.
-public class OtherPhone
-{
-    TcpClient client;
-    List<MsgContent> received = new List<MsgContent>();
-
-    public OtherPhone()
-    {
-        client = new TcpClient("127.0.0.1", GameServer.DefaultTcpPort);
-        Thread reader = new Thread(delegate()
-        {
-            try
-            {
-                Msg msg;
-                while ((msg = Server.ReadMsg(client.GetStream())) != null)
-                {
-                    lock (received)
-                    {
-                        received.AddRange(msg.msg_content);
-                    }
-                }
-            }
-            catch (Exception)
-            {
-            }
-        });
-        reader.IsBackground = true;
-        reader.Start();
-    }
-
-    public void Send(int id, PacketWriter data)
-    {
-        byte[] bytes = data.ToArray();
-        Msg msg = new Msg();
-        msg.Msg_ServerVersion = string.Empty;
-        msg.msg_content.Add(new MsgContent(id, bytes.Length, bytes));
-        msg.Msg_Count = 1;
-        Server.WriteMsg(client.GetStream(), msg);
-    }
-
-    // The next message of this id (taken from those received), or null after two seconds.
-    public PacketReader Next(int id)
-    {
-        for (int i = 0; i < 200; i++)
-        {
-            lock (received)
-            {
-                for (int j = 0; j < received.Count; j++)
-                {
-                    if (received[j].Msg_Id == id)
-                    {
-                        PacketReader reader = new PacketReader(received[j].Msg_Content);
-                        received.RemoveAt(j);
-                        return reader;
-                    }
-                }
-            }
-            Thread.Sleep(10);
-        }
-        return null;
-    }
-
-    // Duoku sign-in (113) of the user uid.
-    public void SignIn(long uid)
-    {
-        Send(113, new PacketWriter().Byte(8).Long(uid).String("other"));
-        Assert.Equal(0, Next(113).ReadByte());
-    }
-
-    // Signs in as a new user, creates a role and enters the scene; its role id.
-    public long Enter(long uid, string name, int sceneId)
-    {
-        SignIn(uid);
-        Send(102, new PacketWriter().Byte(4).String(name));
-        PacketReader created = Next(102);
-        Assert.Equal(0, created.ReadByte());
-        long id = created.ReadLong();
-        Send(101, new PacketWriter().Long(id));
-        Assert.Equal(0, Next(101).ReadByte());
-        Send(302, new PacketWriter().Int(sceneId));
-        Assert.Equal(0, Next(302).ReadByte());
-        return id;
-    }
-
-    public void Close()
-    {
-        client.Close();
     }
 }

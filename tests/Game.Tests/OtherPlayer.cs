@@ -2,10 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Net.Sockets;
 using System.Threading;
+using Xunit;
 
-// A second player for the social tests: its own connection to the game server stand-in, which signs
-// in, creates a role and enters the game as the client would (113, 102, 101, 103), then sends
-// requests and collects what the server sends it.
+// Another player's phone: its own connection to the game server stand-in, speaking the wire as the client
+// does, and collecting what the server sends it while the game's frames run on.
 public class OtherPlayer : IDisposable
 {
     TcpClient client;
@@ -14,14 +14,20 @@ public class OtherPlayer : IDisposable
     public long Id;
     public string Name;
 
-    public OtherPlayer(string name)
+    // connected only
+    public OtherPlayer()
     {
-        Name = name;
         client = new TcpClient("127.0.0.1", GameServer.DefaultTcpPort);
         stream = client.GetStream();
         Thread reader = new Thread(ReadLoop);
         reader.IsBackground = true;
         reader.Start();
+    }
+
+    // a guest account whose new role has entered the game (113, 102, 101, 103)
+    public OtherPlayer(string name) : this()
+    {
+        Name = name;
         Send(113, new PacketWriter().Byte(0).String("other-" + name));
         WaitFor(113);
         Send(102, new PacketWriter().Byte(2).String(name));
@@ -66,6 +72,33 @@ public class OtherPlayer : IDisposable
         Server.WriteMsg(stream, msg);
     }
 
+    // Duoku sign-in (113) of the user uid.
+    public void SignIn(long uid)
+    {
+        Send(113, new PacketWriter().Byte(8).Long(uid).String("other"));
+        Assert.Equal(0, WaitFor(113).ReadByte());
+    }
+
+    // Signs in as a new user, creates a role and enters the scene; its role id.
+    public long Enter(long uid, string name, int sceneId)
+    {
+        SignIn(uid);
+        Send(102, new PacketWriter().Byte(4).String(name));
+        PacketReader created = WaitFor(102);
+        Assert.Equal(0, created.ReadByte());
+        Id = created.ReadLong();
+        Send(101, new PacketWriter().Long(Id));
+        Assert.Equal(0, WaitFor(101).ReadByte());
+        EnterScene(sceneId);
+        return Id;
+    }
+
+    public void EnterScene(int sceneId)
+    {
+        Send(302, new PacketWriter().Int(sceneId));
+        Assert.Equal(0, WaitFor(302).ReadByte());
+    }
+
     // whether a message of this id came and is not taken yet
     public bool Has(int id)
     {
@@ -75,23 +108,31 @@ public class OtherPlayer : IDisposable
         }
     }
 
-    // takes the first message of this id, waiting up to 5 s for it
-    public PacketReader WaitFor(int id)
+    // takes the next message of this id, or null when none comes (the game runs on meanwhile)
+    public PacketReader Next(int id)
     {
-        for (int i = 0; i < 500; i++)
+        PacketReader found = null;
+        GameHarness.RunUntil(delegate
         {
             lock (received)
             {
-                MsgContent found = received.Find(delegate(MsgContent c) { return c.Msg_Id == id; });
-                if (found != null)
+                MsgContent content = received.Find(delegate(MsgContent c) { return c.Msg_Id == id; });
+                if (content != null)
                 {
-                    received.Remove(found);
-                    return new PacketReader(found.Msg_Content);
+                    received.Remove(content);
+                    found = new PacketReader(content.Msg_Content);
                 }
             }
-            Thread.Sleep(10);
-        }
-        throw new Exception(Name + " got no " + id);
+            return found != null;
+        }, 600);
+        return found;
+    }
+
+    public PacketReader WaitFor(int id)
+    {
+        PacketReader found = Next(id);
+        Assert.True(found != null, Name + " got no " + id);
+        return found;
     }
 
     public void Dispose()

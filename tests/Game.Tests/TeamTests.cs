@@ -9,90 +9,6 @@ using Xunit;
 [Collection("Game")]
 public class TeamTests
 {
-    // Another player in the main city: created, entered, and in scene 1.
-    class OtherPlayer
-    {
-        TcpClient client;
-        NetworkStream stream;
-        List<MsgContent> received = new List<MsgContent>();
-        public long Id;
-        public string Name;
-
-        public OtherPlayer(string name)
-        {
-            Name = name;
-            client = new TcpClient("127.0.0.1", GameServer.DefaultTcpPort);
-            stream = client.GetStream();
-            Thread reader = new Thread(Read);
-            reader.IsBackground = true;
-            reader.Start();
-            Send(113, new PacketWriter().Byte(0).String("other-" + name));
-            Next(113);
-            Send(102, new PacketWriter().Byte(2).String(name));
-            PacketReader created = Next(102);
-            created.ReadByte();
-            Id = created.ReadLong();
-            Send(101, new PacketWriter().Long(Id));
-            Send(103, new PacketWriter().Long(Id));
-            Next(103);
-            Send(302, new PacketWriter().Int(1));
-            Next(302);
-        }
-
-        void Read()
-        {
-            try
-            {
-                Msg msg;
-                while ((msg = Server.ReadMsg(stream)) != null)
-                {
-                    lock (received)
-                    {
-                        received.AddRange(msg.msg_content);
-                    }
-                }
-            }
-            catch (System.Exception)
-            {
-            }
-        }
-
-        public void Send(int id, PacketWriter data)
-        {
-            byte[] bytes = data.ToArray();
-            Msg msg = new Msg();
-            msg.Msg_ServerVersion = string.Empty;
-            msg.msg_content.Add(new MsgContent(id, bytes.Length, bytes));
-            msg.Msg_Count = 1;
-            Server.WriteMsg(stream, msg);
-        }
-
-        // the next message of that id (the game runs on meanwhile)
-        public PacketReader Next(int id)
-        {
-            PacketReader found = null;
-            Assert.True(GameHarness.RunUntil(delegate
-            {
-                lock (received)
-                {
-                    MsgContent content = received.Find(delegate(MsgContent c) { return c.Msg_Id == id; });
-                    if (content != null)
-                    {
-                        received.Remove(content);
-                        found = new PacketReader(content.Msg_Content);
-                    }
-                }
-                return found != null;
-            }, 300), "no " + id + " for " + Name);
-            return found;
-        }
-
-        public void Close()
-        {
-            client.Close();
-        }
-    }
-
     // the newest short tip (UI 10)
     public static string Tip()
     {
@@ -112,11 +28,12 @@ public class TeamTests
         GameHarness.EnterMainCity(name);
         Person_RoleInfo.Instance().level = 15;
         OtherPlayer other = new OtherPlayer(name + "乙");
+        other.EnterScene(1);
         Team_SendMessage.InviteTeamNumber(other.Id, other.Name, "清河镇", 1);
-        PacketReader invite = other.Next(602);
+        PacketReader invite = other.WaitFor(602);
         Assert.Equal(name, invite.ReadString());
         other.Send(603, new PacketWriter());
-        other.Next(606);
+        other.WaitFor(606);
         Assert.True(GameHarness.RunUntil(delegate { return Team_Mgr.Instance().IsHaveTeam(); }, 100));
         return other;
     }
@@ -126,6 +43,7 @@ public class TeamTests
     {
         GameHarness.EnterMainCity("甲队长");
         OtherPlayer other = new OtherPlayer("乙队员");
+        other.EnterScene(1);
         // below level 15 nothing is sent
         Team_SendMessage.InviteTeamNumber(other.Id, other.Name, "清河镇", 1);
         Assert.Equal("您的等级太低，无法邀请组队!", Tip());
@@ -133,19 +51,19 @@ public class TeamTests
         Person_RoleInfo.Instance().level = 15;
         Team_SendMessage.InviteTeamNumber(other.Id, other.Name, "清河镇", 1);
         Assert.Contains(other.Name, CGlobal.invateList);
-        PacketReader invite = other.Next(602);
+        PacketReader invite = other.WaitFor(602);
         Assert.Equal("甲队长", invite.ReadString());
         Assert.Equal("清河镇", invite.ReadString());
         Assert.Equal(1, invite.ReadInt());
 
         other.Send(603, new PacketWriter());
-        Assert.Equal(0, other.Next(603).ReadByte());
+        Assert.Equal(0, other.WaitFor(603).ReadByte());
         Assert.True(GameHarness.RunUntil(delegate { return Team_Mgr.Instance().IsHaveTeam(); }, 100));
         Assert.True(Team_Mgr.Instance().IsLeader());
         Assert.Equal(2, Team_Mgr.Instance().NumberInTeam());
         Assert.Equal("乙队员", Team_Mgr.Instance().GetTeamDatabyId(other.Id).name);
         Assert.DoesNotContain(other.Name, CGlobal.invateList);
-        other.Close();
+        other.Dispose();
     }
 
     [Fact]
@@ -154,15 +72,16 @@ public class TeamTests
         GameHarness.EnterMainCity("丙");
         long own = Person_RoleInfo.Instance().Id;
         OtherPlayer leader = new OtherPlayer("丁");
+        leader.EnterScene(1);
 
         // below level 15 accepting refuses (608 b 1 to the inviter)
         leader.Send(601, new PacketWriter().Long(own).String("清河镇").Int(1));
-        Assert.Equal(0, leader.Next(601).ReadByte());
+        Assert.Equal(0, leader.WaitFor(601).ReadByte());
         Assert.True(GameHarness.RunUntil(delegate { return Dialog() != null; }, 100));
         Assert.Equal("丁", Team_Data.leaderName);
         Dialog().yesButton.SendMessage("OnClick");
         Assert.Equal("您的等级太低，无法接受组队邀请!", Tip());
-        PacketReader refused = leader.Next(608);
+        PacketReader refused = leader.WaitFor(608);
         Assert.Equal(1, refused.ReadByte());
         Assert.Equal("丙", refused.ReadString());
         GameHarness.Wait(5);
@@ -171,7 +90,7 @@ public class TeamTests
         leader.Send(601, new PacketWriter().Long(own).String("清河镇").Int(1));
         Assert.True(GameHarness.RunUntil(delegate { return Dialog() != null; }, 100));
         Dialog().cancelButton.SendMessage("OnClick");
-        Assert.Equal(1, leader.Next(608).ReadByte());
+        Assert.Equal(1, leader.WaitFor(608).ReadByte());
         GameHarness.Wait(5);
 
         Person_RoleInfo.Instance().level = 15;
@@ -181,8 +100,8 @@ public class TeamTests
         Assert.True(GameHarness.RunUntil(delegate { return Team_Mgr.Instance().IsHaveTeam(); }, 100));
         Assert.False(Team_Mgr.Instance().IsLeader());
         Assert.Equal(1, Team_Mgr.Instance().GetTeamDatabyId(leader.Id).isLeader);
-        leader.Next(606);
-        leader.Close();
+        leader.WaitFor(606);
+        leader.Dispose();
     }
 
     [Fact]
@@ -191,13 +110,14 @@ public class TeamTests
         GameHarness.EnterMainCity("戊");
         Person_RoleInfo.Instance().level = 15;
         OtherPlayer other = new OtherPlayer("己");
+        other.EnterScene(1);
         Team_SendMessage.InviteTeamNumber(other.Id, other.Name, "清河镇", 1);
-        other.Next(602);
+        other.WaitFor(602);
         other.Send(607, new PacketWriter().Byte(1));
         Assert.True(GameHarness.RunUntil(delegate { return Tip() == "己拒绝了你的组队邀请"; }, 100));
         Team_SendMessage.InviteTeamNumber(other.Id, other.Name, "清河镇", 1);
         Assert.Equal("该玩家拒绝过你,一分钟内不能再次邀请", Tip());
-        other.Close();
+        other.Dispose();
     }
 
     [Fact]
@@ -207,7 +127,7 @@ public class TeamTests
         long own = Person_RoleInfo.Instance().Id;
 
         Team_SendMessage.ChangeTeamLeader(other.Id);
-        PacketReader change = other.Next(605);
+        PacketReader change = other.WaitFor(605);
         Assert.Equal(own, change.ReadLong());
         Assert.Equal(other.Id, change.ReadLong());
         Assert.True(GameHarness.RunUntil(delegate { return !Team_Mgr.Instance().IsLeader(); }, 100));
@@ -216,23 +136,23 @@ public class TeamTests
         // a member cannot kick; the leader can
         Team_SendMessage.KickOutTeamNumber(other.Id);
         other.Send(609, new PacketWriter().Long(own));
-        Assert.Equal(0, other.Next(609).ReadByte());
+        Assert.Equal(0, other.WaitFor(609).ReadByte());
         Assert.True(GameHarness.RunUntil(delegate { return !Team_Mgr.Instance().IsHaveTeam(); }, 100));
         Assert.Equal("您已被踢出队伍", Tip());
-        other.Close();
+        other.Dispose();
 
         other = FormTeam("辛");
         other.Send(610, new PacketWriter());
         Assert.True(GameHarness.RunUntil(delegate { return Team_Mgr.Instance().NumberInTeam() == 1; }, 100));
         Assert.False(Team_Mgr.Instance().IsHaveTeam());
-        other.Close();
+        other.Dispose();
 
         other = FormTeam("壬");
         Team_SendMessage.DisBandTeam();
-        Assert.Equal(Person_RoleInfo.Instance().Id, other.Next(620).ReadLong());
+        Assert.Equal(Person_RoleInfo.Instance().Id, other.WaitFor(620).ReadLong());
         Assert.True(GameHarness.RunUntil(delegate { return Team_Mgr.Instance().NumberInTeam() == 0; }, 100));
         Assert.Equal("队伍已解散", Tip());
-        other.Close();
+        other.Dispose();
     }
 
     [Fact]
@@ -242,7 +162,7 @@ public class TeamTests
         long own = Person_RoleInfo.Instance().Id;
         Team_SendMessage.ChangeMatrix(3);
         Assert.True(GameHarness.RunUntil(delegate { return Team_Mgr.Instance().GetMatrixIndex() == 3; }, 100));
-        PacketReader matrix = other.Next(617);
+        PacketReader matrix = other.WaitFor(617);
         Assert.Equal(2, matrix.ReadByte());
         Assert.Equal(3, matrix.ReadByte());
 
@@ -254,8 +174,8 @@ public class TeamTests
 
         // a member may not
         other.Send(616, new PacketWriter().Byte(4));
-        Assert.Equal(1, other.Next(616).ReadByte());
-        other.Close();
+        Assert.Equal(1, other.WaitFor(616).ReadByte());
+        other.Dispose();
     }
 
     [Fact]
@@ -273,17 +193,18 @@ public class TeamTests
         // two waiting make a party: the countdown asks both, both confirm and enter together
         Team_SendMessage.dungeonAddQueue(BattleTests.Dungeon);
         OtherPlayer other = new OtherPlayer("寅");
+        other.EnterScene(1);
         other.Send(625, new PacketWriter().Int(BattleTests.Dungeon));
-        PacketReader notice = other.Next(626);
+        PacketReader notice = other.WaitFor(626);
         Assert.Equal(BattleTests.Dungeon, notice.ReadInt());
         Assert.Equal(2, notice.ReadByte());
-        other.Next(629);
+        other.WaitFor(629);
         Assert.True(GameHarness.RunUntil(delegate { return Dialog() != null && Dialog().message.text == "即将进入地下城"; }, 100));
         Dialog().yesButton.SendMessage("OnClick");
         other.Send(624, new PacketWriter());
         Assert.True(GameHarness.RunUntil(delegate { return Application.loadedLevelName == "Fuben01" && GameObject.FindWithTag("Player") != null; }, 600));
         Assert.Equal(95, Person_RoleInfo.Instance().ernergy);
-        other.Close();
+        other.Dispose();
     }
 
     [Fact]
@@ -291,11 +212,12 @@ public class TeamTests
     {
         GameHarness.EnterMainCity("子");
         OtherPlayer leader = new OtherPlayer("午");
+        leader.EnterScene(1);
         leader.Send(601, new PacketWriter().Long(Person_RoleInfo.Instance().Id).String("清河镇").Int(1));
         Assert.True(GameHarness.RunUntil(delegate { return Dialog() != null; }, 100));
         GameHarness.Wait(14 * 30);
         Assert.NotNull(Dialog());
-        Assert.Equal(2, leader.Next(608).ReadByte());
+        Assert.Equal(2, leader.WaitFor(608).ReadByte());
         GameHarness.Wait(2);
         Assert.Null(Dialog());
 
@@ -303,9 +225,9 @@ public class TeamTests
         Sence_RequestServer.Instance().SenceChange(BattleTests.Dungeon);
         Assert.True(GameHarness.RunUntil(delegate { return Application.loadedLevelName == "Fuben01" && GameObject.FindWithTag("Player") != null; }, 600));
         leader.Send(601, new PacketWriter().Long(Person_RoleInfo.Instance().Id).String("清河镇").Int(1));
-        Assert.Equal(2, leader.Next(608).ReadByte());
+        Assert.Equal(2, leader.WaitFor(608).ReadByte());
         Assert.Null(Dialog());
-        leader.Close();
+        leader.Dispose();
     }
 
     [Fact]
@@ -428,7 +350,7 @@ public class TeamTests
         Assert.Equal("1", Detail(team, "SX_Grid/Level/shuzhi"));
         Assert.Equal(Team_Mgr.Instance().GetTeamDatabyId(other.Id).maxHP.ToString(), Detail(team, "SX_Grid/HP/shuzhi"));
         Assert.NotEqual("0", Detail(team, "SX_Grid/HP/shuzhi"));
-        other.Close();
+        other.Dispose();
     }
 
     [Fact]
