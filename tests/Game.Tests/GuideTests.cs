@@ -57,23 +57,17 @@ public class GuideTests
     {
         GameObject kid = new GameObject("Kid");
         RalmeviaGuideKidShow show = kid.AddComponent<RalmeviaGuideKidShow>();
-        show.chatBg = Child(kid, "Bg").AddComponent<UISprite>();
-        show.chatLabel = Child(kid, "Label").AddComponent<UILabel>();
-        show.transMask = Child(kid, "Mask").AddComponent<UITexture>();
+        show.chatBg = Build.Child(kid, "Bg").AddComponent<UISprite>();
+        show.chatLabel = Build.Child(kid, "Label").AddComponent<UILabel>();
+        show.transMask = Build.Child(kid, "Mask").AddComponent<UITexture>();
         show.transMask.gameObject.SetActive(false);
         return kid;
     }
 
-    static GameObject Child(GameObject parent, string name)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.parent = parent.transform;
-        return go;
-    }
 
     static GameObject Button(GameObject parent, string name)
     {
-        GameObject go = Child(parent, name);
+        GameObject go = Build.Child(parent, name);
         go.AddComponent<BoxCollider>();
         return go;
     }
@@ -149,7 +143,7 @@ public class GuideTests
         Accepted(1002);
         GameObject screen = new GameObject("DungeonScreen");
         screen.SetActive(false);
-        GGBKid kid = Child(screen, "Npc").AddComponent<GGBKid>();
+        GGBKid kid = Build.Child(screen, "Npc").AddComponent<GGBKid>();
         kid.buttonId = RalmeviaGuideButtonID.FubenFirstGuide;
         kid.type = GameGuideBase.TYPE.Awake;
         kid.kidHost = MyUI_SceneMgr.Instance().guidePrefabs[1].GetComponent<RalmeviaGuideKidShow>();
@@ -188,14 +182,14 @@ public class GuideTests
         TaskUIGuide other = screen.AddComponent<TaskUIGuide>();
         guide.guideId = RalmeviaGuideButtonID.FubenFirstGuide;
         other.guideId = RalmeviaGuideButtonID.SkillFirstGuide;
-        GameObject spots = Child(screen, "KidSpots");
-        guide.kidGuideParents = new[] { Child(spots, "Spot0"), Child(spots, "Spot1") };
+        GameObject spots = Build.Child(screen, "KidSpots");
+        guide.kidGuideParents = new[] { Build.Child(spots, "Spot0"), Build.Child(spots, "Spot1") };
         guide.kidGuideParents[1].transform.localPosition = new Vector3(80f, 0f, 0f);
         GameObject[] buttons = { Button(screen, "MapBtn"), Button(screen, "EnterBtn"), Button(screen, "CloseBtn") };
         guide.allBtns = buttons;
         guide.stepEnableBtns = new[] { buttons[0], buttons[1] };
-        guide.buttonGuideParents = new[] { Child(buttons[0], "Mark"), Child(buttons[1], "Mark") };
-        guide.arrowGuideParents = new[] { Child(buttons[0], "Arrow"), null };
+        guide.buttonGuideParents = new[] { Build.Child(buttons[0], "Mark"), Build.Child(buttons[1], "Mark") };
+        guide.arrowGuideParents = new[] { Build.Child(buttons[0], "Arrow"), null };
         guide.showGuideOver = true;
         screen.SetActive(true);
         GameHarness.Wait(2);
@@ -279,7 +273,7 @@ public class GuideTests
         Assert.Null(Screen<StrengthenUIGuide>(RalmeviaGuideButtonID.QiangHuaGuide, null));
 
         // the mercenary upgrade guide locks the mercenary list at its first step
-        UpgradeMerGuide upgrade = Screen<UpgradeMerGuide>(id, delegate(UpgradeMerGuide g) { g.leftMerGrid = Child(g.gameObject, "Mers").AddComponent<UIGrid>(); });
+        UpgradeMerGuide upgrade = Screen<UpgradeMerGuide>(id, delegate(UpgradeMerGuide g) { g.leftMerGrid = Build.Child(g.gameObject, "Mers").AddComponent<UIGrid>(); });
         GameObject mer = Button(upgrade.leftMerGrid.gameObject, "Mer1");
         GameObject[] buttons = Steps(upgrade, 2);
         upgrade.ShowNextGuide();
@@ -290,8 +284,8 @@ public class GuideTests
         // the decompose guide says its line at step 1 and goes on by itself when the line is over
         DecomposeUIGuide decompose = Screen<DecomposeUIGuide>(id, null);
         buttons = Steps(decompose, 3);
-        GameObject spots = Child(decompose.gameObject, "Spots");
-        decompose.kidGuideParents = new[] { Child(spots, "Spot0"), Child(spots, "Spot1") };
+        GameObject spots = Build.Child(decompose.gameObject, "Spots");
+        decompose.kidGuideParents = new[] { Build.Child(spots, "Spot0"), Build.Child(spots, "Spot1") };
         decompose.ShowNextGuide();
         decompose.ShowNextGuide();
         RalmeviaGuideKidShow kid = spots.GetComponentInChildren<RalmeviaGuideKidShow>();
@@ -314,12 +308,12 @@ public class GuideTests
         {
             guide.icons[i] = Button(root, "Icon" + i);
             guide.icons[i].SetActive(false);
-            guide.kidGuideParents[i] = Child(root, "Kid" + i);
-            guide.arrowGuideParents[i] = Child(root, "Arrow" + i);
+            guide.kidGuideParents[i] = Build.Child(root, "Kid" + i);
+            guide.arrowGuideParents[i] = Build.Child(root, "Arrow" + i);
         }
-        guide.taskDragPanel = Child(root, "TaskPanel").AddComponent<UIDraggablePanel>();
-        guide.DuanjiKidParent = Child(root, "DuanjiKid").transform;
-        guide.xunbaoKidParent = Child(root, "XunbaoKid").transform;
+        guide.taskDragPanel = Build.Child(root, "TaskPanel").AddComponent<UIDraggablePanel>();
+        guide.DuanjiKidParent = Build.Child(root, "DuanjiKid").transform;
+        guide.xunbaoKidParent = Build.Child(root, "XunbaoKid").transform;
         root.SetActive(true);
         return guide;
     }
@@ -387,8 +381,8 @@ public class GuideTests
         GameObject window = new GameObject("GuideChuansong");
         window.AddComponent<MyUI_Id>().Id = 42;
         Guide_Chuansong offer = window.AddComponent<Guide_Chuansong>();
-        offer.handParent = Child(window, "Hand");
-        offer.Title = Child(window, "Title").AddComponent<UILabel>();
+        offer.handParent = Build.Child(window, "Hand");
+        offer.Title = Build.Child(window, "Title").AddComponent<UILabel>();
         GameHarness.Wait(2);
         Assert.True(offer.handParent.activeSelf);
 
@@ -438,14 +432,14 @@ public class GuideTests
         Assert.Equal(string.Empty, kid.chatLabel.text);
 
         GameObject bag = new GameObject("Bag");
-        UISprite item = Child(bag, "Item").AddComponent<UISprite>();
+        UISprite item = Build.Child(bag, "Item").AddComponent<UISprite>();
         item.atlas = new GameObject("Atlas").AddComponent<UIAtlas>();
         item.spriteName = "2001";
-        Transform slot = Child(bag, "WeaponSlot").transform;
+        Transform slot = Build.Child(bag, "WeaponSlot").transform;
         slot.position = new Vector3(10f, 0f, 0f);
-        HandAnimGuide hand = Child(bag, "Hand").AddComponent<HandAnimGuide>();
-        hand.handSprite = Child(hand.gameObject, "HandSprite").AddComponent<UISprite>();
-        hand.itemSprite = Child(hand.gameObject, "ItemSprite").AddComponent<UISprite>();
+        HandAnimGuide hand = Build.Child(bag, "Hand").AddComponent<HandAnimGuide>();
+        hand.handSprite = Build.Child(hand.gameObject, "HandSprite").AddComponent<UISprite>();
+        hand.itemSprite = Build.Child(hand.gameObject, "ItemSprite").AddComponent<UISprite>();
         hand.SetSourceTarget(item.transform, slot, 0.2f);
         GameHarness.Wait(1);
         Assert.Equal("2001", hand.itemSprite.spriteName);
@@ -476,15 +470,15 @@ public class GuideTests
         screen.SetActive(false);
         AddZhenfaPosUIGuide hint = screen.AddComponent<AddZhenfaPosUIGuide>();
         hint.guideId = RalmeviaGuideButtonID.AddZhenfaPosGuide1;
-        hint.dragPanel = Child(screen, "Panel").AddComponent<UIDraggablePanel>();
+        hint.dragPanel = Build.Child(screen, "Panel").AddComponent<UIDraggablePanel>();
         hint.closeBtn = Button(screen, "CloseBtn").AddComponent<UIImageButton>();
-        hint.effectObj = Child(screen, "Effect");
+        hint.effectObj = Build.Child(screen, "Effect");
         hint.effectObj.AddComponent<TweenScale>().duration = 0.1f;
         hint.effectObj.SetActive(false);
-        HandMove hand = Child(screen, "Hand").AddComponent<HandMove>();
-        hand.hand = Child(hand.gameObject, "HandSprite").AddComponent<UISprite>();
-        hand.soldier = Child(hand.gameObject, "Soldier").AddComponent<UISlicedSprite>();
-        hand.footer = Child(hand.gameObject, "Footer").AddComponent<UISprite>();
+        HandMove hand = Build.Child(screen, "Hand").AddComponent<HandMove>();
+        hand.hand = Build.Child(hand.gameObject, "HandSprite").AddComponent<UISprite>();
+        hand.soldier = Build.Child(hand.gameObject, "Soldier").AddComponent<UISlicedSprite>();
+        hand.footer = Build.Child(hand.gameObject, "Footer").AddComponent<UISprite>();
         hand.moveTime = 0.2f;
         hint.moveGuide = hand;
         screen.SetActive(true);
@@ -509,7 +503,7 @@ public class GuideTests
         GameObject again = new GameObject("ZhenfaScreen2");
         AddZhenfaPosUIGuide second = again.AddComponent<AddZhenfaPosUIGuide>();
         second.guideId = RalmeviaGuideButtonID.AddZhenfaPosGuide1;
-        second.effectObj = Child(again, "Effect");
+        second.effectObj = Build.Child(again, "Effect");
         second.effectObj.SetActive(false);
         GameHarness.Wait(2);
         Assert.False(second.effectObj.activeSelf);

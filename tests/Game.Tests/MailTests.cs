@@ -32,23 +32,13 @@ public class MailTests
         return null;
     }
 
-    static GameObject Child(GameObject parent, string name)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.parent = parent.transform;
-        return go;
-    }
 
-    static UILabel Label(GameObject parent, string name)
-    {
-        return Child(parent, name).AddComponent<UILabel>();
-    }
 
     static UIImageButton ImageButton(GameObject parent, string name)
     {
-        UIImageButton button = Child(parent, name).AddComponent<UIImageButton>();
+        UIImageButton button = Build.Child(parent, name).AddComponent<UIImageButton>();
         button.gameObject.AddComponent<BoxCollider>();
-        button.target = Label(button.gameObject, "Label").gameObject.AddComponent<UISprite>();
+        button.target = Build.Label(button.gameObject, "Label", string.Empty).gameObject.AddComponent<UISprite>();
         button.normalSprite = "normal";
         button.disabledSprite = "disabled";
         return button;
@@ -56,8 +46,8 @@ public class MailTests
 
     static UIInput Input(GameObject parent, string name)
     {
-        UIInput input = Child(parent, name).AddComponent<UIInput>();
-        input.label = Label(input.gameObject, "Label");
+        UIInput input = Build.Child(parent, name).AddComponent<UIInput>();
+        input.label = Build.Label(input.gameObject, "Label", string.Empty);
         return input;
     }
 
@@ -73,9 +63,9 @@ public class MailTests
     {
         GameObject go = Template(name);
         go.AddComponent<BoxCollider>();
-        Label(go, "Time");
-        Label(go, "Content");
-        Child(go, "Background");
+        Build.Label(go, "Time", string.Empty);
+        Build.Label(go, "Content", string.Empty);
+        Build.Child(go, "Background");
         return go;
     }
 
@@ -85,33 +75,33 @@ public class MailTests
         GameObject root = new GameObject("MailUI");
         root.SetActive(false);
         MailUI ui = root.AddComponent<MailUI>();
-        ui.basePanel = Child(root, "Base");
-        ui.personMsgListPanel = Child(root, "PersonMsgList");
-        ui.personMsgGrid = Child(ui.personMsgListPanel, "Grid").AddComponent<UIGrid>();
-        ui.systemMailListPanel = Child(root, "SystemMailList");
-        ui.systemMailGrid = Child(ui.systemMailListPanel, "Grid").AddComponent<UIGrid>();
-        ui.personMsgWritePanel = Child(root, "Write");
+        ui.basePanel = Build.Child(root, "Base");
+        ui.personMsgListPanel = Build.Child(root, "PersonMsgList");
+        ui.personMsgGrid = Build.Child(ui.personMsgListPanel, "Grid").AddComponent<UIGrid>();
+        ui.systemMailListPanel = Build.Child(root, "SystemMailList");
+        ui.systemMailGrid = Build.Child(ui.systemMailListPanel, "Grid").AddComponent<UIGrid>();
+        ui.personMsgWritePanel = Build.Child(root, "Write");
         ui.targetNameInput = Input(ui.personMsgWritePanel, "Name");
         ui.targetContentInput = Input(ui.personMsgWritePanel, "Content");
-        ui.personMsgContentPanel = Child(root, "PersonMsgContent");
-        ui.personMsgContentTitle = Label(ui.personMsgContentPanel, "Title");
-        ui.personMsgContentDragPanel = Child(ui.personMsgContentPanel, "Drag").AddComponent<UIDraggablePanel>();
+        ui.personMsgContentPanel = Build.Child(root, "PersonMsgContent");
+        ui.personMsgContentTitle = Build.Label(ui.personMsgContentPanel, "Title", string.Empty);
+        ui.personMsgContentDragPanel = Build.Child(ui.personMsgContentPanel, "Drag").AddComponent<UIDraggablePanel>();
         ui.personMsgContentItemParent = ui.personMsgContentDragPanel.transform;
-        ui.personMsgContentLabel = Label(ui.personMsgContentPanel, "Label");
+        ui.personMsgContentLabel = Build.Label(ui.personMsgContentPanel, "Label", string.Empty);
         ui.personMsgReplyInput = Input(ui.personMsgContentPanel, "Reply");
-        ui.systemMailContentPanel = Child(root, "SystemMailContent");
-        ui.systemMailContentTitle = Label(ui.systemMailContentPanel, "Title");
-        ui.systemMailContentTime = Label(ui.systemMailContentPanel, "Time");
-        ui.systemMailContentContent = Label(ui.systemMailContentPanel, "Content");
-        ui.systemMailContentGrid = Child(ui.systemMailContentPanel, "Grid").AddComponent<UIGrid>();
+        ui.systemMailContentPanel = Build.Child(root, "SystemMailContent");
+        ui.systemMailContentTitle = Build.Label(ui.systemMailContentPanel, "Title", string.Empty);
+        ui.systemMailContentTime = Build.Label(ui.systemMailContentPanel, "Time", string.Empty);
+        ui.systemMailContentContent = Build.Label(ui.systemMailContentPanel, "Content", string.Empty);
+        ui.systemMailContentGrid = Build.Child(ui.systemMailContentPanel, "Grid").AddComponent<UIGrid>();
         ui.getAwardBtn = ImageButton(ui.systemMailContentPanel, "GetAward");
         ui.personMsgContentPanel.SetActive(false);
         ui.systemMailContentPanel.SetActive(false);
         ui.personMsgWritePanel.SetActive(false);
         ui.personMsgBtn = ImageButton(root, "PersonMsgBtn");
         ui.systemMailBtn = ImageButton(root, "SystemMailBtn");
-        ui.allSelectBtnLabel = Label(root, "AllSelect");
-        ui.allSelectObj = Child(root, "SelectBar").AddComponent<TweenPosition>();
+        ui.allSelectBtnLabel = Build.Label(root, "AllSelect", string.Empty);
+        ui.allSelectObj = Build.Child(root, "SelectBar").AddComponent<TweenPosition>();
         ui.allSelectObj.to = new Vector3(0, 50, 0);
         ui.allSelectObj.duration = 0.1f;
         ui.allSelectObj.enabled = false;
@@ -121,18 +111,18 @@ public class MailTests
         GameObject row = Template("ListItem");
         row.AddComponent<BoxCollider>();
         MailListItem item = row.AddComponent<MailListItem>();
-        item.titleLabel = Label(row, "Title");
-        item.timeLabel = Label(row, "Time");
-        item.unReadMark = Child(row, "UnRead");
-        item.selectBox = Child(row, "SelectBox");
-        item.selectMark = Child(row, "SelectMark");
+        item.titleLabel = Build.Label(row, "Title", string.Empty);
+        item.timeLabel = Build.Label(row, "Time", string.Empty);
+        item.unReadMark = Build.Child(row, "UnRead");
+        item.selectBox = Build.Child(row, "SelectBox");
+        item.selectMark = Build.Child(row, "SelectMark");
         ui.listItemPrefab = row;
         ui.personMsgLeftPrefab = Bubble("Left");
         ui.personMsgRightPrefab = Bubble("Right");
         GameObject award = Template("AwardItem");
         AwardItem awardItem = award.AddComponent<AwardItem>();
-        awardItem.sprite = Child(award, "Icon").AddComponent<UISprite>();
-        awardItem.labelcount = Label(award, "Count");
+        awardItem.sprite = Build.Child(award, "Icon").AddComponent<UISprite>();
+        awardItem.labelcount = Build.Label(award, "Count", string.Empty);
         ui.awardItemPrefab = award;
         root.SetActive(true);
         GameHarness.Wait(1);

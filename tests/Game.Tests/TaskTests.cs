@@ -74,17 +74,7 @@ public class TaskTests
         return Resources.Load(path) as GameObject;
     }
 
-    static GameObject Child(GameObject parent, string name)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.parent = parent.transform;
-        return go;
-    }
 
-    static UILabel Label(GameObject parent, string name)
-    {
-        return Child(parent, name).AddComponent<UILabel>();
-    }
 
     // The player walked up to the NPC (TaskListen stops once the player does).
     public static bool WalkedTo(int npcId)
@@ -101,26 +91,26 @@ public class TaskTests
     {
         GameObject root = new GameObject("TaskTrace");
         Task_Main trace = root.AddComponent<Task_Main>();
-        trace.taskHand = Child(root, "Hand");
-        trace.taskTrace = Child(root, "Trace");
-        trace.taskGrid = Child(trace.taskTrace, "Grid").AddComponent<UIGrid>();
+        trace.taskHand = Build.Child(root, "Hand");
+        trace.taskTrace = Build.Child(root, "Trace");
+        trace.taskGrid = Build.Child(trace.taskTrace, "Grid").AddComponent<UIGrid>();
         trace.taskItemPrefab = Prefab("TaskTests/TitleItem", delegate
         {
             GameObject title = new GameObject("TitleItem");
             title.AddComponent<BoxCollider>();
             Task_TitleItem item = title.AddComponent<Task_TitleItem>();
-            item.contentGrid = Child(title, "Grid").AddComponent<UIGrid>();
+            item.contentGrid = Build.Child(title, "Grid").AddComponent<UIGrid>();
             item.contentItemPrefab = Prefab("TaskTests/ContentItem", delegate
             {
                 GameObject content = new GameObject("ContentItem");
-                content.AddComponent<Task_ContentItem>().content = Label(content, "Label");
+                content.AddComponent<Task_ContentItem>().content = Build.Label(content, "Label", string.Empty);
                 return content;
             });
             return title;
         });
         trace.xinghuanPrefab = Prefab("TaskTests/RingItem", delegate { return new GameObject("RingItem"); });
-        trace.XHLabel = Label(root, "RingLabel");
-        trace.SJLabel = Label(root, "BountyLabel");
+        trace.XHLabel = Build.Label(root, "RingLabel", string.Empty);
+        trace.SJLabel = Build.Label(root, "BountyLabel", string.Empty);
         GameHarness.Wait(1);
         return trace;
     }
@@ -138,34 +128,34 @@ public class TaskTests
         root.AddComponent<MyUI_Id>().Id = 28;
         Task_Control log = root.AddComponent<Task_Control>();
         MissisonGrid grid = new MissisonGrid();
-        grid.taskGrid = Child(root, "TaskGrid").AddComponent<UIGrid>();
-        grid.taskAwardGrid = Child(root, "AwardGrid").AddComponent<UIGrid>();
+        grid.taskGrid = Build.Child(root, "TaskGrid").AddComponent<UIGrid>();
+        grid.taskAwardGrid = Build.Child(root, "AwardGrid").AddComponent<UIGrid>();
         grid.taskItemPrefab = Prefab("TaskTests/TaskItem", delegate
         {
             GameObject row = new GameObject("TaskItem");
             row.AddComponent<BoxCollider>();
             Task_Item item = row.AddComponent<Task_Item>();
-            item.TaskContentLabel = Label(row, "Name");
-            item.background = Child(row, "Background").AddComponent<UISlicedSprite>();
-            item.flyButton = Child(row, "FlyBtn");
-            item.ReceviceButton = Child(row, "HandInBtn");
-            item.finish = Child(row, "Finish");
-            item.unfinish = Child(row, "Unfinish");
+            item.TaskContentLabel = Build.Label(row, "Name", string.Empty);
+            item.background = Build.Child(row, "Background").AddComponent<UISlicedSprite>();
+            item.flyButton = Build.Child(row, "FlyBtn");
+            item.ReceviceButton = Build.Child(row, "HandInBtn");
+            item.finish = Build.Child(row, "Finish");
+            item.unfinish = Build.Child(row, "Unfinish");
             return row;
         });
         grid.taskAwardPrefab = Prefab("TaskTests/TaskAward", delegate
         {
             GameObject award = new GameObject("TaskAward");
-            award.AddComponent<AwardItem>().labelcount = Label(award, "Count");
+            award.AddComponent<AwardItem>().labelcount = Build.Label(award, "Count", string.Empty);
             award.AddComponent<ClickShowToolTips>();
             return award;
         });
         typeof(Task_Control).GetField("missionGrid", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(log, grid);
-        log.taskDes = Label(root, "Describe");
-        log.taskTarget = Label(root, "Target");
-        log.accept_btn = Child(root, "AcceptBtn");
-        log.delet_btn = Child(root, "GiveUpBtn");
-        log.toolTipsPos = Child(root, "ToolTips").transform;
+        log.taskDes = Build.Label(root, "Describe", string.Empty);
+        log.taskTarget = Build.Label(root, "Target", string.Empty);
+        log.accept_btn = Build.Child(root, "AcceptBtn");
+        log.delet_btn = Build.Child(root, "GiveUpBtn");
+        log.toolTipsPos = Build.Child(root, "ToolTips").transform;
         GameHarness.Wait(1);
         return log;
     }
@@ -376,22 +366,22 @@ public class TaskTests
         GameHarness.EnterMainCity("老副本");
         GameObject window = new GameObject("TaskFuBen");
         Task_FuBen fuben = window.AddComponent<Task_FuBen>();
-        fuben.parentObj = Child(window, "Parent");
-        fuben.fubenName = Label(window, "Name");
+        fuben.parentObj = Build.Child(window, "Parent");
+        fuben.fubenName = Build.Label(window, "Name", string.Empty);
         // the NPC's dungeon list; each entry opens the normal / hard choice (PVE_EnterDuplication)
         GameObject enter = Prefab("TaskTests/EnterDuplication", delegate
         {
             GameObject panel = new GameObject("EnterDuplication");
-            panel.AddComponent<PVE_EnterDuplication>().parentObj = Child(panel, "Model");
+            panel.AddComponent<PVE_EnterDuplication>().parentObj = Build.Child(panel, "Model");
             return panel;
         });
         GameObject list = Prefab("TaskTests/FuBenList", delegate
         {
             GameObject root = new GameObject("FuBenList");
-            GameObject entry = Child(root, "Entry");
+            GameObject entry = Build.Child(root, "Entry");
             Task_FuBenItem item = entry.AddComponent<Task_FuBenItem>();
-            item.icon = Child(entry, "Icon").AddComponent<UISprite>();
-            item.taskName = Label(entry, "Name");
+            item.icon = Build.Child(entry, "Icon").AddComponent<UISprite>();
+            item.taskName = Build.Label(entry, "Name", string.Empty);
             item.prefab = enter;
             return root;
         });
@@ -415,7 +405,7 @@ public class TaskTests
         GameObject entry = new GameObject("Entry");
         Task_FuBenItem item = entry.AddComponent<Task_FuBenItem>();
         item.icon = entry.AddComponent<UISprite>();
-        item.taskName = Label(entry, "Name");
+        item.taskName = Build.Label(entry, "Name", string.Empty);
         item.SetGeneralID(100001);
         GameHarness.Wait(1);
         Assert.Equal("Fuben_Monster_hui", item.icon.spriteName);
