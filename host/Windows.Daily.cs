@@ -1,4 +1,4 @@
-// The daily windows the game opens itself: UI 47, the scene title; the main screen's scene name, which
+// The daily windows the game opens itself: UI 47, the arrival title; the main screen's scene name, which
 // also carries the online timer and its icon; UI 62, the golden eggs after a boss fight or a task;
 // UI 58 the ring quest, UI 87 the bounty, and UI 75 the pop-up when a ring or bounty task is done.
 using UnityEngine;
@@ -129,13 +129,13 @@ public static partial class Windows
 		return root;
 	}
 
-	// The scene's name shown on entering the main city.
+	// The town's picture shown on arriving there; it fades and closes itself.
 	static GameObject SceneTitle()
 	{
 		GameObject root = Build.Root("SceneTitle");
 		root.AddComponent<MyUI_Id>().Id = 47;
-		ShowSceneName title = root.AddComponent<ShowSceneName>();
-		title.label = Build.Label(root, "Label", string.Empty);
+		sceneTitle title = root.AddComponent<sceneTitle>();
+		title.pic = Build.Add<UISlicedSprite>(root, "Pic");
 		return root;
 	}
 

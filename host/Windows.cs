@@ -263,9 +263,10 @@ public static partial class Windows
 		return root;
 	}
 
+	// Pve_Server hangs the treasure arrow on the player's "pian(Clone)", the shadow's clone.
 	static GameObject Shadow()
 	{
-		return Build.Root("Yinying");
+		return Build.Root("pian");
 	}
 
 	static GameObject FollowCam()
@@ -288,10 +289,14 @@ public static partial class Windows
 		return root;
 	}
 
+	// Hung on the player's shadow in a treasure-hunt map: points at the treasure, its sprite far / near / there.
 	static GameObject DirectionArrow()
 	{
 		GameObject root = Build.Root("DirectionArrow");
-		root.AddComponent<Daily_TreasureHuntArrow>();
+		Daily_TreasureHuntArrow arrow = root.AddComponent<Daily_TreasureHuntArrow>();
+		arrow.sprite = Build.Add<UISprite>(root, "Sprite");
+		arrow.spriteNames = new string[] { "arrow_far", "arrow_near", "arrow_here" };
+		arrow.criticalDis = new float[] { 10f, 3f };
 		return root;
 	}
 }

@@ -19,6 +19,8 @@ public partial class GameServer
         new StandInDaily(7601, 6, 1, -1, 101, 300, 0, 150, 0, 0),     // bounty: see 林长老
         new StandInDaily(7602, 6, 1, 7601, 201, 300, 0, 150, 0, 0),   // bounty: beat a 山贼 in 竹林小径
         new StandInDaily(7603, 6, 1, 7602, -1, 600, 0, 300, 0, 0),    // bounty reward
+        new StandInDaily(9101, 4, 1, -1, 1, 0, 0, 0, 101, 5),         // VIP 1 welfare (target: the VIP level)
+        new StandInDaily(9102, 4, 1, -1, 2, 0, 0, 0, 101, 10),        // VIP 2 welfare
     };
 
     // Resources constant_table
@@ -89,9 +91,14 @@ public partial class GameServer
         return row.Pred == -1 || role.DailyOf(row.Pred).Rewarded;
     }
 
-    // what counts: minutes online for the timer, else the progress kept; a chain's reward task when reached
+    // what counts: minutes online for the timer, the VIP level for a welfare (done at its level only),
+    // else the progress kept; a chain's reward task when reached
     static int DailyDone(RoleState role, StandInDaily row)
     {
+        if (row.Type == 4)
+        {
+            return role.VipLevel == row.TargetNpc ? row.Count : 0;
+        }
         if (row.Type == 5)
         {
             return (int)((NowMillis() - role.OnlineSince) / 60000);

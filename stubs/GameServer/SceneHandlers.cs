@@ -15,6 +15,8 @@ public class StandInScene
     public string[] NpcNames;
     // {monster id, x, y} each
     public float[][] Monsters;
+    // {x, y} of the treasure in a treasure-hunt map (treasure_map_prototype), or null
+    public float[] Treasure;
 
     public StandInScene(int id, float spawnX, float spawnY, float[][] npcs, string[] npcNames, float[][] monsters)
     {
@@ -45,6 +47,8 @@ public partial class GameServer
         AddScene(new StandInScene(100001, 2f, 2f,
             new float[0][], new string[0],
             new float[][] { new float[] { 201, 10f, 10f }, new float[] { 201, 14f, 8f }, new float[] { 201, 18f, 12f } }));
+        // 竹林小径 is also the first treasure-hunt map: its treasure lies east of the way in
+        scenes[100001].Treasure = new float[] { 6f, 2f };
     }
 
     void AddScene(StandInScene scene)
@@ -53,8 +57,9 @@ public partial class GameServer
     }
 
     //302 i sceneId -> b 0, i sceneId, i players, i npcs, i monsters, i treasures, then the lists
-    // (Pve_Server 302); b 1 (nothing follows) for a scene the stand-in does not know. The players
-    // already there get 303 with this one, those of the scene left get 304.
+    // (Pve_Server 302; a treasure is b type, f x, f y); b 1 (nothing follows) for a scene the
+    // stand-in does not know. The players already there get 303 with this one, those of the scene
+    // left get 304.
     void EnterScene(Session session, PacketReader request)
     {
         int sceneId = request.ReadInt();
@@ -74,8 +79,10 @@ public partial class GameServer
         }
         List<Session> peers = ScenePeers(session, sceneId);
 
+        // the treasure shows until the role has dug today (daily 7301 counts the digs)
+        bool treasure = scene.Treasure != null && role.DailyOf(7301).Done == 0;
         PacketWriter w = new PacketWriter().Byte(0).Int(sceneId);
-        w.Int(1 + peers.Count).Int(scene.Npcs.Length).Int(scene.Monsters.Length).Int(0);
+        w.Int(1 + peers.Count).Int(scene.Npcs.Length).Int(scene.Monsters.Length).Int(treasure ? 1 : 0);
         WriteScenePlayer(w, role);
         foreach (Session peer in peers)
         {
@@ -89,6 +96,11 @@ public partial class GameServer
         {
             // id, index, position, comment parameter, no egg rule
             w.Int((int)scene.Monsters[i][0]).Int(i).Float(scene.Monsters[i][1]).Float(scene.Monsters[i][2]).Short(0).Int(-1);
+        }
+        if (treasure)
+        {
+            // type, position
+            w.Byte(1).Float(scene.Treasure[0]).Float(scene.Treasure[1]);
         }
         session.Reply(302, w, "ok (scene " + sceneId + ", " + peers.Count + " other players)");
         session.InScene = true;

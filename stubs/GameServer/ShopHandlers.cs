@@ -414,6 +414,7 @@ public partial class GameServer
             {
                 session.Push(703, new PacketWriter().Int(bill.Diamonds));
                 session.Push(115, new PacketWriter().Byte(role.VipLevel).Int(role.VipMoney));
+                session.Push(1604, LimitTiers(role, ShopTable("limitTimeActivity", 7)));
             }
         }
     }
@@ -515,6 +516,13 @@ public partial class GameServer
                 role.LimitRewardsTaken.Add(id);
             }
         }
+        session.Reply(1604, LimitTiers(role, rows), "ok (" + role.LimitRewardsTaken.Count + " claimed)");
+    }
+
+    // 1604: i n, {i id, d recharged today}*n, i m, {i id}*m (claimed); also pushed when a recharge is paid
+    static PacketWriter LimitTiers(RoleState role, List<string[]> rows)
+    {
+        float recharged = role.TodayRecharged();
         PacketWriter w = new PacketWriter().Int(rows.Count);
         foreach (string[] row in rows)
         {
@@ -525,6 +533,6 @@ public partial class GameServer
         {
             w.Int(taken);
         }
-        session.Reply(1604, w, "ok (" + role.LimitRewardsTaken.Count + " claimed)");
+        return w;
     }
 }

@@ -137,4 +137,95 @@ public class CharacterTests
         GameHarness.server.ChatBroadcast(2, "二");
         Assert.True(GameHarness.RunUntil(delegate { return ShopTests.Prompted("网络延迟请等待"); }, 300));
     }
+
+    // a bag cell as the bag screen holds it (it registers with Bag_Mgr)
+    static Bag_Grid Grid(int slot)
+    {
+        GameObject go = new GameObject("Grid" + slot);
+        Bag_Grid grid = go.AddComponent<Bag_Grid>();
+        grid.slot = slot;
+        grid.icon = go.AddComponent<UISprite>();
+        grid.label = Label(go, "Label");
+        grid.sale = new GameObject("Sale");
+        return grid;
+    }
+
+    // the bag screen puts on the selected item (its equipment cell beside it)
+    static void PutOn(int itemId, int equipSlot)
+    {
+        Grid(BagTests.Give(itemId, 1)).SetSelect(true);
+        Grid(equipSlot);
+        Bag_RequestServer.PutOnEquipment((short)Item_Mgr.Instance().GetItemByID(itemId).Slot);
+        BagTests.Until(delegate { return !Home_PlayerDataManage.getInstance().idContains(-700L); });
+        GameHarness.Wait(2);
+        Assert.Equal(itemId, Item_Mgr.Instance().GetItem(equipSlot).Id);
+    }
+
+    [Fact]
+    public void PuttingOnEquipmentRebuildsTheSceneModelWhenItsLookChanges()
+    {
+        BagTests.Enter("换装");
+        GameObject bare = GameObject.FindWithTag("Player");
+        Assert.NotNull(bare.transform.FindChild("pian(Clone)"));
+
+        // Y2: armour with no model of its own leaves the look as it was: nothing rebuilt
+        PutOn(3101, -3);
+        Assert.Same(bare, GameObject.FindWithTag("Player"));
+
+        // the camp's weapon dresses the body in the worn defaults: a new model, with its shadow
+        PutOn(2000 + Person_RoleInfo.Instance().camp, -5);
+        GameObject dressed = GameObject.FindWithTag("Player");
+        Assert.True(bare == null);
+        Assert.NotNull(dressed.GetComponent<DressInfor>());
+        Assert.NotNull(dressed.transform.FindChild("pian(Clone)"));
+    }
+
+    [Fact]
+    public void TheDebugHelpersDumpAChosenMessageAndHideTheCameras()
+    {
+        GameHarness.EnterMainCity("调试");
+        // Y6: the next chat line (902) is kept as its bytes, in decimal
+        MyUI_Windows.getInstance().setOpenMsgPrint(902);
+        GameHarness.server.ChatBroadcast(2, "调");
+        System.Reflection.FieldInfo dump = typeof(MyUI_Windows).GetField("msgContent", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        Assert.True(GameHarness.RunUntil(delegate { return ((string)dump.GetValue(MyUI_Windows.getInstance())).Length > 0; }, 300));
+        Assert.Matches("^([0-9]+ )+$", (string)dump.GetValue(MyUI_Windows.getInstance()));
+
+        // the update text: 200 characters taken from TextUpdate
+        MyUI_TextUpdate update = new GameObject("TextUpdate").AddComponent<MyUI_TextUpdate>();
+        update.UpdateLabel = Label(update.gameObject, "Label");
+        update.TextUpdate();
+        Assert.Equal(200, update.UpdateLabel.text.Length);
+        Assert.Contains(update.UpdateLabel.text, QJFile.GetUpdateText());
+
+        // the debug view turns the scene's and the UI's cameras off until it goes
+        Camera main = Camera.main;
+        GameObject debug = new GameObject("Input_Debug");
+        debug.AddComponent<Input_Debug>();
+        GameHarness.Wait(1);
+        Assert.False(main.enabled);
+        Assert.False(MyUI_SceneMgr.Instance().myCamera.enabled);
+        UnityEngine.Object.Destroy(debug);
+        GameHarness.Wait(1);
+        Assert.True(main.enabled);
+        Assert.True(MyUI_SceneMgr.Instance().myCamera.enabled);
+    }
+
+    // Y4: the main screen's settings button opens the settings window (UI 100) and closes it again.
+    [Fact]
+    public void TheSettingsButtonOpensAndClosesTheSettingsWindow()
+    {
+        GameHarness.EnterMainCity("设置者");
+        Frames.RegisterPrefab("A_NewUIPerfabs/SystemSetting", delegate
+        {
+            GameObject window = new GameObject("SystemSetting");
+            window.AddComponent<MyUI_Id>().Id = 100;
+            return window;
+        });
+        CreateSecondaryUI.Instance().SendMessage("SystemSettingUI");
+        Assert.NotNull(GameObject.Find("SystemSetting(Clone)"));
+        CreateSecondaryUI.Instance().SendMessage("OpenSystemSetting");
+        GameHarness.Wait(1);
+        Assert.Null(GameObject.Find("SystemSetting(Clone)"));
+    }
 }

@@ -372,6 +372,14 @@ public class DailyTests
 
         hunt.sceneMap.SendMessage("GoTreasureHunt");
         Assert.True(GameHarness.RunUntil(delegate { return Application.loadedLevelName == "Fuben01" && Person_RoleInfo.Instance().sceneID == 100001; }, 600));
+
+        // the map's treasure (4 east of the way in): the arrow rides on the player's shadow, "near"
+        Assert.True(GameHarness.RunUntil(delegate { return Daily_TreasureHuntArrow.Instance() != null; }, 100));
+        Daily_TreasureHuntArrow arrow = Daily_TreasureHuntArrow.Instance();
+        Assert.Equal("pian(Clone)", arrow.transform.parent.name);
+        Assert.Equal(GameObject.FindWithTag("Player").transform, arrow.transform.parent.parent);
+        GameHarness.Wait(2);
+        Assert.Equal("arrow_near", arrow.sprite.spriteName);
     }
 
     [Fact]

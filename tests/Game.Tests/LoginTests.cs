@@ -436,9 +436,7 @@ public class LoginTests
     {
         GameHarness.EnterMainCity("丙");
         Transform window = MyUI_SceneMgr.Instance().OpenUI(47, false);
-        sceneTitle title = window.gameObject.AddComponent<sceneTitle>();
-        title.pic = new GameObject("Pic").AddComponent<UISlicedSprite>();
-        title.pic.transform.parent = window;
+        sceneTitle title = window.GetComponent<sceneTitle>();
         GameHarness.Wait(2);
         Assert.Equal("qinghezhen", title.pic.spriteName);
         Assert.True(GameHarness.RunUntil(delegate { return title.pic.color.a < 1f; }, 60));
