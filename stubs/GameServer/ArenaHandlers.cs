@@ -52,11 +52,9 @@ public partial class GameServer
         SeedRankings();
 
         // the boss stands in its scene for the roles that come in while it lives
-        Handler enterScene = handlers[302];
-        handlers[302] = delegate(Session session, PacketReader request)
+        SceneEntered += delegate(Session session, bool first)
         {
-            enterScene(session, request);
-            if (bossHp > 0 && session.Role != null && session.Role.SceneId == bossScene)
+            if (bossHp > 0 && session.Role.SceneId == bossScene)
             {
                 session.Push(309, new PacketWriter().Int(bossNpc).Float(BossX).Float(BossY).Short(0).String(BossName));
             }

@@ -44,7 +44,6 @@ public partial class GameServer
     const int SignRewardGold = 100;
 
     Random dailyRandom = new Random(7);
-    HashSet<Session> dailySent = new HashSet<Session>();
 
     partial void RegisterDaily()
     {
@@ -62,11 +61,9 @@ public partial class GameServer
 
         // the daily tasks follow the role into its first scene; the online timer (type 5) waits for the
         // client's own 1101, as the scene's title that holds it is not there before the scene loads
-        Handler enterScene = handlers[302];
-        handlers[302] = delegate(Session session, PacketReader request)
+        SceneEntered += delegate(Session session, bool first)
         {
-            enterScene(session, request);
-            if (session.Role != null && session.Entered && dailySent.Add(session))
+            if (first && session.Entered)
             {
                 PushDailyTasks(session, session.Role, false);
             }

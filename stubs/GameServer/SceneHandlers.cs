@@ -60,6 +60,10 @@ public partial class GameServer
     // (Pve_Server 302; a treasure is b type, f x, f y); b 1 (nothing follows) for a scene the
     // stand-in does not know. The players already there get 303 with this one, those of the scene
     // left get 304.
+    // What other subsystems do once a role stands in a scene; first: its first scene of the session.
+    delegate void SceneEnteredHandler(Session session, bool first);
+    event SceneEnteredHandler SceneEntered;
+
     void EnterScene(Session session, PacketReader request)
     {
         int sceneId = request.ReadInt();
@@ -111,6 +115,12 @@ public partial class GameServer
         foreach (Session peer in peers)
         {
             peer.Push(303, enter);
+        }
+        bool first = !session.SceneEnteredBefore;
+        session.SceneEnteredBefore = true;
+        if (SceneEntered != null)
+        {
+            SceneEntered(session, first);
         }
     }
 

@@ -21,6 +21,7 @@ public class Session
     public bool Entered;
     // in Role.SceneId since its 302: the other players there see it
     public bool InScene;
+    public bool SceneEnteredBefore;
     // id of the request being answered, for the log
     public int CurrentRequest;
 

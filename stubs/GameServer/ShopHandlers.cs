@@ -50,11 +50,9 @@ public partial class GameServer
         handlers[1603] = LimitRewardTake;
 
         // the login reward is offered once the role stands in its first scene
-        Handler enterScene = handlers[302];
-        handlers[302] = delegate(Session session, PacketReader request)
+        SceneEntered += delegate(Session session, bool first)
         {
-            enterScene(session, request);
-            if (session.Role != null && session.Entered && loginRewardOffered.Add(session))
+            if (first && session.Entered)
             {
                 OfferLoginRewardLater(session);
             }
@@ -70,7 +68,6 @@ public partial class GameServer
         session.Push(125, WriteChargeAwardRecord(role));
     }
 
-    HashSet<Session> loginRewardOffered = new HashSet<Session>();
     List<System.Threading.Timer> loginRewardTimers = new List<System.Threading.Timer>();
 
     // The client loads the scene in the frame that reads the 302 reply, so the offer comes a second
