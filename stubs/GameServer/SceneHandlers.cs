@@ -124,6 +124,24 @@ public partial class GameServer
         }
     }
 
+    // A monster comes into a scene (the stand-in's event, as a treasure guardian): 310 i id, i index, f x, f y, s speed, i 0.
+    public void ShowMonster(int sceneId, int monsterId, int index, float x, float y)
+    {
+        lock (stateLock)
+        {
+            lock (sessions)
+            {
+                foreach (Session s in sessions)
+                {
+                    if (s.InScene && s.Role != null && s.Role.SceneId == sceneId)
+                    {
+                        s.Push(310, new PacketWriter().Int(monsterId).Int(index).Float(x).Float(y).Short(0).Int(0));
+                    }
+                }
+            }
+        }
+    }
+
     // 302's player: l id, b team (none), b camp, f x, f y, str name, s level, worn, state
     static void WriteScenePlayer(PacketWriter w, RoleState role)
     {

@@ -348,6 +348,29 @@ public class LoginTests
         again.Dispose();
     }
 
+    // B4: a monster the server brings into the scene (310) is made there, as a treasure hunt's guardian.
+    [Fact]
+    public void AMonsterTheServerBringsInAppearsInTheScene()
+    {
+        GameHarness.EnterMainCity("甲");
+        GameHarness.server.ShowMonster(1, 201, 7, 12f, 14f);
+        Assert.True(GameHarness.RunUntil(delegate { return Pve_Mgr.Instance().GetMonsterByIndex(7) != null; }, 300));
+        Assert.True(Battle_Ctr.TreasureHuntMonster);
+    }
+
+    // B11: closing an NPC's dialog tells the server (1803) and lets the next JSON talk go; the answer
+    // closes the NPC's windows.
+    [Fact]
+    public void ClosingAnNpcDialogClosesItsWindowsOnTheAnswer()
+    {
+        GameHarness.EnterMainCity("甲");
+        TaskServer.canSendJson = false;
+        Assert.NotNull(MyUI_SceneMgr.Instance().OpenUI(103, true));
+        Task_RequestServer.NPC_CloseBroadcast();
+        Assert.True(TaskServer.canSendJson);
+        Assert.True(GameHarness.RunUntil(delegate { return !MyUI_SceneMgr.Instance().HasOpened(103); }, 300));
+    }
+
     // A1: versions compare by their numbers, so 1.10 is above the lowest 1.9 and no download is asked.
     [Fact]
     public void ATwoDigitVersionIsNotTakenForAnOldOne()
