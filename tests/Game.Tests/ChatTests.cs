@@ -130,4 +130,126 @@ public class ChatTests
         Assert.True(GameHarness.RunUntil(delegate { return Count(Chat_MessageRecord.getInstance().getChatCastRecord()) == 1; }, 300));
         Assert.Equal("有人在竹林小径拾得神兵", Last(Chat_MessageRecord.getInstance().getChatCastRecord()).content);
     }
+
+    // The chat window as its prefab gives it: the lines' grid, the line template (a label and the shared sender
+    // menu with its four buttons), the small list, and tabs 0 (world), 1 (current) and 3 (system).
+    static Chat_Send ChatWindow(out GameObject menu, out GameObject[] tabs)
+    {
+        GameObject root = new GameObject("ChatUI");
+        root.SetActive(false);
+        Chat_Send chat = root.AddComponent<Chat_Send>();
+        chat.chatGrid = Build.Child(root, "Grid").transform;
+        chat.smallTextList = Build.Add<UITextList>(root, "SmallList");
+        chat.smallTextList.textLabel = Build.Label(chat.smallTextList.gameObject, "Label", string.Empty);
+        chat.smallTextList.textLabel.gameObject.AddComponent<BoxCollider>();
+        menu = Build.Child(root, "Operate");
+        menu.AddComponent<Chat_Operate>();
+        GameObject buttons = Build.Child(menu, "Buttons");
+        foreach (string method in new string[] { "FormTeam", "AddFriend", "Talk", "AddBlackFriend" })
+        {
+            Build.Button(buttons, method, null, method);
+        }
+        menu.SetActive(false);
+        GameObject line = Build.Child(root, "ChatItem");
+        line.AddComponent<BoxCollider>();
+        Chat_SelectOperate operate = line.AddComponent<Chat_SelectOperate>();
+        operate.label = Build.Label(line, "Label", string.Empty);
+        operate.label.gameObject.AddComponent<BoxCollider>();
+        operate.operateObj = menu;
+        line.SetActive(false);
+        chat.chatItem = line;
+        tabs = new GameObject[4];
+        foreach (int stage in new int[] { 0, 1, 3 })
+        {
+            UITable_Item tab = Build.Add<UITable_Item>(root, "Tab" + stage);
+            tab.gameObject.AddComponent<BoxCollider>();
+            typeof(UITable_Item).GetField("stage", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(tab, stage);
+            tab.scrollBar = Build.Add<UIScrollBar>(root, "ScrollBar" + stage);
+            tabs[stage] = tab.gameObject;
+        }
+        root.SetActive(true);
+        GameHarness.Wait(2);
+        return chat;
+    }
+
+    static string[] Lines(Chat_Send chat)
+    {
+        GameHarness.Wait(2);
+        string[] lines = new string[chat.chatGrid.childCount];
+        for (int i = 0; i < lines.Length; i++)
+        {
+            lines[i] = chat.chatGrid.GetChild(i).GetComponent<Chat_SelectOperate>().label.text;
+        }
+        return lines;
+    }
+
+    [Fact]
+    public void ChatTabsShowTheirChannelsRecords()
+    {
+        Enter("翻页人");
+        Assert.True(new Chat_SendMessageHandler().sendChatMessageSend(1, "场景一句"));
+        Assert.True(GameHarness.RunUntil(delegate { return Count(Chat_MessageRecord.getInstance().getChatSceneRecord()) == 1; }, 300));
+        Chat_State.Instance().lastSendChatMessageTime = DateTime.Now.AddSeconds(-10);
+        Assert.False(new Chat_SendMessageHandler().sendChatMessageSend(0, "世界一句"));
+        GameObject menu;
+        GameObject[] tabs;
+        Chat_Send chat = ChatWindow(out menu, out tabs);
+
+        // V4: the world tab opens first (no horn, no world line); then the current and the system channels
+        Assert.Empty(Lines(chat));
+        tabs[1].SendMessage("OnClick");
+        string[] lines = Lines(chat);
+        Assert.Single(lines);
+        Assert.EndsWith("翻页人:场景一句", lines[0]);
+        tabs[3].SendMessage("OnClick");
+        lines = Lines(chat);
+        Assert.Single(lines);
+        Assert.EndsWith("您身上没有喇叭道具", lines[0]);
+        UnityEngine.Object.Destroy(chat.gameObject);
+    }
+
+    [Fact]
+    public void AChatLinesSenderIsInvitedBefriendedAndBlocked()
+    {
+        Friends_DataManage.getInstance().clearAllFriendsData();
+        Enter("点名人");
+        Person_RoleInfo.Instance().level = 15;
+        using (OtherPlayer other = new OtherPlayer("被点者"))
+        {
+            other.EnterScene(1);
+            GameObject menu;
+            GameObject[] tabs;
+            Chat_Send chat = ChatWindow(out menu, out tabs);
+            tabs[1].SendMessage("OnClick");
+            other.Send(903, new PacketWriter().Byte(1).String("有人组队吗"));
+            Assert.True(GameHarness.RunUntil(delegate { return chat.chatGrid.childCount == 1; }, 300));
+            GameObject line = chat.chatGrid.GetChild(0).gameObject;
+            GameHarness.Wait(1);
+
+            // V5: the line's menu acts on its sender; losing the selection hides it
+            line.SendMessage("OnClick");
+            Assert.True(menu.activeSelf);
+            menu.SendMessage("OnSelect", false);
+            Assert.False(menu.activeSelf);
+
+            line.SendMessage("OnClick");
+            menu.transform.Find("Buttons/FormTeam").gameObject.SendMessage("OnClick");
+            Assert.False(menu.activeSelf);
+            Assert.Equal("点名人", other.WaitFor(602).ReadString());
+            line.SendMessage("OnClick");
+            menu.transform.Find("Buttons/AddFriend").gameObject.SendMessage("OnClick");
+            Assert.Equal("点名人", FriendName(other.WaitFor(1702)));
+            line.SendMessage("OnClick");
+            menu.transform.Find("Buttons/AddBlackFriend").gameObject.SendMessage("OnClick");
+            Assert.True(GameHarness.RunUntil(delegate { return Friends_DataManage.getInstance().getPlayerBlackList().Count == 1; }, 300));
+            Assert.Equal(other.Id, Friends_DataManage.getInstance().getPlayerBlackList()[0].id);
+            UnityEngine.Object.Destroy(chat.gameObject);
+        }
+    }
+
+    static string FriendName(PacketReader notice)
+    {
+        notice.ReadLong();
+        return notice.ReadString();
+    }
 }

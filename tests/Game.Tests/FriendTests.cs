@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using UnityEngine;
 using Xunit;
 
 // U. Friends: the game's Friends_SendMessageHandler and Friends_ResMessageHand against a second player
@@ -111,6 +112,67 @@ public class FriendTests
             Assert.True(GameHarness.RunUntil(delegate { return Find(Friends().getPlayerRecommendList(), other.Id) != null; }, 300));
             // within friend_recommand_interval (60 s) of the last list, nothing is asked
             Assert.False(new Friends_SendMessageHandler().getPlayerAllRecommandList());
+        }
+    }
+
+    // The friend window (UI 79) as its prefab gives it: four tabs (pages, grids, buttons), the row template, the labels.
+    static FriendUI FriendWindow()
+    {
+        GameObject root = new GameObject("FriendUI");
+        root.SetActive(false);
+        FriendUI ui = root.AddComponent<FriendUI>();
+        ui.allPages = new GameObject[4];
+        ui.allGrids = new UIGrid[4];
+        ui.pageButtons = new Collider[4];
+        for (int i = 0; i < 4; i++)
+        {
+            ui.allPages[i] = Build.Child(root, "Page" + i);
+            ui.allGrids[i] = Build.Add<UIGrid>(ui.allPages[i], "Grid");
+            ui.pageButtons[i] = Build.Add<BoxCollider>(root, "PageButton" + i);
+            Build.Add<UISprite>(ui.pageButtons[i].gameObject, "Background");
+        }
+        ui.addFriendLabel = Build.Label(root, "AddFriend", string.Empty);
+        ui.addBlacklistLabel = Build.Label(root, "AddBlack", string.Empty);
+        ui.friendCountLabel = Build.Label(root, "FriendCount", string.Empty);
+        ui.blackFriendCountLabel = Build.Label(root, "BlackCount", string.Empty);
+        GameObject row = Build.Child(root, "FriendItem");
+        Build.Add<UISprite>(row, "SelectPoint");
+        GameObject infor = Build.Child(row, "Infor");
+        Build.Add<UISprite>(infor, "Camp");
+        Build.Label(infor, "Level", string.Empty);
+        Build.Label(infor, "Name", string.Empty);
+        Build.Child(row, "OffLine");
+        row.SetActive(false);
+        ui.friendItem = row;
+        root.SetActive(true);
+        GameHarness.Wait(1);
+        return ui;
+    }
+
+    [Fact]
+    public void AFriendIsInvitedToTheTeamButHisHomeIsTooLow()
+    {
+        Enter("邀友者");
+        Person_RoleInfo.Instance().level = 15;
+        using (OtherPlayer other = new OtherPlayer("应邀者"))
+        {
+            other.EnterScene(1);
+            new Friends_SendMessageHandler().addFriend(1, "应邀者", 0);
+            other.WaitFor(1702);
+            other.Send(1703, new PacketWriter().Long(Person_RoleInfo.Instance().Id));
+            Assert.True(GameHarness.RunUntil(delegate { return Find(Friends().getPlayerFriendList(), other.Id) != null; }, 300));
+            FriendUI ui = FriendWindow();
+
+            // U7: nothing is sent for no friend chosen; the chosen friend is invited; a level 1 home is not visited
+            ui.gameObject.SendMessage("FormTeam");
+            Assert.True(ShopTests.Prompted("未选择对象"));
+            ui.gameObject.SendMessage("OnSelect", ui.allGrids[0].transform.GetChild(0).gameObject);
+            ui.gameObject.SendMessage("FormTeam");
+            Assert.Equal("邀友者", other.WaitFor(602).ReadString());
+            ui.gameObject.SendMessage("GoHome");
+            Assert.True(ShopTests.Prompted("只可进入等级10以上玩家的家园"));
+            Assert.False(Home_Ctr.IsAtHome());
+            Object.Destroy(ui.gameObject);
         }
     }
 }
