@@ -23,8 +23,8 @@ public class RechargeTests
         return GameObject.Find("Server").AddComponent<PayAnswers>();
     }
 
-    // A paid recharge of row 1 (60 diamonds for 6 yuan): the role reaches VIP 1.
-    static void PaidRecharge()
+    // A paid recharge of row 1 (60 diamonds for 6 yuan): the role reaches VIP 1. The pay stand-in's answer.
+    static string PaidRecharge()
     {
         PayAnswers pay = Listen();
         try
@@ -39,6 +39,7 @@ public class RechargeTests
         }
         GameHarness.server.PaymentPaid(long.Parse(pay.last.Split('#')[1]));
         Assert.True(GameHarness.RunUntil(delegate { return VIP_DataManage.getInstance().getPlayerVIPLevel() == 1; }, 300));
+        return pay.last;
     }
 
     static T Widget<T>(GameObject parent, string name) where T : Component
@@ -132,24 +133,11 @@ public class RechargeTests
     public void PaidRechargeRaisesDiamondsVipAndUnlocksTheChargeAward()
     {
         GameHarness.EnterMainCity("阔少");
-        PayAnswers pay = Listen();
         int diamond = Person_RoleInfo.Instance().diamond;
         int horns = ShopTests.Count(47);
-        try
-        {
-            DuokuAPIs.PayAsPaid = true;
-            new Recharge_SendMessageHandler().RechargeDiamond(6f, 1);
-            Assert.True(GameHarness.RunUntil(delegate { return pay.last != null; }, 300));
-        }
-        finally
-        {
-            DuokuAPIs.PayAsPaid = false;
-        }
-        Assert.StartsWith("pay_success#", pay.last);
-        // the platform tells the game server the order is paid
-        GameHarness.server.PaymentPaid(long.Parse(pay.last.Split('#')[1]));
+        // paid, then the platform tells the game server the order is paid
+        Assert.StartsWith("pay_success#", PaidRecharge());
         Assert.True(GameHarness.RunUntil(delegate { return Person_RoleInfo.Instance().diamond == diamond + 60; }, 300));
-        Assert.True(GameHarness.RunUntil(delegate { return VIP_DataManage.getInstance().getPlayerVIPLevel() == 1; }, 300));
         Assert.Equal(60, VIP_DataManage.getInstance().getPlayerVIPMonkey());
 
         // X8: charge award 1 (10 recharged: horn ×1, potions ×5), once
