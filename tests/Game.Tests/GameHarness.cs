@@ -68,6 +68,36 @@ public static class GameHarness
         return condition();
     }
 
+    // A player's tap on a button of host's views, as NGUI sends it: only an active object with an enabled collider
+    // can be tapped. Then a few frames for what the tap started.
+    public static void Tap(GameObject button)
+    {
+        if (button == null || !button.activeInHierarchy || button.collider == null || !button.collider.enabled)
+        {
+            throw new Exception("nothing to tap at " + (button != null ? button.name : "null"));
+        }
+        button.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+        Wait(5);
+    }
+
+    // The button at a path from a scene root ("UI/…") or under an open window or screen.
+    public static void Tap(string path)
+    {
+        Tap(GameObject.Find(path));
+    }
+
+    public static void Tap(Component screen, string path)
+    {
+        Transform button = screen.transform.Find(path);
+        Tap(button != null ? button.gameObject : null);
+    }
+
+    // The window the game opened with that id (null when it is not open).
+    public static GameObject Window(int id)
+    {
+        return MyUI_SceneMgr.Instance().GetSceneObj(id);
+    }
+
     // Runs frames for a while (replies to what was just sent).
     public static void Wait(int frames)
     {
