@@ -36,7 +36,7 @@ public static class UiRoot
 		mgr.directionArrow = Build.Prefab("Host/DirectionArrow");
 		mgr.BattleNum = Build.Prefab("Host/BattleNum").transform;
 		mgr.BattleString = Build.Prefab("Host/BattleString").transform;
-		mgr.guidePrefabs = new GameObject[0];
+		mgr.guidePrefabs = Windows.GuidePrefabs();
 		mgr.dyfont = new UIFont[0];
 		return mgr;
 	}

@@ -28,6 +28,7 @@ public static partial class Windows
 		RegisterSocial();
 		RegisterShop();
 		RegisterFamily();
+		RegisterGuide();
 	}
 
 	// each subsystem's windows, in Windows.<Area>.cs (a partial method left out is not called)
@@ -40,6 +41,7 @@ public static partial class Windows
 	static partial void RegisterSocial();
 	static partial void RegisterShop();
 	static partial void RegisterFamily();
+	static partial void RegisterGuide();
 
 	// Role creation (no role yet) and role choice (several roles).
 	static GameObject CreateRole()
@@ -184,7 +186,7 @@ public static partial class Windows
 		GameObject topRight = Build.Child(root, "AnchorTopRight");
 		topRight.AddComponent<UIAnchor>();
 		buttons.VIPlevel = Build.Label(topRight, "VIPlevel", string.Empty);
-		buttons.FubenExit = Build.Child(topRight, "FubenExit");
+		buttons.FubenExit = Build.Button(topRight, "FubenExit", root, "ExitFuben");
 		buttons.FubenExit.SetActive(false);
 		MainScreenSceneName(topRight);
 		GameObject right = Build.Child(root, "AnchorRight");
@@ -198,21 +200,21 @@ public static partial class Windows
 		buttons.newFriendRequest.SetActive(false);
 		buttons.castObj = Build.Child(bottom, "Cast");
 		// The home button, whose collider is off while a monster closes in; a fight hides the menus.
-		show.buttonHome = Build.Child(bottom, "HomeBtn");
-		show.buttonHome.AddComponent<BoxCollider>();
+		show.buttonHome = Build.Button(bottom, "HomeBtn", root, "EnterHome");
 		DisableButChat hide = root.AddComponent<DisableButChat>();
 		hide.disableUIs = new GameObject[] { right, topRight };
 		hide.topMenu = topLeft;
 		hide.expBar = Build.Child(bottom, "ExpBar");
 		buttons.chatCastObj = Build.Child(bottom, "ChatCast");
 		// The slot offering to wear new equipment.
-		buttons.PromptUseEquip = Build.Child(bottom, "PromptUseEquip");
+		buttons.PromptUseEquip = Build.Button(bottom, "PromptUseEquip", root, "useEquipment");
 		AwardItem promptItem = buttons.PromptUseEquip.AddComponent<AwardItem>();
 		promptItem.sprite = Build.Add<UISprite>(buttons.PromptUseEquip, "Icon");
 		promptItem.levelSprite = Build.Add<UISprite>(buttons.PromptUseEquip, "Grade");
 		promptItem.labelName = Build.Label(buttons.PromptUseEquip, "Name", string.Empty);
 		promptItem.labelcount = Build.Label(buttons.PromptUseEquip, "Count", string.Empty);
 		buttons.PromptUseEquip.SetActive(false);
+		MainMenu(bottom, root);
 
 		// The menu on another player (Player.OnClick): head, name, level and the action list.
 		Player_ClientOtherRole other = root.AddComponent<Player_ClientOtherRole>();
@@ -226,6 +228,22 @@ public static partial class Windows
 		init.propList.textLabel = Build.Label(init.propList.gameObject, "Label", string.Empty);
 		menu.SetActive(false);
 		return root;
+	}
+
+	// The main screen's menu: one button per CreateSecondaryUI handler, named after it.
+	static void MainMenu(GameObject parent, GameObject root)
+	{
+		GameObject menu = Build.Child(parent, "Menu");
+		string[] handlers = { "TeamUI", "PersonUI", "FightSkill", "StrengthenUI", "ConflictUI", "PvPRankUI",
+			"PVPTeamMatch", "WorldMap", "CityMap", "MessageAndEmail", "TaskPanel", "ActivityPanel", "OpenDungeon",
+			"openStrength", "buttonMail", "buttonTaobao", "onFuWenEncourageBtnClick", "FriendsUI", "SystemSettingUI",
+			"OpenRecharge", "OpenRechargeSpecial", "buttonOpenActivity", "buttonOpenAwardActivity",
+			"buttonTimeLimitMission", "OpenHeroKill", "BattleTopUI", "buttonOpenVIP", "FastFunctionUI",
+			"buttonSoldierUI", "OpenChat", "switchBuffStatus" };
+		foreach (string handler in handlers)
+		{
+			Build.Button(menu, handler, root, handler);
+		}
 	}
 
 	// UI 10, a short floating message.

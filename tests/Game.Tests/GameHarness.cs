@@ -92,6 +92,12 @@ public static class GameHarness
         Tap(button != null ? button.gameObject : null);
     }
 
+    // A button of the main screen's menu (host's MainCityUI "Menu"), named after its CreateSecondaryUI handler.
+    public static void TapMenu(string handler)
+    {
+        Tap(CreateSecondaryUI.Instance(), "AnchorBottom/Menu/" + handler);
+    }
+
     // The window the game opened with that id (null when it is not open).
     public static GameObject Window(int id)
     {
