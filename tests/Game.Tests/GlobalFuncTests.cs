@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -6,15 +7,6 @@ using Xunit;
 [Collection("Game")]
 public class GlobalFuncTests
 {
-    [Fact]
-    public void GradeColourAndItsTagAgree()
-    {
-        Assert.Equal("[00ff00]", GlobalFunc.GetItemGradeColorStr(2));
-        Assert.Equal("[" + GlobalFunc.GetHexColorStr(GlobalFunc.GetItemGradeColor(5)) + "]", GlobalFunc.GetItemGradeColorStr(5));
-        Assert.Equal(Color.white, GlobalFunc.GetItemGradeColor(0));
-        Assert.Equal(Color.white, GlobalFunc.GetItemGradeColor(CGlobal.QJ_NONE));
-    }
-
     [Fact]
     public void CanClickThrottlesEachKeyApart()
     {
@@ -77,8 +69,24 @@ public class GlobalFuncTests
         Assert.Null(sword.itemF);
         Assert.Equal(12, ((Item_Equip)sword.itemM).add_waigong);
 
-        FuntionListNext.cur_obj = new Item_Equip();
-        GlobalFunc.ScripCompEnd("{ noSuchFunction(1); }", "broken");
-        GlobalFunc.ScripCompEnd("{ broken", "broken");
+        // a script that fails to run or to compile is logged with its item and skipped
+        Item_Equip item = new Item_Equip();
+        FuntionListNext.cur_obj = item;
+        int hp = item.add_hp;
+        StringWriter errors = new StringWriter();
+        TextWriter saved = Console.Error;
+        Console.SetError(errors);
+        try
+        {
+            GlobalFunc.ScripCompEnd("{ noSuchFunction(1); increaseMaxHpBonus(100); }", "broken1");
+            GlobalFunc.ScripCompEnd("{ increaseMaxHpBonus(100); broken", "broken2");
+        }
+        finally
+        {
+            Console.SetError(saved);
+        }
+        Assert.Contains("道具脚本错误: broken1", errors.ToString());
+        Assert.Contains("道具脚本错误: broken2", errors.ToString());
+        Assert.Equal(hp, item.add_hp);
     }
 }

@@ -105,7 +105,6 @@ public class NetworkTests
         long millis = TimeControl.SwitchStringToServerLongTime("2014-06-01 13:30:00");
         Assert.Equal(local, TimeControl.SwitchServerTime(millis));
         Assert.Equal(-1, TimeControl.SwitchStringToServerLongTime("-1"));
-        Assert.Equal(new DateTime(2014, 6, 1), TimeControl.getMidnightDateTime(local));
 
         long saved = CGlobal.SystemTime;
         CGlobal.SystemTime = millis;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using Xunit;
 
 // The item-script interpreter, as QlInterpreterTest drives it and as QJFile compiles item scripts.
@@ -22,10 +23,37 @@ public class QlInterpreterTests
         return callback.calls;
     }
 
+    // The given samples print through CallbackTest: what they print, in order.
     [Fact]
     public void GivenTestScriptsAllRun()
     {
-        QlInterpreterTest.Main(new string[0]);
+        StringWriter output = new StringWriter();
+        TextWriter saved = Console.Out;
+        Console.SetOut(output);
+        try
+        {
+            QlInterpreterTest.Main(new string[0]);
+        }
+        finally
+        {
+            Console.SetOut(saved);
+        }
+        List<string> printed = new List<string>();
+        foreach (string line in output.ToString().Split('\n'))
+        {
+            if (line.StartsWith("hello") || line.StartsWith("print digit") || line.StartsWith("run block"))
+            {
+                printed.Add(line.TrimEnd('\r'));
+            }
+        }
+        List<string> expected = new List<string> { "hello world", "print digit : 20" };
+        for (int i = 0; i < 4; i++)
+        {
+            expected.Add("run block : ");
+            expected.Add("print digit : 20");
+        }
+        expected.AddRange(new[] { "run block with digit : ", "print digit : 20", "print digit : 21", "hello world" });
+        Assert.Equal(expected, printed);
     }
 
     [Fact]
