@@ -1,6 +1,6 @@
 // The guides' pieces: the six prefabs the UI root holds (MyUI_SceneMgr.guidePrefabs: 0 the button mark, 1 the
 // guide kid with its speech bubble, 2-5 the arrows up, down, left, right), UI 89 the guide's end and UI 109 the
-// empty layer the guides go under.
+// empty layer the guides go under; and the guides the main screen holds.
 using UnityEngine;
 
 public static partial class Windows
@@ -58,5 +58,49 @@ public static partial class Windows
 		GameObject root = Build.Root("GuideLayer");
 		root.AddComponent<MyUI_Id>().Id = 109;
 		return root;
+	}
+
+	// On the main screen (UI 1): the main-screen guide, whose icons are the menu buttons its task guides point at
+	// (0 equipment, 2 skills, 3 home, 4 formation, 5 forge, 9 arena, 10 dungeons, 11 ranking, 15 mercenaries), each
+	// with a spot for the kid and one for the arrow, and a tap on it ends the guide; the task guides: each accepted
+	// task opens the menu and points at the skill button, and while the dungeon task is on the kid tells its lines
+	// when the screen comes up.
+	static void MainCityGuide(GameObject root)
+	{
+		ZhuJieMianGuide guide = root.AddComponent<ZhuJieMianGuide>();
+		guide.menu = root.transform.Find("AnchorBottom/Menu");
+		string[] icons = { "Menu/PersonUI", null, "Menu/FightSkill", "HomeBtn", "Menu/TeamUI", "Menu/StrengthenUI", null, null,
+			null, "Menu/PvPRankUI", "Menu/OpenDungeon", "Menu/BattleTopUI", null, null, null, "Menu/buttonSoldierUI", null, null, null, null };
+		guide.icons = new GameObject[icons.Length];
+		guide.kidGuideParents = new GameObject[icons.Length];
+		guide.arrowGuideParents = new GameObject[icons.Length];
+		for (int i = 0; i < icons.Length; i++)
+		{
+			if (icons[i] != null)
+			{
+				GameObject icon = root.transform.Find("AnchorBottom/" + icons[i]).gameObject;
+				UIButtonMessage clicked = icon.AddComponent<UIButtonMessage>();
+				clicked.target = root;
+				clicked.functionName = "ClickedGuideBtn";
+				guide.icons[i] = icon;
+				guide.kidGuideParents[i] = Build.Child(icon, "Kid");
+				guide.arrowGuideParents[i] = Build.Child(icon, "Arrow");
+			}
+		}
+		guide.xunbaoKidParent = Build.Child(root, "XunbaoKid").transform;
+		guide.DuanjiKidParent = Build.Child(root, "DuanjiKid").transform;
+
+		GameObject skill = guide.icons[2];
+		GGBArrow arrow = skill.AddComponent<GGBArrow>();
+		arrow.buttonId = RalmeviaGuideButtonID.SkillFirstGuide;
+		arrow.type = GameGuideBase.TYPE.Accept;
+		arrow.preGuide = skill.AddComponent<GGBMenu>();
+		arrow.arrowHost = Build.Prefab("Host/GuideArrow");
+		GGBKid kid = Build.Add<GGBKid>(root, "TaskKid");
+		kid.buttonId = RalmeviaGuideButtonID.FubenFirstGuide;
+		kid.type = GameGuideBase.TYPE.Awake;
+		kid.kidHost = Build.Prefab("Host/GuideKid").GetComponent<RalmeviaGuideKidShow>();
+		root.AddComponent<GameGuideAcceptController>();
+		root.AddComponent<GameGuideAwakeController>();
 	}
 }

@@ -227,6 +227,7 @@ public static partial class Windows
 		init.propList = Build.Add<MyUIPopupList>(menu, "Actions");
 		init.propList.textLabel = Build.Label(init.propList.gameObject, "Label", string.Empty);
 		menu.SetActive(false);
+		MainCityGuide(root);
 		return root;
 	}
 
