@@ -68,7 +68,6 @@ public static partial class Windows
 	static void MainCityGuide(GameObject root)
 	{
 		ZhuJieMianGuide guide = root.AddComponent<ZhuJieMianGuide>();
-		guide.menu = root.transform.Find("AnchorBottom/Menu");
 		string[] icons = { "Menu/PersonUI", null, "Menu/FightSkill", "HomeBtn", "Menu/TeamUI", "Menu/StrengthenUI", null, null,
 			null, "Menu/PvPRankUI", "Menu/OpenDungeon", "Menu/BattleTopUI", null, null, null, "Menu/buttonSoldierUI", null, null, null, null };
 		guide.icons = new GameObject[icons.Length];
