@@ -53,7 +53,6 @@ public partial class GameServer
         RegisterDaily();
         RegisterSocial();
         RegisterShop();
-        RegisterFamily();
     }
 
     // each subsystem's file implements its own (a partial method left out is not called)
@@ -65,7 +64,6 @@ public partial class GameServer
     partial void RegisterDaily();
     partial void RegisterSocial();
     partial void RegisterShop();
-    partial void RegisterFamily();
 
     public int TcpPort
     {
