@@ -147,6 +147,9 @@ public static partial class Windows
 		TimerReward timer = title.AddComponent<TimerReward>();
 		GameObject icon = Build.Child(title, "OnlineReward");
 		icon.AddComponent<BoxCollider>();
+		UIButtonMessage reward = icon.AddComponent<UIButtonMessage>();
+		reward.target = title;
+		reward.functionName = "ShowReward";
 		timer.iconButton = icon.AddComponent<UIImageButton>();
 		timer.iconButton.target = Build.Add<UISprite>(icon, "Icon");
 		timer.iconBlink = Build.Child(icon, "Blink");

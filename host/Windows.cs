@@ -153,6 +153,11 @@ public static partial class Windows
 		init.playerName = Build.Label(panel, "Name", string.Empty);
 		init.playerLevel = Build.Label(panel, "Level", string.Empty);
 		init.propList = Build.Add<MyUIPopupList>(panel, "Menu");
+		init.propList.gameObject.AddComponent<BoxCollider>();
+		// a caption until an action is chosen (with none, Start would choose the first action)
+		init.propList.selection = "队员";
+		init.propList.eventReceiver = panel;
+		init.propList.functionName = "DoSelect";
 		panel.SetActive(false);
 		return panel;
 	}
@@ -169,6 +174,7 @@ public static partial class Windows
 		topLeft.AddComponent<UIAnchor>();
 		show.headSprite = Build.Add<UISprite>(topLeft, "Head");
 		show.headSprite.gameObject.AddComponent<BoxCollider>();
+		HeadValue(show.headSprite);
 		show.headPrisionSprite = Build.Child(topLeft, "HeadPrision");
 		show.headPrisionSprite.SetActive(false);
 		show.masterHeadObj = Build.Child(topLeft, "MasterHead");
@@ -176,6 +182,7 @@ public static partial class Windows
 		show.masterName = Build.Label(show.masterHeadObj, "Name", string.Empty);
 		show.masterLevel = Build.Label(show.masterHeadObj, "Level", string.Empty);
 		show.salveLeftTime = Build.Label(show.masterHeadObj, "LeftTime", string.Empty);
+		Build.Button(show.masterHeadObj, "Rehabilitate", root, "Rehabilitate");
 		show.masterHeadObj.SetActive(false);
 		// The three teammates' heads under the own head, shown in a team.
 		show.duiyuanPanel1 = TeamMateHead(topLeft, "Duiyuan1");
@@ -206,6 +213,13 @@ public static partial class Windows
 		hide.topMenu = topLeft;
 		hide.expBar = Build.Child(bottom, "ExpBar");
 		buttons.chatCastObj = Build.Child(bottom, "ChatCast");
+		CastAim(buttons.castObj);
+		CastAim(buttons.chatCastObj);
+		// The temporary bag's mark (a tap tells to tidy it) with its close button; a strengthening's flash.
+		buttons.PromptHasBagTemp = Build.Button(bottom, "PromptHasBagTemp", root, "PromptTips");
+		Build.Button(buttons.PromptHasBagTemp, "CloseBtn", root, "CloseBagTemp");
+		buttons.strengthObj = Build.Child(root, "StrengthFlash");
+		buttons.strengthObj.SetActive(false);
 		// The slot offering to wear new equipment.
 		buttons.PromptUseEquip = Build.Button(bottom, "PromptUseEquip", root, "useEquipment");
 		AwardItem promptItem = buttons.PromptUseEquip.AddComponent<AwardItem>();
@@ -215,6 +229,7 @@ public static partial class Windows
 		promptItem.labelcount = Build.Label(buttons.PromptUseEquip, "Count", string.Empty);
 		buttons.PromptUseEquip.SetActive(false);
 		MainMenu(bottom, root);
+		MenuParts(root, bottom.transform.Find("Menu").gameObject);
 
 		// The menu on another player (Player.OnClick): head, name, level and the action list.
 		Player_ClientOtherRole other = root.AddComponent<Player_ClientOtherRole>();
@@ -225,7 +240,10 @@ public static partial class Windows
 		init.playerName = Build.Label(menu, "Name", string.Empty);
 		init.playerLevel = Build.Label(menu, "Level", string.Empty);
 		init.propList = Build.Add<MyUIPopupList>(menu, "Actions");
+		init.propList.gameObject.AddComponent<BoxCollider>();
 		init.propList.textLabel = Build.Label(init.propList.gameObject, "Label", string.Empty);
+		init.propList.eventReceiver = menu;
+		init.propList.functionName = "DoSelect";
 		menu.SetActive(false);
 		return root;
 	}
@@ -244,6 +262,63 @@ public static partial class Windows
 		{
 			Build.Button(menu, handler, root, handler);
 		}
+	}
+
+	// The own head's energy, level and experience, and its menu in a team (leave the team).
+	static void HeadValue(UISprite head)
+	{
+		Person_HeadValue value = head.gameObject.AddComponent<Person_HeadValue>();
+		value.headSprite = head;
+		value.popList = head.gameObject.AddComponent<MyUIPopupList>();
+		value.popList.selection = "队伍";  // a caption, as on the teammates' menus
+		value.popList.eventReceiver = head.gameObject;
+		value.popList.functionName = "DoSelect";
+		value.slider = new UISlider[] { Build.Add<UISlider>(head.gameObject, "EnergyBar"), Build.Add<UISlider>(head.gameObject, "ExpBar") };
+		value.labels = new UILabel[] { Build.Label(head.gameObject, "Energy", string.Empty),
+			Build.Label(head.gameObject, "Level", string.Empty), Build.Label(head.gameObject, "Exp", string.Empty) };
+	}
+
+	// A broadcast's two labels, scrolling up in turn.
+	static void CastAim(GameObject parent)
+	{
+		parent.AddComponent<UITable>();
+		Chat_CastAim cast = parent.AddComponent<Chat_CastAim>();
+		cast.firstCastObj = Build.Label(parent, "First", string.Empty).gameObject;
+		cast.secondCastObj = Build.Label(parent, "Second", string.Empty).gameObject;
+	}
+
+	// Beside the menu: the icon that folds it, the item buffs its buff button shows, the time-limited
+	// missions' button blinking when one starts.
+	static void MenuParts(GameObject root, GameObject menu)
+	{
+		GameObject icon = Build.Child(menu.transform.parent.gameObject, "BlinkIcon");
+		icon.AddComponent<BoxCollider>();
+		icon.AddComponent<UISprite>();
+		BlinkIcon blink = icon.AddComponent<BlinkIcon>();
+		blink.iconTween = icon.AddComponent<TweenColor>();
+		blink.selfRotation = icon.AddComponent<TweenRotation>();
+
+		BuffStatus buffs = Build.Child(root, "BuffStatus").AddComponent<BuffStatus>();
+		GameObject switcher = menu.transform.Find("switchBuffStatus").gameObject;
+		buffs.btnSwitch = switcher.AddComponent<UIImageButton>();
+		buffs.btnSwitch.target = switcher.AddComponent<UISprite>();
+		switcher.SetActive(false);
+		GameObject grid = Build.Add<UIGrid>(buffs.gameObject, "Grid").gameObject;
+		buffs.hostItem = Build.Add<BuffStatusItem>(grid, "Item");
+		GameObject item = buffs.hostItem.gameObject;
+		buffs.hostItem.s_icon = Build.Add<UISprite>(item, "Icon");
+		buffs.hostItem.s_frame = Build.Add<UISprite>(item, "Frame");
+		buffs.hostItem.l_name = Build.Label(item, "Name", string.Empty);
+		buffs.hostItem.l_time = Build.Label(item, "Time", string.Empty);
+		buffs.hostItem.l_desc = Build.Label(item, "Desc", string.Empty);
+
+		foreach (string handler in new string[] { "OpenSystemSetting", "ChongZhiJsUI", "OpenRecruitUI" })
+		{
+			Build.Button(menu, handler, root, handler);
+		}
+		GameObject timeLimit = menu.transform.Find("buttonTimeLimitMission").gameObject;
+		timeLimit.AddComponent<UISprite>();
+		timeLimit.AddComponent<TimeLimitMissionController>();
 	}
 
 	// UI 10, a short floating message.

@@ -6,11 +6,14 @@ public class UIPopupList : MonoBehaviour
 {
 	public List<string> items = new List<string>();
 	public UILabel textLabel;
+	public GameObject eventReceiver;
+	public string functionName = "OnSelectionChange";
 
 	[SerializeField] string mSelectedItem;
 
 	/// <summary>
-	/// The selected item; the text label shows it.
+	/// The selected item; the text label shows it, and a new one is sent to the event receiver's
+	/// functionName.
 	/// </summary>
 	public string selection
 	{
@@ -20,8 +23,13 @@ public class UIPopupList : MonoBehaviour
 		}
 		set
 		{
+			if (mSelectedItem == value) return;
 			mSelectedItem = value;
 			if (textLabel != null) textLabel.text = value;
+			if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
+			{
+				eventReceiver.SendMessage(functionName, mSelectedItem, SendMessageOptions.DontRequireReceiver);
+			}
 		}
 	}
 

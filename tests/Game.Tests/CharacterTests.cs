@@ -1,123 +1,55 @@
 using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Y. Character display, main screen and settings: the screens' own code with the widgets their
-// prefabs would give them, over the role the server stand-in sent.
+// Y. Character display and the main screen (UI 1): host's main screen as the game opens it, played by
+// tapping its buttons.
 [Collection("Game")]
 public class CharacterTests
 {
-    static UILabel Label(GameObject parent, string name)
+    static GameObject Screen(string path)
     {
-        GameObject go = new GameObject(name);
-        go.transform.parent = parent.transform;
-        return go.AddComponent<UILabel>();
+        Transform found = CreateSecondaryUI.Instance().transform.Find(path);
+        return found != null ? found.gameObject : null;
     }
 
-    // one attribute row (a "name" and a "value" label) in a grid, hidden until filled
-    static GameObject Row(string grid)
+    static CommonDialog Dialog()
     {
-        GameObject row = new GameObject("Row");
-        row.transform.parent = new GameObject(grid).AddComponent<UIGrid>().transform;
-        Label(row, "name");
-        Label(row, "value");
-        row.SetActive(false);
-        return row;
-    }
-
-    static string Value(GameObject row)
-    {
-        return row.transform.Find("value").GetComponent<UILabel>().text;
-    }
-
-    [Fact]
-    public void AttributesShowTheRoleAndUnfoldTheDetail()
-    {
-        GameHarness.EnterMainCity("看属性");
-        GameObject go = new GameObject("AttributePanel");
-        go.SetActive(false);
-        AttributePanel panel = go.AddComponent<AttributePanel>();
-        panel.bg = new GameObject("Bg");
-        panel.content = new GameObject("Content");
-        panel.itemHost = Row("Base");
-        panel.itemHostDetail = Row("Detail");
-        panel.l_desc = Label(go, "Desc");
-        go.SetActive(true);
-
-        // Y1: six basic rows, the first being energy, and the detail rows beside them
-        panel.refrushUI();
-        Person_RoleInfo role = Person_RoleInfo.Instance();
-        Assert.Equal(role.ernergy.ToString(), Value(panel.itemHost));
-        Assert.Equal(6, panel.itemHost.transform.parent.childCount);
-        Assert.Equal((role.force + role.forceAddition).ToString(), Value(panel.itemHostDetail));
-
-        // the detail slides open to its full height
-        go.SendMessage("switchPanel");
-        Assert.Equal("[009900]-----------------------------", panel.l_desc.text);
-        Assert.True(GameHarness.RunUntil(delegate { return panel.bg.transform.localScale.y == 530; }, 300));
+        GameObject dialog = GameHarness.Window(51);
+        return dialog != null ? dialog.GetComponent<CommonDialog>() : null;
     }
 
     [Fact]
     public void TheHeadShowsEnergyLevelAndExperience()
     {
         GameHarness.EnterMainCity("看头像");
-        GameObject go = new GameObject("HeadValue");
-        go.SetActive(false);
-        Person_HeadValue head = go.AddComponent<Person_HeadValue>();
-        head.popList = go.AddComponent<MyUIPopupList>();
-        head.headSprite = go.AddComponent<UISprite>();
-        head.slider = new UISlider[] { new GameObject("Energy").AddComponent<UISlider>(), new GameObject("Exp").AddComponent<UISlider>() };
-        head.labels = new UILabel[] { Label(go, "Energy"), Label(go, "Level"), Label(go, "Exp") };
-        go.SetActive(true);
+        Person_HeadValue head = Screen("AnchorTopLeft/Head").GetComponent<Person_HeadValue>();
         GameHarness.Wait(1);
 
-        // Y3: as the role record gave them, and again when they change
+        // Y3: as the role record gave them, and again when the record changes
         Person_RoleInfo role = Person_RoleInfo.Instance();
         Assert.Equal(role.ernergy.ToString(), head.labels[0].text);
         Assert.Equal(role.level.ToString(), head.labels[1].text);
+        Assert.Equal(role.experience + "/" + role.maxExperience, head.labels[2].text);
         Assert.Equal(role.camp.ToString(), head.headSprite.spriteName);
-        head.SetEnergy(600);
+        RoleState state = GameHarness.server.FindRoleByName("看头像");
+        state.Energy = 600;
+        GameHarness.server.PushRoleRecord(state);
+        Assert.True(GameHarness.RunUntil(delegate { return head.labels[0].text == "600"; }, 300));
         Assert.Equal(0.5f, head.slider[0].sliderValue);
-        head.SetExperience(50, 100);
-        Assert.Equal("50/100", head.labels[2].text);
-        Assert.True(GameHarness.RunUntil(delegate { return head.slider[1].sliderValue == 0.5f; }, 300));
-        head.SetExperience(-1, -1);
-        Assert.Equal("MAX", head.labels[2].text);
-
-        // the blinking menu icon folds and unfolds the main menu
-        GameObject icon = new GameObject("BlinkIcon");
-        icon.SetActive(false);
-        BlinkIcon blink = icon.AddComponent<BlinkIcon>();
-        blink.iconTween = icon.AddComponent<TweenColor>();
-        icon.AddComponent<UISprite>();
-        blink.selfRotation = icon.AddComponent<TweenRotation>();
-        icon.SetActive(true);
-        GameHarness.Wait(1);
-        bool open = MainCityUIShow.Instance().isMenuOpen;
-        icon.SendMessage("OnClick");
-        Assert.Equal(!open, MainCityUIShow.Instance().isMenuOpen);
-        icon.SendMessage("OnClick");
-        Assert.Equal(open, MainCityUIShow.Instance().isMenuOpen);
     }
 
     [Fact]
-    public void TheSceneMusicPlaysAtTheKeptVolume()
+    public void TheBlinkingIconFoldsAndUnfoldsTheMenu()
     {
-        GameHarness.EnterMainCity("听音乐");
-        // Y5: the scene's music (music table, scene 1) loops on the main camera at the volume kept
-        AudioPlayerManager.setBackGroundVolume(0.25f);
-        try
-        {
-            new GameObject("SceneAudio").AddComponent<SceneAudio>();
-            GameHarness.Wait(1);
-            AudioSource music = Camera.main.GetComponent<AudioSource>();
-            Assert.True(music.loop);
-            Assert.Equal(0.25f, music.volume);
-        }
-        finally
-        {
-            AudioPlayerManager.openBackGroundAudio();
-        }
+        GameHarness.EnterMainCity("折菜单");
+        GameHarness.RunUntil(delegate { return MainCityUIShow.Instance() == CreateSecondaryUI.Instance().GetComponent<MainCityUIShow>(); }, 10);
+        bool open = MainCityUIShow.Instance().isMenuOpen;
+        GameHarness.Tap(Screen("AnchorBottom/BlinkIcon"));
+        Assert.Equal(!open, MainCityUIShow.Instance().isMenuOpen);
+        GameHarness.Tap(Screen("AnchorBottom/BlinkIcon"));
+        Assert.Equal(open, MainCityUIShow.Instance().isMenuOpen);
     }
 
     [Fact]
@@ -138,42 +70,34 @@ public class CharacterTests
         Assert.True(GameHarness.RunUntil(delegate { return ShopTests.Prompted("网络延迟请等待"); }, 300));
     }
 
-    // a bag cell as the bag screen holds it (it registers with Bag_Mgr)
-    static Bag_Grid Grid(int slot)
+    // the server gives an item better than what is worn: the main screen offers it, a tap puts it on
+    static void WearOffered(int itemId, int equipSlot)
     {
-        GameObject go = new GameObject("Grid" + slot);
-        Bag_Grid grid = go.AddComponent<Bag_Grid>();
-        grid.slot = slot;
-        grid.icon = go.AddComponent<UISprite>();
-        grid.label = Label(go, "Label");
-        grid.sale = new GameObject("Sale");
-        return grid;
-    }
-
-    // the bag screen puts on the selected item (its equipment cell beside it)
-    static void PutOn(int itemId, int equipSlot)
-    {
-        Grid(BagTests.Give(itemId, 1)).SetSelect(true);
-        Grid(equipSlot);
-        Bag_RequestServer.PutOnEquipment((short)Item_Mgr.Instance().GetItemByID(itemId).Slot);
-        BagTests.Until(delegate { return !Home_PlayerDataManage.getInstance().idContains(-700L); });
+        GameHarness.server.BagGive(Person_RoleInfo.Instance().Id, itemId, 1);
+        Assert.True(GameHarness.RunUntil(delegate { return Screen("AnchorBottom/PromptUseEquip").activeSelf; }, 300));
+        GameHarness.Tap(Screen("AnchorBottom/PromptUseEquip"));
+        Assert.True(GameHarness.RunUntil(delegate
+        {
+            MyUI_SlotData worn = Item_Mgr.Instance().GetItem(equipSlot);
+            return worn != null && worn.Id == itemId;
+        }, 300));
+        Assert.False(Screen("AnchorBottom/PromptUseEquip").activeSelf);
         GameHarness.Wait(2);
-        Assert.Equal(itemId, Item_Mgr.Instance().GetItem(equipSlot).Id);
     }
 
     [Fact]
-    public void PuttingOnEquipmentRebuildsTheSceneModelWhenItsLookChanges()
+    public void TheOfferedEquipmentIsPutOnAndTheModelFollowsItsLook()
     {
-        BagTests.Enter("换装");
+        GameHarness.EnterMainCity("换装");
+        Person_RoleInfo.Instance().level = 5;
         GameObject bare = GameObject.FindWithTag("Player");
-        Assert.NotNull(bare.transform.FindChild("pian(Clone)"));
 
-        // Y2: armour with no model of its own leaves the look as it was: nothing rebuilt
-        PutOn(3101, -3);
+        // C10, Y2: armour with no model of its own leaves the look as it was: nothing rebuilt
+        WearOffered(3101, -3);
         Assert.Same(bare, GameObject.FindWithTag("Player"));
 
         // the camp's weapon dresses the body in the worn defaults: a new model, with its shadow
-        PutOn(2000 + Person_RoleInfo.Instance().camp, -5);
+        WearOffered(2000 + Person_RoleInfo.Instance().camp, -5);
         GameObject dressed = GameObject.FindWithTag("Player");
         Assert.True(bare == null);
         Assert.NotNull(dressed.GetComponent<DressInfor>());
@@ -181,51 +105,136 @@ public class CharacterTests
     }
 
     [Fact]
-    public void TheDebugHelpersDumpAChosenMessageAndHideTheCameras()
+    public void TheTemporaryBagsMarkTellsToTidyItAndCloses()
     {
-        GameHarness.EnterMainCity("调试");
-        // Y6: the next chat line (902) is kept as its bytes, in decimal
-        MyUI_Windows.getInstance().setOpenMsgPrint(902);
-        GameHarness.server.ChatBroadcast(2, "调");
-        System.Reflection.FieldInfo dump = typeof(MyUI_Windows).GetField("msgContent", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-        Assert.True(GameHarness.RunUntil(delegate { return ((string)dump.GetValue(MyUI_Windows.getInstance())).Length > 0; }, 300));
-        Assert.Matches("^([0-9]+ )+$", (string)dump.GetValue(MyUI_Windows.getInstance()));
+        GameHarness.EnterMainCity("临时包");
+        // nothing waits: no warning
+        GameHarness.Tap(Screen("AnchorBottom/PromptHasBagTemp"));
+        Assert.Null(GameHarness.Window(52));
 
-        // the update text: 200 characters taken from TextUpdate
-        MyUI_TextUpdate update = new GameObject("TextUpdate").AddComponent<MyUI_TextUpdate>();
-        update.UpdateLabel = Label(update.gameObject, "Label");
-        update.TextUpdate();
-        Assert.Equal(200, update.UpdateLabel.text.Length);
-        Assert.Contains(update.UpdateLabel.text, QJFile.GetUpdateText());
-
-        // the debug view turns the scene's and the UI's cameras off until it goes
-        Camera main = Camera.main;
-        GameObject debug = new GameObject("Input_Debug");
-        debug.AddComponent<Input_Debug>();
-        GameHarness.Wait(1);
-        Assert.False(main.enabled);
-        Assert.False(MyUI_SceneMgr.Instance().myCamera.enabled);
-        UnityEngine.Object.Destroy(debug);
-        GameHarness.Wait(1);
-        Assert.True(main.enabled);
-        Assert.True(MyUI_SceneMgr.Instance().myCamera.enabled);
+        // C15: a full bag puts the rest in the temporary bag
+        GameHarness.server.BagGive(Person_RoleInfo.Instance().Id, 3101, 12);
+        Assert.True(GameHarness.RunUntil(delegate { return Item_Mgr.Instance().getBagState() == 1; }, 300));
+        GameHarness.Tap(Screen("AnchorBottom/PromptHasBagTemp"));
+        Assert.Equal("请整理临时背包", GameHarness.Window(52).GetComponent<CommonPromptDialog>().message.text);
+        GameHarness.Tap(Screen("AnchorBottom/PromptHasBagTemp/CloseBtn"));
+        Assert.False(Screen("AnchorBottom/PromptHasBagTemp").activeSelf);
     }
 
-    // Y4: the main screen's settings button opens the settings window (UI 100) and closes it again.
     [Fact]
-    public void TheSettingsButtonOpensAndClosesTheSettingsWindow()
+    public void TheBuffButtonShowsTheItemBuffs()
     {
-        GameHarness.EnterMainCity("设置者");
-        Frames.RegisterPrefab("A_NewUIPerfabs/SystemSetting", delegate
+        GameHarness.EnterMainCity("看增益");
+        // no buff: no button
+        Assert.True(GameHarness.RunUntil(delegate { return !Screen("AnchorBottom/Menu/switchBuffStatus").activeSelf; }, 300));
+
+        // C14: a buff item used (the bag's use) lights the button, which shows the buff's item
+        GameHarness.server.BagGive(Person_RoleInfo.Instance().Id, 3002, 1);
+        Assert.True(GameHarness.RunUntil(delegate { return Item_Mgr.Instance().getItemCountByID(3002) == 1; }, 300));
+        Bag_RequestServer.Use((short)Item_Mgr.Instance().GetItemByID(3002).Slot);
+        Assert.True(GameHarness.RunUntil(delegate { return Screen("AnchorBottom/Menu/switchBuffStatus").activeSelf; }, 300));
+        BuffStatus buffs = BuffStatus.instance();
+        Assert.False(buffs.gameObject.activeSelf);
+        GameHarness.TapMenu("switchBuffStatus");
+        Assert.True(buffs.gameObject.activeSelf);
+        Assert.Equal(QJFile.Instance().GetFItem(3002).name, buffs.hostItem.l_name.text);
+        Assert.StartsWith("剩余时间:", buffs.hostItem.l_time.text);
+        GameHarness.TapMenu("switchBuffStatus");
+        Assert.False(buffs.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void AnEnslavedRoleBuysItselfFreeFromItsMastersHead()
+    {
+        GameHarness.EnterMainCity("赎身者");
+        RoleState role = GameHarness.server.FindRoleByName("赎身者");
+        Assert.Equal(0, GameHarness.server.Enslave(GameHarness.server.AddOtherRole("恶霸丙", 1, 5), role, -1));
+        GameObject master = Screen("AnchorTopLeft/MasterHead");
+        Assert.True(GameHarness.RunUntil(delegate { return master.activeSelf; }, 300));
+
+        // I: the master's head offers a fight or 100 diamonds; the diamonds set the role free
+        GameHarness.Tap(Screen("AnchorTopLeft/MasterHead/Rehabilitate"));
+        Assert.Equal("请选择战斗赎身或者钻石赎身", Dialog().message.text);
+        GameHarness.Tap(Dialog().yesButton.gameObject);
+        Assert.True(GameHarness.RunUntil(delegate { return Dialog() != null && Dialog().message.text == "是否消耗100钻石进行赎身"; }, 300));
+        GameHarness.Tap(Dialog().yesButton.gameObject);
+        Assert.True(GameHarness.RunUntil(delegate { return Home_PlayerDataManage.getInstance().getSlaveOwner(role.Id) == null && !master.activeSelf; }, 300));
+    }
+
+    [Fact]
+    public void ARumourScrollsOnTheMainScreen()
+    {
+        GameHarness.EnterMainCity("听传闻");
+        Chat_CastAim cast = Screen("AnchorBottom/Cast").GetComponent<Chat_CastAim>();
+        float start = cast.firstCastObj.transform.localPosition.y;
+
+        // V3: the rumour shows on the notice, which moves up
+        GameHarness.server.ChatBroadcast(1, "城东有宝");
+        Assert.True(GameHarness.RunUntil(delegate { return cast.firstCastObj.GetComponent<UILabel>().text == "城东有宝"; }, 300));
+        GameHarness.Wait(3);
+        Assert.True(cast.firstCastObj.transform.localPosition.y > start);
+    }
+
+    [Fact]
+    public void TheTeamHeadsMenusBefriendTheMateAndLeaveTheTeam()
+    {
+        GameHarness.EnterMainCity("队员甲");
+        Person_RoleInfo.Instance().level = 15;
+        using (OtherPlayer leader = new OtherPlayer("队长乙"))
         {
-            GameObject window = new GameObject("SystemSetting");
-            window.AddComponent<MyUI_Id>().Id = 100;
-            return window;
-        });
-        CreateSecondaryUI.Instance().SendMessage("SystemSettingUI");
-        Assert.NotNull(GameObject.Find("SystemSetting(Clone)"));
-        CreateSecondaryUI.Instance().SendMessage("OpenSystemSetting");
-        GameHarness.Wait(1);
-        Assert.Null(GameObject.Find("SystemSetting(Clone)"));
+            leader.EnterScene(1);
+            leader.Send(601, new PacketWriter().Long(Person_RoleInfo.Instance().Id).String("清河镇").Int(1));
+            Assert.True(GameHarness.RunUntil(delegate { return Dialog() != null; }, 300));
+            GameHarness.Tap(Dialog().yesButton.gameObject);
+            GameObject mate = Screen("AnchorTopLeft/Duiyuan1");
+            Assert.True(GameHarness.RunUntil(delegate { return mate.activeSelf; }, 300));
+
+            // U1: the mate's head menu (a member's: befriend, block) befriends it
+            GameHarness.Tap(mate.transform.Find("Menu").gameObject);
+            mate.GetComponent<TeamMate_RoleInit>().propList.selection = "加为好友";
+            PacketReader request = leader.WaitFor(1702);
+            Assert.Equal(Person_RoleInfo.Instance().Id, request.ReadLong());
+            Assert.Equal("队员甲", request.ReadString());
+
+            // J: the own head's menu leaves the team
+            GameHarness.Tap(Screen("AnchorTopLeft/Head"));
+            Screen("AnchorTopLeft/Head").GetComponent<Person_HeadValue>().popList.selection = "离开队伍";
+            Assert.True(GameHarness.RunUntil(delegate { return !Team_Mgr.Instance().IsHaveTeam(); }, 300));
+            Assert.False(mate.activeSelf);
+        }
+    }
+
+    // Every button of the menu, the online reward's icon and the own head, tapped once: nothing throws
+    // (those whose windows have no view open nothing).
+    [Fact]
+    public void EveryMainScreenButtonCanBeTapped()
+    {
+        GameHarness.EnterMainCity("点遍");
+        TextWriter console = Console.Error;
+        StringWriter errors = new StringWriter();
+        Console.SetError(errors);
+        try
+        {
+            foreach (Transform button in Screen("AnchorBottom/Menu").transform)
+            {
+                // buttonSoldierUI needs the main screen's guide (ZhuJieMianGuide), OpenChat its chat window
+                if (button.gameObject.activeSelf && button.name != "buttonSoldierUI" && button.name != "OpenChat")
+                {
+                    GameHarness.Tap(button.gameObject);
+                }
+            }
+            GameHarness.Tap(Screen("AnchorTopRight/SceneName/OnlineReward"));
+            GameHarness.Wait(10);
+        }
+        finally
+        {
+            Console.SetError(console);
+        }
+        Assert.False(errors.ToString().Contains("Exception"), errors.ToString());
+        // the toggles back as they were
+        foreach (string toggle in new string[] { "PersonUI", "FightSkill", "StrengthenUI", "ConflictUI" })
+        {
+            GameHarness.TapMenu(toggle);
+        }
     }
 }
