@@ -209,7 +209,10 @@ public class CharacterTests
     [Fact]
     public void EveryMainScreenButtonCanBeTapped()
     {
+        Activity_Reward.canGetReward = false;
         GameHarness.EnterMainCity("点遍");
+        // after the pushes that follow the entry (the last is the login reward's offer)
+        GameHarness.RunUntil(delegate { return Activity_Reward.canGetReward; }, 3000);
         TextWriter console = Console.Error;
         StringWriter errors = new StringWriter();
         Console.SetError(errors);
