@@ -221,8 +221,8 @@ public class CharacterTests
         {
             foreach (Transform button in Screen("AnchorBottom/Menu").transform)
             {
-                // buttonSoldierUI needs the main screen's guide (ZhuJieMianGuide), OpenChat its chat window
-                if (button.gameObject.activeSelf && button.name != "buttonSoldierUI" && button.name != "OpenChat")
+                // OpenChat needs its chat window
+                if (button.gameObject.activeSelf && button.name != "OpenChat")
                 {
                     GameHarness.Tap(button.gameObject);
                 }
