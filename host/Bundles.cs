@@ -1,6 +1,6 @@
 // The asset bundles' main assets (files downloaded into the cache's Hz/ folder by AutoUpdate and read
 // by DressUp_Mgr): the equipment database, with no elements, and the four camps' base bodies, whose
-// attack clip strikes by its event.
+// attack clip strikes by its event. Also the atlas prefabs (Resources UIAtlas/…) the icons are drawn from.
 using UnityEngine;
 
 public static class Bundles
@@ -12,6 +12,22 @@ public static class Bundles
 		Frames.RegisterBundle("baihua_modelbase.assetbundle", delegate() { return BaseBody("baihua"); });
 		Frames.RegisterBundle("penglai_modelbase.assetbundle", delegate() { return BaseBody("penglai"); });
 		Frames.RegisterBundle("zhongnan_modelbase.assetbundle", delegate() { return BaseBody("zhongnan"); });
+
+		// MyUI_SceneMgr's GetHeadAtlas, GetMerHeadAtlas, GetSkillAtlas, GetBagAtlas, GetSkillGrayAtlas, GetHeatlAtlas
+		string[] atlases = { "PlayerHead", "mercenary Atlas", "Jineng_RGB", "Beibao_Daoju_All", "SkillGray", "heart" };
+		foreach (string atlas in atlases)
+		{
+			string name = atlas;
+			Frames.RegisterPrefab("UIAtlas/" + name, delegate() { return Atlas(name); });
+		}
+	}
+
+	// A blank atlas, named by the MyUI_AtlasId beside it.
+	static GameObject Atlas(string name)
+	{
+		GameObject go = Build.Root(name);
+		go.AddComponent<MyUI_AtlasId>().uiAtlas = go.AddComponent<UIAtlas>();
+		return go;
 	}
 
 	static Object Database()

@@ -1,5 +1,6 @@
 // The first dungeon, the scene the teleport table names for scene id 100001 ("Fuben01", 竹林小径):
-// laid out as the main city (camera, model maker, UI root); the characters come from the 302 reply.
+// laid out as the main city (camera, floor, music, model maker, UI root); the characters come from the
+// 302 reply.
 using UnityEngine;
 
 public static class DungeonScene

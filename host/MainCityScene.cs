@@ -1,6 +1,6 @@
 // The main city, the scene the teleport table names for scene id 1 (CGlobal.SCENE_NAME, "MainCity02"):
-// its camera, its UI root with the main screen (UI 1: the one opened on the way in goes with the Login
-// scene) and the model maker; the characters come from the 302 reply.
+// its camera, the floor, the scene's music, its UI root with the main screen (UI 1: the one opened on
+// the way in goes with the Login scene) and the model maker; the characters come from the 302 reply.
 using UnityEngine;
 
 public static class MainCityScene
@@ -13,6 +13,17 @@ public static class MainCityScene
 		main.gameObject.tag = "MainCamera";
 		main.gameObject.AddComponent<AudioListener>();
 		main.gameObject.AddComponent<SceneCameraControl>();
+
+		// The ground, tagged Floor: a tap on it walks the player there; the characters stand on its top (y 0).
+		GameObject floor = Build.Root("Floor");
+		floor.tag = "Floor";
+		BoxCollider ground = floor.AddComponent<BoxCollider>();
+		ground.size = new Vector3(200f, 1f, 200f);
+		ground.center = new Vector3(0f, -0.5f, 0f);
+		floor.AddComponent<Click_Floor>();
+
+		// The music the music table names for the role's scene.
+		Build.Root("SceneAudio").AddComponent<SceneAudio>();
 
 		Build.Root("DressUp_Mgr").AddComponent<DressUp_Mgr>();
 

@@ -102,6 +102,7 @@ public static class Scenes
 		Frames.RegisterScene(MainCityScene.Name, MainCityScene.Create);
 		Frames.RegisterScene(HomeScene.Name, HomeScene.Create);
 		Frames.RegisterScene(DungeonScene.Name, DungeonScene.Create);
+		Frames.RegisterScene(DragonBoatScene.Name, DragonBoatScene.Create);
 		Windows.Register();
 		Bundles.Register();
 	}

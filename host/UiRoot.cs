@@ -1,5 +1,6 @@
-// The UI root each scene holds: MyUI_SceneMgr, the UI camera (tagged "UICamera") and the
-// listener used when sound is off.
+// The UI root each scene holds: MyUI_SceneMgr, the UI camera (tagged "UICamera"), the listener used
+// when sound is off, and the overlays: the chat bubbles over players (HUDControl), the icon carried
+// in a drag (MyUI_Cursor), the success stamp (SuccessAim); CreateWindow puts tips under the root.
 using UnityEngine;
 
 public static class UiRoot
@@ -38,6 +39,16 @@ public static class UiRoot
 		mgr.BattleString = Build.Prefab("Host/BattleString").transform;
 		mgr.guidePrefabs = Windows.GuidePrefabs();
 		mgr.dyfont = new UIFont[0];
+
+		root.AddComponent<CreateWindow>();
+		Build.Child(root, "HUD").AddComponent<HUDControl>();
+		GameObject cursor = Build.Child(root, "Cursor");
+		Build.Add<UISprite>(cursor, "Icon");
+		cursor.AddComponent<MyUI_Cursor>().uiCamera = mgr.myCamera;
+		GameObject stamp = Build.Child(root, "SuccessAim");
+		UISprite aim = Build.Add<UISprite>(stamp, "Sprite");
+		aim.gameObject.SetActive(false);
+		stamp.AddComponent<SuccessAim>().aimSprite = aim;
 		return mgr;
 	}
 }

@@ -1,6 +1,7 @@
 // The user (--user NAME): nobody taps the screen here, so this does what a player would, only where
 // the game waits for a click: start on the server screen, type the role name and confirm, OK on a
-// message. It clicks as NGUI does (the OnClick message) and says what it sees.
+// message; in the city, one tap on the floor a few steps away. It clicks as NGUI does (the OnClick
+// message) and says what it sees, the other players in the scene too.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -15,6 +16,9 @@ public class User
 	bool confirmed;
 	bool refused;
 	bool inCity;
+	Vector3 walkTo = CGlobal.QJ_VECTOR3_NONE;
+	bool walked;
+	List<Player> seenPlayers = new List<Player>();
 	GameObject screen;
 	int screenFrames;
 	List<ErrorTip> seenTips = new List<ErrorTip>();
@@ -62,6 +66,51 @@ public class User
 			bool shown = GameObject.FindWithTag("Player") != null;
 			Say("is in the main city " + (scene != null ? scene.sceneRealName : "?") + " (scene " + role.sceneID + ") as " + role.name + ", level " + role.level + ", camp " + role.camp + (shown ? "" : " (own character not on screen)"));
 			inCity = true;
+		}
+		if (inCity)
+		{
+			SeeOthers();
+			Walk();
+		}
+	}
+
+	void SeeOthers()
+	{
+		foreach (GameObject other in GameObject.FindGameObjectsWithTag("OtherPlayer"))
+		{
+			Player player = other.GetComponent<Player>();
+			if (player != null && !seenPlayers.Contains(player))
+			{
+				seenPlayers.Add(player);
+				Say("sees " + player.Name + " in the scene");
+			}
+		}
+	}
+
+	// Taps the floor once, where the screen shows it a few steps ahead, and says when the own
+	// character has walked there.
+	void Walk()
+	{
+		GameObject self = GameObject.FindWithTag("Player");
+		GameObject floor = GameObject.FindWithTag("Floor");
+		if (self == null || floor == null)
+		{
+			return;
+		}
+		if (walkTo == CGlobal.QJ_VECTOR3_NONE)
+		{
+			if (Read(floor))
+			{
+				walkTo = self.transform.position + new Vector3(3f, 0f, 2f);
+				Input.mousePositionValue = Camera.main.WorldToScreenPoint(walkTo);
+				Say("taps the floor at (" + walkTo.x + ", " + walkTo.z + ")");
+				Click(floor);
+			}
+		}
+		else if (!walked && Vector3.Distance(self.transform.position, walkTo) < 0.5f)
+		{
+			Say("has walked there");
+			walked = true;
 		}
 	}
 

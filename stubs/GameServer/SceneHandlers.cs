@@ -31,6 +31,7 @@ public class StandInScene
 
 public partial class GameServer
 {
+    public const int DragonBoatSceneId = 2;
     Dictionary<int, StandInScene> scenes = new Dictionary<int, StandInScene>();
 
     void RegisterScene()
@@ -47,6 +48,11 @@ public partial class GameServer
         AddScene(new StandInScene(100001, 2f, 2f,
             new float[0][], new string[0],
             new float[][] { new float[] { 201, 10f, 10f }, new float[] { 201, 14f, 8f }, new float[] { 201, 18f, 12f } }));
+        // 2 龙舟渡 (DragonBoat), the dragon-boat war: its exchange, ranking and rules NPCs
+        AddScene(new StandInScene(DragonBoatSceneId, 10f, 10f,
+            new float[][] { new float[] { DldShopNpc, 6f, 8f }, new float[] { DldRankNpc, 6f, 12f }, new float[] { DldRuleNpc, 6f, 16f } },
+            new string[] { "龙舟商人", "龙舟榜使", "龙舟令官" },
+            new float[0][]));
         // 竹林小径 is also the first treasure-hunt map: its treasure lies east of the way in
         scenes[100001].Treasure = new float[] { 6f, 2f };
     }

@@ -470,7 +470,7 @@ namespace UnityEngine
         private Vector3 m_Point;
         private Vector3 m_Normal;
         private float m_Distance;
-        private Collider m_Collider;
+        internal Collider m_Collider;
 
         public Vector3 point { get { return m_Point; } set { m_Point = value; } }
         public Vector3 normal { get { return m_Normal; } set { m_Normal = value; } }
@@ -483,7 +483,8 @@ namespace UnityEngine
     {
     }
 
-    // No physics world: a ray hits nothing.
+    // No physics world: a ray hits nothing, except that RaycastAll meets each enabled collider's box
+    // along the ray (a floor tap).
     public class Physics
     {
         public static bool Raycast(Vector3 origin, Vector3 direction)
@@ -505,12 +506,57 @@ namespace UnityEngine
 
         public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction)
         {
-            return new RaycastHit[0];
+            return RaycastAll(origin, direction, float.PositiveInfinity);
         }
 
+        // Each hit is where the ray enters the collider's box.
         public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance)
         {
-            return new RaycastHit[0];
+            Vector3 dir = direction.normalized;
+            List<RaycastHit> hits = new List<RaycastHit>();
+            foreach (GameObject go in Frames.objects)
+            {
+                if (go.m_Destroyed || !go.activeInHierarchy) continue;
+                foreach (Component c in go.m_Components)
+                {
+                    Collider collider = c as Collider;
+                    float enter;
+                    if (collider != null && collider.enabled && Enter(collider.bounds, origin, dir, out enter) && enter <= distance)
+                    {
+                        RaycastHit hit = new RaycastHit();
+                        hit.m_Collider = collider;
+                        hit.point = origin + dir * enter;
+                        hit.distance = enter;
+                        hits.Add(hit);
+                    }
+                }
+            }
+            return hits.ToArray();
+        }
+
+        // The distance at which the ray enters the box (0 when it starts inside), by the slabs of its three axes.
+        private static bool Enter(Bounds box, Vector3 origin, Vector3 dir, out float enter)
+        {
+            float[] o = { origin.x, origin.y, origin.z };
+            float[] d = { dir.x, dir.y, dir.z };
+            float[] min = { box.min.x, box.min.y, box.min.z };
+            float[] max = { box.max.x, box.max.y, box.max.z };
+            float near = 0f;
+            float far = float.PositiveInfinity;
+            for (int i = 0; i < 3; i++)
+            {
+                if (d[i] == 0f)
+                {
+                    if (o[i] < min[i] || o[i] > max[i]) { enter = 0f; return false; }
+                    continue;
+                }
+                float t0 = (min[i] - o[i]) / d[i];
+                float t1 = (max[i] - o[i]) / d[i];
+                near = Math.Max(near, Math.Min(t0, t1));
+                far = Math.Min(far, Math.Max(t0, t1));
+            }
+            enter = near;
+            return near <= far;
         }
 
         public static void IgnoreLayerCollision(int layer1, int layer2)
