@@ -148,6 +148,18 @@ public partial class GameServer
         }
     }
 
+    // A notice to the players of a scene (the war's announcements): 318 b 1, str "[camp]text".
+    public void SceneNotice(int sceneId, string text)
+    {
+        lock (stateLock)
+        {
+            foreach (Session s in SessionsInScene(sceneId))
+            {
+                s.Push(318, new PacketWriter().Byte(1).String(text));
+            }
+        }
+    }
+
     // 302's player: l id, b team (none), b camp, f x, f y, str name, s level, worn, state
     static void WriteScenePlayer(PacketWriter w, RoleState role)
     {

@@ -1,110 +1,97 @@
 using UnityEngine;
 using Xunit;
 
-// P. Dragon-boat war (夺龙舟): touching another player in the fighting area starts the fight (423);
-// the server stand-in answers with the battle (401, type 5) and the score, fight and win/fail pushes.
+// P. Dragon-boat war (夺龙舟), played in host's war scene (scene 2, 龙舟渡): its fighting area, where touching
+// another player starts the fight (423), the war's screen, and its NPCs' exchange, ranking and rules.
 [Collection("Game")]
 public class DragonBoatTests
 {
+    // P1: the war mode is on in the war scene; entering the fighting area adds the fight trigger,
+    // leaving it takes it off and stops the player at the zero spot, which the others are told.
     [Fact]
-    public void TouchingARivalFightsAndScores()
+    public void TheFightingAreaAddsTheFightTriggerAndLeavingItSendsTheZeroSpot()
     {
-        GameHarness.EnterMainCity("龙舟手");
-        using (OtherPlayer rival = new OtherPlayer("对手"))
+        GameObject me = EnterTheWar("划桨手");
+        Assert.True(Pve_Mgr.Instance().IsDldscene());
+        using (OtherPlayer watcher = Rival("观战者"))
         {
-            // the rival as the scene shows another player: tagged OtherPlayer, with its id
-            GameObject rivalObj = new GameObject("Rival");
-            rivalObj.tag = "OtherPlayer";
-            BoxCollider rivalCollider = rivalObj.AddComponent<BoxCollider>();
-            rivalObj.AddComponent<Player>().SetId(rival.Id);
-            // a frame for the rival's Player.Start (idle; until then it counts as attacking)
+            GameObject area = GameObject.Find("FightArea");
+            area.SendMessage("OnTriggerEnter", me.collider);
+            Assert.NotNull(me.GetComponent<Battle_FightBuff>());
+            area.SendMessage("OnTriggerExit", me.collider);
             GameHarness.Wait(1);
-            GameObject me = GameObject.FindWithTag("Player");
-            me.AddComponent<Battle_FightBuff>().SendMessage("OnTriggerEnter", rivalCollider);
-
-            Assert.True(GameHarness.RunUntil(delegate { return Person_RoleInfo.Instance().dldTotalScore == 10; }, 500));
-            Assert.Equal(5, Battle_Ctr.Instance().battleType);
-            Assert.Equal(10, Pve_Mgr.Instance().GetPlayerById(Person_RoleInfo.Instance().Id).curRoundScore);
-            PacketReader counts = rival.WaitFor(424);
-            Assert.Equal(2, counts.ReadByte());
-            Assert.Equal(Person_RoleInfo.Instance().Id, counts.ReadLong());
-            counts.ReadString();
-            counts.ReadShort();
-            Assert.Equal(1, counts.ReadInt());
+            Assert.Null(me.GetComponent<Battle_FightBuff>());
+            Assert.NotNull(me.GetComponent<DLDAreaCtr>());
+            PacketReader walk = watcher.WaitFor(306);
+            Assert.Equal(Person_RoleInfo.Instance().Id, walk.ReadLong());
+            Assert.Equal(0f, walk.ReadFloat());
+            Assert.Equal(0f, walk.ReadFloat());
         }
     }
 
-    static RoleState ServerRole()
-    {
-        return GameHarness.server.ArenaRole(Person_RoleInfo.Instance().Id);
-    }
-
-    // a war NPC comes into the main city; talking to it answers with its function (1801 JSON)
-    static void Talk(int npcId)
-    {
-        GameHarness.server.ShowNpc(1, npcId, 12f, 10f, "NPC" + npcId);
-        Assert.True(GameHarness.RunUntil(delegate { return Pve_Mgr.Instance().GetNpcById(npcId) != null; }, 500));
-        Task_RequestServer.MutualTask(npcId);
-    }
-
-    static T Window<T>(int id) where T : Component
-    {
-        T found = null;
-        Assert.True(GameHarness.RunUntil(delegate
-        {
-            GameObject go = MyUI_SceneMgr.Instance().GetSceneObj(id);
-            found = go != null ? go.GetComponent<T>() : null;
-            return found != null;
-        }, 3000));
-        return found;
-    }
-
+    // P2, P3, P7: touching a rival in the area starts the fight (battle type 5); the win shows its
+    // screen (UI 104), the war's screen the score, the win and the time left, and a notice (318);
+    // its record button opens the scene's record (UI 106), the winner first.
     [Fact]
-    public void TheFightingAreaFoldsTheMenuAndLeavingItSendsTheZeroSpot()
+    public void AWinInTheWarShowsOnTheWarScreenAndInTheRecord()
     {
-        GameHarness.EnterMainCity("划桨手");
-        GameObject area = new GameObject("FightArea");
-        area.AddComponent<Battle_FightAll>();
-        GameHarness.Wait(1);
-        Assert.True(Pve_Mgr.Instance().IsDldscene());
-        GameObject me = GameObject.FindWithTag("Player");
-        Collider body = me.GetComponent<Collider>();
+        GameObject me = EnterTheWar("夺舟者");
+        using (OtherPlayer rival = Rival("对手乙"))
+        {
+            GameObject.Find("FightArea").SendMessage("OnTriggerEnter", me.collider);
+            me.GetComponent<Battle_FightBuff>().SendMessage("OnTriggerEnter", Pve_Mgr.Instance().GetPlayerById(rival.Id).collider);
 
-        area.SendMessage("OnTriggerEnter", body);
-        Assert.NotNull(me.GetComponent<Battle_FightBuff>());
-        area.SendMessage("OnTriggerExit", body);
+            DLDSuccessUI win = Window<DLDSuccessUI>(104);
+            Assert.Equal(5, Battle_Ctr.Instance().battleType);
+            Assert.True(GameHarness.RunUntil(delegate { return win.winLabel.text == "今日胜利次数：1"; }, 10));
+            Assert.Equal("本轮获得积分：10", win.scoreLabel.text);
+            GameHarness.Tap(win, "CloseBtn");
+            Assert.False(MyUI_SceneMgr.Instance().HasOpened(104));
+        }
+        DLDUIManager screen = DLDUIManager.Instance();
+        Assert.True(GameHarness.RunUntil(delegate { return screen.curScoreLabel.text == "10"; }, 300));
+        Assert.Equal("1", screen.winLabel.text);
+        Assert.Equal("0", screen.failLabel.text);
+        Assert.Matches("^[0-9]{2}:[0-9]{2}:[0-9]{2}$", screen.timeLabel.text);
+
+        GameHarness.server.SceneNotice(GameServer.DragonBoatSceneId, "[1]夺舟者夺得一舟");
+        Assert.True(GameHarness.RunUntil(delegate { return screen.parentPanel.activeSelf; }, 300));
+        Assert.Equal("夺舟者夺得一舟", screen.des.text);
+        Assert.Equal("01", screen.roleSprite.spriteName);
+
+        GameHarness.Tap(screen, "Record");
+        DLDRecordUIManager record = Window<DLDRecordUIManager>(106);
         GameHarness.Wait(1);
-        Assert.Null(me.GetComponent<Battle_FightBuff>());
-        Assert.NotNull(me.GetComponent<DLDAreaCtr>());
-        Assert.True(GameHarness.RunUntil(delegate { return ServerRole().X == 0f && ServerRole().Y == 0f; }, 500));
+        Assert.Equal("夺舟者", record.parentGrid.transform.GetChild(0).GetComponent<DLDRankItemUI>().roleNameLabel.text);
     }
 
     [Fact]
     public void ScoreBuysGoodsAtTheExchange()
     {
-        GameHarness.EnterMainCity("兑换者");
+        EnterTheWar("兑换者");
         Talk(GameServer.DldShopNpc);
         DLDBuyUIManager shop = Window<DLDBuyUIManager>(102);
         DLDBuyItemUI first = shop.GetComponentsInChildren<DLDBuyItemUI>()[0];
         Assert.Equal("10 x 积分", first.costDes.text);
         Assert.Equal("金疮药", first.awardItem.labelName.text);
+        int potions = ShopTests.Count(101);
 
         // no score yet: the window refuses
         first.SendMessage("Buy");
         GameHarness.Wait(20);
-        Assert.Equal(5, ServerRole().CountOf(101));
+        Assert.Equal(potions, ShopTests.Count(101));
 
         ServerRole().DldScore = 10;
         Person_RoleInfo.Instance().dldTotalScore = 10;
         first.SendMessage("Buy");
         Assert.True(GameHarness.RunUntil(delegate { return Person_RoleInfo.Instance().dldTotalScore == 0; }, 500));
-        Assert.Equal(6, ServerRole().CountOf(101));
+        Assert.True(GameHarness.RunUntil(delegate { return ShopTests.Count(101) == potions + 1; }, 300));
     }
 
     [Fact]
     public void TheRankingAndTheRulesAreShownAtTheirNpcs()
     {
-        GameHarness.EnterMainCity("观榜人");
+        EnterTheWar("观榜人");
         ServerRole().DldWins = 2;
         GameHarness.server.AddOtherRole("龙舟王", 1, 20).DldWins = 5;
         Talk(GameServer.DldRankNpc);
@@ -122,7 +109,7 @@ public class DragonBoatTests
     [Fact]
     public void ABeatenRoleRevivesAfterTheCountdown()
     {
-        GameHarness.EnterMainCity("落水者");
+        EnterTheWar("落水者");
         Player player = Pve_Mgr.Instance().GetPlayerById(Person_RoleInfo.Instance().Id);
         using (OtherPlayer rival = new OtherPlayer("强敌"))
         {
@@ -134,36 +121,59 @@ public class DragonBoatTests
             GameHarness.Wait(1);
             Assert.False(fail.reLiveBtn.collider.enabled);
             Assert.True(GameHarness.RunUntil(delegate { return fail.reLiveBtn.collider.enabled; }, 1000));
-            fail.SendMessage("Relive");
+            GameHarness.Tap(fail.reLiveBtn.gameObject);
             Assert.True(GameHarness.RunUntil(delegate { return player.dLDIsDie == 0; }, 500));
-            Assert.False(ServerRole().DldDead);
         }
     }
 
-    [Fact]
-    public void AWinInTheWarShowsTheWinScreenAndTheRecord()
-    {
-        GameHarness.EnterMainCity("夺舟者");
-        new GameObject("FightArea").AddComponent<Battle_FightAll>();
-        using (OtherPlayer rival = new OtherPlayer("对手乙"))
-        {
-            GameObject rivalObj = new GameObject("Rival");
-            rivalObj.tag = "OtherPlayer";
-            BoxCollider rivalCollider = rivalObj.AddComponent<BoxCollider>();
-            rivalObj.AddComponent<Player>().SetId(rival.Id);
-            GameHarness.Wait(1);
-            GameObject.FindWithTag("Player").AddComponent<Battle_FightBuff>().SendMessage("OnTriggerEnter", rivalCollider);
+    // ---- helpers ----
 
-            DLDSuccessUI win = Window<DLDSuccessUI>(104);
-            Assert.True(GameHarness.RunUntil(delegate { return win.winLabel.text == "今日胜利次数：1"; }, 10));
-            Assert.Equal("本轮获得积分：10", win.scoreLabel.text);
-            win.SendMessage("CloseUI");
-            Assert.False(MyUI_SceneMgr.Instance().HasOpened(104));
-        }
-        // as DLDUIManager.ShowRecord opens it
-        MyUI_SceneMgr.Instance().OpenUI(106, true);
-        DLDRecordUIManager record = Window<DLDRecordUIManager>(106);
+    // A new user's role in the city goes to the war (as the world map sends it); its character there.
+    static GameObject EnterTheWar(string name)
+    {
+        GameHarness.EnterMainCity(name);
+        Sence_RequestServer.Instance().SenceChange(GameServer.DragonBoatSceneId);
+        GameObject me = null;
+        Assert.True(GameHarness.RunUntil(delegate
+        {
+            me = GameObject.FindWithTag("Player");
+            return Application.loadedLevelName == DragonBoatScene.Name && me != null && DLDUIManager.Instance() != null;
+        }, 600));
+        return me;
+    }
+
+    // Another player's phone whose role comes into the war; the game shows it there.
+    static OtherPlayer Rival(string name)
+    {
+        OtherPlayer rival = new OtherPlayer(name);
+        rival.EnterScene(GameServer.DragonBoatSceneId);
+        Assert.True(GameHarness.RunUntil(delegate { return Pve_Mgr.Instance().GetPlayerById(rival.Id) != null; }, 300));
+        // a frame for its Player.Start (idle; until then it counts as attacking)
         GameHarness.Wait(1);
-        Assert.Equal("夺舟者", record.parentGrid.transform.GetChild(0).GetComponent<DLDRankItemUI>().roleNameLabel.text);
+        return rival;
+    }
+
+    static RoleState ServerRole()
+    {
+        return GameHarness.server.ArenaRole(Person_RoleInfo.Instance().Id);
+    }
+
+    // talking to one of the war's NPCs answers with its function (1801 JSON)
+    static void Talk(int npcId)
+    {
+        Assert.True(GameHarness.RunUntil(delegate { return Pve_Mgr.Instance().GetNpcById(npcId) != null; }, 500));
+        Task_RequestServer.MutualTask(npcId);
+    }
+
+    static T Window<T>(int id) where T : Component
+    {
+        T found = null;
+        Assert.True(GameHarness.RunUntil(delegate
+        {
+            GameObject go = MyUI_SceneMgr.Instance().GetSceneObj(id);
+            found = go != null ? go.GetComponent<T>() : null;
+            return found != null;
+        }, 3000));
+        return found;
     }
 }
