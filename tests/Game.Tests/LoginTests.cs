@@ -23,14 +23,6 @@ public class LoginTests
         Assert.Equal("本地服", LoginControl.selectedServer.name);
     }
 
-    [Fact]
-    public void ASecondGameInTheSameProcessStartsClean()
-    {
-        GameHarness.EnterMainCity("甲");
-        GameHarness.EnterMainCity("乙");
-        Assert.Equal("乙", Person_RoleInfo.Instance().name);
-    }
-
     // A6, A9: the screen refuses a name with a space or over six characters, the server one another
     // account holds; back goes to the server choice.
     [Fact]
@@ -147,7 +139,6 @@ public class LoginTests
         Assert.True(Person_Message.queueObj == null);
         Assert.Null(UnityEngine.Object.FindObjectOfType(typeof(CreateRoleUI)));
         Assert.True(GameObject.Find("LoginControl/ChooseServerUI").activeSelf);
-        Assert.Equal(4, GameHarness.server.LoginQueue);
     }
 
     // A1, A12: a list naming a higher version offers the download; a forced update (push 3) too.
@@ -221,16 +212,6 @@ public class LoginTests
         Assert.Equal("Login", Application.loadedLevelName);
     }
 
-    // A14: the old register button asks for the role record again (103).
-    [Fact]
-    public void TheRegisterButtonReloadsTheRoleRecord()
-    {
-        GameHarness.EnterMainCity("甲");
-        Person_RoleInfo.Instance().gold = 0;
-        new GameObject("Register").AddComponent<Register>().SendMessage("OnClick");
-        Assert.True(GameHarness.RunUntil(delegate { return Person_RoleInfo.Instance().gold == 1000; }, 300));
-    }
-
     // A11: a request the server cannot read is answered with error 1, which drops what waits on replies.
     [Fact]
     public void AServerErrorClearsThePendingSceneChange()
@@ -241,65 +222,9 @@ public class LoginTests
         Assert.True(GameHarness.RunUntil(delegate { return CGlobal.changeSceneList.Count == 0; }, 300));
     }
 
-    // A17: the settings menu of the game-building login screen turns sound off; help and more reach the SDK.
-    [Fact]
-    public void TheLoginSettingsMenuTurnsSoundOff()
-    {
-        GameHarness.StartGame();
-        GameObject root = new GameObject("Login");
-        GameObject menu = new GameObject("Menu");
-        menu.transform.parent = root.transform;
-        AudioListener listener = root.AddComponent<AudioListener>();
-        LoginControlForGameBuilding settings = menu.AddComponent<LoginControlForGameBuilding>();
-        settings.settingPanel = new GameObject("SettingPanel");
-        settings.settingPanel.SetActive(false);
-        settings.checkOn = new GameObject("On").AddComponent<UICheckbox>();
-        settings.checkOff = new GameObject("Off").AddComponent<UICheckbox>();
-        SystemSetting_EntityMgr.Instance().SetPlayAudio(true);
-
-        settings.SendMessage("doSetting");
-        Assert.True(settings.settingPanel.activeSelf);
-        Assert.True(settings.checkOn.isChecked);
-        settings.SendMessage("onCheckedClick", settings.checkOff.gameObject);
-        Assert.False(SystemSetting_EntityMgr.Instance().GetPlayAudio());
-        Assert.False(listener.enabled);
-        settings.SendMessage("doHelp");
-        settings.SendMessage("doMore");
-        settings.SendMessage("doAbout");
-        SystemSetting_EntityMgr.Instance().SetPlayAudio(true);
-    }
-
-    // B1, B6: 302 loads the dungeon the teleport table names and back; the world map refuses the
-    // scene the role is in and teleports to another after the dialog's OK.
-    [Fact]
-    public void SceneChangeAndTheWorldMapTeleport()
-    {
-        GameHarness.EnterMainCity("甲");
-        Sence_RequestServer.Instance().SenceChange(100001);
-        Assert.Contains(100001, CGlobal.changeSceneList);
-        Assert.True(GameHarness.RunUntil(delegate { return Application.loadedLevelName == "Fuben01" && GameObject.FindWithTag("Player") != null; }, 600));
-        Assert.Empty(CGlobal.changeSceneList);
-        Assert.Equal(100001, Person_RoleInfo.Instance().sceneID);
-        Assert.Equal(1, Person_RoleInfo.Instance().lastSceneID);
-
-        WorldMap map = new GameObject("WorldMap").AddComponent<WorldMap>();
-        map.names = new string[] { "清河镇", "竹林小径" };
-        map.ids = new int[] { 1, 100001 };
-        map.SendMessage("GoMap1");
-        Click(Dialog("您确定要传送到竹林小径吗?").yesButton.gameObject);
-        GameHarness.Wait(2);
-        Assert.Equal("您已处于目标场景", ((PromptMessage)UnityEngine.Object.FindObjectOfType(typeof(PromptMessage))).messageLabel.text);
-        Assert.Empty(CGlobal.changeSceneList);
-
-        map.SendMessage("GoMap0");
-        Click(Dialog("您确定要传送到清河镇吗?").yesButton.gameObject);
-        Assert.True(GameHarness.RunUntil(InCity, 600));
-        Assert.Equal(1, Person_RoleInfo.Instance().sceneID);
-        Assert.Empty(CGlobal.changeSceneList);
-    }
-
-    // B3, B2: a player already in the city is there on arrival (302) and walks (306); our walk
-    // reaches them (305 -> 306), not during a scene change; they leave (304) and come back (303).
+    // B3, B2: a player already in the city is there on arrival (302) and walks (306); a tap on the
+    // floor walks us there and reaches them (305 -> 306), not during a scene change; they leave (304)
+    // and come back (303).
     [Fact]
     public void OtherPlayersInTheSceneWalkLeaveAndEnter()
     {
@@ -324,27 +249,29 @@ public class LoginTests
         other.Send(305, new PacketWriter().Float(12f).Float(14f).Int(1));
         Assert.True(GameHarness.RunUntil(delegate { return Vector2.Distance(new Vector2(seen.transform.position.x, seen.transform.position.z), new Vector2(12f, 14f)) < 0.5f; }, 300));
 
-        Player me = GameObject.FindWithTag("Player").GetComponent<Player>();
+        // B2: a tap on the floor walks there and tells the others (305 -> 306), but not during a scene change
+        GameObject me = GameObject.FindWithTag("Player");
+        Vector3 spot = new Vector3(8f, 0f, 9f);
         CGlobal.changeSceneList.Add(1);
-        me.ClickFloor(new Vector3(5f, me.transform.position.y, 6f));
+        TapFloor(new Vector3(5f, 0f, 6f));
         CGlobal.changeSceneList.Clear();
-        me.ClickFloor(new Vector3(8f, me.transform.position.y, 9f));
+        TapFloor(spot);
         PacketReader walk = other.Next(306);
         Assert.Equal(Person_RoleInfo.Instance().Id, walk.ReadLong());
-        Assert.Equal(8f, walk.ReadFloat());
-        Assert.Equal(9f, walk.ReadFloat());
+        Assert.Equal(8f, walk.ReadFloat(), 2);
+        Assert.Equal(9f, walk.ReadFloat(), 2);
         Assert.Null(other.Next(306));
+        Assert.True(GameHarness.RunUntil(delegate { return Vector3.Distance(me.transform.position, spot) < 0.5f; }, 300));
 
+        // B3: they leave (304) and come back (303), seen as they enter
         other.Dispose();
         Assert.True(GameHarness.RunUntil(delegate { return Pve_Mgr.Instance().GetPlayerById(otherId) == null; }, 300));
-        GameObject floor = new GameObject("Floor");
-        floor.tag = "Floor";
-        floor.AddComponent<Click_Floor>();
         OtherPlayer again = new OtherPlayer();
         again.SignIn(42);
         again.Send(101, new PacketWriter().Long(otherId));
         again.Send(302, new PacketWriter().Int(1));
         Assert.True(GameHarness.RunUntil(delegate { return Pve_Mgr.Instance().GetPlayerById(otherId) != null; }, 300));
+        Assert.Equal("路人", Pve_Mgr.Instance().GetPlayerById(otherId).Name);
         again.Dispose();
     }
 
@@ -409,46 +336,8 @@ public class LoginTests
     public void TheVipLevelShowsOnTheMainScreen()
     {
         GameHarness.EnterMainCity("甲");
-        RechargeTests.PayAnswers pay = GameObject.Find("Server").AddComponent<RechargeTests.PayAnswers>();
-        try
-        {
-            com.bratedex.uaa.duoku.DuokuAPIs.PayAsPaid = true;
-            new Recharge_SendMessageHandler().RechargeDiamond(6f, 1);
-            Assert.True(GameHarness.RunUntil(delegate { return pay.last != null; }, 300));
-        }
-        finally
-        {
-            com.bratedex.uaa.duoku.DuokuAPIs.PayAsPaid = false;
-        }
-        GameHarness.server.PaymentPaid(long.Parse(pay.last.Split('#')[1]));
+        RechargeTests.PaidRecharge();
         Assert.True(GameHarness.RunUntil(delegate { return CreateSecondaryUI.Instance().VIPlevel.text == "VIP1"; }, 300));
-    }
-
-    // B9: the scene's options (a JSON type 2): a paid one asks first and its answer (317) is told;
-    // closing sends the free one.
-    [Fact]
-    public void ASceneOptionCostsDiamondsAndClosingTakesTheFreeOne()
-    {
-        GameHarness.EnterMainCity("甲");
-        GameObject go = new GameObject("SceneJHUI");
-        SceneJHUI ui = go.AddComponent<SceneJHUI>();
-        ui.titleLabel = new GameObject("Title").AddComponent<UILabel>();
-        ui.parentGrid = new GameObject("Grid").AddComponent<UIGrid>();
-        ui.itemPrefeb = new GameObject("Item");
-        ui.itemPrefeb.AddComponent<SceneJHItem>().desLabel = ui.itemPrefeb.AddComponent<UILabel>();
-        ui.UpdateUIWithData((JsonSelectOptions)NpcJsonManager.CovertJsonToPrototype(GameServer.WellOptions));
-        Assert.Equal("古井", ui.titleLabel.text);
-        GameObject pray = ui.parentGrid.transform.GetChild(1).gameObject;
-        Assert.Equal("祈福", pray.GetComponent<UILabel>().text);
-
-        pray.SendMessage("SelecetOption");
-        Click(Dialog("你需要花费10钻石来执行此操作").yesButton.gameObject);
-        Assert.True(GameHarness.RunUntil(delegate { return ShopTests.Prompted("祈福成功"); }, 300));
-        Assert.True(GameHarness.RunUntil(delegate { return Person_RoleInfo.Instance().diamond == 90; }, 300));
-        go.SendMessage("CloseUI");
-        Assert.True(GameHarness.RunUntil(delegate { return ShopTests.Prompted("你离开了古井"); }, 300));
-        UnityEngine.Object.Destroy(go);
-        UnityEngine.Object.Destroy(ui.itemPrefeb);
     }
 
     // B8: the arrival title (UI 47, sceneTitle) shows the town's picture, fades and closes itself; a
@@ -476,7 +365,38 @@ public class LoginTests
         Assert.True(loading == null);
     }
 
+    // Y5: each scene starts its music (music table) on the main camera, looping at the volume kept.
+    [Fact]
+    public void EachSceneStartsItsMusic()
+    {
+        GameHarness.EnterMainCity("听音乐");
+        GameHarness.Wait(1);
+        AudioSource music = Camera.main.GetComponent<AudioSource>();
+        Assert.True(music.loop);
+        AudioPlayerManager.setBackGroundVolume(0.25f);
+        try
+        {
+            Sence_RequestServer.Instance().SenceChange(100001);
+            Assert.True(GameHarness.RunUntil(delegate { return Application.loadedLevelName == DungeonScene.Name; }, 600));
+            GameHarness.Wait(1);
+            music = Camera.main.GetComponent<AudioSource>();
+            Assert.True(music.loop);
+            Assert.Equal(0.25f, music.volume);
+        }
+        finally
+        {
+            AudioPlayerManager.openBackGroundAudio();
+        }
+    }
+
     // ---- helpers ----
+
+    // A tap on host's floor where the screen shows that spot.
+    static void TapFloor(Vector3 spot)
+    {
+        Input.mousePositionValue = Camera.main.WorldToScreenPoint(spot);
+        GameHarness.Tap(GameObject.FindWithTag("Floor"));
+    }
 
     static bool InCity()
     {

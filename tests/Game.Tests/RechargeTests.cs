@@ -24,7 +24,7 @@ public class RechargeTests
     }
 
     // A paid recharge of row 1 (60 diamonds for 6 yuan): the role reaches VIP 1. The pay stand-in's answer.
-    static string PaidRecharge()
+    internal static string PaidRecharge()
     {
         PayAnswers pay = Listen();
         try
