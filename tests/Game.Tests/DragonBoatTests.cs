@@ -13,6 +13,9 @@ public class DragonBoatTests
     {
         GameObject me = EnterTheWar("划桨手");
         Assert.True(Pve_Mgr.Instance().IsDldscene());
+        // the main screen's right-hand panels give way to the war's screen
+        Assert.False(CreateSecondaryUI.Instance().transform.Find("AnchorTopRight").gameObject.activeSelf);
+        Assert.False(CreateSecondaryUI.Instance().transform.Find("AnchorRight").gameObject.activeSelf);
         using (OtherPlayer watcher = Rival("观战者"))
         {
             GameObject area = GameObject.Find("FightArea");
