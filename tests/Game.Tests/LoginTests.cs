@@ -1,7 +1,3 @@
-using System;
-using System.Collections.Generic;
-using System.Net.Sockets;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -451,14 +447,6 @@ public class LoginTests
             UnityEngine.Object.DestroyImmediate(((ErrorTip)tip).gameObject);
         }
         return text;
-    }
-
-    static CommonDialog Dialog(string text)
-    {
-        CommonDialog dialog = null;
-        Assert.True(GameHarness.RunUntil(delegate { dialog = (CommonDialog)UnityEngine.Object.FindObjectOfType(typeof(CommonDialog)); return dialog != null; }, 30));
-        Assert.Equal(text, dialog.message.text);
-        return dialog;
     }
 
     static string TipText()
