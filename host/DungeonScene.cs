@@ -9,6 +9,7 @@ public static class DungeonScene
 
 	public static void Create()
 	{
-		MainCityScene.Create();
+		// the 302 reply lit the exit on the screen of the scene left; the dungeon's own screen shows it
+		MainCityScene.CreateWithScreen().GetComponent<CreateSecondaryUI>().FubenExit.SetActive(true);
 	}
 }

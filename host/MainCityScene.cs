@@ -9,6 +9,12 @@ public static class MainCityScene
 
 	public static void Create()
 	{
+		CreateWithScreen();
+	}
+
+	// The scene's objects, and its main screen.
+	public static GameObject CreateWithScreen()
+	{
 		Camera main = Build.Root("Main Camera").AddComponent<Camera>();
 		main.gameObject.tag = "MainCamera";
 		main.gameObject.AddComponent<AudioListener>();
@@ -28,6 +34,6 @@ public static class MainCityScene
 		Build.Root("DressUp_Mgr").AddComponent<DressUp_Mgr>();
 
 		UiRoot.Create(Build.Root("UI"));
-		Object.Instantiate(Build.Prefab("A_NewUIPerfabs/MainCityUI"));
+		return (GameObject)Object.Instantiate(Build.Prefab("A_NewUIPerfabs/MainCityUI"));
 	}
 }

@@ -20,6 +20,19 @@ public class CharacterTests
         return dialog != null ? dialog.GetComponent<CommonDialog>() : null;
     }
 
+    // ExitFuben: in a dungeon the main screen's exit asks first, then takes the player back to the town left
+    [Fact]
+    public void TheDungeonExitLeadsBackToTown()
+    {
+        GameHarness.EnterMainCity("出副本");
+        Sence_RequestServer.Instance().SenceChange(100001);
+        Assert.True(GameHarness.RunUntil(delegate { return Application.loadedLevelName == "Fuben01" && GameObject.FindWithTag("Player") != null; }, 600));
+        GameHarness.Tap(Screen("AnchorTopRight/FubenExit"));
+        GameHarness.Tap(Dialog().yesButton.gameObject);
+        Assert.True(GameHarness.RunUntil(delegate { return Application.loadedLevelName == CGlobal.SCENE_NAME && Person_RoleInfo.Instance().sceneID == 1; }, 600));
+        Assert.False(Screen("AnchorTopRight/FubenExit").activeSelf);
+    }
+
     [Fact]
     public void TheHeadShowsEnergyLevelAndExperience()
     {
