@@ -37,6 +37,7 @@ public static class UiRoot
 		mgr.BattleNum = Build.Prefab("Host/BattleNum").transform;
 		mgr.BattleString = Build.Prefab("Host/BattleString").transform;
 		mgr.guidePrefabs = Windows.GuidePrefabs();
+		mgr.myHUDText = Windows.HeadChat(root);
 		mgr.dyfont = new UIFont[0];
 		return mgr;
 	}

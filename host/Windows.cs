@@ -206,6 +206,7 @@ public static partial class Windows
 		hide.topMenu = topLeft;
 		hide.expBar = Build.Child(bottom, "ExpBar");
 		buttons.chatCastObj = Build.Child(bottom, "ChatCast");
+		ChatWindow(bottom, buttons);
 		// The slot offering to wear new equipment.
 		buttons.PromptUseEquip = Build.Button(bottom, "PromptUseEquip", root, "useEquipment");
 		AwardItem promptItem = buttons.PromptUseEquip.AddComponent<AwardItem>();

@@ -330,8 +330,8 @@ public class PlateformConnect : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// The SDK receives a fixed name and count of 10, and the price rounded to whole units (the SDK
-	/// takes an int). The description and productId arguments are not used.
+	/// The SDK receives a fixed name and count of 10, and the price truncated to whole units (9.9
+	/// becomes 9). The description and productId arguments are not used.
 	/// </summary>
 	public static void Recharge(long billno, float price, string description,string productId="")
 	{
@@ -345,7 +345,7 @@ public class PlateformConnect : MonoBehaviour {
         string mProductName = "钻石";
         int mProductCount = 10;
         string mProductOrderId = billno.ToString();
-        int mProductPrice = Mathf.RoundToInt(price);
+        int mProductPrice = (int)price;
         // Passes "billno|serverId|roleId" through the SDK. For example, 5001|3|88 lets the server
         // match the payment to its order, server and role.
         string mUserProductInfo = billno + "|" + LoginControl.selectedServer.id + "|" + Person_RoleInfo.Instance().Id;

@@ -64,8 +64,7 @@ public class Shop_ResMessageHandler : MonoBehaviour
     }
 
     /// <summary>
-    /// A status byte of 0 means success; the commodity id and the count bought follow, and the
-    /// count goes into the local purchase record.
+    /// A status byte of 0 means success. The local purchase record is not updated here.
     /// </summary>
     private void purchaseCommodity(byte[] message)
     {
@@ -76,7 +75,6 @@ public class Shop_ResMessageHandler : MonoBehaviour
             if (success == 0)
             {
                 int commodityId = rd.ReadInt();
-                ShopMgr.Instance().AddPurchaseRecord(commodityId, rd.ReadInt());
 
                 List<GenguAddItem> allGenguItemList = QJFile.Instance().GetAllGenguAddItem();
                 for (int i = 0; i < allGenguItemList.Count; i++)

@@ -269,8 +269,8 @@ public partial class GameServer
         session.Reply(1303, w, "ok (" + rows.Count + " commodities)");
     }
 
-    //1302 i commodityId, i count -> b 0, i commodityId, i count | b 1; with 702/703 (money spent),
-    // 707 (items) before it
+    //1302 i commodityId, i count -> b 0, i commodityId | b 1; with 702/703 (money spent), 707 (items)
+    // and 1301 (the purchase added to today's record) before it
     void ShopPurchase(Session session, PacketReader request)
     {
         int commodityId = request.ReadInt();
@@ -342,7 +342,8 @@ public partial class GameServer
         }
         Dictionary<int, int> record = role.TodayPurchases();
         record[commodityId] = (record.ContainsKey(commodityId) ? record[commodityId] : 0) + count;
-        session.Reply(1302, new PacketWriter().Byte(0).Int(commodityId).Int(count), "ok (" + count + " for " + price + ")");
+        session.Push(1301, new PacketWriter().Short(1).Int(commodityId).Int(count));
+        session.Reply(1302, new PacketWriter().Byte(0).Int(commodityId), "ok (" + count + " for " + price + ")");
     }
 
     //1501 f price, i rechargeId (-1 the test recharge) -> b 0, l billNo, i rechargeId | b 1 (daily limit)

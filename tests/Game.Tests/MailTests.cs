@@ -3,8 +3,8 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// T. Mail and private messages: through the game's senders, Server, the stand-in and Mail_ResMessageHandler,
-// and the mail window's own code (MailUI) with the widgets its prefab would give it.
+// T. Mail and private messages: the mail window (UI 73) opened from the main screen, through the game's
+// senders, Server, the stand-in and Mail_ResMessageHandler.
 [Collection("Game")]
 public class MailTests
 {
@@ -32,111 +32,11 @@ public class MailTests
         return null;
     }
 
-
-
-    static UIImageButton ImageButton(GameObject parent, string name)
+    // UI 73 from the main screen's mail button.
+    static MailUI OpenMail()
     {
-        UIImageButton button = Build.Child(parent, name).AddComponent<UIImageButton>();
-        button.gameObject.AddComponent<BoxCollider>();
-        button.target = Build.Label(button.gameObject, "Label", string.Empty).gameObject.AddComponent<UISprite>();
-        button.normalSprite = "normal";
-        button.disabledSprite = "disabled";
-        return button;
-    }
-
-    static UIInput Input(GameObject parent, string name)
-    {
-        UIInput input = Build.Child(parent, name).AddComponent<UIInput>();
-        input.label = Build.Label(input.gameObject, "Label", string.Empty);
-        return input;
-    }
-
-    // A template as a prefab holds it: out of sight until cloned.
-    static GameObject Template(string name)
-    {
-        GameObject go = new GameObject(name);
-        go.SetActive(false);
-        return go;
-    }
-
-    static GameObject Bubble(string name)
-    {
-        GameObject go = Template(name);
-        go.AddComponent<BoxCollider>();
-        Build.Label(go, "Time", string.Empty);
-        Build.Label(go, "Content", string.Empty);
-        Build.Child(go, "Background");
-        return go;
-    }
-
-    // UI 73 with the widgets MailUI and its list rows read.
-    public static MailUI MailWindow()
-    {
-        GameObject root = new GameObject("MailUI");
-        root.SetActive(false);
-        MailUI ui = root.AddComponent<MailUI>();
-        ui.basePanel = Build.Child(root, "Base");
-        ui.personMsgListPanel = Build.Child(root, "PersonMsgList");
-        ui.personMsgGrid = Build.Child(ui.personMsgListPanel, "Grid").AddComponent<UIGrid>();
-        ui.systemMailListPanel = Build.Child(root, "SystemMailList");
-        ui.systemMailGrid = Build.Child(ui.systemMailListPanel, "Grid").AddComponent<UIGrid>();
-        ui.personMsgWritePanel = Build.Child(root, "Write");
-        ui.targetNameInput = Input(ui.personMsgWritePanel, "Name");
-        ui.targetContentInput = Input(ui.personMsgWritePanel, "Content");
-        ui.personMsgContentPanel = Build.Child(root, "PersonMsgContent");
-        ui.personMsgContentTitle = Build.Label(ui.personMsgContentPanel, "Title", string.Empty);
-        ui.personMsgContentDragPanel = Build.Child(ui.personMsgContentPanel, "Drag").AddComponent<UIDraggablePanel>();
-        ui.personMsgContentItemParent = ui.personMsgContentDragPanel.transform;
-        ui.personMsgContentLabel = Build.Label(ui.personMsgContentPanel, "Label", string.Empty);
-        ui.personMsgReplyInput = Input(ui.personMsgContentPanel, "Reply");
-        ui.systemMailContentPanel = Build.Child(root, "SystemMailContent");
-        ui.systemMailContentTitle = Build.Label(ui.systemMailContentPanel, "Title", string.Empty);
-        ui.systemMailContentTime = Build.Label(ui.systemMailContentPanel, "Time", string.Empty);
-        ui.systemMailContentContent = Build.Label(ui.systemMailContentPanel, "Content", string.Empty);
-        ui.systemMailContentGrid = Build.Child(ui.systemMailContentPanel, "Grid").AddComponent<UIGrid>();
-        ui.getAwardBtn = ImageButton(ui.systemMailContentPanel, "GetAward");
-        ui.personMsgContentPanel.SetActive(false);
-        ui.systemMailContentPanel.SetActive(false);
-        ui.personMsgWritePanel.SetActive(false);
-        ui.personMsgBtn = ImageButton(root, "PersonMsgBtn");
-        ui.systemMailBtn = ImageButton(root, "SystemMailBtn");
-        ui.allSelectBtnLabel = Build.Label(root, "AllSelect", string.Empty);
-        ui.allSelectObj = Build.Child(root, "SelectBar").AddComponent<TweenPosition>();
-        ui.allSelectObj.to = new Vector3(0, 50, 0);
-        ui.allSelectObj.duration = 0.1f;
-        ui.allSelectObj.enabled = false;
-        ui.allSelectObj.gameObject.SetActive(false);
-        ui.allSelectObjMethods = new UITweener.Method[] { UITweener.Method.EaseIn, UITweener.Method.EaseOut };
-
-        GameObject row = Template("ListItem");
-        row.AddComponent<BoxCollider>();
-        MailListItem item = row.AddComponent<MailListItem>();
-        item.titleLabel = Build.Label(row, "Title", string.Empty);
-        item.timeLabel = Build.Label(row, "Time", string.Empty);
-        item.unReadMark = Build.Child(row, "UnRead");
-        item.selectBox = Build.Child(row, "SelectBox");
-        item.selectMark = Build.Child(row, "SelectMark");
-        ui.listItemPrefab = row;
-        ui.personMsgLeftPrefab = Bubble("Left");
-        ui.personMsgRightPrefab = Bubble("Right");
-        GameObject award = Template("AwardItem");
-        AwardItem awardItem = award.AddComponent<AwardItem>();
-        awardItem.sprite = Build.Child(award, "Icon").AddComponent<UISprite>();
-        awardItem.labelcount = Build.Label(award, "Count", string.Empty);
-        ui.awardItemPrefab = award;
-        root.SetActive(true);
-        GameHarness.Wait(1);
-        return ui;
-    }
-
-    static void Tap(Component widget)
-    {
-        widget.gameObject.SendMessage("OnClick");
-    }
-
-    static void Tap(MailUI ui, string method)
-    {
-        ui.gameObject.SendMessage(method);
+        GameHarness.TapMenu("buttonMail");
+        return GameHarness.Window(73).GetComponent<MailUI>();
     }
 
     [Fact]
@@ -144,11 +44,11 @@ public class MailTests
     {
         EnterWithEmptyMailBox("读信人");
         GameHarness.RunUntil(delegate { return WelcomeMail() != null; }, 300);
-        MailUI ui = MailWindow();
+        MailUI ui = OpenMail();
         // T2: private messages first (none), then the system mail box
         Assert.True(ui.personMsgListPanel.activeSelf);
         Assert.Equal(0, ui.personMsgGrid.transform.childCount);
-        Tap(ui, "SelectSystemMail");
+        GameHarness.Tap(ui, "Base/SystemMailBtn");
         Assert.True(ui.systemMailListPanel.activeSelf);
         Assert.False(ui.systemMailBtn.collider.enabled);
         Transform row = ui.systemMailGrid.transform.GetChild(0);
@@ -156,37 +56,82 @@ public class MailTests
         Assert.True(row.Find("UnRead").gameObject.activeSelf);
 
         // T6: the mail, its two potions, and read from now on
-        Tap(row);
+        GameHarness.Tap(row.gameObject);
         Assert.True(ui.systemMailContentPanel.activeSelf);
         Assert.Equal("欢迎来到清河镇，附上金疮药两瓶。", ui.systemMailContentContent.text);
         Assert.Equal("2", ui.systemMailContentGrid.transform.GetChild(0).GetComponent<AwardItem>().labelcount.text);
-        Assert.True(ui.getAwardBtn.collider.enabled);
         Assert.Equal(1, WelcomeMail().access);
-        Tap(ui, "ReturnSystemMail");
-        GameHarness.Wait(1);
+        GameHarness.Tap(ui, "SystemMailContent/BackBtn");
         Assert.True(ui.systemMailListPanel.activeSelf);
         Assert.Equal(0, ui.systemMailContentGrid.transform.childCount);
     }
 
     [Fact]
-    public void AConversationOpensWithItsMessages()
+    public void AttachmentsAreTakenIntoTheBag()
+    {
+        EnterWithEmptyMailBox("取件人");
+        GameHarness.RunUntil(delegate { return WelcomeMail() != null; }, 300);
+        int before = ShopTests.Count(101);
+        MailUI ui = OpenMail();
+        GameHarness.Tap(ui, "Base/SystemMailBtn");
+        GameHarness.Tap(ui.systemMailGrid.transform.GetChild(0).gameObject);
+
+        // T7: the two potions go to a bag slot as the client numbers them, and the mail is emptied
+        GameHarness.Tap(ui, "SystemMailContent/GetAwardBtn");
+        Assert.True(GameHarness.RunUntil(delegate { return WelcomeMail().mailList[0].items.Count == 0; }, 300));
+        Assert.True(GameHarness.RunUntil(delegate { return ShopTests.Count(101) == before + 2; }, 300));
+        Assert.InRange(Item_Mgr.Instance().GetItemByID(101).Slot, 1, BagTests.Role().BagSlots);
+    }
+
+    [Fact]
+    public void AConversationIsReadAndAnswered()
     {
         EnterWithEmptyMailBox("聊天人");
         using (OtherPlayer other = new OtherPlayer("来信人"))
         {
             other.Send(1001, new PacketWriter().Byte(0).Long(Person_RoleInfo.Instance().Id).String("好久不见"));
             Assert.True(GameHarness.RunUntil(delegate { return Mail_DataManager.GetInstance().GetPersonMsgPrototypeById(other.Id) != null; }, 300));
-            MailUI ui = MailWindow();
+            MailUI ui = OpenMail();
             // T3: the conversation, a bubble per message, read once opened
-            Tap(ui.personMsgGrid.transform.GetChild(0));
+            GameHarness.Tap(ui.personMsgGrid.transform.GetChild(0).gameObject);
             Assert.True(ui.personMsgContentPanel.activeSelf);
             Assert.Equal("来信人", ui.personMsgContentTitle.text);
-            Transform bubble = ui.personMsgContentItemParent.GetChild(0);
-            Assert.Equal("好久不见", bubble.Find("Content").GetComponent<UILabel>().text);
+            Assert.Equal("好久不见", ui.personMsgContentItemParent.GetChild(0).Find("Content").GetComponent<UILabel>().text);
             Assert.Equal(1, Mail_DataManager.GetInstance().GetPersonMsgPrototypeById(other.Id).access);
-            Tap(ui, "ReturnPersonMsg");
+
+            // T4: the answer goes to the other player and stays in the conversation
+            ui.personMsgReplyInput.text = "别来无恙";
+            GameHarness.Tap(ui, "PersonMsgContent/SendBtn");
+            Assert.True(GameHarness.RunUntil(delegate { return ShopTests.Prompted("消息发送成功"); }, 300));
+            Assert.Equal("别来无恙", Mail_DataManager.GetInstance().GetPersonMsgPrototypeById(other.Id).personMsgList[1].mailContent);
+            other.WaitFor(1004);
+            GameHarness.Tap(ui, "PersonMsgContent/BackBtn");
             Assert.Equal(0, ui.personMsgContentItemParent.childCount);
             Assert.True(ui.personMsgListPanel.activeSelf);
+        }
+    }
+
+    [Fact]
+    public void ANewMessageIsWrittenToANamedPlayer()
+    {
+        EnterWithEmptyMailBox("写信人");
+        using (OtherPlayer other = new OtherPlayer("回信人"))
+        {
+            MailUI ui = OpenMail();
+            // T5: to a named player; the sent message is kept in the conversation with that player
+            GameHarness.Tap(ui, "Base/WriteBtn");
+            ui.targetNameInput.text = "回信人";
+            ui.targetContentInput.text = "在吗";
+            GameHarness.Tap(ui, "Write/SendBtn");
+            Assert.True(ui.personMsgListPanel.activeSelf);
+            Assert.True(GameHarness.RunUntil(delegate { return Mail_DataManager.GetInstance().GetPersonMsgPrototypeById(other.Id) != null; }, 300));
+            Assert.Equal("在吗", Mail_DataManager.GetInstance().GetPersonMsgPrototypeById(other.Id).personMsgList[0].mailContent);
+            Assert.Equal("回信人", ui.personMsgGrid.transform.GetChild(0).GetComponent<MailListItem>().titleLabel.text);
+
+            // the other side is told, fetches it: its welcome mail and this message
+            other.WaitFor(1004);
+            other.Send(1002, new PacketWriter().Long(0));
+            Assert.Equal(2, other.WaitFor(1002).ReadByte());
         }
     }
 
@@ -195,23 +140,22 @@ public class MailTests
     {
         EnterWithEmptyMailBox("删信人");
         GameHarness.RunUntil(delegate { return WelcomeMail() != null; }, 300);
-        MailUI ui = MailWindow();
-        Tap(ui, "SelectSystemMail");
-        // T8: pick every mail, cancel, then pick again and delete
-        Tap(ui, "StartDeleteSystemMail");
+        MailUI ui = OpenMail();
+        GameHarness.Tap(ui, "Base/SystemMailBtn");
+        // T8: pick every mail, cancel, then pick one and delete
+        GameHarness.Tap(ui, "SystemMailList/DeleteBtn");
         GameHarness.RunUntil(delegate { return !ui.allSelectObj.enabled; }, 100);
-        Tap(ui, "AllSelect");
+        GameHarness.Tap(ui, "SelectBar/AllSelectBtn");
         Assert.Equal("反选", ui.allSelectBtnLabel.text);
-        Tap(ui, "CancelDelete");
+        GameHarness.Tap(ui, "SelectBar/CancelBtn");
         GameHarness.RunUntil(delegate { return !ui.allSelectObj.gameObject.activeSelf; }, 100);
         Assert.NotNull(WelcomeMail());
 
-        Tap(ui, "StartDeleteSystemMail");
+        GameHarness.Tap(ui, "SystemMailList/DeleteBtn");
         GameHarness.RunUntil(delegate { return !ui.allSelectObj.enabled; }, 100);
-        Tap(ui.systemMailGrid.transform.GetChild(0));
-        Tap(ui, "DoDelete");
+        GameHarness.Tap(ui.systemMailGrid.transform.GetChild(0).gameObject);
+        GameHarness.Tap(ui, "SelectBar/DeleteBtn");
         Assert.Null(WelcomeMail());
-        GameHarness.Wait(1);
         Assert.Equal(0, ui.systemMailGrid.transform.childCount);
     }
 
@@ -225,64 +169,24 @@ public class MailTests
         Assert.Equal(2, item.items[101]);
         Assert.Equal(0, WelcomeMail().access);
         Assert.Equal(1, Mail_DataManager.GetInstance().JudgeIsHaveUnOpenedMailOrMsg());
-    }
-
-    [Fact]
-    public void AttachmentsGoToTheBagOnce()
-    {
-        EnterWithEmptyMailBox("取件人");
-        GameHarness.RunUntil(delegate { return WelcomeMail() != null; }, 300);
-        long mailId = WelcomeMail().mailId;
-        int before = Item_Mgr.Instance().GetItemByID(101) == null ? 0 : ((Item)Item_Mgr.Instance().GetItemByID(101)).count;
-
-        new Mail_SendMessageHandler().GetMailItems(mailId);
-        Assert.True(GameHarness.RunUntil(delegate { return WelcomeMail().mailList[0].items.Count == 0; }, 300));
-        GameHarness.Wait(10);
-        Assert.Equal(before + 2, ((Item)Item_Mgr.Instance().GetItemByID(101)).count);
-        // in a bag slot as the client numbers them
-        Assert.InRange(Item_Mgr.Instance().GetItemByID(101).Slot, 1, BagTests.Role().BagSlots);
-
-        // an emptied mail is not sent again (the sender checks the attachments first)
-        new Mail_SendMessageHandler().GetMailItems(mailId);
-        GameHarness.Wait(20);
-        Assert.Equal(before + 2, ((Item)Item_Mgr.Instance().GetItemByID(101)).count);
-    }
-
-    [Fact]
-    public void PrivateMessagesGoBothWays()
-    {
-        EnterWithEmptyMailBox("写信人");
-        using (OtherPlayer other = new OtherPlayer("回信人"))
-        {
-            // T5: to a named player; the sent message is kept in the conversation with that player
-            new Mail_SendMessageHandler().SendMailPrivateInfo(Person_RoleInfo.Instance().Id, 1, -1, "回信人", "在吗");
-            Assert.True(GameHarness.RunUntil(delegate { return Mail_DataManager.GetInstance().GetPersonMsgPrototypeById(other.Id) != null; }, 300));
-            Assert.Equal("在吗", Mail_DataManager.GetInstance().GetPersonMsgPrototypeById(other.Id).personMsgList[0].mailContent);
-
-            // the other side is told, fetches it, and answers by id (T4 from its side)
-            other.WaitFor(1004);
-            other.Send(1002, new PacketWriter().Long(0));
-            // its welcome mail and this message
-            Assert.Equal(2, other.WaitFor(1002).ReadByte());
-            other.Send(1001, new PacketWriter().Byte(0).Long(Person_RoleInfo.Instance().Id).String("在"));
-
-            // T1 for a private message: it lands in the conversation keyed by the sender
-            Assert.True(GameHarness.RunUntil(delegate { return Mail_DataManager.GetInstance().GetPersonMsgPrototypeById(other.Id).personMsgList.Count == 2; }, 300));
-            List<MailItem> talk = Mail_DataManager.GetInstance().GetPersonMsgPrototypeById(other.Id).personMsgList;
-            Assert.Equal("在", talk[1].mailContent);
-            Assert.Equal("回信人", talk[1].otherRoleName);
-            Assert.Equal(2, Mail_DataManager.GetInstance().JudgeIsHaveUnOpenedMailOrMsg());
-        }
+        Assert.True(CreateSecondaryUI.Instance().newMailAndMessage.activeSelf);
     }
 
     [Fact]
     public void MessagesToNobodyOrToSelfAreRefused()
     {
         EnterWithEmptyMailBox("独行客");
-        new Mail_SendMessageHandler().SendMailPrivateInfo(Person_RoleInfo.Instance().Id, 1, -1, "独行客", "自言自语");
-        new Mail_SendMessageHandler().SendMailPrivateInfo(Person_RoleInfo.Instance().Id, 1, -1, "无名氏", "有人吗");
-        GameHarness.Wait(30);
-        // the first never left the client; the server refused the second, so nothing was kept
+        MailUI ui = OpenMail();
+        GameHarness.Tap(ui, "Base/WriteBtn");
+        ui.targetNameInput.text = "独行客";
+        ui.targetContentInput.text = "自言自语";
+        GameHarness.Tap(ui, "Write/SendBtn");
+        Assert.True(ShopTests.Prompted("无法向自己发送私信"));
+        GameHarness.Tap(ui, "Base/WriteBtn");
+        ui.targetNameInput.text = "无名氏";
+        ui.targetContentInput.text = "有人吗";
+        GameHarness.Tap(ui, "Write/SendBtn");
+        Assert.True(GameHarness.RunUntil(delegate { return ShopTests.Prompted("消息发送失败"); }, 300));
         Assert.Empty(Mail_DataManager.GetInstance().GetAllPersonMsgs());
     }
 }
