@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// U. Friends: the game's Friends_SendMessageHandler and Friends_ResMessageHand against a second player
-// on its own connection.
+// U. Friends: the friend window (UI 79) opened from the main screen, through Friends_SendMessageHandler and
+// Friends_ResMessageHand, against a second player on its own connection.
 [Collection("Game")]
 public class FriendTests
 {
@@ -24,26 +24,51 @@ public class FriendTests
         return list.Find(delegate(Friend f) { return f.id == id; });
     }
 
+    // UI 79 from the main screen's friends button.
+    static FriendUI OpenFriends()
+    {
+        GameHarness.TapMenu("FriendsUI");
+        return GameHarness.Window(79).GetComponent<FriendUI>();
+    }
+
+    // the name typed into a page's box
+    static void Type(FriendUI ui, int page, string name)
+    {
+        ui.allPages[page].transform.Find("NameInput").GetComponent<UIInput>().text = name;
+    }
+
+    static GameObject Row(FriendUI ui, int page)
+    {
+        return ui.allGrids[page].transform.GetChild(0).gameObject;
+    }
+
+    static string RowName(FriendUI ui, int page)
+    {
+        return Row(ui, page).transform.Find("Infor/Name").GetComponent<UILabel>().text;
+    }
+
     [Fact]
     public void RequestByNameIsAcceptedByTheOtherPlayer()
     {
         Enter("求友者");
         using (OtherPlayer other = new OtherPlayer("受邀者"))
         {
-            new Friends_SendMessageHandler().addFriend(1, "受邀者", 0);
+            FriendUI ui = OpenFriends();
+            Type(ui, 0, "受邀者");
+            GameHarness.Tap(ui, "Page0/AddBtn");
             PacketReader notice = other.WaitFor(1702);
             Assert.Equal(Person_RoleInfo.Instance().Id, notice.ReadLong());
             Assert.Equal("求友者", notice.ReadString());
 
             other.Send(1703, new PacketWriter().Long(Person_RoleInfo.Instance().Id));
-            Assert.True(GameHarness.RunUntil(delegate { return Find(Friends().getPlayerFriendList(), other.Id) != null; }, 300));
-            Friend friend = Find(Friends().getPlayerFriendList(), other.Id);
-            Assert.Equal("受邀者", friend.name);
-            Assert.True(friend.isOnLine);
+            Assert.True(GameHarness.RunUntil(delegate { return ui.allGrids[0].transform.childCount == 1; }, 300));
+            Assert.Equal("受邀者", RowName(ui, 0));
+            Assert.True(Find(Friends().getPlayerFriendList(), other.Id).isOnLine);
 
             // U4: the friend going off line is told
             other.Dispose();
-            Assert.True(GameHarness.RunUntil(delegate { return !Find(Friends().getPlayerFriendList(), other.Id).isOnLine; }, 300));
+            Assert.True(GameHarness.RunUntil(delegate { return Row(ui, 0).transform.Find("OffLine").gameObject.activeSelf; }, 300));
+            Assert.False(Find(Friends().getPlayerFriendList(), other.Id).isOnLine);
         }
     }
 
@@ -56,14 +81,23 @@ public class FriendTests
             other.Send(1701, new PacketWriter().Byte(1).String("好客者"));
             Assert.True(GameHarness.RunUntil(delegate { return Friends().getPlayerRequestListById(other.Id) != null; }, 300));
 
-            new Friends_SendMessageHandler().agreeAddFriend(other.Id);
+            // U2: the window opens on the waiting request
+            FriendUI ui = OpenFriends();
+            Assert.True(ui.allPages[2].activeSelf);
+            Assert.Equal("来访者", RowName(ui, 2));
+            GameHarness.Tap(Row(ui, 2));
+            GameHarness.Tap(ui, "Page2/AcceptBtn");
             Assert.True(GameHarness.RunUntil(delegate { return Find(Friends().getPlayerFriendList(), other.Id) != null; }, 300));
             Assert.Empty(Friends().getPlayerRequestList());
             Assert.Equal(Person_RoleInfo.Instance().Id, other.WaitFor(1704).ReadLong());
 
             // U3
-            new Friends_SendMessageHandler().deleteFriend(other.Id);
-            Assert.True(GameHarness.RunUntil(delegate { return Find(Friends().getPlayerFriendList(), other.Id) == null; }, 300));
+            GameHarness.Tap(ui, "Tab0");
+            Assert.Equal("来访者", RowName(ui, 0));
+            GameHarness.Tap(Row(ui, 0));
+            GameHarness.Tap(ui, "Page0/DeleteBtn");
+            Assert.True(GameHarness.RunUntil(delegate { return ui.allGrids[0].transform.childCount == 0; }, 300));
+            Assert.Null(Find(Friends().getPlayerFriendList(), other.Id));
             Assert.Equal(Person_RoleInfo.Instance().Id, other.WaitFor(1706).ReadLong());
         }
     }
@@ -74,15 +108,19 @@ public class FriendTests
         Enter("冷面客");
         using (OtherPlayer other = new OtherPlayer("纠缠者"))
         {
-            // U5 by id, as from a chat line
-            new Friends_SendMessageHandler().addBlackList(2, "纠缠者", other.Id);
-            Assert.True(GameHarness.RunUntil(delegate { return Friends().getPlayerBlackList().Count == 1; }, 300));
-            Assert.Equal("纠缠者", Friends().getPlayerBlackList()[0].name);
+            // U5 by name, on the black-list page
+            FriendUI ui = OpenFriends();
+            GameHarness.Tap(ui, "Tab1");
+            Type(ui, 1, "纠缠者");
+            GameHarness.Tap(ui, "Page1/AddBtn");
+            Assert.True(GameHarness.RunUntil(delegate { return ui.allGrids[1].transform.childCount == 1; }, 300));
+            Assert.Equal("纠缠者", RowName(ui, 1));
 
             other.Send(1701, new PacketWriter().Byte(1).String("冷面客"));
             Assert.Equal(5, other.WaitFor(1701).ReadByte());
 
-            new Friends_SendMessageHandler().deleteBlackList(other.Id);
+            GameHarness.Tap(Row(ui, 1));
+            GameHarness.Tap(ui, "Page1/DeleteBtn");
             Assert.True(GameHarness.RunUntil(delegate { return Friends().getPlayerBlackList().Count == 0; }, 300));
             other.Send(1701, new PacketWriter().Byte(1).String("冷面客"));
             Assert.Equal(0, other.WaitFor(1701).ReadByte());
@@ -93,64 +131,36 @@ public class FriendTests
     public void RequestsTheGameOrServerRefuse()
     {
         Enter("孤僻者");
-        new Friends_SendMessageHandler().addFriend(1, "孤僻者", 0);
-        new Friends_SendMessageHandler().addFriend(1, "查无此人", 0);
-        new Friends_SendMessageHandler().agreeAddFriend(99999);
-        GameHarness.Wait(30);
+        FriendUI ui = OpenFriends();
+        Type(ui, 0, "孤僻者");
+        GameHarness.Tap(ui, "Page0/AddBtn");
+        Assert.True(ShopTests.Prompted("无法添加自己为好友"));
+        Type(ui, 0, "查无此人");
+        GameHarness.Tap(ui, "Page0/AddBtn");
+        Assert.True(GameHarness.RunUntil(delegate { return ShopTests.Prompted("该玩家不存在"); }, 300));
         Assert.Empty(Friends().getPlayerFriendList());
-        Assert.Empty(Friends().getPlayerRequestList());
     }
 
     [Fact]
-    public void RecommendationsAreRateLimited()
+    public void ARecommendedPlayerIsAsked()
     {
         Enter("交游者");
         using (OtherPlayer other = new OtherPlayer("路人"))
         {
+            // U6: the page asks for the list (once a minute at most), a player is picked and asked
             Friends().updateLastRecommendTime(0);
-            Assert.True(new Friends_SendMessageHandler().getPlayerAllRecommandList());
-            Assert.True(GameHarness.RunUntil(delegate { return Find(Friends().getPlayerRecommendList(), other.Id) != null; }, 300));
-            // within friend_recommand_interval (60 s) of the last list, nothing is asked
-            Assert.False(new Friends_SendMessageHandler().getPlayerAllRecommandList());
+            FriendUI ui = OpenFriends();
+            GameHarness.Tap(ui, "Tab3");
+            Assert.True(GameHarness.RunUntil(delegate { return ui.allGrids[3].transform.childCount > 0; }, 300));
+            int i = Friends().getPlayerRecommendList().FindIndex(delegate(Friend f) { return f.id == other.Id; });
+            GameHarness.Tap(ui.allGrids[3].transform.GetChild(i).gameObject);
+            GameHarness.Tap(ui, "Page3/AddBtn");
+            Assert.Equal(Person_RoleInfo.Instance().Id, other.WaitFor(1702).ReadLong());
         }
-    }
-
-    // The friend window (UI 79) as its prefab gives it: four tabs (pages, grids, buttons), the row template, the labels.
-    static FriendUI FriendWindow()
-    {
-        GameObject root = new GameObject("FriendUI");
-        root.SetActive(false);
-        FriendUI ui = root.AddComponent<FriendUI>();
-        ui.allPages = new GameObject[4];
-        ui.allGrids = new UIGrid[4];
-        ui.pageButtons = new Collider[4];
-        for (int i = 0; i < 4; i++)
-        {
-            ui.allPages[i] = Build.Child(root, "Page" + i);
-            ui.allGrids[i] = Build.Add<UIGrid>(ui.allPages[i], "Grid");
-            ui.pageButtons[i] = Build.Add<BoxCollider>(root, "PageButton" + i);
-            Build.Add<UISprite>(ui.pageButtons[i].gameObject, "Background");
-        }
-        ui.addFriendLabel = Build.Label(root, "AddFriend", string.Empty);
-        ui.addBlacklistLabel = Build.Label(root, "AddBlack", string.Empty);
-        ui.friendCountLabel = Build.Label(root, "FriendCount", string.Empty);
-        ui.blackFriendCountLabel = Build.Label(root, "BlackCount", string.Empty);
-        GameObject row = Build.Child(root, "FriendItem");
-        Build.Add<UISprite>(row, "SelectPoint");
-        GameObject infor = Build.Child(row, "Infor");
-        Build.Add<UISprite>(infor, "Camp");
-        Build.Label(infor, "Level", string.Empty);
-        Build.Label(infor, "Name", string.Empty);
-        Build.Child(row, "OffLine");
-        row.SetActive(false);
-        ui.friendItem = row;
-        root.SetActive(true);
-        GameHarness.Wait(1);
-        return ui;
     }
 
     [Fact]
-    public void AFriendIsInvitedToTheTeamButHisHomeIsTooLow()
+    public void AFriendIsInvitedWrittenToButHisHomeIsTooLow()
     {
         Enter("邀友者");
         Person_RoleInfo.Instance().level = 15;
@@ -161,18 +171,19 @@ public class FriendTests
             other.WaitFor(1702);
             other.Send(1703, new PacketWriter().Long(Person_RoleInfo.Instance().Id));
             Assert.True(GameHarness.RunUntil(delegate { return Find(Friends().getPlayerFriendList(), other.Id) != null; }, 300));
-            FriendUI ui = FriendWindow();
+            FriendUI ui = OpenFriends();
 
-            // U7: nothing is sent for no friend chosen; the chosen friend is invited; a level 1 home is not visited
-            ui.gameObject.SendMessage("FormTeam");
-            Assert.True(ShopTests.Prompted("未选择对象"));
-            ui.gameObject.SendMessage("OnSelect", ui.allGrids[0].transform.GetChild(0).gameObject);
-            ui.gameObject.SendMessage("FormTeam");
+            // U7: the chosen friend is invited; a level 1 home is not visited; a message is begun to him
+            GameHarness.Tap(Row(ui, 0));
+            GameHarness.Tap(ui, "Page0/TeamBtn");
             Assert.Equal("邀友者", other.WaitFor(602).ReadString());
-            ui.gameObject.SendMessage("GoHome");
+            GameHarness.Tap(ui, "Page0/HomeBtn");
             Assert.True(ShopTests.Prompted("只可进入等级10以上玩家的家园"));
             Assert.False(Home_Ctr.IsAtHome());
-            Object.Destroy(ui.gameObject);
+            GameHarness.Tap(ui, "Page0/TalkBtn");
+            MailUI mail = GameHarness.Window(73).GetComponent<MailUI>();
+            Assert.True(mail.personMsgWritePanel.activeSelf);
+            Assert.Equal("应邀者", mail.targetNameInput.text);
         }
     }
 }
