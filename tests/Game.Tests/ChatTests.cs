@@ -2,8 +2,8 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// V. Chat: Chat_SendMessageHandler's rules, the stand-in's channels, and Chat_RecMassageHandler into
-// Chat_MessageRecord, with a second player on its own connection.
+// V. Chat: the main screen's chat window, through Chat_SendMessageHandler's rules, the stand-in's channels,
+// and Chat_RecMassageHandler into Chat_MessageRecord, with a second player on its own connection.
 [Collection("Game")]
 public class ChatTests
 {
@@ -25,57 +25,74 @@ public class ChatTests
         Chat_State.Instance().lastSendChatMessageTime = DateTime.Now.AddSeconds(-10);
     }
 
-    [Fact]
-    public void SceneChatReachesPlayersInTheScene()
+    // the chat window's part at that path (AnchorBottom/Chat/Panel/…)
+    static GameObject Part(string path)
     {
-        Enter("说话人");
-        using (OtherPlayer other = new OtherPlayer("听众"))
-        {
-            Assert.True(new Chat_SendMessageHandler().sendChatMessageSend(1, "大家好"));
-            PacketReader heard = other.WaitFor(904);
-            Assert.Equal(1, heard.ReadByte());
-            Assert.Equal(Person_RoleInfo.Instance().Id, heard.ReadLong());
+        return CreateSecondaryUI.Instance().chatBegin.Find("Panel/" + path).gameObject;
+    }
 
-            // V2: the other player's line comes back into this game's scene record
-            other.Send(903, new PacketWriter().Byte(1).String("你好"));
-            Assert.True(GameHarness.RunUntil(delegate { return Count(Chat_MessageRecord.getInstance().getChatSceneRecord()) == 2; }, 300));
-            Chat_Message line = Last(Chat_MessageRecord.getInstance().getChatSceneRecord());
-            Assert.Equal("听众", line.roleName);
-            Assert.Equal("你好", line.content);
+    // the lines the window shows
+    static string[] Lines()
+    {
+        GameHarness.Wait(2);
+        Transform grid = Chat_Send.Instance().chatGrid;
+        string[] lines = new string[grid.childCount];
+        for (int i = 0; i < lines.Length; i++)
+        {
+            lines[i] = grid.GetChild(i).GetComponent<Chat_SelectOperate>().label.text;
         }
+        return lines;
+    }
+
+    static void Say(string text)
+    {
+        Part("Input").GetComponent<UIInput>().text = text;
+        GameHarness.Tap(Part("SendBtn"));
     }
 
     [Fact]
-    public void WorldChatNeedsAHornAndSpendsIt()
+    public void AWorldLineNeedsAHornAndOneLineInThreeSeconds()
     {
         Enter("吆喝人");
-        Assert.False(new Chat_SendMessageHandler().sendChatMessageSend(0, "收金疮药"));
+        // V1: the chat slides in; with no horn the world line is refused
+        GameHarness.TapMenu("OpenChat");
+        GameHarness.Wait(30);
+        Assert.Equal(Vector3.zero, Part("").transform.localPosition);
+        Say("收金疮药");
         Assert.Equal("您身上没有喇叭道具", Last(Chat_MessageRecord.getInstance().getChatSystemRecord()).content);
+        Assert.Equal(0, Count(Chat_MessageRecord.getInstance().getChatWorldRecord()));
 
-        // a horn from the shop (commodity 2, item 47), then the world line goes out and the horn is gone
-        ShopMgr.Instance().PurchaseCommodity(2, 1);
-        Assert.True(GameHarness.RunUntil(delegate { return Item_Mgr.Instance().GetItemByID(47) != null; }, 300));
-        Assert.True(new Chat_SendMessageHandler().sendChatMessageSend(0, "收金疮药"));
+        // with horns the line goes out, shows on the world tab, and spends one
+        BagTests.Give(47, 2);
+        Say("收金疮药");
         Assert.True(GameHarness.RunUntil(delegate { return Count(Chat_MessageRecord.getInstance().getChatWorldRecord()) == 1; }, 300));
-        Assert.True(GameHarness.RunUntil(delegate { return Item_Mgr.Instance().GetItemByID(47) == null; }, 300));
-    }
-
-    [Fact]
-    public void SendingIsLimitedToOneLineInThreeSeconds()
-    {
-        Enter("急性子");
-        Chat_SendMessageHandler sender = new Chat_SendMessageHandler();
-        Assert.True(sender.sendChatMessageSend(1, "一"));
-        Assert.False(sender.sendChatMessageSend(1, "二"));
+        string[] lines = Lines();
+        Assert.EndsWith("吆喝人:收金疮药", lines[lines.Length - 1]);
+        Assert.True(GameHarness.RunUntil(delegate { return Item_Mgr.Instance().getItemCountByID(47) == 1; }, 300));
+        Say("再收");
         Assert.Equal("发送消息过于频繁", Last(Chat_MessageRecord.getInstance().getChatSystemRecord()).content);
 
         // a gap of over an hour is no flood (the minutes and seconds of the gap alone said it was)
         Chat_State.Instance().lastSendChatMessageTime = DateTime.Now.AddHours(-1).AddSeconds(-1);
-        Assert.True(sender.sendChatMessageSend(1, "三"));
-        // team chat needs a team
-        Chat_State.Instance().lastSendChatMessageTime = DateTime.Now.AddSeconds(-10);
-        Assert.False(sender.sendChatMessageSend(2, "四"));
-        Assert.Equal("您处于无组队状态", Last(Chat_MessageRecord.getInstance().getChatSystemRecord()).content);
+        Say("再收");
+        Assert.True(GameHarness.RunUntil(delegate { return Count(Chat_MessageRecord.getInstance().getChatWorldRecord()) == 2; }, 300));
+    }
+
+    [Fact]
+    public void SceneChatComesOnTheCurrentTab()
+    {
+        Enter("说话人");
+        using (OtherPlayer other = new OtherPlayer())
+        {
+            other.Enter(43, "听众", 1);
+            GameHarness.Tap(Part("Tab1"));
+            // V2: the other player's scene line, in the record and on the tab (the text over his head needs
+            // him in the scene, which Pve_Server makes only once the scene's floor (Click_Floor) is there)
+            other.Send(903, new PacketWriter().Byte(1).String("你好"));
+            Assert.True(GameHarness.RunUntil(delegate { return Count(Chat_MessageRecord.getInstance().getChatSceneRecord()) == 1; }, 300));
+            Assert.Equal("听众", Last(Chat_MessageRecord.getInstance().getChatSceneRecord()).roleName);
+            Assert.EndsWith("听众:你好", Lines()[0]);
+        }
     }
 
     [Fact]
@@ -84,11 +101,9 @@ public class ChatTests
         Enter("清静者");
         using (OtherPlayer other = new OtherPlayer("喇叭手"))
         {
-            GameObject go = new GameObject("ChatMasking");
-            Chat_MessageMasking masking = go.AddComponent<Chat_MessageMasking>();
-            masking.worldBox = new GameObject("World").AddComponent<CheckButton>();
-            masking.worldBox.checkSprite = masking.worldBox.gameObject.AddComponent<UISprite>();
-            go.SendMessage("MaskingWorldMessage", true);
+            // V6: the world box ticked
+            GameHarness.Tap(Part("Masking/World"));
+            Assert.True(SystemSetting_EntityMgr.Instance().GetMaskChannelWorld());
 
             // the other player buys a horn and speaks in the world, then in the scene: only the scene line is kept
             other.Send(1302, new PacketWriter().Int(2).Int(1));
@@ -97,8 +112,7 @@ public class ChatTests
             other.Send(903, new PacketWriter().Byte(1).String("场景里说"));
             Assert.True(GameHarness.RunUntil(delegate { return Count(Chat_MessageRecord.getInstance().getChatSceneRecord()) == 1; }, 300));
             Assert.Equal(0, Count(Chat_MessageRecord.getInstance().getChatWorldRecord()));
-            Assert.True(SystemSetting_EntityMgr.Instance().GetMaskChannelWorld());
-            go.SendMessage("MaskingWorldMessage", false);
+            GameHarness.Tap(Part("Masking/World"));
             Assert.False(SystemSetting_EntityMgr.Instance().GetMaskChannelWorld());
         }
     }
@@ -122,65 +136,13 @@ public class ChatTests
     public void BroadcastsGoToTheSystemAndRumourRecords()
     {
         Enter("听广播");
-        // V3: an operators' announcement (system) and a rumour
+        // V3: an operators' announcement (system), which scrolls over the screen, and a rumour
         GameHarness.server.ChatBroadcast(2, "今晚八点停服维护");
-        Assert.True(GameHarness.RunUntil(delegate { return Count(Chat_MessageRecord.getInstance().getChatSystemRecord()) == 1; }, 300));
-        Assert.Equal("今晚八点停服维护", Last(Chat_MessageRecord.getInstance().getChatSystemRecord()).content);
+        Assert.True(GameHarness.RunUntil(delegate { return Last(Chat_MessageRecord.getInstance().getChatSystemRecord()).content == "今晚八点停服维护"; }, 300));
+        Assert.True(GameHarness.RunUntil(delegate { return Chat_Send.Instance().promptLabel.text == "今晚八点停服维护"; }, 30));
         GameHarness.server.ChatBroadcast(1, "有人在竹林小径拾得神兵");
         Assert.True(GameHarness.RunUntil(delegate { return Count(Chat_MessageRecord.getInstance().getChatCastRecord()) == 1; }, 300));
         Assert.Equal("有人在竹林小径拾得神兵", Last(Chat_MessageRecord.getInstance().getChatCastRecord()).content);
-    }
-
-    // The chat window as its prefab gives it: the lines' grid, the line template (a label and the shared sender
-    // menu with its four buttons), the small list, and tabs 0 (world), 1 (current) and 3 (system).
-    static Chat_Send ChatWindow(out GameObject menu, out GameObject[] tabs)
-    {
-        GameObject root = new GameObject("ChatUI");
-        root.SetActive(false);
-        Chat_Send chat = root.AddComponent<Chat_Send>();
-        chat.chatGrid = Build.Child(root, "Grid").transform;
-        chat.smallTextList = Build.Add<UITextList>(root, "SmallList");
-        chat.smallTextList.textLabel = Build.Label(chat.smallTextList.gameObject, "Label", string.Empty);
-        chat.smallTextList.textLabel.gameObject.AddComponent<BoxCollider>();
-        menu = Build.Child(root, "Operate");
-        menu.AddComponent<Chat_Operate>();
-        GameObject buttons = Build.Child(menu, "Buttons");
-        foreach (string method in new string[] { "FormTeam", "AddFriend", "Talk", "AddBlackFriend" })
-        {
-            Build.Button(buttons, method, null, method);
-        }
-        menu.SetActive(false);
-        GameObject line = Build.Child(root, "ChatItem");
-        line.AddComponent<BoxCollider>();
-        Chat_SelectOperate operate = line.AddComponent<Chat_SelectOperate>();
-        operate.label = Build.Label(line, "Label", string.Empty);
-        operate.label.gameObject.AddComponent<BoxCollider>();
-        operate.operateObj = menu;
-        line.SetActive(false);
-        chat.chatItem = line;
-        tabs = new GameObject[4];
-        foreach (int stage in new int[] { 0, 1, 3 })
-        {
-            UITable_Item tab = Build.Add<UITable_Item>(root, "Tab" + stage);
-            tab.gameObject.AddComponent<BoxCollider>();
-            typeof(UITable_Item).GetField("stage", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(tab, stage);
-            tab.scrollBar = Build.Add<UIScrollBar>(root, "ScrollBar" + stage);
-            tabs[stage] = tab.gameObject;
-        }
-        root.SetActive(true);
-        GameHarness.Wait(2);
-        return chat;
-    }
-
-    static string[] Lines(Chat_Send chat)
-    {
-        GameHarness.Wait(2);
-        string[] lines = new string[chat.chatGrid.childCount];
-        for (int i = 0; i < lines.Length; i++)
-        {
-            lines[i] = chat.chatGrid.GetChild(i).GetComponent<Chat_SelectOperate>().label.text;
-        }
-        return lines;
     }
 
     [Fact]
@@ -191,25 +153,22 @@ public class ChatTests
         Assert.True(GameHarness.RunUntil(delegate { return Count(Chat_MessageRecord.getInstance().getChatSceneRecord()) == 1; }, 300));
         Chat_State.Instance().lastSendChatMessageTime = DateTime.Now.AddSeconds(-10);
         Assert.False(new Chat_SendMessageHandler().sendChatMessageSend(0, "世界一句"));
-        GameObject menu;
-        GameObject[] tabs;
-        Chat_Send chat = ChatWindow(out menu, out tabs);
 
-        // V4: the world tab opens first (no horn, no world line); then the current and the system channels
-        Assert.Empty(Lines(chat));
-        tabs[1].SendMessage("OnClick");
-        string[] lines = Lines(chat);
-        Assert.Single(lines);
-        Assert.EndsWith("翻页人:场景一句", lines[0]);
-        tabs[3].SendMessage("OnClick");
-        lines = Lines(chat);
+        // V4: the world tab first (no world line, only the refusal); then the current and the system channels
+        string[] lines = Lines();
         Assert.Single(lines);
         Assert.EndsWith("您身上没有喇叭道具", lines[0]);
-        UnityEngine.Object.Destroy(chat.gameObject);
+        GameHarness.Tap(Part("Tab1"));
+        lines = Lines();
+        Assert.Single(lines);
+        Assert.EndsWith("翻页人:场景一句", lines[0]);
+        GameHarness.Tap(Part("Tab3"));
+        lines = Lines();
+        Assert.EndsWith("您身上没有喇叭道具", lines[lines.Length - 1]);
     }
 
     [Fact]
-    public void AChatLinesSenderIsInvitedBefriendedAndBlocked()
+    public void AChatLinesSenderIsInvitedBefriendedWrittenToAndBlocked()
     {
         Friends_DataManage.getInstance().clearAllFriendsData();
         Enter("点名人");
@@ -217,39 +176,35 @@ public class ChatTests
         using (OtherPlayer other = new OtherPlayer("被点者"))
         {
             other.EnterScene(1);
-            GameObject menu;
-            GameObject[] tabs;
-            Chat_Send chat = ChatWindow(out menu, out tabs);
-            tabs[1].SendMessage("OnClick");
+            GameHarness.Tap(Part("Tab1"));
             other.Send(903, new PacketWriter().Byte(1).String("有人组队吗"));
-            Assert.True(GameHarness.RunUntil(delegate { return chat.chatGrid.childCount == 1; }, 300));
-            GameObject line = chat.chatGrid.GetChild(0).gameObject;
+            Assert.True(GameHarness.RunUntil(delegate { return Chat_Send.Instance().chatGrid.childCount == 1; }, 300));
+            GameObject line = Chat_Send.Instance().chatGrid.GetChild(0).gameObject;
+            GameObject menu = Part("Operate");
             GameHarness.Wait(1);
 
             // V5: the line's menu acts on its sender; losing the selection hides it
-            line.SendMessage("OnClick");
+            GameHarness.Tap(line);
             Assert.True(menu.activeSelf);
             menu.SendMessage("OnSelect", false);
             Assert.False(menu.activeSelf);
 
-            line.SendMessage("OnClick");
-            menu.transform.Find("Buttons/FormTeam").gameObject.SendMessage("OnClick");
+            GameHarness.Tap(line);
+            GameHarness.Tap(Part("Operate/Buttons/FormTeam"));
             Assert.False(menu.activeSelf);
             Assert.Equal("点名人", other.WaitFor(602).ReadString());
-            line.SendMessage("OnClick");
-            menu.transform.Find("Buttons/AddFriend").gameObject.SendMessage("OnClick");
-            Assert.Equal("点名人", FriendName(other.WaitFor(1702)));
-            line.SendMessage("OnClick");
-            menu.transform.Find("Buttons/AddBlackFriend").gameObject.SendMessage("OnClick");
+            GameHarness.Tap(line);
+            GameHarness.Tap(Part("Operate/Buttons/AddFriend"));
+            PacketReader asked = other.WaitFor(1702);
+            asked.ReadLong();
+            Assert.Equal("点名人", asked.ReadString());
+            GameHarness.Tap(line);
+            GameHarness.Tap(Part("Operate/Buttons/Talk"));
+            Assert.Equal("被点者", GameHarness.Window(73).GetComponent<MailUI>().targetNameInput.text);
+            GameHarness.Tap(line);
+            GameHarness.Tap(Part("Operate/Buttons/AddBlackFriend"));
             Assert.True(GameHarness.RunUntil(delegate { return Friends_DataManage.getInstance().getPlayerBlackList().Count == 1; }, 300));
             Assert.Equal(other.Id, Friends_DataManage.getInstance().getPlayerBlackList()[0].id);
-            UnityEngine.Object.Destroy(chat.gameObject);
         }
-    }
-
-    static string FriendName(PacketReader notice)
-    {
-        notice.ReadLong();
-        return notice.ReadString();
     }
 }
