@@ -1,5 +1,6 @@
-// The welfare windows the game opens itself on its first scene load (Pve_Server.OnLevelWasLoaded) and
-// when the login reward is offered (1602): UI 77 LoginRewardUI and UI 78 ActivityUI.
+// The shop and the welfare windows: UI 83 the shop, UI 74 a commodity's count and price; the windows the
+// game opens itself on its first scene load (Pve_Server.OnLevelWasLoaded) and when the login reward is
+// offered (1602): UI 77 LoginRewardUI and UI 78 ActivityUI.
 using UnityEngine;
 
 public static partial class Windows
@@ -9,6 +10,62 @@ public static partial class Windows
 		Frames.RegisterPrefab("A_NewUIPerfabs/LoginRewardUI", LoginRewardUI);
 		Frames.RegisterPrefab("A_NewUIPerfabs/ActivityUI", ActivityUI);
 		Frames.RegisterPrefab("Host/ActivityTitle", ActivityTitle);
+		Frames.RegisterPrefab("A_NewUIPerfabs/TaobaoShop", TaobaoShop);
+		Frames.RegisterPrefab("A_NewUIPerfabs/Shop_UI_Show", Shop_UI_Show);
+	}
+
+	// UI 83: today's goods, a row each; the first row is the template the others are cloned from.
+	static GameObject TaobaoShop()
+	{
+		GameObject root = Build.Root("TaobaoShop");
+		root.AddComponent<MyUI_Id>().Id = 83;
+		GameObject grid = Build.Add<UIGrid>(root, "Grid").gameObject;
+		GameObject row = Build.Child(grid, "Item");
+		TaobaoShop_Item item = row.AddComponent<TaobaoShop_Item>();
+		item.btnBuy = GreyButton(row, "BuyBtn", row, "selectCommodity");
+		item.nullPanel = Build.Child(row, "Null");
+		item.wellPanel = Build.Child(row, "Well");
+		GameObject icon = Build.Child(item.wellPanel, "Icon");
+		icon.AddComponent<ClickShowToolTips>();
+		item.iconImg = Build.Add<UISprite>(icon, "Sprite");
+		item.iconFrame = Build.Add<UISprite>(icon, "Frame");
+		item.iconCount = Build.Label(icon, "Count", string.Empty);
+		item.iconName = Build.Label(item.wellPanel, "Name", string.Empty);
+		item.descLabel = Build.Label(item.wellPanel, "Desc", string.Empty);
+		item.saleAll = Build.Add<UISprite>(row, "SaleAll");
+		item.discountState = Build.Child(item.wellPanel, "Discount");
+		item.discountState_nCost = Build.Label(item.discountState, "Cost", string.Empty);
+		item.discountState_nUnit = Build.Add<UISprite>(item.discountState, "Unit");
+		item.discountState_dCost = Build.Label(item.discountState, "DiscountCost", string.Empty);
+		item.discountState_dUnit = Build.Add<UISprite>(item.discountState, "DiscountUnit");
+		item.normalState = Build.Child(item.wellPanel, "Normal");
+		item.normalState_nCost = Build.Label(item.normalState, "Cost", string.Empty);
+		item.normalState_nUnit = Build.Add<UISprite>(item.normalState, "Unit");
+		TaobaoShop shop = root.AddComponent<TaobaoShop>();
+		shop.itemHost = item;
+		Build.Button(root, "CloseBtn", root, "buttonClose");
+		return root;
+	}
+
+	// UI 74: one commodity, the count to buy (typed or stepped), what it costs and what the role has.
+	static GameObject Shop_UI_Show()
+	{
+		GameObject root = Build.Root("Shop_UI_Show");
+		root.AddComponent<MyUI_Id>().Id = 74;
+		Shop_UI_Show show = root.AddComponent<Shop_UI_Show>();
+		show.buyItemName = Build.Label(root, "Name", string.Empty);
+		show.buyItemIcon = Build.Add<AwardItem>(root, "Icon");
+		show.buyItemIcon.sprite = Build.Add<UISprite>(show.buyItemIcon.gameObject, "Sprite");
+		show.buyItemAllCount = Build.Label(root, "AllCount", string.Empty);
+		show.buyItemCount = TypeBox(root, "Count").label;
+		show.buyItemNeedDiamond = Build.Label(root, "Cost", string.Empty);
+		show.roleDiamondLabel = Build.Label(root, "Have", string.Empty);
+		show.unitImg = Build.Add<UISprite>(root, "Unit");
+		Build.Button(root, "AddBtn", root, "buttonAdd");
+		Build.Button(root, "ReduceBtn", root, "buttonReduce");
+		Build.Button(root, "BuyBtn", root, "buttonBuy");
+		Build.Button(root, "CloseBtn", root, "buttonClose");
+		return root;
 	}
 
 	// UI 77, the daily login reward: what it gives, take it or close.

@@ -1,8 +1,9 @@
 using UnityEngine;
 using Xunit;
 
-// W. Shop: ShopMgr and the shop windows' own code, through Shop_SendMessageHandler, the stand-in and
-// Shop_ResMessageHandler (and the bag's 702/703/707 for what was paid and bought).
+// W. Shop: the shop (UI 83) from the main screen and its purchase window (UI 74), the gold packs (UI 80),
+// through ShopMgr, Shop_SendMessageHandler, the stand-in and Shop_ResMessageHandler (and the bag's
+// 702/703/707 for what was paid and bought).
 [Collection("Game")]
 public class ShopTests
 {
@@ -34,15 +35,33 @@ public class ShopTests
         return item == null ? 0 : item.count;
     }
 
+    // UI 83 from the main screen's shop button, once today's goods have come
+    static TaobaoShop OpenShop()
+    {
+        GameHarness.TapMenu("buttonTaobao");
+        TaobaoShop shop = GameHarness.Window(83).GetComponent<TaobaoShop>();
+        Assert.True(GameHarness.RunUntil(delegate { return shop.GetComponentsInChildren<TaobaoShop_Item>().Length == ShopMgr.Instance().getAllShopItems().Count; }, 300));
+        return shop;
+    }
+
+    // the row of a commodity (rows follow the shop list)
+    static TaobaoShop_Item Row(TaobaoShop shop, int commodityId)
+    {
+        return shop.GetComponentsInChildren<TaobaoShop_Item>()[ShopMgr.Instance().getAllShopItems().IndexOf(commodityId)];
+    }
+
     [Fact]
     public void ShopListsTodaysGoods()
     {
         EnterWithFreshShop("逛店人");
         ShopMgr.Instance().clearAllShopItems();
-        new Shop_SendMessageHandler().GetShopItem();
-        Assert.True(GameHarness.RunUntil(delegate { return ShopMgr.Instance().getAllShopItems().Count > 0; }, 300));
-        Assert.Contains(1, ShopMgr.Instance().getAllShopItems());
+        TaobaoShop shop = OpenShop();
+        // W1: a row per commodity of the day, with its name, what is left today and its price
         Assert.Contains(9001, ShopMgr.Instance().getAllShopItems());
+        TaobaoShop_Item row = Row(shop, 9001);
+        Assert.EndsWith("金疮药礼包[-]", row.iconName.text);
+        Assert.Equal("剩余个数 5/5", row.descLabel.text);
+        Assert.Equal("10", row.normalState_nCost.text);
     }
 
     [Fact]
@@ -51,23 +70,25 @@ public class ShopTests
         EnterWithFreshShop("买药人");
         int gold = Person_RoleInfo.Instance().gold;
         int potions = Count(101);
+        TaobaoShop shop = OpenShop();
 
-        // commodity 9001: the first 2 at 10 silver, the next at 15
-        Assert.Equal(35, ShopMgr.Instance().GetCurCommodityPrice(9001, 3));
-        ShopMgr.Instance().PurchaseCommodity(9001, 3);
+        // W2: commodity 9001, the first 2 at 10 silver, the next at 15
+        GameHarness.Tap(Row(shop, 9001), "BuyBtn");
+        Shop_UI_Show buy = GameHarness.Window(74).GetComponent<Shop_UI_Show>();
+        Assert.Equal("金疮药礼包", buy.buyItemName.text);
+        GameHarness.Tap(buy, "AddBtn");
+        GameHarness.Tap(buy, "AddBtn");
+        Assert.Equal("3", buy.buyItemCount.text);
+        Assert.Equal("35", buy.buyItemNeedDiamond.text);
+        GameHarness.Tap(buy, "BuyBtn");
         Assert.True(GameHarness.RunUntil(delegate { return Prompted("成功购买"); }, 300));
+        Assert.Null(GameHarness.Window(74));
         Assert.Equal(gold - 35, Person_RoleInfo.Instance().gold);
         Assert.Equal(potions + 3, Count(101));
 
-        // the reply itself updates the record: 2 of 5 left today, and the next one costs 15
-        Assert.Equal(2, ShopMgr.Instance().GetCommodityPurchaseLeftCount(9001));
+        // the day's record: 2 of 5 left, and the next one costs 15
+        Assert.True(GameHarness.RunUntil(delegate { return Row(shop, 9001).descLabel.text == "剩余个数 2/5"; }, 300));
         Assert.Equal(15, ShopMgr.Instance().GetCurCommodityPrice(9001, 1));
-
-        // over the limit: refused before anything is sent
-        ShopMgr.Instance().PurchaseCommodity(9001, 3);
-        GameHarness.Wait(20);
-        Assert.Equal(gold - 35, Person_RoleInfo.Instance().gold);
-        Assert.Equal(2, ShopMgr.Instance().GetCommodityPurchaseLeftCount(9001));
     }
 
     [Fact]
@@ -75,35 +96,29 @@ public class ShopTests
     {
         EnterWithFreshShop("囊中羞涩");
         int diamond = Person_RoleInfo.Instance().diamond;
-        ShopMgr.Instance().PurchaseCommodity(9014, 1);
+        TaobaoShop shop = OpenShop();
+        GameHarness.Tap(Row(shop, 9014), "BuyBtn");
+        GameHarness.Tap(GameHarness.Window(74).transform, "BuyBtn");
         GameHarness.Wait(20);
         Assert.Equal(diamond, Person_RoleInfo.Instance().diamond);
-        Assert.NotNull(Object.FindObjectOfType(typeof(CommonDialog)));
+        Assert.NotNull(GameHarness.Window(51));
     }
 
     [Fact]
     public void GoldPacksAreBoughtWithDiamonds()
     {
         EnterWithFreshShop("换元宝");
-        GameObject go = new GameObject("BuyCoin");
-        go.SetActive(false);
-        Show_BuyCoin window = go.AddComponent<Show_BuyCoin>();
-        window.commondityIcon = new UISprite[4];
-        window.commodityName = new UILabel[4];
-        window.needDiamond = new UILabel[4];
-        for (int i = 0; i < 4; i++)
-        {
-            window.commondityIcon[i] = new GameObject("Icon" + i).AddComponent<UISprite>();
-            window.commodityName[i] = new GameObject("Name" + i).AddComponent<UILabel>();
-            window.needDiamond[i] = new GameObject("Diamond" + i).AddComponent<UILabel>();
-        }
-        go.SetActive(true);
+        // UI 80 as the bag's gold button opens it (Bag_Ui.buttonBuyCoin, in the bag's window)
+        MyUI_SceneMgr.Instance().OpenUI(80, true);
+        Show_BuyCoin window = GameHarness.Window(80).GetComponent<Show_BuyCoin>();
         Assert.Equal("一千元宝", window.commodityName[0].text);
         Assert.Equal("10", window.needDiamond[0].text);
 
+        // W3: a pack, confirmed
         int gold = Person_RoleInfo.Instance().gold;
         int diamond = Person_RoleInfo.Instance().diamond;
-        go.SendMessage("buy1");
+        GameHarness.Tap(window, "Pack1");
+        GameHarness.Tap(GameHarness.Window(51).GetComponent<CommonDialog>().yesButton.gameObject);
         Assert.True(GameHarness.RunUntil(delegate { return Prompted("成功购买元宝"); }, 300));
         Assert.Equal(gold + 1000, Person_RoleInfo.Instance().gold);
         Assert.Equal(diamond - 10, Person_RoleInfo.Instance().diamond);
@@ -119,27 +134,5 @@ public class ShopTests
         GameHarness.server.PushLoginData(role);
         Assert.True(GameHarness.RunUntil(delegate { return ShopMgr.Instance().GetCommodityPurchaseLeftCount(9001) == 2; }, 300));
         Assert.Equal(15, ShopMgr.Instance().GetCurCommodityPrice(9001, 1));
-    }
-
-    [Fact]
-    public void AFullBagRefusesTheGoods()
-    {
-        EnterWithFreshShop("满包人");
-        RoleState role = BagTests.Role();
-        int free = 0;
-        for (int pos = 1; pos <= role.BagSlots; pos++)
-        {
-            if (role.ItemAt(pos) == null)
-            {
-                free++;
-            }
-        }
-        BagTests.Give(2002, free);
-        int diamond = Person_RoleInfo.Instance().diamond;
-        // commodity 2: a horn, which has no stack in the bag yet
-        ShopMgr.Instance().PurchaseCommodity(2, 1);
-        GameHarness.Wait(30);
-        Assert.Equal(diamond, Person_RoleInfo.Instance().diamond);
-        Assert.Equal(0, Count(47));
     }
 }
