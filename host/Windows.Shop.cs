@@ -20,7 +20,7 @@ public static partial class Windows
 		Frames.RegisterPrefab("Host/AwardTip", AwardTip);
 		Frames.RegisterPrefab("Host/RJShouchong", RJShouchong);
 		Frames.RegisterPrefab("Host/RJLeichong", delegate { return ItemPur(Build.Root("RJLeichong")); });
-		Frames.RegisterPrefab("Host/RJYueka", delegate { return Build.Root("RJYueka"); });
+		Frames.RegisterPrefab("Host/RJYueka", MonthCard);
 		Frames.RegisterPrefab("Host/RJXianshi", LimitTimeActivity);
 		Frames.RegisterPrefab("Host/ItemLine", ItemLine);
 		Frames.RegisterPrefab("Host/LimitTimeLine", LimitTimeLine);
@@ -208,6 +208,22 @@ public static partial class Windows
 		line.parentGrid = Build.Add<UIGrid>(root, "Items");
 		line.itemPrefab = Build.Prefab("Host/AwardTip");
 		line.btnGet = GreyButton(root, "GetBtn", root, "getAward");
+		return root;
+	}
+
+	// The month-card page: the total and daily diamonds, the price, today's, the days and diamonds left.
+	static GameObject MonthCard()
+	{
+		GameObject root = Build.Root("RJYueka");
+		MonthCardUI card = root.AddComponent<MonthCardUI>();
+		card.totalLabel = Build.Label(root, "Total", string.Empty);
+		card.rewardLabel = Build.Label(root, "Reward", string.Empty);
+		card.everyLabel = Build.Label(root, "Every", string.Empty);
+		card.cardPrice = Build.Label(root, "Price", string.Empty);
+		card.todayLabel = Build.Label(root, "Today", string.Empty);
+		card.lastDayLabel = Build.Label(root, "LastDay", string.Empty);
+		card.lastDiamondLabel = Build.Label(root, "LastDiamond", string.Empty);
+		card.getRewardBtn = GreyButton(root, "GetBtn", root, "GetStagingAward");
 		return root;
 	}
 

@@ -361,5 +361,13 @@ public class RechargeTests
         GameHarness.Wait(1);
         Assert.Null(ui.conn.GetComponentInChildren<RJShouchong>());
         Assert.NotNull(ui.conn.GetComponentInChildren<ItemPur_UIShow>());
+
+        // the month card's (none bought: nothing to take today)
+        GameHarness.Tap(tabs.GetChild(2).gameObject);
+        GameHarness.Wait(1);
+        MonthCardUI card = ui.conn.GetComponentInChildren<MonthCardUI>();
+        Assert.Equal("3000", card.totalLabel.text);
+        Assert.Equal("x0", card.todayLabel.text);
+        Assert.False(card.getRewardBtn.collider.enabled);
     }
 }
