@@ -19,7 +19,7 @@ public static partial class Windows
 		Frames.RegisterPrefab("A_NewUIPerfabs/AwardActivity_UIShow", AwardActivity_UIShow);
 		Frames.RegisterPrefab("Host/AwardTip", AwardTip);
 		Frames.RegisterPrefab("Host/RJShouchong", RJShouchong);
-		Frames.RegisterPrefab("Host/RJLeichong", delegate { return ItemPur(Build.Root("RJLeichong")); });
+		Frames.RegisterPrefab("Host/RJLeichong", RJLeiji);
 		Frames.RegisterPrefab("Host/RJYueka", MonthCard);
 		Frames.RegisterPrefab("Host/RJXianshi", LimitTimeActivity);
 		Frames.RegisterPrefab("Host/ItemLine", ItemLine);
@@ -145,11 +145,7 @@ public static partial class Windows
 	{
 		GameObject root = Build.Root("RechargeJsUI");
 		root.AddComponent<MyUI_Id>().Id = 94;
-		// the tabs answer their taps themselves (RechargeJsUI.addBtn)
-		GameObject tab = Build.Child(Build.Add<UITable>(root, "Tabs").gameObject, "Tab");
-		tab.AddComponent<BoxCollider>();
-		tab.AddComponent<UIImageButton>().target = Build.Add<UISprite>(tab, "Sprite");
-		Build.Label(tab, "Label", string.Empty);
+		GameObject tab = Tab(Build.Add<UITable>(root, "Tabs").gameObject).gameObject;
 		RechargeJsUI ui = root.AddComponent<RechargeJsUI>();
 		ui.btnHost = tab;
 		ui.conn = Build.Child(root, "Content");
@@ -158,6 +154,17 @@ public static partial class Windows
 		Build.Button(root, "RechargeBtn", root, "OpenRechargeUI");
 		Build.Button(root, "CloseBtn", root, "Close");
 		return root;
+	}
+
+	// A tab of the recharge pages, which answers its taps itself (UIEventListener).
+	static UIImageButton Tab(GameObject parent)
+	{
+		GameObject tab = Build.Child(parent, "Tab");
+		tab.AddComponent<BoxCollider>();
+		UIImageButton button = tab.AddComponent<UIImageButton>();
+		button.target = Build.Add<UISprite>(tab, "Sprite");
+		Build.Label(tab, "Label", string.Empty);
+		return button;
 	}
 
 	// The first-recharge page: the model wearing the pack, the two packs' prices, the items and the
@@ -208,6 +215,31 @@ public static partial class Windows
 		line.parentGrid = Build.Add<UIGrid>(root, "Items");
 		line.itemPrefab = Build.Prefab("Host/AwardTip");
 		line.btnGet = GreyButton(root, "GetBtn", root, "getAward");
+		return root;
+	}
+
+	// The accumulated-recharge page: a tab per tier of charge_activity_prototype (the template is the
+	// first), and the tier's two pictures with their VIP level, title and text.
+	static GameObject RJLeiji()
+	{
+		GameObject root = Build.Root("RJLeichong");
+		RJLeiji page = root.AddComponent<RJLeiji>();
+		page.indexHost = Tab(Build.Add<UIGrid>(root, "Tabs").gameObject);
+		page.allImages = new Texture[2];
+		page.textures = new UITexture[2];
+		page.vipLevels = new UILabel[2];
+		page.titles = new UILabel[2];
+		page.contents = new UILabel[2];
+		for (int i = 0; i < 2; i++)
+		{
+			page.allImages[i] = (Texture)Resources.Load("RJLeiji/" + (i + 1), typeof(Texture));
+			GameObject slot = Build.Child(root, "Slot" + (i + 1));
+			page.textures[i] = Build.Add<UITexture>(slot, "Picture");
+			page.textures[i].material = new Material(null);
+			page.vipLevels[i] = Build.Label(slot, "Vip", string.Empty);
+			page.titles[i] = Build.Label(slot, "Title", string.Empty);
+			page.contents[i] = Build.Label(slot, "Content", string.Empty);
+		}
 		return root;
 	}
 

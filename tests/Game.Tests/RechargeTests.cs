@@ -354,13 +354,18 @@ public class RechargeTests
         Assert.NotNull(model.GetComponent<SpinWithMouse>());
         Assert.NotNull(model.GetComponent<DressInfor>());
 
-        // the second tab: the accumulated-recharge awards in place of the first page
+        // the second tab, in place of the first page: the accumulated recharge's tiers, a tab each
         GameHarness.Tap(tabs.GetChild(1).gameObject);
         Assert.True(ui.btnHost.GetComponent<UIImageButton>().isEnabled);
         Assert.Equal(1, ui.index);
         GameHarness.Wait(1);
         Assert.Null(ui.conn.GetComponentInChildren<RJShouchong>());
-        Assert.NotNull(ui.conn.GetComponentInChildren<ItemPur_UIShow>());
+        RJLeiji tiers = ui.conn.GetComponentInChildren<RJLeiji>();
+        Assert.Equal("累计充值60钻石", tiers.titles[0].text);
+        Assert.False(tiers.vipLevels[1].enabled);
+        GameHarness.Tap(tiers.indexHost.transform.parent.GetChild(1).gameObject);
+        Assert.Equal("成为VIP2，商城购买九折", tiers.contents[0].text);
+        Assert.Equal("2", tiers.vipLevels[0].text);
 
         // the month card's (none bought: nothing to take today)
         GameHarness.Tap(tabs.GetChild(2).gameObject);
