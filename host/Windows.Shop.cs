@@ -1,6 +1,7 @@
-// The shop and the welfare windows: UI 83 the shop, UI 74 a commodity's count and price; the windows the
-// game opens itself on its first scene load (Pve_Server.OnLevelWasLoaded) and when the login reward is
-// offered (1602): UI 77 LoginRewardUI and UI 78 ActivityUI.
+// The shop, recharge and welfare windows: UI 83 the shop, UI 74 a commodity's count and price; UI 37 the
+// recharge, 76 VIP, 151 the welfare hub, 94 the recharge bonus pages, 90 the activities of page 2; and the
+// windows the game opens itself on its first scene load (Pve_Server.OnLevelWasLoaded) and when the login
+// reward is offered (1602): UI 77 LoginRewardUI and UI 78 ActivityUI.
 using UnityEngine;
 
 public static partial class Windows
