@@ -38,6 +38,7 @@ public static class UiRoot
 		mgr.BattleNum = Build.Prefab("Host/BattleNum").transform;
 		mgr.BattleString = Build.Prefab("Host/BattleString").transform;
 		mgr.guidePrefabs = Windows.GuidePrefabs();
+		mgr.myHUDText = Windows.HeadChat();
 		mgr.dyfont = new UIFont[0];
 
 		root.AddComponent<CreateWindow>();

@@ -220,6 +220,7 @@ public static partial class Windows
 		Build.Button(buttons.PromptHasBagTemp, "CloseBtn", root, "CloseBagTemp");
 		buttons.strengthObj = Build.Child(root, "StrengthFlash");
 		buttons.strengthObj.SetActive(false);
+		ChatWindow(bottom, buttons);
 		// The slot offering to wear new equipment.
 		buttons.PromptUseEquip = Build.Button(bottom, "PromptUseEquip", root, "useEquipment");
 		AwardItem promptItem = buttons.PromptUseEquip.AddComponent<AwardItem>();

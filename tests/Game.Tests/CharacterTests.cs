@@ -234,8 +234,7 @@ public class CharacterTests
         {
             foreach (Transform button in Screen("AnchorBottom/Menu").transform)
             {
-                // OpenChat needs its chat window
-                if (button.gameObject.activeSelf && button.name != "OpenChat")
+                if (button.gameObject.activeSelf)
                 {
                     GameHarness.Tap(button.gameObject);
                 }
