@@ -139,14 +139,14 @@ public static partial class Windows
 		return root;
 	}
 
-	// On the main screen (MainCityUI): the scene's name, and the online reward's icon its timer lights.
+	// On the main screen (MainCityUI): the scene's name, and the online reward's icon its timer lights
+	// (tapped, it opens the welfare window).
 	static void MainScreenSceneName(GameObject parent)
 	{
 		GameObject title = Build.Child(parent, "SceneName");
 		title.AddComponent<ShowSceneName>().label = Build.Label(title, "Label", string.Empty);
 		TimerReward timer = title.AddComponent<TimerReward>();
-		GameObject icon = Build.Child(title, "OnlineReward");
-		icon.AddComponent<BoxCollider>();
+		GameObject icon = Build.Button(title, "OnlineReward", title, "ShowReward");
 		timer.iconButton = icon.AddComponent<UIImageButton>();
 		timer.iconButton.target = Build.Add<UISprite>(icon, "Icon");
 		timer.iconBlink = Build.Child(icon, "Blink");

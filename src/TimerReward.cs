@@ -62,9 +62,6 @@ public class TimerReward : MonoBehaviour
 			// finished.
 			leftSeconds = 0;
 		}
-		// The countdown ticks once a second.
-		CancelInvoke("UpdateTime");
-		InvokeRepeating("UpdateTime", 1f, 1f);
 		
 		if(FuliUI.getInstance() != null)
 			FuliUI.getInstance().onlinePanel.InitPanel();

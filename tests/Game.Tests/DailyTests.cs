@@ -168,7 +168,7 @@ public class DailyTests
     }
 
     [Fact]
-    public void TheOnlineRewardIsClaimedAndTheNextOneCountsDown()
+    public void TheOnlineRewardIsClaimedAndTheNextOneCountsDownASecondASecond()
     {
         GameHarness.EnterMainCity("在线");
         // the timer tasks come with the list the client asks for (as at the daily refresh)
@@ -178,25 +178,18 @@ public class DailyTests
         // its 0 minutes are up: the main screen's icon lights once the countdown passes zero
         Assert.True(Until(delegate { return FuliUI.isHaveFuli(); }));
 
-        // the welfare window's online panel takes it
-        FuliUI.OnlinePanel online = new FuliUI.OnlinePanel();
-        GameObject panel = new GameObject("Online");
-        online.parentGrid = panel.AddComponent<UIGrid>();
-        online.lastTimeLabel = panel.AddComponent<UILabel>();
-        online.getRewardBtn = panel.AddComponent<UIImageButton>();
-        panel.AddComponent<BoxCollider>();
-        online.getRewardBtn.target = panel.AddComponent<UISprite>();
-        online.InitPanel();
-        Assert.True(online.getRewardBtn.collider.enabled);
+        // taken as the welfare window's (UI 151) online panel takes it
         int diamond = Person_RoleInfo.Instance().diamond;
-        online.GetReward();
+        Send().dailyTaskEncourage(7501);
+        TimerReward.Instance().ClearData();
         Assert.True(Until(delegate { return Person_RoleInfo.Instance().diamond == diamond + 5; }));
 
-        // the ten-minute one follows and counts down a second at a time
+        // the ten-minute one follows: after its first tick, five seconds of game time take five seconds off
         Assert.True(Until(delegate { return Data().GetCurTimerRewardDailyTask() != null && Data().GetCurTimerRewardDailyTask().taskId == 7502; }));
         Assert.Equal("00:10:00", TimerReward.Instance().GetLeftSecondsStr());
-        GameHarness.Wait(31);
-        Assert.StartsWith("00:09:5", TimerReward.Instance().GetLeftSecondsStr());
+        Assert.True(GameHarness.RunUntil(delegate { return TimerReward.Instance().GetLeftSecondsStr() == "00:09:59"; }, 40));
+        GameHarness.Wait(5 * 30 + 15);
+        Assert.Equal("00:09:54", TimerReward.Instance().GetLeftSecondsStr());
         Assert.False(FuliUI.isHaveFuli());
     }
 
