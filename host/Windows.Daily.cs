@@ -14,13 +14,16 @@ public static partial class Windows
 		Frames.RegisterPrefab("A_NewUIPerfabs/DailyChainComplete", DailyChainComplete);
 	}
 
-	// UI 58: the ring count and progress, the target and its map, the stars, the rewards of this ring
+	// UI 58 (with its step guide): the ring count and progress, the target and its map, the stars, the rewards of this ring
 	// and of the whole chain, and the refresh / follow / finish / claim / close buttons.
 	static GameObject XinhuanUI()
 	{
 		GameObject root = Build.Root("XinhuanUI");
 		root.AddComponent<MyUI_Id>().Id = 58;
 		xinhuanShow show = root.AddComponent<xinhuanShow>();
+		XinghuanUIGuide guide = root.AddComponent<XinghuanUIGuide>();
+		guide.guideId = RalmeviaGuideButtonID.XingHuanGuide;
+		guide.isXinghuanUI = true;
 		show.completeReward_label1 = Build.Add<UISprite>(root, "Total1");
 		show.completeReward_label2 = Build.Add<UISprite>(root, "Total2");
 		show.description1 = Build.Label(root, "Description1", string.Empty);
@@ -48,12 +51,13 @@ public static partial class Windows
 		return root;
 	}
 
-	// UI 87: as the ring quest, with a border per star level.
+	// UI 87: as the ring quest, with a border per star level, and its step guide.
 	static GameObject ShangjinUI()
 	{
 		GameObject root = Build.Root("ShangjinUI");
 		root.AddComponent<MyUI_Id>().Id = 87;
 		ShangjinShow show = root.AddComponent<ShangjinShow>();
+		root.AddComponent<ShangjinUIGuide>().guideId = RalmeviaGuideButtonID.ShangjinGuide;
 		show.countDes = Build.Label(root, "Total", string.Empty);
 		show.myProgress = Build.Add<UISlider>(root, "Progress");
 		show.myProgressText = Build.Label(root, "ProgressText", string.Empty);

@@ -1,6 +1,7 @@
 // The task windows the game opens itself: UI 31, the story pages a task plays; the scene's NPCs
 // (Resources "NPC/<npcType model>"), and TaskUI with the scrolls over them and the gather bar; UI 30, an
-// NPC's dialog: its task list, and the task's rewards with accept / hand in.
+// NPC's dialog: its task list, and the task's rewards with accept / hand in; UI 28, the task log; the
+// main screen's task trace.
 using UnityEngine;
 
 public static partial class Windows
@@ -9,13 +10,22 @@ public static partial class Windows
 	{
 		Frames.RegisterPrefab("UI/StoryShow", StoryShow);
 		Frames.RegisterPrefab("NPC/npc_101", delegate { return Npc("npc_101"); });
-		Frames.RegisterPrefab("NPC/npc_102", delegate { return Npc("npc_102"); });
+		Frames.RegisterPrefab("NPC/npc_102", delegate { return TaskRange(Npc("npc_102")); });
+		Frames.RegisterPrefab("Host/CutScene", CutScene);
 		Frames.RegisterPrefab("Host/JuanZhou", delegate { return JuanZhou("JuanZhou"); });
 		Frames.RegisterPrefab("Host/CompleteJuanZhou", delegate { return JuanZhou("CompleteJuanZhou"); });
 		Frames.RegisterPrefab("Host/TaskCollect", TaskCollect);
 		Frames.RegisterPrefab("A_NewUIPerfabs/getmission", NpcDialog);
 		Frames.RegisterPrefab("Host/MissionRow", MissionRow);
 		Frames.RegisterPrefab("Host/AwardItem", AwardItem);
+		Frames.RegisterPrefab("Host/NpcJsonSelectItem", NpcJsonSelectItem);
+		Frames.RegisterPrefab("A_NewUIPerfabs/TaskUI", TaskLog);
+		Frames.RegisterPrefab("Host/TaskItem", TaskItem);
+		Frames.RegisterPrefab("Host/TaskAward", TaskAward);
+		Frames.RegisterPrefab("Host/TaskTitleItem", TaskTitleItem);
+		Frames.RegisterPrefab("Host/TaskContentItem", TaskContentItem);
+		Frames.RegisterPrefab("Host/RingTitleItem", RingTitleItem);
+		Frames.RegisterPrefab("Host/MainTaskItem", MainTaskItem);
 	}
 
 	// TaskUI, kept with the objects that live for the whole run (the NPCs of every scene ask it).
@@ -96,12 +106,14 @@ public static partial class Windows
 		dialog.prefab = Build.Prefab("Host/MissionRow");
 		dialog.jsonSelectPanel = Build.Child(root, "JsonPanel");
 		dialog.jsonSelectGrid = Build.Add<UIGrid>(dialog.jsonSelectPanel, "Grid");
+		dialog.jsonSelectPrefeb = Build.Prefab("Host/NpcJsonSelectItem");
 		Build.Button(root, "CloseBtn", root, "close");
 
 		GameObject prizePanel = Build.Child(root, "PrizePanel");
 		prizePanel.SetActive(false);
 		dialog.getPrizePanel = prizePanel;
 		GetMissionPrize prize = prizePanel.AddComponent<GetMissionPrize>();
+		prizePanel.AddComponent<TaskUIGuide>().guideId = RalmeviaGuideButtonID.MengDongGuide;
 		prize.Photo = Portrait(prizePanel);
 		prize.PhotoName = Build.Label(prizePanel, "Name", string.Empty);
 		prize.missionDscribe = Build.Label(prizePanel, "Describe", string.Empty);
@@ -142,6 +154,150 @@ public static partial class Windows
 		AwardItem item = root.AddComponent<AwardItem>();
 		item.sprite = Build.Add<UISprite>(root, "Icon");
 		item.labelcount = Build.Label(root, "Count", string.Empty);
+		return root;
+	}
+
+	// An option of an NPC's JSON (sent back as the NPC's answer when tapped).
+	static GameObject NpcJsonSelectItem()
+	{
+		GameObject root = Build.Root("NpcJsonSelectItem");
+		root.AddComponent<BoxCollider>();
+		root.AddComponent<NpcJsonSelectItem>().description = Build.Label(root, "Label", string.Empty);
+		return root;
+	}
+
+	// The area around a talk objective (the smith): entered with such an objective, it plays the
+	// cutscene and shows its effect.
+	static GameObject TaskRange(GameObject npc)
+	{
+		GameObject zone = Build.Child(npc, "TaskRange");
+		zone.AddComponent<BoxCollider>().isTrigger = true;
+		TaskRangeDetect detect = zone.AddComponent<TaskRangeDetect>();
+		detect.detectConditionType = 1;
+		detect.cutScenePref = Build.Prefab("Host/CutScene");
+		detect.SceneEffect = Build.Child(zone, "Effect").transform;
+		detect.SceneEffect.gameObject.SetActive(false);
+		return npc;
+	}
+
+	static GameObject CutScene()
+	{
+		GameObject root = Build.Root("CutScene");
+		root.AddComponent<Camera>();
+		return root;
+	}
+
+	// UI 28: the task rows, the chosen task's text, target and rewards, the walk-to-accept and
+	// give-up buttons.
+	static GameObject TaskLog()
+	{
+		GameObject root = Build.Root("TaskUI");
+		root.AddComponent<MyUI_Id>().Id = 28;
+		Task_Control log = root.AddComponent<Task_Control>();
+		MissisonGrid grid = new MissisonGrid();
+		grid.taskGrid = Build.Add<UIGrid>(root, "TaskGrid");
+		grid.taskAwardGrid = Build.Add<UIGrid>(root, "AwardGrid");
+		grid.taskItemPrefab = Build.Prefab("Host/TaskItem");
+		grid.taskAwardPrefab = Build.Prefab("Host/TaskAward");
+		typeof(Task_Control).GetField("missionGrid", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(log, grid);
+		log.taskDes = Build.Label(root, "Describe", string.Empty);
+		log.taskTarget = Build.Label(root, "Target", string.Empty);
+		log.accept_btn = Build.Button(root, "AcceptBtn", root, "AcceptTask");
+		log.delet_btn = Build.Button(root, "GiveUpBtn", root, "CancelTask");
+		log.toolTipsPos = Build.Child(root, "ToolTips").transform;
+		Build.Button(root, "CloseBtn", root, "Close");
+		return root;
+	}
+
+	// A row of the task log: tapped it shows the task; its buttons walk to the task or hand it in.
+	static GameObject TaskItem()
+	{
+		GameObject root = Build.Root("TaskItem");
+		root.AddComponent<BoxCollider>();
+		Task_Item item = root.AddComponent<Task_Item>();
+		item.TaskContentLabel = Build.Label(root, "Name", string.Empty);
+		item.background = Build.Add<UISlicedSprite>(root, "Background");
+		item.flyButton = Build.Button(root, "FlyBtn", root, "fly");
+		item.ReceviceButton = Build.Button(root, "HandInBtn", root, "recevice");
+		item.finish = Build.Child(root, "Finish");
+		item.unfinish = Build.Child(root, "Unfinish");
+		return root;
+	}
+
+	static GameObject TaskAward()
+	{
+		GameObject root = AwardItem();
+		root.name = "TaskAward";
+		root.AddComponent<ClickShowToolTips>();
+		return root;
+	}
+
+	// On the main screen (MainCityUI's TaskTrace): the traced main task (tapped, the player walks to
+	// it), the ring and bounty counts with their buttons, the regional row, the guide hand, and the
+	// fold / unfold of the task area.
+	public static void TaskTrace(GameObject parent)
+	{
+		Task_Main trace = parent.AddComponent<Task_Main>();
+		trace.taskHand = Build.Child(parent, "Hand");
+		trace.taskTrace = Build.Child(parent, "Trace");
+		trace.taskDragPanel = trace.taskTrace.AddComponent<UIDraggablePanel>();
+		trace.taskGrid = Build.Add<UIGrid>(trace.taskTrace, "Grid");
+		trace.taskItemPrefab = Build.Prefab("Host/TaskTitleItem");
+		trace.xinghuanPrefab = Build.Prefab("Host/RingTitleItem");
+		trace.XHLabel = Build.Label(Build.Button(parent, "RingBtn", parent, "OpenXHBtnClick"), "Label", string.Empty);
+		trace.SJLabel = Build.Label(Build.Button(parent, "BountyBtn", parent, "OpenSJBtnClick"), "Label", string.Empty);
+		Build.Button(parent, "HandBtn", parent, "StopTaskTraceGuide");
+
+		GameObject area = Build.Child(parent, "Area");
+		Task_MainArea tasks = area.AddComponent<Task_MainArea>();
+		tasks.taskGrid = Build.Add<UIGrid>(area, "Grid");
+		tasks.taskItemPrefab = Build.Prefab("Host/MainTaskItem");
+		tasks.taskPanel = new GameObject[] { tasks.taskGrid.gameObject };
+		Build.Button(area, "UnfoldBtn", area, "Task");
+		Build.Button(area, "FoldBtn", area, "PickUp");
+	}
+
+	static GameObject TaskTitleItem()
+	{
+		GameObject root = Build.Root("TaskTitleItem");
+		root.AddComponent<BoxCollider>();
+		Task_TitleItem item = root.AddComponent<Task_TitleItem>();
+		item.contentGrid = Build.Add<UIGrid>(root, "Grid");
+		item.contentItemPrefab = Build.Prefab("Host/TaskContentItem");
+		return root;
+	}
+
+	// A line of the trace; its colour tells done, under way, or not yet possible.
+	static GameObject TaskContentItem()
+	{
+		GameObject root = Build.Root("TaskContentItem");
+		Task_ContentItem item = root.AddComponent<Task_ContentItem>();
+		item.content = Build.Label(root, "Label", string.Empty);
+		item.completeColor = Color.green;
+		item.ingColor = Color.yellow;
+		item.cannotAccept = Color.red;
+		return root;
+	}
+
+	// The regional row (a map's monsters): tapped, the player walks to the first monster or the door.
+	static GameObject RingTitleItem()
+	{
+		GameObject root = Build.Root("RingTitleItem");
+		root.AddComponent<BoxCollider>();
+		Task_XHuanTitleItem item = root.AddComponent<Task_XHuanTitleItem>();
+		item.xinghuanGrid = Build.Add<UIGrid>(root, "Grid");
+		item.xinghuanObjPre = Build.Prefab("Host/TaskContentItem");
+		return root;
+	}
+
+	// A blank task of the task area, with its blank lines.
+	static GameObject MainTaskItem()
+	{
+		GameObject root = Build.Root("MainTaskItem");
+		Task_MainTaskItem item = root.AddComponent<Task_MainTaskItem>();
+		item.contentGrid = Build.Add<UIGrid>(root, "Grid");
+		item.contentItemPrefab = Build.Prefab("Host/TaskContentItem");
+		item.taskNameText = Build.Label(root, "Name", string.Empty);
 		return root;
 	}
 }

@@ -192,6 +192,7 @@ public static partial class Windows
 		GameObject right = Build.Child(root, "AnchorRight");
 		right.AddComponent<UIAnchor>();
 		buttons.taskTraceObj = Build.Child(right, "TaskTrace");
+		TaskTrace(buttons.taskTraceObj);
 		GameObject bottom = Build.Child(root, "AnchorBottom");
 		bottom.AddComponent<UIAnchor>();
 		buttons.newMailAndMessage = Build.Child(bottom, "NewMail");

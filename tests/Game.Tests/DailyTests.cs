@@ -245,6 +245,12 @@ public class DailyTests
         Assert.True(GameHarness.RunUntil(delegate { return Person_RoleInfo.Instance().generalRecruitCount == 5; }, 4000));
     }
 
+    static GameObject Prefab(string path, System.Func<GameObject> build)
+    {
+        Frames.RegisterPrefab(path, build);
+        return Resources.Load(path) as GameObject;
+    }
+
     static GameObject Child(GameObject parent, string name)
     {
         GameObject go = new GameObject(name);
@@ -433,7 +439,7 @@ public class DailyTests
         list.expButton.pressedSprite = "Tab_Pressed";
         list.expButton.normalSprite = "Tab_Normal";
         list.itemButton = ImageButton(root, "ItemBtn");
-        list.prefab = TaskTests.Prefab("DailyTests/FastFunctionItem", delegate
+        list.prefab = Prefab("DailyTests/FastFunctionItem", delegate
         {
             GameObject entry = new GameObject("FastFunctionItem");
             FastFunctionItem fast = entry.AddComponent<FastFunctionItem>();

@@ -61,15 +61,14 @@ public class RingQuestTests
     public void TheTaskTraceOpensTheRingQuestFromLevel18()
     {
         RoleState role = Enter("星环", 1);
-        Task_Main trace = TaskTests.MainTrace();
+        Task_Main trace = Task_Main.Instance();
         Assert.Equal("[ff0000]功能未激活[-]", trace.XHLabel.text);
-        trace.SendMessage("OpenXHBtnClick");
+        GameHarness.Tap(trace, "RingBtn");
         Assert.True(GameHarness.RunUntil(delegate { return TaskTests.Prompted("您等级不足，功能未激活"); }, 100));
         Assert.Null(xinhuanShow.Instance());
 
         SkillHome.Update(role, delegate { role.Level = 18; });
-        trace.SendMessage("OpenXHBtnClick");
-        GameHarness.Wait(1);
+        GameHarness.Tap(trace, "RingBtn");
         xinhuanShow ring = xinhuanShow.Instance();
         Assert.Equal("[37ff10]赵铁匠[-]  [ff960d][0/1][-]", ring.destination.text);
         Assert.Equal("[00660e]清河镇[-]", ring.map.text);
@@ -94,14 +93,13 @@ public class RingQuestTests
     public void TheTaskTraceOpensTheBountyFromLevel22()
     {
         RoleState role = Enter("赏金", 18);
-        Task_Main trace = TaskTests.MainTrace();
-        trace.SendMessage("OpenSJBtnClick");
+        Task_Main trace = Task_Main.Instance();
+        GameHarness.Tap(trace, "BountyBtn");
         Assert.True(GameHarness.RunUntil(delegate { return TaskTests.Prompted("您等级不足，功能未激活"); }, 100));
         Assert.Null(ShangjinShow.Instance());
 
         SkillHome.Update(role, delegate { role.Level = 22; });
-        trace.SendMessage("OpenSJBtnClick");
-        GameHarness.Wait(1);
+        GameHarness.Tap(trace, "BountyBtn");
         ShangjinShow bounty = ShangjinShow.Instance();
         Assert.Equal("[37ff10]林长老[-]  [ff960d][0/1][-]", bounty.destination.text);
         Assert.Equal("0/2", bounty.myProgressText.text);

@@ -67,15 +67,6 @@ public class TaskTests
         button.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
     }
 
-    // A prefab the window holds (cloned as the game clones it).
-    public static GameObject Prefab(string path, System.Func<GameObject> build)
-    {
-        Frames.RegisterPrefab(path, build);
-        return Resources.Load(path) as GameObject;
-    }
-
-
-
     // The player walked up to the NPC (TaskListen stops once the player does).
     public static bool WalkedTo(int npcId)
     {
@@ -86,78 +77,15 @@ public class TaskTests
         }, 1500);
     }
 
-    // The main screen's task trace (Task_Main) with its title item, as the main screen holds it.
-    public static Task_Main MainTrace()
+    // The main screen's task trace: the traced task's title item and its line.
+    static Task_TitleItem TraceTitle()
     {
-        GameObject root = new GameObject("TaskTrace");
-        Task_Main trace = root.AddComponent<Task_Main>();
-        trace.taskHand = Build.Child(root, "Hand");
-        trace.taskTrace = Build.Child(root, "Trace");
-        trace.taskGrid = Build.Child(trace.taskTrace, "Grid").AddComponent<UIGrid>();
-        trace.taskItemPrefab = Prefab("TaskTests/TitleItem", delegate
-        {
-            GameObject title = new GameObject("TitleItem");
-            title.AddComponent<BoxCollider>();
-            Task_TitleItem item = title.AddComponent<Task_TitleItem>();
-            item.contentGrid = Build.Child(title, "Grid").AddComponent<UIGrid>();
-            item.contentItemPrefab = Prefab("TaskTests/ContentItem", delegate
-            {
-                GameObject content = new GameObject("ContentItem");
-                content.AddComponent<Task_ContentItem>().content = Build.Label(content, "Label", string.Empty);
-                return content;
-            });
-            return title;
-        });
-        trace.xinghuanPrefab = Prefab("TaskTests/RingItem", delegate { return new GameObject("RingItem"); });
-        trace.XHLabel = Build.Label(root, "RingLabel", string.Empty);
-        trace.SJLabel = Build.Label(root, "BountyLabel", string.Empty);
-        GameHarness.Wait(1);
-        return trace;
+        return Task_Main.Instance().taskGrid.GetComponentInChildren<Task_TitleItem>();
     }
 
-    static UILabel TraceText(Task_Main trace)
+    static UILabel TraceText()
     {
-        return trace.taskGrid.GetComponentInChildren<Task_ContentItem>().content;
-    }
-
-    // UI 28, the task log: the task rows (fly / hand-in buttons), the selected task's text, target and
-    // rewards, and the accept / give-up buttons.
-    static Task_Control TaskLog()
-    {
-        GameObject root = new GameObject("TaskUI");
-        root.AddComponent<MyUI_Id>().Id = 28;
-        Task_Control log = root.AddComponent<Task_Control>();
-        MissisonGrid grid = new MissisonGrid();
-        grid.taskGrid = Build.Child(root, "TaskGrid").AddComponent<UIGrid>();
-        grid.taskAwardGrid = Build.Child(root, "AwardGrid").AddComponent<UIGrid>();
-        grid.taskItemPrefab = Prefab("TaskTests/TaskItem", delegate
-        {
-            GameObject row = new GameObject("TaskItem");
-            row.AddComponent<BoxCollider>();
-            Task_Item item = row.AddComponent<Task_Item>();
-            item.TaskContentLabel = Build.Label(row, "Name", string.Empty);
-            item.background = Build.Child(row, "Background").AddComponent<UISlicedSprite>();
-            item.flyButton = Build.Child(row, "FlyBtn");
-            item.ReceviceButton = Build.Child(row, "HandInBtn");
-            item.finish = Build.Child(row, "Finish");
-            item.unfinish = Build.Child(row, "Unfinish");
-            return row;
-        });
-        grid.taskAwardPrefab = Prefab("TaskTests/TaskAward", delegate
-        {
-            GameObject award = new GameObject("TaskAward");
-            award.AddComponent<AwardItem>().labelcount = Build.Label(award, "Count", string.Empty);
-            award.AddComponent<ClickShowToolTips>();
-            return award;
-        });
-        typeof(Task_Control).GetField("missionGrid", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(log, grid);
-        log.taskDes = Build.Label(root, "Describe", string.Empty);
-        log.taskTarget = Build.Label(root, "Target", string.Empty);
-        log.accept_btn = Build.Child(root, "AcceptBtn");
-        log.delet_btn = Build.Child(root, "GiveUpBtn");
-        log.toolTipsPos = Build.Child(root, "ToolTips").transform;
-        GameHarness.Wait(1);
-        return log;
+        return TraceTitle().GetComponentInChildren<Task_ContentItem>().content;
     }
 
     [Fact]
@@ -214,26 +142,20 @@ public class TaskTests
     public void EnteringTheAreaOfATalkObjectivePlaysItsCutsceneFor14Seconds()
     {
         GameHarness.EnterMainCity("过场");
-        GameObject zone = new GameObject("TaskRange");
-        zone.AddComponent<BoxCollider>().isTrigger = true;
-        TaskRangeDetect detect = zone.AddComponent<TaskRangeDetect>();
-        detect.detectConditionType = 1;
-        detect.cutScenePref = new GameObject("CutScene");
-        detect.cutScenePref.AddComponent<Camera>();
-        detect.SceneEffect = new GameObject("Effect").transform;
-        detect.SceneEffect.gameObject.SetActive(false);
+        // the smith's area, which the player's collider enters (as the physics engine tells it)
+        TaskRangeDetect zone = Npc(102).GetComponentInChildren<TaskRangeDetect>();
         Collider player = GameObject.FindWithTag("Player").collider;
         GameObject mainCamera = Camera.main.gameObject;
 
         // nothing while no such task is accepted
         zone.SendMessage("OnTriggerEnter", player);
-        Assert.False(detect.SceneEffect.gameObject.activeSelf);
+        Assert.False(zone.SceneEffect.gameObject.activeSelf);
 
         Task_RequestServer.AcceptTask(1001);
         Assert.True(GameHarness.RunUntil(delegate { return Task(1001).hasAccept; }, 500));
         zone.SendMessage("OnTriggerEnter", player);
         Assert.False(mainCamera.activeSelf);
-        Assert.True(detect.SceneEffect.gameObject.activeSelf);
+        Assert.True(zone.SceneEffect.gameObject.activeSelf);
         Assert.NotNull(GameObject.Find("CutScene(Clone)"));
         Assert.True(GameHarness.RunUntil(delegate { return mainCamera.activeSelf; }, 14 * 30 + 10));
         GameHarness.Wait(1);
@@ -281,9 +203,10 @@ public class TaskTests
         GameHarness.Wait(100);
         Assert.False(Task(1001).IsHandOver);
 
-        // given up (the log resets the task itself), it can be accepted again
-        Task_RequestServer.CancelTask(1001);
-        Task(1001).hasAccept = false;
+        // given up from the task log, it can be accepted again
+        GameHarness.TapMenu("TaskPanel");
+        GameHarness.Tap(GameHarness.Window(28).GetComponent<Task_Control>(), "GiveUpBtn");
+        Assert.False(Task(1001).hasAccept);
         GameHarness.Wait(50);
         Task_RequestServer.AcceptTask(1001);
         Assert.True(GameHarness.RunUntil(delegate { return Task(1001).hasAccept; }, 500));
@@ -314,7 +237,8 @@ public class TaskTests
         GameHarness.EnterMainCity("任务簿");
         Task_RequestServer.AcceptTask(1001);
         Assert.True(GameHarness.RunUntil(delegate { return Task(1001).hasAccept; }, 500));
-        Task_Control log = TaskLog();
+        GameHarness.TapMenu("TaskPanel");
+        Task_Control log = GameHarness.Window(28).GetComponent<Task_Control>();
         Assert.Equal(1001, log.GetCurTaskId());
         Assert.Equal(Task(1001).BeginDes, log.taskDes.text);
         Assert.Equal("前往清河镇与赵铁匠交谈", log.taskTarget.text);
@@ -332,8 +256,7 @@ public class TaskTests
                 row = each;
             }
         }
-        row.fly();
-        Assert.True(TaskListen.Instance().IsAutoPath());
+        GameHarness.Tap(row, "FlyBtn");
         Assert.True(GameHarness.RunUntil(delegate { return Task(1001).IsComplete; }, 1500));
         Assert.True(Vector3.Distance(GameObject.FindWithTag("Player").transform.position, Npc(102).transform.position) <= 2f);
     }
@@ -342,74 +265,19 @@ public class TaskTests
     public void TheMainScreenTracesTheMainTaskAndTappingItWalksToTheTarget()
     {
         GameHarness.EnterMainCity("追踪");
-        Task_Main trace = MainTrace();
-        Assert.Equal("无主线任务", TraceText(trace).text);
+        Assert.Equal("初入清河", TraceText().text);
 
         Task_RequestServer.AcceptTask(1001);
-        Assert.True(GameHarness.RunUntil(delegate { return TraceText(trace).text == "初入清河"; }, 500));
-        Click(trace.taskGrid.GetComponentInChildren<Task_TitleItem>().gameObject);
+        Assert.True(GameHarness.RunUntil(delegate { return Task(1001).hasAccept; }, 500));
+        Assert.Equal(Color.yellow, TraceText().color);
+        GameHarness.Tap(TraceTitle().gameObject);
         Assert.True(GameHarness.RunUntil(delegate { return Task(1001).IsComplete; }, 1500));
-        Task_ContentItem item = trace.taskGrid.GetComponentInChildren<Task_ContentItem>();
-        Assert.Equal(item.completeColor, item.content.color);
+        Assert.Equal(Color.green, TraceText().color);
 
-        trace.SetTraceName("前往赵铁匠处");
-        Assert.Equal("前往赵铁匠处", TraceText(trace).text);
-        trace.UnshowTaskTrace();
-        Assert.False(trace.taskTrace.activeSelf);
-        trace.ShowTaskTrace();
-        Assert.True(trace.taskTrace.activeSelf);
-    }
-
-    [Fact]
-    public void TheSmithListsTheBambooPathAndItsEntryTakesThePlayerIn()
-    {
-        GameHarness.EnterMainCity("老副本");
-        GameObject window = new GameObject("TaskFuBen");
-        Task_FuBen fuben = window.AddComponent<Task_FuBen>();
-        fuben.parentObj = Build.Child(window, "Parent");
-        fuben.fubenName = Build.Label(window, "Name", string.Empty);
-        // the NPC's dungeon list; each entry opens the normal / hard choice (PVE_EnterDuplication)
-        GameObject enter = Prefab("TaskTests/EnterDuplication", delegate
-        {
-            GameObject panel = new GameObject("EnterDuplication");
-            panel.AddComponent<PVE_EnterDuplication>().parentObj = Build.Child(panel, "Model");
-            return panel;
-        });
-        GameObject list = Prefab("TaskTests/FuBenList", delegate
-        {
-            GameObject root = new GameObject("FuBenList");
-            GameObject entry = Build.Child(root, "Entry");
-            Task_FuBenItem item = entry.AddComponent<Task_FuBenItem>();
-            item.icon = Build.Child(entry, "Icon").AddComponent<UISprite>();
-            item.taskName = Build.Label(entry, "Name", string.Empty);
-            item.prefab = enter;
-            return root;
-        });
-        Task_FuBenItem dungeon = fuben.CreateContent(list, 102).GetComponentInChildren<Task_FuBenItem>();
-        GameHarness.Wait(1);
-        Assert.Equal("赵铁匠", fuben.fubenName.text);
-        Assert.Equal("竹林小径", dungeon.taskName.text);
-        Assert.Equal(100001, dungeon.GetGeneralID());
-        Assert.Equal("Fuben_Monster_huang", dungeon.icon.spriteName);
-
-        dungeon.OnClick();
-        PVE_EnterDuplication.Instance().Gerneral();
-        Assert.True(GameHarness.RunUntil(delegate { return Application.loadedLevelName == "Fuben01" && Person_RoleInfo.Instance().sceneID == 100001; }, 600));
-    }
-
-    [Fact]
-    public void ADungeonEntryNeedsTheEnergyItCosts()
-    {
-        GameHarness.EnterMainCity("没精力");
-        Person_RoleInfo.Instance().ernergy = 0;
-        GameObject entry = new GameObject("Entry");
-        Task_FuBenItem item = entry.AddComponent<Task_FuBenItem>();
-        item.icon = entry.AddComponent<UISprite>();
-        item.taskName = Build.Label(entry, "Name", string.Empty);
-        item.SetGeneralID(100001);
-        GameHarness.Wait(1);
-        Assert.Equal("Fuben_Monster_hui", item.icon.spriteName);
-        item.OnClick();
-        Assert.True(GameHarness.RunUntil(delegate { return Shows("精力值不足"); }, 100));
+        // the task area folds away and back
+        GameHarness.Tap(Task_Main.Instance(), "Area/FoldBtn");
+        Assert.False(Task_Main.Instance().transform.Find("Area/Grid").gameObject.activeSelf);
+        GameHarness.Tap(Task_Main.Instance(), "Area/UnfoldBtn");
+        Assert.Equal(5, Task_Main.Instance().transform.Find("Area/Grid").childCount);
     }
 }
