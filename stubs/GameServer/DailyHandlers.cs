@@ -32,10 +32,11 @@ public partial class GameServer
     const int HeroKillResetCost = 20;
     const int HeroKillResetsPerDay = 2; // max_reset_dump_finish_count_limit_times
 
-    // Resources tdbk: {item, count, gold, diamond, exp} of draws 1..4
+    // Resources tdbk: {item, count, gold, diamond, exp} of draws 1..5 (the card draw shows four other prizes)
     static readonly int[][] lotteryPrizes = new int[][]
     {
-        new int[] { 101, 1, 0, 0, 0 }, new int[] { 47, 1, 0, 0, 0 }, new int[] { 0, 0, 500, 0, 0 }, new int[] { 0, 0, 0, 0, 300 }
+        new int[] { 101, 1, 0, 0, 0 }, new int[] { 47, 1, 0, 0, 0 }, new int[] { 0, 0, 500, 0, 0 }, new int[] { 0, 0, 0, 0, 300 },
+        new int[] { 101, 2, 0, 0, 0 }
     };
     // Resources break_egg_rule: rule 1, eggs 1..3 {item, count}
     static readonly int[][] eggPrizes = new int[][] { new int[] { 101, 1 }, new int[] { 101, 3 }, new int[] { 47, 1 } };

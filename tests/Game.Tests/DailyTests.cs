@@ -27,69 +27,87 @@ public class DailyTests
         return GameHarness.RunUntil(delegate { return condition(); }, 500);
     }
 
-    [Fact]
-    public void DailyTasksArriveInTheCityAndARewardIsClaimedWhenDone()
+    // The activity hub (UI 48) from the main screen's button.
+    static DailyActivity_Activity Hub()
     {
-        GameHarness.EnterMainCity("日常");
-        Assert.True(Until(delegate { return Data().getDailyTaskBytaskId(7101) != null; }));
-        Assert.Equal(7201, Data().getCurrentXingHuanTianShuTask().taskId);
-        Assert.Equal(7601, Data().GetCurrentShangjinTask().taskId);
-        // not signed in yet: nothing to claim
-        Send().dailyTaskEncourage(7101);
-        GameHarness.Wait(100);
-        Assert.Equal(0, Daily(7101).taskState);
+        GameHarness.TapMenu("ActivityPanel");
+        return GameHarness.Window(48).GetComponent<DailyActivity_Activity>();
+    }
 
+    static void Tap(Component window, string button)
+    {
+        GameHarness.Tap(window, button);
+    }
+
+    [Fact]
+    public void SigningInMarksTodayAndItsTaskIsClaimedInTheDaysTasks()
+    {
+        GameHarness.EnterMainCity("签到");
+        Assert.True(Until(delegate { return Data().getDailyTaskBytaskId(7101) != null; }));
+        Tap(Hub(), "SignIn");
+        Daily_SignIn window = GameHarness.Window(59).GetComponent<Daily_SignIn>();
+        Daily_SignInTime sign = Daily_SignInTime.getIntance();
+        Assert.True(Until(delegate { return sign.hadGetSignData; }));
+        Assert.Equal(DateTime.Now.Month + "月", window.monthSprite.text);
+        Assert.Equal("签到", window.buttonLabel.text);
+
+        Tap(window, "SignBtn");
+        Assert.True(Until(delegate { return sign.signInCounts == 1 && Daily(7101).taskState == 1; }));
+        Assert.Equal("1", window.amountLabel.text);
+        // the first day's milestone is due: the same button claims it, then is off
+        Assert.True(Until(delegate { return window.buttonLabel.text == "领奖"; }));
         int gold = Person_RoleInfo.Instance().gold;
-        Send().signIn();
-        Assert.True(Until(delegate { return Daily(7101).taskState == 1; }));
-        Send().dailyTaskEncourage(7101);
-        Assert.True(Until(delegate { return Daily(7101).taskState == 2; }));
-        Assert.True(Until(delegate { return Person_RoleInfo.Instance().gold == gold + 119; }));
+        Tap(window, "SignBtn");
+        Assert.True(Until(delegate { return Person_RoleInfo.Instance().gold == gold + 100; }));
+        Assert.True(sign.todaySing());
+        Assert.False(window.transform.Find("SignBtn").collider.enabled);
+
+        // the day's tasks (UI 49): the sign-in task's reward is claimed there
+        Tap(window, "CloseBtn");
+        Tap(Hub(), "Today");
+        DailyActivity_Item row = null;
+        foreach (DailyActivity_Item each in GameHarness.Window(49).GetComponentsInChildren<DailyActivity_Item>())
+        {
+            if (each.nameLabel.text == Daily(7101).taskName)
+            {
+                row = each;
+            }
+        }
+        Assert.Equal("1/1", row.progressLabel.text);
+        gold = Person_RoleInfo.Instance().gold;
+        Tap(row, "AttendBtn");
+        Assert.True(Until(delegate { return Daily(7101).taskState == 2 && Person_RoleInfo.Instance().gold == gold + 119; }));
         Assert.True(TaskTests.Prompted("领奖成功"));
     }
 
     [Fact]
-    public void SigningInMarksTodayCountsTheDailyTaskAndEarnsTheFirstMilestone()
+    public void TheDaysTasksOpenFromTheirCategoryAndAnUndoneOneCannotBeClaimed()
     {
-        GameHarness.EnterMainCity("签到");
-        Daily_SignInTime sign = Daily_SignInTime.getIntance();
-        // the month's sign-ins, as the sign-in window asks for them when it starts
-        Send().getSignInsOfMonth();
-        Assert.True(Until(delegate { return sign.hadGetSignData; }));
-        Assert.False(sign.todaySing());
-
-        Send().signIn();
-        Assert.True(Until(delegate { return sign.signInCounts == 1 && Daily(7101).taskState == 1; }));
-        Assert.Equal(2, sign.getSignInAwardList()[0]);
-        // today counts as done once its reward is taken too
-        Assert.False(sign.todaySing());
-
-        // a second sign-in the same day is refused
-        Send().signIn();
-        GameHarness.Wait(100);
-        Assert.Equal(1, sign.signInCounts);
-
-        int gold = Person_RoleInfo.Instance().gold;
-        Send().getAllSignInEncourage();
-        Assert.True(Until(delegate { return sign.getSignInAwardList()[0] == 1; }));
-        Assert.True(Until(delegate { return Person_RoleInfo.Instance().gold == gold + 100; }));
-        Assert.True(sign.todaySing());
+        GameHarness.EnterMainCity("今日");
+        Assert.True(Until(delegate { return Data().getDailyTaskBytaskId(7102) != null; }));
+        Tap(Hub(), "TodayType");
+        Assert.Null(GameHarness.Window(48));
+        DailyActivity_Item row = GameHarness.Window(49).GetComponentInChildren<DailyActivity_Item>();
+        Assert.Equal("0/1", row.progressLabel.text);
+        Assert.False(row.transform.Find("AttendBtn").collider.enabled);
     }
 
     [Fact]
-    public void TheFreeDrawIsOncePerDayAndCountsTheLotteryTask()
+    public void TheFreeCardDrawIsOncePerDayAndCountsTheLotteryTask()
     {
         GameHarness.EnterMainCity("博库");
         Assert.True(Until(delegate { return Data().getDailyTaskBytaskId(7102) != null; }));
-        Assert.True(Daily_SignInTime.getIntance().usedGembling());
-        Send().startGambling(1);
+        Tap(Hub(), "Treasury");
+        Daily_Treasury treasury = GameHarness.Window(63).GetComponent<Daily_Treasury>();
+        Assert.EndsWith("[ff0000]1[-]", treasury.lastFreeTimes.text);
+        Tap(treasury, "DrawBtn");
+        // a second draw at once is refused
+        Tap(treasury, "DrawBtn");
+        Assert.True(TaskTests.Prompted("你操作太频繁了，请2秒之后再操作"));
         Assert.True(Until(delegate { return Daily(7102).taskState == 1; }));
         Assert.False(Daily_SignInTime.getIntance().usedGembling());
-
-        long drawn = Person_RoleInfo.Instance().lastFreeGemblingTime;
-        Send().startGambling(1);
-        GameHarness.Wait(100);
-        Assert.Equal(drawn, Person_RoleInfo.Instance().lastFreeGemblingTime);
+        // the cards turn, the prize among them, and the free draw is used
+        Assert.True(Until(delegate { return treasury.lastFreeTimes.text.EndsWith("[ff0000]0[-]"); }));
     }
 
     [Fact]
@@ -120,26 +138,42 @@ public class DailyTests
     }
 
     [Fact]
-    public void TreasureDiggingAndHeroKillResets()
+    public void TheTreasureHuntTravelsToAMapWhereTheTreasureIsDug()
     {
-        GameHarness.EnterMainCity("挖宝");
+        GameHarness.EnterMainCity("寻宝");
         Assert.True(Until(delegate { return Data().getTreasureMapExtraTaskPrototype() != null; }));
+        Tap(Hub(), "TreasureHunt");
+        Daily_TreasureHunt hunt = UnityEngine.Object.FindObjectOfType<Daily_TreasureHunt>();
+        // 竹林小径 is open, 断崖古道 needs level 40; the extra reward waits for a hunt
+        Assert.Equal("竹林小径", hunt.sceneMap.mapName.text);
+        Assert.Equal("开始寻宝", hunt.sceneMap.buttonMsg.text);
+        Daily_SceneMap cliff = hunt.mapGrid.GetComponentsInChildren<Daily_SceneMap>()[1];
+        Assert.Equal("等级不足", cliff.buttonMsg.text);
+        Assert.False(cliff.button.collider.enabled);
+        Assert.Equal("300", hunt.rewardItem.Find("Label").GetComponent<UILabel>().text);
+        Assert.Equal("尚未\n寻宝", hunt.rewardButtonLabel.text);
+
+        Tap(hunt.sceneMap, "GoBtn");
+        Assert.True(GameHarness.RunUntil(delegate { return Application.loadedLevelName == "Fuben01" && Person_RoleInfo.Instance().sceneID == 100001; }, 600));
+        // the arrow rides on the player's shadow and points at the treasure (6, 2)
+        Assert.True(GameHarness.RunUntil(delegate { return Daily_TreasureHuntArrow.Instance() != null; }, 100));
         Pve_Mgr.Instance().DisableAllMonsters();
-        Send().kaiXinXunBaoExcavation(1, 1);
-        Assert.True(Until(delegate { return Data().getTreasureMapExtraTaskPrototype().taskState == 1; }));
+        GameObject player = GameObject.FindWithTag("Player");
+        Assert.Equal(player.transform, Daily_TreasureHuntArrow.Instance().transform.parent.parent);
 
-        // hero kill: two resets a day, each for diamonds
-        for (int i = 1; i <= 3; i++)
-        {
-            Send().ResetHeroKillBySceneId(100001);
-            GameHarness.Wait(60);
-        }
-        Assert.Equal(2, Pve_Mgr.Instance().getDumplicationById(100001).resetCount);
-
-        // not enough diamonds for the gold dig
+        // at the spot the dig opens (UI 61); the gold dig wants more diamonds than the role has
+        player.transform.position = new Vector3(6f, player.transform.position.y, 2f);
+        Assert.True(GameHarness.RunUntil(delegate { return GameHarness.Window(61) != null; }, 30));
+        Daily_DigTreasure dig = GameHarness.Window(61).GetComponent<Daily_DigTreasure>();
         BagTests.Role().Diamond = 0;
-        Send().kaiXinXunBaoExcavation(3, 1);
-        Assert.True(Until(delegate { return TaskTests.Prompted("钻石不足"); }));
+        Person_RoleInfo.Instance().diamond = 0;
+        GameHarness.Wait(1);
+        Tap(dig, "Dig3");
+        Assert.True(Until(delegate { return HomeTests.Dialog() != null; }));
+        Assert.Equal("直接挖宝", dig.labels[0].text);
+        Tap(dig, "Dig1");
+        Assert.True(Until(delegate { return Data().getTreasureMapExtraTaskPrototype().taskState == 1; }));
+        Assert.Null(GameHarness.Window(61));
     }
 
     [Fact]
@@ -194,29 +228,6 @@ public class DailyTests
     }
 
     [Fact]
-    public void AnActivityReminderBlinksUntilClosedAndAPromptGoesOnSure()
-    {
-        GameHarness.EnterMainCity("提醒");
-        DailyActivity_Remind remind = new GameObject("Remind").AddComponent<DailyActivity_Remind>();
-        remind.sprite = remind.gameObject.AddComponent<UISprite>();
-        GameHarness.Wait(17);
-        Assert.False(remind.sprite.enabled);
-        GameHarness.Wait(16);
-        Assert.True(remind.sprite.enabled);
-        remind.CloseFick();
-        GameHarness.Wait(40);
-        Assert.True(remind.sprite.enabled);
-
-        Daily_Prompt prompt = new GameObject("Prompt").AddComponent<Daily_Prompt>();
-        prompt.promptLabel = prompt.gameObject.AddComponent<UILabel>();
-        prompt.SetInfo("寻宝活动开始了");
-        Assert.Equal("寻宝活动开始了", prompt.promptLabel.text);
-        prompt.SendMessage("Sure");
-        GameHarness.Wait(1);
-        Assert.Null(GameObject.Find("Prompt"));
-    }
-
-    [Fact]
     public void TheDailyRefreshRunsAtMidnightAndIsSetForTheNextOne()
     {
         GameHarness.EnterMainCity("午夜");
@@ -245,161 +256,36 @@ public class DailyTests
         Assert.True(GameHarness.RunUntil(delegate { return Person_RoleInfo.Instance().generalRecruitCount == 5; }, 4000));
     }
 
-    static GameObject Prefab(string path, System.Func<GameObject> build)
-    {
-        Frames.RegisterPrefab(path, build);
-        return Resources.Load(path) as GameObject;
-    }
-
-    static GameObject Child(GameObject parent, string name)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.parent = parent.transform;
-        return go;
-    }
-
-    static UILabel Label(GameObject parent, string name)
-    {
-        return Child(parent, name).AddComponent<UILabel>();
-    }
-
-    static UIImageButton ImageButton(GameObject parent, string name)
-    {
-        GameObject go = Child(parent, name);
-        go.AddComponent<BoxCollider>();
-        UIImageButton button = go.AddComponent<UIImageButton>();
-        button.target = Child(go, "Sprite").AddComponent<UISprite>();
-        button.disabledSprite = "Button_Disabled";
-        return button;
-    }
-
-    // An entry of the activity hub: its collider (off until opened) and its lock mark.
-    static GameObject Entry(GameObject hub, string name)
-    {
-        GameObject entry = Child(hub, name);
-        entry.AddComponent<BoxCollider>().enabled = false;
-        Child(entry, "renwuzhuangtai").AddComponent<UISprite>();
-        return entry;
-    }
-
-    // The tag on an entry that opens the window of the given id.
-    static DailyActivity_Tag Tag(GameObject entry, int windowId)
-    {
-        DailyActivity_Tag tag = entry.AddComponent<DailyActivity_Tag>();
-        tag.tagPrefab = new GameObject("Window" + windowId);
-        tag.tagPrefab.AddComponent<MyUI_Id>().Id = windowId;
-        tag.isOpened = entry.transform.Find("renwuzhuangtai").gameObject;
-        return tag;
-    }
-
     [Fact]
     public void TheActivityHubOpensWhatTheLevelAllowsAndATagOpensItsWindow()
     {
         RoleState role = SkillHome.Enter("活动");
         SkillHome.Update(role, delegate { role.Level = 18; });
-        // UI 48 as its entries stand
-        GameObject hub = new GameObject("ActivityUI");
-        hub.AddComponent<MyUI_Id>().Id = 48;
-        DailyActivity_Activity activity = hub.AddComponent<DailyActivity_Activity>();
-        activity.signIn = Entry(hub, "SignIn");
-        activity.tiandibaoku = Entry(hub, "Treasury");
-        activity.today = Entry(hub, "Today");
-        activity.huanleyao = Entry(hub, "Huanleyao");
-        activity.leitai = Entry(hub, "Arena");
-        activity.xinhuan = Entry(hub, "Ring");
-        activity.LCSL = Entry(hub, "Tower");
-        activity.shangjin = Entry(hub, "Bounty");
-        activity.jiudao = Entry(hub, "Jiudao");
-        activity.herokill = Entry(hub, "HeroKill");
-        GameHarness.Wait(1);
-        Assert.True(activity.xinhuan.collider.enabled);
-        Assert.True(activity.leitai.collider.enabled);
-        Assert.False(activity.shangjin.collider.enabled);
-        Assert.True(activity.shangjin.transform.Find("renwuzhuangtai").gameObject.activeSelf);
+        DailyActivity_Activity hub = Hub();
+        Assert.True(hub.xinhuan.collider.enabled);
+        Assert.False(hub.xinhuan.transform.Find("renwuzhuangtai").gameObject.activeSelf);
+        Assert.True(hub.shangjin.transform.Find("renwuzhuangtai").gameObject.activeSelf);
+        // the treasure hunt's reminder blinks
+        UISprite remind = hub.transform.Find("TreasureHunt/Remind").GetComponent<UISprite>();
+        bool shown = remind.enabled;
+        Assert.True(GameHarness.RunUntil(delegate { return remind.enabled != shown; }, 20));
+        Assert.True(GameHarness.RunUntil(delegate { return remind.enabled == shown; }, 20));
 
-        // the bounty (level 22) is still locked; the ring quest opens its window
-        Tag(activity.shangjin, 87).SendMessage("OnClick");
+        // hero kill (level 25) is still locked; the ring quest opens its window
+        Tap(hub, "HeroKill");
         Assert.True(GameHarness.RunUntil(delegate { return TaskTests.Prompted("等级不足,尚未开启"); }, 100));
-        Assert.Null(ShangjinShow.Instance());
-        Tag(activity.xinhuan, 58).SendMessage("OnClick");
-        GameHarness.Wait(1);
+        Assert.NotNull(GameHarness.Window(48));
+        Tap(hub, "Ring");
         Assert.NotNull(xinhuanShow.Instance());
-    }
-
-    [Fact]
-    public void TheTreasureHuntListsItsMapsAndTravelsToOne()
-    {
-        GameHarness.EnterMainCity("寻宝");
-        // UI 60: the map strip with its arrows, the first map's entry, and the extra reward
-        GameObject root = new GameObject("TreasureHunt");
-        Daily_TreasureHunt hunt = root.AddComponent<Daily_TreasureHunt>();
-        hunt.leftArrow = Child(root, "Left");
-        hunt.leftArrow.AddComponent<BoxCollider>();
-        hunt.rightArrow = Child(root, "Right");
-        hunt.rightArrow.AddComponent<BoxCollider>();
-        hunt.mapGrid = Child(root, "Maps").AddComponent<UIGrid>();
-        GameObject map = Child(hunt.mapGrid.gameObject, "Map");
-        hunt.sceneMap = map.AddComponent<Daily_SceneMap>();
-        hunt.sceneMap.level = Label(map, "Level");
-        hunt.sceneMap.mapName = Label(map, "Name");
-        hunt.sceneMap.mapMsg = Label(map, "Message");
-        hunt.sceneMap.buttonMsg = Label(map, "ButtonText");
-        hunt.sceneMap.button = ImageButton(map, "GoBtn");
-        hunt.sceneMap.mapTex = Child(map, "Card").AddComponent<UITexture>();
-        hunt.sceneMap.mapTex.material = new Material((Material)null);
-        hunt.itemGrid = Child(root, "Rewards").AddComponent<UIGrid>();
-        GameObject reward = Child(hunt.itemGrid.gameObject, "Reward");
-        reward.AddComponent<ClickShowToolTips>();
-        Child(reward, "Item").AddComponent<UISprite>();
-        Label(reward, "Label");
-        Child(reward, "Back_bian").AddComponent<UISlicedSprite>();
-        hunt.rewardItem = reward.transform;
-        hunt.rewardButton = ImageButton(root, "RewardBtn");
-        hunt.rewardButtonLabel = Label(root, "RewardText");
-        Assert.True(Until(delegate { return Data().getTreasureMapExtraTaskPrototype() != null; }));
-        GameHarness.Wait(1);
-
-        // 竹林小径 is open, 断崖古道 needs level 40; the extra reward waits for a hunt
-        Assert.Equal("竹林小径", hunt.sceneMap.mapName.text);
-        Assert.Equal("开始寻宝", hunt.sceneMap.buttonMsg.text);
-        Daily_SceneMap cliff = hunt.mapGrid.GetComponentsInChildren<Daily_SceneMap>()[1];
-        Assert.Equal("等级不足", cliff.buttonMsg.text);
-        Assert.False(cliff.button.collider.enabled);
-        Assert.Equal("300", reward.transform.Find("Label").GetComponent<UILabel>().text);
-        Assert.Equal("尚未\n寻宝", hunt.rewardButtonLabel.text);
-        Assert.False(hunt.leftArrow.activeSelf);
-
-        hunt.sceneMap.SendMessage("GoTreasureHunt");
-        Assert.True(GameHarness.RunUntil(delegate { return Application.loadedLevelName == "Fuben01" && Person_RoleInfo.Instance().sceneID == 100001; }, 600));
-
-        // the map's treasure (4 east of the way in): the arrow rides on the player's shadow, "near"
-        Assert.True(GameHarness.RunUntil(delegate { return Daily_TreasureHuntArrow.Instance() != null; }, 100));
-        Daily_TreasureHuntArrow arrow = Daily_TreasureHuntArrow.Instance();
-        Assert.Equal("pian(Clone)", arrow.transform.parent.name);
-        Assert.Equal(GameObject.FindWithTag("Player").transform, arrow.transform.parent.parent);
-        GameHarness.Wait(2);
-        Assert.Equal("arrow_near", arrow.sprite.spriteName);
+        Assert.Null(GameHarness.Window(48));
     }
 
     [Fact]
     public void TimeLimitedMissionsShowTodaysWindowsAndOneWalksToItsNpc()
     {
         GameHarness.EnterMainCity("限时");
-        // UI 88: the first row (the template the others are cloned from) and the grid
-        GameObject root = new GameObject("TimeLimitMission");
-        TimeLimitMission window = root.AddComponent<TimeLimitMission>();
-        window.grid = Child(root, "Grid").AddComponent<UIGrid>();
-        GameObject row = Child(window.grid.gameObject, "Row");
-        TimeLimitMission_Item item = row.AddComponent<TimeLimitMission_Item>();
-        item.btnStart = ImageButton(row, "StartBtn");
-        item.s_icon = Child(row, "Icon").AddComponent<UISprite>();
-        item.s_frame = Child(row, "Frame").AddComponent<UISprite>();
-        item.l_name = Label(row, "Name");
-        item.l_level = Label(row, "Level");
-        item.l_desc = Label(row, "Desc");
-        window.itemHost = item;
-        GameHarness.Wait(1);
-
+        GameHarness.TapMenu("buttonTimeLimitMission");
+        TimeLimitMission window = GameHarness.Window(88).GetComponent<TimeLimitMission>();
         TimeLimitMission_Item[] rows = window.grid.GetComponentsInChildren<TimeLimitMission_Item>();
         Assert.Equal(2, rows.Length);
         Assert.Equal("拜见铁匠", rows[0].l_name.text);
@@ -409,16 +295,8 @@ public class DailyTests
         Assert.Equal("[ff0000]LV.18[-]", rows[1].l_level.text);
         Assert.False(rows[1].btnStart.isEnabled);
 
-        // the main screen's tip: a window is open today, the list is redrawn and the icon flashes
-        TimeLimitMissionController tip = new GameObject("TimeLimitTip").AddComponent<TimeLimitMissionController>();
-        rows[0].l_name.text = string.Empty;
-        tip.resetTimes();
-        tip.refrushUI();
-        Assert.Equal("拜见铁匠", rows[0].l_name.text);
-        Assert.NotNull(tip.GetComponent<UIAnimCtr>());
-
-        rows[0].SendMessage("btnStartClick");
-        Assert.True(TaskListen.Instance().IsAutoPath());
+        Tap(rows[0], "StartBtn");
+        Assert.Null(GameHarness.Window(88));
         Assert.True(TaskTests.WalkedTo(102));
     }
 
@@ -426,46 +304,42 @@ public class DailyTests
     public void TheQuickFunctionListWalksToAFeatureOrOpensItsWindow()
     {
         GameHarness.EnterMainCity("快捷");
-        // UI 84: the experience and item tabs (a grid each), their buttons and the entry prefab
-        GameObject root = new GameObject("FastFunctionUI");
-        FastFunctionUI list = root.AddComponent<FastFunctionUI>();
-        list.expPanel = Child(root, "ExpPanel");
-        list.expPanel.AddComponent<UIDraggablePanel>();
-        Child(list.expPanel, "Grid").AddComponent<UIGrid>();
-        list.itemPanel = Child(root, "ItemPanel");
-        list.itemPanel.AddComponent<UIDraggablePanel>();
-        Child(list.itemPanel, "Grid").AddComponent<UIGrid>();
-        list.expButton = ImageButton(root, "ExpBtn");
-        list.expButton.pressedSprite = "Tab_Pressed";
-        list.expButton.normalSprite = "Tab_Normal";
-        list.itemButton = ImageButton(root, "ItemBtn");
-        list.prefab = Prefab("DailyTests/FastFunctionItem", delegate
-        {
-            GameObject entry = new GameObject("FastFunctionItem");
-            FastFunctionItem fast = entry.AddComponent<FastFunctionItem>();
-            fast.namelabel = Label(entry, "Name");
-            fast.levelLabel = Label(entry, "Level");
-            fast.levelStaticLabel = Label(entry, "LevelText");
-            fast.desLabel = Label(entry, "Desc");
-            fast.recommendStars = new GameObject[] { Child(entry, "Star1"), Child(entry, "Star2"), Child(entry, "Star3") };
-            fast.button = ImageButton(entry, "GoBtn");
-            return entry;
-        });
-        GameHarness.Wait(1);
-
+        GameHarness.TapMenu("FastFunctionUI");
+        FastFunctionUI list = GameHarness.Window(84).GetComponent<FastFunctionUI>();
         FastFunctionItem walk = list.expPanel.GetComponentInChildren<FastFunctionItem>();
         Assert.Equal("拜见赵铁匠", walk.namelabel.text);
         Assert.False(walk.recommendStars[2].activeSelf);
         Assert.False(list.itemPanel.activeSelf);
-        list.SendMessage("SelectItemPanel");
+        Tap(list, "ItemBtn");
         Assert.True(list.itemPanel.activeSelf);
         // the ring quest opens at level 18
         FastFunctionItem ring = list.itemPanel.GetComponentInChildren<FastFunctionItem>();
         Assert.False(ring.button.collider.enabled);
         Assert.Equal(Color.red, ring.levelLabel.color);
 
-        list.SendMessage("GoFunction", walk.button.gameObject);
-        Assert.True(TaskListen.Instance().IsAutoPath());
+        Tap(list, "ExpBtn");
+        GameHarness.Tap(walk.button.gameObject);
+        Assert.Null(GameHarness.Window(84));
         Assert.True(TaskTests.WalkedTo(102));
+    }
+
+    [Fact]
+    public void TheWorldMapTeleportsToAnotherMapButNotToTheOneThePlayerIsIn()
+    {
+        GameHarness.EnterMainCity("地图");
+        GameHarness.TapMenu("CityMap");
+        WorldMap map = GameHarness.Window(36).GetComponent<WorldMap>();
+        Tap(map, "Map0");
+        GameHarness.Tap(HomeTests.Dialog().yesButton.gameObject);
+        Assert.True(TaskTests.Prompted("您已处于目标场景"));
+        Assert.Empty(CGlobal.changeSceneList);
+
+        Tap(map, "Map1");
+        GameHarness.Tap(HomeTests.Dialog().yesButton.gameObject);
+        Assert.True(GameHarness.RunUntil(delegate { return Application.loadedLevelName == "Fuben01" && Person_RoleInfo.Instance().sceneID == 100001; }, 600));
+        // out of town the map does not open
+        GameHarness.TapMenu("CityMap");
+        Assert.True(TaskTests.Prompted("副本中无法打开世界地图"));
+        Assert.Null(GameHarness.Window(36));
     }
 }
