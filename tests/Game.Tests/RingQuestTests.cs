@@ -31,17 +31,16 @@ public class RingQuestTests
         return role;
     }
 
+    // UI 58 / 87 from the main screen's task trace.
     static xinhuanShow Ring()
     {
-        MyUI_SceneMgr.Instance().OpenUI(58, true);
-        GameHarness.Wait(1);
+        GameHarness.Tap(Task_Main.Instance(), "RingBtn");
         return xinhuanShow.Instance();
     }
 
     static ShangjinShow Bounty()
     {
-        MyUI_SceneMgr.Instance().OpenUI(87, true);
-        GameHarness.Wait(1);
+        GameHarness.Tap(Task_Main.Instance(), "BountyBtn");
         return ShangjinShow.Instance();
     }
 
