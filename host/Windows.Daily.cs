@@ -2,7 +2,7 @@
 // also carries the online timer and its icon; UI 62, the golden eggs after a boss fight or a task;
 // UI 58 the ring quest, UI 87 the bounty, and UI 75 the pop-up when a ring or bounty task is done;
 // UI 48, the activity hub, and what its entries open: UI 49 the day's tasks, 59 the sign-in, 60 the
-// treasure hunt (with 61, the dig), 63 the card draw; UI 84 the quick functions, 88 the time-limited
+// treasure hunt (with 61, the dig), 63 the card draw, 57 the hero kill; UI 84 the quick functions, 88 the time-limited
 // missions; UI 36 the world map.
 using UnityEngine;
 
@@ -34,6 +34,7 @@ public static partial class Windows
 		Frames.RegisterPrefab("A_NewUIPerfabs/FastFunctionUI", FastFunction);
 		Frames.RegisterPrefab("A_NewUIPerfabs/TimeLimitMission", TimeLimitMission);
 		Frames.RegisterPrefab("A_NewUIPerfabs/WorldMap", WorldMap);
+		Frames.RegisterPrefab("A_NewUIPerfabs/Daily_HeroKill", HeroKill);
 	}
 
 	// UI 58 (with its step guide): the ring count and progress, the target and its map, the stars, the rewards of this ring
@@ -488,5 +489,57 @@ public static partial class Windows
 		Build.Button(root, "Map1", root, "GoMap1");
 		Build.Button(root, "CloseBtn", root, "Close");
 		return root;
+	}
+
+	// UI 57: the chapter's board of four bosses (portrait, name, state, challenge button) and the
+	// next board it slides to, the arrows, the next opening time, and the face-off panel that starts
+	// the fight.
+	static GameObject HeroKill()
+	{
+		GameObject root = Build.Root("Daily_HeroKill");
+		root.AddComponent<MyUI_Id>().Id = 57;
+		Daily_HeroKill kill = root.AddComponent<Daily_HeroKill>();
+		GameObject battle = Build.Child(root, "BattlePanel");
+		Build.Add<TweenScale>(battle, "Tween").duration = 0.5f;
+		kill.battlePanel = battle.transform;
+		kill.me = Build.Add<UISprite>(battle, "Me");
+		kill.enemy = Build.Add<UISprite>(battle, "Enemy");
+		kill.meDes = Build.Label(battle, "MeDes", string.Empty);
+		kill.enemyDes = Build.Label(battle, "EnemyDes", string.Empty);
+		kill.meName = Build.Label(battle, "MeName", string.Empty);
+		kill.enemyName = Build.Label(battle, "EnemyName", string.Empty);
+		Build.Button(battle, "FightBtn", root, "StartBattle");
+		battle.SetActive(false);
+		kill.curContent = HeroKillBoard(root, "Board1", out kill.curTitle, out kill.curName, out kill.curBust, out kill.curTips, out kill.curBtns);
+		kill.nextContent = HeroKillBoard(root, "Board2", out kill.nextTitle, out kill.nextName, out kill.nextBust, out kill.nextTips, out kill.nextBtns);
+		kill.curBust[0].material = new Material((Material)null);
+		kill.leftArrow = Build.Button(root, "Left", root, "GoLeft");
+		kill.rightArrow = Build.Button(root, "Right", root, "GoRight");
+		kill.nextOpenTime = Build.Label(root, "NextOpen", string.Empty);
+		kill.soundPath = "Sound/HeroKill";
+		Build.Button(root, "CloseBtn", root, "Close");
+		return root;
+	}
+
+	static Transform HeroKillBoard(GameObject root, string name, out UILabel title, out UILabel[] names, out UITexture[] busts, out UILabel[] tips, out UIImageButton[] buttons)
+	{
+		GameObject board = Build.Child(root, name);
+		title = Build.Label(board, "Title", string.Empty);
+		names = new UILabel[4];
+		busts = new UITexture[8];
+		tips = new UILabel[4];
+		buttons = new UIImageButton[4];
+		for (int i = 0; i < 4; i++)
+		{
+			GameObject boss = Build.Child(board, "Boss" + (i + 1));
+			names[i] = Build.Label(boss, "Name", string.Empty);
+			busts[2 * i] = Build.Add<UITexture>(boss, "Bust");
+			busts[2 * i + 1] = Build.Add<UITexture>(boss, "Picture");
+			tips[i] = Build.Label(boss, "Tip", string.Empty);
+			buttons[i] = ImageButton(boss, "ChallengeBtn", "GoChallenge" + (i + 1));
+			buttons[i].GetComponent<UIButtonMessage>().target = root;
+			Build.Label(buttons[i].gameObject, "Label", string.Empty);
+		}
+		return board.transform;
 	}
 }

@@ -281,6 +281,27 @@ public class DailyTests
     }
 
     [Fact]
+    public void HeroKillShowsTheChaptersBossesAndAChallengeTakesThePlayerToTheFight()
+    {
+        RoleState role = SkillHome.Enter("英雄");
+        GameHarness.TapMenu("OpenHeroKill");
+        Assert.True(TaskTests.Prompted("您还不够13级"));
+        Assert.Null(GameHarness.Window(57));
+
+        SkillHome.Update(role, delegate { role.Level = 13; });
+        GameHarness.TapMenu("OpenHeroKill");
+        Daily_HeroKill kill = GameHarness.Window(57).GetComponent<Daily_HeroKill>();
+        Assert.Equal("竹林篇", kill.curTitle.text);
+        Assert.Equal("山贼头目", kill.curName[0].text);
+        Assert.Equal("开放等级1", kill.curTips[0].text);
+        Tap(kill, "Board1/Boss1/ChallengeBtn");
+        Assert.True(kill.battlePanel.gameObject.activeSelf);
+        Assert.Equal("山贼头目", kill.enemyName.text);
+        Tap(kill, "BattlePanel/FightBtn");
+        Assert.True(GameHarness.RunUntil(delegate { return Application.loadedLevelName == "Fuben01" && Person_RoleInfo.Instance().sceneID == 100001; }, 600));
+    }
+
+    [Fact]
     public void TimeLimitedMissionsShowTodaysWindowsAndOneWalksToItsNpc()
     {
         GameHarness.EnterMainCity("限时");
