@@ -3,7 +3,7 @@
 // UI 58 the ring quest, UI 87 the bounty, and UI 75 the pop-up when a ring or bounty task is done;
 // UI 48, the activity hub, and what its entries open: UI 49 the day's tasks, 59 the sign-in, 60 the
 // treasure hunt (with 61, the dig), 63 the card draw, 57 the hero kill; UI 84 the quick functions, 88 the time-limited
-// missions; UI 36 the world map.
+// missions; UI 36 the world map; UI 105 a scene's options.
 using UnityEngine;
 
 public static partial class Windows
@@ -35,6 +35,8 @@ public static partial class Windows
 		Frames.RegisterPrefab("A_NewUIPerfabs/TimeLimitMission", TimeLimitMission);
 		Frames.RegisterPrefab("A_NewUIPerfabs/WorldMap", WorldMap);
 		Frames.RegisterPrefab("A_NewUIPerfabs/Daily_HeroKill", HeroKill);
+		Frames.RegisterPrefab("A_NewUIPerfabs/SceneJHUI", SceneOptions);
+		Frames.RegisterPrefab("Host/SceneJHItem", SceneOption);
 	}
 
 	// UI 58 (with its step guide): the ring count and progress, the target and its map, the stars, the rewards of this ring
@@ -541,5 +543,30 @@ public static partial class Windows
 			Build.Label(buttons[i].gameObject, "Label", string.Empty);
 		}
 		return board.transform;
+	}
+
+	// UI 105: a scene interaction's title and its options (nothing in the client opens it by id).
+	static GameObject SceneOptions()
+	{
+		GameObject root = Build.Root("SceneJHUI");
+		root.AddComponent<MyUI_Id>().Id = 105;
+		SceneJHUI options = root.AddComponent<SceneJHUI>();
+		options.titleLabel = Build.Label(root, "Title", string.Empty);
+		options.parentGrid = Build.Add<UIGrid>(root, "Grid");
+		options.itemPrefeb = Build.Prefab("Host/SceneJHItem");
+		Build.Button(root, "CloseBtn", root, "CloseUI");
+		return root;
+	}
+
+	// An option: tapped, it asks before a paid one and sends the choice.
+	static GameObject SceneOption()
+	{
+		GameObject root = Build.Root("SceneJHItem");
+		root.AddComponent<BoxCollider>();
+		UIButtonMessage message = root.AddComponent<UIButtonMessage>();
+		message.target = root;
+		message.functionName = "SelecetOption";
+		root.AddComponent<SceneJHItem>().desLabel = Build.Label(root, "Label", string.Empty);
+		return root;
 	}
 }

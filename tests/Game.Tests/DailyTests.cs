@@ -363,4 +363,27 @@ public class DailyTests
         Assert.True(TaskTests.Prompted("副本中无法打开世界地图"));
         Assert.Null(GameHarness.Window(36));
     }
+
+    // B9: UI 105 with the city well's options (a JSON type 2; no client code opens the window, so it
+    // is opened here as the game would): a paid one asks first and its answer (317) is told; closing
+    // sends the free one.
+    [Fact]
+    public void ASceneOptionCostsDiamondsAndClosingTakesTheFreeOne()
+    {
+        GameHarness.EnterMainCity("古井");
+        SceneJHUI ui = MyUI_SceneMgr.Instance().OpenUI(105, true).GetComponent<SceneJHUI>();
+        ui.UpdateUIWithData((JsonSelectOptions)NpcJsonManager.CovertJsonToPrototype(GameServer.WellOptions));
+        Assert.Equal("古井", ui.titleLabel.text);
+        SceneJHItem pray = ui.parentGrid.transform.GetChild(1).GetComponent<SceneJHItem>();
+        Assert.Equal("祈福", pray.desLabel.text);
+
+        int diamond = Person_RoleInfo.Instance().diamond;
+        GameHarness.Tap(pray.gameObject);
+        GameHarness.Tap(HomeTests.Dialog().yesButton.gameObject);
+        Assert.True(Until(delegate { return TaskTests.Prompted("祈福成功"); }));
+        Assert.True(Until(delegate { return Person_RoleInfo.Instance().diamond == diamond - 10; }));
+        GameHarness.Tap(ui, "CloseBtn");
+        Assert.True(Until(delegate { return TaskTests.Prompted("你离开了古井"); }));
+        Assert.Null(GameHarness.Window(105));
+    }
 }
