@@ -62,9 +62,17 @@ public class TaskTests
         Npc(npcId).SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
     }
 
-    static void Click(GameObject button)
+    // The NPC dialog's row of that task.
+    static missionDate Row(getmission dialog, int taskId)
     {
-        button.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+        foreach (missionDate each in dialog.parent.GetComponentsInChildren<missionDate>())
+        {
+            if (each.myTask.ID == taskId)
+            {
+                return each;
+            }
+        }
+        return null;
     }
 
     // The player walked up to the NPC (TaskListen stops once the player does).
@@ -99,23 +107,16 @@ public class TaskTests
         TapNpc(101);
         Assert.True(GameHarness.RunUntil(delegate { return getmission.Instance() != null; }, 100));
         getmission dialog = getmission.Instance();
-        missionDate row = null;
-        foreach (missionDate each in dialog.parent.GetComponentsInChildren<missionDate>())
-        {
-            if (each.myTask.ID == 1001)
-            {
-                row = each;
-            }
-        }
+        missionDate row = Row(dialog, 1001);
         Assert.Equal("主", row.MianOrBranch.text);
-        Click(row.gameObject);
+        GameHarness.Tap(row.gameObject);
         Assert.True(GameHarness.RunUntil(delegate { return dialog.getPrizePanel.activeSelf; }, 300));
         GetMissionPrize prize = dialog.getPrizePanel.GetComponent<GetMissionPrize>();
         Assert.Equal(Task(1001).BeginDes, prize.missionDscribe.text);
         // the potions, the gold and the experience
         Assert.Equal(3, prize.parent.transform.childCount);
 
-        Click(prize.changeButton);
+        GameHarness.Tap(prize.changeButton);
         Assert.True(GameHarness.RunUntil(delegate { return Task(1001).hasAccept; }, 300));
         // the task ends at the smith: grey there until it is done
         Assert.Equal("Gray", Scroll(102));
