@@ -138,7 +138,7 @@ public class DailyTests
     }
 
     [Fact]
-    public void TheTreasureHuntTravelsToAMapWhereTheTreasureIsDug()
+    public void TheTreasureHuntTravelsToAMapWhereTheTreasureIsDugAndItsRewardClaimed()
     {
         GameHarness.EnterMainCity("寻宝");
         Assert.True(Until(delegate { return Data().getTreasureMapExtraTaskPrototype() != null; }));
@@ -174,6 +174,14 @@ public class DailyTests
         Tap(dig, "Dig1");
         Assert.True(Until(delegate { return Data().getTreasureMapExtraTaskPrototype().taskState == 1; }));
         Assert.Null(GameHarness.Window(61));
+
+        // the hunt's extra reward is claimed in its window
+        Tap(Hub(), "TreasureHunt");
+        hunt = UnityEngine.Object.FindObjectOfType<Daily_TreasureHunt>();
+        int gold = Person_RoleInfo.Instance().gold;
+        Tap(hunt, "RewardBtn");
+        Assert.True(Until(delegate { return Data().getTreasureMapExtraTaskPrototype().taskState == 2 && Person_RoleInfo.Instance().gold == gold + 300; }));
+        Assert.Equal("已领取", hunt.rewardButtonLabel.text);
     }
 
     [Fact]
