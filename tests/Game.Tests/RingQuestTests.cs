@@ -89,6 +89,23 @@ public class RingQuestTests
     }
 
     [Fact]
+    public void TheRingStarIsRaisedAndTheRingFinishedAtOnceForDiamonds()
+    {
+        RoleState role = Enter("星升", 18);
+        SkillHome.Update(role, delegate { role.VipLevel = 4; });
+        Assert.True(Until(delegate { return VIP_DataManage.getInstance().getPlayerVIPLevel() == 4; }));
+        xinhuanShow ring = Ring();
+        int diamond = Person_RoleInfo.Instance().diamond;
+        Press(ring, "RefreshBtn");
+        Confirm();
+        Assert.True(Until(delegate { return Daily(7201).startLevel == 1; }));
+        Press(ring, "FinishBtn");
+        Confirm();
+        Assert.True(Until(delegate { return Daily(7201).taskState == 2; }));
+        Assert.True(Until(delegate { return Person_RoleInfo.Instance().diamond == diamond - 10 - 20; }));
+    }
+
+    [Fact]
     public void TheTaskTraceOpensTheBountyFromLevel22()
     {
         RoleState role = Enter("赏金", 18);

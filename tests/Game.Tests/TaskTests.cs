@@ -184,8 +184,14 @@ public class TaskTests
         Task_RequestServer.CompleteTask(1001);
         Assert.True(GameHarness.RunUntil(delegate { return Task(1001).IsHandOver && Person_RoleInfo.Instance().gold == gold + 100; }, 500));
         Assert.True(GameHarness.RunUntil(delegate { return Item_Mgr.Instance().getItemCountByID(101) == potions + 2; }, 500));
-        // the next main task is offered now
+        // the next main task is offered now; a guide's task cannot be given up in the log
         Assert.Same(Task(1002), TaskMgr.Instance().getCanZhuTaskList());
+        Task_RequestServer.AcceptTask(1002);
+        Assert.True(GameHarness.RunUntil(delegate { return Task(1002).hasAccept; }, 500));
+        GameHarness.TapMenu("TaskPanel");
+        GameHarness.Tap(GameHarness.Window(28).GetComponent<Task_Control>(), "GiveUpBtn");
+        Assert.True(Shows("新手任务，不能放弃"));
+        Assert.True(Task(1002).hasAccept);
     }
 
     [Fact]
