@@ -31,17 +31,16 @@ public class RingQuestTests
         return role;
     }
 
+    // UI 58 / 87 from the main screen's task trace.
     static xinhuanShow Ring()
     {
-        MyUI_SceneMgr.Instance().OpenUI(58, true);
-        GameHarness.Wait(1);
+        GameHarness.Tap(Task_Main.Instance(), "RingBtn");
         return xinhuanShow.Instance();
     }
 
     static ShangjinShow Bounty()
     {
-        MyUI_SceneMgr.Instance().OpenUI(87, true);
-        GameHarness.Wait(1);
+        GameHarness.Tap(Task_Main.Instance(), "BountyBtn");
         return ShangjinShow.Instance();
     }
 
@@ -61,15 +60,14 @@ public class RingQuestTests
     public void TheTaskTraceOpensTheRingQuestFromLevel18()
     {
         RoleState role = Enter("星环", 1);
-        Task_Main trace = TaskTests.MainTrace();
+        Task_Main trace = Task_Main.Instance();
         Assert.Equal("[ff0000]功能未激活[-]", trace.XHLabel.text);
-        trace.SendMessage("OpenXHBtnClick");
+        GameHarness.Tap(trace, "RingBtn");
         Assert.True(GameHarness.RunUntil(delegate { return TaskTests.Prompted("您等级不足，功能未激活"); }, 100));
         Assert.Null(xinhuanShow.Instance());
 
         SkillHome.Update(role, delegate { role.Level = 18; });
-        trace.SendMessage("OpenXHBtnClick");
-        GameHarness.Wait(1);
+        GameHarness.Tap(trace, "RingBtn");
         xinhuanShow ring = xinhuanShow.Instance();
         Assert.Equal("[37ff10]赵铁匠[-]  [ff960d][0/1][-]", ring.destination.text);
         Assert.Equal("[00660e]清河镇[-]", ring.map.text);
@@ -91,17 +89,33 @@ public class RingQuestTests
     }
 
     [Fact]
+    public void TheRingStarIsRaisedAndTheRingFinishedAtOnceForDiamonds()
+    {
+        RoleState role = Enter("星升", 18);
+        SkillHome.Update(role, delegate { role.VipLevel = 4; });
+        Assert.True(Until(delegate { return VIP_DataManage.getInstance().getPlayerVIPLevel() == 4; }));
+        xinhuanShow ring = Ring();
+        int diamond = Person_RoleInfo.Instance().diamond;
+        Press(ring, "RefreshBtn");
+        Confirm();
+        Assert.True(Until(delegate { return Daily(7201).startLevel == 1; }));
+        Press(ring, "FinishBtn");
+        Confirm();
+        Assert.True(Until(delegate { return Daily(7201).taskState == 2; }));
+        Assert.True(Until(delegate { return Person_RoleInfo.Instance().diamond == diamond - 10 - 20; }));
+    }
+
+    [Fact]
     public void TheTaskTraceOpensTheBountyFromLevel22()
     {
         RoleState role = Enter("赏金", 18);
-        Task_Main trace = TaskTests.MainTrace();
-        trace.SendMessage("OpenSJBtnClick");
+        Task_Main trace = Task_Main.Instance();
+        GameHarness.Tap(trace, "BountyBtn");
         Assert.True(GameHarness.RunUntil(delegate { return TaskTests.Prompted("您等级不足，功能未激活"); }, 100));
         Assert.Null(ShangjinShow.Instance());
 
         SkillHome.Update(role, delegate { role.Level = 22; });
-        trace.SendMessage("OpenSJBtnClick");
-        GameHarness.Wait(1);
+        GameHarness.Tap(trace, "BountyBtn");
         ShangjinShow bounty = ShangjinShow.Instance();
         Assert.Equal("[37ff10]林长老[-]  [ff960d][0/1][-]", bounty.destination.text);
         Assert.Equal("0/2", bounty.myProgressText.text);
