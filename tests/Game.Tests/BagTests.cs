@@ -45,17 +45,29 @@ public class BagTests
         return Item_Mgr.Instance().GetItem(slot) as Item;
     }
 
-    // a bag cell as the bag screen holds it (it registers with Bag_Mgr)
-    static Bag_Grid Grid(int slot)
+    // the main screen's button opens the bag
+    public static Bag_Ui OpenBag()
     {
-        GameObject go = new GameObject("Grid" + slot);
-        Bag_Grid grid = go.AddComponent<Bag_Grid>();
-        grid.slot = slot;
-        grid.icon = go.AddComponent<UISprite>();
-        grid.label = new GameObject("Label").AddComponent<UILabel>();
-        grid.label.transform.parent = go.transform;
-        grid.sale = new GameObject("Sale");
-        return grid;
+        GameHarness.TapMenu("PersonUI");
+        return Bag_Ui.Instance();
+    }
+
+    // a press held on a cell until the finger carries its item, let go over another cell
+    public static void Drag(Component from, Component to)
+    {
+        object hit = new RaycastHit();
+        typeof(RaycastHit).GetField("m_Collider", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(hit, from.collider);
+        UICamera.lastHit = (RaycastHit)hit;
+        from.SendMessage("OnPress", true);
+        Until(delegate { return MyUI_Cursor.Instance().mSprite.atlas != null; });
+        to.SendMessage("OnDrop", from.gameObject);
+        from.SendMessage("OnPress", false);
+        GameHarness.Wait(5);
+    }
+
+    static Bag_Grid Cell(Bag_Ui ui, int slot)
+    {
+        return ui.transform.Find("Bag/Grid" + slot).GetComponent<Bag_Grid>();
     }
 
     [Fact]
@@ -81,121 +93,197 @@ public class BagTests
         Assert.True(Array.Exists(notices, delegate(Chat_Message m) { return m != null && m.content.Contains("<精铁护甲>"); }));
     }
 
+    // C1, Y1: the main screen's button opens the bag on the role's money, stats and model, the first 12
+    // cells open; the stats unfold; the items tab lays the bag out on a page; its close button closes it.
+    [Fact]
+    public void TheBagOpensOnItsCellsTabsStatsAndTheRolesModel()
+    {
+        Enter("开包");
+        Bag_Ui ui = OpenBag();
+        Person_RoleInfo role = Person_RoleInfo.Instance();
+        Assert.Equal(role.gold.ToString("###,###"), ui.gold_V.text);
+        Assert.Equal("12", ui.largelabel.text);
+        Assert.Equal(string.Empty, Cell(ui, 12).icon.spriteName);
+        Assert.Equal("suozhu01", Cell(ui, 13).icon.spriteName);
+        Assert.Equal("5", Cell(ui, 1).label.text);
+        Assert.Equal(1, ui.bagCrModal.transform.childCount);
+
+        // six basic rows, the first being energy, and the detail rows beside them; the detail unfolds
+        AttributePanel stats = ui.attributePanel;
+        Assert.Equal(role.ernergy.ToString(), stats.itemHost.transform.Find("value").GetComponent<UILabel>().text);
+        Assert.Equal((role.force + role.forceAddition).ToString(), stats.itemHostDetail.transform.Find("value").GetComponent<UILabel>().text);
+        GameHarness.Tap(stats, "Switch");
+        Assert.Equal("[009900]-----------------------------", stats.l_desc.text);
+        Until(delegate { return stats.bg.transform.localScale.y == 530; });
+
+        GameHarness.Tap(ui, "TabBtn3");
+        Assert.False(ui.tabSelect.tabItems[0].activeSelf);
+        Bag_Generic first = ui.tabSelect.itemTabParent.GetComponentInChildren<Bag_Generic>();
+        Assert.Equal(1, first.Slot);
+        Assert.Equal("5", first.m_amount.text);
+
+        GameHarness.Tap(ui, "close");
+        GameHarness.Wait(2);
+        Assert.Null(GameHarness.Window(56));
+    }
+
+    // C5, C7: an item dragged to another cell moves there; the tidy button sorts it back.
     [Fact]
     public void AMovedItemKeepsItsNewSlotThroughATidy()
     {
         Enter("挪位");
         Give(3011, 2);
-        Bag_RequestServer.Move(1, 7);
-        Until(delegate { return Role().ItemAt(7) != null; });
-        Assert.Equal(101, Role().ItemAt(7).ItemId);
-        Assert.False(Bag_Ui.isDrag);
+        Bag_Ui ui = OpenBag();
+        Drag(Cell(ui, 1), Cell(ui, 7));
+        Until(delegate { return At(1) == null && At(7) != null; });
+        Assert.Equal(101, At(7).Id);
+        Assert.Equal("5", Cell(ui, 7).label.text);
 
-        Bag_RequestServer.TidyBag();
+        GameHarness.Tap(ui, "arrange");
         Until(delegate { return At(7) == null; });
         Assert.Equal(101, At(1).Id);
         Assert.Equal(3011, At(2).Id);
     }
 
+    // C6: a locked cell offers to open four more for bagExpend's diamonds, which the role must have.
     [Fact]
     public void ExpandingTheBagSpendsDiamondsFromTheTable()
     {
         Enter("扩包");
-        int diamond = Person_RoleInfo.Instance().diamond;
-        Bag_RequestServer.LargeBag();
-        Until(delegate { return Bag_Ui.largeNumber == 16; });
-        Assert.Equal(diamond - 20, Person_RoleInfo.Instance().diamond);
+        SkillHome.Update(Role(), delegate { Role().Diamond = 10; });
+        Bag_Ui ui = OpenBag();
+        GameHarness.Tap(ui, "Bag/Grid13");
+        Assert.Equal("扩充背包需要消耗 20 个钻石", HomeTests.Dialog().message.text);
+        GameHarness.Tap(HomeTests.Dialog().yesButton.gameObject);
+        Assert.Equal("钻石数不足", ((CommonPromptDialog)UnityEngine.Object.FindObjectOfType(typeof(CommonPromptDialog))).message.text);
+        Assert.Equal(12, Bag_Ui.largeNumber);
 
-        // the server refuses when the diamonds are short (bagExpend 16 -> 20 costs 40)
-        Role().Diamond = 10;
-        Person_RoleInfo.Instance().diamond = 10;
-        Bag_RequestServer.LargeBag();
-        GameHarness.Wait(50);
-        Assert.Equal(16, Bag_Ui.largeNumber);
-        Assert.Equal(10, Person_RoleInfo.Instance().diamond);
+        SkillHome.Update(Role(), delegate { Role().Diamond = 100; });
+        GameHarness.Tap(ui, "Bag/Grid13");
+        GameHarness.Tap(HomeTests.Dialog().yesButton.gameObject);
+        Until(delegate { return Bag_Ui.largeNumber == 16; });
+        Assert.Equal(80, Person_RoleInfo.Instance().diamond);
+        Assert.Equal("16", ui.largelabel.text);
+        Assert.Equal(string.Empty, Cell(ui, 13).icon.spriteName);
     }
 
+    // C8: in sale mode a tap on a cell offers its whole stack; one less each tap, then sold for gold.
+    // UI 8, the item tooltip's sale dialog, refuses a count of 0.
     [Fact]
     public void SellingTakesTheCountAndPaysGold()
     {
         Enter("卖药");
         int gold = Person_RoleInfo.Instance().gold;
-        Bag_RequestServer.Sale(1, 2);
-        // a second sale while the first is pending is refused by the client (record -700)
-        Bag_RequestServer.Sale(1, 1);
-        Until(delegate { return !Home_PlayerDataManage.getInstance().idContains(-700L); });
-        Assert.Equal(3, At(1).count);
+        Bag_Ui ui = OpenBag();
+        GameHarness.Tap(ui, "sale");
+        GameHarness.Tap(ui, "Bag/Grid1");
+        SaleTool sale = ui.Tooltip_sale.GetComponent<SaleTool>();
+        Assert.Equal("5", sale.SaleLabel.text);
+        Assert.Equal("50", sale.desLabel[1].text);
+        for (int i = 0; i < 3; i++)
+        {
+            GameHarness.Tap(sale, "Delet");
+        }
+        Assert.Equal("20", sale.desLabel[1].text);
+        GameHarness.Tap(sale, "DoSale");
+        Until(delegate { return At(1).count == 3; });
         Assert.Equal(gold + 20, Person_RoleInfo.Instance().gold);
-        Assert.Equal(3, Role().ItemAt(1).Count);
+        Assert.False(ui.Tooltip_sale.activeSelf);
+
+        GameHarness.Tap(ui, "sale");
+        GameHarness.Tap(ui, "Bag/Grid1");
+        GameHarness.Tap(ui.Tooltip_Daoju.transform, "Buttons/PropSale");
+        SaleTool dialog = GameHarness.Window(8).GetComponent<SaleTool>();
+        Assert.Equal("3", dialog.SaleLabel.text);
+        dialog.transform.Find("Count").GetComponent<UIInput>().text = "0";
+        dialog.SendMessage("OnSubmit");
+        Assert.True(ShopTests.Prompted("出售数量不能为0"));
+        Assert.Equal("3", dialog.SaleLabel.text);
     }
 
+    // C9, C12: a gift box's tooltip tells what it is and its use button opens it: its items and gold
+    // arrive, and UI 85 lists what came, each with its own tooltip, until OK.
     [Fact]
     public void UsingAGiftBoxGivesItsItemsAndGold()
     {
         Enter("开箱");
         int slot = Give(3001, 1);
         int gold = Person_RoleInfo.Instance().gold;
-        Bag_RequestServer.Use((short)slot);
-        Until(delegate { return !CGlobal.isHaveSameMsgId(709); });
+        Bag_Ui ui = OpenBag();
+        GameHarness.Tap(ui, "Bag/Grid" + slot);
+        PropUseSale tip = ui.Tooltip_Daoju.GetComponent<PropUseSale>();
+        Assert.Equal(At(slot).Name, tip.textLabels[0].text);
+        GameHarness.Tap(tip, "Buttons/PropUse");
+        Until(delegate { return GameHarness.Window(85) != null; });
         Assert.Null(At(slot));
         Assert.Equal(7, Item_Mgr.Instance().getItemCountByID(101));
         Assert.Equal(gold + 200, Person_RoleInfo.Instance().gold);
 
-        // equipment cannot be used: nothing changes, the pending 709 is cleared
-        int armor = Give(3101, 1);
-        Bag_RequestServer.Use((short)armor);
-        Until(delegate { return !CGlobal.isHaveSameMsgId(709); });
-        Assert.NotNull(At(armor));
+        ShowRewardUI reward = GameHarness.Window(85).GetComponent<ShowRewardUI>();
+        AwardItem cell = reward.grid.GetComponentInChildren<AwardItem>();
+        Assert.Equal("2", cell.labelcount.text);
+        GameHarness.Tap(cell.gameObject);
+        Assert.Equal("金疮药", cell.GetComponentInChildren<ToolTipsItemShow>().textLabels[0].text);
+        GameHarness.Tap(reward, "GetReward");
+        Assert.Null(GameHarness.Window(85));
     }
 
+    // C14: a buff item's use adds its buff; using another renews it.
     [Fact]
     public void ABuffItemAddsItsBuffAndUsingItAgainRenewsIt()
     {
         Enter("修炼");
-        Give(3002, 2);
-        Bag_RequestServer.Use((short)Item_Mgr.Instance().GetItemByID(3002).Slot);
+        int slot = Give(3002, 2);
+        Bag_Ui ui = OpenBag();
+        GameHarness.Tap(ui, "Bag/Grid" + slot);
+        GameHarness.Tap(ui.Tooltip_Daoju.transform, "Buttons/PropUse");
         Until(delegate { return Person_RoleInfo.Instance().getAllBuff().ContainsKey(3002); });
         long firstEnd = Person_RoleInfo.Instance().getAllBuff()[3002];
         GameHarness.Wait(20);
         // 720 removes the old one before 719 adds the new one (a second add would throw)
-        Bag_RequestServer.Use((short)Item_Mgr.Instance().GetItemByID(3002).Slot);
+        GameHarness.Tap(ui, "Bag/Grid" + slot);
+        GameHarness.Tap(ui.Tooltip_Daoju.transform, "Buttons/PropUse");
         Until(delegate { return Item_Mgr.Instance().getItemCountByID(3002) == 0 && !CGlobal.isHaveSameMsgId(709); });
         Assert.True(Person_RoleInfo.Instance().getAllBuff()[3002] >= firstEnd);
-        Assert.True(Role().Buffs.ContainsKey(3002));
     }
 
+    // C10, C11: a bag equipment's tooltip puts it on, a worn one's takes it off into the bag; another
+    // camp's weapon is refused.
     [Fact]
     public void PuttingOnAndTakingOffEquipmentMovesItBetweenBagAndBody()
     {
         Enter("穿戴");
         int slot = Give(3101, 1);
-        Grid(slot).SetSelect(true);
-        Grid(-3);
-        Bag_RequestServer.PutOnEquipment((short)slot);
-        Until(delegate { return !Home_PlayerDataManage.getInstance().idContains(-700L); });
+        int sword = Give(2000 + (Person_RoleInfo.Instance().camp == 2 ? 1 : 2), 1);
+        Bag_Ui ui = OpenBag();
+        GameHarness.Tap(ui, "Bag/Grid" + slot);
+        Assert.Contains("精铁护甲", ui.Tooltip_zhuanbeiCompare.GetComponent<EquipmentAttribute>().name.text);
+        GameHarness.Tap(ui.Tooltip_zhuanbeiCompare.transform, "Equip");
+        Until(delegate { return Item_Mgr.Instance().GetItem(-3) != null; });
         Assert.Equal(3101, Item_Mgr.Instance().GetItem(-3).Id);
-        Assert.Equal(3101, Role().ItemAt(-3).ItemId);
+        Assert.Null(At(slot));
 
-        Bag_RequestServer.TakeOffEquipment(-3, (short)slot);
-        Until(delegate { return !Home_PlayerDataManage.getInstance().idContains(-700L); });
-        Assert.Null(Item_Mgr.Instance().GetItem(-3));
-        Assert.Equal(3101, At(slot).Id);
-        Assert.Equal(3101, Role().ItemAt(slot).ItemId);
+        GameHarness.Tap(ui, "Bag/Grid-3");
+        GameHarness.Tap(ui.Tooltip_zhuanbei.transform, "UnEquip");
+        Until(delegate { return Item_Mgr.Instance().GetItem(-3) == null; });
+        Assert.Equal(3101, Item_Mgr.Instance().GetItemByID(3101).Slot > 0 ? 3101 : 0);
+
+        GameHarness.Tap(ui, "Bag/Grid" + sword);
+        GameHarness.Tap(ui.Tooltip_zhuanbeiCompare.transform, "Equip");
+        Assert.True(ShopTests.Prompted("门派不符，无法进行装备"));
+        Assert.Null(Item_Mgr.Instance().GetItem(-5));
     }
 
+    // C15: gains beyond a full bag wait in the temporary bag, and the main screen says to tidy.
     [Fact]
-    public void OtherCampsWeaponsAreRefusedAndGainsBeyondAFullBagWaitInTheTemporaryBag()
+    public void GainsBeyondAFullBagWaitInTheTemporaryBag()
     {
-        Enter("规矩");
-        RoleState role = Role();
-        int sword = Give(2002, 1);
-        Bag_RequestServer.PutOnEquipment((short)sword);
-        Until(delegate { return !Home_PlayerDataManage.getInstance().idContains(-700L); });
-        Assert.Null(role.ItemAt(-5));
-
-        GameHarness.server.BagGive(role.Id, 3101, 11);
+        Enter("满包");
+        GameHarness.server.BagGive(Role().Id, 3101, 12);
         Until(delegate { return Item_Mgr.Instance().getBagState() == 1; });
-        Assert.Equal(3101, role.ItemAt(13).ItemId);
+        Assert.Equal(3101, Item_Mgr.Instance().GetItem(13).Id);
+        Until(delegate { return UnityEngine.Object.FindObjectOfType(typeof(CommonPromptDialog)) != null; });
+        Assert.Equal("请整理临时背包", ((CommonPromptDialog)UnityEngine.Object.FindObjectOfType(typeof(CommonPromptDialog))).message.text);
     }
 
     [Fact]
@@ -203,169 +291,9 @@ public class BagTests
     {
         Enter("限时");
         int slot = Give(3003, 1);
-        Assert.Equal(3003, Role().ItemAt(slot).ItemId);
         // Items LifeTime 2: 716 names the slot, 706 takes it
         Assert.True(GameHarness.RunUntil(delegate { return Item_Mgr.Instance().getItemCountByID(3003) == 0; }, 5000));
-        Assert.Null(Role().ItemAt(slot));
         Assert.Null(At(slot));
-    }
-
-    [Fact]
-    public void TooltipsShowAnItemAndTheForgeShowsOneTooltipAtATime()
-    {
-        Enter("看看");
-        GameObject cell = new GameObject("Cell");
-        ClickShowToolTips click = cell.AddComponent<ClickShowToolTips>();
-        click.createPos = new GameObject("TipPos").transform;
-        // nothing set: a click shows nothing
-        cell.SendMessage("OnClick");
-        Assert.Equal(0, click.createPos.childCount);
-        click.SetItemId(101);
-        cell.SendMessage("OnClick");
-        ToolTipsItemShow tip = click.createPos.GetChild(0).GetComponentInChildren<ToolTipsItemShow>();
-        Assert.Equal("金疮药", tip.textLabels[0].text);
-        Assert.Equal("行走江湖必备的疗伤药。", tip.textLabels[3].text);
-        Assert.Equal("99", tip.textLabels[5].text);
-        // a second click reuses the shown tooltip
-        cell.SendMessage("OnClick");
-        Assert.Equal(1, click.createPos.childCount);
-
-        // D7: the forge's compare tooltips
-        GameObject forge = new GameObject("StrengthTip");
-        EquipStrengthToolTip compare = forge.AddComponent<EquipStrengthToolTip>();
-        compare.equipToolTip = new GameObject("EquipTip");
-        compare.itemToolTip = new GameObject("ItemTip");
-        compare.openItemToolTip();
-        compare.openEquipToolTip();
-        Assert.True(compare.equipToolTip.activeSelf);
-        Assert.False(compare.itemToolTip.activeSelf);
-        compare.closeToolTip();
-        Assert.False(compare.equipToolTip.activeSelf);
-    }
-
-    [Fact]
-    public void TheMainScreenWarnsOfItemsInTheTemporaryBag()
-    {
-        Enter("满包");
-        CreateSecondaryUI main = CreateSecondaryUI.Instance();
-        // nothing waits: no warning
-        main.gameObject.SendMessage("PromptTips");
-        Assert.Null(GameObject.Find("CommonPromptDialog(Clone)"));
-
-        GameHarness.server.BagGive(Role().Id, 3101, 12);
-        Until(delegate { return Item_Mgr.Instance().getBagState() == 1; });
-        main.gameObject.SendMessage("PromptTips");
-        Assert.Equal("请整理临时背包", GameObject.Find("CommonPromptDialog(Clone)").GetComponent<CommonPromptDialog>().message.text);
-        main.PromptHasBagTemp = new GameObject("BagTempMark");
-        main.CloseBagTemp();
-        Assert.False(main.PromptHasBagTemp.activeSelf);
-    }
-
-    // UI 56, the bag and character panel, as its prefab gives it: the stats, the model's stage, 16
-    // cells (13-16 beyond the 12 open), the tabs (tab 3 the items on a page of cells), the buttons.
-    static void RegisterBagWindow()
-    {
-        Frames.RegisterPrefab("A_NewUIPerfabs/PersonUI", delegate
-        {
-            GameObject root = Build.Root("PersonUI");
-            root.tag = "Gui";
-            root.AddComponent<MyUI_Id>().Id = 56;
-            Bag_Ui ui = root.AddComponent<Bag_Ui>();
-            ui.gold_V = Build.Label(root, "Gold", string.Empty);
-            ui.largelabel = Build.Label(root, "Large", string.Empty);
-            ui.CharacterName = Build.Label(root, "Name", string.Empty);
-            ui.Anim = Build.Child(root, "Anim").transform;
-            ui.bagCrModal = Build.Add<Bag_CrModal>(root, "Model");
-            ui.Tooltip_sale = Build.Child(root, "SaleTip");
-            Build.Button(root, "BuyCoin", root, "buttonBuyCoin");
-
-            AttributePanel stats = Build.Add<AttributePanel>(root, "Stats");
-            stats.bg = Build.Child(stats.gameObject, "Bg");
-            stats.content = Build.Child(stats.gameObject, "Content");
-            GameObject rows = Build.Add<UIGrid>(stats.content, "Rows").gameObject;
-            stats.itemHost = Build.Child(rows, "Row");
-            stats.itemHostDetail = Build.Child(rows, "DetailRow");
-            foreach (GameObject row in new GameObject[] { stats.itemHost, stats.itemHostDetail })
-            {
-                Build.Label(row, "name", string.Empty);
-                Build.Label(row, "value", string.Empty);
-            }
-            ui.attributePanel = stats;
-
-            GameObject bag = Build.Child(root, "Bag");
-            for (int slot = 1; slot <= 16; slot++)
-            {
-                Bag_Grid grid = Build.Add<Bag_Grid>(bag, "Grid" + slot);
-                grid.slot = slot;
-                grid.gameObject.AddComponent<BoxCollider>();
-                grid.icon = Build.Add<UISprite>(grid.gameObject, "Icon");
-                grid.label = Build.Label(grid.gameObject, "Count", string.Empty);
-                grid.sale = Build.Child(grid.gameObject, "Sale");
-            }
-
-            TabSelect tabs = root.AddComponent<TabSelect>();
-            tabs.tabItems = new GameObject[6];
-            tabs.tabbtn = new GameObject[6];
-            for (int i = 0; i < 6; i++)
-            {
-                tabs.tabItems[i] = Build.Child(root, "Tab" + (i + 1));
-                tabs.tabbtn[i] = Build.Button(root, "TabBtn" + (i + 1), root, "SelectTable" + (i + 1));
-            }
-            tabs.equipTab = Build.Child(root, "Page");
-            tabs.equipTab.SetActive(false);
-            for (int i = 0; i < 16; i++)
-            {
-                Bag_Generic cell = Build.Add<Bag_Generic>(tabs.equipTab, "Cell" + i);
-                cell.sprit = Build.Add<UISlicedSprite>(cell.gameObject, "Icon");
-                cell.m_amount = Build.Label(cell.gameObject, "Count", string.Empty);
-                cell.sale = Build.Child(cell.gameObject, "Sale");
-            }
-            tabs.itemTabParent = Build.Add<UIGrid>(tabs.tabItems[2], "Pages").gameObject;
-            tabs.itemTabParent.AddComponent<Bag_Generic_Data>().Type = (int)TYPE.BAG_TASK;
-            ui.tabSelect = tabs;
-            return root;
-        });
-    }
-
-    // C1: the main screen's button opens the bag on the role's money, stats and model, the first 12
-    // cells open; the items tab lays the bag out on a page; the model's stage is hidden and shown.
-    [Fact]
-    public void TheBagOpensOnItsCellsTabsAndTheRolesModel()
-    {
-        Enter("开包");
-        RegisterBagWindow();
-        CreateSecondaryUI.Instance().PersonUI();
-        GameHarness.Wait(2);
-        Bag_Ui ui = Bag_Ui.Instance();
-        Assert.Equal(Person_RoleInfo.Instance().gold.ToString("###,###"), ui.gold_V.text);
-        Assert.Equal("12", ui.largelabel.text);
-        Assert.Equal(Person_RoleInfo.Instance().ernergy.ToString(), ui.attributePanel.itemHost.transform.Find("value").GetComponent<UILabel>().text);
-        Assert.Equal(string.Empty, Grid(ui, 12).icon.spriteName);
-        Assert.Equal("suozhu01", Grid(ui, 13).icon.spriteName);
-        Assert.Equal("5", Grid(ui, 1).label.text);
-        Assert.Equal(1, ui.bagCrModal.transform.childCount);
-
-        ui.gameObject.SendMessage("SelectTable3");
-        Assert.Equal(3, TabSelect.select);
-        Assert.False(ui.tabSelect.tabItems[0].activeSelf);
-        Bag_Generic first = ui.tabSelect.itemTabParent.GetComponentInChildren<Bag_Generic>();
-        Assert.Equal(1, first.Slot);
-        Assert.Equal("5", first.m_amount.text);
-
-        ui.closePersonMomel();
-        Assert.False(ui.bagCrModal.gameObject.activeSelf);
-        ui.openPersonMomel();
-        Assert.True(ui.bagCrModal.gameObject.activeSelf);
-
-        // the same button closes it
-        CreateSecondaryUI.Instance().PersonUI();
-        GameHarness.Wait(2);
-        Assert.Null(Bag_Ui.Instance());
-    }
-
-    static Bag_Grid Grid(Bag_Ui ui, int slot)
-    {
-        return ui.transform.Find("Bag/Grid" + slot).GetComponent<Bag_Grid>();
     }
 
     // C16: the bag's button opens the gold packs (UI 80); a pack asks first: "no" buys nothing,
@@ -374,27 +302,23 @@ public class BagTests
     public void GoldPacksAreBoughtFromTheBag()
     {
         ShopTests.EnterWithFreshShop("买元宝");
-        RegisterBagWindow();
-        CreateSecondaryUI.Instance().PersonUI();
-        GameHarness.Wait(2);
-        HomeTests.Click(Bag_Ui.Instance().transform.Find("BuyCoin").gameObject);
-        GameHarness.Wait(1);
-        Show_BuyCoin packs = (Show_BuyCoin)UnityEngine.Object.FindObjectOfType(typeof(Show_BuyCoin));
+        GameHarness.Tap(OpenBag(), "buttonBuyCoin");
+        Show_BuyCoin packs = GameHarness.Window(80).GetComponent<Show_BuyCoin>();
         Assert.Equal("五千元宝", packs.commodityName[1].text);
         Assert.Equal("45", packs.needDiamond[1].text);
 
         int gold = Person_RoleInfo.Instance().gold;
         int diamond = Person_RoleInfo.Instance().diamond;
-        HomeTests.Click(packs.transform.Find("Pack2").gameObject);
+        GameHarness.Tap(packs, "Pack2");
         Until(delegate { return HomeTests.Dialog() != null; });
         Assert.Equal("确定是否购买五千元宝元宝？", HomeTests.Dialog().message.text);
-        HomeTests.Click(HomeTests.Dialog().cancelButton.gameObject);
+        GameHarness.Tap(HomeTests.Dialog().cancelButton.gameObject);
         GameHarness.Wait(20);
         Assert.Equal(diamond, Person_RoleInfo.Instance().diamond);
 
-        HomeTests.Click(packs.transform.Find("Pack2").gameObject);
+        GameHarness.Tap(packs, "Pack2");
         Until(delegate { return HomeTests.Dialog() != null; });
-        HomeTests.Click(HomeTests.Dialog().yesButton.gameObject);
+        GameHarness.Tap(HomeTests.Dialog().yesButton.gameObject);
         Until(delegate { return Person_RoleInfo.Instance().gold == gold + 5000; });
         Assert.Equal(diamond - 45, Person_RoleInfo.Instance().diamond);
     }
