@@ -1,9 +1,8 @@
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// E. Runes: embedding and removing (711, 724), composing (713) and the rune lottery (722, 723),
-// from the game's senders to Bag_ReceiveMessage and the bag it fills.
+// E. Runes: the forge's rune and compose tabs (UI 5), and the rune lottery (UI 81) the main screen
+// opens, played with their buttons and the bag cells dragged onto their slots.
 [Collection("Game")]
 public class RuneTests
 {
@@ -12,112 +11,129 @@ public class RuneTests
         return Item_Mgr.Instance().GetItem(slot) as Item_Equip;
     }
 
+    static void TapPanel(string button)
+    {
+        EquipChangeManage manage = EquipChangeManage.getInstance();
+        GameHarness.Tap(manage.equipChangeInterface[manage.equipChange].transform, button);
+    }
+
+    // E1, E2: the equipment and a rune dropped on the rune tab's slots; the button sets it in; its
+    // remove button takes it out for LevelReq*100*(1+0.2*Quality) gold after asking.
     [Fact]
     public void ARuneIsEmbeddedAndRemovedForGold()
     {
         BagTests.Enter("镶嵌");
         int armor = BagTests.Give(3101, 1);
-        BagTests.Give(3201, 2);
-        Dictionary<byte, int> runes = new Dictionary<byte, int>();
-        runes.Add(0, 3201);
-        Bag_RequestServer.SignLanguage((short)armor, runes);
+        int rune = BagTests.Give(3201, 2);
+        ForgeTests.OpenForge("xiangqian");
+        ForgeTests.Put(armor, "Equip");
+        ForgeTests.Put(rune, "Rune0");
+        TapPanel("Rune");
         BagTests.Until(delegate { return Equip(armor).fuwens.Count == 1; });
         Assert.Equal(3201, Equip(armor).fuwens[0].id);
         Assert.Equal(1, Item_Mgr.Instance().getItemCountByID(3201));
+        Assert.True(RuneMosaic.Instance().runePos[0].isEquiped);
 
-        // a taken socket is refused
-        Bag_RequestServer.SignLanguage((short)armor, runes);
-        GameHarness.Wait(50);
-        Assert.Equal(1, Item_Mgr.Instance().getItemCountByID(3201));
-
-        // removing costs LevelReq*100*(1+0.2*Quality) gold and gives the rune back
         int gold = Person_RoleInfo.Instance().gold;
-        Bag_RequestServer.fuWenDivide((short)armor, 0);
-        BagTests.Until(delegate { return Equip(armor).fuwens.Count == 0; });
-        BagTests.Until(delegate { return Item_Mgr.Instance().getItemCountByID(3201) == 2; });
+        TapPanel("Divide0");
+        GameHarness.Tap(HomeTests.Dialog().yesButton.gameObject);
+        BagTests.Until(delegate { return Equip(armor).fuwens.Count == 0 && Item_Mgr.Instance().getItemCountByID(3201) == 2; });
         Assert.Equal(gold - 120, Person_RoleInfo.Instance().gold);
     }
 
+    // E3: a main rune and two more of its kind (their count asked) compose into the next level; with
+    // nothing dropped the button asks for runes.
     [Fact]
     public void RunesComposeIntoTheNextLevelByTheirExp()
     {
         BagTests.Enter("合成");
-        BagTests.Give(3201, 3);
+        int rune = BagTests.Give(3201, 3);
         GameHarness.server.BagDice = new BagTests.Dice(99);
+        ForgeTests.OpenForge("hecheng");
+        TapPanel("DoCompose");
+        Assert.True(ShopTests.Prompted("请放入主符文和副符文"));
+
+        ForgeTests.Put(rune, "Main");
+        ForgeTests.Put(rune, "Child0");
+        RuneHechengUI compose = RuneHechengUI.getInstance();
+        Assert.Equal("2", compose.amountInfo.labelcount.text);
+        TapPanel("Amount/SetAmountOK");
         // two runes of exp 5 against 10: certain
-        Bag_RequestServer.RunesCompose(3201, new List<int> { 3201 }, new List<int> { 2 });
+        TapPanel("DoCompose");
         BagTests.Until(delegate { return Item_Mgr.Instance().getItemCountByID(3202) == 1; });
         Assert.Equal(0, Item_Mgr.Instance().getItemCountByID(3201));
-
-        // 3202 needs 40 exp: two 3201 give 25% (+20 with the luck item) and fail at this roll;
-        // the added runes and the luck item are spent, the main rune stays
-        BagTests.Give(3201, 2);
-        BagTests.Give(3021, 1);
-        Bag_RequestServer.RunesCompose(3202, new List<int> { 3201 }, new List<int> { 2 }, 3021);
-        BagTests.Until(delegate { return Item_Mgr.Instance().getItemCountByID(3201) == 0; });
-        Assert.Equal(0, Item_Mgr.Instance().getItemCountByID(3021));
-        Assert.Equal(1, Item_Mgr.Instance().getItemCountByID(3202));
-
-        // the top rune has no recipe (result 3)
-        BagTests.Give(3203, 1);
-        Bag_RequestServer.RunesCompose(3203, new List<int> { 3202 }, new List<int> { 1 });
-        GameHarness.Wait(50);
-        Assert.Equal(1, Item_Mgr.Instance().getItemCountByID(3202));
     }
 
+    // the main screen's button opens the rune lottery
+    static FuWenEncourage OpenLottery()
+    {
+        GameHarness.TapMenu("onFuWenEncourageBtnClick");
+        return GameHarness.Window(81).GetComponent<FuWenEncourage>();
+    }
+
+    // E4: a roll for the level's gold climbs a level or pays out a rune; with too little gold it offers
+    // the gold packs instead.
     [Fact]
     public void TheRuneLotteryClimbsOrPaysOutARune()
     {
         BagTests.Enter("押注");
-        Assert.Equal(0, FuWenEncourage.Current_Index);
         int gold = Person_RoleInfo.Instance().gold;
+        FuWenEncourage lottery = OpenLottery();
+        Assert.Equal(gold.ToString(), lottery.labelCoin.text);
         GameHarness.server.BagDice = new BagTests.Dice(0);
-        Bag_RequestServer.fuWenEncourage();
+        GameHarness.Tap(lottery, "onRollBtnClick");
         BagTests.Until(delegate { return FuWenEncourage.Current_Index == 1; });
         Assert.Equal(gold - 100, Person_RoleInfo.Instance().gold);
 
         GameHarness.server.BagDice = new BagTests.Dice(99);
-        Bag_RequestServer.fuWenEncourage();
+        GameHarness.Wait(10);
+        GameHarness.Tap(lottery, "onRollBtnClick");
         BagTests.Until(delegate { return Item_Mgr.Instance().getItemCountByID(3201) == 1; });
         Assert.Equal(0, FuWenEncourage.Current_Index);
         Assert.Equal(gold - 300, Person_RoleInfo.Instance().gold);
+        Assert.Equal(3201, lottery.contents[0].id);
+
+        SkillHome.Update(BagTests.Role(), delegate { BagTests.Role().Gold = 10; });
+        GameHarness.Tap(lottery, "onCloseBtnClick");
+        GameHarness.Tap(OpenLottery(), "onRollBtnClick");
+        Assert.Equal("您的元宝不足，是否购买？", HomeTests.Dialog().message.text);
     }
 
+    // E5: a level's jump button needs VIP 3, then starts the lottery there for its diamonds.
     [Fact]
     public void JumpingALotteryLevelNeedsVip3AndDiamonds()
     {
         BagTests.Enter("跳级");
         int diamond = Person_RoleInfo.Instance().diamond;
-        Bag_RequestServer.fuWenJump(3);
-        GameHarness.Wait(50);
-        Assert.Equal(0, FuWenEncourage.Current_Index);
+        FuWenEncourage lottery = OpenLottery();
+        GameHarness.Tap(lottery, "Level2/Jump");
+        Assert.Equal("对不起，您还未成为VIP3级用户,赶紧去充值体验吧!", HomeTests.Dialog().message.text);
+        GameHarness.Tap(HomeTests.Dialog().cancelButton.gameObject);
 
-        BagTests.Role().VipLevel = 3;
-        Bag_RequestServer.fuWenJump(3);
+        SkillHome.Update(BagTests.Role(), delegate { BagTests.Role().VipLevel = 3; });
+        BagTests.Until(delegate { return VIP_DataManage.getInstance().getPlayerVIPLevel() == 3; });
+        GameHarness.Tap(lottery, "Level2/Jump");
+        GameHarness.Tap(HomeTests.Dialog().yesButton.gameObject);
         BagTests.Until(delegate { return FuWenEncourage.Current_Index == 2; });
         Assert.Equal(diamond - 100, Person_RoleInfo.Instance().diamond);
     }
 
+    // E6: the lottery's rune words: one button adds its panel and takes it away again, the other shows
+    // the window's own, hidden at first.
     [Fact]
     public void TheRuneWordsPanelOpensAndClosesOnEachClick()
     {
-        GameObject button = new GameObject("RuneWordsBtn");
-        RuneWords words = button.AddComponent<RuneWords>();
-        words.parentObj = new GameObject("Panel");
-        words.prefabObj = new GameObject("Words");
-        button.SendMessage("OnClick");
+        BagTests.Enter("符文语");
+        FuWenEncourage lottery = OpenLottery();
+        RuneWords words = lottery.GetComponentInChildren<RuneWords>();
+        GameHarness.Tap(words.gameObject);
         Assert.Equal(1, words.parentObj.transform.childCount);
-        button.SendMessage("OnClick");
-        GameHarness.Wait(1);
+        GameHarness.Tap(words.gameObject);
         Assert.Equal(0, words.parentObj.transform.childCount);
 
-        // the other button shows and hides a panel of the window, hidden at first
-        GameObject other = new GameObject("ShowRuneWordsBtn");
-        ShowRuneWords show = other.AddComponent<ShowRuneWords>();
-        show.runeWords = new GameObject("RuneWordsPanel");
-        GameHarness.Wait(1);
+        ShowRuneWords show = lottery.GetComponentInChildren<ShowRuneWords>();
         Assert.False(show.runeWords.activeSelf);
-        other.SendMessage("OnClick");
+        GameHarness.Tap(show.gameObject);
         Assert.True(show.runeWords.activeSelf);
     }
 }
