@@ -165,7 +165,7 @@ public static partial class Windows
 		ui.CharacterLevel = Build.Label(root, "Level", string.Empty);
 		ui.Anim = Build.Child(root, "Anim").transform;
 		ui.bagCrModal = Build.Add<Bag_CrModal>(root, "Model");
-		Build.Add<UISprite>(Build.Child(root, "Cursor"), "Icon").transform.parent.gameObject.AddComponent<MyUI_Cursor>();
+		DragCursor(root);
 		foreach (string button in new string[] { "close", "arrange", "sale", "Large", "buttonBuyCoin" })
 		{
 			Build.Button(root, button, root, button);
@@ -224,6 +224,8 @@ public static partial class Windows
 		ui.Tooltip_zhuanbei = EquipTip(root, "EquipTip");
 		ui.Tooltip_zhuanbeiCompare = EquipTip(root, "EquipCompare");
 		EquipTip(ui.Tooltip_zhuanbeiCompare, "equipCompare_left");
+		Build.Button(ui.Tooltip_zhuanbei, "Lianhua", root, "ButtonLianhuaOnXiezai");
+		Build.Button(ui.Tooltip_zhuanbeiCompare, "Lianhua", root, "ButtonLianhuaOnZhuangbei");
 		ui.Tooltip_Daoju = ItemTip(root, "ItemTip");
 		ui.Tooltip_sale = SaleTool(root, "SaleTip");
 		foreach (GameObject tip in new GameObject[] { ui.Tooltip_zhuanbei, ui.Tooltip_zhuanbeiCompare, ui.Tooltip_Daoju, ui.Tooltip_sale })
@@ -232,6 +234,14 @@ public static partial class Windows
 		}
 		ClosedByIdOnly(root);
 		return root;
+	}
+
+	// The icon carried under the finger while a cell is dragged (the UI root's in the game).
+	static void DragCursor(GameObject parent)
+	{
+		GameObject cursor = Build.Child(parent, "Cursor");
+		Build.Add<UISprite>(cursor, "Icon");
+		cursor.AddComponent<MyUI_Cursor>();
 	}
 
 	// A tab's parent of pages, found by its tag in sale mode, listing its kind of items.

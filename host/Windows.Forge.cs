@@ -46,7 +46,7 @@ public static partial class Windows
 		manage.equipCreatePre = new GameObject[] { Build.Prefab("Host/ForgePage") };
 		Build.Button(root, "close", root, "close");
 		Build.Button(root, "buttonBuyCoin", root, "buttonBuyCoin");
-		Build.Add<UISprite>(Build.Child(root, "Cursor"), "Icon").transform.parent.gameObject.AddComponent<MyUI_Cursor>();
+		DragCursor(root);
 
 		EquipStrengthToolTip tips = Build.Add<EquipStrengthToolTip>(root, "ToolTip");
 		tips.equipToolTip = EquipTip(tips.gameObject, "EquipTip");
@@ -80,6 +80,7 @@ public static partial class Windows
 		}
 		mosaic.mainAnim = Build.Child(panel, "Anim");
 		Build.Button(panel, "Rune", panel, "Rune");
+		Build.Button(panel, "GoTreasureHunt", panel, "GoTreasureHunt");
 
 		// compose: the main rune and its result, the added runes, the luck item, the count dialog
 		panel = manage.equipChangeInterface[2];

@@ -71,7 +71,7 @@ public class RuneTests
         return GameHarness.Window(81).GetComponent<FuWenEncourage>();
     }
 
-    // E4: a roll for the level's gold climbs a level or pays out a rune; with too little gold it offers
+    // E4: a roll for the level's gold climbs a level or pays out a rune, which its cell shows; with too little gold it offers
     // the gold packs instead.
     [Fact]
     public void TheRuneLotteryClimbsOrPaysOutARune()
@@ -92,6 +92,9 @@ public class RuneTests
         Assert.Equal(0, FuWenEncourage.Current_Index);
         Assert.Equal(gold - 300, Person_RoleInfo.Instance().gold);
         Assert.Equal(3201, lottery.contents[0].id);
+        // E6: a won rune's cell shows what it is
+        GameHarness.Tap(lottery, "Content0");
+        Assert.Equal(QJFile.Instance().GetFItem(3201).name, lottery.itemControler.textLabels[0].text);
 
         SkillHome.Update(BagTests.Role(), delegate { BagTests.Role().Gold = 10; });
         GameHarness.Tap(lottery, "onCloseBtnClick");
