@@ -62,6 +62,8 @@ public static partial class Windows
 		{
 			itemShow.textLabels[i] = Build.Label(item, "Text" + i, string.Empty);
 		}
+		Build.Button(item, "Close", item, "Close");
+		Build.Button(root, "Close", root, "Close");
 		return root;
 	}
 

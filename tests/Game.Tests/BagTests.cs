@@ -2,8 +2,8 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// C. Bag and items: the game's senders (Bag_RequestServer) and UI handlers, the server stand-in, and
-// Bag_ReceiveMessage filling Item_Mgr, Bag_Mgr and Person_RoleInfo.
+// C. Bag and items, Y1 the character's attributes: the pushes filling Item_Mgr, Bag_Mgr and Person_RoleInfo,
+// and the bag window (UI 56) the main screen opens, played with host's cells, tooltips and buttons.
 [Collection("Game")]
 public class BagTests
 {
@@ -63,6 +63,11 @@ public class BagTests
         to.SendMessage("OnDrop", from.gameObject);
         from.SendMessage("OnPress", false);
         GameHarness.Wait(5);
+    }
+
+    static string Prompt()
+    {
+        return ((CommonPromptDialog)UnityEngine.Object.FindObjectOfType(typeof(CommonPromptDialog))).message.text;
     }
 
     static Bag_Grid Cell(Bag_Ui ui, int slot)
@@ -155,7 +160,7 @@ public class BagTests
         GameHarness.Tap(ui, "Bag/Grid13");
         Assert.Equal("扩充背包需要消耗 20 个钻石", HomeTests.Dialog().message.text);
         GameHarness.Tap(HomeTests.Dialog().yesButton.gameObject);
-        Assert.Equal("钻石数不足", ((CommonPromptDialog)UnityEngine.Object.FindObjectOfType(typeof(CommonPromptDialog))).message.text);
+        Assert.Equal("钻石数不足", Prompt());
         Assert.Equal(12, Bag_Ui.largeNumber);
 
         SkillHome.Update(Role(), delegate { Role().Diamond = 100; });
@@ -266,7 +271,7 @@ public class BagTests
         GameHarness.Tap(ui, "Bag/Grid-3");
         GameHarness.Tap(ui.Tooltip_zhuanbei.transform, "UnEquip");
         Until(delegate { return Item_Mgr.Instance().GetItem(-3) == null; });
-        Assert.Equal(3101, Item_Mgr.Instance().GetItemByID(3101).Slot > 0 ? 3101 : 0);
+        Assert.True(Item_Mgr.Instance().GetItemByID(3101).Slot > 0);
 
         GameHarness.Tap(ui, "Bag/Grid" + sword);
         GameHarness.Tap(ui.Tooltip_zhuanbeiCompare.transform, "Equip");
@@ -274,16 +279,19 @@ public class BagTests
         Assert.Null(Item_Mgr.Instance().GetItem(-5));
     }
 
-    // C15: gains beyond a full bag wait in the temporary bag, and the main screen says to tidy.
+    // C15: gains beyond a full bag wait in the temporary bag, which the bag's last tab lists, and the main
+    // screen says to tidy.
     [Fact]
     public void GainsBeyondAFullBagWaitInTheTemporaryBag()
     {
         Enter("满包");
         GameHarness.server.BagGive(Role().Id, 3101, 12);
         Until(delegate { return Item_Mgr.Instance().getBagState() == 1; });
-        Assert.Equal(3101, Item_Mgr.Instance().GetItem(13).Id);
         Until(delegate { return UnityEngine.Object.FindObjectOfType(typeof(CommonPromptDialog)) != null; });
-        Assert.Equal("请整理临时背包", ((CommonPromptDialog)UnityEngine.Object.FindObjectOfType(typeof(CommonPromptDialog))).message.text);
+        Assert.Equal("请整理临时背包", Prompt());
+        Bag_Ui ui = OpenBag();
+        GameHarness.Tap(ui, "TabBtn6");
+        Assert.Equal(13, ui.tabSelect.tempTbaParent.GetComponentInChildren<Bag_Generic>().Slot);
     }
 
     [Fact]
