@@ -218,8 +218,8 @@ public static partial class Windows
 		tabs.equipTab = Build.Prefab("Host/BagPage");
 		tabs.equipTabParent = TabPages(tabs.tabItems[1], "equipTab", TYPE.BAG_EQUIP_DOWN);
 		tabs.itemTabParent = TabPages(tabs.tabItems[2], "itemTab", TYPE.BAG_TASK);
-		tabs.buildTabParent = TabPages(tabs.tabItems[3], "Untagged", TYPE.BAG_TASK);
-		tabs.taskTabParent = TabPages(tabs.tabItems[4], "Untagged", TYPE.BAG_TASK);
+		tabs.buildTabParent = Build.Add<UIGrid>(tabs.tabItems[3], "Pages").gameObject;
+		tabs.taskTabParent = Build.Add<UIGrid>(tabs.tabItems[4], "Pages").gameObject;
 		tabs.tempTbaParent = TabPages(tabs.tabItems[5], "linshiTab", TYPE.BAG_TEMP);
 		ui.tabSelect = tabs;
 

@@ -121,7 +121,10 @@ public class BagTests
         Assert.Equal("[009900]-----------------------------", stats.l_desc.text);
         Until(delegate { return stats.bg.transform.localScale.y == 530; });
 
-        GameHarness.Tap(ui, "TabBtn3");
+        foreach (string tab in new string[] { "TabBtn2", "TabBtn4", "TabBtn5", "TabBtn6", "TabBtn3" })
+        {
+            GameHarness.Tap(ui, tab);
+        }
         Assert.False(ui.tabSelect.tabItems[0].activeSelf);
         Bag_Generic first = ui.tabSelect.itemTabParent.GetComponentInChildren<Bag_Generic>();
         Assert.Equal(1, first.Slot);
