@@ -13,7 +13,6 @@ public static partial class Windows
 		Frames.RegisterPrefab("A_NewUIPerfabs/PersonUI", PersonUI);
 		Frames.RegisterPrefab("A_NewUIPerfabs/ShowRewardUI", ShowRewardUI);
 		Frames.RegisterPrefab("UI/SaleTool", SaleWindow);
-		Frames.RegisterPrefab("UIAtlas/Beibao_Daoju_All", BagAtlas);
 		Frames.RegisterPrefab("Host/TipLabel", TipLabel);
 		Frames.RegisterPrefab("Host/TipRune", TipRune);
 		Frames.RegisterPrefab("Host/TipLine", TipLine);
@@ -121,14 +120,6 @@ public static partial class Windows
 		return Build.Root("PutOnGlow");
 	}
 
-	// The item icons' atlas (a blank placeholder).
-	static GameObject BagAtlas()
-	{
-		GameObject root = Build.Root("Beibao_Daoju_All");
-		root.AddComponent<MyUI_AtlasId>().uiAtlas = root.AddComponent<UIAtlas>();
-		return root;
-	}
-
 	// Each pack: icon, name, diamonds; a tap asks before buying.
 	static GameObject BuyCoin()
 	{
@@ -167,7 +158,6 @@ public static partial class Windows
 		ui.CharacterLevel = Build.Label(root, "Level", string.Empty);
 		ui.Anim = Build.Child(root, "Anim").transform;
 		ui.bagCrModal = Build.Add<Bag_CrModal>(root, "Model");
-		DragCursor(root);
 		foreach (string button in new string[] { "close", "arrange", "sale", "Large", "buttonBuyCoin" })
 		{
 			Build.Button(root, button, root, button);
@@ -236,14 +226,6 @@ public static partial class Windows
 		}
 		ClosedByIdOnly(root);
 		return root;
-	}
-
-	// The icon carried under the finger while a cell is dragged (the UI root's in the game).
-	static void DragCursor(GameObject parent)
-	{
-		GameObject cursor = Build.Child(parent, "Cursor");
-		Build.Add<UISprite>(cursor, "Icon");
-		cursor.AddComponent<MyUI_Cursor>();
 	}
 
 	// A tab's parent of pages, found by its tag in sale mode, listing its kind of items.

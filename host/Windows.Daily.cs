@@ -25,7 +25,6 @@ public static partial class Windows
 		Frames.RegisterPrefab("UI/DailyActivity_Content", DailyContent);
 		Frames.RegisterPrefab("Host/DailyActivityItem", DailyActivityItem);
 		Frames.RegisterPrefab("Host/DailyPropItem", DailyPropItem);
-		Frames.RegisterPrefab("UIAtlas/Beibao_Daoju_All", BagAtlas);
 		Frames.RegisterPrefab("A_NewUIPerfabs/SignInUI", SignIn);
 		Frames.RegisterPrefab("Host/SignInDate", SignInDate);
 		Frames.RegisterPrefab("Host/TreasureHunt", TreasureHunt);
@@ -302,14 +301,6 @@ public static partial class Windows
 		item.level = Build.Add<UISlicedSprite>(root, "Grade");
 		item.amountLabel = Build.Label(root, "Count", string.Empty);
 		root.AddComponent<ClickShowToolTips>();
-		return root;
-	}
-
-	// The item icons' atlas (MyUI_SceneMgr.GetBagAtlas).
-	static GameObject BagAtlas()
-	{
-		GameObject root = Build.Root("Beibao_Daoju_All");
-		root.AddComponent<MyUI_AtlasId>().uiAtlas = root.AddComponent<UIAtlas>();
 		return root;
 	}
 

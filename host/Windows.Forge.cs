@@ -46,7 +46,6 @@ public static partial class Windows
 		manage.equipCreatePre = new GameObject[] { Build.Prefab("Host/ForgePage") };
 		Build.Button(root, "close", root, "close");
 		Build.Button(root, "buttonBuyCoin", root, "buttonBuyCoin");
-		DragCursor(root);
 
 		EquipStrengthToolTip tips = Build.Add<EquipStrengthToolTip>(root, "ToolTip");
 		tips.equipToolTip = EquipTip(tips.gameObject, "EquipTip");
