@@ -1,7 +1,7 @@
 // Scene "Home", loaded on top of the city (Home_Ctr.LoadHome) and shown and hidden with its root:
 // Home_Ctr with the buildings (tavern, lingxiu hall, two prisons) and their name boards, the camera
-// spot it moves the main camera to, the prisons' view (Home_PrisionCtr) and the home's screen
-// (Home_MainUI).
+// spot it moves the main camera to, the home's own camera a drag turns (HomeCameraControl), the
+// prisons' view (Home_PrisionCtr), the home's screen (Home_MainUI) and its guide (HomeUIGuide).
 using UnityEngine;
 
 public static class HomeScene
@@ -13,6 +13,9 @@ public static class HomeScene
 		GameObject root = Build.Root("Home");
 		Home_Ctr home = root.AddComponent<Home_Ctr>();
 		home.HomeCam = Build.Child(root, "HomeCam");
+		GameObject homeCamera = Build.Child(root, "HomeCamera");
+		homeCamera.AddComponent<Camera>();
+		homeCamera.AddComponent<HomeCameraControl>().target = Build.Child(root, "HomeCenter").transform;
 
 		// the tavern and the lingxiu hall: a click opens their window (UI 50, UI 13)
 		GameObject tavern = Build.Child(root, "JiuGuan");
@@ -64,18 +67,29 @@ public static class HomeScene
 		home.prisionNames = prisonBoards;
 		home.mayDisabledColliders = colliders;
 
-		HomeUI(root);
+		GameObject returnCity = HomeUI(root);
+
+		// the tavern's guide, which stays only while the main task's guide is this one
+		HomeUIGuide guide = root.AddComponent<HomeUIGuide>();
+		guide.guideId = RalmeviaGuideButtonID.HomeWineGuide;
+		guide.wineKidGuide = tavernBoard.transform;
+		guide.prisionKidGuide = prisonBoards[0].transform;
+		guide.wineCollider = (BoxCollider)colliders[0];
+		guide.lingxiuCollider = (BoxCollider)colliders[1];
+		guide.prision1Collider = (BoxCollider)colliders[2];
+		guide.returnSceneBtnCollider = returnCity.GetComponent<BoxCollider>();
 	}
 
-	// The home's screen: the build queue's two slots, the buttons, the role's money.
-	static void HomeUI(GameObject root)
+	// The home's screen: the build queue's two slots, the buttons, the role's money, and the list of the
+	// queue's two slots (a tap speeds an upgrade up or opens the slot).
+	static GameObject HomeUI(GameObject root)
 	{
 		GameObject go = Build.Child(root, "Home_MainUI");
 		Home_MainUI ui = go.AddComponent<Home_MainUI>();
 		ui.backHomeButton = Build.Button(go, "BackHome", go, "BackHome");
 		ui.slaveButton = Build.Button(go, "Slave", go, "Slave");
 		ui.soldierButton = Build.Button(go, "Soldier", go, "buttonSoldierUI");
-		Build.Button(go, "ReturnMainCity", go, "ReturnMainCity");
+		GameObject returnCity = Build.Button(go, "ReturnMainCity", go, "ReturnMainCity");
 		Build.Button(go, "Task", go, "Task");
 		ui.buildingUpQueue = Build.Child(go, "BuildingUpQueue");
 		ui.buildingUpInfors = new UILabel[4];
@@ -93,5 +107,19 @@ public static class HomeScene
 			Build.Label(go, "Wuhun", string.Empty), Build.Label(go, "Lingxiu", string.Empty) };
 		ui.slaveAim = Build.Child(go, "SlaveAim");
 		ui.arrowGuideParent = Build.Child(go, "ArrowGuide").transform;
+
+		GameObject list = Build.Child(go, "BuildingList");
+		Home_BuildingList buildingList = list.AddComponent<Home_BuildingList>();
+		buildingList.buildingItems = new Home_BuildingListItem[2];
+		for (int i = 0; i < 2; i++)
+		{
+			Home_BuildingListItem item = Build.Add<Home_BuildingListItem>(list, "Item" + (i + 1));
+			item.listName = Build.Label(item.gameObject, "Name", string.Empty);
+			item.listTime = Build.Label(item.gameObject, "Time", string.Empty);
+			GameObject button = Build.Button(item.gameObject, "Button", item.gameObject, "ItemButtonEvent");
+			item.buttonBG = Build.Add<UISlicedSprite>(button, "Background");
+			buildingList.buildingItems[i] = item;
+		}
+		return returnCity;
 	}
 }
