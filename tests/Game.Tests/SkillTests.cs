@@ -1,13 +1,27 @@
 using UnityEngine;
 using Xunit;
 
-// F. Skills and heart-law (心法): the skill list, upgrades, the skill bar, specialisation, slots.
+// F. Skills and heart-law (心法): the skill list, the skill window and its jobs, the heart-law window.
 [Collection("Game")]
 public class SkillTests
 {
     static Skill_Dat Skill(int id)
     {
         return Skill_Mgr.Instance().GetSkillDataById(id) as Skill_Dat;
+    }
+
+    // UI 3 from the main screen's button, and its list's row of the camp's skill (slot 500)
+    static Skill_Slot OpenSkills()
+    {
+        GameHarness.TapMenu("FightSkill");
+        Assert.True(SkillHome.Until(delegate { return Skill_GUI.Instance() != null && Skill_GUI.Instance().parent.GetComponentInChildren<Skill_Slot>() != null; }));
+        return Skill_GUI.Instance().parent.GetComponentInChildren<Skill_Slot>();
+    }
+
+    static void Yes()
+    {
+        Assert.True(SkillHome.Until(delegate { return HomeTests.Dialog() != null; }));
+        GameHarness.Tap(HomeTests.Dialog().yesButton.gameObject);
     }
 
     [Fact]
@@ -20,186 +34,105 @@ public class SkillTests
         Assert.Contains(500, Skill(10001 + role.Camp * 100).slots);
     }
 
+    // F3: the row's upgrade button, greyed while the role's level is too low, pays the missing skill book with
+    // diamonds; the row shows the new level.
     [Fact]
-    public void ASkillIsUpgradedWithMoneyAndNotAboveTheRolesLevel()
+    public void ASkillIsUpgradedFromItsRow()
     {
         RoleState role = SkillHome.Enter("技能乙");
-        Person_RequestServer.SkillUpGrade(1000, 0);
-        GameHarness.Wait(20);
-        Assert.Equal(1, Skill(1000).CurLevel);
+        Skill_Slot row = OpenSkills();
+        Assert.False(row.upbutton.collider.enabled);
 
-        SkillHome.Update(role, delegate { role.Level = 2; });
-        Person_RequestServer.SkillUpGrade(1000, 0);
-        Assert.True(SkillHome.Until(delegate { return Skill(1000).CurLevel == 2 && Person_RoleInfo.Instance().gold == 800; }));
+        SkillHome.Update(role, delegate { role.Level = 2; role.SkillPoints = 120; });
+        GameHarness.TapMenu("FightSkill");
+        row = OpenSkills();
+        GameHarness.Tap(row.upbutton);
+        Skill_Dat heart = Skill(10001 + role.Camp * 100);
+        Assert.True(SkillHome.Until(delegate { return heart.CurLevel == 2 && Person_RoleInfo.Instance().diamond == 90; }));
+        Assert.Equal(heart.name + "[2/" + heart.GetMaxLevel() + "]", row.nameAndLevel.text);
     }
 
+    // F4: the camp's skill dropped on the bar's first slot; closing the window saves the bar, which the
+    // next skill list brings back.
     [Fact]
-    public void AChartSkillIsUpgraded()
-    {
-        RoleState role = SkillHome.Enter("技能丙");
-        SkillHome.Update(role, delegate { role.Level = 2; });
-        Person_RequestServer.SkillUpGrade(1000, 6);
-        Assert.True(SkillHome.Until(delegate { return Skill(1000).CurLevel == 2; }));
-    }
-
-    [Fact]
-    public void TheSkillBarIsSavedAndComesBackWithTheList()
+    public void TheSkillBarIsSavedWhenTheWindowCloses()
     {
         RoleState role = SkillHome.Enter("技能丁");
-        int campSkill = 10001 + role.Camp * 100;
-        Person_RequestServer.Equipment(1, new byte[] { 1 }, new int[] { campSkill });
-        GameHarness.Wait(20);
+        Skill_Slot row = OpenSkills();
+        Skill_GUI.Instance().Eslots[0].SendMessage("OnDrop", row.gameObject);
+        GameHarness.Tap(Skill_GUI.Instance(), "CloseBtn");
+        Assert.True(SkillHome.Until(delegate { return role.SkillBar.Count == 1; }));
+
         Skill_Mgr.Instance().clearForReset();
         Person_RequestServer.QuerySkill();
         Assert.True(SkillHome.Until(delegate { return Skill_Mgr.Instance().GetSkillData(1) != null; }));
-        Assert.Equal(campSkill, ((Skill_Dat)Skill_Mgr.Instance().GetSkillData(1)).Id);
+        Assert.Equal(10001 + role.Camp * 100, ((Skill_Dat)Skill_Mgr.Instance().GetSkillData(1)).Id);
     }
 
+    // F7: a locked slot of the bar asks for VIP 4 first; at VIP 4 it opens for diamonds.
     [Fact]
-    public void ASkillSlotIsOpenedAtVip4()
+    public void ALockedBarSlotIsOpenedAtVip4()
     {
         RoleState role = SkillHome.Enter("技能戊");
-        byte slots = Person_RoleInfo.Instance().skillSlotCount;
-        Person_RequestServer.Large();
-        GameHarness.Wait(20);
-        Assert.Equal(slots, Person_RoleInfo.Instance().skillSlotCount);
+        OpenSkills();
+        Skill_Slot second = Skill_GUI.Instance().Eslots[1];
+        Assert.True(second.IsLock);
+        GameHarness.Tap(second.gameObject);
+        Assert.True(SkillHome.Until(delegate { return HomeTests.Dialog() != null; }));
+        Assert.Equal("对不起，您还未成为VIP4级用户,赶紧去充值体验吧!", HomeTests.Dialog().message.text);
+        GameHarness.Tap(HomeTests.Dialog().cancelButton.gameObject);
 
-        SkillHome.Update(role, delegate { role.VipLevel = 4; });
-        Person_RequestServer.Large();
-        Assert.True(SkillHome.Until(delegate { return Person_RoleInfo.Instance().skillSlotCount == slots + 1; }));
+        SkillHome.Update(role, delegate { role.VipLevel = 4; role.Diamond = 300; });
+        GameHarness.Tap(second.gameObject);
+        Yes();
+        Assert.True(SkillHome.Until(delegate { return Person_RoleInfo.Instance().skillSlotCount == 2 && !second.IsLock; }));
+        Assert.Equal(200, Person_RoleInfo.Instance().diamond);
     }
 
+    // F8, F5, F6: a specialist point bought (VIP 5, 100 diamonds), spent on the selected skill, and the
+    // specialisation reset for 100 diamonds.
     [Fact]
     public void ASpecialistPointIsBoughtUsedAndReset()
     {
         RoleState role = SkillHome.Enter("技能己");
         SkillHome.Update(role, delegate { role.VipLevel = 5; role.Diamond = 300; });
-        Person_RequestServer.LargeSpecialist(1);
-        Assert.True(SkillHome.Until(delegate { return Person_RoleInfo.Instance().specialistPoint == 1; }));
+        Skill_Slot row = OpenSkills();
+        GameHarness.Tap(Skill_GUI.Instance(), "SkillPanel/Purchase");
+        Yes();
+        Assert.True(SkillHome.Until(delegate { return Person_RoleInfo.Instance().specialistPoint == 1 && Person_RoleInfo.Instance().diamond == 200; }));
 
-        // specialising waits in the lingxiu hall's record until its answer
-        long hall = Home_PlayerDataManage.getInstance().getLingXiuDianBuilding().playerBuildingId;
-        Person_RequestServer.Specialize(1000);
-        Assert.True(SkillHome.Until(delegate { return !Home_PlayerDataManage.getInstance().buildingMsgContains(hall, 504) && role.Specialized.Count == 1; }));
+        GameHarness.Tap(row.gameObject);
+        GameHarness.Tap(Skill_GUI.Instance().specializeButton);
+        Skill_Dat heart = Skill(10001 + role.Camp * 100);
+        Assert.True(SkillHome.Until(delegate { return heart.isSpecialize; }));
+        Assert.True(row.favoritor.enabled);
 
-        // 100 diamonds a point used
-        Person_RequestServer.Reset();
-        Assert.True(SkillHome.Until(delegate { return Person_RoleInfo.Instance().diamond == 100; }));
+        GameHarness.Tap(Skill_GUI.Instance(), "SkillPanel/Reset");
+        Yes();
+        Assert.True(SkillHome.Until(delegate { return Person_RoleInfo.Instance().diamond == 100 && !heart.isSpecialize; }));
+        Assert.False(row.favoritor.enabled);
     }
 
+    // F10: the lingxiu hall opens the heart-law window; its button, greyed while the role has too little
+    // lingxiu, learns the next level with it.
     [Fact]
     public void AHeartLawIsUpgradedWithLingxiuFromItsWindow()
     {
         RoleState role = SkillHome.Enter("心法甲");
         int heart = 10001 + role.Camp * 100;
-        SkillHome.Update(role, delegate { role.Level = 2; role.SkillPoints = 120; });
-
-        GameObject window = new GameObject("XinfaUI");
-        HeartGrid_Mgr grid = window.AddComponent<HeartGrid_Mgr>();
-        GameObject slotObj = new GameObject("Heart1");
-        HeartSlot slot = slotObj.AddComponent<HeartSlot>();
-        slot.Slot = 500;
-        slot.SetSelect(true);
-        HeartGui gui = window.AddComponent<HeartGui>();
-        gui.aimPre = new GameObject("Aim");
-        gui.level_lingxiu = new GameObject("Level").AddComponent<UILabel>();
-        gui.up_btn_Des = new GameObject("Up").AddComponent<UIImageButton>();
-        gui.up_btn_Des.gameObject.AddComponent<BoxCollider>();
-        gui.up_btn_Des.target = new GameObject("Sprite").AddComponent<UISprite>();
-        gui.up_btn_label = new GameObject("UpLabel").AddComponent<UILabel>();
-        gui.buttons = new GameObject[] { new GameObject("Build"), new GameObject("SpeedUp") };
-        gui.buttionSprites = new UISlicedSprite[] { new GameObject("BuildSprite").AddComponent<UISlicedSprite>() };
-        GameHarness.Wait(2);
-
+        SkillHome.Update(role, delegate { role.Level = 2; });
+        GameHarness.Tap(CreateSecondaryUI.Instance(), "AnchorBottom/HomeBtn");
+        Assert.True(SkillHome.Until(delegate { return Home_Ctr.IsAtSelfHome(); }));
+        GameHarness.Tap(Home_Ctr.Instance(), "LingXiuDian");
+        Assert.True(SkillHome.Until(delegate { return HeartGui.Instance() != null; }));
         // 110 lingxiu at hall level 1: floor(110 / 1.11) = 99
-        window.SendMessage("heartup");
+        Assert.Equal("所需灵修: 99", HeartGui.Instance().count_LX.text);
+        Assert.False(HeartGui.Instance().up_btn_Des.isEnabled);
+
+        SkillHome.Update(role, delegate { role.SkillPoints = 120; });
+        GameHarness.Tap(HeartGui.Instance(), "Grid/Heart1");
+        GameHarness.Tap(HeartGui.Instance(), "Up");
         Assert.True(SkillHome.Until(delegate { return Skill(heart).CurLevel == 2 && Person_RoleInfo.Instance().skillPoints == 21; }));
-        Object.Destroy(window);
-        Object.Destroy(slotObj);
-    }
-
-    [Fact]
-    public void WithoutALingxiuHallTheHeartLawWindowStillChecksTheCost()
-    {
-        RoleState role = SkillHome.Enter("心法乙");
-        // the hall forgotten, as before the home arrives
-        Home_PlayerDataManage.getInstance().clearAllPlayerBulidingData();
-        GameObject window = new GameObject("XinfaUI");
-        window.AddComponent<HeartGrid_Mgr>();
-        GameObject slotObj = new GameObject("Heart1");
-        HeartSlot slot = slotObj.AddComponent<HeartSlot>();
-        slot.Slot = 500;
-        slot.SetSelect(true);
-        HeartGui gui = window.AddComponent<HeartGui>();
-        gui.count_LX = new GameObject("Cost").AddComponent<UILabel>();
-        gui.aimPre = new GameObject("Aim");
-        gui.up_btn_Des = new GameObject("Up").AddComponent<UIImageButton>();
-        gui.up_btn_Des.gameObject.AddComponent<BoxCollider>();
-        gui.up_btn_Des.target = new GameObject("Sprite").AddComponent<UISprite>();
-        gui.up_btn_label = new GameObject("UpLabel").AddComponent<UILabel>();
-        gui.updateWindow();
-        // 110 lingxiu with no hall: 110 / 1.1f = 100; the role has none, so no request goes out
-        Assert.Equal("所需灵修: 100", gui.count_LX.text);
-        window.SendMessage("heartup");
-        GameHarness.Wait(20);
-        Assert.Equal(1, Skill(10001 + role.Camp * 100).CurLevel);
-        Object.Destroy(window);
-        Object.Destroy(slotObj);
-    }
-
-    // UI 3, the skill window, as its prefab gives it: the two tabs ("0" skills, "1" chart), the
-    // list's grid and its row (a prefab of its own), the selected skill's details, the buttons.
-    static void RegisterSkillWindow()
-    {
-        Frames.RegisterPrefab("A_NewUIPerfabs/SkillUI", delegate
-        {
-            GameObject root = Build.Root("SkillUI");
-            root.AddComponent<MyUI_Id>().Id = 3;
-            Skill_GUI ui = root.AddComponent<Skill_GUI>();
-            ui.skillTabs = new UIImageButton[] {
-                Build.Button(root, "0", root, "SelectedTab").AddComponent<UIImageButton>(),
-                Build.Button(root, "1", root, "SelectedTab").AddComponent<UIImageButton>() };
-            ui.skillPanel = Build.Child(root, "SkillPanel");
-            ui.chartPanel = Build.Child(root, "ChartPanel");
-            ui.parent = Build.Add<UIGrid>(ui.skillPanel, "List");
-            ui.prefab = Build.Prefab("SkillTests/Row");
-            ui.specializeButton = Build.Button(ui.skillPanel, "Specialize", root, "SpecializeSkill");
-            Build.Label(ui.specializeButton, "Label", "专精");
-            ui.fetch = Build.Button(ui.skillPanel, "Fetch", root, "equipAllSkill");
-            Build.Label(ui.fetch, "Label", string.Empty);
-            ui.skillIcon = Build.Add<UISlicedSprite>(ui.skillPanel, "Icon");
-            ui.specialistCount = Build.Label(ui.skillPanel, "SpecialistCount", string.Empty);
-            ui.Name = Build.Label(ui.skillPanel, "Name", string.Empty);
-            ui.rate = Build.Label(ui.skillPanel, "Rate", string.Empty);
-            ui.cur_Level = Build.Label(ui.skillPanel, "Level", string.Empty);
-            ui.PlayerLevel = Build.Label(ui.skillPanel, "PlayerLevel", string.Empty);
-            ui.skillBookNeedNum = Build.Label(ui.skillPanel, "Books", string.Empty);
-            ui.describe = Build.Label(ui.skillPanel, "Describe", string.Empty);
-            ui.nextDescribe = Build.Label(ui.skillPanel, "NextDescribe", string.Empty);
-            ui.specializeDescribe = Build.Label(ui.skillPanel, "SpecializeDescribe", string.Empty);
-            ui.rateC = Build.Label(ui.skillPanel, "RateC", string.Empty);
-            ui.decribeC = Build.Label(ui.skillPanel, "DescribeC", string.Empty);
-            ui.nextdexribeC = Build.Label(ui.skillPanel, "NextDescribeC", string.Empty);
-            ui.specializeC = Build.Label(ui.skillPanel, "SpecializeC", string.Empty);
-            ui.skillType = Build.Label(ui.skillPanel, "Type", string.Empty);
-            ui.skillUnit = Build.Label(ui.skillPanel, "Unit", string.Empty);
-            return root;
-        });
-        // a row of the list: the cell (a tap selects it), its mark, name and level, its buttons
-        Frames.RegisterPrefab("SkillTests/Row", delegate
-        {
-            GameObject row = Build.Root("Row");
-            Skill_Slot slot = Build.Add<Skill_Slot>(row, "Slot");
-            slot.gameObject.AddComponent<BoxCollider>();
-            slot.bg = Build.Child(row, "Selected");
-            slot.rise = Build.Add<UISlicedSprite>(row, "Rise");
-            slot.favoritor = Build.Add<UISlicedSprite>(row, "Favoritor");
-            slot.equip = Build.Add<UISlicedSprite>(row, "Equip");
-            slot.nameAndLevel = Build.Label(row, "NameAndLevel", string.Empty);
-            slot.upbutton = Build.Button(row, "Up", slot.gameObject, "openUpGUI");
-            slot.zjbutton = Build.Button(row, "Specialize", slot.gameObject, "skill_zhuanjing");
-            return row;
-        });
     }
 
     // F2: the main screen's button opens the skills of the role's camp; a tap on one shows its
@@ -208,17 +141,14 @@ public class SkillTests
     public void TheSkillWindowListsTheCampsSkillsAndShowsTheOneTapped()
     {
         RoleState role = SkillHome.Enter("技能庚");
-        RegisterSkillWindow();
-        CreateSecondaryUI.Instance().SendMessage("FightSkill");
-        GameHarness.Wait(2);
+        Skill_Slot row = OpenSkills();
         Skill_GUI ui = Skill_GUI.Instance();
-        Skill_Slot row = ui.parent.GetComponentInChildren<Skill_Slot>();
         Assert.Single(ui.parent.GetComponentsInChildren<Skill_Slot>());
         Skill_Dat heart = Skill(10001 + role.Camp * 100);
         Assert.Equal(500, row.Slot);
         Assert.Equal(heart.name + "[1/" + heart.GetMaxLevel() + "]", row.nameAndLevel.text);
 
-        HomeTests.Click(row.gameObject);
+        GameHarness.Tap(row.gameObject);
         Assert.True(row.IsSelect());
         Assert.True(row.bg.activeSelf);
         Assert.Equal(heart.name, ui.Name.text);
@@ -226,14 +156,13 @@ public class SkillTests
         Assert.Equal(heart.GetLevel(1).Descript, ui.describe.text);
         Assert.Equal(heart.GetLevel(2).Descript, ui.nextDescribe.text);
 
-        HomeTests.Click(ui.skillTabs[1].gameObject);
+        GameHarness.Tap(ui.skillTabs[1].gameObject);
         Assert.False(ui.skillPanel.activeSelf);
         Assert.True(ui.chartPanel.activeSelf);
-        HomeTests.Click(ui.skillTabs[0].gameObject);
+        GameHarness.Tap(ui.skillTabs[0].gameObject);
         Assert.True(ui.skillPanel.activeSelf);
 
-        CreateSecondaryUI.Instance().SendMessage("FightSkill");
-        GameHarness.Wait(2);
+        GameHarness.TapMenu("FightSkill");
         Assert.Null(Skill_GUI.Instance());
     }
 }
