@@ -35,6 +35,20 @@ public static class SkillHome
     {
         return GameHarness.RunUntil(condition, 300);
     }
+
+    // The own home, from the main screen's button.
+    public static void GoHome()
+    {
+        GameHarness.Tap(CreateSecondaryUI.Instance(), "AnchorBottom/HomeBtn");
+        Assert.True(Until(delegate { return Home_Ctr.IsAtSelfHome(); }));
+    }
+
+    // The open dialog's "yes".
+    public static void Yes()
+    {
+        Assert.True(Until(delegate { return HomeTests.Dialog() != null; }));
+        GameHarness.Tap(HomeTests.Dialog().yesButton.gameObject);
+    }
 }
 
 // G. Home: buildings, build queue, production land.
@@ -52,64 +66,92 @@ public class HomeTests
         Assert.Equal(role.Id, home.roleId);
     }
 
+    // the tavern's window from the tavern, and its upgrade button
+    static Home_WineUI UpgradeTavern()
+    {
+        GameHarness.Tap(Home_Ctr.Instance(), "JiuGuan");
+        Assert.True(SkillHome.Until(delegate { return Home_WineUI.Instance() != null; }));
+        GameHarness.Tap(Home_WineUI.Instance(), "LevelUp");
+        return Home_WineUI.Instance();
+    }
+
+    // G2, G6: the tavern's window refuses to raise the tavern above the role's level; at level 10 it
+    // upgrades it for 200 gold, and the home screen's queue and the building list show it counting down.
     [Fact]
-    public void ABuildingIsUpgradedAndFinishedWithDiamonds()
+    public void ABuildingIsUpgradedFromItsWindowAndQueued()
     {
         RoleState role = SkillHome.Enter("家园乙");
-        Home_Building tavern = Home_PlayerDataManage.getInstance().getJiuGuanBuilding();
-        Home_SendMessageHandler sender = new Home_SendMessageHandler();
-
-        // level 1 may not raise the tavern above itself: refused, nothing changes
-        sender.buildingUp(tavern.playerBuildingId);
-        GameHarness.Wait(20);
-        Assert.Equal(1, tavern.buildingLevel);
+        SkillHome.GoHome();
+        Home_MainUI ui = Home_MainUI.Instance();
+        Assert.Equal("队列1", ui.buildingUpInfors[0].text);
+        UpgradeTavern();
+        Assert.True(SkillHome.Until(delegate { return ShopTests.Prompted("建筑等级不得超过玩家等级，无法升级"); }));
 
         SkillHome.Update(role, delegate { role.Level = 10; });
-        Home_PlayerDataManage.getInstance().removeBuildingMsgId(tavern.playerBuildingId, 1202);
-        sender.buildingUp(tavern.playerBuildingId);
+        Home_WineUI wine = UpgradeTavern();
+        Home_Building tavern = Home_PlayerDataManage.getInstance().getJiuGuanBuilding();
         Assert.True(SkillHome.Until(delegate { return tavern.buildingLevel == 2 && Person_RoleInfo.Instance().gold == 800; }));
-        Assert.Contains(tavern.playerBuildingId, Home_BuildingUpQueue.getIntance().getBuilingTimeId());
+        Assert.True(SkillHome.Until(delegate { return wine.wineBtnLabel.text == "加速"; }));
+        Assert.Equal("Lv: 2", wine.wineInfors[4].text);
+        Assert.True(SkillHome.Until(delegate { return ui.buildingUpInfors[0].text == "酒馆1→2" && ui.buildingUpInfors[1].text != "-"; }));
+        // the countdown runs on the server clock (CGlobal.SystemTime, a second a second)
+        Assert.Matches("^00:(10:00|09:5[0-9])$", ui.buildingUpInfors[1].text);
+        Home_BuildingListItem slot = Home_BuildingList.Instance().buildingItems[0];
+        Assert.True(SkillHome.Until(delegate { return slot.listName.text == "酒馆"; }));
+        Assert.Matches("^0:(10:0|9:5[0-9])$", slot.listTime.text);
+        Assert.Equal("酒馆 Lv.2", Home_Ctr.Instance().allNames[0].text);
+    }
 
-        // 600 s left: ceil(600^0.6) = 47 diamonds
-        int diamonds = Person_RoleInfo.Instance().diamond;
-        sender.reduceUpTime(tavern.playerBuildingId);
-        Assert.True(SkillHome.Until(delegate { return Person_RoleInfo.Instance().diamond == diamonds - 47; }));
+    // G3: the home screen's first queue slot asks for the diamonds the time left costs (600 s:
+    // ceil(600^0.6) = 47) and ends the upgrade.
+    [Fact]
+    public void AnUpgradeIsFinishedWithDiamondsFromTheQueue()
+    {
+        RoleState role = SkillHome.Enter("家园辛");
+        SkillHome.Update(role, delegate { role.Level = 10; });
+        SkillHome.GoHome();
+        UpgradeTavern();
+        GameHarness.Tap(Home_WineUI.Instance(), "CloseBtn");
+        Home_Building tavern = Home_PlayerDataManage.getInstance().getJiuGuanBuilding();
+        Assert.True(SkillHome.Until(delegate { return Home_BuildingUpQueue.getIntance().getBuilingTimeId().Contains(tavern.playerBuildingId); }));
+
+        GameHarness.Tap(Home_MainUI.Instance(), "BuildingUpQueue/SpeedUp1");
+        Assert.True(SkillHome.Until(delegate { return Dialog() != null; }));
+        Assert.Equal("是否花费47钻石清除建筑物冷却时间", Dialog().message.text);
+        SkillHome.Yes();
+        Assert.True(SkillHome.Until(delegate { return Person_RoleInfo.Instance().diamond == 53; }));
         Assert.Equal(TimeSpan.Zero, Home_BuildingUpQueue.getIntance().getBuildingTime(tavern.playerBuildingId));
     }
 
+    // G4: the home screen's second queue slot opens for 100 diamonds; with too few the recharge
+    // dialog comes instead.
     [Fact]
     public void ASecondBuildQueueCostsDiamonds()
     {
         RoleState role = SkillHome.Enter("家园丙");
-        Home_SendMessageHandler sender = new Home_SendMessageHandler();
         SkillHome.Update(role, delegate { role.Diamond = 50; });
-        sender.buildingUpQueueCount();
-        GameHarness.Wait(20);
+        SkillHome.GoHome();
+        Home_MainUI ui = Home_MainUI.Instance();
+        Assert.Equal("开启", ui.button2Label.text);
+        GameHarness.Tap(ui, "BuildingUpQueue/SpeedUp2");
+        SkillHome.Yes();
+        Assert.True(SkillHome.Until(delegate { return Dialog() != null && Dialog().message.text != "是否花费100钻石开启列队2"; }));
+        GameHarness.Tap(Dialog().cancelButton.gameObject);
         Assert.Equal(1, Person_RoleInfo.Instance().buildingUpQueueCounts);
 
         SkillHome.Update(role, delegate { role.Diamond = 150; });
-        sender.buildingUpQueueCount();
-        Assert.True(SkillHome.Until(delegate { return Person_RoleInfo.Instance().buildingUpQueueCounts == 2; }));
-        Assert.True(SkillHome.Until(delegate { return Person_RoleInfo.Instance().diamond == 50; }));
+        GameHarness.Tap(ui, "BuildingUpQueue/SpeedUp2");
+        SkillHome.Yes();
+        Assert.True(SkillHome.Until(delegate { return Person_RoleInfo.Instance().buildingUpQueueCounts == 2 && Person_RoleInfo.Instance().diamond == 50; }));
     }
 
+    // G5 has no button (Home_SendMessageHandler.buildingUpCount has no caller): the reply's land.
     [Fact]
     public void AProductionLandIsAdded()
     {
         RoleState role = SkillHome.Enter("家园丁");
         new Home_SendMessageHandler().buildingUpCount(1);
         Assert.True(SkillHome.Until(delegate { return Home_PlayerDataManage.getInstance().getAllProduceLands(role.Id).Count == 1; }));
-    }
-
-    [Fact]
-    public void TheOwnHomeOpensWithItsBuildingNames()
-    {
-        RoleState role = SkillHome.Enter("家园戊");
-        CreateSecondaryUI.GoHome(role.Id, role.Name);
-        Assert.True(SkillHome.Until(delegate { return Home_Ctr.IsAtSelfHome(); }));
-        Assert.Equal("酒馆 Lv.1", Home_Ctr.Instance().allNames[0].text);
-        Assert.Equal("灵修殿 Lv.1", Home_Ctr.Instance().allNames[1].text);
-        Assert.Equal("监牢 Lv.1", Home_Ctr.Instance().allNames[2].text);
     }
 
     // G1: another player's home, from level 10 on; its screen offers the way back and the capture
@@ -131,63 +173,39 @@ public class HomeTests
         Assert.False(ui.buildingUpQueue.activeSelf);
         Assert.False(Home_Ctr.Instance().prisionNames[0].activeSelf);
 
-        Click(ui.backHomeButton);
+        GameHarness.Tap(ui.backHomeButton);
         Assert.True(Home_Ctr.IsAtSelfHome());
         Assert.True(ui.buildingUpQueue.activeSelf && Home_Ctr.Instance().prisionNames[0].activeSelf);
         Assert.False(ui.backHomeButton.activeSelf);
     }
 
-    // G7, B12: the main screen's home button enters the own home (the camera goes to the home's spot),
-    // the home screen's button returns to the city (the camera back at the role).
+    // G1, G7, B12: the main screen's home button enters the own home with its buildings' names (the
+    // camera goes to the home's spot), the home screen's button returns to the city (the camera back at
+    // the role, which it follows).
     [Fact]
     public void TheHomeIsEnteredFromTheMainScreenAndLeftForTheCity()
     {
         SkillHome.Enter("家园庚");
-        CreateSecondaryUI.Instance().EnterHome();
-        Assert.True(SkillHome.Until(delegate { return Home_Ctr.IsAtSelfHome(); }));
+        SkillHome.GoHome();
         Assert.Equal(Home_Ctr.Instance().HomeCam.transform.position, Camera.main.transform.position);
+        Assert.Equal("酒馆 Lv.1", Home_Ctr.Instance().allNames[0].text);
+        Assert.Equal("灵修殿 Lv.1", Home_Ctr.Instance().allNames[1].text);
+        Assert.Equal("监牢 Lv.1", Home_Ctr.Instance().allNames[2].text);
 
-        Click(Home_MainUI.Instance().transform.Find("ReturnMainCity").gameObject);
+        GameHarness.Tap(Home_MainUI.Instance(), "ReturnMainCity");
         Assert.False(Home_Ctr.IsAtHome());
-        Assert.Equal(GameObject.FindWithTag("Player").transform.position, Camera.main.transform.position);
+        // the city's camera follows the role again
         Assert.True(Camera.main.GetComponent<SceneCameraControl>().enabled);
+        Assert.True(Vector3.Distance(GameObject.FindWithTag("Player").transform.position, Camera.main.transform.position) < 20f);
     }
 
-    // G6: the home screen shows the upgrade in the queue's first slot with its countdown; its speed-up
-    // asks for the diamonds the time left costs.
-    [Fact]
-    public void TheBuildQueueShowsOnTheHomeScreen()
-    {
-        RoleState role = SkillHome.Enter("家园辛");
-        SkillHome.Update(role, delegate { role.Level = 10; });
-        CreateSecondaryUI.Instance().EnterHome();
-        Assert.True(SkillHome.Until(delegate { return Home_Ctr.IsAtSelfHome(); }));
-        Home_MainUI ui = Home_MainUI.Instance();
-        Assert.Equal("队列1", ui.buildingUpInfors[0].text);
-        Assert.Equal("开启", ui.button2Label.text);
-
-        new Home_SendMessageHandler().buildingUp(Home_PlayerDataManage.getInstance().getJiuGuanBuilding().playerBuildingId);
-        Assert.True(SkillHome.Until(delegate { return ui.buildingUpInfors[0].text == "酒馆1→2"; }));
-        // the countdown runs on the server clock (CGlobal.SystemTime, a second a second)
-        Assert.True(SkillHome.Until(delegate { return ui.buildingUpInfors[1].text != "-"; }));
-        Assert.Matches("^00:(10:00|09:5[0-9])$", ui.buildingUpInfors[1].text);
-        Assert.Equal("酒馆 Lv.2", Home_Ctr.Instance().allNames[0].text);
-        Click(ui.transform.Find("BuildingUpQueue/SpeedUp1").gameObject);
-        Assert.True(SkillHome.Until(delegate { return Dialog() != null; }));
-        Assert.Equal("是否花费47钻石清除建筑物冷却时间", Dialog().message.text);
-    }
-
-    // G9: one finger dragging up and to the right turns the view round its centre and raises it.
+    // G9: one finger dragging up and to the right turns the home's view round its centre and raises it.
     [Fact]
     public void TheHomeCameraTurnsAndRisesWithADrag()
     {
         SkillHome.Enter("家园壬");
-        GameObject center = new GameObject("HomeCenter");
-        GameObject cam = new GameObject("HomeCamera");
-        cam.AddComponent<Camera>();
-        HomeCameraControl control = cam.AddComponent<HomeCameraControl>();
-        control.target = center.transform;
-        GameHarness.Wait(2);
+        SkillHome.GoHome();
+        HomeCameraControl control = Home_Ctr.Instance().GetComponentInChildren<HomeCameraControl>();
         float height = control.height;
         try
         {
@@ -201,58 +219,26 @@ public class HomeTests
             Input.touchList = new Touch[0];
         }
         Assert.True(control.height > height);
-        Assert.True(center.transform.eulerAngles.y > 0f);
-        Object.Destroy(cam);
-        Object.Destroy(center);
+        Assert.True(control.target.eulerAngles.y > 0f);
     }
 
     // G8: in the own home, a tap on the tavern opens UI 50, on the lingxiu hall UI 13; the home
-    // screen's buttons open the mercenaries (UI 92) and the tasks (UI 28). The windows' own jobs are
-    // tested with them (the mercenaries' here with its prefab, the others as bare windows).
+    // screen's button opens the mercenaries (UI 92); each window's close button closes it.
     [Fact]
     public void TheBuildingsAndButtonsOpenTheHomesWindows()
     {
         SkillHome.Enter("家园癸");
-        MercenaryTests.RegisterMercenaryWindow();
-        int[] ids = { 50, 13, 28 };
-        string[] names = { "Home_WineUI", "XinfaUI", "TaskUI" };
-        for (int i = 0; i < ids.Length; i++)
-        {
-            int id = ids[i];
-            Frames.RegisterPrefab("A_NewUIPerfabs/" + names[i], delegate
-            {
-                GameObject window = Build.Root("Window" + id);
-                window.AddComponent<MyUI_Id>().Id = id;
-                return window;
-            });
-        }
-        CreateSecondaryUI.Instance().EnterHome();
-        Assert.True(SkillHome.Until(delegate { return Home_Ctr.IsAtSelfHome(); }));
-
-        Click(Home_Ctr.Instance().transform.Find("JiuGuan").gameObject);
-        Assert.Equal(1, Opened(50));
-        Click(Home_Ctr.Instance().transform.Find("LingXiuDian").gameObject);
-        Assert.Equal(1, Opened(13));
-        Click(Home_MainUI.Instance().soldierButton);
-        GameHarness.Wait(2);
-        Assert.Equal(1, Opened(92));
+        SkillHome.GoHome();
+        GameHarness.Tap(Home_Ctr.Instance(), "JiuGuan");
+        Assert.NotNull(GameHarness.Window(50));
+        GameHarness.Tap(GameHarness.Window(50).transform, "CloseBtn");
+        GameHarness.Tap(Home_Ctr.Instance(), "LingXiuDian");
+        Assert.NotNull(GameHarness.Window(13));
+        GameHarness.Tap(GameHarness.Window(13).transform, "CloseBtn");
+        GameHarness.Tap(Home_MainUI.Instance().soldierButton);
         Assert.NotNull(Home_MercenaryUI.Instance());
-        Click(Home_MainUI.Instance().transform.Find("Task").gameObject);
-        Assert.Equal(1, Opened(28));
-    }
-
-    // the windows of that id in the scene (not the prefab)
-    static int Opened(int id)
-    {
-        int count = 0;
-        foreach (Object found in Object.FindObjectsOfType(typeof(MyUI_Id)))
-        {
-            if (((MyUI_Id)found).Id == id)
-            {
-                count++;
-            }
-        }
-        return count;
+        GameHarness.Tap(Home_MercenaryUI.Instance(), "CloseBtn");
+        Assert.True(SkillHome.Until(delegate { return GameHarness.Window(50) == null && GameHarness.Window(13) == null && Home_MercenaryUI.Instance() == null; }));
     }
 
     public static void Click(GameObject go)

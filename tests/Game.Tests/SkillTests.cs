@@ -18,12 +18,6 @@ public class SkillTests
         return Skill_GUI.Instance().parent.GetComponentInChildren<Skill_Slot>();
     }
 
-    static void Yes()
-    {
-        Assert.True(SkillHome.Until(delegate { return HomeTests.Dialog() != null; }));
-        GameHarness.Tap(HomeTests.Dialog().yesButton.gameObject);
-    }
-
     [Fact]
     public void TheSkillListArrivesAtLogin()
     {
@@ -84,7 +78,7 @@ public class SkillTests
 
         SkillHome.Update(role, delegate { role.VipLevel = 4; role.Diamond = 300; });
         GameHarness.Tap(second.gameObject);
-        Yes();
+        SkillHome.Yes();
         Assert.True(SkillHome.Until(delegate { return Person_RoleInfo.Instance().skillSlotCount == 2 && !second.IsLock; }));
         Assert.Equal(200, Person_RoleInfo.Instance().diamond);
     }
@@ -98,7 +92,7 @@ public class SkillTests
         SkillHome.Update(role, delegate { role.VipLevel = 5; role.Diamond = 300; });
         Skill_Slot row = OpenSkills();
         GameHarness.Tap(Skill_GUI.Instance(), "SkillPanel/Purchase");
-        Yes();
+        SkillHome.Yes();
         Assert.True(SkillHome.Until(delegate { return Person_RoleInfo.Instance().specialistPoint == 1 && Person_RoleInfo.Instance().diamond == 200; }));
 
         GameHarness.Tap(row.gameObject);
@@ -108,7 +102,7 @@ public class SkillTests
         Assert.True(row.favoritor.enabled);
 
         GameHarness.Tap(Skill_GUI.Instance(), "SkillPanel/Reset");
-        Yes();
+        SkillHome.Yes();
         Assert.True(SkillHome.Until(delegate { return Person_RoleInfo.Instance().diamond == 100 && !heart.isSpecialize; }));
         Assert.False(row.favoritor.enabled);
     }
