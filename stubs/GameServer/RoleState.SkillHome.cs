@@ -44,7 +44,8 @@ public class Mercenary
     public int[] NewZizhi;
     public byte Star = 1;
     public int Gengu;
-    public int Loyalty = 100;
+    // a new mercenary is not yet fully loyal (100 is the top the window feeds it to)
+    public int Loyalty = 60;
     public int MainSkill;
     public short MainSkillLevel = 1;
     public int SubSkill = -1;
