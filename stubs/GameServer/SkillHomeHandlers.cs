@@ -328,11 +328,11 @@ public partial class GameServer
             w.Byte(state);
             if (state == 2)
             {
-                w.Long(building.GainEnd).Int(building.GainType);
+                w.Long(building.GainEnd).Int(ProductItemType(building.GainType));
             }
             else if (state == 3)
             {
-                w.Int(building.GainType);
+                w.Int(ProductItemType(building.GainType));
             }
         }
         RoleState master = owner.OwnerId != 0 ? GetRole(owner.OwnerId) : null;
@@ -997,7 +997,13 @@ public partial class GameServer
         prison.State = 2;
         prison.GainType = type;
         prison.GainEnd = NowMillis() + (session.Role.VipLevel >= 9 ? SlaveWorkTimeVip : SlaveWorkTime);
-        session.Reply(1210, new PacketWriter().Byte(0).Int(type));
+        session.Reply(1210, new PacketWriter().Byte(0).Int(ProductItemType(type)));
+    }
+
+    // the product as the client names it (Home_PrisionCtr tells lingxiu, 52, from the chest)
+    static int ProductItemType(int type)
+    {
+        return type == 2 ? 52 : 51;
     }
 
     //1211 l prisonId, b type -> b 0, i itemId, l prisonId, i n, i costType | b 1 (not done)

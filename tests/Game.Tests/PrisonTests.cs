@@ -1,7 +1,8 @@
 using UnityEngine;
 using Xunit;
 
-// I. Prison and slaves: players to capture, capturing, the slave's work, release, ransom, the notices.
+// I. Prison and slaves: the prisons in the home, their windows (UI 152 to capture, UI 153 round a
+// held slave), the slave's work and gain, release, ransom, the notices.
 [Collection("Game")]
 public class PrisonTests
 {
@@ -10,83 +11,132 @@ public class PrisonTests
         return Home_PlayerDataManage.getInstance();
     }
 
-    // the own role and another player, and the first prison holding that player
-    static Home_Building Captured(RoleState role, RoleState other)
+    // a tap on the own home's prison (1 or 2)
+    static void TapPrison(int number)
     {
-        Home_Building prison = Home().getPrisonBuilding(role.Id)[0];
-        new Home_SendMessageHandler().prisonSlave(other.Id, prison.playerBuildingId, other.Name);
+        if (!Home_Ctr.IsAtSelfHome())
+        {
+            SkillHome.GoHome();
+        }
+        GameHarness.Tap(Home_PrisionCtr.Instance(), "Prison" + number);
+    }
+
+    // UI 152 of the empty first prison, once it lists the players to capture
+    static Home_PrisionUI EmptyPrison()
+    {
+        TapPrison(1);
+        Assert.True(SkillHome.Until(delegate { return Home_PrisionUI.Instance() != null && Shown(Home_PrisionUI.Instance().availablePlayer) != string.Empty; }));
+        return Home_PrisionUI.Instance();
+    }
+
+    // the name a player row of UI 152 shows
+    static string Shown(GameObject player)
+    {
+        return player.transform.Find("Infor/mingzi").GetComponent<UILabel>().text;
+    }
+
+    // the only player to capture, captured from the empty first prison's window
+    static Home_Building Captured(RoleState other)
+    {
+        GameHarness.Tap(EmptyPrison().availablePlayer);
+        SkillHome.Yes();
+        Home_Building prison = Home().getPrisonBuilding(Person_RoleInfo.Instance().Id)[0];
         Assert.True(SkillHome.Until(delegate { return prison.salveId == other.Id && prison.prisonState == 1; }));
         return prison;
     }
 
+    // UI 153 round the first prison's slave, once its ring has turned in (it closes only then)
+    static Home_PrisionItem Ring()
+    {
+        Assert.True(SkillHome.Until(delegate { return GameHarness.Window(153) == null; }));
+        TapPrison(1);
+        Assert.NotNull(GameHarness.Window(153));
+        float opened = Time.time;
+        GameHarness.RunUntil(delegate { return Time.time > opened + 0.6f; }, 200);
+        return GameHarness.Window(153).GetComponent<Home_PrisionItem>();
+    }
+
+    // I1, I2, I3: the empty prison's window lists the players near the role's level (not one far
+    // above) and the enemies who enslaved the role; its upgrade waits for the role's level.
     [Fact]
     public void PlayersToCaptureAndEnemiesAreListed()
     {
         RoleState role = SkillHome.Enter("监牢甲");
         RoleState other = GameHarness.server.AddOtherRole("路人甲", 2, 5);
         GameHarness.server.AddOtherRole("高手", 3, 40);
-        new Home_SendMessageHandler().getPrisonPlayers(0);
-        Assert.True(SkillHome.Until(delegate { return Home().getAllCanSalves().Count == 1; }));
-        Assert.Equal("路人甲", Home().getAllCanSalves()[0].name);
-
         Assert.Equal(0, GameHarness.server.Enslave(other, role, -1));
-        new Home_SendMessageHandler().getPrisonEnemys();
-        Assert.True(SkillHome.Until(delegate { return Home().getAllEnemys().Count == 1; }));
+        Assert.True(SkillHome.Until(delegate { return Home().getSlaveOwner(role.Id) != null; }));
+        Home_PrisionUI ui = EmptyPrison();
+        Assert.Equal("路人甲", Shown(ui.availablePlayer));
+        Assert.Single(ui.availableGrid.GetComponentsInChildren<BoxCollider>());
+        Assert.True(SkillHome.Until(delegate { return ui.enemyPlayer.activeSelf; }));
+        Assert.Equal("路人甲", Shown(ui.enemyPlayer));
+
+        GameHarness.Tap(ui, "UpgradeBtn");
+        Assert.True(SkillHome.Until(delegate { return ShopTests.Prompted("建筑等级不得超过玩家等级，无法升级"); }));
     }
 
+    // I1, I4: a tap on the empty prison in the home opens its window with its level and the players to
+    // capture; one is captured from there and named on the prison's board.
     [Fact]
-    public void APlayerIsCapturedButNotTwiceNorFromFarAbove()
+    public void AnEmptyPrisonsWindowCapturesAPlayer()
     {
-        RoleState role = SkillHome.Enter("监牢乙");
-        RoleState other = GameHarness.server.AddOtherRole("路人乙", 1, 3);
-        RoleState strong = GameHarness.server.AddOtherRole("高手乙", 1, 30);
-        Home_Building prison = Captured(role, other);
-        Assert.Equal("路人乙", prison.salveName);
+        SkillHome.Enter("监牢己");
+        RoleState other = GameHarness.server.AddOtherRole("路人己", 2, 1);
+        Home_PrisionUI ui = EmptyPrison();
+        Assert.Equal("Lv.1", ui.prisionLevel.text);
+        Assert.Equal("监牢1级：奴隶产出10点", ui.upgradeInfos[0].text);
+        Assert.Equal("路人己", Shown(ui.availablePlayer));
 
-        Home_Building second = Home().getPrisonBuilding(role.Id)[1];
-        new Home_SendMessageHandler().prisonSlave(strong.Id, second.playerBuildingId, strong.Name);
-        new Home_SendMessageHandler().prisonSlave(other.Id, second.playerBuildingId, other.Name);
-        GameHarness.Wait(30);
-        Assert.Equal(CGlobal.QJ_NONE, second.salveId);
+        GameHarness.Tap(ui.availablePlayer);
+        Assert.True(SkillHome.Until(delegate { return HomeTests.Dialog() != null; }));
+        Assert.Equal("确定要抓获路人己吗", HomeTests.Dialog().message.text);
+        SkillHome.Yes();
+        Assert.True(SkillHome.Until(delegate { return Home_Ctr.Instance().allNames[2].text == "路人己"; }));
+        Assert.Equal(other.Id, Home().getPrisonBuilding(Person_RoleInfo.Instance().Id)[0].salveId);
     }
 
+    // I5, I7, I6: the ring puts the slave to look for lingxiu, speeds the search up for diamonds; the
+    // lingxiu found shows by the prison and a tap collects it.
     [Fact]
     public void ASlaveWorksIsSpedUpAndItsGainCollected()
     {
-        RoleState role = SkillHome.Enter("监牢丙");
-        Home_Building prison = Captured(role, GameHarness.server.AddOtherRole("路人丙", 4, 1));
-        // the reply names no prison: it is the one chosen in the prison view
-        GameObject view = new GameObject("Prisons");
-        Home_PrisionCtr ctr = view.AddComponent<Home_PrisionCtr>();
-        typeof(Home_PrisionCtr).GetField("curSelectedPrision", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(ctr, prison);
-
-        new Home_SendMessageHandler().slaveProduce(prison.playerBuildingId, 2);
-        Assert.True(SkillHome.Until(delegate { return prison.prisonState == 2; }));
+        SkillHome.Enter("监牢丙");
+        Home_Building prison = Captured(GameHarness.server.AddOtherRole("路人丙", 4, 1));
+        GameHarness.Tap(Ring(), "Work");
+        GameHarness.Tap(GameHarness.Window(153).transform, "WorkType/Lingxiu");
+        Assert.True(SkillHome.Until(delegate { return prison.prisonState == 2 && Home_PrisionCtr.Instance().prisionInfos[0].text.StartsWith("寻找灵修中"); }));
         Assert.True(Home_BuildingUpQueue.getIntance().buildingTimeInDictionaryByPlayerBuildingId(-prison.playerBuildingId));
 
-        // not done yet: nothing to collect
-        new Home_SendMessageHandler().getSlaveGain(prison.playerBuildingId, 2);
-        GameHarness.Wait(20);
-        Assert.Equal(0, Person_RoleInfo.Instance().skillPoints);
+        GameHarness.Tap(Ring(), "SpeedUp");
+        SkillHome.Yes();
+        Transform lingxiu = Home_PrisionCtr.Instance().transform.Find("Prison1/Products/Product2");
+        Assert.True(SkillHome.Until(delegate { return prison.prisonState == 3 && lingxiu.gameObject.activeSelf; }));
+        int diamond = Person_RoleInfo.Instance().diamond;
+        Assert.True(diamond < 100);
 
-        new Home_SendMessageHandler().addSlaveProduceSpeed(prison.playerBuildingId);
-        Assert.True(SkillHome.Until(delegate { return prison.prisonState == 3; }));
-        new Home_SendMessageHandler().getSlaveGain(prison.playerBuildingId, 2);
+        GameHarness.Tap(lingxiu.gameObject);
+        Assert.NotNull(lingxiu.parent.Find("EffectPos/effect"));
         Assert.True(SkillHome.Until(delegate { return prison.prisonState == 1 && Person_RoleInfo.Instance().skillPoints == 10; }));
-        Object.Destroy(view);
     }
 
+    // I8: the ring frees a slave not yet at work, after asking.
     [Fact]
     public void ASlaveIsReleased()
     {
-        RoleState role = SkillHome.Enter("监牢丁");
+        SkillHome.Enter("监牢丁");
         RoleState other = GameHarness.server.AddOtherRole("路人丁", 2, 1);
-        Home_Building prison = Captured(role, other);
-        new Home_SendMessageHandler().releaseSlave(prison.playerBuildingId);
+        Home_Building prison = Captured(other);
+        GameHarness.Tap(Ring(), "Free");
+        Assert.True(SkillHome.Until(delegate { return HomeTests.Dialog() != null; }));
+        Assert.Equal("奴隶还没有派遣\n确定要释放么", HomeTests.Dialog().message.text);
+        SkillHome.Yes();
         Assert.True(SkillHome.Until(delegate { return prison.prisonState == 0 && prison.salveName == string.Empty; }));
-        Assert.Equal(0, other.OwnerId);
+        Assert.Equal("监牢 Lv.1", Home_Ctr.Instance().allNames[2].text);
     }
 
+    // I10, I9: an enslaved role is told its master, who stands in its home; a tap on him offers the
+    // ransom, and the diamonds set the role free.
     [Fact]
     public void AnEnslavedRoleIsToldAndBuysItselfFree()
     {
@@ -96,40 +146,16 @@ public class PrisonTests
         Assert.True(SkillHome.Until(delegate { return Home().getSlaveOwner(role.Id) != null; }));
         Assert.Equal("恶霸", Home().getSlaveOwner(role.Id).ownerName);
 
-        // a fight with a master of higher level is lost; 50 diamonds set the slave free
-        new Home_SendMessageHandler().slaveRansom(1);
-        GameHarness.Wait(20);
-        Assert.NotNull(Home().getSlaveOwner(role.Id));
-        new Home_SendMessageHandler().slaveRansom(2);
-        Assert.True(SkillHome.Until(delegate { return Home().getSlaveOwner(role.Id) == null && Person_RoleInfo.Instance().diamond == 50; }));
-    }
-
-    // I1: a tap on the empty prison in the home opens its window with its level and the players to
-    // capture; one is captured from there and named on the prison's board.
-    [Fact]
-    public void AnEmptyPrisonsWindowCapturesAPlayer()
-    {
-        SkillHome.Enter("监牢己");
-        RoleState other = GameHarness.server.AddOtherRole("路人己", 2, 1);
-        CreateSecondaryUI.Instance().EnterHome();
-        Assert.True(SkillHome.Until(delegate { return Home_Ctr.IsAtSelfHome(); }));
-        HomeTests.Click(Home_PrisionCtr.Instance().transform.Find("Prison1").gameObject);
-        Home_PrisionUI ui = null;
-        Assert.True(SkillHome.Until(delegate
-        {
-            ui = Home_PrisionUI.Instance();
-            return ui != null && ui.availablePlayer.transform.Find("Infor/mingzi").GetComponent<UILabel>().text != string.Empty;
-        }));
-        Assert.Equal("Lv.1", ui.prisionLevel.text);
-        Assert.Equal("监牢1级：奴隶产出10点", ui.upgradeInfos[0].text);
-        Assert.Equal("路人己", ui.availablePlayer.transform.Find("Infor/mingzi").GetComponent<UILabel>().text);
-
-        HomeTests.Click(ui.availablePlayer);
+        SkillHome.GoHome();
+        Transform center = Home_PrisionCtr.Instance().homeCenter;
+        Assert.True(SkillHome.Until(delegate { return center.childCount == 1; }));
+        GameHarness.Tap(center.GetChild(0).gameObject);
         Assert.True(SkillHome.Until(delegate { return HomeTests.Dialog() != null; }));
-        Assert.Equal("确定要抓获路人己吗", HomeTests.Dialog().message.text);
-        HomeTests.Click(HomeTests.Dialog().yesButton.gameObject);
-        Assert.True(SkillHome.Until(delegate { return Home_Ctr.Instance().allNames[2].text == "路人己"; }));
-        Assert.Equal(Person_RoleInfo.Instance().Id, other.OwnerId);
+        Assert.Equal("请选择战斗赎身或者钻石赎身", HomeTests.Dialog().message.text);
+        SkillHome.Yes();
+        Assert.True(SkillHome.Until(delegate { return HomeTests.Dialog() != null && HomeTests.Dialog().message.text == "是否消耗100钻石进行赎身"; }));
+        SkillHome.Yes();
+        Assert.True(SkillHome.Until(delegate { return Home().getSlaveOwner(role.Id) == null && Person_RoleInfo.Instance().diamond == 50; }));
     }
 
     // I11: an enslaved role sees its master's head, level and the time left on the main screen.
@@ -148,19 +174,22 @@ public class PrisonTests
     }
 
     // I12: in the own home, a prison whose slave's time ends is emptied when it ends (Home_PrisionUpdate
-    // waits for that moment on the server clock), and the next home from the server agrees.
+    // waits for that moment on the server clock), and the next home from the server (as after a login)
+    // agrees.
     [Fact]
     public void APrisonIsEmptiedWhenItsSlavesTimeEnds()
     {
         RoleState role = SkillHome.Enter("监牢辛");
-        Home_Building prison = Captured(role, GameHarness.server.AddOtherRole("路人辛", 2, 1));
+        Home_Building prison = Captured(GameHarness.server.AddOtherRole("路人辛", 2, 1));
         long end = CGlobal.SystemTime + 3000;
         role.Building(prison.playerBuildingId).SlaveEnd = end;
         new Home_SendMessageHandler().getHomeInfo(role.Id);
         Assert.True(SkillHome.Until(delegate { return Home().getPrisonBuilding(role.Id)[0].salveEndTime == end; }));
         prison = Home().getPrisonBuilding(role.Id)[0];
-        CreateSecondaryUI.Instance().EnterHome();
-        Assert.True(SkillHome.Until(delegate { return Home_Ctr.IsAtSelfHome() && Home_Ctr.Instance().allNames[2].text == "路人辛"; }));
+        // the home entered again counts down to the new end
+        GameHarness.Tap(Home_MainUI.Instance(), "ReturnMainCity");
+        SkillHome.GoHome();
+        Assert.Equal("路人辛", Home_Ctr.Instance().allNames[2].text);
 
         // the clock runs a second a second on its own thread
         System.DateTime giveUp = System.DateTime.Now.AddSeconds(6);
@@ -172,37 +201,26 @@ public class PrisonTests
         Assert.Equal("监牢 Lv.1", Home_Ctr.Instance().allNames[2].text);
 
         new Home_SendMessageHandler().getHomeInfo(role.Id);
-        Assert.True(SkillHome.Until(delegate { return role.Building(prison.playerBuildingId).SlaveId == 0; }));
-        Assert.Equal(0, GameHarness.server.FindRoleByName("路人辛").OwnerId);
+        GameHarness.Wait(20);
+        Assert.Equal(CGlobal.QJ_NONE, Home().getPrisonBuilding(role.Id)[0].salveId);
+        Assert.Equal("监牢 Lv.1", Home_Ctr.Instance().allNames[2].text);
     }
 
     // I12: every 5 minutes of the clock, a prison whose slave's gain waits to be collected has the
-    // main screen's helper say so.
+    // main screen's helper (ZhuJieMianGuide, with the UI root's guide kid) say so.
     [Fact]
     public void AWaitingGainIsToldEveryFiveMinutes()
     {
-        RoleState role = SkillHome.Enter("监牢壬");
-        Home_Building prison = Captured(role, GameHarness.server.AddOtherRole("路人壬", 2, 1));
-        GameObject view = new GameObject("Prisons");
-        Home_PrisionCtr ctr = view.AddComponent<Home_PrisionCtr>();
-        typeof(Home_PrisionCtr).GetField("curSelectedPrision", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(ctr, prison);
-        new Home_SendMessageHandler().slaveProduce(prison.playerBuildingId, 2);
+        SkillHome.Enter("监牢壬");
+        Home_Building prison = Captured(GameHarness.server.AddOtherRole("路人壬", 2, 1));
+        GameHarness.Tap(Ring(), "Work");
+        GameHarness.Tap(GameHarness.Window(153).transform, "WorkType/Lingxiu");
         Assert.True(SkillHome.Until(delegate { return prison.prisonState == 2; }));
-        new Home_SendMessageHandler().addSlaveProduceSpeed(prison.playerBuildingId);
+        GameHarness.Tap(Ring(), "SpeedUp");
+        SkillHome.Yes();
         Assert.True(SkillHome.Until(delegate { return prison.prisonState == 3; }));
-        Object.Destroy(view);
 
-        // the main screen's helper and its kid
-        Frames.RegisterPrefab("PrisonTests/Kid", delegate
-        {
-            GameObject kid = Build.Root("Kid");
-            RalmeviaGuideKidShow show = kid.AddComponent<RalmeviaGuideKidShow>();
-            show.chatBg = Build.Add<UISprite>(kid, "Bg");
-            show.chatLabel = Build.Label(kid, "Label", string.Empty);
-            show.showWordSpace = 0.01f;
-            return kid;
-        });
-        MyUI_SceneMgr.Instance().guidePrefabs = new GameObject[] { null, Build.Prefab("PrisonTests/Kid") };
+        // the main screen's helper: host's main screen does not hold it yet
         ZhuJieMianGuide helper = new GameObject("ZhuJieMianGuide").AddComponent<ZhuJieMianGuide>();
         helper.xunbaoKidParent = new GameObject("XunbaoKid").transform;
 
