@@ -190,6 +190,7 @@ public static partial class Windows
 		slot.aimPre = aim;
 		grid.prefab = slot.gameObject;
 		grid.success = Build.Label(root, "Success", "升级成功");
+		grid.success.enabled = false;
 		Build.Button(root, "CloseBtn", root, "Close");
 
 		HeartGui ui = root.AddComponent<HeartGui>();
@@ -275,7 +276,8 @@ public static partial class Windows
 		GameObject list = Build.Child(root, "LeftList");
 		list.AddComponent<UIDraggablePanel>();
 		ui.leftMerGrid = Build.Add<UIGrid>(list, "Grid");
-		GameObject row = Build.Button(root, "Mercenary", null, null);
+		GameObject row = Build.Child(root, "Mercenary");
+		row.AddComponent<BoxCollider>();
 		Home_MercenaryItem item = row.AddComponent<Home_MercenaryItem>();
 		item.nameLable = Build.Label(row, "Name", string.Empty);
 		item.battleSprite = Build.Add<UISlicedSprite>(row, "Battle");
@@ -492,12 +494,17 @@ public static partial class Windows
 		return tooltip;
 	}
 
-	// a mercenary's twelve stars (grade 6 holds them all)
+	// a mercenary's twelve stars (grade 6 holds them all), each lit or greyed as an image button
 	static void HomeStars(GameObject parent)
 	{
 		for (int i = 0; i < 12; i++)
 		{
-			HomeImageButton(parent, "Star" + i, null, null);
+			GameObject star = Build.Child(parent, "Star" + i);
+			star.AddComponent<BoxCollider>();
+			UIImageButton button = star.AddComponent<UIImageButton>();
+			button.target = Build.Add<UISprite>(star, "Background");
+			button.normalSprite = "normal";
+			button.disabledSprite = "disabled";
 		}
 	}
 
