@@ -64,6 +64,7 @@ public static partial class Windows
 		Build.Label(upgrade, "Label", "升级");
 		ui.waitingResponse = Build.Child(root, "Waiting");
 
+		Build.Button(root, "RefreshBtn", root, "RefreshAvailablePlayers");
 		ui.availableGrid = Build.Add<UIGrid>(root, "AvailableGrid");
 		ui.availablePlayer = PrisonPlayer(ui.availableGrid.gameObject, root, "CatchAvailablePlayer");
 		ui.enemyGrid = Build.Add<UIGrid>(root, "EnemyGrid");
@@ -191,9 +192,10 @@ public static partial class Windows
 		grid.prefab = slot.gameObject;
 		grid.success = Build.Label(root, "Success", "升级成功");
 		grid.success.enabled = false;
-		Build.Button(root, "CloseBtn", root, "Close");
+		Build.Button(grid.grid.gameObject, "CloseBtn", root, "Close");
 
 		HeartGui ui = root.AddComponent<HeartGui>();
+		Build.Button(root, "CloseBtn", root, "close");
 		ui.aimPre = aim;
 		ui.level_lingxiu = Build.Label(root, "HallLevel", string.Empty);
 		ui.currentlevel = Build.Label(root, "HallCurrent", string.Empty);

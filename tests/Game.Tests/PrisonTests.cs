@@ -57,7 +57,8 @@ public class PrisonTests
     }
 
     // I1, I2, I3: the empty prison's window lists the players near the role's level (not one far
-    // above) and the enemies who enslaved the role; its upgrade waits for the role's level.
+    // above), again on a refresh, and the enemies who enslaved the role; its upgrade waits for the
+    // role's level.
     [Fact]
     public void PlayersToCaptureAndEnemiesAreListed()
     {
@@ -69,6 +70,9 @@ public class PrisonTests
         Home_PrisionUI ui = EmptyPrison();
         Assert.Equal("路人甲", Shown(ui.availablePlayer));
         Assert.Single(ui.availableGrid.GetComponentsInChildren<BoxCollider>());
+        GameHarness.server.AddOtherRole("路人乙", 4, 3);
+        GameHarness.Tap(ui, "RefreshBtn");
+        Assert.True(SkillHome.Until(delegate { return ui.availableGrid.GetComponentsInChildren<BoxCollider>().Length == 2; }));
         Assert.True(SkillHome.Until(delegate { return ui.enemyPlayer.activeSelf; }));
         Assert.Equal("路人甲", Shown(ui.enemyPlayer));
 
