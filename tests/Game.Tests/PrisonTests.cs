@@ -100,24 +100,34 @@ public class PrisonTests
         Assert.Equal(other.Id, Home().getPrisonBuilding(Person_RoleInfo.Instance().Id)[0].salveId);
     }
 
-    // I5, I7, I6: the ring puts the slave to look for lingxiu, speeds the search up for diamonds; the
-    // lingxiu found shows by the prison and a tap collects it.
+    // I5, I7, I6: the ring puts the slave to look for lingxiu, speeds the search up for diamonds (with
+    // too few, it offers the recharge); the lingxiu found shows by the prison and a tap collects it.
     [Fact]
     public void ASlaveWorksIsSpedUpAndItsGainCollected()
     {
-        SkillHome.Enter("监牢丙");
+        RoleState role = SkillHome.Enter("监牢丙");
         Home_Building prison = Captured(GameHarness.server.AddOtherRole("路人丙", 4, 1));
         GameHarness.Tap(Ring(), "Work");
         GameHarness.Tap(GameHarness.Window(153).transform, "WorkType/Lingxiu");
         Assert.True(SkillHome.Until(delegate { return prison.prisonState == 2 && Home_PrisionCtr.Instance().prisionInfos[0].text.StartsWith("寻找灵修中"); }));
         Assert.True(Home_BuildingUpQueue.getIntance().buildingTimeInDictionaryByPlayerBuildingId(-prison.playerBuildingId));
 
-        GameHarness.Tap(Ring(), "SpeedUp");
+        // an hour's search: ceil(60 * 1 / 10) = 6 diamonds
+        SkillHome.Update(role, delegate { role.Diamond = 3; });
+        Home_PrisionItem ring = Ring();
+        GameHarness.Tap(ring, "SpeedUp");
+        Assert.True(SkillHome.Until(delegate { return HomeTests.Dialog() != null; }));
+        Assert.Equal("您的钻石不足，请前往充值", HomeTests.Dialog().message.text);
+        GameHarness.Tap(HomeTests.Dialog().cancelButton.gameObject);
+        SkillHome.Update(role, delegate { role.Diamond = 100; });
+        // the ring's speed-up takes a tap each 2 seconds
+        float tapped = Time.time;
+        GameHarness.RunUntil(delegate { return Time.time > tapped + 2f; }, 400);
+        GameHarness.Tap(ring, "SpeedUp");
         SkillHome.Yes();
         Transform lingxiu = Home_PrisionCtr.Instance().transform.Find("Prison1/Products/Product2");
         Assert.True(SkillHome.Until(delegate { return prison.prisonState == 3 && lingxiu.gameObject.activeSelf; }));
-        int diamond = Person_RoleInfo.Instance().diamond;
-        Assert.True(diamond < 100);
+        Assert.Equal(94, Person_RoleInfo.Instance().diamond);
 
         GameHarness.Tap(lingxiu.gameObject);
         Assert.NotNull(lingxiu.parent.Find("EffectPos/effect"));
