@@ -234,9 +234,10 @@ public class PrisonTests
         SkillHome.Yes();
         Assert.True(SkillHome.Until(delegate { return prison.prisonState == 3; }));
 
-        // the main screen's helper: host's main screen does not hold it yet
-        ZhuJieMianGuide helper = new GameObject("ZhuJieMianGuide").AddComponent<ZhuJieMianGuide>();
-        helper.xunbaoKidParent = new GameObject("XunbaoKid").transform;
+        // back in the city, the main screen's helper
+        GameHarness.Tap(Home_MainUI.Instance(), "ReturnMainCity");
+        Assert.True(SkillHome.Until(delegate { return Application.loadedLevelName == CGlobal.SCENE_NAME && ZhuJieMianGuide.Instance() != null; }));
+        ZhuJieMianGuide helper = ZhuJieMianGuide.Instance();
 
         // the 5-minute mark is the next tick of the clock
         MsgGenerate clock = (MsgGenerate)Object.FindObjectOfType(typeof(MsgGenerate));
@@ -248,6 +249,5 @@ public class PrisonTests
             said = helper.xunbaoKidParent.GetComponentInChildren<UILabel>();
             return said != null && said.text == "家园内现在可收获武魂和灵修";
         }, 400));
-        Object.Destroy(helper.gameObject);
     }
 }
