@@ -17,6 +17,10 @@ public static class MainCityScene
 		Build.Root("DressUp_Mgr").AddComponent<DressUp_Mgr>();
 
 		UiRoot.Create(Build.Root("UI"));
+		// the camera and cursor anchor a dragged head goes under (Item_Drag)
+		GameObject game = Build.Root("Game");
+		Build.Child(game, "Camera").AddComponent<Camera>();
+		Build.Child(Build.Child(game, "Cursor"), "Anchor - Center");
 		Object.Instantiate(Build.Prefab("A_NewUIPerfabs/MainCityUI"));
 	}
 }

@@ -18,6 +18,318 @@ public static partial class Windows
 		Frames.RegisterPrefab("A_NewUIPerfabs/BattleScaleGuide", ScaleGuide);
 		Frames.RegisterPrefab("Host/BattleNum", BattleNum);
 		Frames.RegisterPrefab("Host/BattleString", BattleString);
+		Frames.RegisterPrefab("A_NewUIPerfabs/TeamControl", TeamControl);
+		Frames.RegisterPrefab("A_NewUIPerfabs/DungeonSelect", DungeonSelect);
+		Frames.RegisterPrefab("A_NewUIPerfabs/TowerTrial", TowerTrial);
+		Frames.RegisterPrefab("A_NewUIPerfabs/SamsaraUI", SamsaraUI);
+		Frames.RegisterPrefab("UI/Task_FuBen", TaskFuBen);
+		Frames.RegisterPrefab("Host/FuBenList", FuBenList);
+		Frames.RegisterPrefab("Host/EnterDuplication", EnterDuplication);
+	}
+
+	static T[] Many<T>(GameObject parent, string name, int n) where T : Component
+	{
+		T[] all = new T[n];
+		for (int i = 0; i < n; i++)
+		{
+			all[i] = Build.Add<T>(parent, name + i);
+		}
+		return all;
+	}
+
+	// an item's cell: icon, count, grade frame, and its tooltip when tapped
+	static AwardItem ItemCell(GameObject parent, string name)
+	{
+		AwardItem cell = Build.Add<AwardItem>(parent, name);
+		cell.sprite = Build.Add<UISprite>(cell.gameObject, "Icon");
+		cell.labelcount = Build.Label(cell.gameObject, "Count", string.Empty);
+		cell.levelSprite = Build.Add<UISprite>(cell.gameObject, "Border");
+		cell.gameObject.AddComponent<BoxCollider>();
+		cell.gameObject.AddComponent<ClickShowToolTips>();
+		return cell;
+	}
+
+	static AwardItem[] ItemCells(GameObject parent, string name, int n)
+	{
+		AwardItem[] cells = new AwardItem[n];
+		for (int i = 0; i < n; i++)
+		{
+			cells[i] = ItemCell(parent, name + i);
+		}
+		return cells;
+	}
+
+	// UI 64: the dungeon cards (a card the chooser copies, tapped to choose it), the chosen one's
+	// picture, title and story, its drops, the single/party, easy/hard, start, sweep and join buttons,
+	// the scroll buttons, the two party slots, the sweep panel (FbClearState) and the old single/team
+	// model choice (PVE_DupModelSelect).
+	static GameObject DungeonSelect()
+	{
+		GameObject root = Build.Root("DungeonSelect");
+		root.AddComponent<MyUI_Id>().Id = 64;
+		DungeonSelect select = root.AddComponent<DungeonSelect>();
+		select.curShowTex = Build.Add<UITexture>(root, "Picture");
+		select.curTitle = Build.Label(root, "Title", string.Empty);
+		select.curDescription = Build.Label(root, "Description", string.Empty);
+		select.dungeonChoosePanel = Build.Add<UIPanel>(root, "ChoosePanel");
+		select.dungeonChoosePanel.gameObject.AddComponent<UIDraggablePanel>();
+		select.dungeonChooseGrid = Build.Add<UIGrid>(select.dungeonChoosePanel.gameObject, "Grid");
+		GameObject card = Build.Child(select.dungeonChooseGrid.gameObject, "Item");
+		card.AddComponent<BoxCollider>();
+		card.AddComponent<DungeonMapItem>();
+		Build.Add<UITexture>(card, "UITexture").material = new Material((Material)null);
+		Build.Add<UITexture>(card, "UITexture_Gray");
+		Build.Add<UISprite>(card, "Background");
+		Build.Label(card, "Name", string.Empty);
+		select.dungeonChooseItem = card;
+		select.dungeonDropPanel = Build.Add<UIPanel>(root, "DropPanel");
+		select.dungeonDropPanel.gameObject.AddComponent<UIDraggablePanel>();
+		select.dungeonDropGrid = Build.Add<UIGrid>(select.dungeonDropPanel.gameObject, "Grid");
+		select.dungeonDropItem = Build.Child(root, "Drop");
+		select.dungeonDropItem.AddComponent<BoxCollider>();
+		select.dungeonDropItem.AddComponent<ClickShowToolTips>();
+		Build.Add<UISprite>(select.dungeonDropItem, "UISprite");
+		Build.Add<UISprite>(select.dungeonDropItem, "BG_di");
+		select.toolTipsPos = Build.Child(root, "ToolTips").transform;
+		select.singleBtn = SpriteButton(root, "SingleBtn", root, "SinglePvESelect");
+		select.partyBtn = SpriteButton(root, "PartyBtn", root, "PartyPvESelect");
+		select.easyBtn = SpriteButton(root, "EasyBtn", root, "SelectEasyMode");
+		select.hardBtn = SpriteButton(root, "HardBtn", root, "SelectHardMode");
+		select.startBtn = SpriteButton(root, "StartBtn", root, "StartBtnClick");
+		select.clearBtn = SpriteButton(root, "ClearBtn", root, "ClearBtnClick");
+		select.joinBtn = SpriteButton(root, "JoinBtn", root, "StartBtnClick");
+		select.btnAddEnergy = Build.Button(root, "AddEnergyBtn", root, "AddJingli");
+		Build.Button(root, "ShoutBtn", root, "InviteSpeak");
+		Build.Button(root, "QuitBtn", root, "QuitPaytyBtnClick");
+		Build.Button(root, "CloseBtn", root, "Close");
+		foreach (string handler in new string[] { "BottomScrollLeftBtn", "BottomScrollRightBtn", "DropScrollLeftBtn", "DropScrollRightBtn" })
+		{
+			Build.Button(root, handler, root, handler);
+		}
+		select.labJoinDelay = Build.Label(root, "JoinDelay", string.Empty);
+		select.needEnergy = Build.Label(root, "NeedEnergy", string.Empty);
+		select.leftTimes = Build.Label(root, "LeftTimes", string.Empty);
+		select.descriptionArea = Build.Child(root, "DescriptionArea");
+		select.pipeiArea = Build.Child(root, "Match");
+		select.pipeiItem = new GameObject[] { Build.Child(select.pipeiArea, "Slot0"), Build.Child(select.pipeiArea, "Slot1") };
+		select.userInfo = new GameObject[] { Build.Child(select.pipeiArea, "User0"), Build.Child(select.pipeiArea, "User1") };
+		select.noPipei = Many<UILabel>(select.pipeiArea, "Empty", 2);
+		select.headSprite = Many<UISprite>(select.pipeiArea, "Head", 2);
+		select.name = Many<UILabel>(select.pipeiArea, "Name", 2);
+		select.level = Many<UILabel>(select.pipeiArea, "Level", 2);
+
+		GameObject sweep = Build.Child(root, "Sweep");
+		FbClearState clear = sweep.AddComponent<FbClearState>();
+		clear.sceneNameLabel = Build.Label(sweep, "SceneName", string.Empty);
+		clear.energyLabel = Build.Label(sweep, "Energy", string.Empty);
+		clear.timeLabel = Build.Label(sweep, "Time", string.Empty);
+		clear.encourageGrid = Build.Add<UIGrid>(sweep, "Grid");
+		clear.encourageItemPrefab = Build.Child(sweep, "Row");
+		Build.Label(clear.encourageItemPrefab, "Label", string.Empty);
+		clear.encourageItemPrefab.SetActive(false);
+		clear.startButton = Build.Button(sweep, "StartBtn", sweep, "StartClear");
+		clear.cancelButton = Build.Button(sweep, "CancelBtn", sweep, "CancelClear");
+		Build.Button(sweep, "CloseBtn", sweep, "Close");
+		select.fbClearState = clear;
+		sweep.SetActive(false);
+
+		GameObject model = Build.Child(root, "ModelSelect");
+		PVE_DupModelSelect models = model.AddComponent<PVE_DupModelSelect>();
+		models.desLabel = Build.Label(model, "Des", string.Empty);
+		models.parentObj = Build.Child(model, "Parent");
+		models.prefabObjs = new GameObject[] { Build.Child(model, "Single"), Build.Child(model, "Team") };
+		models.prefabObjs[0].SetActive(false);
+		models.prefabObjs[1].SetActive(false);
+		Build.Button(model, "SingleBtn", model, "SingleModel");
+		Build.Button(model, "TeamBtn", model, "TeamModel");
+		return root;
+	}
+
+	// UI 45, the dragon-city trial: the floors (buttons named 1.. as ChangeFb reads, each with its
+	// state sprite), the level range, the floor's name and drops, the normal/hard, start and reset buttons.
+	static GameObject TowerTrial()
+	{
+		GameObject root = Build.Root("TowerTrial");
+		root.AddComponent<MyUI_Id>().Id = 45;
+		TowerTrial trial = root.AddComponent<TowerTrial>();
+		trial.cannotBatSprite = "locked";
+		trial.hasnotBatSprite = "open";
+		trial.hasBatSprite = "cleared";
+		trial.selectedSprite = "selected";
+		trial.fbListSprites = new UISprite[2];
+		for (int i = 0; i < trial.fbListSprites.Length; i++)
+		{
+			trial.fbListSprites[i] = Build.Add<UISprite>(Build.Button(root, (i + 1).ToString(), root, "ChangeFb"), "Sprite");
+		}
+		trial.levelTipLabel = Build.Label(root, "Level", string.Empty);
+		trial.fbNameLabel = Build.Label(root, "FbName", string.Empty);
+		GameObject drops = Build.Child(root, "Drops");
+		drops.AddComponent<UIDraggablePanel>();
+		trial.dropItemLabel = Build.Label(drops, "Label", string.Empty);
+		trial.normalBtn = SpriteButton(root, "NormalBtn", root, "ChangeDifficulty");
+		trial.hardBtn = SpriteButton(root, "HardBtn", root, "ChangeDifficulty");
+		trial.startBtn = SpriteButton(root, "StartBtn", root, "StartBattle");
+		trial.resetBtn = SpriteButton(root, "ResetBtn", root, "Reset");
+		Build.Button(root, "CloseBtn", root, "Close");
+		return root;
+	}
+
+	// UI 86, the nine-path samsara: easy/hard, the paths (buttons named 1.. as ChangeFB reads), start,
+	// quit-queue and reset, the role and its matched partner, the path's drops, the cleared mark.
+	static GameObject SamsaraUI()
+	{
+		GameObject root = Build.Root("SamsaraUI");
+		root.AddComponent<MyUI_Id>().Id = 86;
+		SamsaraUI ui = root.AddComponent<SamsaraUI>();
+		ui.easyBtn = SpriteButton(root, "EasyBtn", root, "ChangeEasyDifficulty");
+		ui.hardBtn = SpriteButton(root, "HardBtn", root, "ChangeHardDifficulty");
+		ui.startBtn = SpriteButton(root, "StartBtn", root, "StartBattle");
+		ui.quitBtn = SpriteButton(root, "QuitBtn", root, "QuitPaytyBtnClick");
+		ui.resetBtn = SpriteButton(root, "ResetBtn", root, "Reset");
+		ui.fbBtns = new UIImageButton[] { SpriteButton(root, "1", root, "ChangeFB"), SpriteButton(root, "2", root, "ChangeFB") };
+		ui.smallFbBtns = new UIImageButton[0];
+		ui.selfName = Build.Label(root, "SelfName", string.Empty);
+		ui.selfLevel = Build.Label(root, "SelfLevel", string.Empty);
+		ui.selfHead = Build.Add<UISprite>(root, "SelfHead");
+		ui.otherName = Build.Label(root, "OtherName", string.Empty);
+		ui.otherLevel = Build.Label(root, "OtherLevel", string.Empty);
+		ui.otherHead = Build.Add<UISprite>(root, "OtherHead");
+		ui.successFlag = Build.Child(root, "Success");
+		ui.leftTimes = Build.Label(root, "LeftTimes", string.Empty);
+		Build.Button(root, "DropBtn", root, "ShowDropItem");
+		ui.dropItemPanel = Build.Child(root, "DropPanel");
+		ui.dropItemGrid = Build.Add<UIGrid>(ui.dropItemPanel, "Grid");
+		ui.dropItemPrefab = ItemCell(ui.dropItemPanel, "Drop").gameObject;
+		ui.dropItemPrefab.SetActive(false);
+		Build.Button(ui.dropItemPanel, "CloseBtn", root, "UnShowDropItem");
+		ui.dropItemPanel.SetActive(false);
+		Build.Button(root, "CloseBtn", root, "Close");
+		return root;
+	}
+
+	// UI 21: an NPC's dungeons (Host/FuBenList, which the NPC's teleportBoxCollider or OpenFuben
+	// names) under its name.
+	static GameObject TaskFuBen()
+	{
+		GameObject root = Build.Root("Task_FuBen");
+		root.AddComponent<MyUI_Id>().Id = 21;
+		Task_FuBen fuben = root.AddComponent<Task_FuBen>();
+		fuben.parentObj = Build.Child(root, "Parent");
+		fuben.fubenName = Build.Label(root, "Name", string.Empty);
+		Build.Button(root, "CloseBtn", root, "Close");
+		return root;
+	}
+
+	// an NPC's dungeon entry: tapped, it opens the normal/hard choice (Host/EnterDuplication)
+	static GameObject FuBenList()
+	{
+		GameObject root = Build.Root("FuBenList");
+		GameObject entry = Build.Child(root, "Entry");
+		entry.AddComponent<BoxCollider>();
+		Task_FuBenItem item = entry.AddComponent<Task_FuBenItem>();
+		item.icon = Build.Add<UISprite>(entry, "Icon");
+		item.taskName = Build.Label(entry, "Name", string.Empty);
+		item.prefab = Build.Prefab("Host/EnterDuplication");
+		return root;
+	}
+
+	// the NPC's model, the normal and hard ways in, and closing
+	static GameObject EnterDuplication()
+	{
+		GameObject root = Build.Root("EnterDuplication");
+		root.AddComponent<PVE_EnterDuplication>().parentObj = Build.Child(root, "Model");
+		Build.Button(root, "NormalBtn", root, "Gerneral");
+		Build.Button(root, "HardBtn", root, "Diffcult");
+		Build.Button(root, "CloseBtn", root, "Close");
+		return root;
+	}
+
+	// A button with a sprite NGUI swaps (normal, disabled), sending its handler to target.
+	static UIImageButton SpriteButton(GameObject parent, string name, GameObject target, string functionName)
+	{
+		GameObject button = Build.Button(parent, name, target, functionName);
+		UIImageButton image = button.AddComponent<UIImageButton>();
+		image.target = Build.Add<UISlicedSprite>(button, "Sprite");
+		image.normalSprite = "normal";
+		image.disabledSprite = "disabled";
+		return image;
+	}
+
+	// UI 2: the units (a row the list copies, in a grid in a panel, tapped to choose it), the nine
+	// formation cells, the five formations, the party and mercenary tabs, the party's buttons, the
+	// chosen unit's details, and the old dungeon sign-up list (Team_GUiShowList, found by its tag).
+	static GameObject TeamControl()
+	{
+		GameObject root = Build.Root("TeamControl");
+		root.AddComponent<MyUI_Id>().Id = 2;
+		TeamControl team = root.AddComponent<TeamControl>();
+		GameObject grid = Build.Child(Build.Add<UIPanel>(root, "ListPanel").gameObject, "Grid");
+		grid.AddComponent<UIGrid>();
+		GameObject row = Build.Button(grid, "Row", root, "SelectedListItem");
+		TeamHead(Build.Child(Build.Child(row, "TeamList"), "TeamHead"));
+		Build.Label(row, "Playername", string.Empty);
+		Build.Label(row, "Playerlevel", string.Empty);
+		Build.Label(row, "Playerstate", string.Empty);
+		GameObject bg = Build.Child(row, "BgAndState");
+		Build.Add<UISlicedSprite>(bg, "Bg");
+		Build.Add<UISprite>(bg, "CurState");
+		team.leftListItem = row;
+
+		GameObject matrix = Build.Child(root, "Matrix");
+		for (int i = 1; i <= 9; i++)
+		{
+			TeamHead(Build.Child(matrix, i.ToString()));
+		}
+		team.rightSelectedmatrix = new GameObject[] { matrix };
+		GameObject formations = Build.Child(root, "Formations");
+		for (int i = 1; i <= 5; i++)
+		{
+			Build.Button(formations, i.ToString(), root, "ChangeFormate");
+		}
+		team.partyView = Build.Child(root, "PartyView");
+		GameObject buttons = Build.Child(team.partyView, "Buttons");
+		SpriteButton(buttons, "Button_Tichu", root, "KickOut");
+		SpriteButton(buttons, "Button_Jiesan", root, "DisbandTeams");
+		SpriteButton(buttons, "Button_Likai", root, "LeaveTeam");
+		SpriteButton(buttons, "Button_Zhuanrang", root, "TransferTeamLeader");
+		team.merceryView = Build.Child(root, "MerView");
+		Build.Button(team.merceryView, "AddMerBtn", root, "AddMercernaryBtn");
+		team.canHoldMercernaryCount = Build.Label(team.merceryView, "MerCount", string.Empty);
+		team.partyBtn = SpriteButton(root, "Button_Zudui", root, "ChangeZhenfaType");
+		team.mercernaryBtn = SpriteButton(root, "Button_Yongbing", root, "ChangeZhenfaType");
+		team.partyBg = Build.Add<UISlicedSprite>(root, "PartyBg");
+		team.mercernaryBg = Build.Add<UISlicedSprite>(root, "MerBg");
+
+		GameObject panel = Build.Child(Build.Child(root, "Anchor"), "StaticPanel");
+		Build.Label(Build.Child(panel, "Explain"), "Name", string.Empty);
+		GameObject values = Build.Child(panel, "SX_Grid");
+		foreach (string name in new string[] { "Level", "HP", "Atk", "Def", "mAtk", "mDef" })
+		{
+			Build.Label(Build.Child(values, name), "shuzhi", string.Empty);
+		}
+		GameObject close = Build.Child(root, "CloseBtn");
+		close.AddComponent<BoxCollider>();
+		close.AddComponent<CloseSecondaryUI>().parentObj = root;
+
+		GameObject signUp = Build.Child(root, "SignUp");
+		signUp.tag = "Gui";
+		signUp.AddComponent<Team_GUiShowList>().teamInforShow = Build.Label(signUp, "List", string.Empty);
+		foreach (string handler in new string[] { "copy1", "copy2", "signUp", "cancelSignUp" })
+		{
+			Build.Button(signUp, handler, signUp, handler);
+		}
+		return root;
+	}
+
+	// a head (list row or formation cell): dragged by its collider, its icon and type sprites
+	static void TeamHead(GameObject parent)
+	{
+		GameObject head = Build.Child(parent, "ItemP");
+		head.AddComponent<BoxCollider>();
+		Item_Drag drag = head.AddComponent<Item_Drag>();
+		drag.headSprite = Build.Add<UISlicedSprite>(head, "Item");
+		drag.otherMoveSprites = new UISprite[0];
+		Build.Add<UISprite>(head, "Footer");
 	}
 
 	// A damage or heal number: the sign, then up to seven digits.

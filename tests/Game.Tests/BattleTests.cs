@@ -9,11 +9,11 @@ public class BattleTests
 {
     public const int Dungeon = 100001;
 
-    // A new role in the first dungeon, its three monsters made.
+    // A new role in the first dungeon (the chooser's first, entered alone), its three monsters made.
     public static void EnterDungeon(string name)
     {
         GameHarness.EnterMainCity(name);
-        Sence_RequestServer.Instance().SenceChange(Dungeon);
+        GameHarness.Tap(DungeonTests.OpenChooser(), "StartBtn");
         Assert.True(GameHarness.RunUntil(delegate
         {
             return Application.loadedLevelName == "Fuben01" && GameObject.FindWithTag("Player") != null
@@ -125,26 +125,10 @@ public class BattleTests
         Assert.True(GameHarness.RunUntil(delegate { return AwardText() == "元宝： 20\n经验： 30\n"; }, 30));
     }
 
-    // the guide kid the UI root holds (guidePrefabs[1])
-    static void GuideKid()
-    {
-        Frames.RegisterPrefab("BattleTests/Kid", delegate
-        {
-            GameObject kid = new GameObject("Kid");
-            RalmeviaGuideKidShow show = kid.AddComponent<RalmeviaGuideKidShow>();
-            show.chatBg = kid.AddComponent<UISprite>();
-            show.chatLabel = new GameObject("Label").AddComponent<UILabel>();
-            show.chatLabel.transform.parent = kid.transform;
-            return kid;
-        });
-        MyUI_SceneMgr.Instance().guidePrefabs = new GameObject[] { null, Resources.Load("BattleTests/Kid") as GameObject };
-    }
-
     [Fact]
     public void Task1005sFightPlaysTheLocalScriptAfterTheCameraGuides()
     {
         EnterDungeon("新手");
-        GuideKid();
         // accepted, as the task list marks it
         TaskMgr.Instance().GetTaskByTaskID(1005).hasAccept = true;
         Touch(Pve_Mgr.Instance().GetMonsterByIndex(1));

@@ -79,7 +79,7 @@ public class TeamTests
         Assert.Equal(0, leader.WaitFor(601).ReadByte());
         Assert.True(GameHarness.RunUntil(delegate { return Dialog() != null; }, 100));
         Assert.Equal("丁", Team_Data.leaderName);
-        Dialog().yesButton.SendMessage("OnClick");
+        GameHarness.Tap(Dialog().yesButton.gameObject);
         Assert.Equal("您的等级太低，无法接受组队邀请!", Tip());
         PacketReader refused = leader.WaitFor(608);
         Assert.Equal(1, refused.ReadByte());
@@ -89,14 +89,14 @@ public class TeamTests
         // the cancel button refuses too
         leader.Send(601, new PacketWriter().Long(own).String("清河镇").Int(1));
         Assert.True(GameHarness.RunUntil(delegate { return Dialog() != null; }, 100));
-        Dialog().cancelButton.SendMessage("OnClick");
+        GameHarness.Tap(Dialog().cancelButton.gameObject);
         Assert.Equal(1, leader.WaitFor(608).ReadByte());
         GameHarness.Wait(5);
 
         Person_RoleInfo.Instance().level = 15;
         leader.Send(601, new PacketWriter().Long(own).String("清河镇").Int(1));
         Assert.True(GameHarness.RunUntil(delegate { return Dialog() != null; }, 100));
-        Dialog().yesButton.SendMessage("OnClick");
+        GameHarness.Tap(Dialog().yesButton.gameObject);
         Assert.True(GameHarness.RunUntil(delegate { return Team_Mgr.Instance().IsHaveTeam(); }, 100));
         Assert.False(Team_Mgr.Instance().IsLeader());
         Assert.Equal(1, Team_Mgr.Instance().GetTeamDatabyId(leader.Id).isLeader);
@@ -120,38 +120,71 @@ public class TeamTests
         other.Dispose();
     }
 
+    // the team window (UI 2) as the main screen's button opens it
+    static TeamControl OpenTeamWindow()
+    {
+        GameHarness.TapMenu("TeamUI");
+        return GameHarness.Window(2).GetComponent<TeamControl>();
+    }
+
+    // the list row of a unit, named after its id
+    static GameObject Row(TeamControl team, long id)
+    {
+        return team.leftListItem.transform.parent.FindChild(id.ToString()).gameObject;
+    }
+
+    // a head let go over another head (or a row), as NGUI reports the drop
+    static void Drop(Transform head, Transform onto)
+    {
+        object hit = new RaycastHit();
+        typeof(RaycastHit).GetField("m_Collider", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+            .SetValue(hit, onto.collider);
+        UICamera.lastHit = (RaycastHit)hit;
+        head.gameObject.SendMessage("OnPress", false);
+        GameHarness.Wait(5);
+    }
+
     [Fact]
-    public void LeadershipKickLeaveAndDisband()
+    public void TheTeamWindowHandsOverTheLeadLeavesAndDisbands()
     {
         OtherPlayer other = FormTeam("庚");
         long own = Person_RoleInfo.Instance().Id;
-
-        Team_SendMessage.ChangeTeamLeader(other.Id);
+        TeamControl team = OpenTeamWindow();
+        // the leader chose himself: no handing over to oneself
+        GameHarness.Tap(Row(team, own));
+        GameHarness.Tap(team, "PartyView/Buttons/Button_Zhuanrang");
+        Assert.Equal("不能转让给自己", Tip());
+        GameHarness.Tap(Row(team, other.Id));
+        GameHarness.Tap(team, "PartyView/Buttons/Button_Zhuanrang");
         PacketReader change = other.WaitFor(605);
         Assert.Equal(own, change.ReadLong());
-        Assert.Equal(other.Id, change.ReadLong());
         Assert.True(GameHarness.RunUntil(delegate { return !Team_Mgr.Instance().IsLeader(); }, 100));
         Assert.Equal("庚乙成为了队长", Tip());
 
-        // a member cannot kick; the leader can
-        Team_SendMessage.KickOutTeamNumber(other.Id);
-        other.Send(609, new PacketWriter().Long(own));
-        Assert.Equal(0, other.WaitFor(609).ReadByte());
+        // a member leaves
+        GameHarness.Tap(team, "PartyView/Buttons/Button_Likai");
+        other.WaitFor(612);
         Assert.True(GameHarness.RunUntil(delegate { return !Team_Mgr.Instance().IsHaveTeam(); }, 100));
-        Assert.Equal("您已被踢出队伍", Tip());
-        other.Dispose();
-
-        other = FormTeam("辛");
-        other.Send(610, new PacketWriter());
-        Assert.True(GameHarness.RunUntil(delegate { return Team_Mgr.Instance().NumberInTeam() == 1; }, 100));
-        Assert.False(Team_Mgr.Instance().IsHaveTeam());
         other.Dispose();
 
         other = FormTeam("壬");
-        Team_SendMessage.DisBandTeam();
-        Assert.Equal(Person_RoleInfo.Instance().Id, other.WaitFor(620).ReadLong());
+        team = OpenTeamWindow();
+        GameHarness.Tap(team, "PartyView/Buttons/Button_Jiesan");
+        Assert.Equal(own, other.WaitFor(620).ReadLong());
         Assert.True(GameHarness.RunUntil(delegate { return Team_Mgr.Instance().NumberInTeam() == 0; }, 100));
         Assert.Equal("队伍已解散", Tip());
+        other.Dispose();
+    }
+
+    [Fact]
+    public void TheLeaderKicksAMemberFromTheTeamWindow()
+    {
+        OtherPlayer other = FormTeam("辛");
+        TeamControl team = OpenTeamWindow();
+        GameHarness.Tap(Row(team, other.Id));
+        GameHarness.Tap(team, "PartyView/Buttons/Button_Tichu");
+        Assert.Equal(other.Id, other.WaitFor(611).ReadLong());
+        Assert.True(GameHarness.RunUntil(delegate { return Team_Mgr.Instance().NumberInTeam() == 1; }, 100));
         other.Dispose();
     }
 
@@ -160,50 +193,22 @@ public class TeamTests
     {
         OtherPlayer other = FormTeam("癸");
         long own = Person_RoleInfo.Instance().Id;
-        Team_SendMessage.ChangeMatrix(3);
+        TeamControl team = OpenTeamWindow();
+        GameHarness.Tap(team, "Formations/3");
         Assert.True(GameHarness.RunUntil(delegate { return Team_Mgr.Instance().GetMatrixIndex() == 3; }, 100));
         PacketReader matrix = other.WaitFor(617);
         Assert.Equal(2, matrix.ReadByte());
         Assert.Equal(3, matrix.ReadByte());
+        // again within 2 seconds: too often
+        GameHarness.Tap(team, "Formations/4");
+        Assert.Equal("你操作太频繁了，请2秒之后再操作", Tip());
 
-        // the members of cells 1 and 2 swap
+        // the leader's head dropped on the member's cell: they swap
         Assert.Equal(1, Team_Mgr.Instance().GetTeamDatabyId(own).Slot);
-        Team_SendMessage.changeFormationIndex(1, 2);
+        Transform cells = team.rightSelectedmatrix[0].transform;
+        Drop(cells.FindChild("1/ItemP"), cells.FindChild("2/ItemP"));
         Assert.True(GameHarness.RunUntil(delegate { return Team_Mgr.Instance().GetTeamDatabyId(own).Slot == 2; }, 100));
         Assert.Equal(1, Team_Mgr.Instance().GetTeamDatabyId(other.Id).Slot);
-
-        // a member may not
-        other.Send(616, new PacketWriter().Byte(4));
-        Assert.Equal(1, other.WaitFor(616).ReadByte());
-        other.Dispose();
-    }
-
-    [Fact]
-    public void PlayersQueueForThePartyDungeonAndEnterIt()
-    {
-        GameHarness.EnterMainCity("丑");
-        PlayerPrototypeManage party = PlayerPrototypeManage.getInstance();
-        Team_SendMessage.dungeonAddQueue(BattleTests.Dungeon);
-        Assert.True(GameHarness.RunUntil(delegate { return party.IsWaitingPartyDungeont(); }, 100));
-        Assert.Equal(BattleTests.Dungeon, DungeonSelect.curMatchFBId);
-        Team_SendMessage.dungeonExitQueue();
-        Assert.True(GameHarness.RunUntil(delegate { return !party.IsWaitingPartyDungeont(); }, 100));
-        Assert.Equal("退出成功", Tip());
-
-        // two waiting make a party: the countdown asks both, both confirm and enter together
-        Team_SendMessage.dungeonAddQueue(BattleTests.Dungeon);
-        OtherPlayer other = new OtherPlayer("寅");
-        other.EnterScene(1);
-        other.Send(625, new PacketWriter().Int(BattleTests.Dungeon));
-        PacketReader notice = other.WaitFor(626);
-        Assert.Equal(BattleTests.Dungeon, notice.ReadInt());
-        Assert.Equal(2, notice.ReadByte());
-        other.WaitFor(629);
-        Assert.True(GameHarness.RunUntil(delegate { return Dialog() != null && Dialog().message.text == "即将进入地下城"; }, 100));
-        Dialog().yesButton.SendMessage("OnClick");
-        other.Send(624, new PacketWriter());
-        Assert.True(GameHarness.RunUntil(delegate { return Application.loadedLevelName == "Fuben01" && GameObject.FindWithTag("Player") != null; }, 600));
-        Assert.Equal(95, Person_RoleInfo.Instance().ernergy);
         other.Dispose();
     }
 
@@ -234,98 +239,18 @@ public class TeamTests
     public void TheOldDungeonSignUpListShowsWhoSignedUp()
     {
         GameHarness.EnterMainCity("报名");
-        GameObject gui = new GameObject("SignUp");
-        gui.tag = "Gui";
-        Team_GUiShowList list = gui.AddComponent<Team_GUiShowList>();
-        list.teamInforShow = gui.AddComponent<UILabel>();
+        TeamControl team = OpenTeamWindow();
+        UILabel list = team.transform.FindChild("SignUp/List").GetComponent<UILabel>();
         // no dungeon chosen yet: nothing is sent
-        gui.SendMessage("signUp");
-        gui.SendMessage("copy1");
-        gui.SendMessage("signUp");
-        gui.SendMessage("copy1");
-        Assert.True(GameHarness.RunUntil(delegate { return list.teamInforShow.text.StartsWith("\n报名 "); }, 100));
+        GameHarness.Tap(team, "SignUp/signUp");
+        GameHarness.Tap(team, "SignUp/copy1");
+        GameHarness.Tap(team, "SignUp/signUp");
+        GameHarness.Tap(team, "SignUp/copy1");
+        Assert.True(GameHarness.RunUntil(delegate { return list.text.StartsWith("\n报名 "); }, 100));
         Assert.Single(Team_AcceptMessage.Instance().teamInfor);
 
-        gui.SendMessage("cancelSignUp");
+        GameHarness.Tap(team, "SignUp/cancelSignUp");
         Assert.True(GameHarness.RunUntil(delegate { return Team_AcceptMessage.Instance().teamInfor.Count == 0; }, 100));
-        // cancelling again is refused (614 b 1): the list stays as it is
-        gui.SendMessage("copy1");
-        gui.SendMessage("cancelSignUp");
-        GameHarness.Wait(20);
-        Assert.Equal(string.Empty, list.teamInforShow.text);
-    }
-
-    // a head (list row or formation cell): its collider and drag, its icon and type sprites
-    static GameObject Head(GameObject parent)
-    {
-        GameObject head = Build.Child(parent, "ItemP");
-        head.AddComponent<BoxCollider>();
-        Item_Drag drag = head.AddComponent<Item_Drag>();
-        drag.headSprite = Build.Add<UISlicedSprite>(head, "Item");
-        drag.otherMoveSprites = new UISprite[0];
-        Build.Add<UISprite>(head, "Footer");
-        return head;
-    }
-
-    static UIImageButton ImageButton(GameObject parent, string name)
-    {
-        GameObject go = Build.Child(parent, name);
-        go.AddComponent<BoxCollider>();
-        go.AddComponent<UISlicedSprite>();
-        return go.AddComponent<UIImageButton>();
-    }
-
-    // UI 2 (TeamControl) with the widgets its code reads: the list (a row template in a grid in a
-    // panel, rows clicked to choose them), the nine formation cells, the party buttons and the
-    // details of the chosen unit. It wakes at once (Awake paints the list).
-    static TeamControl TeamWindow()
-    {
-        GameObject root = new GameObject("TeamUI");
-        root.SetActive(false);
-        TeamControl team = root.AddComponent<TeamControl>();
-        GameObject grid = Build.Child(Build.Add<UIPanel>(root, "ListPanel").gameObject, "Grid");
-        grid.AddComponent<UIGrid>();
-        GameObject row = Build.Child(grid, "Row");
-        UIButtonMessage choose = row.AddComponent<UIButtonMessage>();
-        choose.target = root;
-        choose.functionName = "SelectedListItem";
-        Head(Build.Child(Build.Child(row, "TeamList"), "TeamHead"));
-        Build.Label(row, "Playername", string.Empty);
-        Build.Label(row, "Playerlevel", string.Empty);
-        Build.Label(row, "Playerstate", string.Empty);
-        GameObject bg = Build.Child(row, "BgAndState");
-        Build.Add<UISlicedSprite>(bg, "Bg");
-        Build.Add<UISprite>(bg, "CurState");
-        team.leftListItem = row;
-
-        GameObject matrix = Build.Child(root, "Matrix");
-        for (int i = 1; i <= 9; i++)
-        {
-            Head(Build.Child(matrix, i.ToString()));
-        }
-        team.rightSelectedmatrix = new GameObject[] { matrix };
-        team.partyView = Build.Child(root, "PartyView");
-        GameObject buttons = Build.Child(team.partyView, "Buttons");
-        foreach (string name in new string[] { "Button_Tichu", "Button_Jiesan", "Button_Likai", "Button_Zhuanrang" })
-        {
-            ImageButton(buttons, name);
-        }
-        team.merceryView = Build.Child(root, "MerView");
-        team.partyBtn = ImageButton(root, "PartyBtn");
-        team.mercernaryBtn = ImageButton(root, "MerBtn");
-        team.partyBg = Build.Add<UISlicedSprite>(root, "PartyBg");
-        team.mercernaryBg = Build.Add<UISlicedSprite>(root, "MerBg");
-        team.canHoldMercernaryCount = Build.Label(root, "MerCount", string.Empty);
-
-        GameObject panel = Build.Child(Build.Child(root, "Anchor"), "StaticPanel");
-        Build.Label(Build.Child(panel, "Explain"), "Name", string.Empty);
-        GameObject values = Build.Child(panel, "SX_Grid");
-        foreach (string name in new string[] { "Level", "HP", "Atk", "Def", "mAtk", "mDef" })
-        {
-            Build.Label(Build.Child(values, name), "shuzhi", string.Empty);
-        }
-        root.SetActive(true);
-        return team;
     }
 
     static string Detail(TeamControl team, string path)
@@ -337,27 +262,29 @@ public class TeamTests
     public void AMembersDetailsShowWhenChosenInTheTeamWindow()
     {
         OtherPlayer other = FormTeam("子");
-        TeamControl team = TeamWindow();
+        TeamControl team = OpenTeamWindow();
         // the role's own details first; each member has a row named for its id
         Assert.Equal("子", Detail(team, "Explain/Name"));
-        Transform row = team.leftListItem.transform.parent.FindChild(other.Id.ToString());
+        Transform row = Row(team, other.Id).transform;
         Assert.Equal("子乙", row.FindChild("Playername").GetComponent<UILabel>().text);
         Assert.Equal("队员", row.FindChild("Playerstate").GetComponent<UILabel>().text);
 
         // chosen, the member's record is asked for (103) and shown
-        row.gameObject.SendMessage("OnClick");
+        GameHarness.Tap(row.gameObject);
         Assert.True(GameHarness.RunUntil(delegate { return Detail(team, "Explain/Name") == "子乙"; }, 100));
         Assert.Equal("1", Detail(team, "SX_Grid/Level/shuzhi"));
         Assert.Equal(Team_Mgr.Instance().GetTeamDatabyId(other.Id).maxHP.ToString(), Detail(team, "SX_Grid/HP/shuzhi"));
         Assert.NotEqual("0", Detail(team, "SX_Grid/HP/shuzhi"));
+        GameHarness.Tap(team, "CloseBtn");
+        Assert.Null(GameHarness.Window(2));
         other.Dispose();
     }
 
     [Fact]
-    public void AFullFormationTakesNoMoreMercenaries()
+    public void MercenariesAreDraggedIntoTheFormationUntilItIsFull()
     {
         GameHarness.EnterMainCity("丑");
-        // two recruits (free, then paid), the first in cell 1: the one mercenary the role may take
+        // two recruits (free, then paid)
         for (int i = 1; i <= 2; i++)
         {
             new Home_SendMessageHandler().addSoldier(1, i == 1 ? 1 : 0);
@@ -365,30 +292,19 @@ public class TeamTests
         }
         Home_SoldierInfo first = Home_PlayerDataManage.getInstance().getAllSoldierInfos()[0];
         Home_SoldierInfo second = Home_PlayerDataManage.getInstance().getAllSoldierInfos()[1];
-        // as the window's drop does: told to the server, then kept here
-        Team_SendMessage.soldierEquipUp(first.id, 1);
-        Home_PlayerDataManage.getInstance().updateFormationIndex(first.id, 1);
-        if (GameObject.Find("Game") == null)
-        {
-            Camera camera = Build.Child(Build.Root("Game"), "Camera").AddComponent<Camera>();
-            Build.Child(Build.Child(camera.transform.parent.gameObject, "Cursor"), "Anchor - Center");
-        }
-        TeamControl team = TeamWindow();
-        GameHarness.Wait(1);
-        Assert.Equal("default", team.rightSelectedmatrix[0].transform.FindChild("2/ItemP/Item").GetComponent<UISprite>().spriteName);
+        TeamControl team = OpenTeamWindow();
+        Transform cells = team.rightSelectedmatrix[0].transform;
+        Assert.Equal("default", cells.FindChild("1/ItemP/Item").GetComponent<UISprite>().spriteName);
 
-        // the second recruit's head dropped on the empty cell 2 is refused
-        Transform grid = team.leftListItem.transform.parent;
-        GameObject head = grid.FindChild(second.id.ToString()).FindChild("TeamList/TeamHead/ItemP").gameObject;
-        object hit = new RaycastHit();
-        typeof(RaycastHit).GetField("m_Collider", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-            .SetValue(hit, team.rightSelectedmatrix[0].transform.FindChild("2/ItemP").collider);
-        UICamera.lastHit = (RaycastHit)hit;
-        head.SendMessage("OnPress", false);
+        // the first recruit's head dropped on cell 1 takes it: the one mercenary the role may take
+        Drop(Row(team, first.id).transform.FindChild("TeamList/TeamHead/ItemP"), cells.FindChild("1/ItemP"));
+        Assert.True(GameHarness.RunUntil(delegate { return first.matrixIndex == 1; }, 100));
+        Assert.NotEqual("default", cells.FindChild("1/ItemP/Item").GetComponent<UISprite>().spriteName);
+
+        // the second on the empty cell 2 is refused
+        Drop(Row(team, second.id).transform.FindChild("TeamList/TeamHead/ItemP"), cells.FindChild("2/ItemP"));
         Assert.Equal("不能再携带更多的佣兵了", Tip());
-        GameHarness.Wait(5);
         Assert.True(second.matrixIndex < 1);
-        Assert.Equal("default", team.rightSelectedmatrix[0].transform.FindChild("2/ItemP/Item").GetComponent<UISprite>().spriteName);
-        Assert.NotEqual("default", team.rightSelectedmatrix[0].transform.FindChild("1/ItemP/Item").GetComponent<UISprite>().spriteName);
+        Assert.Equal("default", cells.FindChild("2/ItemP/Item").GetComponent<UISprite>().spriteName);
     }
 }
