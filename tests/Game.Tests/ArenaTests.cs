@@ -2,88 +2,45 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// M. The single arena (擂台): the game's own window, senders and handlers against the server stand-in,
-// whose ranking opens with ten defenders (6001 strongest .. 6010 weakest, level 1).
+// M. The single arena (擂台, UI 67) from the main screen's button, and the team match (UI 22), against
+// the server stand-in, whose ranking opens with ten defenders (6001 strongest .. 6010 weakest, level 1).
 [Collection("Game")]
 public class ArenaTests
 {
-    // The arena window (UI 67) with what its code touches; PVP_ChallengeOther.Start asks for the
-    // opponents (403) as it does when the window opens.
+    // The arena window as the main screen's button opens it; its Start asks for the opponents (403).
     public static PVP_ChallengeOther OpenArena()
     {
-        GameObject root = new GameObject("PvPRankUI");
-        root.SetActive(false);
-        PVP_ChallengeOther ui = root.AddComponent<PVP_ChallengeOther>();
-        ui.danren = Build.Child(root, "Danren");
-        ui.paihang = Build.Child(root, "Paihang");
-        ui.parentGrids = new UIGrid[] { Build.Add<UIGrid>(root, "SingleGrid"), Build.Add<UIGrid>(root, "RankGrid") };
-        GameObject single = Build.Root("SinglePVP");
-        single.AddComponent<SinglePVP>().textLabels = Labels(single, 4);
-        GameObject rankRow = Build.Root("RankItem");
-        PVP_RankItem rankItem = rankRow.AddComponent<PVP_RankItem>();
-        rankItem.textLabels = Labels(rankRow, 4);
-        rankItem.background = Build.Add<UISprite>(rankRow, "Background");
-        rankItem.spriteNames = new string[] { "normal", "selected" };
-        ui.prefabs = new GameObject[] { single, rankRow };
-        ui.drLabels = Labels(root, 3);
-        ui.rewardLeftTime = Build.Label(root, "RewardLeftTime", string.Empty);
-        ui.myIndexLabel = Build.Label(root, "MyIndex", string.Empty);
-        ui.militaryRankRewardButton = ImageButton(root, "MilitaryReward");
-        ui.singlePVPRankRewardButton = ImageButton(root, "RankReward");
-        ui.rankPanel = Build.Add<MyUIDraggablePanel>(root, "RankPanel");
-        ui.rankPanel.gameObject.AddComponent<UIPanel>();
-        ui.rankPanel.gameObject.AddComponent<SpringPanel>();
-        Build.Child(ui.rankPanel.gameObject, "Content");
-        ui.mulitaryRewards = Rewards(root, "Military");
-        ui.rankingRewards1 = Rewards(root, "Ranking1");
-        ui.rankingRewards2 = Rewards(root, "Ranking2");
-        ui.rankingRewards3 = Rewards(root, "Ranking3");
-        ui.challenge = Build.Child(root, "Challenge");
-        Build.Add<TweenPosition>(ui.challenge, "Player01");
-        Build.Add<TweenPosition>(ui.challenge, "Player02");
-        Build.Add<TweenScale>(ui.challenge, "Texture");
-        ui.challengeSelfInfo = Labels(ui.challenge, 4);
-        ui.challengeOtherInfo = Labels(ui.challenge, 4);
-        ui.challengeSelfModelParent = Build.Child(ui.challenge, "Self").transform;
-        ui.challengeOtherModelParent = Build.Child(ui.challenge, "Other").transform;
-        ui.challengeDelay = 0f;
-        ui.rankPlayerShow = Build.Child(root, "RankPlayer");
-        ui.rankPlayerName = Build.Label(ui.rankPlayerShow, "Name", string.Empty);
-        ui.rankPlayerModelParent = Build.Child(ui.rankPlayerShow, "Model").transform;
-        root.SetActive(true);
+        GameHarness.TapMenu("PvPRankUI");
+        PVP_ChallengeOther ui = GameHarness.Window(67).GetComponent<PVP_ChallengeOther>();
         Assert.True(GameHarness.RunUntil(delegate { return ui.GetMyIndex() != -1; }, 500));
         return ui;
     }
 
-    static UILabel[] Labels(GameObject parent, int count)
+    // the arena window closed and opened again after a fight (it stays open through it)
+    static PVP_ChallengeOther Reopened()
     {
-        UILabel[] labels = new UILabel[count];
-        for (int i = 0; i < count; i++)
-        {
-            labels[i] = Build.Label(parent, "Label" + i, string.Empty);
-        }
-        return labels;
+        Assert.True(GameHarness.RunUntil(delegate { return Battle_Scene.Instance() == null; }, 3000));
+        GameHarness.Tap(GameHarness.Window(67).transform, "CloseBtn");
+        return OpenArena();
     }
 
-    static UIImageButton ImageButton(GameObject parent, string name)
+    static string Text(Transform row, int label)
     {
-        UIImageButton button = Build.Add<UIImageButton>(parent, name);
-        button.gameObject.AddComponent<BoxCollider>();
-        button.target = Build.Add<UISprite>(button.gameObject, "Background");
-        Build.Label(button.gameObject, "Label", string.Empty);
-        return button;
+        return row.FindChild("Label" + label).GetComponent<UILabel>().text;
     }
 
-    static AwardItem[] Rewards(GameObject parent, string name)
+    // the ranking's row of that place, on the page that holds it, tapped
+    static void TapRanked(PVP_ChallengeOther ui, int rank)
     {
-        AwardItem[] items = new AwardItem[6];
-        for (int i = 0; i < items.Length; i++)
+        GameHarness.Tap(ui, "RankBtn");
+        Transform grid = ui.parentGrids[1].transform;
+        Assert.True(GameHarness.RunUntil(delegate { return grid.childCount == 10; }, 500));
+        if (rank > 10)
         {
-            items[i] = Build.Add<AwardItem>(parent, name + i);
-            items[i].gameObject.AddComponent<ClickShowToolTips>();
-            Build.Child(items[i].gameObject, "Anim").SetActive(false);
+            GameHarness.Tap(ui, "Paihang/NextBtn");
+            Assert.True(GameHarness.RunUntil(delegate { return Text(grid.GetChild(0), 0) == "11"; }, 500));
         }
-        return items;
+        GameHarness.Tap(grid.GetChild((rank - 1) % 10).gameObject);
     }
 
     static RoleState ServerRole()
@@ -97,19 +54,18 @@ public class ArenaTests
         GameHarness.EnterMainCity("擂主");
         PVP_ChallengeOther ui = OpenArena();
         // a new role joins below the ten defenders and sees the four above it
-        Assert.Equal(11, ui.GetMyIndex());
         Assert.Equal("11", ui.myIndexLabel.text);
-        Assert.Equal(4, ui.parentGrids[0].transform.childCount);
-        Assert.Equal("擂台守卫庚", ui.getAllRoleInfos()[0].m_name);
+        Transform single = ui.parentGrids[0].transform;
+        Assert.Equal(4, single.childCount);
+        Assert.Equal("擂台守卫庚", Text(single.GetChild(0), 0));
 
-        ui.SendMessage("GoRank");
-        Assert.True(GameHarness.RunUntil(delegate { return ui.parentGrids[1].transform.childCount == 10; }, 500));
-        Assert.Equal("擂台守卫甲", ui.getAllRoleInfos()[0].m_name);
-        Assert.Equal(6001, ui.getAllRoleInfos()[0].m_id);
-        Assert.True(ui.PageNext());
-        Assert.True(GameHarness.RunUntil(delegate { return ui.getAllRoleInfos().Count == 1; }, 500));
-        Assert.Equal("擂主", ui.getAllRoleInfos()[0].m_name);
-        Assert.False(ui.PageNext());
+        GameHarness.Tap(ui, "RankBtn");
+        Transform grid = ui.parentGrids[1].transform;
+        Assert.True(GameHarness.RunUntil(delegate { return grid.childCount == 10; }, 500));
+        Assert.Equal("擂台守卫甲", Text(grid.GetChild(0), 1));
+        GameHarness.Tap(ui, "Paihang/NextBtn");
+        Assert.True(GameHarness.RunUntil(delegate { return Text(grid.GetChild(0), 1) == "擂主"; }, 500));
+        Assert.Equal("11", Text(grid.GetChild(0), 0));
     }
 
     [Fact]
@@ -117,10 +73,10 @@ public class ArenaTests
     {
         GameHarness.EnterMainCity("挑战者");
         PVP_ChallengeOther ui = OpenArena();
-        List<PVP_RoleInfo> opponents = ui.getAllRoleInfos();
-        // the weakest defender (rank 10, level 1) is beaten by a level-1 challenger striking first
-        ui.SetSelectedPlayer(opponents[opponents.Count - 1]);
-        ui.ChallengeRandom();
+        // the weakest above (rank 10, level 1), tapped, is beaten by a level-1 challenger striking first
+        Transform single = ui.parentGrids[0].transform;
+        GameHarness.Tap(single.GetChild(single.childCount - 1).gameObject);
+        Assert.True(ui.challenge.activeSelf);
         Person_RoleInfo me = Person_RoleInfo.Instance();
         Assert.True(GameHarness.RunUntil(delegate { return me.battleTimes == 1; }, 500));
         GameHarness.Wait(10);
@@ -130,15 +86,14 @@ public class ArenaTests
         Assert.Equal(1, me.rank);
         Assert.Equal("士卒", ui.drLabels[0].text);
         Assert.True(Pvp_Mgr.Instance().Group_self.Count > 0);
-
-        Person_RequestServer.ChallengeRoleInfo(1);
-        Assert.True(GameHarness.RunUntil(delegate { return ui.GetMyIndex() == 10; }, 500));
+        Assert.Equal("10", Reopened().myIndexLabel.text);
 
         // no attempts left: the window refuses before anything is sent
         me.remainChallengeAmount = 0;
-        ui.ChallengeRandom();
-        GameHarness.Wait(20);
-        Assert.Equal(9, ServerRole().RemainChallenge);
+        ui = Reopened();
+        GameHarness.Tap(ui.parentGrids[0].transform.GetChild(0).gameObject);
+        Assert.Equal("当天剩余挑战次数不足", TeamTests.Tip());
+        Assert.False(ui.challenge.activeSelf);
     }
 
     [Fact]
@@ -161,42 +116,31 @@ public class ArenaTests
         Person_RoleInfo me = Person_RoleInfo.Instance();
         // the military-rank reward holds a horn, which a full bag cannot take
         ServerRole().BagSlots = 1;
-        new Daily_SendMessageHandler().GetPVPDailyReward(0);
+        PVP_ChallengeOther ui = OpenArena();
+        GameHarness.Tap(ui, "MilitaryRewardBtn");
         GameHarness.Wait(20);
         Assert.Equal(0, me.lastMilitaryRankRewardTime);
         ServerRole().BagSlots = 12;
 
+        // rank 11 is in the second band (up to 25): 3000 silver, 30 diamonds, 300 experience, 3 horns
         int gold = me.gold;
-        new Daily_SendMessageHandler().GetPVPDailyReward(1);
+        GameHarness.Tap(ui, "RankRewardBtn");
         Assert.True(GameHarness.RunUntil(delegate { return me.lastSinglePVPRankRewardTime != 0; }, 500));
         GameHarness.Wait(10);
-        // rank 11 is in the second band (up to 25): 3000 silver, 30 diamonds, 300 experience, 3 horns
         Assert.Equal(gold + 3000, me.gold);
-        Assert.Equal(3, ServerRole().CountOf(47));
-
-        long claimed = me.lastSinglePVPRankRewardTime;
-        new Daily_SendMessageHandler().GetPVPDailyReward(1);
-        GameHarness.Wait(20);
-        Assert.Equal(claimed, me.lastSinglePVPRankRewardTime);
-        Assert.Equal(gold + 3000, me.gold);
+        Assert.Equal(3, Item_Mgr.Instance().getItemCountByID(47));
+        // claimed, its button is greyed until tomorrow
+        Assert.False(ui.singlePVPRankRewardButton.collider.enabled);
     }
 
     [Fact]
-    public void MultiArenaHasNoBetsNorTeamsSignedUp()
+    public void TheTeamMatchWindowHasNoBetsNorTeamsSignedUp()
     {
         GameHarness.EnterMainCity("观战");
-        GameObject records = new GameObject("AddRecord");
-        records.SetActive(false);
-        AddRecord record = records.AddComponent<AddRecord>();
-        record.grid = Build.Add<UIGrid>(records, "Grid");
-        records.SetActive(true);
-
-        GameObject vs = new GameObject("TeamVS");
-        PVP_TeamVS teams = vs.AddComponent<PVP_TeamVS>();
-        teams.teamGrid = Build.Add<UIGrid>(vs, "Teams");
-        teams.teamMemberGrid = Build.Add<UIGrid>(vs, "Members");
-        teams.stageLabel = Build.Label(vs, "Stage", string.Empty);
-        teams.seasonLabel = Build.Label(vs, "Season", string.Empty);
+        GameHarness.TapMenu("PVPTeamMatch");
+        PVP_TeamVS teams = GameHarness.Window(22).GetComponent<PVP_TeamVS>();
+        AddRecord record = teams.GetComponentInChildren<AddRecord>();
+        // the records are asked for as the window opens; the match table by its sender (no caller in the game)
         Person_RequestServer.GetMatchTeamInfo();
         Assert.True(GameHarness.RunUntil(delegate { return teams.seasonLabel.text == "第1赛季"; }, 500));
         Assert.Equal("第0轮", teams.stageLabel.text);
@@ -204,36 +148,23 @@ public class ArenaTests
         Assert.Equal(0, teams.teamGrid.transform.childCount);
     }
 
-    // the ranking page that holds the given rank
-    static PVP_RoleInfo RankListed(PVP_ChallengeOther ui, int rank)
-    {
-        ui.SendMessage("GoRank");
-        if (rank > 10)
-        {
-            Assert.True(GameHarness.RunUntil(delegate { return ui.parentGrids[1].transform.childCount > 0; }, 500));
-            ui.PageNext();
-        }
-        PVP_RoleInfo found = null;
-        Assert.True(GameHarness.RunUntil(delegate
-        {
-            found = ui.getAllRoleInfos().Find(delegate(PVP_RoleInfo r) { return r.m_index == rank; });
-            return found != null;
-        }, 500));
-        return found;
-    }
-
     [Fact]
     public void ChallengeFromTheRankingEndsAsAnArenaBattle()
     {
         GameHarness.EnterMainCity("榜挑战");
         PVP_ChallengeOther ui = OpenArena();
-        ui.SelectRankPlayer(RankListed(ui, 10));
-        ui.SendMessage("ChallengeRankList");
+        // oneself is not challenged
+        TapRanked(ui, 11);
+        GameHarness.Tap(ui, "Paihang/RankPlayer/ChallengeBtn");
+        Assert.Equal("不能挑战自己", TeamTests.Tip());
+
+        TapRanked(ui, 10);
+        Assert.Equal("擂台守卫癸", ui.rankPlayerName.text);
+        GameHarness.Tap(ui, "Paihang/RankPlayer/ChallengeBtn");
         Assert.True(GameHarness.RunUntil(delegate { return Person_RoleInfo.Instance().battleTimes == 1; }, 500));
         Assert.Equal(2, Battle_Ctr.Instance().battleType);
-        Assert.Equal(1, ServerRole().BattleWins);
-        Person_RequestServer.ChallengeRoleInfo(1);
-        Assert.True(GameHarness.RunUntil(delegate { return ui.GetMyIndex() == 10; }, 500));
+        Assert.True(GameHarness.RunUntil(delegate { return Person_RoleInfo.Instance().battleWinTimes == 1; }, 100));
+        Assert.Equal("10", Reopened().myIndexLabel.text);
     }
 
     [Fact]
@@ -243,15 +174,16 @@ public class ArenaTests
         RoleState neighbour = GameHarness.server.AddOtherRole("邻居", 2, 12);
         GameHarness.server.JoinArena(neighbour);
         PVP_ChallengeOther ui = OpenArena();
-        ui.SelectRankPlayer(RankListed(ui, 11));
+        TapRanked(ui, 11);
+        Assert.Equal("邻居", ui.rankPlayerName.text);
 
         // level 1: the window refuses
-        ui.SendMessage("GoHome");
-        GameHarness.Wait(20);
+        GameHarness.Tap(ui, "Paihang/RankPlayer/GoHomeBtn");
+        Assert.Equal("人物等级达到10才可执行该操作", TeamTests.Tip());
         Assert.False(Home_Ctr.IsAtHome());
 
         Person_RoleInfo.Instance().level = 10;
-        ui.SendMessage("GoHome");
+        GameHarness.Tap(ui, "Paihang/RankPlayer/GoHomeBtn");
         Assert.True(GameHarness.RunUntil(delegate { return Home_Ctr.IsAtHome() && Home_Ctr.homeOwnerId == neighbour.Id; }, 500));
     }
 }

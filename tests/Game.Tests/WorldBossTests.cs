@@ -35,31 +35,15 @@ public class WorldBossTests
         GameHarness.server.HitWorldBoss(GameHarness.server.ArenaRole(Person_RoleInfo.Instance().Id), 250);
         Assert.True(GameHarness.RunUntil(delegate { return BossBatBloodUI.Instance() != null; }, 500));
 
-        GameObject root = new GameObject("BossBatRankUI");
-        root.SetActive(false);
-        BossBatRankUI ui = root.AddComponent<BossBatRankUI>();
-        ui.rankRewards = Rewards(root, "Reward");
-        ui.rank1Rewards = Rewards(root, "Rank1");
-        ui.rank2Rewards = Rewards(root, "Rank2");
-        ui.rank3Rewards = Rewards(root, "Rank3");
-        ui.timeLabel = Build.Label(root, "Time", string.Empty);
-        ui.targetSceneLabel = Build.Label(root, "Scene", string.Empty);
-        ui.selfRankLabel = Build.Label(root, "SelfRank", string.Empty);
-        ui.selfDamageLabel = Build.Label(root, "SelfDamage", string.Empty);
-        ui.itemPanel = Build.Add<MyUIDraggablePanel>(root, "Panel");
-        ui.itemPanel.gameObject.AddComponent<UIPanel>();
-        ui.itemGrid = Build.Add<UIGrid>(ui.itemPanel.gameObject, "Grid");
-        ui.itemPrefab = Build.Root("RankItem");
-        BossBatRankItem row = ui.itemPrefab.AddComponent<BossBatRankItem>();
-        row.textLabels = new UILabel[] { Build.Label(ui.itemPrefab, "Rank", ""), Build.Label(ui.itemPrefab, "Name", ""), Build.Label(ui.itemPrefab, "Damage", "") };
-        row.tipLabel = Build.Label(ui.itemPrefab, "Tip", "");
-        row.background = Build.Add<UISprite>(ui.itemPrefab, "Background");
-        root.SetActive(true);
-
+        GameHarness.Tap(BossBatBloodUI.Instance(), "RankBtn");
+        BossBatRankUI ui = GameHarness.Window(93).GetComponent<BossBatRankUI>();
         Assert.True(GameHarness.RunUntil(delegate { return ui.selfDamageLabel.text == "250"; }, 500));
         Assert.Equal("1", ui.selfRankLabel.text);
         Assert.Equal("清河镇", ui.targetSceneLabel.text);
         Assert.Equal(10, ui.itemGrid.transform.childCount);
+        Assert.Equal("伏魔", ui.itemGrid.transform.GetChild(0).FindChild("Name").GetComponent<UILabel>().text);
+        GameHarness.Tap(ui, "CloseBtn");
+        Assert.Null(GameHarness.Window(93));
     }
 
     // a role in the main city when the boss (NPC 6101) appears there and stands at (10, 16)
@@ -77,7 +61,7 @@ public class WorldBossTests
     {
         BossBatBloodUI bar = Appear("寻龙");
         RoleState me = GameHarness.server.ArenaRole(Person_RoleInfo.Instance().Id);
-        bar.SendMessage("FindPath");
+        GameHarness.Tap(bar, "FindPathBtn");
         Assert.True(TaskListen.Instance().IsAutoPath());
         Assert.True(GameHarness.RunUntil(delegate { return Vector2.Distance(new Vector2(me.X, me.Y), new Vector2(10f, 16f)) < 2f; }, 1500));
     }
@@ -99,28 +83,18 @@ public class WorldBossTests
 
         // too few diamonds: still dead
         me.Diamond = 5;
-        bar.SendMessage("DiamondRelive");
+        GameHarness.Tap(dialog.yesButton.gameObject);
         GameHarness.Wait(20);
         Assert.Equal(1, player.dLDIsDie);
 
         me.Diamond = 30;
         int diamonds = Person_RoleInfo.Instance().diamond;
-        bar.SendMessage("DiamondRelive");
+        Task_RequestServer.MutualTask(6101);
+        Assert.True(GameHarness.RunUntil(delegate { return GameObject.Find("CommonDialog(Clone)") != null; }, 500));
+        GameHarness.Tap(GameObject.Find("CommonDialog(Clone)").GetComponent<CommonDialog>().yesButton.gameObject);
         Assert.True(GameHarness.RunUntil(delegate { return player.dLDIsDie == 0; }, 500));
         GameHarness.Wait(5);
         Assert.Equal(20, me.Diamond);
         Assert.Equal(diamonds - 10, Person_RoleInfo.Instance().diamond);
-    }
-
-    static AwardItem[] Rewards(GameObject parent, string name)
-    {
-        AwardItem[] items = new AwardItem[4];
-        for (int i = 0; i < items.Length; i++)
-        {
-            items[i] = Build.Add<AwardItem>(parent, name + i);
-            items[i].sprite = Build.Add<UISprite>(items[i].gameObject, "Icon");
-            items[i].gameObject.AddComponent<ClickShowToolTips>();
-        }
-        return items;
     }
 }
