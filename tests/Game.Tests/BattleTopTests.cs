@@ -1,8 +1,8 @@
 using UnityEngine;
 using Xunit;
 
-// N. BattleTop (战神榜): the game's senders and handlers fill BattleTop_DataManage (the window reads it);
-// the ranking opens with the server stand-in's ten defenders, the weakest (6010) at rank 10.
+// N. BattleTop (战神榜, UI 82) from the main screen's button: the ranking opens with the server
+// stand-in's ten defenders, the weakest (6010) at rank 10.
 [Collection("Game")]
 public class BattleTopTests
 {
@@ -16,107 +16,111 @@ public class BattleTopTests
         return GameHarness.server.ArenaRole(Person_RoleInfo.Instance().Id);
     }
 
-    // the opponents list (414), as the window asks for it when it opens
-    static void Refresh(BattleTop_SendMessageHandler send)
+    // the window as the main screen's button opens it, its opponents listed (414)
+    static BattleTopUI Open()
     {
-        Data().battleTopSelfRank = 0;
-        send.getCanBattlePlayerData();
-        Assert.True(GameHarness.RunUntil(delegate { return Data().battleTopSelfRank != 0; }, 500));
+        GameHarness.TapMenu("BattleTopUI");
+        BattleTopUI ui = GameHarness.Window(82).GetComponent<BattleTopUI>();
+        Assert.True(GameHarness.RunUntil(delegate { return ui.gridParents[0].transform.childCount == 4; }, 500));
+        return ui;
+    }
+
+    static string Text(Transform row, int label)
+    {
+        return row.FindChild("Label" + label).GetComponent<UILabel>().text;
+    }
+
+    static CommonDialog Dialog()
+    {
+        return GameObject.Find("CommonDialog(Clone)").GetComponent<CommonDialog>();
     }
 
     [Fact]
     public void OpponentsRankingAndAPlayersDetails()
     {
         GameHarness.EnterMainCity("榜上客");
-        BattleTop_SendMessageHandler send = new BattleTop_SendMessageHandler();
-        Refresh(send);
-        Assert.Equal(11, Data().battleTopSelfRank);
-        Assert.Equal(4, Data().getCurrentCanBattlePlayer().Count);
-        Assert.Equal(5, Data().battleTopCanBattleTimes);
+        BattleTopUI ui = Open();
+        // place 11, five attempts; the four above
+        Assert.Equal("11", ui.myInfors[2].text);
+        Assert.Equal("5", ui.myInfors[1].text);
+        Assert.Equal("名次:7", Text(ui.gridParents[0].transform.GetChild(0), 1));
 
-        send.getBattleTopRankData(1);
-        Assert.True(GameHarness.RunUntil(delegate { return Data().getCurrentBattleTopRankPlayer().Count == 10; }, 500));
-        Assert.Equal(6001, Data().getCurrentBattleTopRankPlayer()[0].id);
-        send.getBattleTopRankData(2);
-        Assert.True(GameHarness.RunUntil(delegate { return Data().getCurrentBattleTopRankPlayer().Count == 1; }, 500));
-        Assert.Equal("榜上客", Data().getCurrentBattleTopRankPlayer()[0].name);
+        GameHarness.Tap(ui, "Challengeable/RankBtn");
+        Transform grid = ui.gridParents[1].transform;
+        Assert.True(GameHarness.RunUntil(delegate { return grid.childCount == 10 && Text(grid.GetChild(0), 0) == "1"; }, 500));
+        GameHarness.Tap(ui, "Ranking/NextBtn");
+        Assert.True(GameHarness.RunUntil(delegate { return Text(grid.GetChild(0), 1) == "榜上客"; }, 500));
+        GameHarness.Tap(ui, "Ranking/PreviousBtn");
+        Assert.True(GameHarness.RunUntil(delegate { return Text(grid.GetChild(4), 0) == "5"; }, 500));
 
-        send.getBattleTopRankData(1);
-        Assert.True(GameHarness.RunUntil(delegate { return Data().getCurrentBattleTopRankPlayer().Count == 10; }, 500));
-        Data().getCurrenBattleTopRankPlayerById(6002).camp = 0;
-        send.inquiryRankPlayerInfo(2, 6002);
-        Assert.True(GameHarness.RunUntil(delegate { return Data().getCurrenBattleTopRankPlayerById(6002).camp == 2; }, 500));
+        // the fifth's details (417)
+        GameHarness.Tap(grid.GetChild(4).gameObject);
+        Assert.True(GameHarness.RunUntil(delegate { return ui.rankPlayerShow.activeSelf; }, 500));
+        Assert.Equal(Text(grid.GetChild(4), 1), ui.rankPlayerName.text);
     }
 
     [Fact]
     public void AWinTakesThePlaceRaisesTheStreakAndStartsTheCooldown()
     {
         GameHarness.EnterMainCity("战神");
-        BattleTop_SendMessageHandler send = new BattleTop_SendMessageHandler();
-        Refresh(send);
-        BattleTop_Player weakest = Data().getCurrentCanBattlePlayer()[3];
-        Assert.Equal(6010, weakest.id);
-        send.battleTopStartBattle(weakest.BattleTopRank, weakest.id);
+        BattleTopUI ui = Open();
+        Transform weakest = ui.gridParents[0].transform.GetChild(3);
+        Assert.Equal("名次:10", Text(weakest, 1));
+        GameHarness.Tap(weakest.gameObject);
         Assert.True(GameHarness.RunUntil(delegate { return Data().battleTopContinueWinTimes == 1; }, 500));
         Assert.Equal(4, Battle_Ctr.Instance().battleType);
-        Refresh(send);
-        Assert.Equal(10, Data().battleTopSelfRank);
-        Assert.Equal(4, Data().battleTopCanBattleTimes);
-        Assert.True(Data().getBattleTopBattleTime() > TimeControl.SwitchServerTime(CGlobal.SystemTime));
 
-        // the opponent's place has changed: refused, nothing spent
-        send.battleTopStartBattle(10, 6010);
-        GameHarness.Wait(20);
-        Assert.Equal(4, ServerRole().TopTimes);
+        // after the fight the window shows the result, then the new place and the cooldown
+        Assert.True(GameHarness.RunUntil(delegate { return GameHarness.Window(82) != null && BattleTopUI.Instance().overAwardPanel.activeSelf; }, 3000));
+        ui = BattleTopUI.Instance();
+        GameHarness.Tap(ui, "Award/CloseBtn");
+        Assert.True(GameHarness.RunUntil(delegate { return ui.myInfors[2].text == "10"; }, 500));
+        Assert.Equal("4", ui.myInfors[1].text);
+        GameHarness.Tap(ui.gridParents[0].transform.GetChild(0).gameObject);
+        Assert.Equal("挑战冷却中", TeamTests.Tip());
 
         // clearing the cooldown costs 5 diamonds per started 30 s (5 minutes: 50)
         int diamonds = Person_RoleInfo.Instance().diamond;
-        send.battleTopReduceTime();
-        Assert.True(GameHarness.RunUntil(delegate { return Data().getBattleTopBattleTime() < TimeControl.SwitchServerTime(CGlobal.SystemTime); }, 500));
-        GameHarness.Wait(10);
-        Assert.Equal(diamonds - 50, Person_RoleInfo.Instance().diamond);
+        GameHarness.Tap(ui, "Challengeable/SpeedUpBtn");
+        GameHarness.Tap(Dialog().yesButton.gameObject);
+        Assert.True(GameHarness.RunUntil(delegate { return ui.leftTime.text == "--:--:--"; }, 500));
+        Assert.True(GameHarness.RunUntil(delegate { return Person_RoleInfo.Instance().diamond == diamonds - 50; }, 100));
     }
 
     [Fact]
     public void StreakAndRankRewards()
     {
         GameHarness.EnterMainCity("领赏");
-        BattleTop_SendMessageHandler send = new BattleTop_SendMessageHandler();
-        Refresh(send);
-        int gold = Person_RoleInfo.Instance().gold;
+        // no streak of 3 nor a rank yesterday: nothing to claim
+        BattleTopUI ui = Open();
+        Assert.False(ui.getComboRewardButton.collider.enabled);
+        GameHarness.Tap(ui, "Challengeable/RankBtn");
+        Assert.False(ui.getRankRewardButton.collider.enabled);
+        GameHarness.Tap(ui, "CloseBtn");
 
-        // no streak of 3 yet: refused; with one, 500 silver and a horn, the streak back to 0
-        send.getContinueWinEncourage();
-        GameHarness.Wait(20);
-        Assert.Equal(gold, Person_RoleInfo.Instance().gold);
+        // a streak of 3 and the daily settlement (rank 11): 500 silver and a horn, then 1000 silver
         ServerRole().TopWinStreak = 3;
-        Data().battleTopContinueWinTimes = 3;
-        send.getContinueWinEncourage();
-        Assert.True(GameHarness.RunUntil(delegate { return Data().battleTopContinueWinTimes == 0; }, 500));
-        GameHarness.Wait(10);
-        Assert.Equal(gold + 500, Person_RoleInfo.Instance().gold);
-
-        // no rank yesterday: refused; after the daily settlement rank 11 takes its reward
-        send.getRankEncourage();
-        GameHarness.Wait(20);
-        Assert.Equal(0, ServerRole().TopLastRankReward);
         GameHarness.server.SettleBattleTop();
-        send.getRankEncourage();
-        Assert.True(GameHarness.RunUntil(delegate { return ServerRole().TopLastRankReward != 0; }, 500));
-        GameHarness.Wait(10);
-        Assert.Equal(gold + 1500, Person_RoleInfo.Instance().gold);
+        int gold = Person_RoleInfo.Instance().gold;
+        ui = Open();
+        GameHarness.Tap(ui, "Challengeable/ComboRewardBtn");
+        Assert.True(GameHarness.RunUntil(delegate { return Person_RoleInfo.Instance().gold == gold + 500; }, 500));
+        Assert.Equal("0", ui.myInfors[0].text);
+        GameHarness.Tap(ui, "Challengeable/RankBtn");
+        GameHarness.Tap(ui, "Ranking/RankRewardBtn");
+        Assert.True(GameHarness.RunUntil(delegate { return Person_RoleInfo.Instance().gold == gold + 1500; }, 500));
     }
 
     [Fact]
     public void AttemptsAreBoughtInTheShop()
     {
         ShopTests.EnterWithFreshShop("买战帖");
-        Refresh(new BattleTop_SendMessageHandler());
+        BattleTopUI ui = Open();
         int diamonds = Person_RoleInfo.Instance().diamond;
         // the commodity BattleTopUI.AddChallengeTimes opens the shop at: 10 diamonds an attempt
         int commodity = QJFile.Instance().getConstantTableValue("increase_battle_chance_goods_id");
         ShopMgr.Instance().PurchaseCommodity(commodity, 2);
-        Assert.True(GameHarness.RunUntil(delegate { return Data().battleTopCanBattleTimes == 7; }, 500));
+        Assert.True(GameHarness.RunUntil(delegate { return ui.myInfors[1].text == "7"; }, 500));
         GameHarness.Wait(10);
         Assert.Equal(diamonds - 20, Person_RoleInfo.Instance().diamond);
     }
