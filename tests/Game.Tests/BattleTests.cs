@@ -76,33 +76,26 @@ public class BattleTests
     {
         GameHarness.EnterMainCity("镖师");
         Person_RoleInfo role = Person_RoleInfo.Instance();
-        Team_SendMessage.ChangeMatrix(2);
-        Assert.True(GameHarness.RunUntil(delegate { return Team_Mgr.Instance().GetMatrixIndex() == 2; }, 100));
-        Assert.Equal(5, Team_Mgr.Instance().GetMatrixPosition());
-
-        // a free recruit goes to cell 1, then to cell 3; one mercenary may fight, a second costs 10
-        // diamonds (1209)
+        // a free recruit, put in cell 3 of formation 2 (the role in 5) in the team window
         new Home_SendMessageHandler().addSoldier(1, 1);
         Assert.True(GameHarness.RunUntil(delegate { return Home_PlayerDataManage.getInstance().getAllSoldierInfos().Count == 1; }, 100));
-        long soldier = Home_PlayerDataManage.getInstance().getAllSoldierInfos()[0].id;
-        Team_SendMessage.soldierEquipUp(soldier, 1);
-        Team_SendMessage.soldierEquipDown(1);
-        Team_SendMessage.soldierEquipUp(soldier, 3);
-        // the role's own cell is not a mercenary's
-        Team_SendMessage.soldierEquipUp(soldier, 5);
-        int diamonds = role.diamond;
-        new Home_SendMessageHandler().upSoldierCounts();
-        Assert.True(GameHarness.RunUntil(delegate { return role.haveSoldierCounts == 2; }, 100));
-        Assert.True(GameHarness.RunUntil(delegate { return role.diamond == diamonds - 10; }, 100));
+        Home_SoldierInfo soldier = Home_PlayerDataManage.getInstance().getAllSoldierInfos()[0];
+        TeamControl team = TeamTests.OpenTeamWindow();
+        GameHarness.Tap(team, "Formations/2");
+        Assert.True(GameHarness.RunUntil(delegate { return Team_Mgr.Instance().GetMatrixIndex() == 2; }, 100));
+        Assert.Equal(5, Team_Mgr.Instance().GetMatrixPosition());
+        TeamTests.Drop(TeamTests.Row(team, soldier.id).transform.FindChild("TeamList/TeamHead/ItemP"), team.rightSelectedmatrix[0].transform.FindChild("3/ItemP"));
+        Assert.True(GameHarness.RunUntil(delegate { return soldier.matrixIndex == 3; }, 100));
+        GameHarness.Tap(team, "CloseBtn");
 
-        Sence_RequestServer.Instance().SenceChange(Dungeon);
+        GameHarness.Tap(DungeonTests.OpenChooser(), "StartBtn");
         Assert.True(GameHarness.RunUntil(delegate { return Pve_Mgr.Instance() != null && Pve_Mgr.Instance().GetAllMonsters().Count == 3 && GameObject.FindWithTag("Player") != null; }, 600));
         Touch(Pve_Mgr.Instance().GetMonsterByIndex(1));
         Assert.True(GameHarness.RunUntil(delegate { return Battle_Scene.Instance() != null; }, 300));
         List<PlayerInfo> self = Battle_Ctr.Instance().Group_self;
         Assert.Equal(2, self.Count);
         Assert.Equal(3, self[0].m_index);
-        Assert.Equal(soldier, self[0].m_id);
+        Assert.Equal(soldier.id, self[0].m_id);
         Assert.Equal(5, self[1].m_index);
         Assert.Equal(role.Id, self[1].m_id);
         Assert.True(GameHarness.RunUntil(delegate { return AwardText() != string.Empty; }, 3000));

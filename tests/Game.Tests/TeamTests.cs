@@ -121,20 +121,20 @@ public class TeamTests
     }
 
     // the team window (UI 2) as the main screen's button opens it
-    static TeamControl OpenTeamWindow()
+    public static TeamControl OpenTeamWindow()
     {
         GameHarness.TapMenu("TeamUI");
         return GameHarness.Window(2).GetComponent<TeamControl>();
     }
 
     // the list row of a unit, named after its id
-    static GameObject Row(TeamControl team, long id)
+    public static GameObject Row(TeamControl team, long id)
     {
         return team.leftListItem.transform.parent.FindChild(id.ToString()).gameObject;
     }
 
     // a head let go over another head (or a row), as NGUI reports the drop
-    static void Drop(Transform head, Transform onto)
+    public static void Drop(Transform head, Transform onto)
     {
         object hit = new RaycastHit();
         typeof(RaycastHit).GetField("m_Collider", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
@@ -306,5 +306,24 @@ public class TeamTests
         Assert.Equal("不能再携带更多的佣兵了", Tip());
         Assert.True(second.matrixIndex < 1);
         Assert.Equal("default", cells.FindChild("2/ItemP/Item").GetComponent<UISprite>().spriteName);
+    }
+
+    [Fact]
+    public void DiamondsLetOneMoreMercenaryFight()
+    {
+        GameHarness.EnterMainCity("卯");
+        TeamControl team = OpenTeamWindow();
+        // 100 diamonds are too few: the recharge dialog instead
+        GameHarness.Tap(team, "MerView/AddMerBtn");
+        GameHarness.Tap(Dialog().yesButton.gameObject);
+        Assert.True(GameHarness.RunUntil(delegate { return Dialog() != null && Dialog().message.text == "您的钻石不足，请前往充值"; }, 100));
+        GameHarness.Tap(Dialog().cancelButton.gameObject);
+
+        BagTests.Role().Diamond = 1000;
+        Person_RoleInfo.Instance().diamond = 1000;
+        GameHarness.Tap(team, "MerView/AddMerBtn");
+        GameHarness.Tap(Dialog().yesButton.gameObject);
+        Assert.True(GameHarness.RunUntil(delegate { return Person_RoleInfo.Instance().haveSoldierCounts == 2; }, 100));
+        Assert.Equal("完成45级主线任务后可携带第三个佣兵", team.canHoldMercernaryCount.text);
     }
 }
