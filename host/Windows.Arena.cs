@@ -87,6 +87,8 @@ public static partial class Windows
 	{
 		GameObject root = Window("PVP_ChallengeOther", 67);
 		PVP_ChallengeOther ui = root.AddComponent<PVP_ChallengeOther>();
+		// the constant table names no arena attempts commodity
+		ui.addChallengeCommodityKey = string.Empty;
 		ui.drLabels = Labels(root, "Info", 3);
 		ui.rewardLeftTime = Build.Label(root, "RewardLeftTime", string.Empty);
 		ui.myIndexLabel = Build.Label(root, "MyIndex", string.Empty);

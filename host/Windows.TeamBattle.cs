@@ -1,8 +1,11 @@
-// The fight's assets the game loads itself: the battle scene Battle_Ctr builds (Host/BattleScene), the
-// monster of the first dungeon (Monster/monster_201), UI 44 the fight screen with the blood bars, UI 12
-// the award panel, the gate left where the last monster fell (DynamicPrefab/mainCityGate), and UI 53/54
-// the camera guides of the first fight (raise/lower, zoom), and the numbers and words that float up from
-// a fighter that is hit (the UI root's BattleNum, BattleString).
+// The team window (UI 2) and the dungeons' windows: the chooser (64), the dragon-city trial (45), the
+// nine-path samsara (86), an NPC's dungeon list (21, with its entries Host/FuBenList and their way in
+// Host/EnterDuplication). The fight's assets the game loads itself: the battle scene Battle_Ctr builds
+// (Host/BattleScene), the monster of the first dungeon (Monster/monster_201), UI 44 the fight screen with
+// the blood bars, UI 12 the award panel, the gate left where the last monster fell
+// (DynamicPrefab/mainCityGate), and UI 53/54 the camera guides of the first fight (raise/lower, zoom),
+// and the numbers and words that float up from a fighter that is hit (the UI root's BattleNum,
+// BattleString).
 using UnityEngine;
 
 public static partial class Windows

@@ -100,6 +100,7 @@ public class ArenaTests
     public void MoreAttemptsCostHeroTokens()
     {
         GameHarness.EnterMainCity("买次数");
+        // what the old attempts dialog (AddChallenge.OK, which nothing in the game opens) sends
         Person_RequestServer.AddChallengeTimes(2);
         GameHarness.Wait(20);
         Assert.Equal(10, Person_RoleInfo.Instance().remainChallengeAmount);

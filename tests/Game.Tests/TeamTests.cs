@@ -4,8 +4,9 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-// J. Team and formation; K3/K4 the party-dungeon queue. The game's role plays with a second player,
-// a plain connection to the stand-in that speaks the wire as a client would.
+// J. Team and formation, in the team window (UI 2) the main screen's button opens. The game's role plays
+// with a second player (OtherPlayer). An invite is sent as the player menu's Invite sends it (the menus'
+// selection does not reach their handlers here).
 [Collection("Game")]
 public class TeamTests
 {
