@@ -190,6 +190,36 @@ public class DungeonTests
     }
 
     [Fact]
+    public void AClearedTrialFloorIsResetForAnotherTry()
+    {
+        GameHarness.EnterMainCity("重置者");
+        MyUI_SceneMgr.Instance().OpenUI(45, true);
+        GameHarness.Wait(2);
+        GameHarness.Tap(GameHarness.Window(45).transform, "StartBtn");
+        Assert.True(GameHarness.RunUntil(delegate
+        {
+            return Person_RoleInfo.Instance().sceneID == 5101 && GameObject.FindWithTag("Player") != null
+                && Pve_Mgr.Instance().GetAllMonsters().Count == 1;
+        }, 600));
+        BeatOneMonster();
+        Assert.True(GameHarness.RunUntil(delegate { return Pve_Mgr.Instance().isTodayCompleteFb(5101); }, 100));
+        Sence_RequestServer.Instance().SenceChange(Person_RoleInfo.Instance().lastSceneID);
+        Assert.True(GameHarness.RunUntil(delegate { return Application.loadedLevelName == "MainCity02" && GameObject.FindWithTag("Player") != null; }, 600));
+
+        // the cleared floor can be reset: 20 diamonds, and it is open again
+        MyUI_SceneMgr.Instance().OpenUI(45, true);
+        GameHarness.Wait(2);
+        TowerTrial trial = GameHarness.Window(45).GetComponent<TowerTrial>();
+        Assert.Equal("cleared", trial.fbListSprites[0].spriteName);
+        int diamonds = Person_RoleInfo.Instance().diamond;
+        GameHarness.Tap(trial, "ResetBtn");
+        GameHarness.Tap(Dialog().yesButton.gameObject);
+        Assert.True(GameHarness.RunUntil(delegate { return !Pve_Mgr.Instance().isTodayCompleteFb(5101); }, 100));
+        Assert.True(GameHarness.RunUntil(delegate { return Person_RoleInfo.Instance().diamond == diamonds - 20; }, 100));
+        Assert.NotEqual("cleared", trial.fbListSprites[0].spriteName);
+    }
+
+    [Fact]
     public void TheSamsaraQueuesForItsPathAndLeavesTheQueue()
     {
         GameHarness.EnterMainCity("轮回客");
