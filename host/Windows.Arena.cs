@@ -178,8 +178,8 @@ public static partial class Windows
 	}
 
 	// UI 22: the team arena's stage and season, its teams and their scores (rows with the labels
-	// PVP_TeamVS fills), and the bet records (AddRecord, which asks for them as it wakes: rows with
-	// the claim of one record, OneGet, and the claim of all).
+	// PVP_TeamVS fills), the bet records (AddRecord, which asks for them as it wakes: rows with the
+	// claim of one record, OneGet, and the claim of all), and the window's close (CloseSecondaryUI).
 	static GameObject TeamVS()
 	{
 		GameObject root = Window("PVP_TeamVS", 22);
@@ -198,6 +198,9 @@ public static partial class Windows
 		record.ArrayButton = Build.Button(records, "GetAllBtn", records, "LargeGet");
 		Build.Add<UISlicedSprite>(record.ArrayButton, "Background");
 		Build.Button(records, "CloseBtn", records, "close");
+		GameObject close = Build.Child(root, "CloseBtn");
+		close.AddComponent<BoxCollider>();
+		close.AddComponent<CloseSecondaryUI>().parentObj = root;
 		return root;
 	}
 

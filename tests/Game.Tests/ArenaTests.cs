@@ -147,6 +147,8 @@ public class ArenaTests
         Assert.Equal("第0轮", teams.stageLabel.text);
         Assert.Equal(0, record.grid.transform.childCount);
         Assert.Equal(0, teams.teamGrid.transform.childCount);
+        GameHarness.Tap(teams, "CloseBtn");
+        Assert.Null(GameHarness.Window(22));
     }
 
     [Fact]
