@@ -266,7 +266,8 @@ public static partial class Windows
 		GameObject root = Build.Root("TeamControl");
 		root.AddComponent<MyUI_Id>().Id = 2;
 		TeamControl team = root.AddComponent<TeamControl>();
-		GameObject grid = Build.Child(Build.Add<UIPanel>(root, "ListPanel").gameObject, "Grid");
+		// a head dropped back on the list (under MoveLeftPanel) leaves the formation
+		GameObject grid = Build.Child(Build.Add<UIPanel>(root, "MoveLeftPanel").gameObject, "Grid");
 		grid.AddComponent<UIGrid>();
 		GameObject row = Build.Button(grid, "Row", root, "SelectedListItem");
 		TeamHead(Build.Child(Build.Child(row, "TeamList"), "TeamHead"));

@@ -282,7 +282,7 @@ public class TeamTests
     }
 
     [Fact]
-    public void MercenariesAreDraggedIntoTheFormationUntilItIsFull()
+    public void MercenariesAreDraggedInAndOutOfTheFormation()
     {
         GameHarness.EnterMainCity("丑");
         // two recruits (free, then paid)
@@ -307,6 +307,11 @@ public class TeamTests
         Assert.Equal("不能再携带更多的佣兵了", Tip());
         Assert.True(second.matrixIndex < 1);
         Assert.Equal("default", cells.FindChild("2/ItemP/Item").GetComponent<UISprite>().spriteName);
+
+        // the first, dropped back on the list, leaves cell 1
+        Drop(cells.FindChild("1/ItemP"), Row(team, first.id).transform);
+        Assert.True(GameHarness.RunUntil(delegate { return first.matrixIndex < 1; }, 100));
+        Assert.Equal("default", cells.FindChild("1/ItemP/Item").GetComponent<UISprite>().spriteName);
     }
 
     [Fact]
