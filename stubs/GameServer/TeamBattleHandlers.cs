@@ -16,6 +16,7 @@ public partial class GameServer
     {
         { 100001, 1001 },
         { 5101, 5100 },
+        { 5102, 5100 },
         { 5402, 5400 },
     };
     // a reset (315) costs diamonds; the party queue matches this many roles
@@ -46,8 +47,9 @@ public partial class GameServer
         handlers[627] = DungeonLeaveQueue;
         handlers[1209] = MoreSoldiers;
 
-        // 5101 the dragon-city trial's first floor (Fuben01): one 山贼
+        // 5101, 5102 the dragon-city trial's first floors (Fuben01): one 山贼 each
         AddScene(new StandInScene(5101, 2f, 2f, new float[0][], new string[0], new float[][] { new float[] { 201, 10f, 10f } }));
+        AddScene(new StandInScene(5102, 2f, 2f, new float[0][], new string[0], new float[][] { new float[] { 201, 10f, 10f } }));
         // 5402 the mountain camp's deep end (Fuben01), the party dungeon: one 山贼
         AddScene(new StandInScene(5402, 2f, 2f, new float[0][], new string[0], new float[][] { new float[] { 201, 10f, 10f } }));
     }

@@ -190,7 +190,7 @@ public class DungeonTests
     }
 
     [Fact]
-    public void AClearedTrialFloorIsResetForAnotherTry()
+    public void TheTrialGoesOnToTheNextFloorAndIsReset()
     {
         GameHarness.EnterMainCity("重置者");
         MyUI_SceneMgr.Instance().OpenUI(45, true);
@@ -203,6 +203,10 @@ public class DungeonTests
         }, 600));
         BeatOneMonster();
         Assert.True(GameHarness.RunUntil(delegate { return Pve_Mgr.Instance().isTodayCompleteFb(5101); }, 100));
+        // the floor cleared, the next one is offered and entered
+        Assert.True(GameHarness.RunUntil(delegate { return Dialog() != null && Dialog().message.text == "您已经通关龙城一层,是否继续挑战?"; }, 100));
+        GameHarness.Tap(Dialog().yesButton.gameObject);
+        Assert.True(GameHarness.RunUntil(delegate { return Person_RoleInfo.Instance().sceneID == 5102 && GameObject.FindWithTag("Player") != null; }, 600));
         Sence_RequestServer.Instance().SenceChange(Person_RoleInfo.Instance().lastSceneID);
         Assert.True(GameHarness.RunUntil(delegate { return Application.loadedLevelName == "MainCity02" && GameObject.FindWithTag("Player") != null; }, 600));
 
