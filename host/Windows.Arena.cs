@@ -166,10 +166,10 @@ public static partial class Windows
 		return row;
 	}
 
-	// six reward cells, each with the glow ("Anim") its band lights
+	// a reward's cells (silver, diamonds, experience, an item), each with the glow ("Anim") its band lights
 	static AwardItem[] RewardCells(GameObject parent, string name)
 	{
-		AwardItem[] cells = ItemCells(parent, name, 6);
+		AwardItem[] cells = ItemCells(parent, name, 4);
 		foreach (AwardItem cell in cells)
 		{
 			Build.Child(cell.gameObject, "Anim").SetActive(false);

@@ -23,6 +23,7 @@ public static partial class Windows
 		Frames.RegisterPrefab("Host/BattleString", BattleString);
 		Frames.RegisterPrefab("A_NewUIPerfabs/TeamControl", TeamControl);
 		Frames.RegisterPrefab("A_NewUIPerfabs/DungeonSelect", DungeonSelect);
+		Frames.RegisterPrefab("Host/SweepRow", delegate { return Build.Label(Build.Root("SweepRow"), "Label", string.Empty).transform.parent.gameObject; });
 		Frames.RegisterPrefab("A_NewUIPerfabs/TowerTrial", TowerTrial);
 		Frames.RegisterPrefab("A_NewUIPerfabs/SamsaraUI", SamsaraUI);
 		Frames.RegisterPrefab("UI/Task_FuBen", TaskFuBen);
@@ -127,9 +128,7 @@ public static partial class Windows
 		clear.energyLabel = Build.Label(sweep, "Energy", string.Empty);
 		clear.timeLabel = Build.Label(sweep, "Time", string.Empty);
 		clear.encourageGrid = Build.Add<UIGrid>(sweep, "Grid");
-		clear.encourageItemPrefab = Build.Child(sweep, "Row");
-		Build.Label(clear.encourageItemPrefab, "Label", string.Empty);
-		clear.encourageItemPrefab.SetActive(false);
+		clear.encourageItemPrefab = Build.Prefab("Host/SweepRow");
 		clear.startButton = Build.Button(sweep, "StartBtn", sweep, "StartClear");
 		clear.cancelButton = Build.Button(sweep, "CancelBtn", sweep, "CancelClear");
 		Build.Button(sweep, "CloseBtn", sweep, "Close");
@@ -260,14 +259,16 @@ public static partial class Windows
 
 	// UI 2: the units (a row the list copies, in a grid in a panel, tapped to choose it), the nine
 	// formation cells, the five formations, the party and mercenary tabs, the party's buttons, the
-	// chosen unit's details, and the old dungeon sign-up list (Team_GUiShowList, found by its tag).
+	// chosen unit's details, the formation guide, and the old dungeon sign-up list (Team_GUiShowList,
+	// found by its tag).
 	static GameObject TeamControl()
 	{
 		GameObject root = Build.Root("TeamControl");
 		root.AddComponent<MyUI_Id>().Id = 2;
 		TeamControl team = root.AddComponent<TeamControl>();
 		// a head dropped back on the list (under MoveLeftPanel) leaves the formation
-		GameObject grid = Build.Child(Build.Add<UIPanel>(root, "MoveLeftPanel").gameObject, "Grid");
+		UIPanel list = Build.Add<UIPanel>(root, "MoveLeftPanel");
+		GameObject grid = Build.Child(list.gameObject, "Grid");
 		grid.AddComponent<UIGrid>();
 		GameObject row = Build.Button(grid, "Row", root, "SelectedListItem");
 		TeamHead(Build.Child(Build.Child(row, "TeamList"), "TeamHead"));
@@ -314,6 +315,21 @@ public static partial class Windows
 		GameObject close = Build.Child(root, "CloseBtn");
 		close.AddComponent<BoxCollider>();
 		close.AddComponent<CloseSecondaryUI>().parentObj = root;
+
+		// the guide to a mercenary's first place: a glow, then a hand dragging the unplaced one's head
+		AddZhenfaPosUIGuide guide = root.AddComponent<AddZhenfaPosUIGuide>();
+		guide.guideId = RalmeviaGuideButtonID.AddZhenfaPosGuide1;
+		guide.dragPanel = list.gameObject.AddComponent<UIDraggablePanel>();
+		guide.closeBtn = close.AddComponent<UIImageButton>();
+		guide.effectObj = Build.Child(root, "Effect");
+		guide.effectObj.AddComponent<TweenScale>();
+		guide.effectObj.SetActive(false);
+		HandMove hand = Build.Add<HandMove>(root, "Hand");
+		hand.hand = Build.Add<UISprite>(hand.gameObject, "HandSprite");
+		hand.soldier = Build.Add<UISlicedSprite>(hand.gameObject, "Soldier");
+		hand.footer = Build.Add<UISprite>(hand.gameObject, "Footer");
+		guide.moveGuide = hand;
+		team.handMoveGuide = hand;
 
 		GameObject signUp = Build.Child(root, "SignUp");
 		signUp.tag = "Gui";

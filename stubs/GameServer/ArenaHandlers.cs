@@ -296,9 +296,9 @@ public partial class GameServer
         }
         else
         {
-            // the bands the window shows: 1, up to 25, the rest (table rows 1, 2, 3)
+            // the bands the window shows: 1, up to 25, the rest (the rows the client looks up: 1, 25, 100)
             int rank = RankIn(arenaRanks, role);
-            reward = ArenaRow("daily_pvp_ranking_encourage_prototype", rank == 1 ? 1 : rank <= 25 ? 2 : 3);
+            reward = ArenaRow("daily_pvp_ranking_encourage_prototype", rank == 1 ? 1 : rank <= 25 ? 25 : 100);
         }
         if (reward == null || SameDay(last, now))
         {
