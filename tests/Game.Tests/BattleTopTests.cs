@@ -51,12 +51,13 @@ public class BattleTopTests
         GameHarness.Tap(ui, "Ranking/NextBtn");
         Assert.True(GameHarness.RunUntil(delegate { return Text(grid.GetChild(0), 1) == "榜上客"; }, 500));
         GameHarness.Tap(ui, "Ranking/PreviousBtn");
-        Assert.True(GameHarness.RunUntil(delegate { return Text(grid.GetChild(4), 0) == "5"; }, 500));
+        Assert.True(GameHarness.RunUntil(delegate { return Text(grid.GetChild(1), 0) == "2"; }, 500));
 
-        // the fifth's details (417)
-        GameHarness.Tap(grid.GetChild(4).gameObject);
+        // the second's details (417): name and camp, the rank's halo on the model
+        GameHarness.Tap(grid.GetChild(1).gameObject);
         Assert.True(GameHarness.RunUntil(delegate { return ui.rankPlayerShow.activeSelf; }, 500));
-        Assert.Equal(Text(grid.GetChild(4), 1), ui.rankPlayerName.text);
+        Assert.Equal(Text(grid.GetChild(1), 1), ui.rankPlayerName.text);
+        Assert.Equal(2, Data().getCurrenBattleTopRankPlayerById(6002).camp);
     }
 
     [Fact]
