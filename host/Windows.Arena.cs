@@ -26,8 +26,8 @@ public static partial class Windows
 		Frames.RegisterPrefab("A_NewUIPerfabs/PVP_ChallengeOther", ChallengeOther);
 		Frames.RegisterPrefab("Host/SinglePVP", SinglePVPRow);
 		Frames.RegisterPrefab("Host/PVPRankItem", PVPRankRow);
-		Frames.RegisterPrefab("Host/TeamVSTeam", delegate { return LabelRow("Team", "number", "name"); });
-		Frames.RegisterPrefab("Host/TeamVSMember", delegate { return LabelRow("Member", "number", "name", "score"); });
+		Frames.RegisterPrefab("Host/TeamVSTeam", delegate { return NamedLabelRow("Team", "number", "name"); });
+		Frames.RegisterPrefab("Host/TeamVSMember", delegate { return NamedLabelRow("Member", "number", "name", "score"); });
 		Frames.RegisterPrefab("Host/BetRecord", BetRecord);
 		Frames.RegisterPrefab("Host/BattleTopOpponent", BattleTopOpponent);
 		Frames.RegisterPrefab("Host/BattleTopRankItem", BattleTopRankRow);
@@ -35,16 +35,6 @@ public static partial class Windows
 		Frames.RegisterPrefab("UI/setValue", SetValue);
 		Frames.RegisterPrefab("A_NewUIPerfabs/BattleTopUI", BattleTopUI);
 		Frames.RegisterPrefab("A_NewUIPerfabs/BossBatRankUI", BossBatRankUI);
-	}
-
-	static UILabel[] Labels(GameObject parent, string name, int count)
-	{
-		UILabel[] labels = new UILabel[count];
-		for (int i = 0; i < count; i++)
-		{
-			labels[i] = Build.Label(parent, name + i, string.Empty);
-		}
-		return labels;
 	}
 
 	// a claim button greyed once claimed: its sprite and its label
@@ -62,8 +52,8 @@ public static partial class Windows
 		Build.Add<TweenPosition>(challenge, "Player01");
 		Build.Add<TweenPosition>(challenge, "Player02");
 		Build.Add<TweenScale>(challenge, "Texture");
-		self = Labels(challenge, "Self", 4);
-		other = Labels(challenge, "Other", 4);
+		self = NumberedWidgets<UILabel>(challenge, "Self", 4);
+		other = NumberedWidgets<UILabel>(challenge, "Other", 4);
 		selfModel = Build.Child(challenge, "SelfModel").transform;
 		otherModel = Build.Child(challenge, "OtherModel").transform;
 		challenge.SetActive(false);
@@ -71,7 +61,7 @@ public static partial class Windows
 	}
 
 	// a ranking's scrolled list: a grid that pages slide, in a draggable, springing panel
-	static MyUIDraggablePanel RankList(GameObject parent, out UIGrid grid)
+	static MyUIDraggablePanel PagedRankList(GameObject parent, out UIGrid grid)
 	{
 		MyUIDraggablePanel panel = Build.Add<MyUIDraggablePanel>(parent, "RankPanel");
 		panel.gameObject.AddComponent<UIPanel>();
@@ -89,15 +79,15 @@ public static partial class Windows
 		PVP_ChallengeOther ui = root.AddComponent<PVP_ChallengeOther>();
 		// the constant table names no arena attempts commodity
 		ui.addChallengeCommodityKey = string.Empty;
-		ui.drLabels = Labels(root, "Info", 3);
+		ui.drLabels = NumberedWidgets<UILabel>(root, "Info", 3);
 		ui.rewardLeftTime = Build.Label(root, "RewardLeftTime", string.Empty);
 		ui.myIndexLabel = Build.Label(root, "MyIndex", string.Empty);
 		ui.militaryRankRewardButton = ClaimButton(root, "MilitaryRewardBtn", root, "MilitaryRankReward");
 		ui.singlePVPRankRewardButton = ClaimButton(root, "RankRewardBtn", root, "SinglePVPRankReward");
-		ui.mulitaryRewards = RewardCells(root, "Military");
-		ui.rankingRewards1 = RewardCells(root, "Ranking1_");
-		ui.rankingRewards2 = RewardCells(root, "Ranking2_");
-		ui.rankingRewards3 = RewardCells(root, "Ranking3_");
+		ui.mulitaryRewards = GlowRewardCells(root, "Military");
+		ui.rankingRewards1 = GlowRewardCells(root, "Ranking1_");
+		ui.rankingRewards2 = GlowRewardCells(root, "Ranking2_");
+		ui.rankingRewards3 = GlowRewardCells(root, "Ranking3_");
 		Build.Button(root, "AddTimesBtn", root, "AddChallengeTimes");
 		Build.Button(root, "RankBtn", root, "GoRank");
 		Build.Button(root, "CloseBtn", root, "Close");
@@ -105,7 +95,7 @@ public static partial class Windows
 		ui.danren = Build.Child(root, "Danren");
 		ui.paihang = Build.Child(root, "Paihang");
 		UIGrid ranking;
-		ui.rankPanel = RankList(ui.paihang, out ranking);
+		ui.rankPanel = PagedRankList(ui.paihang, out ranking);
 		ui.parentGrids = new UIGrid[] { Build.Add<UIGrid>(ui.danren, "Grid"), ranking };
 		ui.prefabs = new GameObject[] { Build.Prefab("Host/SinglePVP"), Build.Prefab("Host/PVPRankItem") };
 		Build.Button(ui.paihang, "NextBtn", root, "PageNext");
@@ -128,7 +118,7 @@ public static partial class Windows
 	{
 		GameObject row = Build.Root("SinglePVP");
 		row.AddComponent<BoxCollider>();
-		row.AddComponent<SinglePVP>().textLabels = Labels(row, "Label", 4);
+		row.AddComponent<SinglePVP>().textLabels = NumberedWidgets<UILabel>(row, "Label", 4);
 		return row;
 	}
 
@@ -138,13 +128,13 @@ public static partial class Windows
 		GameObject row = Build.Root("RankItem");
 		row.AddComponent<BoxCollider>();
 		PVP_RankItem item = row.AddComponent<PVP_RankItem>();
-		item.textLabels = Labels(row, "Label", 4);
+		item.textLabels = NumberedWidgets<UILabel>(row, "Label", 4);
 		item.background = Build.Add<UISprite>(row, "Background");
 		item.spriteNames = new string[] { "normal", "selected" };
 		return row;
 	}
 
-	static GameObject LabelRow(string name, params string[] labels)
+	static GameObject NamedLabelRow(string name, params string[] labels)
 	{
 		GameObject row = Build.Root(name);
 		foreach (string label in labels)
@@ -157,7 +147,7 @@ public static partial class Windows
 	// a bet record: what it pays, its number, and the claim of it (OneGet)
 	static GameObject BetRecord()
 	{
-		GameObject row = LabelRow("Record", "decribe", "number");
+		GameObject row = NamedLabelRow("Record", "decribe", "number");
 		GameObject one = Build.Child(row, "GetBtn");
 		one.AddComponent<BoxCollider>();
 		one.AddComponent<OneGet>();
@@ -167,9 +157,9 @@ public static partial class Windows
 	}
 
 	// a reward's cells (silver, diamonds, experience, an item), each with the glow ("Anim") its band lights
-	static AwardItem[] RewardCells(GameObject parent, string name)
+	static AwardItem[] GlowRewardCells(GameObject parent, string name)
 	{
-		AwardItem[] cells = ItemCells(parent, name, 4);
+		AwardItem[] cells = ToolTipCells(parent, name, 4);
 		foreach (AwardItem cell in cells)
 		{
 			Build.Child(cell.gameObject, "Anim").SetActive(false);
@@ -229,8 +219,8 @@ public static partial class Windows
 		ui.challengeableItem = Build.Prefab("Host/BattleTopOpponent");
 		ui.leftTime = Build.Label(ui.challengeablePanel, "LeftTime", string.Empty);
 		ui.speedUpButton = Build.Button(ui.challengeablePanel, "SpeedUpBtn", root, "SpeedUp");
-		ui.myInfors = Labels(ui.challengeablePanel, "Info", 4);
-		ui.comboRewards = ItemCells(ui.challengeablePanel, "Combo", 4);
+		ui.myInfors = NumberedWidgets<UILabel>(ui.challengeablePanel, "Info", 4);
+		ui.comboRewards = ToolTipCells(ui.challengeablePanel, "Combo", 4);
 		ui.getComboRewardButton = SpriteButton(ui.challengeablePanel, "ComboRewardBtn", root, "GetComboRewards");
 		ui.comboRewardTip = Build.Label(ui.challengeablePanel, "ComboTip", string.Empty);
 		Build.Button(ui.challengeablePanel, "AddTimesBtn", root, "AddChallengeTimes");
@@ -238,23 +228,23 @@ public static partial class Windows
 
 		ui.rankPanel = Build.Child(root, "Ranking");
 		UIGrid ranking;
-		ui.rankItemPanel = RankList(ui.rankPanel, out ranking);
+		ui.rankItemPanel = PagedRankList(ui.rankPanel, out ranking);
 		ui.gridParents = new UIGrid[] { Build.Add<UIGrid>(ui.challengeablePanel, "Grid"), ranking };
 		ui.rankItem = Build.Prefab("Host/BattleTopRankItem");
-		ui.rankRewards = ItemCells(ui.rankPanel, "Reward", 4);
+		ui.rankRewards = ToolTipCells(ui.rankPanel, "Reward", 4);
 		ui.getRankRewardButton = SpriteButton(ui.rankPanel, "RankRewardBtn", root, "GetRankRewards");
 		ui.yesterdayRankLabel = Build.Label(ui.rankPanel, "YesterdayRank", string.Empty);
-		ui.rank1Rewards = ItemCells(ui.rankPanel, "Rank1_", 4);
-		ui.rank2Rewards = ItemCells(ui.rankPanel, "Rank2_", 4);
-		ui.rank3Rewards = ItemCells(ui.rankPanel, "Rank3_", 4);
+		ui.rank1Rewards = ToolTipCells(ui.rankPanel, "Rank1_", 4);
+		ui.rank2Rewards = ToolTipCells(ui.rankPanel, "Rank2_", 4);
+		ui.rank3Rewards = ToolTipCells(ui.rankPanel, "Rank3_", 4);
 		Build.Button(ui.rankPanel, "NextBtn", root, "PageNext");
 		Build.Button(ui.rankPanel, "PreviousBtn", root, "PagePrevious");
 		Build.Button(ui.rankPanel, "RefreshBtn", root, "RefreshPage");
 		ui.rankPlayerShow = Build.Child(ui.rankPanel, "RankPlayer");
 		ui.rankPlayerName = Build.Label(ui.rankPlayerShow, "Name", string.Empty);
 		ui.rankPlayerModelParent = Build.Child(ui.rankPlayerShow, "Model").transform;
-		ui.rankPlayerEquips = ItemCells(ui.rankPlayerShow, "Equip", 8);
-		ui.rankPlayerMers = ItemCells(ui.rankPlayerShow, "Mer", 3);
+		ui.rankPlayerEquips = ToolTipCells(ui.rankPlayerShow, "Equip", 8);
+		ui.rankPlayerMers = ToolTipCells(ui.rankPlayerShow, "Mer", 3);
 		foreach (string handler in new string[] { "AddFriend", "Talk", "GoHome", "UnShowRankerInfor" })
 		{
 			Build.Button(ui.rankPlayerShow, handler, root, handler);
@@ -270,8 +260,8 @@ public static partial class Windows
 		ui.successFailTex = Build.Add<UITexture>(ui.overAwardPanel, "SuccessFail");
 		ui.successFailTex.material = new Material((Material)null);
 		ui.successFailPicName = new string[] { "success", "fail" };
-		ui.awardSelfInfo = Labels(ui.overAwardPanel, "Self", 4);
-		ui.awardOtherInfo = Labels(ui.overAwardPanel, "Other", 4);
+		ui.awardSelfInfo = NumberedWidgets<UILabel>(ui.overAwardPanel, "Self", 4);
+		ui.awardOtherInfo = NumberedWidgets<UILabel>(ui.overAwardPanel, "Other", 4);
 		ui.awardSelfModelParent = Build.Child(ui.overAwardPanel, "SelfModel").transform;
 		ui.awardOtherModelParent = Build.Child(ui.overAwardPanel, "OtherModel").transform;
 		ui.allAwardNameInfo = new UILabel[5];
@@ -296,7 +286,7 @@ public static partial class Windows
 		item.AddComponent<BoxCollider>();
 		BattleTopChallengeableItem opponent = item.AddComponent<BattleTopChallengeableItem>();
 		opponent.playerPoint = Build.Child(item, "Model").transform;
-		opponent.labels = Labels(item, "Label", 3);
+		opponent.labels = NumberedWidgets<UILabel>(item, "Label", 3);
 		return item;
 	}
 
@@ -306,7 +296,7 @@ public static partial class Windows
 		GameObject row = Build.Root("RankItem");
 		row.AddComponent<BoxCollider>();
 		BattleTopRankItem item = row.AddComponent<BattleTopRankItem>();
-		item.textLabels = Labels(row, "Label", 4);
+		item.textLabels = NumberedWidgets<UILabel>(row, "Label", 4);
 		item.background = Build.Add<UISprite>(row, "Background");
 		item.spriteNames = new string[] { "normal", "selected" };
 		return row;
@@ -319,15 +309,15 @@ public static partial class Windows
 		GameObject root = Window("BossBatRankUI", 93);
 		BossBatRankUI ui = root.AddComponent<BossBatRankUI>();
 		ui.rewardDisableSpName = "disabled";
-		ui.rankRewards = ItemCells(root, "Reward", 4);
-		ui.rank1Rewards = ItemCells(root, "Rank1_", 4);
-		ui.rank2Rewards = ItemCells(root, "Rank2_", 4);
-		ui.rank3Rewards = ItemCells(root, "Rank3_", 4);
+		ui.rankRewards = ToolTipCells(root, "Reward", 4);
+		ui.rank1Rewards = ToolTipCells(root, "Rank1_", 4);
+		ui.rank2Rewards = ToolTipCells(root, "Rank2_", 4);
+		ui.rank3Rewards = ToolTipCells(root, "Rank3_", 4);
 		ui.timeLabel = Build.Label(root, "Time", string.Empty);
 		ui.targetSceneLabel = Build.Label(root, "Scene", string.Empty);
 		ui.selfRankLabel = Build.Label(root, "SelfRank", string.Empty);
 		ui.selfDamageLabel = Build.Label(root, "SelfDamage", string.Empty);
-		ui.itemPanel = RankList(root, out ui.itemGrid);
+		ui.itemPanel = PagedRankList(root, out ui.itemGrid);
 		ui.itemPrefab = Build.Child(root, "RankItem");
 		BossBatRankItem row = ui.itemPrefab.AddComponent<BossBatRankItem>();
 		row.textLabels = new UILabel[] { Build.Label(ui.itemPrefab, "Rank", ""), Build.Label(ui.itemPrefab, "Name", ""), Build.Label(ui.itemPrefab, "Damage", "") };

@@ -23,7 +23,7 @@ public static partial class Windows
 		Frames.RegisterPrefab("Host/BattleString", BattleString);
 		Frames.RegisterPrefab("A_NewUIPerfabs/TeamControl", TeamControl);
 		Frames.RegisterPrefab("A_NewUIPerfabs/DungeonSelect", DungeonSelect);
-		Frames.RegisterPrefab("Host/SweepRow", delegate { return Build.Label(Build.Root("SweepRow"), "Label", string.Empty).transform.parent.gameObject; });
+		Frames.RegisterPrefab("Host/SweepRow", delegate { return NamedLabelRow("SweepRow", "Label"); });
 		Frames.RegisterPrefab("A_NewUIPerfabs/TowerTrial", TowerTrial);
 		Frames.RegisterPrefab("A_NewUIPerfabs/SamsaraUI", SamsaraUI);
 		Frames.RegisterPrefab("UI/Task_FuBen", TaskFuBen);
@@ -31,7 +31,7 @@ public static partial class Windows
 		Frames.RegisterPrefab("Host/EnterDuplication", EnterDuplication);
 	}
 
-	static T[] Many<T>(GameObject parent, string name, int n) where T : Component
+	static T[] NumberedWidgets<T>(GameObject parent, string name, int n) where T : Component
 	{
 		T[] all = new T[n];
 		for (int i = 0; i < n; i++)
@@ -42,7 +42,7 @@ public static partial class Windows
 	}
 
 	// an item's cell: icon, count, grade frame, and its tooltip when tapped
-	static AwardItem ItemCell(GameObject parent, string name)
+	static AwardItem ToolTipCell(GameObject parent, string name)
 	{
 		AwardItem cell = Build.Add<AwardItem>(parent, name);
 		cell.sprite = Build.Add<UISprite>(cell.gameObject, "Icon");
@@ -53,12 +53,12 @@ public static partial class Windows
 		return cell;
 	}
 
-	static AwardItem[] ItemCells(GameObject parent, string name, int n)
+	static AwardItem[] ToolTipCells(GameObject parent, string name, int n)
 	{
 		AwardItem[] cells = new AwardItem[n];
 		for (int i = 0; i < n; i++)
 		{
-			cells[i] = ItemCell(parent, name + i);
+			cells[i] = ToolTipCell(parent, name + i);
 		}
 		return cells;
 	}
@@ -117,10 +117,10 @@ public static partial class Windows
 		select.pipeiArea = Build.Child(root, "Match");
 		select.pipeiItem = new GameObject[] { Build.Child(select.pipeiArea, "Slot0"), Build.Child(select.pipeiArea, "Slot1") };
 		select.userInfo = new GameObject[] { Build.Child(select.pipeiArea, "User0"), Build.Child(select.pipeiArea, "User1") };
-		select.noPipei = Many<UILabel>(select.pipeiArea, "Empty", 2);
-		select.headSprite = Many<UISprite>(select.pipeiArea, "Head", 2);
-		select.name = Many<UILabel>(select.pipeiArea, "Name", 2);
-		select.level = Many<UILabel>(select.pipeiArea, "Level", 2);
+		select.noPipei = NumberedWidgets<UILabel>(select.pipeiArea, "Empty", 2);
+		select.headSprite = NumberedWidgets<UISprite>(select.pipeiArea, "Head", 2);
+		select.name = NumberedWidgets<UILabel>(select.pipeiArea, "Name", 2);
+		select.level = NumberedWidgets<UILabel>(select.pipeiArea, "Level", 2);
 
 		GameObject sweep = Build.Child(root, "Sweep");
 		FbClearState clear = sweep.AddComponent<FbClearState>();
@@ -201,7 +201,7 @@ public static partial class Windows
 		Build.Button(root, "DropBtn", root, "ShowDropItem");
 		ui.dropItemPanel = Build.Child(root, "DropPanel");
 		ui.dropItemGrid = Build.Add<UIGrid>(ui.dropItemPanel, "Grid");
-		ui.dropItemPrefab = ItemCell(ui.dropItemPanel, "Drop").gameObject;
+		ui.dropItemPrefab = ToolTipCell(ui.dropItemPanel, "Drop").gameObject;
 		ui.dropItemPrefab.SetActive(false);
 		Build.Button(ui.dropItemPanel, "CloseBtn", root, "UnShowDropItem");
 		ui.dropItemPanel.SetActive(false);
