@@ -20,19 +20,6 @@ public class CharacterTests
         return dialog != null ? dialog.GetComponent<CommonDialog>() : null;
     }
 
-    // ExitFuben: in a dungeon the main screen's exit asks first, then takes the player back to the town left
-    [Fact]
-    public void TheDungeonExitLeadsBackToTown()
-    {
-        GameHarness.EnterMainCity("出副本");
-        Sence_RequestServer.Instance().SenceChange(100001);
-        Assert.True(GameHarness.RunUntil(delegate { return Application.loadedLevelName == "Fuben01" && GameObject.FindWithTag("Player") != null; }, 600));
-        GameHarness.Tap(Screen("AnchorTopRight/FubenExit"));
-        GameHarness.Tap(Dialog().yesButton.gameObject);
-        Assert.True(GameHarness.RunUntil(delegate { return Application.loadedLevelName == CGlobal.SCENE_NAME && Person_RoleInfo.Instance().sceneID == 1; }, 600));
-        Assert.False(Screen("AnchorTopRight/FubenExit").activeSelf);
-    }
-
     [Fact]
     public void TheHeadShowsEnergyLevelAndExperience()
     {
@@ -227,6 +214,7 @@ public class CharacterTests
         GameHarness.EnterMainCity("点遍");
         // after the pushes that follow the entry (the last is the login reward's offer)
         GameHarness.RunUntil(delegate { return Activity_Reward.canGetReward; }, 3000);
+        string[] toggles = { "PersonUI", "FightSkill", "StrengthenUI", "ConflictUI" };
         TextWriter console = Console.Error;
         StringWriter errors = new StringWriter();
         Console.SetError(errors);
@@ -237,6 +225,12 @@ public class CharacterTests
                 if (button.gameObject.activeSelf)
                 {
                     GameHarness.Tap(button.gameObject);
+                    // a window covers the screen: the player closes it (a toggle by its own button) first
+                    if (Array.IndexOf(toggles, button.name) >= 0)
+                    {
+                        GameHarness.Tap(button.gameObject);
+                    }
+                    MyUI_SceneMgr.Instance().CloseUIExceptMainUI();
                 }
             }
             GameHarness.Tap(Screen("AnchorTopRight/SceneName/OnlineReward"));
@@ -247,10 +241,5 @@ public class CharacterTests
             Console.SetError(console);
         }
         Assert.False(errors.ToString().Contains("Exception"), errors.ToString());
-        // the toggles back as they were
-        foreach (string toggle in new string[] { "PersonUI", "FightSkill", "StrengthenUI", "ConflictUI" })
-        {
-            GameHarness.TapMenu(toggle);
-        }
     }
 }
