@@ -89,8 +89,7 @@ public class TypeConvert
     }
 
     /// <summary>
-    /// A big-endian u16 byte count, then the text: UTF-8 when unicode is false (what every caller
-    /// passes), UTF-16 big-endian when true.
+    /// A big-endian u16 byte count, then the UTF-8 text (every caller passes unicode false).
     /// </summary>
     public static byte[] getBytes(string value, bool unicode)
     {
@@ -98,15 +97,7 @@ public class TypeConvert
         {
             value = string.Empty;
         }
-        byte[] text;
-        if (unicode)
-        {
-            text = Encoding.BigEndianUnicode.GetBytes(value);
-        }
-        else
-        {
-            text = Encoding.UTF8.GetBytes(value);
-        }
+        byte[] text = Encoding.UTF8.GetBytes(value);
         byte[] bytes = new byte[text.Length + 2];
         getBytes((short)text.Length, true).CopyTo(bytes, 0);
         text.CopyTo(bytes, 2);

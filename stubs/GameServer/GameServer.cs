@@ -65,11 +65,6 @@ public partial class GameServer
     partial void RegisterSocial();
     partial void RegisterShop();
 
-    public int TcpPort
-    {
-        get { return tcpPort; }
-    }
-
     public void Start(int tcpPort, int httpPort)
     {
         this.tcpPort = tcpPort;

@@ -5,9 +5,8 @@ public class UICamera : MonoBehaviour
 {
 	public enum ClickNotification
 	{
-		None,
 		Always,
-		BasedOnDelta,
+		BasedOnDelta
 	}
 
 	/// <summary>
@@ -17,7 +16,6 @@ public class UICamera : MonoBehaviour
 	{
 		public Vector2 pos;
 		public Vector2 delta;
-		public Vector2 totalDelta;
 		public GameObject current;
 		public GameObject pressed;
 		public ClickNotification clickNotification = ClickNotification.Always;

@@ -6,8 +6,7 @@ public class UILabel : UIWidget
 	public enum Effect
 	{
 		None,
-		Shadow,
-		Outline,
+		Outline
 	}
 
 	[SerializeField] UIFont mFont;

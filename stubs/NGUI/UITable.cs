@@ -6,8 +6,7 @@ public class UITable : MonoBehaviour
 {
 	public enum Direction
 	{
-		Down,
-		Up,
+		Down
 	}
 
 	public int columns = 0;

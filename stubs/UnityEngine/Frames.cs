@@ -440,12 +440,10 @@ namespace UnityEngine
 
     public sealed class Time
     {
-        private static readonly System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
         private static float m_FixedDeltaTime = 0.02f;
 
         public static float time { get { return Frames.time; } }
         public static float deltaTime { get { return Frames.DeltaTime; } }
-        public static float realtimeSinceStartup { get { return (float)clock.Elapsed.TotalSeconds; } }
 
         public static float fixedDeltaTime
         {

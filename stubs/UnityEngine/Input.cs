@@ -63,20 +63,17 @@ namespace UnityEngine
         private Vector2 m_Position;
         private Vector2 m_DeltaPosition;
         private TouchPhase m_Phase;
-        private int m_FingerId;
 
         public Touch(Vector2 position, Vector2 deltaPosition, TouchPhase phase)
         {
             m_Position = position;
             m_DeltaPosition = deltaPosition;
             m_Phase = phase;
-            m_FingerId = 0;
         }
 
         public Vector2 position { get { return m_Position; } }
         public Vector2 deltaPosition { get { return m_DeltaPosition; } }
         public TouchPhase phase { get { return m_Phase; } }
-        public int fingerId { get { return m_FingerId; } }
     }
 
     public sealed class Screen

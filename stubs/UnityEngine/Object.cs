@@ -23,11 +23,6 @@ namespace UnityEngine
             set { m_Name = value; }
         }
 
-        public int GetInstanceID()
-        {
-            return m_InstanceID;
-        }
-
         // True when the reference is null or the object was destroyed.
         internal static bool IsNull(Object o)
         {

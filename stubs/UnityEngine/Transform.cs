@@ -174,11 +174,6 @@ namespace UnityEngine
             return Find(name);
         }
 
-        public void DetachChildren()
-        {
-            foreach (Transform child in m_Children.ToArray()) child.parent = null;
-        }
-
         public IEnumerator GetEnumerator()
         {
             return new ChildEnumerator(this);
@@ -227,11 +222,6 @@ namespace UnityEngine
         public Vector3 TransformDirection(Vector3 direction)
         {
             return rotation * direction;
-        }
-
-        public Vector3 InverseTransformDirection(Vector3 direction)
-        {
-            return Quaternion.Inverse(rotation) * direction;
         }
 
         public void Translate(Vector3 translation)
