@@ -187,32 +187,42 @@ public class InfrastructureTests
         Assert.Equal(cam.distance, new Vector2(offset.x, offset.z).magnitude, 1);
     }
 
+    // The name over the player's head faces the way the camera looks; in a fight each fighter's bar follows
+    // it, each further back than the last, and the camera keeps its place behind its target.
     [Fact]
     public void FollowersKeepTheirPlace()
     {
-        GameHarness.EnterMainCity("守夜人");
-        Transform target = new GameObject("Target").transform;
-        target.position = new Vector3(5f, 1f, 5f);
-        MySmoothFollow follow = new GameObject("FollowCam").AddComponent<MySmoothFollow>();
-        follow.target = target;
-        // each fighter's bar sits further back than the last
-        UIFollow bars = new GameObject("UIFollow").AddComponent<UIFollow>();
-        GameObject bar = new GameObject("Bar");
-        bar.AddComponent<UIPosConvert>();
-        bars.Blood = bar.transform;
-        Transform firstBar = bars.CrFollowUI(target);
-        Transform secondBar = bars.CrFollowUI(target);
-        Assert.Same(target, secondBar.GetComponent<UIPosConvert>().target);
-        Assert.Equal(firstBar.localPosition.z - 2f, secondBar.localPosition.z);
-        // a name faces the way the camera looks
-        BillBoard board = new GameObject("Npc").AddComponent<BillBoard>();
-        board.Name = new GameObject("Name").transform;
+        BattleTests.EnterDungeon("守夜人");
+        Transform name = GameObject.FindWithTag("Player").GetComponent<Player>().GetSelfName();
+        GameHarness.Wait(2);
+        Assert.Equal(Camera.main.transform.rotation, name.rotation);
 
+        BattleTests.Touch(Pve_Mgr.Instance().GetMonsterByIndex(0));
+        List<Transform> bars = new List<Transform>();
+        Assert.True(GameHarness.RunUntil(delegate
+        {
+            bars.Clear();
+            if (UIFollow.Instance() != null)
+            {
+                foreach (Transform bar in UIFollow.Instance().transform)
+                {
+                    UIPosConvert convert = bar.GetComponent<UIPosConvert>();
+                    if (convert != null && convert.target != null)
+                    {
+                        bars.Add(bar);
+                    }
+                }
+            }
+            return bars.Count == 2;
+        }, 300));
+        Assert.NotNull(bars[0].GetComponent<UIPosConvert>().target.GetComponent<Battle_Obj>());
+        Assert.Equal(bars[0].localPosition.z - 2f, bars[1].localPosition.z);
+
+        MySmoothFollow follow = Camera.main.GetComponent<MySmoothFollow>();
         GameHarness.Wait(120);
-        Vector3 behind = follow.transform.position - target.position;
+        Vector3 behind = follow.transform.position - follow.target.position;
         Assert.Equal(follow.distance, new Vector2(behind.x, behind.z).magnitude, 1);
         Assert.Equal(follow.height, behind.y, 1);
-        Assert.Equal(Camera.main.transform.rotation, board.Name.rotation);
     }
 
     class Receiver : MonoBehaviour

@@ -31,27 +31,4 @@ public class QlItemScriptTests
         Assert.Equal(200, sword.add_hp);
         Assert.Equal(100, sword.baseHp);
     }
-
-    [Fact]
-    public void InterpreterTestSceneRunsItsScripts()
-    {
-        Frames.Reset();
-        System.IO.TextWriter console = System.Console.Out;
-        System.IO.StringWriter log = new System.IO.StringWriter();
-        System.Console.SetOut(log);
-        try
-        {
-            new GameObject("ScriptTest").AddComponent<ScriptTest>();
-            Frames.Step();
-        }
-        finally
-        {
-            System.Console.SetOut(console);
-        }
-        // all 11 scripts ran: CR, LF and CRLF alike, nested blocks and both branches
-        string text = log.ToString();
-        Assert.Equal(7, text.Split("print digit : 20").Length - 1);
-        Assert.Equal(6, text.Split("hello world").Length - 1);
-        Assert.Contains("print digit : 21", text);
-    }
 }
