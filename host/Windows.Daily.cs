@@ -476,10 +476,11 @@ public static partial class Windows
 		GameObject root = Build.Root("WorldMap");
 		root.AddComponent<MyUI_Id>().Id = 36;
 		WorldMap map = root.AddComponent<WorldMap>();
-		map.names = new string[] { "清河镇", "竹林小径" };
-		map.ids = new int[] { 1, 100001 };
+		map.names = new string[] { "清河镇", "竹林小径", "龙舟渡" };
+		map.ids = new int[] { 1, 100001, 2 };
 		Build.Button(root, "Map0", root, "GoMap0");
 		Build.Button(root, "Map1", root, "GoMap1");
+		Build.Button(root, "Map2", root, "GoMap2");
 		Build.Button(root, "CloseBtn", root, "Close");
 		return root;
 	}

@@ -131,11 +131,13 @@ public class DragonBoatTests
 
     // ---- helpers ----
 
-    // A new user's role in the city goes to the war (as the world map sends it); its character there.
+    // A new user's role in the city goes to the war from the world map; its character there.
     static GameObject EnterTheWar(string name)
     {
         GameHarness.EnterMainCity(name);
-        Sence_RequestServer.Instance().SenceChange(GameServer.DragonBoatSceneId);
+        GameHarness.TapMenu("CityMap");
+        GameHarness.Tap(GameHarness.Window(36).transform, "Map2");
+        GameHarness.Tap(GameHarness.Window(51).GetComponent<CommonDialog>().yesButton.gameObject);
         GameObject me = null;
         Assert.True(GameHarness.RunUntil(delegate
         {
