@@ -34,8 +34,10 @@ public static class MainCityScene
 		Build.Root("DressUp_Mgr").AddComponent<DressUp_Mgr>();
 
 		UiRoot.Create(Build.Root("UI"));
-		// the camera and cursor anchor a dragged head goes under (Item_Drag)
+		// the camera and cursor anchor a dragged head goes under (Item_Drag); the floor tap's marker (Click_Floor)
 		GameObject game = Build.Root("Game");
+		game.tag = "Game";
+		game.AddComponent<Input_Click>().PointPrefab = Build.Prefab("Host/ClickPoint").transform;
 		Build.Child(game, "Camera").AddComponent<Camera>();
 		Build.Child(Build.Child(game, "Cursor"), "Anchor - Center");
 		return (GameObject)Object.Instantiate(Build.Prefab("A_NewUIPerfabs/MainCityUI"));

@@ -110,6 +110,8 @@ public static partial class Windows
 		ui.paihang.SetActive(false);
 
 		ui.challenge = Versus(root, out ui.challengeSelfInfo, out ui.challengeSelfModelParent, out ui.challengeOtherInfo, out ui.challengeOtherModelParent);
+
+		StepGuide<PVPUIGuide>(root, RalmeviaGuideButtonID.LeiTaiGuide, 1).isPVPlUI = true;
 		return root;
 	}
 
@@ -276,6 +278,9 @@ public static partial class Windows
 		}
 		Build.Button(ui.overAwardPanel, "CloseBtn", root, "CloseAward");
 		ui.overAwardPanel.SetActive(false);
+
+		// the ranking's guide: the kid's line
+		StepGuide<BattleTopUIGuide>(root, RalmeviaGuideButtonID.AresListGuide, 1);
 		return root;
 	}
 

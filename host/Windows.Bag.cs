@@ -225,6 +225,18 @@ public static partial class Windows
 			tip.SetActive(false);
 		}
 		ClosedByIdOnly(root);
+
+		// the equipment guide: a hand carries a bag item to its cell, then the compared tip's equip button, then close
+		BagUIGuide guide = StepGuide<BagUIGuide>(root, RalmeviaGuideButtonID.ZhuangBeiGuide, 0, null, "EquipCompare/Equip", "close");
+		guide.equipBtn = guide.stepEnableBtns[1];
+		guide.equipBtnMsg = guide.equipBtn.GetComponent<UIButtonMessage>();
+		Build.Child(guide.equipBtn, "GuideBtnParent");
+		guide.handAnimGuide = GuideHand(root);
+		guide.equipGrids = new Transform[6];
+		for (int i = 0; i < 6; i++)
+		{
+			guide.equipGrids[i] = root.transform.Find("Bag/Grid" + (-1 - i));
+		}
 		return root;
 	}
 

@@ -373,6 +373,8 @@ public static partial class Windows
 		hunt.rewardButtonLabel = Build.Label(root, "RewardText", string.Empty);
 		hunt.buttonDisableName = "Button_Disabled";
 		Build.Button(root, "CloseBtn", root, "Close");
+
+		StepGuide<TreasureHuntUIGuide>(root, RalmeviaGuideButtonID.XunBaoGuide, 0, "Maps/Map/GoBtn").isTreasureHuntUI = true;
 		return root;
 	}
 
@@ -511,6 +513,8 @@ public static partial class Windows
 		kill.nextOpenTime = Build.Label(root, "NextOpen", string.Empty);
 		kill.soundPath = "Sound/HeroKill";
 		Build.Button(root, "CloseBtn", root, "Close");
+
+		StepGuide<HeroKillUIGuide>(root, RalmeviaGuideButtonID.HeroKillGuide, 0, "BattlePanel/FightBtn").isHeroKillUI = true;
 		return root;
 	}
 

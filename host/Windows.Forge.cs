@@ -143,6 +143,33 @@ public static partial class Windows
 		inherit.srcEquipScript = InheritSlot(panel, "Src", true);
 		inherit.desEquipScript = InheritSlot(panel, "Des", false);
 		Build.Button(panel, "Inheritance", panel, "Inheritance");
+
+		// the forge guides (a hand carries an item from the tab's pages to its slot; the kid's lines between):
+		// strengthen, runes, rune compose, recast, divide
+		Transform hand = GuideHand(root).transform;
+		StrengthenUIGuide strengthen = StepGuide<StrengthenUIGuide>(root, RalmeviaGuideButtonID.QiangHuaGuide, 1, "Panel0/Main", "Panel0/Strength", "close");
+		strengthen.equipParent = root.transform.Find("Pages0");
+		strengthen.targetPos = strengthen.stepEnableBtns[0].transform;
+		strengthen.dragHandPos = hand;
+		MosaicUIGuide runes = StepGuide<MosaicUIGuide>(root, RalmeviaGuideButtonID.XiangQianFirstGuide, 4,
+			"xiangqian", null, "Panel1/Equip", null, "Panel1/Rune", "Panel1/Rune", "close");
+		runes.equipParent = root.transform.Find("Pages1");
+		runes.targetPos = runes.stepEnableBtns[2].transform;
+		runes.runePos = runes.stepEnableBtns[4].transform;
+		runes.dragHandPos = hand;
+		StepGuide<MosaicUIGuide2>(root, RalmeviaGuideButtonID.XiangQianSecondGuide, 1, "xiangqian", "close");
+		FuwenComposeUIGuide composeGuide = StepGuide<FuwenComposeUIGuide>(root, RalmeviaGuideButtonID.FuwenComposeGuide, 4,
+			"hecheng", null, "Panel2/Main", null, "Panel2/Child0", "Panel2/DoCompose", "close");
+		composeGuide.equipParent = root.transform.Find("Pages2");
+		composeGuide.mainRunePos = composeGuide.stepEnableBtns[2].transform;
+		composeGuide.subRunePos = composeGuide.stepEnableBtns[4].transform;
+		composeGuide.dragHandPos = hand;
+		RecastUIGuide recastGuide = StepGuide<RecastUIGuide>(root, RalmeviaGuideButtonID.ChongZhuGuide, 6,
+			"chongzhu", null, "Panel3/Equip", null, "Panel3/Recast", null, "close");
+		recastGuide.equipParent = root.transform.Find("Pages3");
+		recastGuide.targetPos = recastGuide.stepEnableBtns[2].transform;
+		recastGuide.dragHandPos = hand;
+		StepGuide<DecomposeUIGuide>(root, RalmeviaGuideButtonID.DecomposeGuide, 2, "ClickEquipDivide", null, "Panel4/ClickDivide", "close");
 		return root;
 	}
 
@@ -248,6 +275,8 @@ public static partial class Windows
 		GameObject show = Build.Child(root, "ShowRuneWordsBtn");
 		show.AddComponent<BoxCollider>();
 		show.AddComponent<ShowRuneWords>().runeWords = Build.Child(root, "RuneWords");
+
+		StepGuide<FuWenShakeUIGuide>(root, RalmeviaGuideButtonID.JoyshakeGuide, 1, "onRollBtnClick", "onCloseBtnClick").isShakeUI = true;
 		return root;
 	}
 

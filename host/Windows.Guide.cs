@@ -86,6 +86,7 @@ public static partial class Windows
 				guide.arrowGuideParents[i] = Build.Child(icon, "Arrow");
 			}
 		}
+		guide.menu = root.transform.Find("AnchorBottom/BlinkIcon");
 		guide.xunbaoKidParent = Build.Child(root, "XunbaoKid").transform;
 		guide.DuanjiKidParent = Build.Child(root, "DuanjiKid").transform;
 
@@ -101,5 +102,53 @@ public static partial class Windows
 		kid.kidHost = Build.Prefab("Host/GuideKid").GetComponent<RalmeviaGuideKidShow>();
 		root.AddComponent<GameGuideAcceptController>();
 		root.AddComponent<GameGuideAwakeController>();
+	}
+
+	// A window's step guide (BaseUIGuide, kept only while the accepted main task's guide row names its id): the
+	// kid's spots, one per line of the row; per step (a path under the window, null for none) the button it
+	// unlocks, with a spot for its mark and one for its arrow; those buttons and the window's close button are
+	// locked meanwhile; the guide's end shows UI 89.
+	static T StepGuide<T>(GameObject root, RalmeviaGuideButtonID id, int kidSpots, params string[] steps) where T : BaseUIGuide
+	{
+		T guide = root.AddComponent<T>();
+		guide.guideId = id;
+		guide.showGuideOver = true;
+		guide.kidGuideParents = new GameObject[kidSpots];
+		for (int i = 0; i < kidSpots; i++)
+		{
+			guide.kidGuideParents[i] = Build.Child(root, "KidSpot" + i);
+		}
+		guide.stepEnableBtns = new GameObject[steps.Length];
+		guide.buttonGuideParents = new GameObject[steps.Length];
+		guide.arrowGuideParents = new GameObject[steps.Length];
+		for (int i = 0; i < steps.Length; i++)
+		{
+			if (steps[i] != null)
+			{
+				GameObject button = root.transform.Find(steps[i]).gameObject;
+				guide.stepEnableBtns[i] = button;
+				guide.buttonGuideParents[i] = Build.Child(button, "MarkSpot");
+				guide.arrowGuideParents[i] = Build.Child(button, "ArrowSpot");
+			}
+		}
+		Transform close = root.transform.Find("CloseBtn") ?? root.transform.Find("close");
+		guide.allBtns = guide.stepEnableBtns;
+		if (close != null)
+		{
+			guide.allBtns = new GameObject[steps.Length + 1];
+			guide.stepEnableBtns.CopyTo(guide.allBtns, 0);
+			guide.allBtns[steps.Length] = close.gameObject;
+		}
+		return guide;
+	}
+
+	// The hand a drag guide moves from a cell to its target, carrying the cell's icon.
+	static HandAnimGuide GuideHand(GameObject root)
+	{
+		HandAnimGuide hand = Build.Add<HandAnimGuide>(root, "GuideHand");
+		hand.handSprite = Build.Add<UISprite>(hand.gameObject, "Hand");
+		hand.itemSprite = Build.Add<UISprite>(hand.gameObject, "Item");
+		hand.gameObject.SetActive(false);
+		return hand;
 	}
 }

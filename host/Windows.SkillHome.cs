@@ -153,6 +153,13 @@ public static partial class Windows
 		ui.curLvLabel = Build.Label(chart, "CurLevel", string.Empty);
 		ui.curChat = Build.Add<UISprite>(chart, "CurChart");
 		ui.curChatLabel = Build.Label(chart, "CurChartLabel", string.Empty);
+
+		// the skill guide: a hand drags the first skill onto the bar, then fetch all, then close
+		SkillUIGuide guide = StepGuide<SkillUIGuide>(root, RalmeviaGuideButtonID.SkillFirstGuide, 1, "0", "SkillPanel/Fetch", "CloseBtn");
+		guide.dragPanel = panel.AddComponent<UIDraggablePanel>();
+		guide.handAnimGuide = GuideHand(root);
+		guide.leftGrid = ui.parent;
+		guide.putToTrans = ui.Eslots[0].transform;
 		return root;
 	}
 
@@ -223,6 +230,9 @@ public static partial class Windows
 		lawPanel.prefab = Build.Child(law, "Cell");
 		lawPanel.prefab.SetActive(false);
 		Build.Button(law, "CloseBtn", law, "Close");
+
+		// the lingxiu guide: raise a heart law, then close
+		StepGuide<LingxiuUIGuide>(root, RalmeviaGuideButtonID.HomeLingXiuGuide, 1, "Up", "CloseBtn");
 		return root;
 	}
 
@@ -263,6 +273,9 @@ public static partial class Windows
 		ui.recruitMerSkills = new UISprite[] { MerSkill(mer, "Skill0", tooltip), MerSkill(mer, "Skill1", tooltip) };
 		Build.Button(mer, "CloseBtn", root, "CloseRecruitMerInfor");
 		mer.SetActive(false);
+
+		// the tavern guide: recruit, close the recruit's card, then the window
+		StepGuide<WineUIGuide>(root, RalmeviaGuideButtonID.HomeWineGuide, 1, "Recruit1", "RecruitMer/CloseBtn", "CloseBtn");
 		return root;
 	}
 
@@ -444,6 +457,14 @@ public static partial class Windows
 		{
 			ui.potentialAllBtns[i] = HomeImageButton(potential, (i + 1).ToString(), root, "ClickAddPotentialBtn");
 		}
+
+		// the mercenary guides (the list locked): level up; refresh the talent; feed bones; the potential
+		StepGuide<UpgradeMerGuide>(root, RalmeviaGuideButtonID.UpgradeMercenaryGuide, 1,
+			"InforPanel/StartLevelUp", "InforPanel/LevelUpDialog/DoLevelUp", "CloseBtn").leftMerGrid = ui.leftMerGrid;
+		StepGuide<RefreshMerZizhiGuide>(root, RalmeviaGuideButtonID.RefreshMerZizhiGuide, 1, "SelectMerTalentPanel", null,
+			"TalentPanel/Refresh/RefreshTalent", "TalentPanel/OkCancel/UseNewState", "CloseBtn").leftMerGrid = ui.leftMerGrid;
+		StepGuide<FeedMerGenguGuide>(root, RalmeviaGuideButtonID.FeedMerGenguGuide, 1, "SelectMerStarPanel", null, "CloseBtn").leftMerGrid = ui.leftMerGrid;
+		StepGuide<PotentialMerGuide>(root, RalmeviaGuideButtonID.PotentialMerGuide, 0, "SelectedPotentialPanel", "CloseBtn").leftMerGrid = ui.leftMerGrid;
 		return root;
 	}
 

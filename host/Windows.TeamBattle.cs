@@ -144,6 +144,9 @@ public static partial class Windows
 		models.prefabObjs[1].SetActive(false);
 		Build.Button(model, "SingleBtn", model, "SingleModel");
 		Build.Button(model, "TeamBtn", model, "TeamModel");
+
+		// the first dungeon's guide: the kid's lines, then start
+		StepGuide<DungeonUIGuide>(root, RalmeviaGuideButtonID.FubenFirstGuide, 2, "StartBtn");
 		return root;
 	}
 
@@ -173,6 +176,8 @@ public static partial class Windows
 		trial.startBtn = SpriteButton(root, "StartBtn", root, "StartBattle");
 		trial.resetBtn = SpriteButton(root, "ResetBtn", root, "Reset");
 		Build.Button(root, "CloseBtn", root, "Close");
+
+		StepGuide<TowerTrialUIGuide>(root, RalmeviaGuideButtonID.DragonTrialGuide, 1, "StartBtn").isTowerTrialUI = true;
 		return root;
 	}
 
@@ -206,6 +211,8 @@ public static partial class Windows
 		Build.Button(ui.dropItemPanel, "CloseBtn", root, "UnShowDropItem");
 		ui.dropItemPanel.SetActive(false);
 		Build.Button(root, "CloseBtn", root, "Close");
+
+		StepGuide<SamsaraUIGuide>(root, RalmeviaGuideButtonID.SamsaraGuide, 1, "StartBtn").isSamsaraUI = true;
 		return root;
 	}
 
@@ -338,6 +345,9 @@ public static partial class Windows
 		{
 			Build.Button(signUp, handler, signUp, handler);
 		}
+
+		// the formation guide: the hand drags a mercenary in, then close
+		StepGuide<TeamUIGuide>(root, RalmeviaGuideButtonID.ZhenFaGuide, 1, null, null, "CloseBtn").moveGuide = hand;
 		return root;
 	}
 

@@ -15,6 +15,7 @@ public static partial class Windows
 		Frames.RegisterPrefab("UI/TopTips", TopTips);
 		Frames.RegisterPrefab("Host/Mask", Mask);
 		Frames.RegisterPrefab("Host/Shadow", Shadow);
+		Frames.RegisterPrefab("Host/ClickPoint", delegate { return Build.Root("ClickPoint"); });
 		Frames.RegisterPrefab("Host/FollowCam", FollowCam);
 		Frames.RegisterPrefab("Host/Name", Name);
 		Frames.RegisterPrefab("Host/LevelUp", LevelUp);

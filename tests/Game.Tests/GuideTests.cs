@@ -3,8 +3,9 @@ using Xunit;
 
 // NG. Guides, as the main screen shows them: a menu window locked until its task is accepted, the task guides
 // (every accepted task points at the skill button; the dungeon task's kid tells its lines when the screen comes
-// up) and the main-screen guide of the accepted main task. Guide row 1 ties task 1002 to FubenFirstGuide; row
-// 11000 locks UI 72 until task 1003 is accepted.
+// up) and the main-screen guide of the accepted main task; the guides of the windows its icons open. Guide row 1
+// ties task 1002 to FubenFirstGuide (the dungeon window's guide); row 11000 ties 1003 to the ranking's guide and
+// locks UI 72 until 1003 is accepted; row 11001 ties 1000 to the formation window's hand.
 [Collection("Game")]
 public class GuideTests
 {
@@ -89,5 +90,88 @@ public class GuideTests
         GameHarness.TapMenu("OpenDungeon");
         Assert.Equal(0, dungeon.Find("Arrow").childCount);
         Assert.True(MenuButton("TeamUI").collider.enabled);
+    }
+
+    static bool Until(System.Func<bool> condition)
+    {
+        return GameHarness.RunUntil(delegate { return condition(); }, 600);
+    }
+
+    // The main screen's guide has pointed at the icon and let it be tapped.
+    static void TapGuidedIcon(string handler)
+    {
+        Transform icon = MenuButton(handler);
+        Assert.True(Until(delegate { return icon.collider.enabled && icon.Find("Arrow").childCount == 1; }));
+        GameHarness.TapMenu(handler);
+    }
+
+    [Fact]
+    public void TheDungeonWindowsGuideTellsItsLinesMarksStartAndEndsWhenTheDungeonStarts()
+    {
+        GameHarness.EnterMainCity("副本向导");
+        // a tap on the floor (once the camera follows the player) puts the marker there
+        GameHarness.Wait(30);
+        Input.mousePositionValue = Camera.main.WorldToScreenPoint(new Vector3(5f, 0f, 6f));
+        GameHarness.Tap(GameObject.FindWithTag("Floor"));
+        Assert.Equal(6f, GameObject.FindWithTag("Game").GetComponent<Input_Click>().GetPoint().position.z, 1);
+
+        Accept("副本向导", 1002, 1001);
+        TapGuidedIcon("OpenDungeon");
+        Transform window = GameHarness.Window(64).transform;
+        RalmeviaGuideKidShow kid = window.GetComponentInChildren<RalmeviaGuideKidShow>();
+        Assert.True(Until(delegate { return kid.chatLabel.text == "点击赵铁匠进入竹林小径"; }));
+        Assert.True(Until(delegate { return kid.chatLabel.text == "击败山贼后回来复命"; }));
+        Transform start = window.Find("StartBtn");
+        Assert.True(Until(delegate { return start.Find("MarkSpot").childCount == 1; }));
+        Assert.False(window.Find("CloseBtn").collider.enabled);
+
+        // the tap ends the guide (UI 89, before the dungeon's scene replaces the screen) and enters the dungeon
+        Assert.True(start.collider.enabled);
+        start.gameObject.SendMessage("OnClick");
+        Assert.NotNull(GameHarness.Window(89));
+        Assert.True(Until(delegate { return Application.loadedLevelName == "Fuben01"; }));
+    }
+
+    [Fact]
+    public void TheFormationWindowsHandDragsAMercenaryInUntilOneIsPlaced()
+    {
+        GameHarness.EnterMainCity("布阵向导");
+        new Home_SendMessageHandler().addSoldier(1, 1);
+        Assert.True(Until(delegate { return Home_PlayerDataManage.getInstance().getAllSoldierInfos().Count == 1; }));
+        Home_SoldierInfo mercenary = Home_PlayerDataManage.getInstance().getAllSoldierInfos()[0];
+        Accept("布阵向导", 1000);
+        TapGuidedIcon("TeamUI");
+        TeamControl team = GameHarness.Window(2).GetComponent<TeamControl>();
+        AddZhenfaPosUIGuide guide = team.GetComponent<AddZhenfaPosUIGuide>();
+        Assert.True(guide.effectObj.activeSelf);
+        Assert.False(guide.closeBtn.collider.enabled);
+        Assert.True(Until(delegate { return guide.moveGuide.hand.enabled; }));
+
+        TeamTests.Drop(TeamTests.Row(team, mercenary.id).transform.FindChild("TeamList/TeamHead/ItemP"),
+            team.rightSelectedmatrix[0].transform.FindChild("1/ItemP"));
+        Assert.True(Until(delegate { return mercenary.matrixIndex == 1; }));
+        Assert.False(guide.moveGuide.hand.enabled);
+        Assert.True(guide.closeBtn.collider.enabled);
+    }
+
+    // A visit during another task does not use up the ranking's once-only guide.
+    [Fact]
+    public void TheRankingsGuideShowsWhileItsTaskIsOnEvenAfterAVisitDuringAnother()
+    {
+        GameHarness.EnterMainCity("战神向导");
+        Accept("战神向导", 1001);
+        GameHarness.TapMenu("BattleTopUI");
+        GameHarness.Wait(5);
+        Assert.Null(GameHarness.Window(82).GetComponentInChildren<RalmeviaGuideKidShow>());
+        GameHarness.Tap(GameHarness.Window(82).transform.Find("CloseBtn").gameObject);
+        GameHarness.TapMenu("TaskPanel");
+        GameHarness.Tap(GameHarness.Window(28).GetComponent<Task_Control>(), "GiveUpBtn");
+        Assert.False(TaskMgr.Instance().GetTaskByTaskID(1001).hasAccept);
+
+        Accept("战神向导", 1003, 1001, 1002);
+        TapGuidedIcon("BattleTopUI");
+        RalmeviaGuideKidShow kid = GameHarness.Window(82).GetComponentInChildren<RalmeviaGuideKidShow>();
+        Assert.True(Until(delegate { return kid.chatLabel.text == "战神榜每日可挑战，胜者有赏"; }));
+        Assert.True(Until(delegate { return GameHarness.Window(89) != null; }));
     }
 }
