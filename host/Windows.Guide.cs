@@ -131,14 +131,14 @@ public static partial class Windows
 				guide.arrowGuideParents[i] = Build.Child(button, "ArrowSpot");
 			}
 		}
-		Transform close = root.transform.Find("CloseBtn") ?? root.transform.Find("close");
-		guide.allBtns = guide.stepEnableBtns;
-		if (close != null)
+		Transform close = root.transform.Find("CloseBtn");
+		if (close == null)
 		{
-			guide.allBtns = new GameObject[steps.Length + 1];
-			guide.stepEnableBtns.CopyTo(guide.allBtns, 0);
-			guide.allBtns[steps.Length] = close.gameObject;
+			close = root.transform.Find("close");
 		}
+		guide.allBtns = new GameObject[steps.Length + 1];
+		guide.stepEnableBtns.CopyTo(guide.allBtns, 0);
+		guide.allBtns[steps.Length] = close == null ? null : close.gameObject;
 		return guide;
 	}
 

@@ -161,9 +161,8 @@ public class GuideTests
         GameHarness.EnterMainCity("战神向导");
         Accept("战神向导", 1001);
         GameHarness.TapMenu("BattleTopUI");
-        GameHarness.Wait(5);
         Assert.Null(GameHarness.Window(82).GetComponentInChildren<RalmeviaGuideKidShow>());
-        GameHarness.Tap(GameHarness.Window(82).transform.Find("CloseBtn").gameObject);
+        GameHarness.Tap(GameHarness.Window(82).transform, "CloseBtn");
         GameHarness.TapMenu("TaskPanel");
         GameHarness.Tap(GameHarness.Window(28).GetComponent<Task_Control>(), "GiveUpBtn");
         Assert.False(TaskMgr.Instance().GetTaskByTaskID(1001).hasAccept);
