@@ -80,13 +80,13 @@ public class DragonBoatTests
         int potions = ShopTests.Count(101);
 
         // no score yet: the window refuses
-        first.SendMessage("Buy");
+        GameHarness.Tap(first, "BuyBtn");
         GameHarness.Wait(20);
         Assert.Equal(potions, ShopTests.Count(101));
 
         ServerRole().DldScore = 10;
         Person_RoleInfo.Instance().dldTotalScore = 10;
-        first.SendMessage("Buy");
+        GameHarness.Tap(first, "BuyBtn");
         Assert.True(GameHarness.RunUntil(delegate { return Person_RoleInfo.Instance().dldTotalScore == 0; }, 500));
         Assert.True(GameHarness.RunUntil(delegate { return ShopTests.Count(101) == potions + 1; }, 300));
     }
@@ -101,7 +101,7 @@ public class DragonBoatTests
         DLDRankUIManager rank = Window<DLDRankUIManager>(103);
         Assert.Equal(2, rank.rankGrid.transform.childCount);
         Assert.Equal("龙舟王", rank.rankGrid.transform.GetChild(0).GetComponent<DLDRankItemUI>().roleNameLabel.text);
-        rank.SendMessage("CloseUI");
+        GameHarness.Tap(rank, "CloseBtn");
         Assert.False(MyUI_SceneMgr.Instance().HasOpened(103));
 
         Talk(GameServer.DldRuleNpc);

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 // K. Dungeons: the chooser (UI 64) from the main screen's button, entering the first dungeon, clearing,
-// leaving and sweeping it, the party queue; the dragon-city trial (45) and the nine-path samsara (86).
+// leaving and sweeping it, the party queue; from the activity hub the dragon-city trial (45) and the nine-path samsara (86).
 [Collection("Game")]
 public class DungeonTests
 {
@@ -21,6 +21,23 @@ public class DungeonTests
         GameHarness.TapMenu("OpenDungeon");
         GameHarness.Wait(3);
         return GameHarness.Window(64).GetComponent<DungeonSelect>();
+    }
+
+    // a new role at the level that opens an entry of the activity hub
+    static void EnterAtLevel(string name, short level)
+    {
+        GameHarness.EnterMainCity(name);
+        RoleState role = GameHarness.server.FindRoleByName(name);
+        SkillHome.Update(role, delegate { role.Level = level; });
+    }
+
+    // a window as the activity hub's entry opens it (the hub from the main screen's button)
+    static GameObject FromHub(string entry, int id)
+    {
+        GameHarness.TapMenu("ActivityPanel");
+        GameHarness.Tap(GameHarness.Window(48).transform, entry);
+        GameHarness.Wait(2);
+        return GameHarness.Window(id);
     }
 
     static CommonDialog Dialog()
@@ -166,11 +183,8 @@ public class DungeonTests
     [Fact]
     public void TheDragonCityTrialOpensFloorByFloor()
     {
-        GameHarness.EnterMainCity("登塔人");
-        // as the daily window's trial tag (DailyActivity_Tag.OnClick) opens it
-        MyUI_SceneMgr.Instance().OpenUI(45, true);
-        GameHarness.Wait(2);
-        TowerTrial trial = GameHarness.Window(45).GetComponent<TowerTrial>();
+        EnterAtLevel("登塔人", 20);
+        TowerTrial trial = FromHub("Tower", 45).GetComponent<TowerTrial>();
 
         // the first floor is open and chosen, the second locked; nothing cleared, nothing to reset
         Assert.Equal("（LV.1-99）", trial.levelTipLabel.text);
@@ -192,10 +206,8 @@ public class DungeonTests
     [Fact]
     public void TheTrialGoesOnToTheNextFloorAndIsReset()
     {
-        GameHarness.EnterMainCity("重置者");
-        MyUI_SceneMgr.Instance().OpenUI(45, true);
-        GameHarness.Wait(2);
-        GameHarness.Tap(GameHarness.Window(45).transform, "StartBtn");
+        EnterAtLevel("重置者", 20);
+        GameHarness.Tap(FromHub("Tower", 45).transform, "StartBtn");
         Assert.True(GameHarness.RunUntil(delegate
         {
             return Person_RoleInfo.Instance().sceneID == 5101 && GameObject.FindWithTag("Player") != null
@@ -211,9 +223,7 @@ public class DungeonTests
         Assert.True(GameHarness.RunUntil(delegate { return Application.loadedLevelName == "MainCity02" && GameObject.FindWithTag("Player") != null; }, 600));
 
         // the cleared floor can be reset: 20 diamonds, and it is open again
-        MyUI_SceneMgr.Instance().OpenUI(45, true);
-        GameHarness.Wait(2);
-        TowerTrial trial = GameHarness.Window(45).GetComponent<TowerTrial>();
+        TowerTrial trial = FromHub("Tower", 45).GetComponent<TowerTrial>();
         Assert.Equal("cleared", trial.fbListSprites[0].spriteName);
         int diamonds = Person_RoleInfo.Instance().diamond;
         GameHarness.Tap(trial, "ResetBtn");
@@ -226,11 +236,9 @@ public class DungeonTests
     [Fact]
     public void TheSamsaraQueuesForItsPathAndLeavesTheQueue()
     {
-        GameHarness.EnterMainCity("轮回客");
-        // as the daily window's samsara tag (DailyActivity_Tag.OnClick) opens it
-        MyUI_SceneMgr.Instance().OpenUI(86, true);
-        GameHarness.Wait(3);
-        SamsaraUI ui = GameHarness.Window(86).GetComponent<SamsaraUI>();
+        EnterAtLevel("轮回客", 29);
+        SamsaraUI ui = FromHub("Jiudao", 86).GetComponent<SamsaraUI>();
+        GameHarness.Wait(1);
 
         // the first path is the next to beat; the second is not open yet
         Assert.Equal("轮回客", ui.selfName.text);

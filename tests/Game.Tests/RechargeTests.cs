@@ -152,13 +152,15 @@ public class RechargeTests
         GameHarness.EnterMainCity("签到人");
         // 1602 comes once the city has loaded: the window waits hidden with the offer
         Assert.True(GameHarness.RunUntil(delegate { return Activity_Reward.canGetReward; }, 3000));
-        Transform window = MyUI_SceneMgr.Instance().OpenUI(77, true);
-        Assert.False(window.gameObject.activeSelf);
-        window.gameObject.SetActive(true);
+        // (the game shows it on a city load that finds the offer already come, Pve_Server.OnLevelWasLoaded;
+        // the offer comes after the first load, and later loads of the session no longer look)
+        GameObject window = GameHarness.Window(77);
+        Assert.False(window.activeSelf);
+        window.SetActive(true);
         Assert.Equal("金疮药", window.GetComponent<Activity_Reward>().itemName.text);
 
         int potions = ShopTests.Count(101);
-        window.Find("GetBtn").gameObject.SendMessage("OnClick");
+        GameHarness.Tap(window.transform, "GetBtn");
         Assert.True(GameHarness.RunUntil(delegate { return ShopTests.Prompted("领奖成功"); }, 300));
         Assert.True(GameHarness.RunUntil(delegate { return ShopTests.Count(101) == potions + 1; }, 300));
         Assert.False(Activity_Reward.canGetReward);
@@ -181,20 +183,20 @@ public class RechargeTests
         Assert.False(ui.duiHuanObj.activeSelf);
 
         // the second tab is the gift-code box; an empty code is not sent
-        ui.activityGrid.transform.GetChild(1).gameObject.SendMessage("OnClick");
+        GameHarness.Tap(ui.activityGrid.transform.GetChild(1).gameObject);
         Assert.True(ui.duiHuanObj.activeSelf);
-        ui.duiHuanObj.transform.Find("GetAwardBtn").gameObject.SendMessage("OnClick");
+        GameHarness.Tap(ui.duiHuanObj.transform, "GetAwardBtn");
         Assert.True(ShopTests.Prompted("请输入兑换码"));
         ui.RedemptionCodeLabel.text = "QJ9002";
-        ui.duiHuanObj.transform.Find("GetAwardBtn").gameObject.SendMessage("OnClick");
+        GameHarness.Tap(ui.duiHuanObj.transform, "GetAwardBtn");
         Assert.True(GameHarness.RunUntil(delegate { return ShopTests.Prompted("兑换成功"); }, 300));
         ui.RedemptionCodeLabel.text = "QJ9002";
-        ui.duiHuanObj.transform.Find("GetAwardBtn").gameObject.SendMessage("OnClick");
+        GameHarness.Tap(ui.duiHuanObj.transform, "GetAwardBtn");
         Assert.True(GameHarness.RunUntil(delegate { return ShopTests.Prompted("兑换码已被使用"); }, 300));
 
         // "don't show again" keeps today's time for this role when the window closes
-        ui.transform.Find("DontShowBtn").gameObject.SendMessage("OnClick");
-        ui.transform.Find("CloseBtn").gameObject.SendMessage("OnClick");
+        GameHarness.Tap(ui, "DontShowBtn");
+        GameHarness.Tap(ui, "CloseBtn");
         GameHarness.Wait(2);
         Assert.Null(Activity_UIShow.getInstance());
         long kept = long.Parse(SystemSetting_EntityMgr.Instance().GetActiveTime(Person_RoleInfo.Instance().Id.ToString()));
@@ -248,12 +250,10 @@ public class RechargeTests
         Assert.False(ui.fuliButton.collider.enabled);
     }
 
-    // UI 151 as the main screen's online-reward icon opens it (TimerReward.ShowReward; the icon's
-    // button, AnchorTopRight/SceneName/OnlineReward, is the main screen's)
+    // UI 151 from the main screen's online-reward icon
     static FuliUI OpenFuli()
     {
-        TimerReward.Instance().SendMessage("ShowReward");
-        GameHarness.Wait(5);
+        GameHarness.Tap(CreateSecondaryUI.Instance(), "AnchorTopRight/SceneName/OnlineReward");
         return GameHarness.Window(151).GetComponent<FuliUI>();
     }
 

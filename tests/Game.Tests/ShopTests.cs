@@ -108,8 +108,8 @@ public class ShopTests
     public void GoldPacksAreBoughtWithDiamonds()
     {
         EnterWithFreshShop("换元宝");
-        // UI 80 as the bag's gold button opens it (Bag_Ui.buttonBuyCoin, in the bag's window)
-        MyUI_SceneMgr.Instance().OpenUI(80, true);
+        // UI 80 from the bag's gold button
+        GameHarness.Tap(BagTests.OpenBag(), "buttonBuyCoin");
         Show_BuyCoin window = GameHarness.Window(80).GetComponent<Show_BuyCoin>();
         Assert.Equal("一千元宝", window.commodityName[0].text);
         Assert.Equal("10", window.needDiamond[0].text);
