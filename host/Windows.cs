@@ -246,6 +246,7 @@ public static partial class Windows
 		init.propList.textLabel = Build.Label(init.propList.gameObject, "Label", string.Empty);
 		init.propList.eventReceiver = menu;
 		init.propList.functionName = "DoSelect";
+		Build.Button(menu, "CancelBtn", menu, "Cancel");
 		menu.SetActive(false);
 		MainCityGuide(root);
 		return root;

@@ -84,13 +84,14 @@ public class ChatTests
         Enter("说话人");
         using (OtherPlayer other = new OtherPlayer())
         {
-            other.Enter(43, "听众", 1);
+            long id = other.Enter(43, "听众", 1);
+            Assert.True(GameHarness.RunUntil(delegate { return Pve_Mgr.Instance().GetPlayerById(id) != null; }, 300));
             GameHarness.Tap(Part("Tab1"));
-            // V2: the other player's scene line, in the record and on the tab (the text over his head needs
-            // him in the scene, which Pve_Server makes only once the scene's floor (Click_Floor) is there)
+            // V2: the other player's scene line, in the record, over his head and on the tab
             other.Send(903, new PacketWriter().Byte(1).String("你好"));
             Assert.True(GameHarness.RunUntil(delegate { return Count(Chat_MessageRecord.getInstance().getChatSceneRecord()) == 1; }, 300));
             Assert.Equal("听众", Last(Chat_MessageRecord.getInstance().getChatSceneRecord()).roleName);
+            Assert.Equal("你好", Pve_Mgr.Instance().GetPlayerById(id).pivot.hudText.entries[0].text);
             Assert.EndsWith("听众:你好", Lines()[0]);
         }
     }

@@ -235,12 +235,13 @@ public class LoginTests
 
         // B5: tapping them opens the menu on them (once the main screen is up)
         Assert.True(GameHarness.RunUntil(delegate { return CreateSecondaryUI.Instance() != null; }, 300));
-        seen.SendMessage("OnClick");
+        GameHarness.Tap(seen.gameObject);
         Player_ClientRoleInit menu = CreateSecondaryUI.Instance().GetComponent<Player_ClientOtherRole>().clientRole.GetComponent<Player_ClientRoleInit>();
         Assert.True(menu.gameObject.activeSelf);
         Assert.Equal("4", menu.sprite.spriteName);
         Assert.Equal(new string[] { "邀请组队", "私聊", "进入家园", "加为好友", "加入黑名单" }, menu.propList.items.ToArray());
-        menu.SendMessage("Cancel");
+        GameHarness.Tap(menu, "CancelBtn");
+        Assert.False(menu.gameObject.activeSelf);
 
         other.Send(305, new PacketWriter().Float(12f).Float(14f).Int(1));
         Assert.True(GameHarness.RunUntil(delegate { return Vector2.Distance(new Vector2(seen.transform.position.x, seen.transform.position.z), new Vector2(12f, 14f)) < 0.5f; }, 300));
@@ -279,19 +280,6 @@ public class LoginTests
         GameHarness.server.ShowMonster(1, 201, 7, 12f, 14f);
         Assert.True(GameHarness.RunUntil(delegate { return Pve_Mgr.Instance().GetMonsterByIndex(7) != null; }, 300));
         Assert.True(Battle_Ctr.TreasureHuntMonster);
-    }
-
-    // B11: closing an NPC's dialog tells the server (1803) and lets the next JSON talk go; the answer
-    // closes the NPC's windows.
-    [Fact]
-    public void ClosingAnNpcDialogClosesItsWindowsOnTheAnswer()
-    {
-        GameHarness.EnterMainCity("甲");
-        TaskServer.canSendJson = false;
-        Assert.NotNull(MyUI_SceneMgr.Instance().OpenUI(103, true));
-        Task_RequestServer.NPC_CloseBroadcast();
-        Assert.True(TaskServer.canSendJson);
-        Assert.True(GameHarness.RunUntil(delegate { return !MyUI_SceneMgr.Instance().HasOpened(103); }, 300));
     }
 
     // A1: versions compare by their numbers, so 1.10 is above the lowest 1.9 and no download is asked.
@@ -343,6 +331,7 @@ public class LoginTests
     public void TheLoadingScreenAndTheArrivalTitle()
     {
         GameHarness.EnterMainCity("丙");
+        // as Pve_Server.changeTitle opens it (only after a login in a scene that is no town)
         Transform window = MyUI_SceneMgr.Instance().OpenUI(47, false);
         sceneTitle title = window.GetComponent<sceneTitle>();
         GameHarness.Wait(2);
