@@ -521,12 +521,12 @@ public class Npc_Npc : MonoBehaviour
         }
         List<TaskData> taskItems = TaskMgr.Instance().GetAcceptedTaskList();  //当前接受的任务
 
-        // Any accepted task with a type 1 condition on myNpc stops here, whether finished or not.
+        // An accepted, unfinished task with a type 1 condition on myNpc stops here.
         foreach (var t in taskItems)//遍历以接受的任务
         {
             foreach (var c in t.conditions)//找到找NPC任务的NPCID
             {
-                if (c.type == 1 && c.objId == myNpc.id)//找到NPC
+                if (c.type == 1 && c.objId == myNpc.id && !t.IsComplete)//找到NPC
                 {
                     return;
                 }

@@ -123,23 +123,6 @@ public class TaskTests
     }
 
     [Fact]
-    public void TappingTheNpcOfATalkObjectiveGathersForThreeSeconds()
-    {
-        GameHarness.EnterMainCity("采集");
-        Task_RequestServer.AcceptTask(1001);
-        Assert.True(GameHarness.RunUntil(delegate { return Task(1001).hasAccept; }, 500));
-        TapNpc(102);
-        GameHarness.Wait(1);
-        Task_Collect bar = Object.FindObjectOfType<Task_Collect>();
-        Assert.NotNull(bar);
-        GameHarness.Wait(60);
-        Assert.False(Task(1001).IsComplete);
-        Assert.True(GameHarness.RunUntil(delegate { return Task(1001).IsComplete; }, 100));
-        Assert.Null(Object.FindObjectOfType<Task_Collect>());
-        Assert.Equal("Complete", Scroll(102));
-    }
-
-    [Fact]
     public void EnteringTheAreaOfATalkObjectivePlaysItsCutsceneFor14Seconds()
     {
         GameHarness.EnterMainCity("过场");
@@ -175,13 +158,22 @@ public class TaskTests
         Assert.False(Task(1001).IsComplete);
         Assert.Same(Task(1001), TaskMgr.Instance().GetAcceptedMainTask());
 
-        // the talk objective: the 3-second bar at 赵铁匠 ends in 1801, the stand-in pushes 805
-        Task_RequestServer.MutualTask(102, 0, string.Empty);
-        Assert.True(GameHarness.RunUntil(delegate { return Task(1001).IsComplete; }, 500));
-        Assert.Equal(1, Task(1001).conditions[0].curCount);
+        // the talk objective: tapped, 赵铁匠 is talked to for 3 seconds (a bar)
+        TapNpc(102);
+        GameHarness.Wait(60);
+        Assert.NotNull(Object.FindObjectOfType<Task_Collect>());
+        Assert.False(Task(1001).IsComplete);
+        Assert.True(GameHarness.RunUntil(delegate { return Task(1001).IsComplete; }, 100));
+        Assert.Null(Object.FindObjectOfType<Task_Collect>());
+        Assert.Equal("Complete", Scroll(102));
 
-        TalkingTo(102, Task(1001));
-        Task_RequestServer.CompleteTask(1001);
+        // tapped again, he takes the task in from his dialog
+        TapNpc(102);
+        Assert.True(GameHarness.RunUntil(delegate { return getmission.Instance() != null; }, 100));
+        getmission dialog = getmission.Instance();
+        GameHarness.Tap(Row(dialog, 1001).gameObject);
+        Assert.True(GameHarness.RunUntil(delegate { return dialog.getPrizePanel.activeSelf; }, 300));
+        GameHarness.Tap(dialog.getPrizePanel.GetComponent<GetMissionPrize>().changeButton);
         Assert.True(GameHarness.RunUntil(delegate { return Task(1001).IsHandOver && Person_RoleInfo.Instance().gold == gold + 100; }, 500));
         Assert.True(GameHarness.RunUntil(delegate { return Item_Mgr.Instance().getItemCountByID(101) == potions + 2; }, 500));
         // the next main task is offered now; a guide's task cannot be given up in the log
