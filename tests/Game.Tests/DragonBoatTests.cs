@@ -161,11 +161,15 @@ public class DragonBoatTests
         return GameHarness.server.ArenaRole(Person_RoleInfo.Instance().Id);
     }
 
-    // talking to one of the war's NPCs answers with its function (1801 JSON)
+    // the player walks up to one of the war's NPCs and taps it (one NPC in 2 seconds); it answers with its
+    // function (1801 JSON)
     static void Talk(int npcId)
     {
         Assert.True(GameHarness.RunUntil(delegate { return Pve_Mgr.Instance().GetNpcById(npcId) != null; }, 500));
-        Task_RequestServer.MutualTask(npcId);
+        Transform npc = Pve_Mgr.Instance().GetNpcById(npcId);
+        GameObject.FindWithTag("Player").transform.position = npc.position + new Vector3(1f, 0f, 0f);
+        GameHarness.Wait(60);
+        GameHarness.Tap(npc.gameObject);
     }
 
     static T Window<T>(int id) where T : Component

@@ -59,7 +59,7 @@ public class TaskTests
     static void TapNpc(int npcId)
     {
         GameObject.FindWithTag("Player").transform.position = Npc(npcId).transform.position + new Vector3(1f, 0f, 0f);
-        Npc(npcId).SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+        GameHarness.Tap(Npc(npcId).gameObject);
     }
 
     // The NPC dialog's row of that task.
