@@ -219,7 +219,8 @@ public class DungeonTests
         Assert.True(GameHarness.RunUntil(delegate { return Dialog() != null && Dialog().message.text == "您已经通关龙城一层,是否继续挑战?"; }, 100));
         GameHarness.Tap(Dialog().yesButton.gameObject);
         Assert.True(GameHarness.RunUntil(delegate { return Person_RoleInfo.Instance().sceneID == 5102 && GameObject.FindWithTag("Player") != null; }, 600));
-        Sence_RequestServer.Instance().SenceChange(Person_RoleInfo.Instance().lastSceneID);
+        GameHarness.Tap(CreateSecondaryUI.Instance(), "AnchorTopRight/FubenExit");
+        GameHarness.Tap(GameHarness.Window(51).GetComponent<CommonDialog>().yesButton.gameObject);
         Assert.True(GameHarness.RunUntil(delegate { return Application.loadedLevelName == "MainCity02" && GameObject.FindWithTag("Player") != null; }, 600));
 
         // the cleared floor can be reset: 20 diamonds, and it is open again
