@@ -181,6 +181,8 @@ public static partial class Windows
 		chat.propList = Build.Add<UIPopupList>(panel, "Channel");
 		chat.propList.gameObject.tag = "Popup List";
 		chat.propList.items.AddRange(new string[] { "世界", "当前", "组队" });
+		chat.propList.eventReceiver = send;
+		chat.propList.functionName = "SetType";
 		chat.promptLabel = Build.Label(parent, "Notice", string.Empty);
 		chat.promptLabel.gameObject.AddComponent<TweenPosition>().enabled = false;
 		chat.promptSprite = Build.Add<UISprite>(parent, "NoticeBack");

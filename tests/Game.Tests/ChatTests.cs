@@ -150,10 +150,14 @@ public class ChatTests
     public void ChatTabsShowTheirChannelsRecords()
     {
         Enter("翻页人");
-        Assert.True(new Chat_SendMessageHandler().sendChatMessageSend(1, "场景一句"));
+        // a line on the current channel, chosen from the channel list, then one on the world's
+        UIPopupList channel = Part("Channel").GetComponent<UIPopupList>();
+        channel.selection = "当前";
+        Say("场景一句");
         Assert.True(GameHarness.RunUntil(delegate { return Count(Chat_MessageRecord.getInstance().getChatSceneRecord()) == 1; }, 300));
         Chat_State.Instance().lastSendChatMessageTime = DateTime.Now.AddSeconds(-10);
-        Assert.False(new Chat_SendMessageHandler().sendChatMessageSend(0, "世界一句"));
+        channel.selection = "世界";
+        Say("世界一句");
 
         // V4: the world tab first (no world line, only the refusal); then the current and the system channels
         string[] lines = Lines();
