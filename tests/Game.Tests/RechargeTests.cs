@@ -152,8 +152,7 @@ public class RechargeTests
         GameHarness.EnterMainCity("签到人");
         // 1602 comes once the city has loaded: the window waits hidden with the offer
         Assert.True(GameHarness.RunUntil(delegate { return Activity_Reward.canGetReward; }, 3000));
-        // (the game shows it on a city load that finds the offer already come, Pve_Server.OnLevelWasLoaded;
-        // the offer comes after the first load, and later loads of the session no longer look)
+        // (the game shows it only on the session's first city load, if the offer came before: Pve_Server.OnLevelWasLoaded)
         GameObject window = GameHarness.Window(77);
         Assert.False(window.activeSelf);
         window.SetActive(true);
