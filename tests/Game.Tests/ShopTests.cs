@@ -40,7 +40,11 @@ public class ShopTests
     {
         GameHarness.TapMenu("buttonTaobao");
         TaobaoShop shop = GameHarness.Window(83).GetComponent<TaobaoShop>();
-        Assert.True(GameHarness.RunUntil(delegate { return shop.GetComponentsInChildren<TaobaoShop_Item>().Length == ShopMgr.Instance().getAllShopItems().Count; }, 300));
+        Assert.True(GameHarness.RunUntil(delegate
+        {
+            int goods = ShopMgr.Instance().getAllShopItems().Count;
+            return goods > 0 && shop.GetComponentsInChildren<TaobaoShop_Item>().Length == goods;
+        }, 300));
         return shop;
     }
 
