@@ -80,13 +80,13 @@ public class DragonBoatTests
         int potions = ShopTests.Count(101);
 
         // no score yet: the window refuses
-        first.SendMessage("Buy");
+        GameHarness.Tap(first, "BuyBtn");
         GameHarness.Wait(20);
         Assert.Equal(potions, ShopTests.Count(101));
 
         ServerRole().DldScore = 10;
         Person_RoleInfo.Instance().dldTotalScore = 10;
-        first.SendMessage("Buy");
+        GameHarness.Tap(first, "BuyBtn");
         Assert.True(GameHarness.RunUntil(delegate { return Person_RoleInfo.Instance().dldTotalScore == 0; }, 500));
         Assert.True(GameHarness.RunUntil(delegate { return ShopTests.Count(101) == potions + 1; }, 300));
     }
@@ -101,7 +101,7 @@ public class DragonBoatTests
         DLDRankUIManager rank = Window<DLDRankUIManager>(103);
         Assert.Equal(2, rank.rankGrid.transform.childCount);
         Assert.Equal("龙舟王", rank.rankGrid.transform.GetChild(0).GetComponent<DLDRankItemUI>().roleNameLabel.text);
-        rank.SendMessage("CloseUI");
+        GameHarness.Tap(rank, "CloseBtn");
         Assert.False(MyUI_SceneMgr.Instance().HasOpened(103));
 
         Talk(GameServer.DldRuleNpc);
@@ -163,11 +163,15 @@ public class DragonBoatTests
         return GameHarness.server.ArenaRole(Person_RoleInfo.Instance().Id);
     }
 
-    // talking to one of the war's NPCs answers with its function (1801 JSON)
+    // the player walks up to one of the war's NPCs and taps it (one NPC in 2 seconds); it answers with its
+    // function (1801 JSON)
     static void Talk(int npcId)
     {
         Assert.True(GameHarness.RunUntil(delegate { return Pve_Mgr.Instance().GetNpcById(npcId) != null; }, 500));
-        Task_RequestServer.MutualTask(npcId);
+        Transform npc = Pve_Mgr.Instance().GetNpcById(npcId);
+        GameObject.FindWithTag("Player").transform.position = npc.position + new Vector3(1f, 0f, 0f);
+        GameHarness.Wait(60);
+        GameHarness.Tap(npc.gameObject);
     }
 
     static T Window<T>(int id) where T : Component

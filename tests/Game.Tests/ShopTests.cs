@@ -40,7 +40,11 @@ public class ShopTests
     {
         GameHarness.TapMenu("buttonTaobao");
         TaobaoShop shop = GameHarness.Window(83).GetComponent<TaobaoShop>();
-        Assert.True(GameHarness.RunUntil(delegate { return shop.GetComponentsInChildren<TaobaoShop_Item>().Length == ShopMgr.Instance().getAllShopItems().Count; }, 300));
+        Assert.True(GameHarness.RunUntil(delegate
+        {
+            int goods = ShopMgr.Instance().getAllShopItems().Count;
+            return goods > 0 && shop.GetComponentsInChildren<TaobaoShop_Item>().Length == goods;
+        }, 300));
         return shop;
     }
 
@@ -108,8 +112,8 @@ public class ShopTests
     public void GoldPacksAreBoughtWithDiamonds()
     {
         EnterWithFreshShop("换元宝");
-        // UI 80 as the bag's gold button opens it (Bag_Ui.buttonBuyCoin, in the bag's window)
-        MyUI_SceneMgr.Instance().OpenUI(80, true);
+        // UI 80 from the bag's gold button
+        GameHarness.Tap(BagTests.OpenBag(), "buttonBuyCoin");
         Show_BuyCoin window = GameHarness.Window(80).GetComponent<Show_BuyCoin>();
         Assert.Equal("一千元宝", window.commodityName[0].text);
         Assert.Equal("10", window.needDiamond[0].text);
