@@ -36,6 +36,8 @@ public static class LoginScene
 		GameObject start = Build.Button(choose, "StartBtn", root, "ClickLoginBtn");
 		login.startBtn = start.AddComponent<UIButton>();
 		Build.Label(start, "Label", "进入游戏");
+		// ten quick taps here show the servers the list hides
+		Build.Button(choose, "HiddenBtn", root, "HiddenFunc");
 
 		// Notice board.
 		GameObject broad = Build.Child(root, "Broad");

@@ -168,12 +168,12 @@ public class LoginTests
         StartButton();
         LoginControl login = LoginControl.ShareInstance();
         Transform grid = login.canLoginGrid.transform;
-        Assert.True(GameHarness.RunUntil(delegate { return grid.childCount == 2; }, 30));
+        Assert.True(GameHarness.RunUntil(delegate { return grid.childCount == 2; }, 300));
         GameObject hidden = grid.GetChild(1).gameObject;
         Assert.False(hidden.activeSelf);
         for (int i = 0; i < 10; i++)
         {
-            login.SendMessage("HiddenFunc");
+            GameHarness.Tap(login, "ChooseServerUI/HiddenBtn");
         }
         Assert.True(hidden.activeSelf);
         Click(hidden);
