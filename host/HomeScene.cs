@@ -101,6 +101,7 @@ public static class HomeScene
 		Build.Button(ui.buildingUpQueue, "SpeedUp1", go, "SpeedUp1");
 		GameObject second = Build.Button(ui.buildingUpQueue, "SpeedUp2", go, "SpeedUp2");
 		ui.button2Label = Build.Label(second, "Label", string.Empty);
+		Build.Button(ui.buildingUpQueue, "FoldBtn", go, "moveColse");
 		ui.autonButton = Build.Add<UIButtonTween>(go, "AutoButton");
 		ui.roleInfo = new UILabel[] {
 			Build.Label(go, "Gold", string.Empty), Build.Label(go, "Diamond", string.Empty),

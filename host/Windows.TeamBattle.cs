@@ -568,6 +568,7 @@ public static partial class Windows
 		panel.Success_Obj = Build.Child(root, "Success");
 		panel.Fail_Obj = Build.Child(root, "Fail");
 		Build.Button(root, "CloseBtn", root, "Close");
+		Build.Button(root, "OtherBtn", root, "OpenOther");
 		return root;
 	}
 
