@@ -16,6 +16,8 @@ public partial class GameServer
     const int LoginRewardCount = 1;
     // a commodity of item 82 (元宝) is paid out as gold, not put in the bag (Show_BuyCoin)
     const int GoldItemId = 82;
+    // and one of item 5001 (精力) as energy (107), the commodity DungeonSelect.AddJingli offers
+    const int EnergyItemId = 5001;
 
     // gift code -> {type, item id, count}
     static readonly Dictionary<string, int[]> giftCodes = new Dictionary<string, int[]>
@@ -306,7 +308,7 @@ public partial class GameServer
             {
                 reason = "not enough money";
             }
-            else if (int.Parse(commodity[1]) != GoldItemId && !role.HasRoomFor(OneItem(int.Parse(commodity[1]), 1)))
+            else if (int.Parse(commodity[1]) != GoldItemId && int.Parse(commodity[1]) != EnergyItemId && !role.HasRoomFor(OneItem(int.Parse(commodity[1]), 1)))
             {
                 reason = "bag full";
             }
@@ -331,6 +333,11 @@ public partial class GameServer
         {
             role.Gold += gained;
             session.Push(702, new PacketWriter().Int(gained));
+        }
+        else if (int.Parse(commodity[1]) == EnergyItemId)
+        {
+            role.Energy += (short)gained;
+            session.Push(107, new PacketWriter().Short((short)gained));
         }
         else if (int.Parse(commodity[1]) == BattleTopTimesItemId)
         {

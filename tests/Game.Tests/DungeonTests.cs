@@ -113,6 +113,19 @@ public class DungeonTests
         Assert.Equal(1, select.fbClearState.encourageGrid.transform.childCount);
     }
 
+    // K7: the chooser's energy button offers the energy commodity; bought, the energy rises by its 20
+    [Fact]
+    public void EnergyIsBoughtFromTheChooser()
+    {
+        GameHarness.EnterMainCity("买精力");
+        int energy = Person_RoleInfo.Instance().ernergy;
+        GameHarness.Tap(OpenChooser(), "AddEnergyBtn");
+        Shop_UI_Show buy = GameHarness.Window(74).GetComponent<Shop_UI_Show>();
+        Assert.Equal("二十点精力", buy.buyItemName.text);
+        GameHarness.Tap(buy, "BuyBtn");
+        Assert.True(GameHarness.RunUntil(delegate { return Person_RoleInfo.Instance().ernergy == energy + 20; }, 300));
+    }
+
     [Fact]
     public void AWaitingPartyShoutsForTheMissingMember()
     {
