@@ -117,7 +117,7 @@ public class DungeonTests
     [Fact]
     public void EnergyIsBoughtFromTheChooser()
     {
-        GameHarness.EnterMainCity("买精力");
+        ShopTests.EnterWithFreshShop("买精力");
         int energy = Person_RoleInfo.Instance().ernergy;
         GameHarness.Tap(OpenChooser(), "AddEnergyBtn");
         Shop_UI_Show buy = GameHarness.Window(74).GetComponent<Shop_UI_Show>();
