@@ -107,6 +107,8 @@ public static class HomeScene
 			Build.Label(go, "Gold", string.Empty), Build.Label(go, "Diamond", string.Empty),
 			Build.Label(go, "Wuhun", string.Empty), Build.Label(go, "Lingxiu", string.Empty) };
 		ui.slaveAim = Build.Child(go, "SlaveAim");
+		Build.Button(go, "DiamondRansomBtn", go, "DoDiamond");
+		Build.Button(go, "BattleRansomBtn", go, "DoBattleRehabilitate");
 		ui.arrowGuideParent = Build.Child(go, "ArrowGuide").transform;
 
 		GameObject list = Build.Child(go, "BuildingList");

@@ -233,8 +233,8 @@ public static partial class Windows
 	}
 
 	// On the main screen (MainCityUI's TaskTrace): the traced main task (tapped, the player walks to
-	// it), the ring and bounty counts with their buttons, the regional row, the guide hand, and the
-	// fold / unfold of the task area.
+	// it), the ring and bounty counts with their buttons, the regional row, the guide hand, the trace's
+	// show / hide and the fold / unfold of the task area.
 	public static void TaskTrace(GameObject parent)
 	{
 		Task_Main trace = parent.AddComponent<Task_Main>();
@@ -247,6 +247,8 @@ public static partial class Windows
 		trace.XHLabel = Build.Label(Build.Button(parent, "RingBtn", parent, "OpenXHBtnClick"), "Label", string.Empty);
 		trace.SJLabel = Build.Label(Build.Button(parent, "BountyBtn", parent, "OpenSJBtnClick"), "Label", string.Empty);
 		Build.Button(parent, "HandBtn", parent, "StopTaskTraceGuide");
+		Build.Button(parent, "ShowTraceBtn", parent, "ShowTaskTrace");
+		Build.Button(parent, "HideTraceBtn", parent, "UnshowTaskTrace");
 
 		GameObject area = Build.Child(parent, "Area");
 		Task_MainArea tasks = area.AddComponent<Task_MainArea>();

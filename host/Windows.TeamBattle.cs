@@ -145,8 +145,9 @@ public static partial class Windows
 		Build.Button(model, "SingleBtn", model, "SingleModel");
 		Build.Button(model, "TeamBtn", model, "TeamModel");
 
-		// the first dungeon's guide: the kid's lines, then start
+		// the first dungeon's guide: the kid's lines, then start; its way to the team
 		StepGuide<DungeonUIGuide>(root, RalmeviaGuideButtonID.FubenFirstGuide, 2, "StartBtn");
+		Build.Button(root, "TeamUIBtn", root, "OpenTeamUI");
 		return root;
 	}
 
