@@ -161,14 +161,14 @@ public class BagTests
         SkillHome.Update(Role(), delegate { Role().Diamond = 10; });
         Bag_Ui ui = OpenBag();
         GameHarness.Tap(ui, "Bag/Grid13");
-        Assert.Equal("扩充背包需要消耗 20 个钻石", HomeTests.Dialog().message.text);
-        GameHarness.Tap(HomeTests.Dialog().yesButton.gameObject);
+        Assert.Equal("扩充背包需要消耗 20 个钻石", GameHarness.Dialog().message.text);
+        GameHarness.Tap(GameHarness.Dialog().yesButton.gameObject);
         Assert.Equal("钻石数不足", Prompt());
         Assert.Equal(12, Bag_Ui.largeNumber);
 
         SkillHome.Update(Role(), delegate { Role().Diamond = 100; });
         GameHarness.Tap(ui, "Bag/Grid13");
-        GameHarness.Tap(HomeTests.Dialog().yesButton.gameObject);
+        GameHarness.Tap(GameHarness.Dialog().yesButton.gameObject);
         Until(delegate { return Bag_Ui.largeNumber == 16; });
         Assert.Equal(80, Person_RoleInfo.Instance().diamond);
         Assert.Equal("16", ui.largelabel.text);
@@ -321,15 +321,15 @@ public class BagTests
         int gold = Person_RoleInfo.Instance().gold;
         int diamond = Person_RoleInfo.Instance().diamond;
         GameHarness.Tap(packs, "Pack2");
-        Until(delegate { return HomeTests.Dialog() != null; });
-        Assert.Equal("确定是否购买五千元宝元宝？", HomeTests.Dialog().message.text);
-        GameHarness.Tap(HomeTests.Dialog().cancelButton.gameObject);
+        Until(delegate { return GameHarness.Dialog() != null; });
+        Assert.Equal("确定是否购买五千元宝元宝？", GameHarness.Dialog().message.text);
+        GameHarness.Tap(GameHarness.Dialog().cancelButton.gameObject);
         GameHarness.Wait(20);
         Assert.Equal(diamond, Person_RoleInfo.Instance().diamond);
 
         GameHarness.Tap(packs, "Pack2");
-        Until(delegate { return HomeTests.Dialog() != null; });
-        GameHarness.Tap(HomeTests.Dialog().yesButton.gameObject);
+        Until(delegate { return GameHarness.Dialog() != null; });
+        GameHarness.Tap(GameHarness.Dialog().yesButton.gameObject);
         Until(delegate { return Person_RoleInfo.Instance().gold == gold + 5000; });
         Assert.Equal(diamond - 45, Person_RoleInfo.Instance().diamond);
     }

@@ -30,11 +30,6 @@ public class BattleTopTests
         return row.FindChild("Label" + label).GetComponent<UILabel>().text;
     }
 
-    static CommonDialog Dialog()
-    {
-        return GameObject.Find("CommonDialog(Clone)").GetComponent<CommonDialog>();
-    }
-
     [Fact]
     public void OpponentsRankingAndAPlayersDetails()
     {
@@ -83,7 +78,7 @@ public class BattleTopTests
         // clearing the cooldown costs 5 diamonds per started 30 s (5 minutes: 50)
         int diamonds = Person_RoleInfo.Instance().diamond;
         GameHarness.Tap(ui, "Challengeable/SpeedUpBtn");
-        GameHarness.Tap(Dialog().yesButton.gameObject);
+        GameHarness.Tap(GameHarness.Dialog().yesButton.gameObject);
         Assert.True(GameHarness.RunUntil(delegate { return ui.leftTime.text == "--:--:--"; }, 500));
         Assert.True(GameHarness.RunUntil(delegate { return Person_RoleInfo.Instance().diamond == diamonds - 50; }, 100));
     }

@@ -14,12 +14,6 @@ public class CharacterTests
         return found != null ? found.gameObject : null;
     }
 
-    static CommonDialog Dialog()
-    {
-        GameObject dialog = GameHarness.Window(51);
-        return dialog != null ? dialog.GetComponent<CommonDialog>() : null;
-    }
-
     [Fact]
     public void TheHeadShowsEnergyLevelAndExperience()
     {
@@ -154,10 +148,10 @@ public class CharacterTests
 
         // I: the master's head offers a fight or 100 diamonds; the diamonds set the role free
         GameHarness.Tap(Screen("AnchorTopLeft/MasterHead/Rehabilitate"));
-        Assert.Equal("请选择战斗赎身或者钻石赎身", Dialog().message.text);
-        GameHarness.Tap(Dialog().yesButton.gameObject);
-        Assert.True(GameHarness.RunUntil(delegate { return Dialog() != null && Dialog().message.text == "是否消耗100钻石进行赎身"; }, 300));
-        GameHarness.Tap(Dialog().yesButton.gameObject);
+        Assert.Equal("请选择战斗赎身或者钻石赎身", GameHarness.Dialog().message.text);
+        GameHarness.Tap(GameHarness.Dialog().yesButton.gameObject);
+        Assert.True(GameHarness.RunUntil(delegate { return GameHarness.Dialog() != null && GameHarness.Dialog().message.text == "是否消耗100钻石进行赎身"; }, 300));
+        GameHarness.Tap(GameHarness.Dialog().yesButton.gameObject);
         Assert.True(GameHarness.RunUntil(delegate { return Home_PlayerDataManage.getInstance().getSlaveOwner(role.Id) == null && !master.activeSelf; }, 300));
         Assert.True(GameHarness.RunUntil(delegate { return Person_RoleInfo.Instance().diamond == 50; }, 300));
     }
@@ -185,8 +179,8 @@ public class CharacterTests
         {
             leader.EnterScene(1);
             leader.Send(601, new PacketWriter().Long(Person_RoleInfo.Instance().Id).String("清河镇").Int(1));
-            Assert.True(GameHarness.RunUntil(delegate { return Dialog() != null; }, 300));
-            GameHarness.Tap(Dialog().yesButton.gameObject);
+            Assert.True(GameHarness.RunUntil(delegate { return GameHarness.Dialog() != null; }, 300));
+            GameHarness.Tap(GameHarness.Dialog().yesButton.gameObject);
             GameObject mate = Screen("AnchorTopLeft/Duiyuan1");
             Assert.True(GameHarness.RunUntil(delegate { return mate.activeSelf; }, 300));
 

@@ -34,37 +34,32 @@ public class DailyTests
         return GameHarness.Window(48).GetComponent<DailyActivity_Activity>();
     }
 
-    static void Tap(Component window, string button)
-    {
-        GameHarness.Tap(window, button);
-    }
-
     [Fact]
     public void SigningInMarksTodayAndItsTaskIsClaimedInTheDaysTasks()
     {
         GameHarness.EnterMainCity("签到");
         Assert.True(Until(delegate { return Data().getDailyTaskBytaskId(7101) != null; }));
-        Tap(Hub(), "SignIn");
+        GameHarness.Tap(Hub(), "SignIn");
         Daily_SignIn window = GameHarness.Window(59).GetComponent<Daily_SignIn>();
         Daily_SignInTime sign = Daily_SignInTime.getIntance();
         Assert.True(Until(delegate { return sign.hadGetSignData; }));
         Assert.Equal(DateTime.Now.Month + "月", window.monthSprite.text);
         Assert.Equal("签到", window.buttonLabel.text);
 
-        Tap(window, "SignBtn");
+        GameHarness.Tap(window, "SignBtn");
         Assert.True(Until(delegate { return sign.signInCounts == 1 && Daily(7101).taskState == 1; }));
         Assert.Equal("1", window.amountLabel.text);
         // the first day's milestone is due: the same button claims it, then is off
         Assert.True(Until(delegate { return window.buttonLabel.text == "领奖"; }));
         int gold = Person_RoleInfo.Instance().gold;
-        Tap(window, "SignBtn");
+        GameHarness.Tap(window, "SignBtn");
         Assert.True(Until(delegate { return Person_RoleInfo.Instance().gold == gold + 100; }));
         Assert.True(sign.todaySing());
         Assert.False(window.transform.Find("SignBtn").collider.enabled);
 
         // the day's tasks (UI 49): the sign-in task's reward is claimed there
-        Tap(window, "CloseBtn");
-        Tap(Hub(), "Today");
+        GameHarness.Tap(window, "CloseBtn");
+        GameHarness.Tap(Hub(), "Today");
         DailyActivity_Item row = null;
         foreach (DailyActivity_Item each in GameHarness.Window(49).GetComponentsInChildren<DailyActivity_Item>())
         {
@@ -75,7 +70,7 @@ public class DailyTests
         }
         Assert.Equal("1/1", row.progressLabel.text);
         gold = Person_RoleInfo.Instance().gold;
-        Tap(row, "AttendBtn");
+        GameHarness.Tap(row, "AttendBtn");
         Assert.True(Until(delegate { return Daily(7101).taskState == 2 && Person_RoleInfo.Instance().gold == gold + 119; }));
         Assert.True(TaskTests.Prompted("领奖成功"));
     }
@@ -85,7 +80,7 @@ public class DailyTests
     {
         GameHarness.EnterMainCity("今日");
         Assert.True(Until(delegate { return Data().getDailyTaskBytaskId(7102) != null; }));
-        Tap(Hub(), "TodayType");
+        GameHarness.Tap(Hub(), "TodayType");
         Assert.Null(GameHarness.Window(48));
         DailyActivity_Item row = GameHarness.Window(49).GetComponentInChildren<DailyActivity_Item>();
         Assert.Equal("0/1", row.progressLabel.text);
@@ -97,12 +92,12 @@ public class DailyTests
     {
         GameHarness.EnterMainCity("博库");
         Assert.True(Until(delegate { return Data().getDailyTaskBytaskId(7102) != null; }));
-        Tap(Hub(), "Treasury");
+        GameHarness.Tap(Hub(), "Treasury");
         Daily_Treasury treasury = GameHarness.Window(63).GetComponent<Daily_Treasury>();
         Assert.EndsWith("[ff0000]1[-]", treasury.lastFreeTimes.text);
-        Tap(treasury, "DrawBtn");
+        GameHarness.Tap(treasury, "DrawBtn");
         // a second draw at once is refused
-        Tap(treasury, "DrawBtn");
+        GameHarness.Tap(treasury, "DrawBtn");
         Assert.True(TaskTests.Prompted("你操作太频繁了，请2秒之后再操作"));
         Assert.True(Until(delegate { return Daily(7102).taskState == 1; }));
         Assert.False(Daily_SignInTime.getIntance().usedGembling());
@@ -142,7 +137,7 @@ public class DailyTests
     {
         GameHarness.EnterMainCity("寻宝");
         Assert.True(Until(delegate { return Data().getTreasureMapExtraTaskPrototype() != null; }));
-        Tap(Hub(), "TreasureHunt");
+        GameHarness.Tap(Hub(), "TreasureHunt");
         Daily_TreasureHunt hunt = UnityEngine.Object.FindObjectOfType<Daily_TreasureHunt>();
         // 竹林小径 is open, 断崖古道 needs level 40; the extra reward waits for a hunt
         Assert.Equal("竹林小径", hunt.sceneMap.mapName.text);
@@ -153,7 +148,7 @@ public class DailyTests
         Assert.Equal("300", hunt.rewardItem.Find("Label").GetComponent<UILabel>().text);
         Assert.Equal("尚未\n寻宝", hunt.rewardButtonLabel.text);
 
-        Tap(hunt.sceneMap, "GoBtn");
+        GameHarness.Tap(hunt.sceneMap, "GoBtn");
         Assert.True(GameHarness.RunUntil(delegate { return Application.loadedLevelName == "Fuben01" && Person_RoleInfo.Instance().sceneID == 100001; }, 600));
         // the arrow rides on the player's shadow and points at the treasure (6, 2)
         Assert.True(GameHarness.RunUntil(delegate { return Daily_TreasureHuntArrow.Instance() != null; }, 100));
@@ -168,18 +163,18 @@ public class DailyTests
         BagTests.Role().Diamond = 0;
         Person_RoleInfo.Instance().diamond = 0;
         GameHarness.Wait(1);
-        Tap(dig, "Dig3");
-        Assert.True(Until(delegate { return HomeTests.Dialog() != null; }));
+        GameHarness.Tap(dig, "Dig3");
+        Assert.True(Until(delegate { return GameHarness.Dialog() != null; }));
         Assert.Equal("直接挖宝", dig.labels[0].text);
-        Tap(dig, "Dig1");
+        GameHarness.Tap(dig, "Dig1");
         Assert.True(Until(delegate { return Data().getTreasureMapExtraTaskPrototype().taskState == 1; }));
         Assert.Null(GameHarness.Window(61));
 
         // the hunt's extra reward is claimed in its window
-        Tap(Hub(), "TreasureHunt");
+        GameHarness.Tap(Hub(), "TreasureHunt");
         hunt = UnityEngine.Object.FindObjectOfType<Daily_TreasureHunt>();
         int gold = Person_RoleInfo.Instance().gold;
-        Tap(hunt, "RewardBtn");
+        GameHarness.Tap(hunt, "RewardBtn");
         Assert.True(Until(delegate { return Data().getTreasureMapExtraTaskPrototype().taskState == 2 && Person_RoleInfo.Instance().gold == gold + 300; }));
         Assert.Equal("已领取", hunt.rewardButtonLabel.text);
     }
@@ -280,10 +275,10 @@ public class DailyTests
         Assert.True(GameHarness.RunUntil(delegate { return remind.enabled == shown; }, 20));
 
         // hero kill (level 25) is still locked; the ring quest opens its window
-        Tap(hub, "HeroKill");
+        GameHarness.Tap(hub, "HeroKill");
         Assert.True(GameHarness.RunUntil(delegate { return TaskTests.Prompted("等级不足,尚未开启"); }, 100));
         Assert.NotNull(GameHarness.Window(48));
-        Tap(hub, "Ring");
+        GameHarness.Tap(hub, "Ring");
         Assert.NotNull(xinhuanShow.Instance());
         Assert.Null(GameHarness.Window(48));
     }
@@ -302,10 +297,10 @@ public class DailyTests
         Assert.Equal("竹林篇", kill.curTitle.text);
         Assert.Equal("山贼头目", kill.curName[0].text);
         Assert.Equal("开放等级1", kill.curTips[0].text);
-        Tap(kill, "Board1/Boss1/ChallengeBtn");
+        GameHarness.Tap(kill, "Board1/Boss1/ChallengeBtn");
         Assert.True(kill.battlePanel.gameObject.activeSelf);
         Assert.Equal("山贼头目", kill.enemyName.text);
-        Tap(kill, "BattlePanel/FightBtn");
+        GameHarness.Tap(kill, "BattlePanel/FightBtn");
         Assert.True(GameHarness.RunUntil(delegate { return Application.loadedLevelName == "Fuben01" && Person_RoleInfo.Instance().sceneID == 100001; }, 600));
     }
 
@@ -324,7 +319,7 @@ public class DailyTests
         Assert.Equal("[ff0000]LV.18[-]", rows[1].l_level.text);
         Assert.False(rows[1].btnStart.isEnabled);
 
-        Tap(rows[0], "StartBtn");
+        GameHarness.Tap(rows[0], "StartBtn");
         Assert.Null(GameHarness.Window(88));
         Assert.True(TaskTests.WalkedTo(102));
     }
@@ -339,14 +334,14 @@ public class DailyTests
         Assert.Equal("拜见赵铁匠", walk.namelabel.text);
         Assert.False(walk.recommendStars[2].activeSelf);
         Assert.False(list.itemPanel.activeSelf);
-        Tap(list, "ItemBtn");
+        GameHarness.Tap(list, "ItemBtn");
         Assert.True(list.itemPanel.activeSelf);
         // the ring quest opens at level 18
         FastFunctionItem ring = list.itemPanel.GetComponentInChildren<FastFunctionItem>();
         Assert.False(ring.button.collider.enabled);
         Assert.Equal(Color.red, ring.levelLabel.color);
 
-        Tap(list, "ExpBtn");
+        GameHarness.Tap(list, "ExpBtn");
         GameHarness.Tap(walk.button.gameObject);
         Assert.Null(GameHarness.Window(84));
         Assert.True(TaskTests.WalkedTo(102));
@@ -358,13 +353,13 @@ public class DailyTests
         GameHarness.EnterMainCity("地图");
         GameHarness.TapMenu("CityMap");
         WorldMap map = GameHarness.Window(36).GetComponent<WorldMap>();
-        Tap(map, "Map0");
-        GameHarness.Tap(HomeTests.Dialog().yesButton.gameObject);
+        GameHarness.Tap(map, "Map0");
+        GameHarness.Tap(GameHarness.Dialog().yesButton.gameObject);
         Assert.True(TaskTests.Prompted("您已处于目标场景"));
         Assert.Empty(CGlobal.changeSceneList);
 
-        Tap(map, "Map1");
-        GameHarness.Tap(HomeTests.Dialog().yesButton.gameObject);
+        GameHarness.Tap(map, "Map1");
+        GameHarness.Tap(GameHarness.Dialog().yesButton.gameObject);
         Assert.True(GameHarness.RunUntil(delegate { return Application.loadedLevelName == "Fuben01" && Person_RoleInfo.Instance().sceneID == 100001; }, 600));
         // out of town the map does not open
         GameHarness.TapMenu("CityMap");
@@ -387,7 +382,7 @@ public class DailyTests
 
         int diamond = Person_RoleInfo.Instance().diamond;
         GameHarness.Tap(pray.gameObject);
-        GameHarness.Tap(HomeTests.Dialog().yesButton.gameObject);
+        GameHarness.Tap(GameHarness.Dialog().yesButton.gameObject);
         Assert.True(Until(delegate { return TaskTests.Prompted("祈福成功"); }));
         Assert.True(Until(delegate { return Person_RoleInfo.Instance().diamond == diamond - 10; }));
         GameHarness.Tap(ui, "CloseBtn");

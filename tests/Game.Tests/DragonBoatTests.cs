@@ -137,7 +137,7 @@ public class DragonBoatTests
         GameHarness.EnterMainCity(name);
         GameHarness.TapMenu("CityMap");
         GameHarness.Tap(GameHarness.Window(36).transform, "Map2");
-        GameHarness.Tap(GameHarness.Window(51).GetComponent<CommonDialog>().yesButton.gameObject);
+        GameHarness.Tap(GameHarness.Dialog().yesButton.gameObject);
         GameObject me = null;
         Assert.True(GameHarness.RunUntil(delegate
         {

@@ -40,12 +40,6 @@ public class DungeonTests
         return GameHarness.Window(id);
     }
 
-    static CommonDialog Dialog()
-    {
-        GameObject dialog = GameObject.Find("CommonDialog(Clone)");
-        return dialog != null ? dialog.GetComponent<CommonDialog>() : null;
-    }
-
     [Fact]
     public void TheChooserShowsTheDungeonsDifficultiesAndEntersOne()
     {
@@ -100,7 +94,7 @@ public class DungeonTests
 
         // the main screen's exit asks first, then takes the player back to the town left
         GameHarness.Tap(CreateSecondaryUI.Instance(), "AnchorTopRight/FubenExit");
-        GameHarness.Tap(GameHarness.Window(51).GetComponent<CommonDialog>().yesButton.gameObject);
+        GameHarness.Tap(GameHarness.Dialog().yesButton.gameObject);
         Assert.True(GameHarness.RunUntil(delegate { return Application.loadedLevelName == "MainCity02" && GameObject.FindWithTag("Player") != null; }, 600));
         Assert.Equal(1, Person_RoleInfo.Instance().sceneID);
 
@@ -171,8 +165,8 @@ public class DungeonTests
         Assert.Equal(dungeon, notice.ReadInt());
         Assert.Equal(2, notice.ReadByte());
         other.WaitFor(629);
-        Assert.True(GameHarness.RunUntil(delegate { return Dialog() != null && Dialog().message.text == "即将进入地下城"; }, 100));
-        GameHarness.Tap(Dialog().yesButton.gameObject);
+        Assert.True(GameHarness.RunUntil(delegate { return GameHarness.Dialog() != null && GameHarness.Dialog().message.text == "即将进入地下城"; }, 100));
+        GameHarness.Tap(GameHarness.Dialog().yesButton.gameObject);
         other.Send(624, new PacketWriter());
         Assert.True(GameHarness.RunUntil(delegate { return Application.loadedLevelName == "Fuben01" && Person_RoleInfo.Instance().sceneID == dungeon; }, 600));
         Assert.True(GameHarness.RunUntil(delegate { return Person_RoleInfo.Instance().ernergy == 95; }, 100));
@@ -229,11 +223,11 @@ public class DungeonTests
         BeatOneMonster();
         Assert.True(GameHarness.RunUntil(delegate { return Pve_Mgr.Instance().isTodayCompleteFb(5101); }, 100));
         // the floor cleared, the next one is offered and entered
-        Assert.True(GameHarness.RunUntil(delegate { return Dialog() != null && Dialog().message.text == "您已经通关龙城一层,是否继续挑战?"; }, 100));
-        GameHarness.Tap(Dialog().yesButton.gameObject);
+        Assert.True(GameHarness.RunUntil(delegate { return GameHarness.Dialog() != null && GameHarness.Dialog().message.text == "您已经通关龙城一层,是否继续挑战?"; }, 100));
+        GameHarness.Tap(GameHarness.Dialog().yesButton.gameObject);
         Assert.True(GameHarness.RunUntil(delegate { return Person_RoleInfo.Instance().sceneID == 5102 && GameObject.FindWithTag("Player") != null; }, 600));
         GameHarness.Tap(CreateSecondaryUI.Instance(), "AnchorTopRight/FubenExit");
-        GameHarness.Tap(GameHarness.Window(51).GetComponent<CommonDialog>().yesButton.gameObject);
+        GameHarness.Tap(GameHarness.Dialog().yesButton.gameObject);
         Assert.True(GameHarness.RunUntil(delegate { return Application.loadedLevelName == "MainCity02" && GameObject.FindWithTag("Player") != null; }, 600));
 
         // the cleared floor can be reset: 20 diamonds, and it is open again
@@ -241,7 +235,7 @@ public class DungeonTests
         Assert.Equal("cleared", trial.fbListSprites[0].spriteName);
         int diamonds = Person_RoleInfo.Instance().diamond;
         GameHarness.Tap(trial, "ResetBtn");
-        GameHarness.Tap(Dialog().yesButton.gameObject);
+        GameHarness.Tap(GameHarness.Dialog().yesButton.gameObject);
         Assert.True(GameHarness.RunUntil(delegate { return !Pve_Mgr.Instance().isTodayCompleteFb(5101); }, 100));
         Assert.True(GameHarness.RunUntil(delegate { return Person_RoleInfo.Instance().diamond == diamonds - 20; }, 100));
         Assert.NotEqual("cleared", trial.fbListSprites[0].spriteName);

@@ -130,7 +130,7 @@ public class ForgeTests
         int diamond = Person_RoleInfo.Instance().diamond;
         GameHarness.Wait(40);
         TapPanel("Strength");
-        GameHarness.Tap(HomeTests.Dialog().yesButton.gameObject);
+        GameHarness.Tap(GameHarness.Dialog().yesButton.gameObject);
         BagTests.Until(delegate { return Equip(armor).equipStrengthTimes == 2; });
         Assert.Equal(diamond - 40, Person_RoleInfo.Instance().diamond);
     }
@@ -160,7 +160,7 @@ public class ForgeTests
         GameHarness.server.BagDice = new BagTests.Dice(2);
         GameHarness.Wait(80);
         TapPanel("Recast");
-        GameHarness.Tap(HomeTests.Dialog().yesButton.gameObject);
+        GameHarness.Tap(GameHarness.Dialog().yesButton.gameObject);
         BagTests.Until(delegate { return Equip(armor).ach_attris[0].type == 3; });
         Assert.Equal(diamond - 10, Person_RoleInfo.Instance().diamond);
     }

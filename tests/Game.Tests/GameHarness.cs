@@ -104,6 +104,13 @@ public static class GameHarness
         return MyUI_SceneMgr.Instance().GetSceneObj(id);
     }
 
+    // The common dialog (UI 51) the game has open, or null.
+    public static CommonDialog Dialog()
+    {
+        GameObject dialog = Window(51);
+        return dialog != null ? dialog.GetComponent<CommonDialog>() : null;
+    }
+
     // Runs frames for a while (replies to what was just sent).
     public static void Wait(int frames)
     {

@@ -46,8 +46,8 @@ public static class SkillHome
     // The open dialog's "yes".
     public static void Yes()
     {
-        Assert.True(Until(delegate { return HomeTests.Dialog() != null; }));
-        GameHarness.Tap(HomeTests.Dialog().yesButton.gameObject);
+        Assert.True(Until(delegate { return GameHarness.Dialog() != null; }));
+        GameHarness.Tap(GameHarness.Dialog().yesButton.gameObject);
     }
 }
 
@@ -116,8 +116,8 @@ public class HomeTests
         Assert.True(SkillHome.Until(delegate { return Home_BuildingUpQueue.getIntance().getBuilingTimeId().Contains(tavern.playerBuildingId); }));
 
         GameHarness.Tap(Home_MainUI.Instance(), "BuildingUpQueue/SpeedUp1");
-        Assert.True(SkillHome.Until(delegate { return Dialog() != null; }));
-        Assert.Equal("是否花费47钻石清除建筑物冷却时间", Dialog().message.text);
+        Assert.True(SkillHome.Until(delegate { return GameHarness.Dialog() != null; }));
+        Assert.Equal("是否花费47钻石清除建筑物冷却时间", GameHarness.Dialog().message.text);
         SkillHome.Yes();
         Assert.True(SkillHome.Until(delegate { return Person_RoleInfo.Instance().diamond == 53; }));
         Assert.Equal(TimeSpan.Zero, Home_BuildingUpQueue.getIntance().getBuildingTime(tavern.playerBuildingId));
@@ -135,8 +135,8 @@ public class HomeTests
         Assert.Equal("开启", ui.button2Label.text);
         GameHarness.Tap(ui, "BuildingUpQueue/SpeedUp2");
         SkillHome.Yes();
-        Assert.True(SkillHome.Until(delegate { return Dialog() != null && Dialog().message.text != "是否花费100钻石开启列队2"; }));
-        GameHarness.Tap(Dialog().cancelButton.gameObject);
+        Assert.True(SkillHome.Until(delegate { return GameHarness.Dialog() != null && GameHarness.Dialog().message.text != "是否花费100钻石开启列队2"; }));
+        GameHarness.Tap(GameHarness.Dialog().cancelButton.gameObject);
         Assert.Equal(1, Person_RoleInfo.Instance().buildingUpQueueCounts);
 
         SkillHome.Update(role, delegate { role.Diamond = 150; });
@@ -244,10 +244,5 @@ public class HomeTests
     public static void Click(GameObject go)
     {
         go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-    }
-
-    public static CommonDialog Dialog()
-    {
-        return (CommonDialog)Object.FindObjectOfType(typeof(CommonDialog));
     }
 }

@@ -65,8 +65,8 @@ public class MercenaryTests
         GameHarness.Tap(wine, "RecruitMer/CloseBtn");
 
         GameHarness.Tap(wine, "Recruit1");
-        Assert.True(SkillHome.Until(delegate { return HomeTests.Dialog() != null; }));
-        Assert.Equal("招募处于冷却中\n是否花费10钻石立即招募", HomeTests.Dialog().message.text);
+        Assert.True(SkillHome.Until(delegate { return GameHarness.Dialog() != null; }));
+        Assert.Equal("招募处于冷却中\n是否花费10钻石立即招募", GameHarness.Dialog().message.text);
         SkillHome.Yes();
         Assert.True(SkillHome.Until(delegate { return Home().getAllSoldierInfos().Count == 2 && Person_RoleInfo.Instance().diamond == 90; }));
     }

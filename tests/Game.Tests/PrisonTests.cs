@@ -93,8 +93,8 @@ public class PrisonTests
         Assert.Equal("路人己", Shown(ui.availablePlayer));
 
         GameHarness.Tap(ui.availablePlayer);
-        Assert.True(SkillHome.Until(delegate { return HomeTests.Dialog() != null; }));
-        Assert.Equal("确定要抓获路人己吗", HomeTests.Dialog().message.text);
+        Assert.True(SkillHome.Until(delegate { return GameHarness.Dialog() != null; }));
+        Assert.Equal("确定要抓获路人己吗", GameHarness.Dialog().message.text);
         SkillHome.Yes();
         Assert.True(SkillHome.Until(delegate { return Home_Ctr.Instance().allNames[2].text == "路人己"; }));
         Assert.Equal(other.Id, Home().getPrisonBuilding(Person_RoleInfo.Instance().Id)[0].salveId);
@@ -116,9 +116,9 @@ public class PrisonTests
         SkillHome.Update(role, delegate { role.Diamond = 3; });
         Home_PrisionItem ring = Ring();
         GameHarness.Tap(ring, "SpeedUp");
-        Assert.True(SkillHome.Until(delegate { return HomeTests.Dialog() != null; }));
-        Assert.Equal("您的钻石不足，请前往充值", HomeTests.Dialog().message.text);
-        GameHarness.Tap(HomeTests.Dialog().cancelButton.gameObject);
+        Assert.True(SkillHome.Until(delegate { return GameHarness.Dialog() != null; }));
+        Assert.Equal("您的钻石不足，请前往充值", GameHarness.Dialog().message.text);
+        GameHarness.Tap(GameHarness.Dialog().cancelButton.gameObject);
         SkillHome.Update(role, delegate { role.Diamond = 100; });
         // the ring's speed-up takes a tap each 2 seconds
         float tapped = Time.time;
@@ -142,8 +142,8 @@ public class PrisonTests
         RoleState other = GameHarness.server.AddOtherRole("路人丁", 2, 1);
         Home_Building prison = Captured(other);
         GameHarness.Tap(Ring(), "Free");
-        Assert.True(SkillHome.Until(delegate { return HomeTests.Dialog() != null; }));
-        Assert.Equal("奴隶还没有派遣\n确定要释放么", HomeTests.Dialog().message.text);
+        Assert.True(SkillHome.Until(delegate { return GameHarness.Dialog() != null; }));
+        Assert.Equal("奴隶还没有派遣\n确定要释放么", GameHarness.Dialog().message.text);
         SkillHome.Yes();
         Assert.True(SkillHome.Until(delegate { return prison.prisonState == 0 && prison.salveName == string.Empty; }));
         Assert.Equal("监牢 Lv.1", Home_Ctr.Instance().allNames[2].text);
@@ -164,10 +164,10 @@ public class PrisonTests
         Transform center = Home_PrisionCtr.Instance().homeCenter;
         Assert.True(SkillHome.Until(delegate { return center.childCount == 1; }));
         GameHarness.Tap(center.GetChild(0).gameObject);
-        Assert.True(SkillHome.Until(delegate { return HomeTests.Dialog() != null; }));
-        Assert.Equal("请选择战斗赎身或者钻石赎身", HomeTests.Dialog().message.text);
+        Assert.True(SkillHome.Until(delegate { return GameHarness.Dialog() != null; }));
+        Assert.Equal("请选择战斗赎身或者钻石赎身", GameHarness.Dialog().message.text);
         SkillHome.Yes();
-        Assert.True(SkillHome.Until(delegate { return HomeTests.Dialog() != null && HomeTests.Dialog().message.text == "是否消耗100钻石进行赎身"; }));
+        Assert.True(SkillHome.Until(delegate { return GameHarness.Dialog() != null && GameHarness.Dialog().message.text == "是否消耗100钻石进行赎身"; }));
         SkillHome.Yes();
         Assert.True(SkillHome.Until(delegate { return Home().getSlaveOwner(role.Id) == null && Person_RoleInfo.Instance().diamond == 50; }));
     }

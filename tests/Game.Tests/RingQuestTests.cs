@@ -52,8 +52,8 @@ public class RingQuestTests
     // The spend dialog's OK.
     static void Confirm()
     {
-        Assert.True(GameHarness.RunUntil(delegate { return HomeTests.Dialog() != null; }, 100));
-        HomeTests.Click(HomeTests.Dialog().yesButton.gameObject);
+        Assert.True(GameHarness.RunUntil(delegate { return GameHarness.Dialog() != null; }, 100));
+        HomeTests.Click(GameHarness.Dialog().yesButton.gameObject);
     }
 
     [Fact]
@@ -150,7 +150,7 @@ public class RingQuestTests
         ShangjinShow bounty = Bounty();
         Press(bounty, "FinishBtn");
         Assert.True(GameHarness.RunUntil(delegate { return TaskTests.Shows("对不起，您还未成为VIP4级用户,赶紧去充值体验吧!"); }, 100));
-        HomeTests.Dialog().SendMessage("Cancel");
+        GameHarness.Dialog().SendMessage("Cancel");
         GameHarness.Wait(1);
 
         SkillHome.Update(role, delegate { role.VipLevel = 4; });

@@ -36,7 +36,7 @@ public class RuneTests
 
         int gold = Person_RoleInfo.Instance().gold;
         TapPanel("Divide0");
-        GameHarness.Tap(HomeTests.Dialog().yesButton.gameObject);
+        GameHarness.Tap(GameHarness.Dialog().yesButton.gameObject);
         BagTests.Until(delegate { return Equip(armor).fuwens.Count == 0 && Item_Mgr.Instance().getItemCountByID(3201) == 2; });
         Assert.Equal(gold - 120, Person_RoleInfo.Instance().gold);
     }
@@ -99,7 +99,7 @@ public class RuneTests
         SkillHome.Update(BagTests.Role(), delegate { BagTests.Role().Gold = 10; });
         GameHarness.Tap(lottery, "onCloseBtnClick");
         GameHarness.Tap(OpenLottery(), "onRollBtnClick");
-        Assert.Equal("您的元宝不足，是否购买？", HomeTests.Dialog().message.text);
+        Assert.Equal("您的元宝不足，是否购买？", GameHarness.Dialog().message.text);
     }
 
     // E5: a level's jump button needs VIP 3, then starts the lottery there for its diamonds.
@@ -110,13 +110,13 @@ public class RuneTests
         int diamond = Person_RoleInfo.Instance().diamond;
         FuWenEncourage lottery = OpenLottery();
         GameHarness.Tap(lottery, "Level2/Jump");
-        Assert.Equal("对不起，您还未成为VIP3级用户,赶紧去充值体验吧!", HomeTests.Dialog().message.text);
-        GameHarness.Tap(HomeTests.Dialog().cancelButton.gameObject);
+        Assert.Equal("对不起，您还未成为VIP3级用户,赶紧去充值体验吧!", GameHarness.Dialog().message.text);
+        GameHarness.Tap(GameHarness.Dialog().cancelButton.gameObject);
 
         SkillHome.Update(BagTests.Role(), delegate { BagTests.Role().VipLevel = 3; });
         BagTests.Until(delegate { return VIP_DataManage.getInstance().getPlayerVIPLevel() == 3; });
         GameHarness.Tap(lottery, "Level2/Jump");
-        GameHarness.Tap(HomeTests.Dialog().yesButton.gameObject);
+        GameHarness.Tap(GameHarness.Dialog().yesButton.gameObject);
         BagTests.Until(delegate { return FuWenEncourage.Current_Index == 2; });
         Assert.Equal(diamond - 100, Person_RoleInfo.Instance().diamond);
     }

@@ -122,7 +122,7 @@ public class ShopTests
         int gold = Person_RoleInfo.Instance().gold;
         int diamond = Person_RoleInfo.Instance().diamond;
         GameHarness.Tap(window, "Pack1");
-        GameHarness.Tap(GameHarness.Window(51).GetComponent<CommonDialog>().yesButton.gameObject);
+        GameHarness.Tap(GameHarness.Dialog().yesButton.gameObject);
         Assert.True(GameHarness.RunUntil(delegate { return Prompted("成功购买元宝"); }, 300));
         Assert.Equal(gold + 1000, Person_RoleInfo.Instance().gold);
         Assert.Equal(diamond - 10, Person_RoleInfo.Instance().diamond);

@@ -72,9 +72,9 @@ public class SkillTests
         Skill_Slot second = Skill_GUI.Instance().Eslots[1];
         Assert.True(second.IsLock);
         GameHarness.Tap(second.gameObject);
-        Assert.True(SkillHome.Until(delegate { return HomeTests.Dialog() != null; }));
-        Assert.Equal("对不起，您还未成为VIP4级用户,赶紧去充值体验吧!", HomeTests.Dialog().message.text);
-        GameHarness.Tap(HomeTests.Dialog().cancelButton.gameObject);
+        Assert.True(SkillHome.Until(delegate { return GameHarness.Dialog() != null; }));
+        Assert.Equal("对不起，您还未成为VIP4级用户,赶紧去充值体验吧!", GameHarness.Dialog().message.text);
+        GameHarness.Tap(GameHarness.Dialog().cancelButton.gameObject);
 
         SkillHome.Update(role, delegate { role.VipLevel = 4; role.Diamond = 300; });
         GameHarness.Tap(second.gameObject);

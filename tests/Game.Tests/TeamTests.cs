@@ -17,12 +17,6 @@ public class TeamTests
         return tips.Count > 0 ? tips[tips.Count - 1].GetComponent<PromptMessage>().messageLabel.text : string.Empty;
     }
 
-    static CommonDialog Dialog()
-    {
-        GameObject dialog = GameObject.Find("CommonDialog(Clone)");
-        return dialog != null ? dialog.GetComponent<CommonDialog>() : null;
-    }
-
     // The game's role (level 15, as inviting asks) leads a team with another player.
     static OtherPlayer FormTeam(string name)
     {
@@ -78,9 +72,9 @@ public class TeamTests
         // below level 15 accepting refuses (608 b 1 to the inviter)
         leader.Send(601, new PacketWriter().Long(own).String("清河镇").Int(1));
         Assert.Equal(0, leader.WaitFor(601).ReadByte());
-        Assert.True(GameHarness.RunUntil(delegate { return Dialog() != null; }, 100));
+        Assert.True(GameHarness.RunUntil(delegate { return GameHarness.Dialog() != null; }, 100));
         Assert.Equal("丁", Team_Data.leaderName);
-        GameHarness.Tap(Dialog().yesButton.gameObject);
+        GameHarness.Tap(GameHarness.Dialog().yesButton.gameObject);
         Assert.Equal("您的等级太低，无法接受组队邀请!", Tip());
         PacketReader refused = leader.WaitFor(608);
         Assert.Equal(1, refused.ReadByte());
@@ -89,15 +83,15 @@ public class TeamTests
 
         // the cancel button refuses too
         leader.Send(601, new PacketWriter().Long(own).String("清河镇").Int(1));
-        Assert.True(GameHarness.RunUntil(delegate { return Dialog() != null; }, 100));
-        GameHarness.Tap(Dialog().cancelButton.gameObject);
+        Assert.True(GameHarness.RunUntil(delegate { return GameHarness.Dialog() != null; }, 100));
+        GameHarness.Tap(GameHarness.Dialog().cancelButton.gameObject);
         Assert.Equal(1, leader.WaitFor(608).ReadByte());
         GameHarness.Wait(5);
 
         Person_RoleInfo.Instance().level = 15;
         leader.Send(601, new PacketWriter().Long(own).String("清河镇").Int(1));
-        Assert.True(GameHarness.RunUntil(delegate { return Dialog() != null; }, 100));
-        GameHarness.Tap(Dialog().yesButton.gameObject);
+        Assert.True(GameHarness.RunUntil(delegate { return GameHarness.Dialog() != null; }, 100));
+        GameHarness.Tap(GameHarness.Dialog().yesButton.gameObject);
         Assert.True(GameHarness.RunUntil(delegate { return Team_Mgr.Instance().IsHaveTeam(); }, 100));
         Assert.False(Team_Mgr.Instance().IsLeader());
         Assert.Equal(1, Team_Mgr.Instance().GetTeamDatabyId(leader.Id).isLeader);
@@ -220,19 +214,19 @@ public class TeamTests
         OtherPlayer leader = new OtherPlayer("午");
         leader.EnterScene(1);
         leader.Send(601, new PacketWriter().Long(Person_RoleInfo.Instance().Id).String("清河镇").Int(1));
-        Assert.True(GameHarness.RunUntil(delegate { return Dialog() != null; }, 100));
+        Assert.True(GameHarness.RunUntil(delegate { return GameHarness.Dialog() != null; }, 100));
         GameHarness.Wait(14 * 30);
-        Assert.NotNull(Dialog());
+        Assert.NotNull(GameHarness.Dialog());
         Assert.Equal(2, leader.WaitFor(608).ReadByte());
         GameHarness.Wait(2);
-        Assert.Null(Dialog());
+        Assert.Null(GameHarness.Dialog());
 
         // in a dungeon no dialog opens
         Sence_RequestServer.Instance().SenceChange(BattleTests.Dungeon);
         Assert.True(GameHarness.RunUntil(delegate { return Application.loadedLevelName == "Fuben01" && GameObject.FindWithTag("Player") != null; }, 600));
         leader.Send(601, new PacketWriter().Long(Person_RoleInfo.Instance().Id).String("清河镇").Int(1));
         Assert.Equal(2, leader.WaitFor(608).ReadByte());
-        Assert.Null(Dialog());
+        Assert.Null(GameHarness.Dialog());
         leader.Dispose();
     }
 
@@ -321,14 +315,14 @@ public class TeamTests
         TeamControl team = OpenTeamWindow();
         // 100 diamonds are too few: the recharge dialog instead
         GameHarness.Tap(team, "MerView/AddMerBtn");
-        GameHarness.Tap(Dialog().yesButton.gameObject);
-        Assert.True(GameHarness.RunUntil(delegate { return Dialog() != null && Dialog().message.text == "您的钻石不足，请前往充值"; }, 100));
-        GameHarness.Tap(Dialog().cancelButton.gameObject);
+        GameHarness.Tap(GameHarness.Dialog().yesButton.gameObject);
+        Assert.True(GameHarness.RunUntil(delegate { return GameHarness.Dialog() != null && GameHarness.Dialog().message.text == "您的钻石不足，请前往充值"; }, 100));
+        GameHarness.Tap(GameHarness.Dialog().cancelButton.gameObject);
 
         BagTests.Role().Diamond = 1000;
         Person_RoleInfo.Instance().diamond = 1000;
         GameHarness.Tap(team, "MerView/AddMerBtn");
-        GameHarness.Tap(Dialog().yesButton.gameObject);
+        GameHarness.Tap(GameHarness.Dialog().yesButton.gameObject);
         Assert.True(GameHarness.RunUntil(delegate { return Person_RoleInfo.Instance().haveSoldierCounts == 2; }, 100));
         Assert.Equal("完成45级主线任务后可携带第三个佣兵", team.canHoldMercernaryCount.text);
     }

@@ -78,7 +78,7 @@ public class WorldBossTests
         // talking to the boss offers the revive (JSON type 7)
         Task_RequestServer.MutualTask(6101);
         Assert.True(GameHarness.RunUntil(delegate { return GameObject.Find("CommonDialog(Clone)") != null; }, 500));
-        CommonDialog dialog = GameObject.Find("CommonDialog(Clone)").GetComponent<CommonDialog>();
+        CommonDialog dialog = GameHarness.Dialog();
         Assert.Equal("花费10元宝立即复活", dialog.message.text);
 
         // too few diamonds: still dead
@@ -91,7 +91,7 @@ public class WorldBossTests
         int diamonds = Person_RoleInfo.Instance().diamond;
         Task_RequestServer.MutualTask(6101);
         Assert.True(GameHarness.RunUntil(delegate { return GameObject.Find("CommonDialog(Clone)") != null; }, 500));
-        GameHarness.Tap(GameObject.Find("CommonDialog(Clone)").GetComponent<CommonDialog>().yesButton.gameObject);
+        GameHarness.Tap(GameHarness.Dialog().yesButton.gameObject);
         Assert.True(GameHarness.RunUntil(delegate { return player.dLDIsDie == 0; }, 500));
         GameHarness.Wait(5);
         Assert.Equal(20, me.Diamond);
