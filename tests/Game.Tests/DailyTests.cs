@@ -189,19 +189,14 @@ public class DailyTests
         Assert.True(Until(delegate { return Daily_HeroKillReward.Instance() != null; }));
         Daily_HeroKillReward eggs = Daily_HeroKillReward.Instance();
 
-        Click(eggs.egg[0].transform.Find("Button").gameObject);
+        HomeTests.Click(eggs.egg[0].transform.Find("Button").gameObject);
         Assert.True(GameHarness.RunUntil(delegate { return eggs.taskRewardMsg.text.Contains("金蛋奖励"); }, 200));
         Assert.Equal("egg_broken", eggs.egg[0].spriteName);
         // a second egg needs VIP
         GameHarness.Wait(40);
-        Click(eggs.egg[1].transform.Find("Button").gameObject);
+        HomeTests.Click(eggs.egg[1].transform.Find("Button").gameObject);
         GameHarness.Wait(100);
         Assert.Equal("egg", eggs.egg[1].spriteName);
-    }
-
-    static void Click(GameObject button)
-    {
-        button.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
     }
 
     [Fact]

@@ -33,7 +33,7 @@ public class LoginTests
         Assert.Equal("角色名不能超过6个字符", Confirm(ui, "欧阳李逍遥大侠"));
         Assert.Equal("角色名已经存在", Confirm(ui, "张三"));
 
-        Click(ui.rightCreateObj.transform.Find("BackBtn").gameObject);
+        HomeTests.Click(ui.rightCreateObj.transform.Find("BackBtn").gameObject);
         GameHarness.Wait(30);
         Assert.True(ui == null);
         Assert.True(GameObject.Find("LoginControl/ChooseServerUI").activeSelf);
@@ -67,8 +67,8 @@ public class LoginTests
         Assert.Equal(2, ui.itemGrid.transform.childCount);
         Assert.Equal("乙", ui.itemGrid.transform.Find("1/Name").GetComponent<UILabel>().text);
 
-        Click(ui.itemGrid.transform.Find("1").gameObject);
-        Click(ui.rightSelectObj.transform.Find("EnsureBtn").gameObject);
+        HomeTests.Click(ui.itemGrid.transform.Find("1").gameObject);
+        HomeTests.Click(ui.rightSelectObj.transform.Find("EnsureBtn").gameObject);
         Assert.True(GameHarness.RunUntil(InCity, 1500));
         Assert.Equal(second, Person_RoleInfo.Instance().Id);
         Assert.Equal(2, Person_RoleInfo.Instance().camp);
@@ -86,24 +86,24 @@ public class LoginTests
         TapStart();
         CreateRoleUI ui = RoleScreen();
 
-        Click(ui.itemGrid.transform.Find("0/DeleteBtn").gameObject);
+        HomeTests.Click(ui.itemGrid.transform.Find("0/DeleteBtn").gameObject);
         Assert.True(ui.deleteDialog.activeSelf);
         ui.doDeleteInput.label.text = "删";
-        Click(ui.deleteDialog.transform.Find("OkBtn").gameObject);
+        HomeTests.Click(ui.deleteDialog.transform.Find("OkBtn").gameObject);
         GameHarness.Wait(30);
         Assert.Equal("输入“删除”", ui.doDeleteInput.label.text);
         Assert.Equal(account, GameHarness.server.AccountOf(first));
 
         ui.doDeleteInput.label.text = "删除";
-        Click(ui.deleteDialog.transform.Find("OkBtn").gameObject);
+        HomeTests.Click(ui.deleteDialog.transform.Find("OkBtn").gameObject);
         Assert.True(GameHarness.RunUntil(delegate { return GameHarness.server.AccountOf(first) == null && !ui.deleteDialog.activeSelf; }, 300));
         GameHarness.Wait(2);
         Assert.Equal(1, ui.itemGrid.transform.childCount);
         Assert.Equal("乙", ui.itemGrid.transform.Find("0/Name").GetComponent<UILabel>().text);
 
-        Click(ui.itemGrid.transform.Find("0/DeleteBtn").gameObject);
+        HomeTests.Click(ui.itemGrid.transform.Find("0/DeleteBtn").gameObject);
         ui.doDeleteInput.label.text = "删除";
-        Click(ui.deleteDialog.transform.Find("OkBtn").gameObject);
+        HomeTests.Click(ui.deleteDialog.transform.Find("OkBtn").gameObject);
         Assert.True(GameHarness.RunUntil(delegate { return ui == null; }, 300));
         Assert.Null(GameHarness.server.AccountOf(second));
         GameHarness.Wait(30);
@@ -130,7 +130,7 @@ public class LoginTests
         TapStart();
         Assert.True(GameHarness.RunUntil(delegate { return Person_Message.queueObj != null; }, 300));
         Assert.Equal("取消", Person_Message.queueObj.GetComponentInChildren<UIButtonMessage>().GetComponentInChildren<UILabel>().text);
-        Click(Person_Message.queueObj.GetComponentInChildren<UIButtonMessage>().gameObject);
+        HomeTests.Click(Person_Message.queueObj.GetComponentInChildren<UIButtonMessage>().gameObject);
         GameHarness.Wait(400);
         Assert.True(Person_Message.queueObj == null);
         Assert.Null(UnityEngine.Object.FindObjectOfType(typeof(CreateRoleUI)));
@@ -176,7 +176,7 @@ public class LoginTests
             GameHarness.Tap(login, "ChooseServerUI/HiddenBtn");
         }
         Assert.True(hidden.activeSelf);
-        Click(hidden);
+        HomeTests.Click(hidden);
         Assert.Equal("内部测试服", LoginControl.selectedServer.name);
         Assert.Equal("当前服务器：内部测试服", login.chooseServerUIServerName.text);
     }
@@ -388,11 +388,6 @@ public class LoginTests
         return Application.loadedLevelName == CGlobal.SCENE_NAME && GameObject.FindWithTag("Player") != null;
     }
 
-    static void Click(GameObject go)
-    {
-        go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-    }
-
     static GameObject StartButton()
     {
         GameObject start = null;
@@ -408,7 +403,7 @@ public class LoginTests
     static void TapStart()
     {
         GameHarness.Wait(61);
-        Click(StartButton());
+        HomeTests.Click(StartButton());
     }
 
     // The role screen once it has set itself up (creation or choice).
@@ -428,7 +423,7 @@ public class LoginTests
     {
         GameHarness.Wait(61);
         ui.rightCreateObj.transform.Find("NameInput").GetComponent<UIInput>().text = name;
-        Click(ui.rightCreateObj.transform.Find("EnsureBtn").gameObject);
+        HomeTests.Click(ui.rightCreateObj.transform.Find("EnsureBtn").gameObject);
         GameHarness.RunUntil(delegate { return TipText() != null; }, 300);
         string text = TipText();
         foreach (UnityEngine.Object tip in UnityEngine.Object.FindObjectsOfType(typeof(ErrorTip)))
