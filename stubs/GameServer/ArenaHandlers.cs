@@ -647,7 +647,7 @@ public partial class GameServer
 
     // Gold, diamonds, experience and items (ids and counts "," lists, "-1" none; items 90 and 82 are
     // silver and diamonds, as the windows show them); false (nothing given) when the items do not fit
-    // in the bag. Tells the client by 702, 703, 105 and 701.
+    // in the bag. Tells the client by 702, 703, 701 and GiveExp.
     bool GiveReward(Session session, RoleState role, string gold, string diamond, string exp, string itemIds, string itemCounts)
     {
         int g = int.Parse(gold);
@@ -700,11 +700,7 @@ public partial class GameServer
             role.Diamond += d;
             session.Push(703, new PacketWriter().Int(d));
         }
-        if (e != 0)
-        {
-            role.Exp += e;
-            session.Push(105, new PacketWriter().Int(e));
-        }
+        GiveExp(session, role, e);
         return true;
     }
 

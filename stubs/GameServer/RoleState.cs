@@ -102,6 +102,12 @@ public partial class RoleState
         get { return Level >= MaxLevel ? -1 : Level * 100; }
     }
 
+    //whether this much experience reaches the next level (what a battle's gains tell before GiveExp)
+    public bool ReachesNextLevel(int exp)
+    {
+        return MaxExp != -1 && Exp + exp >= MaxExp;
+    }
+
     //worn item in a slot (-1..-6), 0 for none
     public int Worn(int pos)
     {

@@ -150,7 +150,7 @@ public partial class GameServer
         PushQuestRewards(session, role, task.Gold, task.Diamond, task.Exp, changed);
     }
 
-    // 702 gold, 703 diamonds, 105 experience (106 on a new level), 707 the bag slots gained
+    // 702 gold, 703 diamonds, the experience (GiveExp), 707 the bag slots gained
     void PushQuestRewards(Session session, RoleState role, int gold, int diamond, int exp, List<BagItem> changed)
     {
         if (gold != 0)
@@ -163,15 +163,7 @@ public partial class GameServer
             role.Diamond += diamond;
             session.Push(703, new PacketWriter().Int(diamond));
         }
-        if (exp != 0)
-        {
-            bool up = role.QuestGainExp(exp);
-            session.Push(105, new PacketWriter().Int(exp));
-            if (up)
-            {
-                session.Push(106, new PacketWriter().Long(role.Id).Short(role.Level));
-            }
-        }
+        GiveExp(session, role, exp);
         if (changed.Count > 0)
         {
             PacketWriter w = new PacketWriter().Byte(1).Byte(changed.Count);

@@ -168,7 +168,7 @@ public partial class GameServer
                 {
                     gains.Items.Add(new int[] { stats[6], stats[7] });
                 }
-                gains.LevelUp = fighter.QuestGainExp(gains.Exp);
+                gains.LevelUp = fighter.ReachesNextLevel(gains.Exp);
                 fighter.Gold += gains.Gold;
                 fighter.Wuhun += gains.Wuhun;
                 fighter.BattleWins++;
@@ -257,15 +257,10 @@ public partial class GameServer
         return unit;
     }
 
-    //105 i exp, 106 l id s level (a new level), 702 i gold, 707 b 1 (gained), b n, {i itemId, s slot,
-    // i count, b 0, b 0, b 0}*n
+    //702 i gold, 707 b 1 (gained), b n, {i itemId, s slot, i count, b 0, b 0, b 0}*n, then the
+    // experience (GiveExp: its role record holds the gold already told)
     void PushGains(Session session, RoleState role, BattleGainsOut gains)
     {
-        session.Push(105, new PacketWriter().Int(gains.Exp));
-        if (gains.LevelUp)
-        {
-            session.Push(106, new PacketWriter().Long(role.Id).Short(role.Level));
-        }
         session.Push(702, new PacketWriter().Int(gains.Gold));
         List<BagItem> changed = new List<BagItem>();
         foreach (int[] item in gains.Items)
@@ -285,6 +280,7 @@ public partial class GameServer
             }
             session.Push(707, w);
         }
+        GiveExp(session, role, gains.Exp);
     }
 
     // ---- dungeon records ----
@@ -381,7 +377,7 @@ public partial class GameServer
         {
             gains.Items.Add(new int[] { pair.Key, pair.Value });
         }
-        gains.LevelUp = role.QuestGainExp(gains.Exp);
+        gains.LevelUp = role.ReachesNextLevel(gains.Exp);
         role.Gold += gains.Gold;
         role.Wuhun += gains.Wuhun;
         record.LastComplete = NowMillis();
