@@ -3,6 +3,7 @@
 # the server when the game ends.
 #   bash run.sh                 a new user signs in, creates a role and enters the main city
 #   bash run.sh ARGS...         host's own options instead: --user NAME, --until-main-city, --frames N
+#   bash run.sh --level N ...   the server stand-in's new roles start at level N (the rest goes to host)
 # GAME_DATA_DIR chooses the device's data folder (default data/run, emptied first: a new install);
 # BUILD_ROOT builds into another folder (dotnet build -p:BuildRoot=...).
 set -euo pipefail
@@ -36,8 +37,22 @@ fi
 mkdir -p "$GAME_DATA_DIR"
 export GAME_DATA_DIR
 
+# --level N is the server stand-in's; the other arguments are host's
+SERVER_ARGS=()
+HOST_ARGS=()
+while [ $# -gt 0 ]; do
+    if [ "$1" = "--level" ] && [ $# -ge 2 ]; then
+        SERVER_ARGS+=(--level "$2")
+        shift 2
+    else
+        HOST_ARGS+=("$1")
+        shift
+    fi
+done
+set -- "${HOST_ARGS[@]}"
+
 echo "[run] starting the game server stand-in"
-dotnet "$SERVER_DLL" --tcp "$TCP_PORT" --http "$HTTP_PORT" &
+dotnet "$SERVER_DLL" --tcp "$TCP_PORT" --http "$HTTP_PORT" "${SERVER_ARGS[@]}" &
 SERVER_PID=$!
 trap 'kill "$SERVER_PID" 2>/dev/null || true; wait "$SERVER_PID" 2>/dev/null || true' EXIT
 

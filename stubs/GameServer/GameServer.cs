@@ -38,6 +38,8 @@ public partial class GameServer
     public string MinClientVersion;
     public string UpdateUrl;
     public int LoginQueue;
+    // The level a new role starts at (--level N), with that level's attributes and experience need.
+    public short StartLevel = 1;
     HashSet<string> frozenAccounts = new HashSet<string>();
 
     public GameServer()

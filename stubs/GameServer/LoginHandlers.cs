@@ -163,6 +163,11 @@ public partial class GameServer
         }
 
         RoleState role = new RoleState(nextRoleId++, session.Account, camp, name);
+        // at the start level, with the mercenaries each tenth level lets fight (as GiveExp), and the
+        // one mercenary its record counts
+        role.Level = StartLevel;
+        role.SoldierSlots += (byte)(StartLevel / 10);
+        role.Mercenaries.Add(NewMercenary(role, 1));
         roles[role.Id] = role;
         RolesOf(session.Account).Add(role.Id);
         session.Reply(102, new PacketWriter().Byte(0).Long(role.Id), "ok (role " + role.Id + ")");

@@ -3,8 +3,9 @@ using System;
 using System.Threading;
 
 /// <summary>
-/// GameServer [--tcp port] [--http port]: starts the stand-in (TCP 17255, HTTP 17280 unless told)
-/// and runs until killed, one console line per request and reply.
+/// GameServer [--tcp port] [--http port] [--level N]: starts the stand-in (TCP 17255, HTTP 17280
+/// unless told; new roles at level N, 1 unless told) and runs until killed, one console line per
+/// request and reply.
 /// </summary>
 public class Program
 {
@@ -12,6 +13,7 @@ public class Program
     {
         int tcpPort = GameServer.DefaultTcpPort;
         int httpPort = GameServer.DefaultHttpPort;
+        short level = 1;
         for (int i = 0; i + 1 < args.Length; i += 2)
         {
             if (args[i] == "--tcp")
@@ -22,14 +24,23 @@ public class Program
             {
                 httpPort = int.Parse(args[i + 1]);
             }
+            else if (args[i] == "--level")
+            {
+                if (!short.TryParse(args[i + 1], out level) || level < 1 || level > RoleState.MaxLevel)
+                {
+                    Console.Error.WriteLine("--level: a level from 1 to " + RoleState.MaxLevel);
+                    return 2;
+                }
+            }
             else
             {
-                Console.Error.WriteLine("usage: GameServer [--tcp port] [--http port]");
+                Console.Error.WriteLine("usage: GameServer [--tcp port] [--http port] [--level N]");
                 return 2;
             }
         }
 
         GameServer server = new GameServer();
+        server.StartLevel = level;
         server.Start(tcpPort, httpPort);
         Thread.Sleep(Timeout.Infinite);
         return 0;

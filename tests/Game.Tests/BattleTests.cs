@@ -76,9 +76,8 @@ public class BattleTests
     {
         GameHarness.EnterMainCity("镖师");
         Person_RoleInfo role = Person_RoleInfo.Instance();
-        // a free recruit, put in cell 3 of formation 2 (the role in 5) in the team window
-        new Home_SendMessageHandler().addSoldier(1, 1);
-        Assert.True(GameHarness.RunUntil(delegate { return Home_PlayerDataManage.getInstance().getAllSoldierInfos().Count == 1; }, 100));
+        // the mercenary a new role holds, put in cell 3 of formation 2 (the role in 5) in the team window
+        Assert.Equal(1, Home_PlayerDataManage.getInstance().getAllSoldierInfos().Count);
         Home_SoldierInfo soldier = Home_PlayerDataManage.getInstance().getAllSoldierInfos()[0];
         TeamControl team = TeamTests.OpenTeamWindow();
         GameHarness.Tap(team, "Formations/2");

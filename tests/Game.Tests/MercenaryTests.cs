@@ -22,13 +22,10 @@ public class MercenaryTests
         return Home_WineUI.Instance();
     }
 
-    // one mercenary from the tavern's free general recruit, the tavern closed again
-    static Home_SoldierInfo Recruited()
+    // the one mercenary a new role holds (the windows show it first)
+    static Home_SoldierInfo Held()
     {
-        Home_WineUI wine = Tavern();
-        GameHarness.Tap(wine, "Recruit1");
-        Assert.True(SkillHome.Until(delegate { return Home().getAllSoldierInfos().Count == 1; }));
-        GameHarness.Tap(wine, "CloseBtn");
+        Assert.Equal(1, Home().getAllSoldierInfos().Count);
         return Home().getAllSoldierInfos()[0];
     }
 
@@ -57,8 +54,8 @@ public class MercenaryTests
         SkillHome.Enter("佣兵甲");
         Home_WineUI wine = Tavern();
         GameHarness.Tap(wine, "Recruit1");
-        Assert.True(SkillHome.Until(delegate { return Home().getAllSoldierInfos().Count == 1 && wine.recruitMerPanel.activeSelf; }));
-        Home_SoldierInfo mer = Home().getAllSoldierInfos()[0];
+        Assert.True(SkillHome.Until(delegate { return Home().getAllSoldierInfos().Count == 2 && wine.recruitMerPanel.activeSelf; }));
+        Home_SoldierInfo mer = Home().getAllSoldierInfos()[1];
         Assert.StartsWith(mer.name, wine.recruitMerName.text);
         Assert.Equal(4, Person_RoleInfo.Instance().generalRecruitCount);
         Assert.True(Home_BuildingUpQueue.getIntance().buildingTimeInDictionaryByPlayerBuildingId(-1000));
@@ -68,7 +65,7 @@ public class MercenaryTests
         Assert.True(SkillHome.Until(delegate { return GameHarness.Dialog() != null; }));
         Assert.Equal("招募处于冷却中\n是否花费10钻石立即招募", GameHarness.Dialog().message.text);
         SkillHome.Yes();
-        Assert.True(SkillHome.Until(delegate { return Home().getAllSoldierInfos().Count == 2 && Person_RoleInfo.Instance().diamond == 90; }));
+        Assert.True(SkillHome.Until(delegate { return Home().getAllSoldierInfos().Count == 3 && Person_RoleInfo.Instance().diamond == 90; }));
     }
 
     // H3: what a new login gets: the role record with the recruit times, the server time (2), which
@@ -78,14 +75,14 @@ public class MercenaryTests
     {
         RoleState role = SkillHome.Enter("佣兵乙");
         GameHarness.Tap(Tavern(), "Recruit2");
-        Assert.True(SkillHome.Until(delegate { return Home().getAllSoldierInfos().Count == 1; }));
+        Assert.True(SkillHome.Until(delegate { return Home().getAllSoldierInfos().Count == 2; }));
 
         Home_BuildingUpQueue.getIntance().clearAllPlayerBuildingUpQueue();
         Home().clearAllSoldierInfo();
         GameHarness.server.PushLoginData(role);
         Assert.True(SkillHome.Until(delegate
         {
-            return Home().getAllSoldierInfos().Count == 1 && Home_BuildingUpQueue.getIntance().buildingTimeInDictionaryByPlayerBuildingId(-1001);
+            return Home().getAllSoldierInfos().Count == 2 && Home_BuildingUpQueue.getIntance().buildingTimeInDictionaryByPlayerBuildingId(-1001);
         }));
         Assert.Equal(role.GoodRecruitNext, Person_RoleInfo.Instance().goodRecruitNextTime);
         Assert.False(Home_BuildingUpQueue.getIntance().buildingTimeInDictionaryByPlayerBuildingId(-1000));
@@ -99,7 +96,7 @@ public class MercenaryTests
         SkillHome.Enter("佣兵丙");
         GameHarness.Tap(Tavern(), "MultiRecruit");
         SkillHome.Yes();
-        Assert.True(SkillHome.Until(delegate { return Home().getAllSoldierInfos().Count == 5 && Person_RoleInfo.Instance().diamond == 55 && MultiRecruitWindow() != null; }));
+        Assert.True(SkillHome.Until(delegate { return Home().getAllSoldierInfos().Count == 6 && Person_RoleInfo.Instance().diamond == 55 && MultiRecruitWindow() != null; }));
         Assert.Equal(5, MultiRecruitWindow().parentGrid.transform.childCount);
 
         EggScript egg = MultiRecruitWindow().parentGrid.transform.GetChild(0).GetComponent<EggScript>();
@@ -120,9 +117,9 @@ public class MercenaryTests
         SkillHome.Enter("佣兵寅");
         Home_WineUI wine = Tavern();
         GameHarness.Tap(wine, "Recruit1");
-        Assert.True(SkillHome.Until(delegate { return Home().getAllSoldierInfos().Count == 1; }));
-        GameHarness.Tap(wine, "Recruit2");
         Assert.True(SkillHome.Until(delegate { return Home().getAllSoldierInfos().Count == 2; }));
+        GameHarness.Tap(wine, "Recruit2");
+        Assert.True(SkillHome.Until(delegate { return Home().getAllSoldierInfos().Count == 3; }));
         GameHarness.Tap(wine, "CloseBtn");
         Home_MercenaryUI ui = Mercenaries();
         Home_MercenaryItem first = ui.leftMerGrid.transform.GetChild(0).GetComponent<Home_MercenaryItem>();
@@ -158,7 +155,7 @@ public class MercenaryTests
     public void AMercenaryLevelsUpWithSoulPoints()
     {
         RoleState role = SkillHome.Enter("佣兵丁");
-        Home_SoldierInfo mer = Recruited();
+        Home_SoldierInfo mer = Held();
         SkillHome.Update(role, delegate { role.Level = 5; role.Wuhun = 100; });
         Home_MercenaryUI ui = Mercenaries();
         GameHarness.Tap(ui, "InforPanel/StartLevelUp");
@@ -178,7 +175,7 @@ public class MercenaryTests
     public void AMercenaryBecomesSoulPoints()
     {
         SkillHome.Enter("佣兵戊");
-        Home_SoldierInfo mer = Recruited();
+        Home_SoldierInfo mer = Held();
         Home_MercenaryUI ui = Mercenaries();
         GameHarness.Tap(ui, "InforPanel/ConvertToWuhun");
         SkillHome.Yes();
@@ -192,7 +189,7 @@ public class MercenaryTests
     public void AMercenaryLearnsASkillForDiamonds()
     {
         SkillHome.Enter("佣兵己");
-        Home_SoldierInfo mer = Recruited();
+        Home_SoldierInfo mer = Held();
         Home_MercenaryUI ui = Mercenaries();
         GameHarness.Tap(ui, "InforPanel/StartStudySkill");
         Assert.Equal("点击刷新学习技能", ui.inforSDSkillName.text);
@@ -207,7 +204,7 @@ public class MercenaryTests
     public void BoneItemsRaiseTheGengu()
     {
         RoleState role = SkillHome.Enter("佣兵庚");
-        Home_SoldierInfo mer = Recruited();
+        Home_SoldierInfo mer = Held();
         GameHarness.server.BagGive(role.Id, 4001, 1);
         Assert.True(SkillHome.Until(delegate { return Item_Mgr.Instance().getItemCountByID(4001) == 1; }));
         Home_MercenaryUI ui = Mercenaries();
@@ -223,7 +220,7 @@ public class MercenaryTests
     public void LoyaltyIsFedWithWineOrBought()
     {
         RoleState role = SkillHome.Enter("佣兵辛");
-        Home_SoldierInfo mer = Recruited();
+        Home_SoldierInfo mer = Held();
         GameHarness.server.BagGive(role.Id, 4002, 1);
         Assert.True(SkillHome.Until(delegate { return Item_Mgr.Instance().getItemCountByID(4002) == 1; }));
         Home_MercenaryUI ui = Mercenaries();
@@ -243,7 +240,7 @@ public class MercenaryTests
     public void TheAptitudeIsRefreshedThenKeptOrDiscarded()
     {
         RoleState role = SkillHome.Enter("佣兵壬");
-        Home_SoldierInfo mer = Recruited();
+        Home_SoldierInfo mer = Held();
         int old = mer.zizhiHp;
         Home_MercenaryUI ui = Mercenaries();
         GameHarness.Tap(ui, "SelectMerTalentPanel");
@@ -269,7 +266,7 @@ public class MercenaryTests
     public void PotentialIsTrainedWithItsItem()
     {
         RoleState role = SkillHome.Enter("佣兵癸");
-        Home_SoldierInfo mer = Recruited();
+        Home_SoldierInfo mer = Held();
         GameHarness.server.BagGive(role.Id, 4003, 1);
         Assert.True(SkillHome.Until(delegate { return Item_Mgr.Instance().getItemCountByID(4003) == 1; }));
         Home_MercenaryUI ui = Mercenaries();

@@ -279,19 +279,16 @@ public class TeamTests
     public void MercenariesAreDraggedInAndOutOfTheFormation()
     {
         GameHarness.EnterMainCity("丑");
-        // two recruits (free, then paid)
-        for (int i = 1; i <= 2; i++)
-        {
-            new Home_SendMessageHandler().addSoldier(1, i == 1 ? 1 : 0);
-            Assert.True(GameHarness.RunUntil(delegate { return Home_PlayerDataManage.getInstance().getAllSoldierInfos().Count == i; }, 100));
-        }
+        // the mercenary a new role holds, and a free recruit
+        new Home_SendMessageHandler().addSoldier(1, 1);
+        Assert.True(GameHarness.RunUntil(delegate { return Home_PlayerDataManage.getInstance().getAllSoldierInfos().Count == 2; }, 100));
         Home_SoldierInfo first = Home_PlayerDataManage.getInstance().getAllSoldierInfos()[0];
         Home_SoldierInfo second = Home_PlayerDataManage.getInstance().getAllSoldierInfos()[1];
         TeamControl team = OpenTeamWindow();
         Transform cells = team.rightSelectedmatrix[0].transform;
         Assert.Equal("default", cells.FindChild("1/ItemP/Item").GetComponent<UISprite>().spriteName);
 
-        // the first recruit's head dropped on cell 1 takes it: the one mercenary the role may take
+        // the first one's head dropped on cell 1 takes it: the one mercenary the role may take
         Drop(Row(team, first.id).transform.FindChild("TeamList/TeamHead/ItemP"), cells.FindChild("1/ItemP"));
         Assert.True(GameHarness.RunUntil(delegate { return first.matrixIndex == 1; }, 100));
         Assert.NotEqual("default", cells.FindChild("1/ItemP/Item").GetComponent<UISprite>().spriteName);
