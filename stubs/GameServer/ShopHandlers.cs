@@ -50,33 +50,16 @@ public partial class GameServer
         handlers[1401] = GiftCodeRedeem;
         handlers[1601] = LoginRewardTake;
         handlers[1603] = LimitRewardTake;
-
-        // the login reward is offered once the role stands in its first scene
-        SceneEntered += delegate(Session session, bool first)
-        {
-            if (first && session.Entered)
-            {
-                OfferLoginRewardLater(session);
-            }
-        };
     }
 
-    // After the role record: today's purchase record and the charge awards taken. (The login reward
-    // offer, 1602, waits for the first scene: its window opens in the scene's UI and would go with
-    // the login screen.)
+    // After the role record: today's purchase record, the charge awards taken and the login reward's
+    // offer (1602), which comes before the first scene: Pve_Server.OnLevelWasLoaded shows its
+    // window on that load only when the offer came before.
     void PushShopOnEnter(Session session, RoleState role)
     {
         session.Push(1301, WritePurchaseRecord(role));
         session.Push(125, WriteChargeAwardRecord(role));
-    }
-
-    List<System.Threading.Timer> loginRewardTimers = new List<System.Threading.Timer>();
-
-    // The client loads the scene in the frame that reads the 302 reply, so the offer comes a second
-    // later, in the loaded scene.
-    void OfferLoginRewardLater(Session session)
-    {
-        loginRewardTimers.Add(new System.Threading.Timer(delegate { OfferLoginReward(session); }, null, 1000, System.Threading.Timeout.Infinite));
+        OfferLoginReward(session);
     }
 
     //1602 push: b type (0 login reward), i itemId, str description (not taken today, still on line)
@@ -272,7 +255,7 @@ public partial class GameServer
     }
 
     //1302 i commodityId, i count -> b 0, i commodityId | b 1; with 702/703 (money spent), 707 (items)
-    // and 1301 (the purchase added to today's record) before it
+    // and 1301 (today's whole record, the purchase added: the client replaces its own with it) before it
     void ShopPurchase(Session session, PacketReader request)
     {
         int commodityId = request.ReadInt();
@@ -349,7 +332,7 @@ public partial class GameServer
         }
         Dictionary<int, int> record = role.TodayPurchases();
         record[commodityId] = (record.ContainsKey(commodityId) ? record[commodityId] : 0) + count;
-        session.Push(1301, new PacketWriter().Short(1).Int(commodityId).Int(count));
+        session.Push(1301, WritePurchaseRecord(role));
         session.Reply(1302, new PacketWriter().Byte(0).Int(commodityId), "ok (" + count + " for " + price + ")");
     }
 

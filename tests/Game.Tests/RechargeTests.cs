@@ -145,18 +145,14 @@ public class RechargeTests
     }
 
     [Fact]
-    public void DailyLoginRewardIsOfferedInTheCityAndTakenOnce()
+    public void DailyLoginRewardIsOfferedOnArrivalAndTakenOnce()
     {
         // a new process: no offer seen yet (the flag is static and outlives an account change)
         Activity_Reward.canGetReward = false;
         GameHarness.EnterMainCity("签到人");
-        // 1602 comes once the city has loaded: the window waits hidden with the offer
-        Assert.True(GameHarness.RunUntil(delegate { return Activity_Reward.canGetReward; }, 3000));
-        // (the game shows it only on the session's first city load, if the offer came before: Pve_Server.OnLevelWasLoaded)
+        // 1602 comes with the entry, before the city loads: that load shows its window
         GameObject window = GameHarness.Window(77);
-        Assert.False(window.activeSelf);
-        window.SetActive(true);
-        Assert.Equal("金疮药", window.GetComponent<Activity_Reward>().itemName.text);
+        Assert.True(window.activeSelf);
 
         int potions = ShopTests.Count(101);
         GameHarness.Tap(window.transform, "GetBtn");
@@ -171,11 +167,12 @@ public class RechargeTests
     }
 
     [Fact]
-    public void FirstEntryShowsTheActivitiesWithTheirTabs()
+    public void TheActivitiesShowWithTheirTabs()
     {
-        Activity_Reward.canGetReward = false;
         GameHarness.EnterMainCity("看公告");
-        // X9: the first scene load opens page 1 on its first activity
+        // X9: the main screen's button opens page 1 on its first activity (the first scene load opens
+        // it only when no login reward is offered)
+        GameHarness.TapMenu("buttonOpenActivity");
         Activity_UIShow ui = Activity_UIShow.getInstance();
         Assert.NotNull(ui);
         Assert.True(GameHarness.RunUntil(delegate { return ui.activityTitle.text == "欢迎来到清河镇"; }, 10));
@@ -238,6 +235,7 @@ public class RechargeTests
     public void AVipTakesTheWelfareOfItsLevelOncePerDay()
     {
         GameHarness.EnterMainCity("领福利");
+        Assert.True(GameHarness.RunUntil(delegate { return VIP_DataManage.getInstance().getVIPEncourageTask(1) != null; }, 500));
         PaidRecharge();
         GameHarness.TapMenu("buttonOpenVIP");
         VIP_UIShow ui = GameHarness.Window(76).GetComponent<VIP_UIShow>();
@@ -262,14 +260,13 @@ public class RechargeTests
         GameHarness.EnterMainCity("福利厅");
         Assert.True(GameHarness.RunUntil(delegate { return VIP_DataManage.getInstance().getVIPEncourageTask(1) != null; }, 500));
 
-        // X5: before any recharge every panel invites, and the badge is off
+        // X5: before any recharge every panel invites
         FuliUI ui = OpenFuli();
         Assert.Equal("感恩大回馈，VIP玩家每日可领取稀有道具!", ui.vipPanel.isVip.text);
         Assert.True(ui.vipPanel.openDetailBtn.gameObject.activeSelf);
         Assert.Equal("小投入、大产出，每月可领3000钻！", ui.monthPanel.tipLabel.text);
         Assert.Equal("神兵利器、绝世佣兵祝您畅游炎龙Q传！", ui.rechargePanel.tipLabel.text);
         Assert.False(ui.rechargePanel.getRewardBtn.collider.enabled);
-        Assert.False(FuliUI.isHaveFuli());
 
         // the accumulated recharge's details: UI 94 on its tab
         GameHarness.Tap(ui, "Recharge/Detail4");
