@@ -60,15 +60,29 @@ public partial class GameServer
         handlers[312] = ResetHeroKill;
         handlers[806] = BreakEgg;
 
-        // the daily tasks follow the role into its first scene; the online timer (type 5) waits for the
-        // client's own 1101, as the scene's title that holds it is not there before the scene loads
+        // the daily tasks, the online timers (type 5) with them, follow the role into its first scene;
+        // the timer's icon is on the main screen of the loaded scene, and the client loads the scene
+        // at the end of the frame that reads the 302 reply, so the list comes a moment later
         SceneEntered += delegate(Session session, bool first)
         {
             if (first && session.Entered)
             {
-                PushDailyTasks(session, session.Role, false);
+                dailyTimers.Add(new System.Threading.Timer(delegate { PushDailyTasksLater(session); }, null, 300, System.Threading.Timeout.Infinite));
             }
         };
+    }
+
+    List<System.Threading.Timer> dailyTimers = new List<System.Threading.Timer>();
+
+    void PushDailyTasksLater(Session session)
+    {
+        lock (stateLock)
+        {
+            if (session.Role != null && session.Entered)
+            {
+                PushDailyTasks(session, session.Role);
+            }
+        }
     }
 
     static StandInDaily DailyRow(int id)
@@ -113,11 +127,11 @@ public partial class GameServer
     {
         if (session.Role != null)
         {
-            PushDailyTasks(session, session.Role, true);
+            PushDailyTasks(session, session.Role);
         }
     }
 
-    void PushDailyTasks(Session session, RoleState role, bool withTimer)
+    void PushDailyTasks(Session session, RoleState role)
     {
         if (role.DailyDay != TaskTodayMillis())
         {
@@ -130,7 +144,7 @@ public partial class GameServer
         List<StandInDaily> open = new List<StandInDaily>();
         foreach (StandInDaily row in dailies)
         {
-            if (DailyOpen(role, row) && (withTimer || row.Type != 5))
+            if (DailyOpen(role, row))
             {
                 open.Add(row);
             }
@@ -206,7 +220,7 @@ public partial class GameServer
         if (row.Type == 5)
         {
             // the next online reward starts counting: the list again, with it
-            PushDailyTasks(session, role, true);
+            PushDailyTasks(session, role);
         }
     }
 
