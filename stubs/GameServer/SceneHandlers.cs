@@ -36,7 +36,7 @@ public partial class GameServer
 
     void RegisterScene()
     {
-        handlers[302] = EnterScene;
+        handlers[302] = ChangeScene;
         handlers[305] = Walk;
         handlers[317] = SceneOption;
 
@@ -66,6 +66,26 @@ public partial class GameServer
     // (Pve_Server 302; a treasure is b type, f x, f y); b 1 (nothing follows) for a scene the
     // stand-in does not know. The players already there get 303 with this one, those of the scene
     // left get 304.
+    //302 from the client: a dungeon entered from elsewhere takes its energy first (teleport
+    // needEnergy: 107 s -energy); without enough it is answered b 1 (nothing follows)
+    void ChangeScene(Session session, PacketReader request)
+    {
+        int sceneId = request.ReadInt();
+        RoleState role = session.Role;
+        int energy = role != null && role.SceneId != sceneId && scenes.ContainsKey(sceneId) ? NeedEnergy(sceneId) : 0;
+        if (role != null && role.Energy < energy)
+        {
+            session.Reply(302, new PacketWriter().Byte(1), "refused (energy " + role.Energy + " of " + energy + ")");
+            return;
+        }
+        if (energy > 0)
+        {
+            role.Energy -= (short)energy;
+            session.Push(107, new PacketWriter().Short(-energy));
+        }
+        EnterScene(session, new PacketReader(TypeConvert.getBytes(sceneId, true)));
+    }
+
     // What other subsystems do once a role stands in a scene; first: its first scene of the session.
     delegate void SceneEnteredHandler(Session session, bool first);
     event SceneEnteredHandler SceneEntered;
@@ -81,6 +101,8 @@ public partial class GameServer
             return;
         }
         LeaveScene(session);
+        // entered anew, the scene's monsters are all there again (as the reply lists them)
+        role.KilledScene = 0;
         if (role.SceneId != sceneId)
         {
             role.SceneId = sceneId;

@@ -15,6 +15,7 @@ public partial class GameServer
     static readonly Dictionary<int, int> dungeonOfScene = new Dictionary<int, int>
     {
         { 100001, 1001 },
+        { 5001, 1001 },
         { 5101, 5100 },
         { 5102, 5100 },
         { 5402, 5400 },
@@ -50,6 +51,9 @@ public partial class GameServer
         // 5101, 5102 the dragon-city trial's first floors (Fuben01): one 山贼 each
         AddScene(new StandInScene(5101, 2f, 2f, new float[0][], new string[0], new float[][] { new float[] { 201, 10f, 10f } }));
         AddScene(new StandInScene(5102, 2f, 2f, new float[0][], new string[0], new float[][] { new float[] { 201, 10f, 10f } }));
+        // 5001 竹林深处, the first dungeon's hard way (Fuben01): four 山贼
+        AddScene(new StandInScene(5001, 2f, 2f, new float[0][], new string[0],
+            new float[][] { new float[] { 201, 10f, 10f }, new float[] { 201, 14f, 8f }, new float[] { 201, 18f, 12f }, new float[] { 201, 14f, 16f } }));
         // 5402 the mountain camp's deep end (Fuben01), the party dungeon: one 山贼
         AddScene(new StandInScene(5402, 2f, 2f, new float[0][], new string[0], new float[][] { new float[] { 201, 10f, 10f } }));
     }
@@ -857,7 +861,8 @@ public partial class GameServer
     // the scene's energy (teleport needEnergy)
     static int NeedEnergy(int sceneId)
     {
-        return dungeonOfScene.ContainsKey(sceneId) ? 5 : 0;
+        string[] row = ShopRow("teleport", CGlobal.FILE_TELEPORT_TOWN, sceneId);
+        return row != null ? int.Parse(row[6]) : 0;
     }
 
     List<RoleState> Waiting(int sceneId)

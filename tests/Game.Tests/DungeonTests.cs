@@ -169,7 +169,8 @@ public class DungeonTests
         GameHarness.Tap(GameHarness.Dialog().yesButton.gameObject);
         other.Send(624, new PacketWriter());
         Assert.True(GameHarness.RunUntil(delegate { return Application.loadedLevelName == "Fuben01" && Person_RoleInfo.Instance().sceneID == dungeon; }, 600));
-        Assert.True(GameHarness.RunUntil(delegate { return Person_RoleInfo.Instance().ernergy == 95; }, 100));
+        // the energy the chooser asked for the mountain camp's deep end (所需精力10)
+        Assert.True(GameHarness.RunUntil(delegate { return Person_RoleInfo.Instance().ernergy == 90; }, 100));
         other.Dispose();
     }
 
