@@ -15,7 +15,7 @@ public partial class GameServer
     // where the world boss stands in its scene
     const float BossX = 10f;
     const float BossY = 16f;
-    const string BossName = "BOSS";
+    const string BossName = "龙王";
 
     // Both rankings open with the same ten defenders (ids 6001-6010, strongest first); a role joins at
     // the bottom the first time it asks. Index 0 is rank 1.
@@ -560,12 +560,25 @@ public partial class GameServer
             PushAll(1904, new PacketWriter().Int(bossScene).Int(bossHp));
             if (bossHp == 0)
             {
-                PushAll(1902, new PacketWriter().Int(bossScene));
-                foreach (Session s in SessionsInScene(bossScene))
-                {
-                    s.Push(319, new PacketWriter().Int(bossNpc));
-                }
+                EndWorldBoss();
+                ChatBroadcast(2, "龙王被" + role.Name + "击败了");
             }
+        }
+    }
+
+    // The boss is gone (fallen, or its time is up): 1902 to every role, 319 to its scene; the roles
+    // it beat are alive again.
+    void EndWorldBoss()
+    {
+        bossHp = 0;
+        PushAll(1902, new PacketWriter().Int(bossScene));
+        foreach (Session s in SessionsInScene(bossScene))
+        {
+            s.Push(319, new PacketWriter().Int(bossNpc));
+        }
+        foreach (RoleState dead in new List<RoleState>(bossDead))
+        {
+            SetDead(dead, false);
         }
     }
 

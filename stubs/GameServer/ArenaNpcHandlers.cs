@@ -16,8 +16,9 @@ public partial class GameServer
     // the exchange: {item id, count, cost type (3 score, 1 diamonds), cost}, keys 1..
     static readonly int[][] DldGoods = { new int[] { 101, 1, 3, 10 }, new int[] { 47, 1, 1, 5 } };
 
-    // a role beaten by the boss, until it revives
+    // a role beaten by the boss, until it revives; what it is offered (JSON type 7)
     HashSet<RoleState> bossDead = new HashSet<RoleState>();
+    static readonly string BossReliveOffer = "{\"type\":7,\"msg\":\"花费" + BossReliveDiamonds + "元宝立即复活\",\"entry\":{\"1\":\"元宝复活\",\"2\":\"取消\"}}";
 
     // 1801 asks this first (TalkToNpc): true when the NPC is one of these and is answered.
     //1801 i npcId, b isJson, [str tag] -> i npcId, b 1, str json
@@ -36,9 +37,15 @@ public partial class GameServer
         {
             if (!bossDead.Contains(role))
             {
-                return false;
+                // a living role fights the boss while it lives (Clock)
+                if (bossHp == 0)
+                {
+                    return false;
+                }
+                BossFight(session, npcId, role);
+                return true;
             }
-            json = tag == string.Empty ? "{\"type\":7,\"msg\":\"花费" + BossReliveDiamonds + "元宝立即复活\",\"entry\":{\"1\":\"元宝复活\",\"2\":\"取消\"}}" : BossRelive(session, role, tag);
+            json = tag == string.Empty ? BossReliveOffer : BossRelive(session, role, tag);
         }
         else if (npcId == DldShopNpc)
         {

@@ -54,6 +54,8 @@ public class BattleScript
     // per round: {attacker group, attacker cell, target cell, damage} each
     List<List<int[]>> rounds = new List<List<int[]>>();
     public bool SelfWins;
+    // the health the other group lost
+    public int OtherLost;
 
     public BattleScript(List<BattleUnit> self, List<BattleUnit> other)
     {
@@ -90,6 +92,7 @@ public class BattleScript
             }
             rounds.Add(strikes);
         }
+        OtherLost = Lost(hp[1], groups[1]);
         SelfWins = !Alive(hp[1]) || (Alive(hp[0]) && Lost(hp[0], groups[0]) * 1.0 / Total(groups[0]) < Lost(hp[1], groups[1]) * 1.0 / Total(groups[1]));
     }
 

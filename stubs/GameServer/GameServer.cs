@@ -55,6 +55,7 @@ public partial class GameServer
         RegisterDaily();
         RegisterSocial();
         RegisterShop();
+        RegisterClock();
     }
 
     // each subsystem's file implements its own (a partial method left out is not called)
@@ -66,6 +67,7 @@ public partial class GameServer
     partial void RegisterDaily();
     partial void RegisterSocial();
     partial void RegisterShop();
+    partial void RegisterClock();
 
     public void Start(int tcpPort, int httpPort)
     {
@@ -78,11 +80,13 @@ public partial class GameServer
         acceptThread = new Thread(AcceptLoop);
         acceptThread.IsBackground = true;
         acceptThread.Start();
+        StartClock();
         Log("game server on 127.0.0.1:" + tcpPort + ", server list on http://127.0.0.1:" + httpPort + "/");
     }
 
     public void Stop()
     {
+        StopClock();
         if (listener != null)
         {
             listener.Stop();

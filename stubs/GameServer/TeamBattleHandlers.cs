@@ -10,6 +10,8 @@ public partial class GameServer
     static readonly Dictionary<int, int[]> monsterStats = new Dictionary<int, int[]>
     {
         { 201, new int[] { 150, 40, 10, 30, 20, 1, 101, 1 } },
+        // the world boss (Clock), fought where it stands and not a monster of a scene
+        { 6101, new int[] { 3000, 100, 10, 0, 0, 0, 0, 0 } },
     };
     // dungeon scene -> its teleportId (the dungeon 315 resets)
     static readonly Dictionary<int, int> dungeonOfScene = new Dictionary<int, int>
