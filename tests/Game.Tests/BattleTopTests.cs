@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using Xunit;
 
@@ -94,9 +95,12 @@ public class BattleTopTests
         Assert.False(ui.getRankRewardButton.collider.enabled);
         GameHarness.Tap(ui, "CloseBtn");
 
-        // a streak of 3 and the daily settlement (rank 11): 500 silver and a horn, then 1000 silver
+        // a streak of 3 and the daily settlement at the stand-in's day change, told in chat (rank 11):
+        // 500 silver and a horn, then 1000 silver
         ServerRole().TopWinStreak = 3;
-        GameHarness.server.SettleBattleTop();
+        GameHarness.server.Day = DateTime.Today.AddDays(-1);
+        Assert.True(GameHarness.RunUntil(delegate { return Chat_MessageRecord.getInstance().getChatSystemRecord()[1] != null; }, 3000));
+        Assert.Equal("战神榜今日排名已结算，可领取排名奖励", Chat_MessageRecord.getInstance().getChatSystemRecord()[1].content);
         int gold = Person_RoleInfo.Instance().gold;
         ui = Open();
         GameHarness.Tap(ui, "Challengeable/ComboRewardBtn");

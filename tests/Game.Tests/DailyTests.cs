@@ -203,18 +203,19 @@ public class DailyTests
     public void TheOnlineRewardIsClaimedAndTheNextOneCountsDownASecondASecond()
     {
         GameHarness.EnterMainCity("在线");
-        // the timer tasks come with the list the client asks for (as at the daily refresh)
-        Send().getDailyTaskInfo();
+        // the timer tasks come with the list pushed on entering the city
         Assert.True(Until(delegate { return Data().GetCurTimerRewardDailyTask() != null; }));
         Assert.Equal(7501, Data().GetCurTimerRewardDailyTask().taskId);
         // its 0 minutes are up: the main screen's icon lights once the countdown passes zero
         Assert.True(Until(delegate { return FuliUI.isHaveFuli(); }));
 
-        // taken as the welfare window's (UI 151) online panel takes it
+        // taken from the welfare window (UI 151, the icon opens it): its online panel's button
         int diamond = Person_RoleInfo.Instance().diamond;
-        Send().dailyTaskEncourage(7501);
-        TimerReward.Instance().ClearData();
+        GameHarness.Tap(CreateSecondaryUI.Instance(), "AnchorTopRight/SceneName/OnlineReward");
+        FuliUI fuli = GameHarness.Window(151).GetComponent<FuliUI>();
+        GameHarness.Tap(fuli, "Online/1");
         Assert.True(Until(delegate { return Person_RoleInfo.Instance().diamond == diamond + 5; }));
+        Assert.False(fuli.onlinePanel.getRewardBtn.collider.enabled);
 
         // the ten-minute one follows: after its first tick, five seconds of game time take five seconds off
         Assert.True(Until(delegate { return Data().GetCurTimerRewardDailyTask() != null && Data().GetCurTimerRewardDailyTask().taskId == 7502; }));

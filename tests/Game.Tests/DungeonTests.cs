@@ -107,6 +107,75 @@ public class DungeonTests
         Assert.Equal(1, select.fbClearState.encourageGrid.transform.childCount);
     }
 
+    // The dungeon left by the main screen's exit, for the town it came from.
+    static void LeaveDungeon()
+    {
+        GameHarness.Tap(CreateSecondaryUI.Instance(), "AnchorTopRight/FubenExit");
+        GameHarness.Tap(GameHarness.Dialog().yesButton.gameObject);
+        Assert.True(GameHarness.RunUntil(delegate { return Application.loadedLevelName == "MainCity02" && GameObject.FindWithTag("Player") != null; }, 600));
+    }
+
+    // The chooser's way entered (the hard one when asked), its monsters there.
+    static void EnterFromChooser(bool hard, int monsters)
+    {
+        DungeonSelect select = OpenChooser();
+        if (hard)
+        {
+            GameHarness.Tap(select, "HardBtn");
+        }
+        GameHarness.Tap(select, "StartBtn");
+        Assert.True(GameHarness.RunUntil(delegate
+        {
+            return Application.loadedLevelName == "Fuben01" && GameObject.FindWithTag("Player") != null
+                && Pve_Mgr.Instance().GetAllMonsters().Count == monsters;
+        }, 600));
+    }
+
+    // A15: every fight's experience goes through the server's one rule, whose role record (103) tells
+    // the client a new level: the first dungeon's three bandits (90), then, entered again, one of them
+    // once more (120 of the 100 the first level takes).
+    [Fact]
+    public void TheFightsExperienceRaisesTheLevelTheClientShows()
+    {
+        GameHarness.EnterMainCity("升级者");
+        EnterFromChooser(false, 3);
+        for (int i = 0; i < 3; i++)
+        {
+            BeatOneMonster();
+        }
+        Assert.Equal(90, Person_RoleInfo.Instance().experience);
+        LeaveDungeon();
+        EnterFromChooser(false, 3);
+        BeatOneMonster();
+        Assert.True(GameHarness.RunUntil(delegate { return Person_RoleInfo.Instance().level == 2; }, 300));
+        Assert.Equal(20, Person_RoleInfo.Instance().experience);
+        Assert.Equal(200, Person_RoleInfo.Instance().maxExperience);
+    }
+
+    // K2: an entry takes the energy the chooser asks (the hard way's 10, the easy one's 5), and the
+    // hard way, 竹林深处, is a dungeon of its own; with too little left the chooser says so.
+    [Fact]
+    public void AnEntryTakesTheChoosersEnergyAndTheHardWayIsEntered()
+    {
+        GameHarness.EnterMainCity("探路者");
+        EnterFromChooser(true, 4);
+        Assert.Equal(5001, Person_RoleInfo.Instance().sceneID);
+        Assert.True(GameHarness.RunUntil(delegate { return Person_RoleInfo.Instance().ernergy == 90; }, 100));
+        LeaveDungeon();
+
+        RoleState role = GameHarness.server.FindRoleByName("探路者");
+        SkillHome.Update(role, delegate { role.Energy = 8; });
+        Assert.True(GameHarness.RunUntil(delegate { return Person_RoleInfo.Instance().ernergy == 8; }, 100));
+        DungeonSelect select = OpenChooser();
+        GameHarness.Tap(select, "HardBtn");
+        Assert.Equal("所需精力10/8", select.needEnergy.text);
+        GameHarness.Tap(select, "StartBtn");
+        Assert.Equal("精力值不足,无法进入当前副本", TeamTests.Tip());
+        GameHarness.Tap(select, "EasyBtn");
+        GameHarness.Tap(select, "StartBtn");
+        Assert.True(GameHarness.RunUntil(delegate { return Person_RoleInfo.Instance().sceneID == BattleTests.Dungeon && Person_RoleInfo.Instance().ernergy == 3; }, 600));
+    }
+
     // K7: the chooser's energy button offers the energy commodity; bought, the energy rises by its 20
     [Fact]
     public void EnergyIsBoughtFromTheChooser()

@@ -10,10 +10,12 @@ public static class GameHarness
     public const int HttpPort = 17281;
     public static GameServer server;
 
-    // A fresh server and a fresh game, which a new user plays (host's User) from the boot scene to the main city.
-    public static User EnterMainCity(string roleName)
+    // A fresh server and a fresh game, which a new user plays (host's User) from the boot scene to the main city;
+    // the server's new roles start at startLevel (its --level).
+    public static User EnterMainCity(string roleName, short startLevel = 1)
     {
         StartGame();
+        server.StartLevel = startLevel;
         User user = new User(roleName);
         bool inCity = RunUntil(delegate
         {

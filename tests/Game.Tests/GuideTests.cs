@@ -132,12 +132,13 @@ public class GuideTests
         Assert.True(Until(delegate { return Application.loadedLevelName == "Fuben01"; }));
     }
 
+    // The mercenary the hand drags in is the one a new role holds (its record counts one).
     [Fact]
     public void TheFormationWindowsHandDragsAMercenaryInUntilOneIsPlaced()
     {
         GameHarness.EnterMainCity("布阵向导");
-        new Home_SendMessageHandler().addSoldier(1, 1);
-        Assert.True(Until(delegate { return Home_PlayerDataManage.getInstance().getAllSoldierInfos().Count == 1; }));
+        Assert.Equal(1, Person_RoleInfo.Instance().haveSoldierCounts);
+        Assert.Equal(1, Home_PlayerDataManage.getInstance().getAllSoldierInfos().Count);
         Home_SoldierInfo mercenary = Home_PlayerDataManage.getInstance().getAllSoldierInfos()[0];
         Accept("布阵向导", 1000);
         TapGuidedIcon("TeamUI");

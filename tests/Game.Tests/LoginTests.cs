@@ -315,6 +315,18 @@ public class LoginTests
         Assert.Equal(100, Person_RoleInfo.Instance().ernergy);
     }
 
+    // A new role starts at the server's start level (its --level) with that level's experience
+    // need, and what that level opens (the hero kill, from 13) opens from the main screen.
+    [Fact]
+    public void ANewRoleStartsAtTheServersStartLevel()
+    {
+        GameHarness.EnterMainCity("宿将", 13);
+        Assert.Equal(13, Person_RoleInfo.Instance().level);
+        Assert.Equal(1300, Person_RoleInfo.Instance().maxExperience);
+        GameHarness.TapMenu("OpenHeroKill");
+        Assert.NotNull(GameHarness.Window(57));
+    }
+
     // A16: a paid recharge raises the VIP level (115), shown on the main screen.
     [Fact]
     public void TheVipLevelShowsOnTheMainScreen()

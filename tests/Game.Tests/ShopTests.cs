@@ -95,6 +95,26 @@ public class ShopTests
         Assert.Equal(15, ShopMgr.Instance().GetCurCommodityPrice(9001, 1));
     }
 
+    // The record after each purchase is the day's whole one: bought up to the limit in two goes, the
+    // shop offers no more.
+    [Fact]
+    public void TheDailyLimitCountsEveryPurchaseOfTheDay()
+    {
+        EnterWithFreshShop("常客");
+        TaobaoShop shop = OpenShop();
+        GameHarness.Tap(Row(shop, 9001), "BuyBtn");
+        Shop_UI_Show buy = GameHarness.Window(74).GetComponent<Shop_UI_Show>();
+        GameHarness.Tap(buy, "AddBtn");
+        GameHarness.Tap(buy, "AddBtn");
+        GameHarness.Tap(buy, "BuyBtn");
+        Assert.True(GameHarness.RunUntil(delegate { return Row(shop, 9001).descLabel.text == "剩余个数 2/5"; }, 300));
+        GameHarness.Tap(Row(shop, 9001), "BuyBtn");
+        GameHarness.Tap(GameHarness.Window(74).GetComponent<Shop_UI_Show>(), "AddBtn");
+        GameHarness.Tap(GameHarness.Window(74).transform, "BuyBtn");
+        Assert.True(GameHarness.RunUntil(delegate { return Row(shop, 9001).descLabel.text == "剩余个数 0/5"; }, 300));
+        Assert.False(Row(shop, 9001).transform.Find("BuyBtn").collider.enabled);
+    }
+
     [Fact]
     public void NotEnoughDiamondsOffersARechargeInstead()
     {

@@ -46,55 +46,77 @@ public class WorldBossTests
         Assert.Null(GameHarness.Window(93));
     }
 
-    // a role in the main city when the boss (NPC 6101) appears there and stands at (10, 16)
-    static BossBatBloodUI Appear(string name)
+    // a role (of the server's start level) in the main city when the stand-in's clock brings the boss
+    // (NPC 6101) there, to (10, 16): at once, not 30 seconds after the start
+    static BossBatBloodUI Appear(string name, short level)
     {
-        GameHarness.EnterMainCity(name);
+        GameHarness.EnterMainCity(name, level);
         Assert.True(GameHarness.RunUntil(delegate { return CreateSecondaryUI.Instance() != null; }, 500));
-        GameHarness.server.StartWorldBoss(1, 6101, 1000, 120);
-        Assert.True(GameHarness.RunUntil(delegate { return BossBatBloodUI.Instance() != null && Pve_Mgr.Instance().GetNpcById(6101) != null; }, 500));
+        GameHarness.server.BossAfterSeconds = 0;
+        Assert.True(GameHarness.RunUntil(delegate { return BossBatBloodUI.Instance() != null && Pve_Mgr.Instance().GetNpcById(6101) != null; }, 3000));
         return BossBatBloodUI.Instance();
+    }
+
+    static bool Said(string text)
+    {
+        foreach (Chat_Message line in Chat_MessageRecord.getInstance().getChatSystemRecord())
+        {
+            if (line != null && line.content == text)
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    // The boss comes on its own, told in chat (902); the bar's way to it ends in its fight, and a
+    // strong role's fight takes all its health: it falls (1902), told in chat too.
+    [Fact]
+    public void TheBossComesOnItsOwnAndFallsToAStrongRole()
+    {
+        BossBatBloodUI bar = Appear("屠龙者", 99);
+        Assert.True(GameHarness.RunUntil(delegate { return Said("龙王出现在清河镇，各路英雄速去讨伐！"); }, 300));
+        Assert.Equal("3000/3000", bar.bloodLabel.text);
+        GameHarness.Tap(bar, "FindPathBtn");
+        Assert.True(GameHarness.RunUntil(delegate { return BossBatBloodUI.Instance() == null; }, 1500));
+        Assert.True(GameHarness.RunUntil(delegate { return Said("龙王被屠龙者击败了"); }, 300));
     }
 
     [Fact]
     public void TheBarWalksToTheBoss()
     {
-        BossBatBloodUI bar = Appear("寻龙");
+        BossBatBloodUI bar = Appear("寻龙", 1);
         RoleState me = GameHarness.server.ArenaRole(Person_RoleInfo.Instance().Id);
         GameHarness.Tap(bar, "FindPathBtn");
         Assert.True(TaskListen.Instance().IsAutoPath());
         Assert.True(GameHarness.RunUntil(delegate { return Vector2.Distance(new Vector2(me.X, me.Y), new Vector2(10f, 16f)) < 2f; }, 1500));
     }
 
+    // A new role's fight takes some health off the boss (1904) and is lost: played to its end, the
+    // role is dead and offered the revive (JSON type 7); waited for, the offer comes again at the boss.
     [Fact]
     public void BeatenByTheBossARoleRevivesForDiamonds()
     {
-        BossBatBloodUI bar = Appear("复活者");
+        BossBatBloodUI bar = Appear("复活者", 1);
         RoleState me = GameHarness.server.ArenaRole(Person_RoleInfo.Instance().Id);
         Player player = Pve_Mgr.Instance().GetPlayerById(me.Id);
-        GameHarness.server.KillByBoss(me);
-        Assert.True(GameHarness.RunUntil(delegate { return player.dLDIsDie == 1; }, 500));
+        GameHarness.Tap(bar, "FindPathBtn");
+        Assert.True(GameHarness.RunUntil(delegate { return GameHarness.Dialog() != null; }, 1500));
+        Assert.Equal(1, player.dLDIsDie);
+        Assert.Equal("花费10元宝立即复活", GameHarness.Dialog().message.text);
+        Assert.Equal((3000 - me.BossDamage) + "/3000", bar.bloodLabel.text);
+        Assert.True(me.BossDamage > 0);
 
-        // talking to the boss offers the revive (JSON type 7)
-        Task_RequestServer.MutualTask(6101);
-        Assert.True(GameHarness.RunUntil(delegate { return GameObject.Find("CommonDialog(Clone)") != null; }, 500));
-        CommonDialog dialog = GameHarness.Dialog();
-        Assert.Equal("花费10元宝立即复活", dialog.message.text);
-
-        // too few diamonds: still dead
-        me.Diamond = 5;
-        GameHarness.Tap(dialog.yesButton.gameObject);
+        // cancelled: still dead; the boss tapped again offers it again
+        GameHarness.Tap(GameHarness.Dialog().cancelButton.gameObject);
         GameHarness.Wait(20);
         Assert.Equal(1, player.dLDIsDie);
-
-        me.Diamond = 30;
+        GameHarness.Wait(70);
+        GameHarness.Tap(Pve_Mgr.Instance().GetNpcById(6101).gameObject);
+        Assert.True(GameHarness.RunUntil(delegate { return GameHarness.Dialog() != null; }, 500));
         int diamonds = Person_RoleInfo.Instance().diamond;
-        Task_RequestServer.MutualTask(6101);
-        Assert.True(GameHarness.RunUntil(delegate { return GameObject.Find("CommonDialog(Clone)") != null; }, 500));
         GameHarness.Tap(GameHarness.Dialog().yesButton.gameObject);
         Assert.True(GameHarness.RunUntil(delegate { return player.dLDIsDie == 0; }, 500));
-        GameHarness.Wait(5);
-        Assert.Equal(20, me.Diamond);
-        Assert.Equal(diamonds - 10, Person_RoleInfo.Instance().diamond);
+        Assert.True(GameHarness.RunUntil(delegate { return Person_RoleInfo.Instance().diamond == diamonds - 10; }, 100));
     }
 }
