@@ -49,10 +49,9 @@ public class CharacterTests
     [Fact]
     public void ASlowReplyShowsTheDelayNotice()
     {
-        Activity_Reward.canGetReward = false;
         GameHarness.EnterMainCity("等回复");
-        // the pushes that follow the entry have come (the last is the login reward's offer)
-        GameHarness.RunUntil(delegate { return Activity_Reward.canGetReward; }, 3000);
+        // the pushes that follow the entry have come (the last is the daily list, with the online timer)
+        GameHarness.RunUntil(delegate { return Daily_DataManage.getInstance().GetCurTimerRewardDailyTask() != null; }, 3000);
         // Y7: an awaited message within 4 s of its request shows nothing
         Msg_Delay.getInstance().addMsgTime(902, DateTime.Now);
         GameHarness.server.ChatBroadcast(2, "一");
@@ -204,10 +203,9 @@ public class CharacterTests
     [Fact]
     public void EveryMainScreenButtonCanBeTapped()
     {
-        Activity_Reward.canGetReward = false;
         GameHarness.EnterMainCity("点遍");
-        // after the pushes that follow the entry (the last is the login reward's offer)
-        GameHarness.RunUntil(delegate { return Activity_Reward.canGetReward; }, 3000);
+        // after the pushes that follow the entry (the last is the daily list, with the online timer)
+        GameHarness.RunUntil(delegate { return Daily_DataManage.getInstance().GetCurTimerRewardDailyTask() != null; }, 3000);
         string[] toggles = { "PersonUI", "FightSkill", "StrengthenUI", "ConflictUI" };
         TextWriter console = Console.Error;
         StringWriter errors = new StringWriter();
