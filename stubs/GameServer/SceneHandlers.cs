@@ -62,10 +62,6 @@ public partial class GameServer
         scenes[scene.Id] = scene;
     }
 
-    //302 i sceneId -> b 0, i sceneId, i players, i npcs, i monsters, i treasures, then the lists
-    // (Pve_Server 302; a treasure is b type, f x, f y); b 1 (nothing follows) for a scene the
-    // stand-in does not know. The players already there get 303 with this one, those of the scene
-    // left get 304.
     //302 from the client: a dungeon entered from elsewhere takes its energy first (teleport
     // needEnergy: 107 s -energy); without enough it is answered b 1 (nothing follows)
     void ChangeScene(Session session, PacketReader request)
@@ -86,6 +82,10 @@ public partial class GameServer
         EnterScene(session, new PacketReader(TypeConvert.getBytes(sceneId, true)));
     }
 
+    //302 i sceneId -> b 0, i sceneId, i players, i npcs, i monsters, i treasures, then the lists
+    // (Pve_Server 302; a treasure is b type, f x, f y); b 1 (nothing follows) for a scene the
+    // stand-in does not know. The players already there get 303 with this one, those of the scene
+    // left get 304.
     // What other subsystems do once a role stands in a scene; first: its first scene of the session.
     delegate void SceneEnteredHandler(Session session, bool first);
     event SceneEnteredHandler SceneEntered;
