@@ -93,7 +93,7 @@ public class WorldBossTests
     }
 
     // A new role's fight takes some health off the boss (1904) and is lost: played to its end, the
-    // role is dead and offered the revive (JSON type 7); waited for, the offer comes again at the boss.
+    // role is dead and offered the revive (JSON type 7); the boss tapped again offers it again.
     [Fact]
     public void BeatenByTheBossARoleRevivesForDiamonds()
     {
@@ -107,10 +107,12 @@ public class WorldBossTests
         Assert.Equal((3000 - me.BossDamage) + "/3000", bar.bloodLabel.text);
         Assert.True(me.BossDamage > 0);
 
-        // cancelled: still dead; the boss tapped again offers it again
-        GameHarness.Tap(GameHarness.Dialog().cancelButton.gameObject);
+        // too few diamonds: still dead
+        me.Diamond = 5;
+        GameHarness.Tap(GameHarness.Dialog().yesButton.gameObject);
         GameHarness.Wait(20);
         Assert.Equal(1, player.dLDIsDie);
+        me.Diamond = 30;
         GameHarness.Wait(70);
         GameHarness.Tap(Pve_Mgr.Instance().GetNpcById(6101).gameObject);
         Assert.True(GameHarness.RunUntil(delegate { return GameHarness.Dialog() != null; }, 500));
@@ -118,5 +120,6 @@ public class WorldBossTests
         GameHarness.Tap(GameHarness.Dialog().yesButton.gameObject);
         Assert.True(GameHarness.RunUntil(delegate { return player.dLDIsDie == 0; }, 500));
         Assert.True(GameHarness.RunUntil(delegate { return Person_RoleInfo.Instance().diamond == diamonds - 10; }, 100));
+        Assert.Equal(20, me.Diamond);
     }
 }
