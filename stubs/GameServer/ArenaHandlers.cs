@@ -15,7 +15,7 @@ public partial class GameServer
     // where the world boss stands in its scene
     const float BossX = 10f;
     const float BossY = 16f;
-    const string BossName = "BOSS";
+    const string BossName = "龙王";
 
     // Both rankings open with the same ten defenders (ids 6001-6010, strongest first); a role joins at
     // the bottom the first time it asks. Index 0 is rank 1.
@@ -560,12 +560,25 @@ public partial class GameServer
             PushAll(1904, new PacketWriter().Int(bossScene).Int(bossHp));
             if (bossHp == 0)
             {
-                PushAll(1902, new PacketWriter().Int(bossScene));
-                foreach (Session s in SessionsInScene(bossScene))
-                {
-                    s.Push(319, new PacketWriter().Int(bossNpc));
-                }
+                EndWorldBoss();
+                ChatBroadcast(2, "龙王被" + role.Name + "击败了");
             }
+        }
+    }
+
+    // The boss is gone (fallen, or its time is up): 1902 to every role, 319 to its scene; the roles
+    // it beat are alive again.
+    void EndWorldBoss()
+    {
+        bossHp = 0;
+        PushAll(1902, new PacketWriter().Int(bossScene));
+        foreach (Session s in SessionsInScene(bossScene))
+        {
+            s.Push(319, new PacketWriter().Int(bossNpc));
+        }
+        foreach (RoleState dead in new List<RoleState>(bossDead))
+        {
+            SetDead(dead, false);
         }
     }
 
@@ -647,7 +660,7 @@ public partial class GameServer
 
     // Gold, diamonds, experience and items (ids and counts "," lists, "-1" none; items 90 and 82 are
     // silver and diamonds, as the windows show them); false (nothing given) when the items do not fit
-    // in the bag. Tells the client by 702, 703, 105 and 701.
+    // in the bag. Tells the client by 702, 703, 701 and GiveExp.
     bool GiveReward(Session session, RoleState role, string gold, string diamond, string exp, string itemIds, string itemCounts)
     {
         int g = int.Parse(gold);
@@ -700,11 +713,7 @@ public partial class GameServer
             role.Diamond += d;
             session.Push(703, new PacketWriter().Int(d));
         }
-        if (e != 0)
-        {
-            role.Exp += e;
-            session.Push(105, new PacketWriter().Int(e));
-        }
+        GiveExp(session, role, e);
         return true;
     }
 

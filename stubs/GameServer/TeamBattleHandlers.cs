@@ -10,11 +10,14 @@ public partial class GameServer
     static readonly Dictionary<int, int[]> monsterStats = new Dictionary<int, int[]>
     {
         { 201, new int[] { 150, 40, 10, 30, 20, 1, 101, 1 } },
+        // the world boss (Clock), fought where it stands and not a monster of a scene
+        { 6101, new int[] { 3000, 100, 10, 0, 0, 0, 0, 0 } },
     };
     // dungeon scene -> its teleportId (the dungeon 315 resets)
     static readonly Dictionary<int, int> dungeonOfScene = new Dictionary<int, int>
     {
         { 100001, 1001 },
+        { 5001, 1001 },
         { 5101, 5100 },
         { 5102, 5100 },
         { 5402, 5400 },
@@ -50,6 +53,9 @@ public partial class GameServer
         // 5101, 5102 the dragon-city trial's first floors (Fuben01): one 山贼 each
         AddScene(new StandInScene(5101, 2f, 2f, new float[0][], new string[0], new float[][] { new float[] { 201, 10f, 10f } }));
         AddScene(new StandInScene(5102, 2f, 2f, new float[0][], new string[0], new float[][] { new float[] { 201, 10f, 10f } }));
+        // 5001 竹林深处, the first dungeon's hard way (Fuben01): four 山贼
+        AddScene(new StandInScene(5001, 2f, 2f, new float[0][], new string[0],
+            new float[][] { new float[] { 201, 10f, 10f }, new float[] { 201, 14f, 8f }, new float[] { 201, 18f, 12f }, new float[] { 201, 14f, 16f } }));
         // 5402 the mountain camp's deep end (Fuben01), the party dungeon: one 山贼
         AddScene(new StandInScene(5402, 2f, 2f, new float[0][], new string[0], new float[][] { new float[] { 201, 10f, 10f } }));
     }
@@ -168,7 +174,7 @@ public partial class GameServer
                 {
                     gains.Items.Add(new int[] { stats[6], stats[7] });
                 }
-                gains.LevelUp = fighter.QuestGainExp(gains.Exp);
+                gains.LevelUp = fighter.ReachesNextLevel(gains.Exp);
                 fighter.Gold += gains.Gold;
                 fighter.Wuhun += gains.Wuhun;
                 fighter.BattleWins++;
@@ -257,15 +263,10 @@ public partial class GameServer
         return unit;
     }
 
-    //105 i exp, 106 l id s level (a new level), 702 i gold, 707 b 1 (gained), b n, {i itemId, s slot,
-    // i count, b 0, b 0, b 0}*n
+    //702 i gold, 707 b 1 (gained), b n, {i itemId, s slot, i count, b 0, b 0, b 0}*n, then the
+    // experience (GiveExp: its role record holds the gold already told)
     void PushGains(Session session, RoleState role, BattleGainsOut gains)
     {
-        session.Push(105, new PacketWriter().Int(gains.Exp));
-        if (gains.LevelUp)
-        {
-            session.Push(106, new PacketWriter().Long(role.Id).Short(role.Level));
-        }
         session.Push(702, new PacketWriter().Int(gains.Gold));
         List<BagItem> changed = new List<BagItem>();
         foreach (int[] item in gains.Items)
@@ -285,6 +286,7 @@ public partial class GameServer
             }
             session.Push(707, w);
         }
+        GiveExp(session, role, gains.Exp);
     }
 
     // ---- dungeon records ----
@@ -381,7 +383,7 @@ public partial class GameServer
         {
             gains.Items.Add(new int[] { pair.Key, pair.Value });
         }
-        gains.LevelUp = role.QuestGainExp(gains.Exp);
+        gains.LevelUp = role.ReachesNextLevel(gains.Exp);
         role.Gold += gains.Gold;
         role.Wuhun += gains.Wuhun;
         record.LastComplete = NowMillis();
@@ -861,7 +863,8 @@ public partial class GameServer
     // the scene's energy (teleport needEnergy)
     static int NeedEnergy(int sceneId)
     {
-        return dungeonOfScene.ContainsKey(sceneId) ? 5 : 0;
+        string[] row = ShopRow("teleport", CGlobal.FILE_TELEPORT_TOWN, sceneId);
+        return row != null ? int.Parse(row[6]) : 0;
     }
 
     List<RoleState> Waiting(int sceneId)
