@@ -345,7 +345,9 @@ public partial class GameServer
         }
         else
         {
-            GiveItems(session, role, OneItem(int.Parse(commodity[1]), gained));
+            // as the bag adds a gain: stacks up to MaxCount, an equipment's attributes, a shelf
+            // life, the temporary bag beyond a full bag
+            PushItemChanges(session, 1, role.BagAdd(int.Parse(commodity[1]), gained, BagDice));
         }
         Dictionary<int, int> record = role.TodayPurchases();
         record[commodityId] = (record.ContainsKey(commodityId) ? record[commodityId] : 0) + count;

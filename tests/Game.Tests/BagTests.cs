@@ -215,7 +215,7 @@ public class BagTests
     public void UsingAGiftBoxGivesItsItemsAndGold()
     {
         Enter("开箱");
-        int slot = Give(3001, 1);
+        int slot = ShopTests.Buy(3001, 1);
         int gold = Person_RoleInfo.Instance().gold;
         Bag_Ui ui = OpenBag();
         GameHarness.Tap(ui, "Bag/Grid" + slot);
@@ -241,7 +241,7 @@ public class BagTests
     public void ABuffItemAddsItsBuffAndUsingItAgainRenewsIt()
     {
         Enter("修炼");
-        int slot = Give(3002, 2);
+        int slot = ShopTests.Buy(3002, 2);
         Bag_Ui ui = OpenBag();
         GameHarness.Tap(ui, "Bag/Grid" + slot);
         GameHarness.Tap(ui.Tooltip_Daoju.transform, "Buttons/PropUse");
@@ -261,7 +261,7 @@ public class BagTests
     public void PuttingOnAndTakingOffEquipmentMovesItBetweenBagAndBody()
     {
         Enter("穿戴");
-        int slot = Give(3101, 1);
+        int slot = ShopTests.Buy(3101, 1);
         int sword = Give(2000 + (Person_RoleInfo.Instance().camp == 2 ? 1 : 2), 1);
         Bag_Ui ui = OpenBag();
         GameHarness.Tap(ui, "Bag/Grid" + slot);
@@ -282,13 +282,13 @@ public class BagTests
         Assert.Null(Item_Mgr.Instance().GetItem(-5));
     }
 
-    // C15: gains beyond a full bag wait in the temporary bag, which the bag's last tab lists, and the main
-    // screen says to tidy.
+    // C15: twelve armours bought at once: those beyond a full bag wait in the temporary bag, which the
+    // bag's last tab lists, and the main screen says to tidy.
     [Fact]
     public void GainsBeyondAFullBagWaitInTheTemporaryBag()
     {
         Enter("满包");
-        GameHarness.server.BagGive(Role().Id, 3101, 12);
+        ShopTests.Buy(3101, 12);
         Until(delegate { return Item_Mgr.Instance().getBagState() == 1; });
         Until(delegate { return UnityEngine.Object.FindObjectOfType(typeof(CommonPromptDialog)) != null; });
         Assert.Equal("请整理临时背包", Prompt());
@@ -301,7 +301,7 @@ public class BagTests
     public void AnItemWithAShelfLifeExpiresFromTheBag()
     {
         Enter("限时");
-        int slot = Give(3003, 1);
+        int slot = ShopTests.Buy(3003, 1);
         // Items LifeTime 2: 716 names the slot, 706 takes it
         Assert.True(GameHarness.RunUntil(delegate { return Item_Mgr.Instance().getItemCountByID(3003) == 0; }, 5000));
         Assert.Null(At(slot));

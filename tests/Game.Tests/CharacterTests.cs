@@ -106,8 +106,8 @@ public class CharacterTests
         GameHarness.Tap(Screen("AnchorBottom/PromptHasBagTemp"));
         Assert.Null(GameHarness.Window(52));
 
-        // C15: a full bag puts the rest in the temporary bag
-        GameHarness.server.BagGive(Person_RoleInfo.Instance().Id, 3101, 12);
+        // C15: a full bag puts the rest of what is bought in the temporary bag
+        ShopTests.Buy(3101, 12);
         Assert.True(GameHarness.RunUntil(delegate { return Item_Mgr.Instance().getBagState() == 1; }, 300));
         GameHarness.Tap(Screen("AnchorBottom/PromptHasBagTemp"));
         Assert.Equal("请整理临时背包", GameHarness.Window(52).GetComponent<CommonPromptDialog>().message.text);
@@ -122,10 +122,12 @@ public class CharacterTests
         // no buff: no button
         Assert.True(GameHarness.RunUntil(delegate { return !Screen("AnchorBottom/Menu/switchBuffStatus").activeSelf; }, 300));
 
-        // C14: a buff item used (the bag's use) lights the button, which shows the buff's item
-        GameHarness.server.BagGive(Person_RoleInfo.Instance().Id, 3002, 1);
-        Assert.True(GameHarness.RunUntil(delegate { return Item_Mgr.Instance().getItemCountByID(3002) == 1; }, 300));
-        Bag_RequestServer.Use((short)Item_Mgr.Instance().GetItemByID(3002).Slot);
+        // C14: a buff item bought and used from the bag lights the button, which shows the buff's item
+        int slot = ShopTests.Buy(3002, 1);
+        Bag_Ui bag = BagTests.OpenBag();
+        GameHarness.Tap(bag, "Bag/Grid" + slot);
+        GameHarness.Tap(bag.Tooltip_Daoju.transform, "Buttons/PropUse");
+        GameHarness.Tap(bag, "close");
         Assert.True(GameHarness.RunUntil(delegate { return Screen("AnchorBottom/Menu/switchBuffStatus").activeSelf; }, 300));
         BuffStatus buffs = BuffStatus.instance();
         Assert.False(buffs.gameObject.activeSelf);

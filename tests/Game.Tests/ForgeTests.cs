@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 // D. Equipment forging: the forge window (UI 5) host's main screen and equipment tooltip open, its tabs,
-// the bag cells dragged onto its slots, its buttons.
+// the bag cells dragged onto its slots, its buttons; the equipment, stones and scrolls bought in the shop.
 [Collection("Game")]
 public class ForgeTests
 {
@@ -71,8 +71,8 @@ public class ForgeTests
     public void TheForgeOpensOnItsTabsEachListingItsItems()
     {
         BagTests.Enter("炼化");
-        int armor = BagTests.Give(3101, 1);
-        int stone = BagTests.Give(3011, 2);
+        int armor = ShopTests.Buy(3101, 1);
+        int stone = ShopTests.Buy(3011, 2);
         EquipChangeManage manage = OpenForge(null);
         Assert.Equal(Person_RoleInfo.Instance().gold.ToString("###,###"), manage.roleInfo[0].text);
         Assert.True(manage.equipChangeInterface[0].activeSelf);
@@ -103,8 +103,8 @@ public class ForgeTests
     public void StrengthenWithAStoneAndThenWithDiamonds()
     {
         BagTests.Enter("强化");
-        int armor = BagTests.Give(3101, 1);
-        int stone = BagTests.Give(3011, 1);
+        int armor = ShopTests.Buy(3101, 1);
+        int stone = ShopTests.Buy(3011, 1);
         GameHarness.server.BagDice = new BagTests.Dice(0);
         int gold = Person_RoleInfo.Instance().gold;
         OpenForge(null);
@@ -142,8 +142,8 @@ public class ForgeTests
     {
         BagTests.Enter("重铸");
         GameHarness.server.BagDice = new BagTests.Dice(0);
-        int armor = BagTests.Give(3101, 1);
-        BagTests.Give(15, 1);
+        int armor = ShopTests.Buy(3101, 1);
+        ShopTests.Buy(15, 1);
         OpenForge("chongzhu");
         Put(armor, "Equip");
         EquipmenStrength recast = EquipmenStrength.Instance();
@@ -171,8 +171,8 @@ public class ForgeTests
     {
         BagTests.Enter("祝福");
         GameHarness.server.BagDice = new BagTests.Dice(0);
-        int armor = BagTests.Give(3101, 1);
-        BagTests.Give(16, 1);
+        int armor = ShopTests.Buy(3101, 1);
+        ShopTests.Buy(16, 1);
         OpenForge("chongzhu");
         Put(armor, "Equip");
         TapPanel("Bless");
@@ -190,7 +190,7 @@ public class ForgeTests
     public void DividingEquipmentGivesStonesAndAScroll()
     {
         BagTests.Enter("分解");
-        int armor = BagTests.Give(3102, 1);
+        int armor = ShopTests.Buy(3102, 1);
         OpenForge("ClickEquipDivide");
         Put(armor, "Main");
         TapPanel("ClickDivide");
@@ -205,8 +205,8 @@ public class ForgeTests
     {
         BagTests.Enter("传承");
         GameHarness.server.BagDice = new BagTests.Dice(3);
-        int src = BagTests.Give(3101, 1);
-        int des = BagTests.Give(3102, 1);
+        int src = ShopTests.Buy(3101, 1);
+        int des = ShopTests.Buy(3102, 1);
         BagTests.Role().ItemAt(src).Strength = 4;
         OpenForge("ClickEquipInheritance");
         Put(src, "Src");

@@ -39,6 +39,9 @@ public static class GameHarness
             }
             server.Stop();
         }
+        // ShopMgr sends on the Server it was first made with, which in the game lives for the whole
+        // run: here each game has its own
+        typeof(ShopMgr).GetField("mInstance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
         Frames.Reset();
         // a player starts the next game more than the buttons' 2-second throttle later
         for (int i = 0; i < 70; i++)

@@ -202,30 +202,34 @@ public class MercenaryTests
         Assert.True(SkillHome.Until(delegate { return ui.inforSDSkillName.text == QJFile.Instance().GetFSkill(4102).name; }));
     }
 
-    // H9: a bone item from the star panel raises the gengu towards the second star (2*2*15 + 2*100).
+    // H9: a bone item from the star panel raises the gengu towards the second star (2*2*15 + 2*100);
+    // with none, its button offers it from the shop (commodity 4001 - 373).
     [Fact]
     public void BoneItemsRaiseTheGengu()
     {
-        RoleState role = SkillHome.Enter("佣兵庚");
+        SkillHome.Enter("佣兵庚");
         Home_SoldierInfo mer = Recruited();
-        GameHarness.server.BagGive(role.Id, 4001, 1);
-        Assert.True(SkillHome.Until(delegate { return Item_Mgr.Instance().getItemCountByID(4001) == 1; }));
         Home_MercenaryUI ui = Mercenaries();
         GameHarness.Tap(ui, "SelectMerStarPanel");
         Transform bone = ui.starConItemGrid.transform.GetChild(0);
+        GameHarness.Tap(bone.Find("Image Button_xuexi").gameObject);
+        Shop_UI_Show buy = GameHarness.Window(74).GetComponent<Shop_UI_Show>();
+        Assert.Equal("根骨丹", buy.buyItemName.text);
+        GameHarness.Tap(buy, "BuyBtn");
+        Assert.True(SkillHome.Until(delegate { return Item_Mgr.Instance().getItemCountByID(4001) == 1; }));
+
         GameHarness.Tap(bone.Find("Image Button_xuexi").gameObject);
         Assert.True(SkillHome.Until(delegate { return Home().getSoldierById(mer.id).gengu == 10; }));
         Assert.True(SkillHome.Until(delegate { return ui.starConLabel.text == "10/260"; }));
     }
 
-    // H10, H11: the loyalty dialog feeds a wine from the bag (+10), then buys 20 for 10 diamonds.
+    // H10, H11: the loyalty dialog feeds a wine bought in the shop (+10), then buys 20 for 10 diamonds.
     [Fact]
     public void LoyaltyIsFedWithWineOrBought()
     {
-        RoleState role = SkillHome.Enter("佣兵辛");
+        SkillHome.Enter("佣兵辛");
+        ShopTests.Buy(4002, 1);
         Home_SoldierInfo mer = Recruited();
-        GameHarness.server.BagGive(role.Id, 4002, 1);
-        Assert.True(SkillHome.Until(delegate { return Item_Mgr.Instance().getItemCountByID(4002) == 1; }));
         Home_MercenaryUI ui = Mercenaries();
         GameHarness.Tap(ui, "InforPanel/StartFeedLoyalty");
         GameHarness.Tap(ui, "InforPanel/LoyaltyDialog/DoFeedLoyalty");
@@ -264,17 +268,21 @@ public class MercenaryTests
         Assert.Equal(kept, role.Mercenaries[0].Zizhi[0]);
     }
 
-    // H13: the potential panel's outer-attack button trains it with the potential item.
+    // H13: the potential panel's outer-attack button trains it with the potential item; with none, it
+    // offers the item from the shop (commodity 153).
     [Fact]
     public void PotentialIsTrainedWithItsItem()
     {
-        RoleState role = SkillHome.Enter("佣兵癸");
+        SkillHome.Enter("佣兵癸");
         Home_SoldierInfo mer = Recruited();
-        GameHarness.server.BagGive(role.Id, 4003, 1);
-        Assert.True(SkillHome.Until(delegate { return Item_Mgr.Instance().getItemCountByID(4003) == 1; }));
         Home_MercenaryUI ui = Mercenaries();
         GameHarness.Tap(ui, "SelectedPotentialPanel");
-        Assert.Equal("1", ui.potentialItemCount.text);
+        GameHarness.Tap(ui, "PotentialPanel/2");
+        Shop_UI_Show buy = GameHarness.Window(74).GetComponent<Shop_UI_Show>();
+        Assert.Equal("潜力丹", buy.buyItemName.text);
+        GameHarness.Tap(buy, "BuyBtn");
+        Assert.True(SkillHome.Until(delegate { return Item_Mgr.Instance().getItemCountByID(4003) == 1; }));
+
         GameHarness.Tap(ui, "PotentialPanel/2");
         Assert.True(SkillHome.Until(delegate { return Home().getSoldierById(mer.id).atkPotential == 5; }));
         Assert.True(SkillHome.Until(delegate { return ui.waiGongLabels[0].text == "5"; }));

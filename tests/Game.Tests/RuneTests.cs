@@ -2,7 +2,8 @@ using UnityEngine;
 using Xunit;
 
 // E. Runes: the forge's rune and compose tabs (UI 5), and the rune lottery (UI 81) the main screen
-// opens, played with their buttons and the bag cells dragged onto their slots.
+// opens, played with their buttons and the bag cells dragged onto their slots; runes and equipment
+// bought in the shop.
 [Collection("Game")]
 public class RuneTests
 {
@@ -23,8 +24,8 @@ public class RuneTests
     public void ARuneIsEmbeddedAndRemovedForGold()
     {
         BagTests.Enter("镶嵌");
-        int armor = BagTests.Give(3101, 1);
-        int rune = BagTests.Give(3201, 2);
+        int armor = ShopTests.Buy(3101, 1);
+        int rune = ShopTests.Buy(3201, 2);
         ForgeTests.OpenForge("xiangqian");
         ForgeTests.Put(armor, "Equip");
         ForgeTests.Put(rune, "Rune0");
@@ -47,7 +48,7 @@ public class RuneTests
     public void RunesComposeIntoTheNextLevelByTheirExp()
     {
         BagTests.Enter("合成");
-        int rune = BagTests.Give(3201, 3);
+        int rune = ShopTests.Buy(3201, 3);
         GameHarness.server.BagDice = new BagTests.Dice(99);
         ForgeTests.OpenForge("hecheng");
         TapPanel("DoCompose");

@@ -35,6 +35,21 @@ public class ShopTests
         return item == null ? 0 : item.count;
     }
 
+    // What a player buys with the role's own money: the main screen's shop, the commodity's row, the
+    // count typed in its purchase window; the shop closed again. The bag slot of the item.
+    public static int Buy(int commodityId, int count)
+    {
+        int left = ShopMgr.Instance().GetCommodityPurchaseLeftCount(commodityId);
+        TaobaoShop shop = OpenShop();
+        GameHarness.Tap(Row(shop, commodityId), "BuyBtn");
+        Transform buy = GameHarness.Window(74).transform;
+        buy.Find("Count").GetComponent<UIInput>().text = count.ToString();
+        GameHarness.Tap(buy, "BuyBtn");
+        Assert.True(GameHarness.RunUntil(delegate { return ShopMgr.Instance().GetCommodityPurchaseLeftCount(commodityId) == left - count; }, 300));
+        GameHarness.Tap(shop, "CloseBtn");
+        return Item_Mgr.Instance().GetItemByID(QJFile.Instance().GetCommodityById(commodityId).itemId).Slot;
+    }
+
     // UI 83 from the main screen's shop button, once today's goods have come
     static TaobaoShop OpenShop()
     {
