@@ -36,7 +36,18 @@ public partial class GameServer
     const int ZizhiRefreshDiamond = 10;
     const int PotentialItem = 4003;
     const int MultiRecruitDiamond = 45;
-    const int MultiRecruitCount = 5;
+    //constant_table's recruit_multi_mercenary_count (Home_WineUI reads it too)
+    static int MultiRecruitCount()
+    {
+        foreach (string[] row in ItemTable.Rows("constant_table", 2))
+        {
+            if (row[0] == "recruit_multi_mercenary_count")
+            {
+                return int.Parse(row[1]);
+            }
+        }
+        return 0;
+    }
     const int RansomDiamond = 50;
     // mercenary_star_value_prototype: bone item -> gengu it adds
     static readonly Dictionary<int, int> genguItems = new Dictionary<int, int> { { 4001, 10 } };
@@ -565,19 +576,20 @@ public partial class GameServer
     void MultiRecruit(Session session, PacketReader request)
     {
         RoleState role = session.Role;
-        if (role == null || role.Diamond < MultiRecruitDiamond || role.Mercenaries.Count + MultiRecruitCount > MercenaryMax)
+        int count = MultiRecruitCount();
+        if (role == null || role.Diamond < MultiRecruitDiamond || role.Mercenaries.Count + count > MercenaryMax)
         {
             session.Reply(1235, new PacketWriter().Byte(1), "refused");
             return;
         }
-        PacketWriter w = new PacketWriter().Byte(0).Int(MultiRecruitCount);
-        for (int i = 0; i < MultiRecruitCount; i++)
+        PacketWriter w = new PacketWriter().Byte(0).Int(count);
+        for (int i = 0; i < count; i++)
         {
             Mercenary m = NewMercenary(role, i == 0 ? 2 : 1);
             role.Mercenaries.Add(m);
             WriteMercenary(w, m, false, 255);
         }
-        session.Reply(1235, w, "ok (" + MultiRecruitCount + " mercenaries)");
+        session.Reply(1235, w, "ok (" + count + " mercenaries)");
         ChargeDiamond(session, role, MultiRecruitDiamond);
     }
 

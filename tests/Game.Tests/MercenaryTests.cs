@@ -91,16 +91,16 @@ public class MercenaryTests
         Assert.False(Home_BuildingUpQueue.getIntance().buildingTimeInDictionaryByPlayerBuildingId(-1000));
     }
 
-    // H2, H15: the tavern's recruit of five for 45 diamonds opens UI 108 with an egg each; a tap on an
-    // egg swings the hammer, breaks the egg and shows the mercenary's head.
+    // H2, H15: the tavern's recruit of ten (recruit_multi_mercenary_count) for 45 diamonds opens UI 108
+    // with an egg each; a tap on an egg swings the hammer, breaks the egg and shows the mercenary's head.
     [Fact]
     public void SeveralAreRecruitedAtOnceAndTheirEggsBroken()
     {
         SkillHome.Enter("佣兵丙");
         GameHarness.Tap(Tavern(), "MultiRecruit");
         SkillHome.Yes();
-        Assert.True(SkillHome.Until(delegate { return Home().getAllSoldierInfos().Count == 5 && Person_RoleInfo.Instance().diamond == 55 && MultiRecruitWindow() != null; }));
-        Assert.Equal(5, MultiRecruitWindow().parentGrid.transform.childCount);
+        Assert.True(SkillHome.Until(delegate { return Home().getAllSoldierInfos().Count == 10 && Person_RoleInfo.Instance().diamond == 55 && MultiRecruitWindow() != null; }));
+        Assert.Equal(10, MultiRecruitWindow().parentGrid.transform.childCount);
 
         EggScript egg = MultiRecruitWindow().parentGrid.transform.GetChild(0).GetComponent<EggScript>();
         Assert.False(egg.headObj.activeSelf);
