@@ -18,7 +18,12 @@ public partial class GameServer
         { 10201, new int[][] { new int[] { 1, 0, 0 }, new int[] { 1, 100, 10 }, new int[] { 2, 200, 110 } } },
         { 10301, new int[][] { new int[] { 1, 0, 0 }, new int[] { 1, 100, 10 }, new int[] { 2, 200, 110 } } },
         { 10401, new int[][] { new int[] { 1, 0, 0 }, new int[] { 1, 100, 10 }, new int[] { 2, 200, 110 } } },
+        { ChartSkill, new int[][] { new int[] { 1, 0, 0 }, new int[] { 1, 0, 0 }, new int[] { 1, 0, 0 } } },
     };
+    // the chart's skill (StudySkill category 6): learned from level 0 with the chart item, so many per level
+    const int ChartSkill = 1100;
+    const int ChartItem = 3301;
+    static readonly int[] chartItemCounts = { 0, 1, 2 };
     // buildLevel: coin and upgrade time (s) to reach level n, index = n; top level 3
     static readonly int[] buildingCoin = { 0, 0, 200, 400 };
     static readonly int[] buildingSeconds = { 0, 0, 600, 1200 };
@@ -179,7 +184,8 @@ public partial class GameServer
         RoleState role = session.Role;
         int[][] levels;
         short level;
-        if (role == null || !skillLevels.TryGetValue(id, out levels) || !role.Skills.TryGetValue(id, out level) || level + 1 >= levels.Length)
+        bool chart = type == 6 && id == ChartSkill;
+        if (role == null || !skillLevels.TryGetValue(id, out levels) || (!role.Skills.TryGetValue(id, out level) && !chart) || level + 1 >= levels.Length)
         {
             session.Reply(502, new PacketWriter().Byte(1), "refused (no such skill or top level)");
             return;
@@ -193,10 +199,15 @@ public partial class GameServer
             lingxiu = (int)Math.Floor(next[2] / (1.1f + (hall != null ? hall.Level : 0) * 0.01f));
         }
         int diamond = type == 1 ? SkillBookDiamond : 0;
-        if (role.Level < next[0] || role.Gold < next[1] || role.SkillPoints < lingxiu || role.Diamond < diamond)
+        int items = chart ? chartItemCounts[level + 1] : 0;
+        if (role.Level < next[0] || role.Gold < next[1] || role.SkillPoints < lingxiu || role.Diamond < diamond || role.CountOf(ChartItem) < items)
         {
-            session.Reply(502, new PacketWriter().Byte(1), "refused (level, gold, lingxiu or diamonds short)");
+            session.Reply(502, new PacketWriter().Byte(1), "refused (level, gold, lingxiu, diamonds or items short)");
             return;
+        }
+        if (items > 0)
+        {
+            PushTaken(session, role.BagTake(ChartItem, items));
         }
         role.Skills[id] = (short)(level + 1);
         session.Reply(502, new PacketWriter().Byte(0).Short(level + 1).Int(id), "ok (skill " + id + " to " + (level + 1) + ")");

@@ -107,6 +107,35 @@ public class SkillTests
         Assert.False(row.favoritor.enabled);
     }
 
+    // F9: the chart tab lists the chart's skill (StudySkill category 6) and the page its next level
+    // needs; with none in the bag its upgrade offers the page from the shop (commodity 154), bought
+    // with gold; then the upgrade spends it.
+    [Fact]
+    public void TheChartsSkillIsUpgradedWithAPageBoughtFromIt()
+    {
+        SkillHome.Enter("图谱甲");
+        OpenSkills();
+        Skill_GUI ui = Skill_GUI.Instance();
+        GameHarness.Tap(ui.skillTabs[1].gameObject);
+        Assert.Equal("铁布衫", ui.skillBtns[0].text);
+        Assert.Equal("等级： 0", ui.curLvLabel.text);
+        Assert.Equal("0/1", ui.itemCount.text);
+        GameHarness.Tap(ui, "ChartPanel/Up");
+        Shop_UI_Show buy = GameHarness.Window(74).GetComponent<Shop_UI_Show>();
+        Assert.Equal("武学残页", buy.buyItemName.text);
+        int gold = Person_RoleInfo.Instance().gold;
+        GameHarness.Tap(buy, "BuyBtn");
+        Assert.True(SkillHome.Until(delegate { return ui.itemCount.text == "1/1"; }));
+        Assert.Equal(gold - 50, Person_RoleInfo.Instance().gold);
+
+        // the button takes one tap a second
+        GameHarness.Wait(70);
+        GameHarness.Tap(ui, "ChartPanel/Up");
+        Assert.True(SkillHome.Until(delegate { return Skill(1100).CurLevel == 1 && Item_Mgr.Instance().getItemCountByID(3301) == 0; }));
+        Assert.True(SkillHome.Until(delegate { return ui.curLvLabel.text == "等级： 1"; }));
+        Assert.Equal("0/2", ui.itemCount.text);
+    }
+
     // F10: the lingxiu hall opens the heart-law window; its button, greyed while the role has too little
     // lingxiu, learns the next level with it.
     [Fact]
