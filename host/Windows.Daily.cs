@@ -3,7 +3,8 @@
 // UI 58 the ring quest, UI 87 the bounty, and UI 75 the pop-up when a ring or bounty task is done;
 // UI 48, the activity hub, and what its entries open: UI 49 the day's tasks, 59 the sign-in, 60 the
 // treasure hunt (with 61, the dig), 63 the card draw, 57 the hero kill; UI 84 the quick functions, 88 the time-limited
-// missions; UI 36 the world map; UI 105 a scene's options.
+// missions; UI 36 the world map; UI 105 a scene's options; the city's NPCs whose talk is a scene's
+// script (the well keeper's options, the meditation master's timer).
 using UnityEngine;
 
 public static partial class Windows
@@ -36,6 +37,8 @@ public static partial class Windows
 		Frames.RegisterPrefab("A_NewUIPerfabs/Daily_HeroKill", HeroKill);
 		Frames.RegisterPrefab("A_NewUIPerfabs/SceneJHUI", SceneOptions);
 		Frames.RegisterPrefab("Host/SceneJHItem", SceneOption);
+		Frames.RegisterPrefab("NPC/npc_103", delegate { return Npc("npc_103"); });
+		Frames.RegisterPrefab("NPC/npc_104", delegate { return Npc("npc_104"); });
 	}
 
 	// UI 58 (with its step guide): the ring count and progress, the target and its map, the stars, the rewards of this ring

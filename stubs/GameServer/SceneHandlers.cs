@@ -55,6 +55,8 @@ public partial class GameServer
             new float[0][]));
         // 竹林小径 is also the first treasure-hunt map: its treasure lies east of the way in
         scenes[100001].Treasure = new float[] { 6f, 2f };
+        // 清河镇's well keeper and the meditation master (their talk: SceneNpcHandlers)
+        AddNpcs(scenes[RoleState.MainCitySceneId], new float[][] { new float[] { WellNpc, 14f, 6f }, new float[] { SitNpc, 6f, 6f } }, new string[] { "守井人", "静心禅师" });
     }
 
     void AddScene(StandInScene scene)
@@ -232,7 +234,8 @@ public partial class GameServer
     const int WellDiamonds = 10;
 
     //317 b action(1), str optionKey -> b 1, str json: a JSON type 1 message saying what came of it;
-    // a role dead in the dragon-boat war revives instead (DldRelive, the same message)
+    // a role dead in the dragon-boat war revives instead (DldRelive, the same message), one sitting at
+    // 静心禅师 gets up (SitAnswer)
     void SceneOption(Session session, PacketReader request)
     {
         byte action = request.ReadByte();
@@ -243,6 +246,13 @@ public partial class GameServer
             DldRelive(session, new PacketReader(new PacketWriter().Byte(action).String(key).ToArray()));
             return;
         }
+        string msg = role != null && sitting.Remove(role) ? SitAnswer : WellAnswer(session, role, key);
+        session.Reply(317, new PacketWriter().Byte(1).String("{\"type\":1,\"msg\":\"" + msg + "\"}"), msg);
+    }
+
+    // the well's option: 2 prays for its diamonds, any other leaves
+    string WellAnswer(Session session, RoleState role, string key)
+    {
         string msg = "你离开了古井";
         if (role != null && key == "2")
         {
@@ -257,7 +267,7 @@ public partial class GameServer
                 msg = "祈福成功";
             }
         }
-        session.Reply(317, new PacketWriter().Byte(1).String("{\"type\":1,\"msg\":\"" + msg + "\"}"), msg);
+        return msg;
     }
 
     //301 push: s n, {i dungeonId, l lastComplete, b resetCount, l lastReset}*n

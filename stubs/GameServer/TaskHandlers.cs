@@ -247,7 +247,7 @@ public partial class GameServer
     void TalkToNpc(Session session, PacketReader request)
     {
         int npcId = request.ReadInt();
-        if (ArenaNpc(session, npcId, request))
+        if (ArenaNpc(session, npcId, request) || SceneNpc(session, npcId, request))
         {
             return;
         }

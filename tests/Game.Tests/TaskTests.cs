@@ -96,6 +96,43 @@ public class TaskTests
         return TraceTitle().GetComponentInChildren<Task_ContentItem>().content;
     }
 
+    // B10: the well keeper answers a talk with its options (JSON type 2) in the NPC dialog (UI 30); the
+    // prayer chosen is paid with diamonds and its answer told; the close button ends the talk.
+    [Fact]
+    public void AnNpcOffersItsOptionsAndAnswersTheOneChosen()
+    {
+        GameHarness.EnterMainCity("祈福人");
+        int diamond = Person_RoleInfo.Instance().diamond;
+        TapNpc(GameServer.WellNpc);
+        Assert.True(GameHarness.RunUntil(delegate { return GameHarness.Window(30) != null; }, 300));
+        getmission dialog = GameHarness.Window(30).GetComponent<getmission>();
+        Assert.True(dialog.jsonSelectPanel.activeSelf);
+        NpcJsonSelectItem[] options = dialog.jsonSelectGrid.GetComponentsInChildren<NpcJsonSelectItem>();
+        Assert.Equal("祈福（十钻石）", options[1].description.text);
+        GameHarness.Tap(options[1].gameObject);
+        Assert.True(GameHarness.RunUntil(delegate { return Prompted("祈福成功") && Person_RoleInfo.Instance().diamond == diamond - 10; }, 300));
+        GameHarness.Tap(dialog, "CloseBtn");
+        Assert.Null(GameHarness.Window(30));
+    }
+
+    // B10, B9: the meditation master answers a talk with a timer (JSON type 6), which the player keeps;
+    // the scene shows its countdown (UI 91, from 317), then the button sends its option (317), whose
+    // answer is told.
+    [Fact]
+    public void AnNpcsTimerCountsDownAndItsOptionIsAnswered()
+    {
+        GameHarness.EnterMainCity("静坐人");
+        TapNpc(GameServer.SitNpc);
+        Player player = Pve_Mgr.Instance().GetPlayerById(Person_RoleInfo.Instance().Id);
+        Assert.True(GameHarness.RunUntil(delegate { return player.sceneJson != null && DLDFailUI.instance() != null; }, 300));
+        Assert.Equal(3, ((JsonTimer)player.sceneJson).countdown);
+        DLDFailUI timer = DLDFailUI.instance();
+        Assert.False(timer.reLiveBtn.collider.enabled);
+        Assert.True(GameHarness.RunUntil(delegate { return timer.reLiveBtn.collider.enabled; }, 1000));
+        GameHarness.Tap(timer.reLiveBtn.gameObject);
+        Assert.True(GameHarness.RunUntil(delegate { return Prompted("你静坐片刻，神清气爽"); }, 300));
+    }
+
     [Fact]
     public void AnNpcListsItsTasksAndOneIsTakenFromItsRewardDialog()
     {
