@@ -18,7 +18,12 @@ public partial class GameServer
         { 10201, new int[][] { new int[] { 1, 0, 0 }, new int[] { 1, 100, 10 }, new int[] { 2, 200, 110 } } },
         { 10301, new int[][] { new int[] { 1, 0, 0 }, new int[] { 1, 100, 10 }, new int[] { 2, 200, 110 } } },
         { 10401, new int[][] { new int[] { 1, 0, 0 }, new int[] { 1, 100, 10 }, new int[] { 2, 200, 110 } } },
+        { ChartSkill, new int[][] { new int[] { 1, 0, 0 }, new int[] { 1, 0, 0 }, new int[] { 1, 0, 0 } } },
     };
+    // the chart's skill (StudySkill category 6): learned from level 0 with the chart item, so many per level
+    const int ChartSkill = 1100;
+    const int ChartItem = 3301;
+    static readonly int[] chartItemCounts = { 0, 1, 2 };
     // buildLevel: coin and upgrade time (s) to reach level n, index = n; top level 3
     static readonly int[] buildingCoin = { 0, 0, 200, 400 };
     static readonly int[] buildingSeconds = { 0, 0, 600, 1200 };
@@ -36,7 +41,18 @@ public partial class GameServer
     const int ZizhiRefreshDiamond = 10;
     const int PotentialItem = 4003;
     const int MultiRecruitDiamond = 45;
-    const int MultiRecruitCount = 5;
+    //constant_table's recruit_multi_mercenary_count (Home_WineUI reads it too)
+    static int MultiRecruitCount()
+    {
+        foreach (string[] row in ItemTable.Rows("constant_table", 2))
+        {
+            if (row[0] == "recruit_multi_mercenary_count")
+            {
+                return int.Parse(row[1]);
+            }
+        }
+        return 0;
+    }
     const int RansomDiamond = 50;
     // mercenary_star_value_prototype: bone item -> gengu it adds
     static readonly Dictionary<int, int> genguItems = new Dictionary<int, int> { { 4001, 10 } };
@@ -168,7 +184,8 @@ public partial class GameServer
         RoleState role = session.Role;
         int[][] levels;
         short level;
-        if (role == null || !skillLevels.TryGetValue(id, out levels) || !role.Skills.TryGetValue(id, out level) || level + 1 >= levels.Length)
+        bool chart = type == 6 && id == ChartSkill;
+        if (role == null || !skillLevels.TryGetValue(id, out levels) || (!role.Skills.TryGetValue(id, out level) && !chart) || level + 1 >= levels.Length)
         {
             session.Reply(502, new PacketWriter().Byte(1), "refused (no such skill or top level)");
             return;
@@ -182,10 +199,15 @@ public partial class GameServer
             lingxiu = (int)Math.Floor(next[2] / (1.1f + (hall != null ? hall.Level : 0) * 0.01f));
         }
         int diamond = type == 1 ? SkillBookDiamond : 0;
-        if (role.Level < next[0] || role.Gold < next[1] || role.SkillPoints < lingxiu || role.Diamond < diamond)
+        int items = chart ? chartItemCounts[level + 1] : 0;
+        if (role.Level < next[0] || role.Gold < next[1] || role.SkillPoints < lingxiu || role.Diamond < diamond || role.CountOf(ChartItem) < items)
         {
-            session.Reply(502, new PacketWriter().Byte(1), "refused (level, gold, lingxiu or diamonds short)");
+            session.Reply(502, new PacketWriter().Byte(1), "refused (level, gold, lingxiu, diamonds or items short)");
             return;
+        }
+        if (items > 0)
+        {
+            PushTaken(session, role.BagTake(ChartItem, items));
         }
         role.Skills[id] = (short)(level + 1);
         session.Reply(502, new PacketWriter().Byte(0).Short(level + 1).Int(id), "ok (skill " + id + " to " + (level + 1) + ")");
@@ -565,19 +587,20 @@ public partial class GameServer
     void MultiRecruit(Session session, PacketReader request)
     {
         RoleState role = session.Role;
-        if (role == null || role.Diamond < MultiRecruitDiamond || role.Mercenaries.Count + MultiRecruitCount > MercenaryMax)
+        int count = MultiRecruitCount();
+        if (role == null || role.Diamond < MultiRecruitDiamond || role.Mercenaries.Count + count > MercenaryMax)
         {
             session.Reply(1235, new PacketWriter().Byte(1), "refused");
             return;
         }
-        PacketWriter w = new PacketWriter().Byte(0).Int(MultiRecruitCount);
-        for (int i = 0; i < MultiRecruitCount; i++)
+        PacketWriter w = new PacketWriter().Byte(0).Int(count);
+        for (int i = 0; i < count; i++)
         {
             Mercenary m = NewMercenary(role, i == 0 ? 2 : 1);
             role.Mercenaries.Add(m);
             WriteMercenary(w, m, false, 255);
         }
-        session.Reply(1235, w, "ok (" + MultiRecruitCount + " mercenaries)");
+        session.Reply(1235, w, "ok (" + count + " mercenaries)");
         ChargeDiamond(session, role, MultiRecruitDiamond);
     }
 
