@@ -301,7 +301,10 @@ public static partial class Windows
 		icon.AddComponent<UISprite>();
 		BlinkIcon blink = icon.AddComponent<BlinkIcon>();
 		blink.iconTween = icon.AddComponent<TweenColor>();
+		// it turns with the menu (MainCityUIShow's tweens): upright while the menu is open
 		blink.selfRotation = icon.AddComponent<TweenRotation>();
+		blink.selfRotation.to = new Vector3(0f, 0f, 45f);
+		root.GetComponent<MainCityUIShow>().menuTweenObj = new GameObject[] { icon };
 
 		BuffStatus buffs = Build.Child(root, "BuffStatus").AddComponent<BuffStatus>();
 		GameObject switcher = menu.transform.Find("switchBuffStatus").gameObject;
