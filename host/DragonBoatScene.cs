@@ -12,11 +12,12 @@ public static class DragonBoatScene
 	{
 		MainCityScene.Create();
 
-		// Entering it adds the fight trigger (Battle_FightBuff), leaving it DLDAreaCtr.
+		// Entering it adds the fight trigger (Battle_FightBuff), leaving it DLDAreaCtr; away
+		// from the way in (10, 10) and the NPCs.
 		GameObject area = Build.Root("FightArea");
 		BoxCollider zone = area.AddComponent<BoxCollider>();
 		zone.isTrigger = true;
-		zone.size = new Vector3(20f, 4f, 20f);
+		zone.size = new Vector3(10f, 4f, 10f);
 		area.transform.position = new Vector3(20f, 0f, 20f);
 		area.AddComponent<Battle_FightAll>();
 

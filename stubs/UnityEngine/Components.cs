@@ -166,6 +166,18 @@ namespace UnityEngine
         public float height { get { return m_Height; } set { m_Height = value; } }
         public int direction { get { return m_Direction; } set { m_Direction = value; } }
         public Vector3 center { get { return m_Center; } set { m_Center = value; } }
+
+        // The box around the capsule, its height along its direction (0 x, 1 y, 2 z).
+        public override Bounds bounds
+        {
+            get
+            {
+                float d = 2f * m_Radius;
+                float h = Math.Max(m_Height, d);
+                Vector3 s = Vector3.Scale(new Vector3(m_Direction == 0 ? h : d, m_Direction == 1 ? h : d, m_Direction == 2 ? h : d), transform.lossyScale);
+                return new Bounds(transform.TransformPoint(m_Center), new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)));
+            }
+        }
     }
 
     public sealed class Rigidbody : Component
@@ -484,9 +496,67 @@ namespace UnityEngine
     }
 
     // No physics world: a ray hits nothing, except that RaycastAll meets each enabled collider's box
-    // along the ray (a floor tap).
+    // along the ray (a floor tap). Triggers are sent on the frame loop, between boxes too.
     public class Physics
     {
+        // The pairs that overlapped at the last step: a collider on an object with a Rigidbody (the
+        // player) and another collider, one of the two a trigger.
+        private static List<Collider[]> touching = new List<Collider[]>();
+
+        // As the engine's physics step does: when such a pair starts to overlap, both objects get
+        // OnTriggerEnter with the other's collider; when it stops, OnTriggerExit. A pair that goes
+        // (destroyed, disabled) gets no exit.
+        internal static void SendTriggers()
+        {
+            List<Collider> colliders = new List<Collider>();
+            foreach (GameObject go in Frames.objects)
+            {
+                if (go.m_Destroyed || !go.activeInHierarchy) continue;
+                foreach (Component c in go.m_Components)
+                {
+                    Collider collider = c as Collider;
+                    if (collider != null && collider.enabled) colliders.Add(collider);
+                }
+            }
+            List<Collider[]> now = new List<Collider[]>();
+            for (int i = 0; i < colliders.Count; i++)
+            {
+                Collider mover = colliders[i];
+                if (mover.rigidbody == null) continue;
+                for (int j = 0; j < colliders.Count; j++)
+                {
+                    Collider other = colliders[j];
+                    if ((j < i && other.rigidbody != null) || other.transform.IsChildOf(mover.transform) || mover.transform.IsChildOf(other.transform)) continue;
+                    if ((mover.isTrigger || other.isTrigger) && mover.bounds.Intersects(other.bounds)) now.Add(new Collider[] { mover, other });
+                }
+            }
+            List<Collider[]> before = touching;
+            touching = now;
+            foreach (Collider[] pair in now)
+            {
+                if (IndexOf(before, pair) >= 0) continue;
+                Send("OnTriggerEnter", pair[0], pair[1]);
+                Send("OnTriggerEnter", pair[1], pair[0]);
+            }
+            foreach (Collider[] pair in before)
+            {
+                if (IndexOf(now, pair) >= 0 || !colliders.Contains(pair[0]) || !colliders.Contains(pair[1])) continue;
+                Send("OnTriggerExit", pair[0], pair[1]);
+                Send("OnTriggerExit", pair[1], pair[0]);
+            }
+        }
+
+        private static int IndexOf(List<Collider[]> pairs, Collider[] pair)
+        {
+            return pairs.FindIndex(delegate(Collider[] p) { return ReferenceEquals(p[0], pair[0]) && ReferenceEquals(p[1], pair[1]); });
+        }
+
+        // (unless the first message destroyed either)
+        private static void Send(string message, Collider to, Collider other)
+        {
+            if (!to.m_Destroyed && !other.m_Destroyed) to.gameObject.SendMessage(message, other, SendMessageOptions.DontRequireReceiver);
+        }
+
         public static bool Raycast(Vector3 origin, Vector3 direction)
         {
             return false;

@@ -53,7 +53,7 @@ namespace UnityEngine
 
         // ---- public entry ----
 
-        // One frame: queued main-thread actions, Start, FixedUpdate, Update, invokes and coroutines,
+        // One frame: queued main-thread actions, Start, FixedUpdate, the triggers, Update, invokes and coroutines,
         // the animations' events, LateUpdate, end-of-frame coroutines, then the destroys and level loads of the frame.
         public static void Step()
         {
@@ -85,6 +85,7 @@ namespace UnityEngine
                     }
                 }
                 CallAll("FixedUpdate");
+                Physics.SendTriggers();
                 ResumeCoroutines(Fixed);
                 CallAll("Update");
                 RunInvokes();

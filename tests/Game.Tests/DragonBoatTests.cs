@@ -6,43 +6,58 @@ using Xunit;
 [Collection("Game")]
 public class DragonBoatTests
 {
-    // P1: the war mode is on in the war scene; entering the fighting area adds the fight trigger,
-    // leaving it takes it off and stops the player at the zero spot, which the others are told.
+    // P1: the war mode is on in the war scene; walking into the fighting area folds the open menu (its
+    // icon, as if tapped) and adds the fight trigger; walking out takes it off and sends the player to
+    // the zero spot, which the others are told.
     [Fact]
-    public void TheFightingAreaAddsTheFightTriggerAndLeavingItSendsTheZeroSpot()
+    public void WalkingIntoTheFightingAreaFoldsTheMenuAndOutOfItSendsTheZeroSpot()
     {
         GameObject me = EnterTheWar("划桨手");
         Assert.True(Pve_Mgr.Instance().IsDldscene());
         // the main screen's right-hand panels give way to the war's screen
         Assert.False(CreateSecondaryUI.Instance().transform.Find("AnchorTopRight").gameObject.activeSelf);
         Assert.False(CreateSecondaryUI.Instance().transform.Find("AnchorRight").gameObject.activeSelf);
+        GameHarness.Tap(CreateSecondaryUI.Instance(), "AnchorBottom/BlinkIcon");
+        Assert.True(GameHarness.RunUntil(delegate { return ZhuJieMianGuide.Instance().menu.localRotation.z == 0; }, 100));
+        Assert.True(MainCityUIShow.Instance().isMenuOpen);
         using (OtherPlayer watcher = Rival("观战者"))
         {
-            GameObject area = GameObject.Find("FightArea");
-            area.SendMessage("OnTriggerEnter", me.collider);
-            Assert.NotNull(me.GetComponent<Battle_FightBuff>());
-            area.SendMessage("OnTriggerExit", me.collider);
-            GameHarness.Wait(1);
+            // short of the area nothing changes
+            Walk(me, new Vector3(13f, 0f, 13f));
             Assert.Null(me.GetComponent<Battle_FightBuff>());
-            Assert.NotNull(me.GetComponent<DLDAreaCtr>());
-            PacketReader walk = watcher.WaitFor(306);
-            Assert.Equal(Person_RoleInfo.Instance().Id, walk.ReadLong());
-            Assert.Equal(0f, walk.ReadFloat());
-            Assert.Equal(0f, walk.ReadFloat());
+            Walk(me, new Vector3(20f, 0f, 20f));
+            Assert.NotNull(me.GetComponent<Battle_FightBuff>());
+            Assert.False(MainCityUIShow.Instance().isMenuOpen);
+
+            GameHarness.TapFloor(new Vector3(10f, 0f, 20f));
+            Assert.True(GameHarness.RunUntil(delegate { return me.GetComponent<DLDAreaCtr>() != null; }, 300));
+            Assert.Null(me.GetComponent<Battle_FightBuff>());
+            // the watcher is told of each walk: the taps', then the zero spot
+            float x, z;
+            do
+            {
+                PacketReader walk = watcher.WaitFor(306);
+                Assert.Equal(Person_RoleInfo.Instance().Id, walk.ReadLong());
+                x = walk.ReadFloat();
+                z = walk.ReadFloat();
+            }
+            while (x != 0f || z != 0f);
         }
     }
 
-    // P2, P3, P7: touching a rival in the area starts the fight (battle type 5); the win shows its
+    // P2, P3, P7: walking into a rival in the area starts the fight (battle type 5); the win shows its
     // screen (UI 104), the war's screen the score, the win and the time left, and a notice (318);
     // its record button opens the scene's record (UI 106), the winner first.
     [Fact]
     public void AWinInTheWarShowsOnTheWarScreenAndInTheRecord()
     {
-        GameObject me = EnterTheWar("夺舟者");
+        EnterTheWar("夺舟者");
         using (OtherPlayer rival = Rival("对手乙"))
         {
-            GameObject.Find("FightArea").SendMessage("OnTriggerEnter", me.collider);
-            me.GetComponent<Battle_FightBuff>().SendMessage("OnTriggerEnter", Pve_Mgr.Instance().GetPlayerById(rival.Id).collider);
+            Transform other = Pve_Mgr.Instance().GetPlayerById(rival.Id).transform;
+            rival.Send(305, new PacketWriter().Float(22f).Float(22f).Int(GameServer.DragonBoatSceneId));
+            Assert.True(GameHarness.RunUntil(delegate { return Vector3.Distance(other.position, new Vector3(22f, 0f, 22f)) < 0.5f; }, 300));
+            GameHarness.TapFloor(other.position);
 
             DLDSuccessUI win = Window<DLDSuccessUI>(104);
             Assert.Equal(5, Battle_Ctr.Instance().battleType);
@@ -145,6 +160,14 @@ public class DragonBoatTests
             return Application.loadedLevelName == DragonBoatScene.Name && me != null && DLDUIManager.Instance() != null;
         }, 600));
         return me;
+    }
+
+    // A floor tap there, and the walk.
+    static void Walk(GameObject me, Vector3 spot)
+    {
+        GameHarness.TapFloor(spot);
+        Assert.True(GameHarness.RunUntil(delegate { return Vector3.Distance(me.transform.position, spot) < 0.5f; }, 600));
+        GameHarness.Wait(1);
     }
 
     // Another player's phone whose role comes into the war; the game shows it there.

@@ -92,6 +92,13 @@ public static class GameHarness
         Tap(button != null ? button.gameObject : null);
     }
 
+    // A tap on host's floor where the screen shows that spot: the player walks there.
+    public static void TapFloor(Vector3 spot)
+    {
+        Input.mousePositionValue = Camera.main.WorldToScreenPoint(spot);
+        Tap(GameObject.FindWithTag("Floor"));
+    }
+
     // A button of the main screen's menu (host's MainCityUI "Menu"), named after its CreateSecondaryUI handler.
     public static void TapMenu(string handler)
     {

@@ -250,9 +250,9 @@ public class LoginTests
         GameObject me = GameObject.FindWithTag("Player");
         Vector3 spot = new Vector3(8f, 0f, 9f);
         CGlobal.changeSceneList.Add(1);
-        TapFloor(new Vector3(5f, 0f, 6f));
+        GameHarness.TapFloor(new Vector3(5f, 0f, 6f));
         CGlobal.changeSceneList.Clear();
-        TapFloor(spot);
+        GameHarness.TapFloor(spot);
         PacketReader walk = other.Next(306);
         Assert.Equal(Person_RoleInfo.Instance().Id, walk.ReadLong());
         Assert.Equal(8f, walk.ReadFloat(), 2);
@@ -375,13 +375,6 @@ public class LoginTests
     }
 
     // ---- helpers ----
-
-    // A tap on host's floor where the screen shows that spot.
-    static void TapFloor(Vector3 spot)
-    {
-        Input.mousePositionValue = Camera.main.WorldToScreenPoint(spot);
-        GameHarness.Tap(GameObject.FindWithTag("Floor"));
-    }
 
     static bool InCity()
     {

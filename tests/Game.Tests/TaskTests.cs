@@ -85,6 +85,14 @@ public class TaskTests
         }, 1500);
     }
 
+    // A floor tap there, and the walk.
+    static void WalkTo(Vector3 spot)
+    {
+        GameHarness.TapFloor(spot);
+        Assert.True(GameHarness.RunUntil(delegate { return Vector3.Distance(GameObject.FindWithTag("Player").transform.position, spot) < 0.5f; }, 600));
+        GameHarness.Wait(1);
+    }
+
     // The main screen's task trace: the traced task's title item and its line.
     static Task_TitleItem TraceTitle()
     {
@@ -123,21 +131,23 @@ public class TaskTests
     }
 
     [Fact]
-    public void EnteringTheAreaOfATalkObjectivePlaysItsCutsceneFor14Seconds()
+    public void WalkingIntoTheAreaOfATalkObjectivePlaysItsCutsceneFor14Seconds()
     {
         GameHarness.EnterMainCity("过场");
-        // the smith's area, which the player's collider enters (as the physics engine tells it)
+        // (the camera follows the player after a second)
+        GameHarness.Wait(30);
+        // the smith's area, which the player walks into
         TaskRangeDetect zone = Npc(102).GetComponentInChildren<TaskRangeDetect>();
-        Collider player = GameObject.FindWithTag("Player").collider;
         GameObject mainCamera = Camera.main.gameObject;
 
         // nothing while no such task is accepted
-        zone.SendMessage("OnTriggerEnter", player);
+        WalkTo(Npc(102).transform.position);
         Assert.False(zone.SceneEffect.gameObject.activeSelf);
+        WalkTo(new Vector3(8f, 0f, 10f));
 
         Task_RequestServer.AcceptTask(1001);
         Assert.True(GameHarness.RunUntil(delegate { return Task(1001).hasAccept; }, 500));
-        zone.SendMessage("OnTriggerEnter", player);
+        WalkTo(Npc(102).transform.position);
         Assert.False(mainCamera.activeSelf);
         Assert.True(zone.SceneEffect.gameObject.activeSelf);
         Assert.NotNull(GameObject.Find("CutScene(Clone)"));
