@@ -585,10 +585,15 @@ public static partial class Windows
 		return cell;
 	}
 
+	// the way out (tagged Door, where a task's way back to town leads): walking into it leaves the dungeon
 	static GameObject Gate()
 	{
 		GameObject root = Build.Root("mainCityGate");
-		root.AddComponent<BoxCollider>();
+		root.tag = "Door";
+		BoxCollider zone = root.AddComponent<BoxCollider>();
+		zone.isTrigger = true;
+		zone.size = new Vector3(1f, 2f, 1f);
+		root.AddComponent<PVE_Door>();
 		return root;
 	}
 }

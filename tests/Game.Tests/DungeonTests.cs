@@ -15,6 +15,21 @@ public class DungeonTests
         GameHarness.Tap(GameHarness.Window(12).transform, "CloseBtn");
     }
 
+    // Beats the first dungeon's three bandits. The gate out appears where the last one stands as the one
+    // before it falls: the player meets it three steps off that spot.
+    static void BeatTheBandits()
+    {
+        Pve_Mgr pve = Pve_Mgr.Instance();
+        BeatOneMonster();
+        BattleTests.Touch(pve.GetAllMonsters()[0]);
+        Assert.True(GameHarness.RunUntil(delegate { return pve.GetAllMonsters().Count == 1; }, 3000));
+        Assert.Null(GameObject.FindWithTag("Door"));
+        GameObject.FindWithTag("Player").transform.position = pve.GetAllMonsters()[0].position + new Vector3(3f, 0f, 0f);
+        Assert.True(GameHarness.RunUntil(delegate { return pve.GetAllMonsters().Count == 0; }, 3000));
+        Assert.True(GameHarness.RunUntil(delegate { return BattleTests.AwardText() != string.Empty; }, 3000));
+        GameHarness.Tap(GameHarness.Window(12).transform, "CloseBtn");
+    }
+
     // the chooser as the main screen's button opens it (it starts on the next frame)
     public static DungeonSelect OpenChooser()
     {
@@ -85,10 +100,7 @@ public class DungeonTests
                 && Pve_Mgr.Instance().GetAllMonsters().Count == 3;
         }, 600));
         Pve_Mgr pve = Pve_Mgr.Instance();
-        for (int i = 0; i < 3; i++)
-        {
-            BeatOneMonster();
-        }
+        BeatTheBandits();
         Assert.NotNull(GameObject.Find("mainCityGate(Clone)"));
         Assert.True(GameHarness.RunUntil(delegate { return pve.isTodayCompleteFb(BattleTests.Dungeon); }, 100));
 
@@ -105,6 +117,27 @@ public class DungeonTests
         GameHarness.Tap(select, "Sweep/StartBtn");
         Assert.True(GameHarness.RunUntil(delegate { return Person_RoleInfo.Instance().gold == gold + 60; }, 300));
         Assert.Equal(1, select.fbClearState.encourageGrid.transform.childCount);
+    }
+
+    // K10: the gate appears where the last bandit stood once it is beaten; walking into it takes the
+    // player back to the town left.
+    [Fact]
+    public void WalkingIntoTheGateAfterTheLastBanditLeavesTheDungeon()
+    {
+        GameHarness.EnterMainCity("出林人");
+        GameHarness.Tap(OpenChooser(), "StartBtn");
+        Assert.True(GameHarness.RunUntil(delegate
+        {
+            return Application.loadedLevelName == "Fuben01" && GameObject.FindWithTag("Player") != null
+                && Pve_Mgr.Instance().GetAllMonsters().Count == 3;
+        }, 600));
+        BeatTheBandits();
+        GameObject gate = GameObject.FindWithTag("Door");
+        Assert.Equal("Fuben01", Application.loadedLevelName);
+
+        GameHarness.TapFloor(gate.transform.position);
+        Assert.True(GameHarness.RunUntil(delegate { return Application.loadedLevelName == "MainCity02" && GameObject.FindWithTag("Player") != null; }, 600));
+        Assert.Equal(1, Person_RoleInfo.Instance().sceneID);
     }
 
     // K7: the chooser's energy button offers the energy commodity; bought, the energy rises by its 20
