@@ -5,7 +5,7 @@
 // the blood bars, UI 12 the award panel, the gate left where the last monster fell
 // (DynamicPrefab/mainCityGate), and UI 53/54 the camera guides of the first fight (raise/lower, zoom),
 // and the numbers and words that float up from a fighter that is hit (the UI root's BattleNum,
-// BattleString).
+// BattleString). The city's teleport NPC (NPC/npc_105) opens UI 21.
 using UnityEngine;
 
 public static partial class Windows
@@ -29,6 +29,7 @@ public static partial class Windows
 		Frames.RegisterPrefab("UI/Task_FuBen", TaskFuBen);
 		Frames.RegisterPrefab("Host/FuBenList", FuBenList);
 		Frames.RegisterPrefab("Host/EnterDuplication", EnterDuplication);
+		Frames.RegisterPrefab("NPC/npc_105", TeleportNpc);
 	}
 
 	static T[] NumberedWidgets<T>(GameObject parent, string name, int n) where T : Component
@@ -227,6 +228,15 @@ public static partial class Windows
 		fuben.parentObj = Build.Child(root, "Parent");
 		fuben.fubenName = Build.Label(root, "Name", string.Empty);
 		Build.Button(root, "CloseBtn", root, "Close");
+		return root;
+	}
+
+	// the city's teleport NPC: walking into it (a trigger) lists its dungeons (UI 21)
+	static GameObject TeleportNpc()
+	{
+		GameObject root = Npc("npc_105");
+		root.collider.isTrigger = true;
+		root.AddComponent<teleportBoxCollider>().prefab = Build.Prefab("Host/FuBenList");
 		return root;
 	}
 

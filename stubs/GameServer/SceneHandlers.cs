@@ -40,10 +40,10 @@ public partial class GameServer
         handlers[305] = Walk;
         handlers[317] = SceneOption;
 
-        // 1 清河镇 (MainCity02): 林长老 and 赵铁匠; 100001 竹林小径 (Fuben01): three 山贼
+        // 1 清河镇 (MainCity02): 林长老, 赵铁匠 and the teleport NPC 传送使者; 100001 竹林小径 (Fuben01): three 山贼
         AddScene(new StandInScene(RoleState.MainCitySceneId, 10f, 10f,
-            new float[][] { new float[] { 101, 14f, 12f }, new float[] { 102, 6f, 12f } },
-            new string[] { "林长老", "赵铁匠" },
+            new float[][] { new float[] { 101, 14f, 12f }, new float[] { 102, 6f, 12f }, new float[] { 105, 10f, 4f } },
+            new string[] { "林长老", "赵铁匠", "传送使者" },
             new float[0][]));
         AddScene(new StandInScene(100001, 2f, 2f,
             new float[0][], new string[0],

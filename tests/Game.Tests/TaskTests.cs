@@ -156,6 +156,30 @@ public class TaskTests
         Assert.Null(GameObject.Find("CutScene(Clone)"));
     }
 
+    // Q14: walking into the city's teleport NPC lists its dungeons (UI 21) under its name; the entry's
+    // normal way leads into the dungeon.
+    [Fact]
+    public void WalkingIntoTheTeleportNpcListsItsDungeonsAndOneIsEntered()
+    {
+        GameHarness.EnterMainCity("问津");
+        GameHarness.Wait(30);
+        Transform teleport = Pve_Mgr.Instance().GetNpcById(105);
+        WalkTo(teleport.position + new Vector3(2f, 0f, 0f));
+        Assert.False(MyUI_SceneMgr.Instance().HasOpened(21));
+        // the list stops the walk where the player comes into it
+        GameHarness.TapFloor(teleport.position);
+        Assert.True(GameHarness.RunUntil(delegate { return MyUI_SceneMgr.Instance().HasOpened(21); }, 300));
+        Task_FuBen list = GameHarness.Window(21).GetComponent<Task_FuBen>();
+        Assert.Equal("传送使者", list.fubenName.text);
+        Task_FuBenItem entry = list.GetComponentInChildren<Task_FuBenItem>();
+        Assert.Equal("竹林小径", entry.taskName.text);
+        // the entry knows once it has started whether the player may go
+        GameHarness.Wait(1);
+        GameHarness.Tap(entry.gameObject);
+        GameHarness.Tap(list, "Parent/FuBenList(Clone)/EnterDuplication(Clone)/NormalBtn");
+        Assert.True(GameHarness.RunUntil(delegate { return Application.loadedLevelName == "Fuben01" && Person_RoleInfo.Instance().sceneID == 100001; }, 600));
+    }
+
     [Fact]
     public void MainTaskIsAcceptedTalkedThroughAndHandedInForItsReward()
     {
