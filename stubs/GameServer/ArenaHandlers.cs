@@ -594,6 +594,7 @@ public partial class GameServer
 
     //423 l rivalId -> 401 battle (type 5). The winner gains 10 points (119 to each side); both sides
     // get the fight marker (120) and 424 the win/fail counts; the loser is dead (122) until it revives (317).
+    // A dead role neither fights nor is fought (both phones of a touch ask: the second finds the loser dead).
     void DldAttack(Session session, PacketReader request)
     {
         RoleState role = session.Role;
@@ -601,6 +602,11 @@ public partial class GameServer
         if (rival == null || rival == role)
         {
             Log("423 against an unknown rival: not answered");
+            return;
+        }
+        if (role.DldDead || rival.DldDead)
+        {
+            Log("423 with a dead role: not answered");
             return;
         }
         ArenaBattle battle = new ArenaBattle(role, rival);
