@@ -15,6 +15,21 @@ public class DungeonTests
         GameHarness.Tap(GameHarness.Window(12).transform, "CloseBtn");
     }
 
+    // Beats the first dungeon's three bandits. The gate out appears where the last one stands as the one
+    // before it falls: the player meets it three steps off that spot.
+    static void BeatTheBandits()
+    {
+        Pve_Mgr pve = Pve_Mgr.Instance();
+        BeatOneMonster();
+        BattleTests.Touch(pve.GetAllMonsters()[0]);
+        Assert.True(GameHarness.RunUntil(delegate { return pve.GetAllMonsters().Count == 1; }, 3000));
+        Assert.Null(GameObject.FindWithTag("Door"));
+        GameObject.FindWithTag("Player").transform.position = pve.GetAllMonsters()[0].position + new Vector3(3f, 0f, 0f);
+        Assert.True(GameHarness.RunUntil(delegate { return pve.GetAllMonsters().Count == 0; }, 3000));
+        Assert.True(GameHarness.RunUntil(delegate { return BattleTests.AwardText() != string.Empty; }, 3000));
+        GameHarness.Tap(GameHarness.Window(12).transform, "CloseBtn");
+    }
+
     // the chooser as the main screen's button opens it (it starts on the next frame)
     public static DungeonSelect OpenChooser()
     {
@@ -85,17 +100,12 @@ public class DungeonTests
                 && Pve_Mgr.Instance().GetAllMonsters().Count == 3;
         }, 600));
         Pve_Mgr pve = Pve_Mgr.Instance();
-        for (int i = 0; i < 3; i++)
-        {
-            BeatOneMonster();
-        }
+        BeatTheBandits();
         Assert.NotNull(GameObject.Find("mainCityGate(Clone)"));
         Assert.True(GameHarness.RunUntil(delegate { return pve.isTodayCompleteFb(BattleTests.Dungeon); }, 100));
 
         // the main screen's exit asks first, then takes the player back to the town left
-        GameHarness.Tap(CreateSecondaryUI.Instance(), "AnchorTopRight/FubenExit");
-        GameHarness.Tap(GameHarness.Dialog().yesButton.gameObject);
-        Assert.True(GameHarness.RunUntil(delegate { return Application.loadedLevelName == "MainCity02" && GameObject.FindWithTag("Player") != null; }, 600));
+        LeaveDungeon();
         Assert.Equal(1, Person_RoleInfo.Instance().sceneID);
 
         // swept, it gives its monsters' rewards 5 seconds later, in a row of the sweep panel
@@ -139,10 +149,7 @@ public class DungeonTests
     {
         GameHarness.EnterMainCity("升级者");
         EnterFromChooser(false, 3);
-        for (int i = 0; i < 3; i++)
-        {
-            BeatOneMonster();
-        }
+        BeatTheBandits();
         Assert.Equal(90, Person_RoleInfo.Instance().experience);
         LeaveDungeon();
         EnterFromChooser(false, 3);
@@ -174,6 +181,22 @@ public class DungeonTests
         GameHarness.Tap(select, "EasyBtn");
         GameHarness.Tap(select, "StartBtn");
         Assert.True(GameHarness.RunUntil(delegate { return Person_RoleInfo.Instance().sceneID == BattleTests.Dungeon && Person_RoleInfo.Instance().ernergy == 3; }, 600));
+    }
+
+    // K10: the gate appears where the last bandit stood once it is beaten; walking into it takes the
+    // player back to the town left.
+    [Fact]
+    public void WalkingIntoTheGateAfterTheLastBanditLeavesTheDungeon()
+    {
+        GameHarness.EnterMainCity("出林人");
+        EnterFromChooser(false, 3);
+        BeatTheBandits();
+        GameObject gate = GameObject.FindWithTag("Door");
+        Assert.Equal("Fuben01", Application.loadedLevelName);
+
+        GameHarness.TapFloor(gate.transform.position);
+        Assert.True(GameHarness.RunUntil(delegate { return Application.loadedLevelName == "MainCity02" && GameObject.FindWithTag("Player") != null; }, 600));
+        Assert.Equal(1, Person_RoleInfo.Instance().sceneID);
     }
 
     // K7: the chooser's energy button offers the energy commodity; bought, the energy rises by its 20
@@ -296,9 +319,7 @@ public class DungeonTests
         Assert.True(GameHarness.RunUntil(delegate { return GameHarness.Dialog() != null && GameHarness.Dialog().message.text == "您已经通关龙城一层,是否继续挑战?"; }, 100));
         GameHarness.Tap(GameHarness.Dialog().yesButton.gameObject);
         Assert.True(GameHarness.RunUntil(delegate { return Person_RoleInfo.Instance().sceneID == 5102 && GameObject.FindWithTag("Player") != null; }, 600));
-        GameHarness.Tap(CreateSecondaryUI.Instance(), "AnchorTopRight/FubenExit");
-        GameHarness.Tap(GameHarness.Dialog().yesButton.gameObject);
-        Assert.True(GameHarness.RunUntil(delegate { return Application.loadedLevelName == "MainCity02" && GameObject.FindWithTag("Player") != null; }, 600));
+        LeaveDungeon();
 
         // the cleared floor can be reset: 20 diamonds, and it is open again
         TowerTrial trial = FromHub("Tower", 45).GetComponent<TowerTrial>();

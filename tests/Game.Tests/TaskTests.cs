@@ -85,6 +85,14 @@ public class TaskTests
         }, 1500);
     }
 
+    // A floor tap there, and the walk.
+    static void WalkTo(Vector3 spot)
+    {
+        GameHarness.TapFloor(spot);
+        Assert.True(GameHarness.RunUntil(delegate { return Vector3.Distance(GameObject.FindWithTag("Player").transform.position, spot) < 0.5f; }, 600));
+        GameHarness.Wait(1);
+    }
+
     // The main screen's task trace: the traced task's title item and its line.
     static Task_TitleItem TraceTitle()
     {
@@ -160,27 +168,53 @@ public class TaskTests
     }
 
     [Fact]
-    public void EnteringTheAreaOfATalkObjectivePlaysItsCutsceneFor14Seconds()
+    public void WalkingIntoTheAreaOfATalkObjectivePlaysItsCutsceneFor14Seconds()
     {
         GameHarness.EnterMainCity("过场");
-        // the smith's area, which the player's collider enters (as the physics engine tells it)
+        // (the camera follows the player after a second)
+        GameHarness.Wait(30);
+        // the smith's area, which the player walks into
         TaskRangeDetect zone = Npc(102).GetComponentInChildren<TaskRangeDetect>();
-        Collider player = GameObject.FindWithTag("Player").collider;
         GameObject mainCamera = Camera.main.gameObject;
 
         // nothing while no such task is accepted
-        zone.SendMessage("OnTriggerEnter", player);
+        WalkTo(Npc(102).transform.position);
         Assert.False(zone.SceneEffect.gameObject.activeSelf);
+        WalkTo(new Vector3(8f, 0f, 10f));
 
         Task_RequestServer.AcceptTask(1001);
         Assert.True(GameHarness.RunUntil(delegate { return Task(1001).hasAccept; }, 500));
-        zone.SendMessage("OnTriggerEnter", player);
+        WalkTo(Npc(102).transform.position);
         Assert.False(mainCamera.activeSelf);
         Assert.True(zone.SceneEffect.gameObject.activeSelf);
         Assert.NotNull(GameObject.Find("CutScene(Clone)"));
         Assert.True(GameHarness.RunUntil(delegate { return mainCamera.activeSelf; }, 14 * 30 + 10));
         GameHarness.Wait(1);
         Assert.Null(GameObject.Find("CutScene(Clone)"));
+    }
+
+    // Q14: walking into the city's teleport NPC lists its dungeons (UI 21) under its name; the entry's
+    // normal way leads into the dungeon.
+    [Fact]
+    public void WalkingIntoTheTeleportNpcListsItsDungeonsAndOneIsEntered()
+    {
+        GameHarness.EnterMainCity("问津");
+        GameHarness.Wait(30);
+        Transform teleport = Pve_Mgr.Instance().GetNpcById(105);
+        WalkTo(teleport.position + new Vector3(2f, 0f, 0f));
+        Assert.False(MyUI_SceneMgr.Instance().HasOpened(21));
+        // the list stops the walk where the player comes into it
+        GameHarness.TapFloor(teleport.position);
+        Assert.True(GameHarness.RunUntil(delegate { return MyUI_SceneMgr.Instance().HasOpened(21); }, 300));
+        Task_FuBen list = GameHarness.Window(21).GetComponent<Task_FuBen>();
+        Assert.Equal("传送使者", list.fubenName.text);
+        Task_FuBenItem entry = list.GetComponentInChildren<Task_FuBenItem>();
+        Assert.Equal("竹林小径", entry.taskName.text);
+        // the entry knows once it has started whether the player may go
+        GameHarness.Wait(1);
+        GameHarness.Tap(entry.gameObject);
+        GameHarness.Tap(list, "Parent/FuBenList(Clone)/EnterDuplication(Clone)/NormalBtn");
+        Assert.True(GameHarness.RunUntil(delegate { return Application.loadedLevelName == "Fuben01" && Person_RoleInfo.Instance().sceneID == 100001; }, 600));
     }
 
     [Fact]
