@@ -110,9 +110,23 @@ public static partial class Windows
 		ui.paihang.SetActive(false);
 
 		ui.challenge = Versus(root, out ui.challengeSelfInfo, out ui.challengeSelfModelParent, out ui.challengeOtherInfo, out ui.challengeOtherModelParent);
+		ui.pvpAwardObject = PvpAward(root);
 
 		StepGuide<PVPUIGuide>(root, RalmeviaGuideButtonID.LeiTaiGuide, 1).isPVPlUI = true;
 		return root;
+	}
+
+	// the result shown on coming back from a fight: won or lost, and the place now; closed by its button
+	static GameObject PvpAward(GameObject root)
+	{
+		GameObject award = Build.Child(root, "Award");
+		PVP_Award script = award.AddComponent<PVP_Award>();
+		script.winObject = Build.Child(award, "Win");
+		script.failObject = Build.Child(award, "Fail");
+		script.resultLabel = Build.Label(award, "Result", string.Empty);
+		Build.Button(award, "CloseBtn", award, "Close");
+		award.SetActive(false);
+		return award;
 	}
 
 	// an opponent above: name, level, military rank, place; tapped, challenged

@@ -52,7 +52,7 @@ public class PVP_Server : MonoBehaviour
 				// of the content unread.
 				if(ReadData.Singleton().ReadByte() == 0)
 				{
-					// Group and winType are read only to advance the cursor past them.
+					// Group is read only to advance the cursor past it.
 					int group  = (int)ReadData.Singleton().ReadByte();
 					int myTeamNumber = (int)ReadData.Singleton().ReadByte();					
 					// Own side only expects type 0 units; another type is logged but its fields
@@ -141,6 +141,7 @@ public class PVP_Server : MonoBehaviour
 					int winType = (int)ReadData.Singleton().ReadByte();
 					if(null != Pvp_Mgr.Instance())
 					{
+						Pvp_Mgr.Instance().SetIsWin(winType);
 						Pvp_Mgr.Instance().StartBattle();
 					}
 				}

@@ -29,4 +29,21 @@ public class Pvp_Mgr : Battle_Ctr
 	{
 		SaveBatInfos(info);
 	}
+
+	/// <summary>
+	/// The arena layout sends no maximum health, so each side starts the fight at full health. The
+	/// battle scene is built as Battle_Server builds a fight's; its Start then starts the battle.
+	/// </summary>
+	public new void StartBattle()
+	{
+		foreach (PlayerInfo info in Group_self)
+		{
+			info.m_maxHp = info.m_hp;
+		}
+		foreach (PlayerInfo info in Group_enmy)
+		{
+			info.m_maxHp = info.m_hp;
+		}
+		CreateScene(1);
+	}
 }

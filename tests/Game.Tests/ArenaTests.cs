@@ -78,19 +78,31 @@ public class ArenaTests
         GameHarness.Tap(single.GetChild(single.childCount - 1).gameObject);
         Assert.True(ui.challenge.activeSelf);
         Person_RoleInfo me = Person_RoleInfo.Instance();
-        Assert.True(GameHarness.RunUntil(delegate { return me.battleTimes == 1; }, 500));
-        GameHarness.Wait(10);
+        // the fight plays in its scene and UI 44, then the arena window opens again with the result
+        Assert.True(GameHarness.RunUntil(delegate { return GameHarness.Window(44) != null; }, 500));
+        Assert.Equal(2, Battle_Ctr.Instance().battleType);
+        Assert.True(GameHarness.RunUntil(delegate { return GameHarness.Window(67) != null && PVP_ChallengeOther.Instance().pvpAwardObject.activeSelf; }, 3000));
+        ui = PVP_ChallengeOther.Instance();
         Assert.Equal(1, me.battleWinTimes);
-        Assert.Equal(9, me.remainChallengeAmount);
-        Assert.Equal(10, me.renown);
         Assert.Equal(1, me.rank);
-        Assert.Equal("士卒", ui.drLabels[0].text);
-        Assert.True(Pvp_Mgr.Instance().Group_self.Count > 0);
-        Assert.Equal("10", Reopened().myIndexLabel.text);
+        Assert.Equal("挑战成功\n当前排名: 10", ui.pvpAwardObject.GetComponent<PVP_Award>().resultLabel.text);
+        Assert.Equal("10", ui.myIndexLabel.text);
+        Assert.Equal(new string[] { "士卒", "10", "9" }, new string[] { ui.drLabels[0].text, ui.drLabels[1].text, ui.drLabels[2].text });
+        Assert.Empty(Battle_Ctr.Instance().Group_self);
+        GameHarness.Tap(ui, "Award/CloseBtn");
+
+        // a BattleTop fight after it still plays
+        GameHarness.Tap(ui, "CloseBtn");
+        BattleTopUI top = BattleTopTests.Open();
+        GameHarness.Tap(top.gridParents[0].transform.GetChild(3).gameObject);
+        Assert.True(GameHarness.RunUntil(delegate { return GameHarness.Window(44) != null; }, 500));
+        Assert.Equal(4, Battle_Ctr.Instance().battleType);
+        Assert.True(GameHarness.RunUntil(delegate { return GameHarness.Window(82) != null && BattleTopUI.Instance().overAwardPanel.activeSelf; }, 3000));
+        GameHarness.Tap(BattleTopUI.Instance(), "CloseBtn");
 
         // no attempts left: the window refuses before anything is sent
         me.remainChallengeAmount = 0;
-        ui = Reopened();
+        ui = OpenArena();
         GameHarness.Tap(ui.parentGrids[0].transform.GetChild(0).gameObject);
         Assert.Equal("当天剩余挑战次数不足", TeamTests.Tip());
         Assert.False(ui.challenge.activeSelf);

@@ -17,7 +17,7 @@ public class BattleTopTests
     }
 
     // the window as the main screen's button opens it, its opponents listed (414)
-    static BattleTopUI Open()
+    public static BattleTopUI Open()
     {
         GameHarness.TapMenu("BattleTopUI");
         BattleTopUI ui = GameHarness.Window(82).GetComponent<BattleTopUI>();
