@@ -23,6 +23,10 @@ public class Chat_SendMessageHandler
     #region 协议111：聊天登陆(901)
     public void sendChatLoginSend(string udid)
     {
+        List<byte> data = new List<byte>();
+        TypeConversion.StringConversion(data, udid);
+        MsgContent content = new MsgContent(901, data.Count, data.ToArray());
+        sendServer.SendMessages(content);
     }
     #endregion end 协议111：聊天登陆
 

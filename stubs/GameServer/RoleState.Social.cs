@@ -29,6 +29,6 @@ public partial class RoleState
     public List<long> FriendRequests = new List<long>();
     public List<long> BlackList = new List<long>();
 
-    // false after 905 (chat logout): no 904 is sent to it
+    // false after 905 (chat logout), true again after 901 (chat login): no 904 is sent to it while false
     public bool InChat = true;
 }

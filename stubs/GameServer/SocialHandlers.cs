@@ -1,4 +1,4 @@
-// Stand-in for the game server (not rebuilt): mail and private messages (1001-1004), chat (902-906)
+// Stand-in for the game server (not rebuilt): mail and private messages (1001-1004), chat (901-906)
 // and friends (1701-1713).
 using System.Collections.Generic;
 
@@ -18,6 +18,7 @@ public partial class GameServer
         handlers[1001] = MailSendPrivate;
         handlers[1002] = MailGetNew;
         handlers[1003] = MailTakeItems;
+        handlers[901] = ChatLogin;
         handlers[903] = ChatSend;
         handlers[905] = ChatLogout;
         handlers[1701] = FriendAdd;
@@ -238,6 +239,19 @@ public partial class GameServer
         found.Items.Clear();
         PushItemsGained(session, changed);
         session.Reply(1003, new PacketWriter().Byte(0).Long(mailId));
+    }
+
+    //901 str udid -> b 0, the role (back) in chat; b 1 before a role has entered
+    void ChatLogin(Session session, PacketReader request)
+    {
+        request.ReadString();
+        if (session.Role == null)
+        {
+            session.Reply(901, new PacketWriter().Byte(1), "refused (no role)");
+            return;
+        }
+        session.Role.InChat = true;
+        session.Reply(901, new PacketWriter().Byte(0));
     }
 
     //903 b channel (0 world, 1 scene, 2 team), str text -> b 0; then 904 to the channel:

@@ -119,7 +119,7 @@ public class ChatTests
     }
 
     [Fact]
-    public void LeavingChatStopsTheLines()
+    public void LeavingChatStopsTheLinesUntilTheNextChatLogin()
     {
         Enter("退聊者");
         using (OtherPlayer other = new OtherPlayer("留守者"))
@@ -130,6 +130,15 @@ public class ChatTests
             other.WaitFor(904);
             GameHarness.Wait(30);
             Assert.Equal(0, Count(Chat_MessageRecord.getInstance().getChatSceneRecord()));
+
+            // the war's main screen starts its chat, which logs in (901): the lines come again
+            GameHarness.TapMenu("CityMap");
+            GameHarness.Tap(GameHarness.Window(36).transform, "Map2");
+            GameHarness.Tap(GameHarness.Dialog().yesButton.gameObject);
+            Assert.True(GameHarness.RunUntil(delegate { return Application.loadedLevelName == DragonBoatScene.Name && Chat_Send.Instance() != null; }, 600));
+            other.EnterScene(GameServer.DragonBoatSceneId);
+            other.Send(903, new PacketWriter().Byte(1).String("回来了"));
+            Assert.True(GameHarness.RunUntil(delegate { return Count(Chat_MessageRecord.getInstance().getChatSceneRecord()) == 1; }, 300));
         }
     }
 
