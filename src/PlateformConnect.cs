@@ -240,7 +240,10 @@ public class PlateformConnect : MonoBehaviour {
 
     public static void SDKLogOut()
     {
-      
+        AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.bratedex.uaa.duoku.DuokuAPIs");
+        AndroidJavaObject androidJavaObject = androidJavaClass.CallStatic<AndroidJavaObject>("getInstance");
+        bool mIsLandscape = true;
+        androidJavaObject.Call("logout", mIsLandscape);
     }
     /// <summary>
     /// Order matters: the connection is closed first so no server replies arrive while the data is

@@ -19,6 +19,9 @@ namespace com.bratedex.uaa.duoku
         string eventTarget = string.Empty;
         string eventCallback = string.Empty;
         bool isInit = false;
+        // the signed-in session, empty once signed out; each sign-in after a logout gets a new one
+        string session = string.Empty;
+        int signIns = 0;
 
         public static DuokuAPIs getInstance()
         {
@@ -49,7 +52,7 @@ namespace com.bratedex.uaa.duoku
         {
         }
 
-        // The session and the uid come from this device's id.
+        // The uid comes from this device's id; a signed-in device keeps its session.
         public void login()
         {
             if (!isInit)
@@ -59,7 +62,11 @@ namespace com.bratedex.uaa.duoku
             }
             string device = SystemInfo.deviceUniqueIdentifier;
             long uid = Convert.ToInt64(device.Substring(0, 8), 16);
-            string session = "dk" + device.Substring(8, 16);
+            if (session == string.Empty)
+            {
+                signIns++;
+                session = "dk" + device.Substring(8, 16) + signIns;
+            }
             Debug.Log("[duoku] login: uid " + uid);
             Answer("login_success#" + session + "#" + uid);
         }
@@ -70,10 +77,11 @@ namespace com.bratedex.uaa.duoku
             Debug.Log("[duoku] user centre");
         }
 
-        // The game has already reset itself (PlateformConnect.ChangeAccount), so no "logout" event
-        // comes back, which would start that reset again.
+        // Ends the session. The game has already reset itself (PlateformConnect.ChangeAccount), so no
+        // "logout" event comes back, which would start that reset again.
         public void logout(bool isLandscape)
         {
+            session = string.Empty;
             Debug.Log("[duoku] logout");
         }
 

@@ -20,7 +20,7 @@ public class LoginTests
     }
 
     // A6, A9: the screen refuses a name with a space or over six characters, the server one another
-    // account holds; back goes to the server choice.
+    // account holds; back signs out of the SDK and goes to the server choice.
     [Fact]
     public void TheCreationScreenRefusesBadAndTakenNames()
     {
@@ -33,10 +33,15 @@ public class LoginTests
         Assert.Equal("角色名不能超过6个字符", Confirm(ui, "欧阳李逍遥大侠"));
         Assert.Equal("角色名已经存在", Confirm(ui, "张三"));
 
+        string session = PlateformConnect.duokuSessionStr;
         HomeTests.Click(ui.rightCreateObj.transform.Find("BackBtn").gameObject);
         GameHarness.Wait(30);
         Assert.True(ui == null);
         Assert.True(GameObject.Find("LoginControl/ChooseServerUI").activeSelf);
+        // the next start signs in to the SDK anew
+        TapStart();
+        RoleScreen();
+        Assert.NotEqual(session, PlateformConnect.duokuSessionStr);
     }
 
     // A13, A5: the SDK's logout reloads the sign-in; signing in again enters the one role at once.
