@@ -160,7 +160,6 @@ public class Friends_ResMessageHand : MonoBehaviour {
 			{
 				// 设置在线标志
 				f.isOnLine = true;
-				f.isOnLine = false;
 				Friends_DataManage.getInstance().addPlayerFriend(f);
 				MyUI_SceneMgr.Instance().OpenUI((int)MyUIName.SystemNotice,"成功添加" + f.name + "为好友");
 				if (null != FriendUI.Instance())

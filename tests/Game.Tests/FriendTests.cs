@@ -91,10 +91,14 @@ public class FriendTests
             Assert.Empty(Friends().getPlayerRequestList());
             Assert.Equal(Person_RoleInfo.Instance().Id, other.WaitFor(1704).ReadLong());
 
-            // U3
+            // U3: the new friend is on line, and is invited to a team
             GameHarness.Tap(ui, "Tab0");
             Assert.Equal("来访者", RowName(ui, 0));
+            Assert.False(Row(ui, 0).transform.Find("OffLine").gameObject.activeSelf);
             GameHarness.Tap(Row(ui, 0));
+            Person_RoleInfo.Instance().level = 15;
+            GameHarness.Tap(ui, "Page0/TeamBtn");
+            Assert.Equal("好客者", other.WaitFor(602).ReadString());
             GameHarness.Tap(ui, "Page0/DeleteBtn");
             Assert.True(GameHarness.RunUntil(delegate { return ui.allGrids[0].transform.childCount == 0; }, 300));
             Assert.Null(Find(Friends().getPlayerFriendList(), other.Id));
