@@ -265,7 +265,8 @@ public static partial class Windows
 		return image;
 	}
 
-	// UI 2: the units (a row the list copies, in a grid in a panel, tapped to choose it), the nine
+	// UI 2: the units (a row the list copies, in a grid in a panel, tapped to choose it; named as the
+	// code knows the role's own row, the copies renamed to their ids), the nine
 	// formation cells, the five formations, the party and mercenary tabs, the party's buttons, the
 	// chosen unit's details, the formation guide, and the old dungeon sign-up list (Team_GUiShowList,
 	// found by its tag).
@@ -278,7 +279,7 @@ public static partial class Windows
 		UIPanel list = Build.Add<UIPanel>(root, "MoveLeftPanel");
 		GameObject grid = Build.Child(list.gameObject, "Grid");
 		grid.AddComponent<UIGrid>();
-		GameObject row = Build.Button(grid, "Row", root, "SelectedListItem");
+		GameObject row = Build.Button(grid, "16_TeamList", root, "SelectedListItem");
 		TeamHead(Build.Child(Build.Child(row, "TeamList"), "TeamHead"));
 		Build.Label(row, "Playername", string.Empty);
 		Build.Label(row, "Playerlevel", string.Empty);

@@ -207,6 +207,34 @@ public class TeamTests
         other.Dispose();
     }
 
+    // the role's own row (16_TeamList) and cell, and the formation drags: the role's head onto another
+    // cell (618), a recruit's onto a cell (622), and back onto the list (623)
+    [Fact]
+    public void TheOwnRowAndTheMercenaryFormationDrags()
+    {
+        GameHarness.EnterMainCity("布阵者");
+        new Home_SendMessageHandler().addSoldier(1, 1);
+        Assert.True(GameHarness.RunUntil(delegate { return Home_PlayerDataManage.getInstance().getAllSoldierInfos().Count == 1; }, 100));
+        Home_SoldierInfo soldier = Home_PlayerDataManage.getInstance().getAllSoldierInfos()[0];
+        TeamControl team = OpenTeamWindow();
+        UILabel explain = team.transform.FindChild("Anchor/StaticPanel/Explain/Name").GetComponent<UILabel>();
+        GameHarness.Tap(team.leftListItem);
+        Assert.Equal("布阵者", explain.text);
+
+        // with the recruit chosen, pressing the role's cell chooses the role's row again
+        Transform cells = team.rightSelectedmatrix[0].transform;
+        Transform own = cells.FindChild("5/ItemP");
+        GameHarness.Tap(Row(team, soldier.id));
+        own.gameObject.SendMessage("OnPress", true);
+        Assert.Equal("布阵者", explain.text);
+        Drop(own, cells.FindChild("1/ItemP"));
+        Assert.True(GameHarness.RunUntil(delegate { return Person_RoleInfo.Instance().formationPos == 1; }, 100));
+        Drop(Row(team, soldier.id).transform.FindChild("TeamList/TeamHead/ItemP"), cells.FindChild("3/ItemP"));
+        Assert.True(GameHarness.RunUntil(delegate { return soldier.matrixIndex == 3; }, 100));
+        Drop(cells.FindChild("3/ItemP"), team.leftListItem.transform);
+        Assert.True(GameHarness.RunUntil(delegate { return soldier.matrixIndex < 1; }, 100));
+    }
+
     [Fact]
     public void AnUnansweredInviteIsRefusedAfter15SecondsAndAtOnceInADungeon()
     {
