@@ -77,8 +77,8 @@ public static partial class Windows
 	{
 		GameObject root = Window("PVP_ChallengeOther", 67);
 		PVP_ChallengeOther ui = root.AddComponent<PVP_ChallengeOther>();
-		// the constant table names no arena attempts commodity
-		ui.addChallengeCommodityKey = string.Empty;
+		// the arena attempts commodity (6002), as BattleTop's increase_battle_chance_goods_id names its own
+		ui.addChallengeCommodityKey = "increase_pvp_chance_goods_id";
 		ui.drLabels = NumberedWidgets<UILabel>(root, "Info", 3);
 		ui.rewardLeftTime = Build.Label(root, "RewardLeftTime", string.Empty);
 		ui.myIndexLabel = Build.Label(root, "MyIndex", string.Empty);

@@ -12,6 +12,8 @@ public partial class GameServer
     // the shop's BattleTop attempts (commodity 6001, constant increase_battle_chance_goods_id): not
     // an item kept in the bag, each one an attempt
     const int BattleTopTimesItemId = 6001;
+    // the arena's attempts (commodity 6002, constant increase_pvp_chance_goods_id), bought the same way
+    const int ArenaTimesItemId = 6002;
     // where the world boss stands in its scene
     const float BossX = 10f;
     const float BossY = 16f;

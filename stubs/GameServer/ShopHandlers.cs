@@ -343,6 +343,12 @@ public partial class GameServer
         {
             AddBattleTopTimes(role, gained);
         }
+        else if (int.Parse(commodity[1]) == ArenaTimesItemId)
+        {
+            role.RemainChallenge += (short)gained;
+            session.Push(112, new PacketWriter().Byte(0));
+            session.Push(111, new PacketWriter().Short(role.RemainChallenge));
+        }
         else
         {
             GiveItems(session, role, OneItem(int.Parse(commodity[1]), gained));

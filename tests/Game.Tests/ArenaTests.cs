@@ -122,6 +122,20 @@ public class ArenaTests
         Assert.True(GameHarness.RunUntil(delegate { return Person_RoleInfo.Instance().remainChallengeAmount == 12; }, 500));
     }
 
+    // the arena's add button offers the attempts commodity (6002); bought, the attempts rise by one
+    [Fact]
+    public void MoreAttemptsAreBoughtFromTheArenasButton()
+    {
+        ShopTests.EnterWithFreshShop("买擂台帖");
+        PVP_ChallengeOther ui = OpenArena();
+        GameHarness.Tap(ui, "AddTimesBtn");
+        Shop_UI_Show buy = GameHarness.Window(74).GetComponent<Shop_UI_Show>();
+        Assert.Equal("擂台帖", buy.buyItemName.text);
+        GameHarness.Tap(buy, "BuyBtn");
+        Assert.True(GameHarness.RunUntil(delegate { return ui.drLabels[2].text == "11"; }, 300));
+        Assert.Equal(11, Person_RoleInfo.Instance().remainChallengeAmount);
+    }
+
     [Fact]
     public void DailyRewardsAreClaimedOnceAndNeedBagRoom()
     {
