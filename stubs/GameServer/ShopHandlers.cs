@@ -326,6 +326,12 @@ public partial class GameServer
         {
             AddBattleTopTimes(role, gained);
         }
+        else if (int.Parse(commodity[1]) == ArenaTimesItemId)
+        {
+            role.RemainChallenge += (short)gained;
+            session.Push(112, new PacketWriter().Byte(0));
+            session.Push(111, new PacketWriter().Short(role.RemainChallenge));
+        }
         else
         {
             // as the bag adds a gain: stacks up to MaxCount, an equipment's attributes, a shelf
