@@ -74,14 +74,7 @@ public partial class GameServer
     {
         List<BattleUnit> self = new List<BattleUnit>();
         self.Add(RoleUnit(role, role.MatrixPos));
-        foreach (byte cell in role.Formation.Keys)
-        {
-            Mercenary m = role.FindMercenary(role.Formation[cell]);
-            if (m != null)
-            {
-                self.Add(MercenaryUnit(m, cell));
-            }
-        }
+        AddFormation(self, role);
         BattleUnit boss = new BattleUnit();
         boss.Type = 1;
         boss.Id = bossNpc;

@@ -139,14 +139,7 @@ public partial class GameServer
         // alone, the mercenaries of the role's formation fight beside it
         if (role.Team == null)
         {
-            foreach (byte cell in role.Formation.Keys)
-            {
-                Mercenary m = role.FindMercenary(role.Formation[cell]);
-                if (m != null)
-                {
-                    self.Add(MercenaryUnit(m, cell));
-                }
-            }
+            AddFormation(self, role);
         }
         BattleUnit monster = new BattleUnit();
         monster.Type = 1;
@@ -244,6 +237,19 @@ public partial class GameServer
             unit.Worn[-pos - 1] = role.Worn(pos);
         }
         return unit;
+    }
+
+    // the mercenaries of the role's formation, each at its cell
+    static void AddFormation(List<BattleUnit> self, RoleState role)
+    {
+        foreach (byte cell in role.Formation.Keys)
+        {
+            Mercenary m = role.FindMercenary(role.Formation[cell]);
+            if (m != null)
+            {
+                self.Add(MercenaryUnit(m, cell));
+            }
+        }
     }
 
     // a mercenary at a cell: its health, attack and defence

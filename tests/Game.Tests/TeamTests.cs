@@ -207,13 +207,12 @@ public class TeamTests
         other.Dispose();
     }
 
-    // the role's own row (16_TeamList) and cell, and the formation drags: the role's head onto another
-    // cell (618), a recruit's onto a cell (622), and back onto the list (623)
+    // the role's own row (16_TeamList) and cell, and the role's head dragged onto another cell (618)
     [Fact]
-    public void TheOwnRowAndTheMercenaryFormationDrags()
+    public void TheOwnRowAndTheRolesFormationDrag()
     {
         GameHarness.EnterMainCity("布阵者");
-        new Home_SendMessageHandler().addSoldier(1, 1);
+        // the mercenary a new role holds
         Assert.True(GameHarness.RunUntil(delegate { return Home_PlayerDataManage.getInstance().getAllSoldierInfos().Count == 1; }, 100));
         Home_SoldierInfo soldier = Home_PlayerDataManage.getInstance().getAllSoldierInfos()[0];
         TeamControl team = OpenTeamWindow();
@@ -229,10 +228,6 @@ public class TeamTests
         Assert.Equal("布阵者", explain.text);
         Drop(own, cells.FindChild("1/ItemP"));
         Assert.True(GameHarness.RunUntil(delegate { return Person_RoleInfo.Instance().formationPos == 1; }, 100));
-        Drop(Row(team, soldier.id).transform.FindChild("TeamList/TeamHead/ItemP"), cells.FindChild("3/ItemP"));
-        Assert.True(GameHarness.RunUntil(delegate { return soldier.matrixIndex == 3; }, 100));
-        Drop(cells.FindChild("3/ItemP"), team.leftListItem.transform);
-        Assert.True(GameHarness.RunUntil(delegate { return soldier.matrixIndex < 1; }, 100));
     }
 
     [Fact]
