@@ -219,7 +219,8 @@ public class DailyTests
 
         // the ten-minute one follows: after its first tick, five seconds of game time take five seconds off
         Assert.True(Until(delegate { return Data().GetCurTimerRewardDailyTask() != null && Data().GetCurTimerRewardDailyTask().taskId == 7502; }));
-        Assert.Equal("00:10:00", TimerReward.Instance().GetLeftSecondsStr());
+        // (the client's second may tick in the frame the list came in)
+        Assert.Contains(TimerReward.Instance().GetLeftSecondsStr(), new string[] { "00:10:00", "00:09:59" });
         Assert.True(GameHarness.RunUntil(delegate { return TimerReward.Instance().GetLeftSecondsStr() == "00:09:59"; }, 40));
         GameHarness.Wait(5 * 30 + 15);
         Assert.Equal("00:09:54", TimerReward.Instance().GetLeftSecondsStr());

@@ -79,7 +79,7 @@ public class NetworkTests
             server.Connect += delegate(bool ok) { connected = ok; };
             server.ConnectServer("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port);
             TcpClient peer = listener.AcceptTcpClient();
-            Assert.True(Frames.RunUntil(delegate { return connected; }, 300));
+            Assert.True(GameHarness.RunUntil(delegate { return connected; }, 300));
 
             Sence_RequestServer.Instance().SenceChange(1001);
 
