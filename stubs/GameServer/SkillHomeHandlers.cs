@@ -41,18 +41,6 @@ public partial class GameServer
     const int ZizhiRefreshDiamond = 10;
     const int PotentialItem = 4003;
     const int MultiRecruitDiamond = 45;
-    //constant_table's recruit_multi_mercenary_count (Home_WineUI reads it too)
-    static int MultiRecruitCount()
-    {
-        foreach (string[] row in ItemTable.Rows("constant_table", 2))
-        {
-            if (row[0] == "recruit_multi_mercenary_count")
-            {
-                return int.Parse(row[1]);
-            }
-        }
-        return 0;
-    }
     const int RansomDiamond = 50;
     // mercenary_star_value_prototype: bone item -> gengu it adds
     static readonly Dictionary<int, int> genguItems = new Dictionary<int, int> { { 4001, 10 } };
@@ -587,7 +575,8 @@ public partial class GameServer
     void MultiRecruit(Session session, PacketReader request)
     {
         RoleState role = session.Role;
-        int count = MultiRecruitCount();
+        // constant_table's recruit_multi_mercenary_count, which Home_WineUI reads too
+        int count = BagConstant("recruit_multi_mercenary_count");
         if (role == null || role.Diamond < MultiRecruitDiamond || role.Mercenaries.Count + count > MercenaryMax)
         {
             session.Reply(1235, new PacketWriter().Byte(1), "refused");

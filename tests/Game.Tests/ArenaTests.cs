@@ -126,7 +126,7 @@ public class ArenaTests
     [Fact]
     public void MoreAttemptsAreBoughtFromTheArenasButton()
     {
-        ShopTests.EnterWithFreshShop("买擂台帖");
+        GameHarness.EnterMainCity("买擂台帖");
         PVP_ChallengeOther ui = OpenArena();
         GameHarness.Tap(ui, "AddTimesBtn");
         Shop_UI_Show buy = GameHarness.Window(74).GetComponent<Shop_UI_Show>();

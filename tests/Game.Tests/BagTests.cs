@@ -312,7 +312,7 @@ public class BagTests
     [Fact]
     public void GoldPacksAreBoughtFromTheBag()
     {
-        ShopTests.EnterWithFreshShop("买元宝");
+        GameHarness.EnterMainCity("买元宝");
         GameHarness.Tap(OpenBag(), "buttonBuyCoin");
         Show_BuyCoin packs = GameHarness.Window(80).GetComponent<Show_BuyCoin>();
         Assert.Equal("五千元宝", packs.commodityName[1].text);

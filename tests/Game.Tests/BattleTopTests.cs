@@ -114,7 +114,7 @@ public class BattleTopTests
     [Fact]
     public void AttemptsAreBoughtInTheShop()
     {
-        ShopTests.EnterWithFreshShop("买战帖");
+        GameHarness.EnterMainCity("买战帖");
         BattleTopUI ui = Open();
         int diamonds = Person_RoleInfo.Instance().diamond;
         // the commodity BattleTopUI.AddChallengeTimes opens the shop at: 10 diamonds an attempt

@@ -21,7 +21,7 @@ public class ChatTests
     static void Enter(string name)
     {
         PlayerPrefs.DeleteKey("MaskingWorld");
-        ShopTests.EnterWithFreshShop(name);
+        GameHarness.EnterMainCity(name);
         Chat_State.Instance().lastSendChatMessageTime = DateTime.Now.AddSeconds(-10);
     }
 

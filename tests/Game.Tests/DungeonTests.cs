@@ -203,7 +203,7 @@ public class DungeonTests
     [Fact]
     public void EnergyIsBoughtFromTheChooser()
     {
-        ShopTests.EnterWithFreshShop("买精力");
+        GameHarness.EnterMainCity("买精力");
         int energy = Person_RoleInfo.Instance().ernergy;
         GameHarness.Tap(OpenChooser(), "AddEnergyBtn");
         Shop_UI_Show buy = GameHarness.Window(74).GetComponent<Shop_UI_Show>();
@@ -215,7 +215,7 @@ public class DungeonTests
     [Fact]
     public void AWaitingPartyShoutsForTheMissingMember()
     {
-        ShopTests.EnterWithFreshShop("喊人者");
+        GameHarness.EnterMainCity("喊人者");
         Chat_State.Instance().lastSendChatMessageTime = DateTime.Now.AddSeconds(-10);
         // a horn for the world channel
         ShopMgr.Instance().PurchaseCommodity(2, 1);

@@ -19,16 +19,6 @@ public class ShopTests
         return false;
     }
 
-    // ShopMgr keeps the Server it was first made with, and an account change does not drop it: in
-    // the game that Server lives for the whole run, here each game has its own. So the manager is
-    // made again in this game, with today's record emptied as MsgGenerate's daily reset does.
-    public static void EnterWithFreshShop(string name)
-    {
-        GameHarness.EnterMainCity(name);
-        typeof(ShopMgr).GetField("mInstance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
-        ShopMgr.Instance().ClearPurchaseRecord();
-    }
-
     public static int Count(int itemId)
     {
         Item item = Item_Mgr.Instance().GetItemByID(itemId) as Item;
@@ -72,7 +62,7 @@ public class ShopTests
     [Fact]
     public void ShopListsTodaysGoods()
     {
-        EnterWithFreshShop("逛店人");
+        GameHarness.EnterMainCity("逛店人");
         ShopMgr.Instance().clearAllShopItems();
         TaobaoShop shop = OpenShop();
         // W1: a row per commodity of the day, with its name, what is left today and its price
@@ -86,7 +76,7 @@ public class ShopTests
     [Fact]
     public void BuyingPaysTheTieredPriceAndCountsTowardTheDailyLimit()
     {
-        EnterWithFreshShop("买药人");
+        GameHarness.EnterMainCity("买药人");
         int gold = Person_RoleInfo.Instance().gold;
         int potions = Count(101);
         TaobaoShop shop = OpenShop();
@@ -115,7 +105,7 @@ public class ShopTests
     [Fact]
     public void TheDailyLimitCountsEveryPurchaseOfTheDay()
     {
-        EnterWithFreshShop("常客");
+        GameHarness.EnterMainCity("常客");
         TaobaoShop shop = OpenShop();
         GameHarness.Tap(Row(shop, 9001), "BuyBtn");
         Shop_UI_Show buy = GameHarness.Window(74).GetComponent<Shop_UI_Show>();
@@ -133,7 +123,7 @@ public class ShopTests
     [Fact]
     public void NotEnoughDiamondsOffersARechargeInstead()
     {
-        EnterWithFreshShop("囊中羞涩");
+        GameHarness.EnterMainCity("囊中羞涩");
         int diamond = Person_RoleInfo.Instance().diamond;
         TaobaoShop shop = OpenShop();
         GameHarness.Tap(Row(shop, 9014), "BuyBtn");
@@ -146,7 +136,7 @@ public class ShopTests
     [Fact]
     public void GoldPacksAreBoughtWithDiamonds()
     {
-        EnterWithFreshShop("换元宝");
+        GameHarness.EnterMainCity("换元宝");
         // UI 80 from the bag's gold button
         GameHarness.Tap(BagTests.OpenBag(), "buttonBuyCoin");
         Show_BuyCoin window = GameHarness.Window(80).GetComponent<Show_BuyCoin>();
