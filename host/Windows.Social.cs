@@ -170,6 +170,8 @@ public static partial class Windows
 		GameObject panel = open.tweenTarget;
 
 		UIInput input = TypeBox(panel, "Input");
+		// the input's default text, shown while nothing is typed (Chat_Send sends no line reading it)
+		input.label.text = "亲，在这里输入^-^";
 		GameObject send = Build.Child(panel, "SendBtn");
 		send.AddComponent<BoxCollider>();
 		Chat_Send chat = send.AddComponent<Chat_Send>();

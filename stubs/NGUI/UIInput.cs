@@ -6,6 +6,7 @@ public class UIInput : MonoBehaviour
 	public UILabel label;
 
 	string mText = "";
+	string mDefaultText;
 
 	/// <summary>
 	/// The label's text, so the label's default text is read back until something is typed.
@@ -21,6 +22,18 @@ public class UIInput : MonoBehaviour
 			mText = (value != null) ? value : "";
 			if (label != null) label.text = mText;
 		}
+	}
+
+	// NGUI's default text: the label's text at start, shown again whenever the label is left empty
+	// while the input has no focus (as after a chat line was sent)
+	void Start()
+	{
+		if (label != null) mDefaultText = label.text;
+	}
+
+	void LateUpdate()
+	{
+		if (label != null && label.text == "" && !selected) label.text = mDefaultText;
 	}
 
 	/// <summary>

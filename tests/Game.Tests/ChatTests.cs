@@ -78,6 +78,28 @@ public class ChatTests
         Assert.True(GameHarness.RunUntil(delegate { return Count(Chat_MessageRecord.getInstance().getChatWorldRecord()) == 2; }, 300));
     }
 
+    // V1: the input shows NGUI's prompt while empty, also after a line went out; a send then sends nothing
+    [Fact]
+    public void AnEmptyLineIsNotSentBeforeOrAfterALine()
+    {
+        Enter("无言者");
+        BagTests.Give(47, 2);
+        GameHarness.TapMenu("OpenChat");
+        UILabel input = Part("Input").GetComponent<UIInput>().label;
+        Assert.Equal("亲，在这里输入^-^", input.text);
+        GameHarness.Tap(Part("SendBtn"));
+        Say("收金疮药");
+        Assert.True(GameHarness.RunUntil(delegate { return Count(Chat_MessageRecord.getInstance().getChatWorldRecord()) == 1 && Item_Mgr.Instance().getItemCountByID(47) == 1; }, 300));
+        Assert.Equal("收金疮药", Last(Chat_MessageRecord.getInstance().getChatWorldRecord()).content);
+        GameHarness.Wait(1);
+        Assert.Equal("亲，在这里输入^-^", input.text);
+        Chat_State.Instance().lastSendChatMessageTime = DateTime.Now.AddSeconds(-10);
+        GameHarness.Tap(Part("SendBtn"));
+        GameHarness.Wait(30);
+        Assert.Equal(1, Count(Chat_MessageRecord.getInstance().getChatWorldRecord()));
+        Assert.Equal(1, Item_Mgr.Instance().getItemCountByID(47));
+    }
+
     [Fact]
     public void SceneChatComesOnTheCurrentTab()
     {
