@@ -250,6 +250,8 @@ public static partial class Windows
 		item.icon = Build.Add<UISprite>(entry, "Icon");
 		item.taskName = Build.Label(entry, "Name", string.Empty);
 		item.prefab = Build.Prefab("Host/EnterDuplication");
+		// the hard way of the first dungeon (竹林深处), a field the prefab sets, as CreateContent sets only the normal one
+		item.SetDiffcultID(5001);
 		return root;
 	}
 

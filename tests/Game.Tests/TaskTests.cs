@@ -217,6 +217,21 @@ public class TaskTests
         Assert.True(GameHarness.RunUntil(delegate { return Application.loadedLevelName == "Fuben01" && Person_RoleInfo.Instance().sceneID == 100001; }, 600));
     }
 
+    // Q14: the entry's hard way leads into the first dungeon's hard scene (teleport 5001, 竹林深处)
+    [Fact]
+    public void TheTeleportNpcsEntryTakesTheHardWay()
+    {
+        GameHarness.EnterMainCity("闯深处");
+        GameHarness.Wait(30);
+        GameHarness.TapFloor(Pve_Mgr.Instance().GetNpcById(105).position);
+        Assert.True(GameHarness.RunUntil(delegate { return MyUI_SceneMgr.Instance().HasOpened(21); }, 300));
+        Task_FuBen list = GameHarness.Window(21).GetComponent<Task_FuBen>();
+        GameHarness.Wait(1);
+        GameHarness.Tap(list.GetComponentInChildren<Task_FuBenItem>().gameObject);
+        GameHarness.Tap(list, "Parent/FuBenList(Clone)/EnterDuplication(Clone)/HardBtn");
+        Assert.True(GameHarness.RunUntil(delegate { return Application.loadedLevelName == "Fuben01" && Person_RoleInfo.Instance().sceneID == 5001 && GameObject.FindWithTag("Player") != null; }, 600));
+    }
+
     [Fact]
     public void MainTaskIsAcceptedTalkedThroughAndHandedInForItsReward()
     {
