@@ -398,6 +398,8 @@ public static partial class Windows
 		arrow.sprite = Build.Add<UISprite>(root, "Sprite");
 		arrow.spriteNames = new string[] { "arrow_far", "arrow_near", "arrow_here" };
 		arrow.criticalDis = new float[] { 10f, 3f };
+		// a floor-tap walk stops up to 0.35 short of its spot (Path_Move), so the dig opens within 0.5
+		arrow.range = 0.5f;
 		return root;
 	}
 }

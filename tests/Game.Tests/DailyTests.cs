@@ -156,9 +156,9 @@ public class DailyTests
         GameObject player = GameObject.FindWithTag("Player");
         Assert.Equal(player.transform, Daily_TreasureHuntArrow.Instance().transform.parent.parent);
 
-        // at the spot the dig opens (UI 61); the gold dig wants more diamonds than the role has
-        player.transform.position = new Vector3(6f, player.transform.position.y, 2f);
-        Assert.True(GameHarness.RunUntil(delegate { return GameHarness.Window(61) != null; }, 30));
+        // a tap on the spot walks there and the dig opens (UI 61); the gold dig wants more diamonds than the role has
+        GameHarness.TapFloor(new Vector3(6f, player.transform.position.y, 2f));
+        Assert.True(GameHarness.RunUntil(delegate { return GameHarness.Window(61) != null; }, 600));
         Daily_DigTreasure dig = GameHarness.Window(61).GetComponent<Daily_DigTreasure>();
         BagTests.Role().Diamond = 0;
         Person_RoleInfo.Instance().diamond = 0;
