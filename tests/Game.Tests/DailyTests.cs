@@ -132,6 +132,16 @@ public class DailyTests
         Assert.True(Until(delegate { return Daily(7203).taskState == 2; }));
     }
 
+    // above level 10 the sign-in window shows its stage's rewards (dateSign holds each stage up to level 100)
+    [Fact]
+    public void TheSignInWindowShowsItsRewardsAtLevel19()
+    {
+        GameHarness.EnterMainCity("签到十九", 19);
+        GameHarness.Tap(Hub(), "SignIn");
+        Daily_SignIn window = GameHarness.Window(59).GetComponent<Daily_SignIn>();
+        Assert.True(Until(delegate { return Daily_SignInTime.getIntance().hadGetSignData && window.ItemGrid.transform.childCount > 0; }));
+    }
+
     [Fact]
     public void TheTreasureHuntTravelsToAMapWhereTheTreasureIsDugAndItsRewardClaimed()
     {
