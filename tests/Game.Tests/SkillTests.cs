@@ -63,6 +63,21 @@ public class SkillTests
         Assert.Equal(10001 + role.Camp * 100, ((Skill_Dat)Skill_Mgr.Instance().GetSkillData(1)).Id);
     }
 
+    // F4: one-click carry puts the learned camp's skill on the bar, the chart's skill (铁布衫) kept off
+    [Fact]
+    public void OneClickCarryLeavesTheChartsSkillOff()
+    {
+        RoleState role = SkillHome.Enter("技能己");
+        role.Skills[1100] = 1;
+        Skill_Mgr.Instance().clearForReset();
+        Person_RequestServer.QuerySkill();
+        Assert.True(SkillHome.Until(delegate { return Skill(1100) != null && Skill(1100).CurLevel == 1; }));
+        OpenSkills();
+        GameHarness.Tap(Skill_GUI.Instance(), "SkillPanel/Fetch");
+        Assert.True(SkillHome.Until(delegate { return role.SkillBar.Count == 1; }));
+        Assert.Equal(10001 + role.Camp * 100, role.SkillBar[1]);
+    }
+
     // F7: a locked slot of the bar asks for VIP 4 first; at VIP 4 it opens for diamonds.
     [Fact]
     public void ALockedBarSlotIsOpenedAtVip4()
