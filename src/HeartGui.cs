@@ -140,7 +140,7 @@ public class HeartGui : MonoBehaviour
                 {
                     nextDes.text = next.Descript;
                 }
-                if (null != count_LX)
+                if (next != null && null != count_LX)
                 {
                     //s计算出所需灵修
                 
@@ -157,7 +157,7 @@ public class HeartGui : MonoBehaviour
                     }
                     count_LX.text = "所需灵修: " + needLingxiu;
                 }
-                if (null != level_LX )
+                if (next != null && null != level_LX )
                 {
                     Home_Building lingxiu = homePlayerDataManage.getLingXiuDianBuilding();
                     if (lingxiu != null)

@@ -171,6 +171,9 @@ public class SkillTests
         GameHarness.Tap(HeartGui.Instance(), "Grid/Heart1");
         GameHarness.Tap(HeartGui.Instance(), "Up");
         Assert.True(SkillHome.Until(delegate { return Skill(heart).CurLevel == 2 && Person_RoleInfo.Instance().skillPoints == 21; }));
+        // at the top level there is no next level: the window keeps its lines and its button goes grey
+        Assert.True(SkillHome.Until(delegate { return !HeartGui.Instance().up_btn_Des.isEnabled; }));
+        Assert.Equal(Skill(heart).GetLevel(2).Descript, HeartGui.Instance().currentDes.text);
     }
 
     // F2: the main screen's button opens the skills of the role's camp; a tap on one shows its
