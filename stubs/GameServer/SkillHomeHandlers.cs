@@ -41,7 +41,7 @@ public partial class GameServer
     const int ZizhiRefreshDiamond = 10;
     const int PotentialItem = 4003;
     const int MultiRecruitDiamond = 45;
-    const int RansomDiamond = 50;
+    const int RansomDiamond = 100;
     // mercenary_star_value_prototype: bone item -> gengu it adds
     static readonly Dictionary<int, int> genguItems = new Dictionary<int, int> { { 4001, 10 } };
     // level_mercenary_points_prototype: soul points to leave level n

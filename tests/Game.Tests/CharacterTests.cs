@@ -154,7 +154,7 @@ public class CharacterTests
         Assert.True(GameHarness.RunUntil(delegate { return GameHarness.Dialog() != null && GameHarness.Dialog().message.text == "是否消耗100钻石进行赎身"; }, 300));
         GameHarness.Tap(GameHarness.Dialog().yesButton.gameObject);
         Assert.True(GameHarness.RunUntil(delegate { return Home_PlayerDataManage.getInstance().getSlaveOwner(role.Id) == null && !master.activeSelf; }, 300));
-        Assert.True(GameHarness.RunUntil(delegate { return Person_RoleInfo.Instance().diamond == 50; }, 300));
+        Assert.True(GameHarness.RunUntil(delegate { return Person_RoleInfo.Instance().diamond == 0; }, 300));
     }
 
     [Fact]

@@ -169,7 +169,7 @@ public class PrisonTests
         SkillHome.Yes();
         Assert.True(SkillHome.Until(delegate { return GameHarness.Dialog() != null && GameHarness.Dialog().message.text == "是否消耗100钻石进行赎身"; }));
         SkillHome.Yes();
-        Assert.True(SkillHome.Until(delegate { return Home().getSlaveOwner(role.Id) == null && Person_RoleInfo.Instance().diamond == 50; }));
+        Assert.True(SkillHome.Until(delegate { return Home().getSlaveOwner(role.Id) == null && Person_RoleInfo.Instance().diamond == 0; }));
     }
 
     // I11: an enslaved role sees its master's head, level and the time left on the main screen.
