@@ -38,8 +38,6 @@ public partial class GameServer
         new int[] { 101, 1, 0, 0, 0 }, new int[] { 47, 1, 0, 0, 0 }, new int[] { 0, 0, 500, 0, 0 }, new int[] { 0, 0, 0, 0, 300 },
         new int[] { 101, 2, 0, 0, 0 }
     };
-    // Resources break_egg_rule: rule 1, eggs 1..3 {item, count}
-    static readonly int[][] eggPrizes = new int[][] { new int[] { 101, 1 }, new int[] { 101, 3 }, new int[] { 47, 1 } };
     // Resources dateSign: the sign-in counts that earn a reward, and that reward's gold
     static readonly byte[] signMilestones = new byte[] { 1, 3, 5, 7, 15 };
     const int SignRewardGold = 100;
@@ -425,20 +423,36 @@ public partial class GameServer
         PushQuestRewards(session, role, 0, -HeroKillResetCost, 0, new List<BagItem>());
     }
 
-    //806 b 1, b eggRule (hero kill) | b 2, i taskId -> b egg (break_egg_rule num)
+    //806 b 1, b eggRule (hero kill) | b 2, i taskId -> b egg (break_egg_rule num): one egg of the rule
+    // of the hero-kill boss the role beat last, or of a task's card lottery (rule 1)
     void BreakEgg(Session session, PacketReader request)
     {
         byte type = request.ReadByte();
         RoleState role = session.Role;
-        if (role == null)
+        int rule = type == 1 && role != null ? role.EggRule : 1;
+        List<string[]> eggs = new List<string[]>();
+        foreach (string[] row in ItemTable.Rows("break_egg_rule", 4))
         {
+            if (row[0] == rule.ToString())
+            {
+                eggs.Add(row);
+            }
+        }
+        if (role == null || eggs.Count == 0)
+        {
+            Log("806 -> not answered (no boss beaten)");
             return;
         }
-        int egg = dailyRandom.Next(eggPrizes.Length);
-        session.Reply(806, new PacketWriter().Byte(egg + 1), "ok (egg " + (egg + 1) + ", type " + type + ")");
-        if (DailyBagRoom(role, eggPrizes[egg][0], eggPrizes[egg][1]))
+        string[] egg = eggs[dailyRandom.Next(eggs.Count)];
+        session.Reply(806, new PacketWriter().Byte(int.Parse(egg[1])), "ok (egg " + egg[1] + ", rule " + rule + ")");
+        string[] counts = egg[3].Split(',');
+        for (int i = 0; i < counts.Length; i++)
         {
-            GiveDaily(session, role, 0, 0, 0, eggPrizes[egg][0], eggPrizes[egg][1]);
+            int itemId = int.Parse(egg[2].Split(',')[i]);
+            if (DailyBagRoom(role, itemId, int.Parse(counts[i])))
+            {
+                GiveDaily(session, role, 0, 0, 0, itemId, int.Parse(counts[i]));
+            }
         }
     }
 }

@@ -57,6 +57,8 @@ public partial class RoleState
     public long LastFreeGamble;
     // hero-kill scene id -> resets today
     public Dictionary<int, byte> HeroKillResets = new Dictionary<int, byte>();
+    // the egg rule (break_egg_rule) of the hero-kill boss last beaten, -1 none
+    public int EggRule = -1;
 
     public DailyProgress DailyOf(int taskId)
     {

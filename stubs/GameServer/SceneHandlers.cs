@@ -17,6 +17,9 @@ public class StandInScene
     public float[][] Monsters;
     // {x, y} of the treasure in a treasure-hunt map (treasure_map_prototype), or null
     public float[] Treasure;
+    // the egg rule (break_egg_rule) of a hero-kill boss, its scene's one monster, or -1; the client
+    // breaks the eggs of the boss's index (Pve_Server 302), so the boss is known by its rule
+    public int EggRule = -1;
 
     public StandInScene(int id, float spawnX, float spawnY, float[][] npcs, string[] npcNames, float[][] monsters)
     {
@@ -128,8 +131,8 @@ public partial class GameServer
         }
         for (int i = 0; i < scene.Monsters.Length; i++)
         {
-            // id, index, position, comment parameter, no egg rule
-            w.Int((int)scene.Monsters[i][0]).Int(i).Float(scene.Monsters[i][1]).Float(scene.Monsters[i][2]).Short(0).Int(-1);
+            // id, index, position, comment parameter, egg rule
+            w.Int((int)scene.Monsters[i][0]).Int(scene.EggRule != -1 ? scene.EggRule : i).Float(scene.Monsters[i][1]).Float(scene.Monsters[i][2]).Short(0).Int(scene.EggRule);
         }
         if (treasure)
         {

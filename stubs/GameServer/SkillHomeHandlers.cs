@@ -889,8 +889,9 @@ public partial class GameServer
         return w;
     }
 
-    //1217 l slaveId, l prisonId (-1 any free one) -> b 0, l prisonId, l slaveId, str name, s level, b camp, i equip*6, l end
-    // | b 2 levels too far apart, 3 already someone's slave, 4 prisons full
+    //1217 l slaveId, l prisonId (-1 any free one) -> the fight (401 type 3), then b 0, l prisonId, l slaveId,
+    // str name, s level, b camp, i equip*6, l end | b 1 the fight lost, 2 levels too far apart, 3 already
+    // someone's slave, 4 prisons full
     void PrisonEnslave(Session session, PacketReader request)
     {
         long slaveId = request.ReadLong();
@@ -902,7 +903,7 @@ public partial class GameServer
             session.Reply(1217, new PacketWriter().Byte(1), "refused (no such player)");
             return;
         }
-        int result = Enslave(role, slave, prisonId);
+        int result = Enslave(role, slave, prisonId, session);
         if (result != 0)
         {
             session.Reply(1217, new PacketWriter().Byte(result), "refused (" + result + ")");
@@ -913,8 +914,9 @@ public partial class GameServer
         session.Reply(1217, WriteEquips(w, slave).Long(prison.SlaveEnd), "ok (" + slave.Name + " in prison " + prison.Id + ")");
     }
 
-    //the rule of capturing: 0 done (and the slave told by 1218), else the 1217 failure code
-    public int Enslave(RoleState master, RoleState slave, long prisonId)
+    //the rule of capturing: 0 done (and the slave told by 1218), else the 1217 failure code; with the
+    // master's session, only by the master winning the fight
+    public int Enslave(RoleState master, RoleState slave, long prisonId, Session fight = null)
     {
         master.BuildHome();
         if (Math.Abs(master.Level - slave.Level) > 10)
@@ -936,6 +938,10 @@ public partial class GameServer
         if (prison == null)
         {
             return 4;
+        }
+        if (fight != null && !PrisonFight(fight, master, slave))
+        {
+            return 1;
         }
         long now = NowMillis();
         prison.SlaveId = slave.Id;
@@ -1078,7 +1084,7 @@ public partial class GameServer
         session.Reply(1213, new PacketWriter().Long(id));
     }
 
-    //1214 b type (2 diamonds, 1 a fight with the master) -> b 0 free | b 1 diamonds short | b 2 the fight lost;
+    //1214 b type (2 diamonds, 1 a fight with the master: 401 type 3 first) -> b 0 free | b 1 diamonds short | b 2 the fight lost;
     // the master told by 1220
     void SlaveRansom(Session session, PacketReader request)
     {
@@ -1091,8 +1097,7 @@ public partial class GameServer
             session.Reply(1214, new PacketWriter().Byte(1), "refused (no master or diamonds short)");
             return;
         }
-        // the fight: the one of higher level wins, the slave on a tie
-        if (type == 1 && master.Level > role.Level)
+        if (type == 1 && !PrisonFight(session, role, master))
         {
             session.Reply(1214, new PacketWriter().Byte(2), "the fight lost");
             return;
@@ -1112,5 +1117,20 @@ public partial class GameServer
         {
             masterSession.Push(1220, new PacketWriter().Long(prison.Id));
         }
+    }
+
+    //the fight of a capture or a ransom (401 type 3): the role and its formation against the other role
+    // and its formation; true when the role wins
+    bool PrisonFight(Session session, RoleState role, RoleState other)
+    {
+        List<BattleUnit> self = new List<BattleUnit>();
+        self.Add(RoleUnit(role, role.MatrixPos));
+        AddFormation(self, role);
+        List<BattleUnit> them = new List<BattleUnit>();
+        them.Add(RoleUnit(other, other.MatrixPos));
+        AddFormation(them, other);
+        BattleScript battle = new BattleScript(self, them);
+        session.Push(401, battle.Write(3, 255, null));
+        return battle.SelfWins;
     }
 }

@@ -12,6 +12,11 @@ public partial class GameServer
         { 201, new int[] { 150, 40, 10, 30, 20, 1, 101, 1 } },
         // the world boss (Clock), fought where it stands and not a monster of a scene
         { 6101, new int[] { 3000, 100, 10, 0, 0, 0, 0, 0 } },
+        // the hero-kill bosses 山贼头目, 竹林妖王, 龙城守将, 轮回魔君
+        { 211, new int[] { 300, 40, 10, 60, 50, 2, 0, 0 } },
+        { 212, new int[] { 500, 60, 20, 90, 80, 3, 0, 0 } },
+        { 213, new int[] { 700, 80, 30, 120, 110, 4, 0, 0 } },
+        { 214, new int[] { 900, 100, 40, 150, 140, 5, 0, 0 } },
     };
     // dungeon scene -> its teleportId (the dungeon 315 resets)
     static readonly Dictionary<int, int> dungeonOfScene = new Dictionary<int, int>
@@ -20,9 +25,19 @@ public partial class GameServer
         { 5001, 1001 },
         { 5101, 5100 },
         { 5102, 5100 },
+        { 5201, 5200 },
+        { 5202, 5200 },
+        { 5301, 5300 },
+        { 5302, 5300 },
+        { 5311, 5310 },
         { 5402, 5400 },
+        { 200011, -1 },
+        { 200021, -1 },
+        { 200031, -1 },
+        { 200041, -1 },
     };
-    // a reset (315) costs diamonds; the party queue matches this many roles
+    // a reset (315) of another dungeon than the trial's and samsara's costs diamonds (ResetPrice);
+    // the party queue matches this many roles
     const int ResetDiamonds = 20;
     const int PartySize = 2;
 
@@ -50,14 +65,24 @@ public partial class GameServer
         handlers[627] = DungeonLeaveQueue;
         handlers[1209] = MoreSoldiers;
 
-        // 5101, 5102 the dragon-city trial's first floors (Fuben01): one 山贼 each
-        AddScene(new StandInScene(5101, 2f, 2f, new float[0][], new string[0], new float[][] { new float[] { 201, 10f, 10f } }));
-        AddScene(new StandInScene(5102, 2f, 2f, new float[0][], new string[0], new float[][] { new float[] { 201, 10f, 10f } }));
+        // 5101, 5102 the dragon-city trial's first floors, 5201, 5202 its hard ones, 5301, 5302 and
+        // 5311 samsara's paths (Fuben01): one 山贼 each
+        foreach (int id in new int[] { 5101, 5102, 5201, 5202, 5301, 5302, 5311 })
+        {
+            AddScene(new StandInScene(id, 2f, 2f, new float[0][], new string[0], new float[][] { new float[] { 201, 10f, 10f } }));
+        }
         // 5001 竹林深处, the first dungeon's hard way (Fuben01): four 山贼
         AddScene(new StandInScene(5001, 2f, 2f, new float[0][], new string[0],
             new float[][] { new float[] { 201, 10f, 10f }, new float[] { 201, 14f, 8f }, new float[] { 201, 18f, 12f }, new float[] { 201, 14f, 16f } }));
         // 5402 the mountain camp's deep end (Fuben01), the party dungeon: one 山贼
         AddScene(new StandInScene(5402, 2f, 2f, new float[0][], new string[0], new float[][] { new float[] { 201, 10f, 10f } }));
+        // the hero-kill bosses' scenes (daily_boss_challenge, Fuben01): the boss 211..214, of egg rule 1
+        for (int i = 0; i < 4; i++)
+        {
+            StandInScene boss = new StandInScene(200011 + 10 * i, 2f, 2f, new float[0][], new string[0], new float[][] { new float[] { 211 + i, 10f, 10f } });
+            boss.EggRule = 1;
+            AddScene(boss);
+        }
     }
 
     //the session of a role in the game (under stateLock)
@@ -98,7 +123,9 @@ public partial class GameServer
         int index = request.ReadByte();
         RoleState role = session.Role;
         StandInScene scene;
-        if (role == null || !scenes.TryGetValue(role.SceneId, out scene) || index >= scene.Monsters.Length)
+        // a hero-kill boss is known by its egg rule
+        int at = role != null && scenes.TryGetValue(role.SceneId, out scene) && scene.EggRule != -1 ? (index == scene.EggRule ? 0 : 255) : index;
+        if (role == null || !scenes.TryGetValue(role.SceneId, out scene) || at >= scene.Monsters.Length)
         {
             Log("401 -> not answered (no monster " + index + ")");
             return;
@@ -108,7 +135,7 @@ public partial class GameServer
             role.KilledScene = role.SceneId;
             role.Killed.Clear();
         }
-        int monsterId = (int)scene.Monsters[index][0];
+        int monsterId = (int)scene.Monsters[at][0];
         int[] stats;
         if (role.Killed.Contains(index) || !monsterStats.TryGetValue(monsterId, out stats))
         {
@@ -171,6 +198,7 @@ public partial class GameServer
                 fighter.Gold += gains.Gold;
                 fighter.Wuhun += gains.Wuhun;
                 fighter.BattleWins++;
+                fighter.EggRule = scene.EggRule != -1 ? scene.EggRule : fighter.EggRule;
             }
             fighter.BattleTimes++;
             if (s == null)
@@ -326,13 +354,14 @@ public partial class GameServer
     {
         int dungeon = request.ReadInt();
         RoleState role = session.Role;
-        if (role == null || role.Diamond < ResetDiamonds)
+        int price = role == null ? 0 : ResetPrice(role, dungeon);
+        if (role == null || role.Diamond < price)
         {
             session.Reply(315, new PacketWriter().Byte(1), "refused (diamonds)");
             return;
         }
-        role.Diamond -= ResetDiamonds;
-        session.Push(703, new PacketWriter().Int(-ResetDiamonds));
+        role.Diamond -= price;
+        session.Push(703, new PacketWriter().Int(-price));
         foreach (KeyValuePair<int, int> pair in dungeonOfScene)
         {
             if (pair.Value != dungeon)
@@ -346,6 +375,25 @@ public partial class GameServer
             session.Push(312, new PacketWriter().Int(record.Id).Long(0).Byte(record.ResetCount).Long(record.LastReset));
         }
         session.Reply(315, new PacketWriter().Byte(0), "ok (dungeon " + dungeon + ")");
+    }
+
+    // the price the window shows: the trial's (teleport type 3) level / 5 * 25 up to
+    // reset_tower_max_need_diamond (TowerTrial), samsara's (type 4) the role's level (SamsaraUI)
+    static int ResetPrice(RoleState role, int dungeon)
+    {
+        foreach (KeyValuePair<int, int> pair in dungeonOfScene)
+        {
+            string[] row = pair.Value == dungeon ? ShopRow("teleport", CGlobal.FILE_TELEPORT_TOWN, pair.Key) : null;
+            if (row != null && row[2] == "3")
+            {
+                return Math.Min(role.Level / 5 * 25, BagConstant("reset_tower_max_need_diamond"));
+            }
+            if (row != null && row[2] == "4")
+            {
+                return role.Level;
+            }
+        }
+        return ResetDiamonds;
     }
 
     //316 i sceneId -> i sceneId, i gold, i exp, i wuhun, b n, {i itemId, i count}*n: every monster of

@@ -281,7 +281,7 @@ public class DailyTests
     }
 
     [Fact]
-    public void HeroKillShowsTheChaptersBossesAndAChallengeTakesThePlayerToTheFight()
+    public void HeroKillsBossBeatenInItsOwnSceneOffersItsEggs()
     {
         RoleState role = SkillHome.Enter("英雄");
         GameHarness.TapMenu("OpenHeroKill");
@@ -297,8 +297,22 @@ public class DailyTests
         GameHarness.Tap(kill, "Board1/Boss1/ChallengeBtn");
         Assert.True(kill.battlePanel.gameObject.activeSelf);
         Assert.Equal("山贼头目", kill.enemyName.text);
+        // the second boss waits for level 15
+        Assert.Equal("开放等级15", kill.curTips[1].text);
+        Assert.False(kill.curBtns[1].isEnabled);
         GameHarness.Tap(kill, "BattlePanel/FightBtn");
-        Assert.True(GameHarness.RunUntil(delegate { return Application.loadedLevelName == "Fuben01" && Person_RoleInfo.Instance().sceneID == 100001; }, 600));
+        Assert.True(GameHarness.RunUntil(delegate
+        {
+            return Person_RoleInfo.Instance().sceneID == 200011 && GameObject.FindWithTag("Player") != null && Pve_Mgr.Instance().GetAllMonsters().Count == 1;
+        }, 600));
+
+        // S13: the boss beaten offers its eggs (UI 62), which pay as its rule (break_egg_rule 1) says
+        BattleTests.Touch(Pve_Mgr.Instance().GetAllMonsters()[0]);
+        Assert.True(GameHarness.RunUntil(delegate { return Daily_HeroKillReward.Instance() != null; }, 3000));
+        Assert.Null(GameHarness.Window(12));
+        Daily_HeroKillReward eggs = Daily_HeroKillReward.Instance();
+        HomeTests.Click(eggs.egg[0].transform.Find("Button").gameObject);
+        Assert.True(GameHarness.RunUntil(delegate { return eggs.rewardMsg.text.Contains("金蛋奖励"); }, 200));
     }
 
     [Fact]

@@ -298,9 +298,12 @@ public class DungeonTests
         Assert.False(trial.startBtn.collider.enabled);
         GameHarness.Tap(trial, "HardBtn");
         Assert.Equal("龙城一层·难", trial.fbNameLabel.text);
-        GameHarness.Tap(trial, "NormalBtn");
+        // the hard floor is a scene with its monster
         GameHarness.Tap(trial, "StartBtn");
-        Assert.True(GameHarness.RunUntil(delegate { return Application.loadedLevelName == "Fuben01" && Person_RoleInfo.Instance().sceneID == 5101; }, 600));
+        Assert.True(GameHarness.RunUntil(delegate
+        {
+            return Person_RoleInfo.Instance().sceneID == 5201 && GameObject.FindWithTag("Player") != null && Pve_Mgr.Instance().GetAllMonsters().Count == 1;
+        }, 600));
     }
 
     [Fact]
@@ -321,14 +324,16 @@ public class DungeonTests
         Assert.True(GameHarness.RunUntil(delegate { return Person_RoleInfo.Instance().sceneID == 5102 && GameObject.FindWithTag("Player") != null; }, 600));
         LeaveDungeon();
 
-        // the cleared floor can be reset: 20 diamonds, and it is open again
+        // the cleared floor can be reset for the price shown (level 20: 20 / 5 * 25 = 100 diamonds), and
+        // it is open again
         TowerTrial trial = FromHub("Tower", 45).GetComponent<TowerTrial>();
         Assert.Equal("cleared", trial.fbListSprites[0].spriteName);
         int diamonds = Person_RoleInfo.Instance().diamond;
         GameHarness.Tap(trial, "ResetBtn");
+        Assert.Equal("重置全部需要100钻石", GameHarness.Dialog().message.text);
         GameHarness.Tap(GameHarness.Dialog().yesButton.gameObject);
         Assert.True(GameHarness.RunUntil(delegate { return !Pve_Mgr.Instance().isTodayCompleteFb(5101); }, 100));
-        Assert.True(GameHarness.RunUntil(delegate { return Person_RoleInfo.Instance().diamond == diamonds - 20; }, 100));
+        Assert.True(GameHarness.RunUntil(delegate { return Person_RoleInfo.Instance().diamond == diamonds - 100; }, 100));
         Assert.NotEqual("cleared", trial.fbListSprites[0].spriteName);
     }
 
@@ -360,5 +365,35 @@ public class DungeonTests
         GameHarness.Tap(ui, "QuitBtn");
         Assert.True(GameHarness.RunUntil(delegate { return ui.startBtn.gameObject.activeSelf; }, 300));
         Assert.False(PlayerPrototypeManage.getInstance().IsWaitingPartyDungeont());
+    }
+
+    // K12: a matched party enters the first path together and clears it; its reset costs the level
+    [Fact]
+    public void TheSamsarasPartyEntersItsPathAndTheResetCostsTheLevel()
+    {
+        EnterAtLevel("轮回者", 29);
+        GameHarness.Tap(FromHub("Jiudao", 86).transform, "StartBtn");
+        Assert.True(GameHarness.RunUntil(delegate { return PlayerPrototypeManage.getInstance().IsWaitingPartyDungeont(); }, 300));
+        OtherPlayer other = new OtherPlayer("轮回伴");
+        other.EnterScene(1);
+        other.Send(625, new PacketWriter().Int(5301));
+        other.WaitFor(629);
+        SkillHome.Yes();
+        other.Send(624, new PacketWriter());
+        Assert.True(GameHarness.RunUntil(delegate
+        {
+            return Person_RoleInfo.Instance().sceneID == 5301 && GameObject.FindWithTag("Player") != null && Pve_Mgr.Instance().GetAllMonsters().Count == 1;
+        }, 600));
+        other.Dispose();
+        BeatOneMonster();
+        Assert.True(GameHarness.RunUntil(delegate { return Pve_Mgr.Instance().isTodayCompleteFb(5301); }, 100));
+        LeaveDungeon();
+
+        SamsaraUI ui = FromHub("Jiudao", 86).GetComponent<SamsaraUI>();
+        GameHarness.Wait(1);
+        GameHarness.Tap(ui, "ResetBtn");
+        Assert.Equal("重置所有需要29钻石", GameHarness.Dialog().message.text);
+        SkillHome.Yes();
+        Assert.True(GameHarness.RunUntil(delegate { return !Pve_Mgr.Instance().isTodayCompleteFb(5301) && Person_RoleInfo.Instance().diamond == 71; }, 100));
     }
 }

@@ -35,14 +35,32 @@ public class PrisonTests
         return player.transform.Find("Infor/mingzi").GetComponent<UILabel>().text;
     }
 
-    // the only player to capture, captured from the empty first prison's window
+    // the only player to capture, captured from the empty first prison's window by the fight won
     static Home_Building Captured(RoleState other)
     {
         GameHarness.Tap(EmptyPrison().availablePlayer);
         SkillHome.Yes();
         Home_Building prison = Home().getPrisonBuilding(Person_RoleInfo.Instance().Id)[0];
+        Assert.True(FightSays(other.Name + "已被你抓为奴隶\n快回家让他工作吧"));
+        SkillHome.Yes();
         Assert.True(SkillHome.Until(delegate { return prison.salveId == other.Id && prison.prisonState == 1; }));
         return prison;
+    }
+
+    // the prison's fight (401 type 3) played to the dialog (UI 51) or prompt (UI 52) it ends with
+    static bool FightSays(string text)
+    {
+        return GameHarness.RunUntil(delegate
+        {
+            foreach (CommonPromptDialog prompt in Object.FindObjectsOfType(typeof(CommonPromptDialog)))
+            {
+                if (prompt.message.text == text)
+                {
+                    return true;
+                }
+            }
+            return GameHarness.Dialog() != null && GameHarness.Dialog().message.text == text;
+        }, 3000);
     }
 
     // UI 153 round the first prison's slave, once its ring has turned in (it closes only then)
@@ -81,7 +99,7 @@ public class PrisonTests
     }
 
     // I1, I4: a tap on the empty prison in the home opens its window with its level and the players to
-    // capture; one is captured from there and named on the prison's board.
+    // capture; one is captured from there by the fight it plays and named on the prison's board.
     [Fact]
     public void AnEmptyPrisonsWindowCapturesAPlayer()
     {
@@ -96,8 +114,23 @@ public class PrisonTests
         Assert.True(SkillHome.Until(delegate { return GameHarness.Dialog() != null; }));
         Assert.Equal("确定要抓获路人己吗", GameHarness.Dialog().message.text);
         SkillHome.Yes();
+        Assert.Equal(3, Battle_Ctr.Instance().battleType);
+        Assert.True(FightSays("路人己已被你抓为奴隶\n快回家让他工作吧"));
         Assert.True(SkillHome.Until(delegate { return Home_Ctr.Instance().allNames[2].text == "路人己"; }));
         Assert.Equal(other.Id, Home().getPrisonBuilding(Person_RoleInfo.Instance().Id)[0].salveId);
+    }
+
+    // I4: a capture whose fight is lost (a stronger player, within 10 levels) leaves the prison empty.
+    [Fact]
+    public void ACaptureLostInItsFightLeavesThePrisonEmpty()
+    {
+        SkillHome.Enter("监牢癸");
+        RoleState other = GameHarness.server.AddOtherRole("路人癸", 2, 10);
+        GameHarness.Tap(EmptyPrison().availablePlayer);
+        SkillHome.Yes();
+        Assert.True(FightSays("你的实力不足，没能抓获路人癸\n再努力一下吧"));
+        Assert.Equal(CGlobal.QJ_NONE, Home().getPrisonBuilding(Person_RoleInfo.Instance().Id)[0].salveId);
+        Assert.Equal(0, other.OwnerId);
     }
 
     // I5, I7, I6: the ring puts the slave to look for lingxiu, speeds the search up for diamonds (with
@@ -170,6 +203,31 @@ public class PrisonTests
         Assert.True(SkillHome.Until(delegate { return GameHarness.Dialog() != null && GameHarness.Dialog().message.text == "是否消耗100钻石进行赎身"; }));
         SkillHome.Yes();
         Assert.True(SkillHome.Until(delegate { return Home().getSlaveOwner(role.Id) == null && Person_RoleInfo.Instance().diamond == 50; }));
+    }
+
+    // I9: the fight for freedom against the master (401 type 3): lost at level 1 against his 5, won
+    // once the role is stronger.
+    [Fact]
+    public void AnEnslavedRoleFightsItsMasterForFreedom()
+    {
+        RoleState role = SkillHome.Enter("监牢子");
+        Assert.Equal(0, GameHarness.server.Enslave(GameHarness.server.AddOtherRole("恶霸丁", 1, 5), role, -1));
+        Assert.True(SkillHome.Until(delegate { return Home().getSlaveOwner(role.Id) != null; }));
+        SkillHome.GoHome();
+        Transform center = Home_PrisionCtr.Instance().homeCenter;
+        Assert.True(SkillHome.Until(delegate { return center.childCount == 1; }));
+        GameHarness.Tap(center.GetChild(0).gameObject);
+        Assert.True(SkillHome.Until(delegate { return GameHarness.Dialog() != null; }));
+        GameHarness.Tap(GameHarness.Dialog().cancelButton.gameObject);
+        Assert.True(FightSays("战斗失败，未能赎身\n请再接再厉"));
+        Assert.NotNull(Home().getSlaveOwner(role.Id));
+
+        SkillHome.Update(role, delegate { role.Level = 15; });
+        GameHarness.Tap(center.GetChild(0).gameObject);
+        Assert.True(SkillHome.Until(delegate { return GameHarness.Dialog() != null; }));
+        GameHarness.Tap(GameHarness.Dialog().cancelButton.gameObject);
+        Assert.True(FightSays("你已经获得自由啦!"));
+        Assert.Null(Home().getSlaveOwner(role.Id));
     }
 
     // I11: an enslaved role sees its master's head, level and the time left on the main screen.
