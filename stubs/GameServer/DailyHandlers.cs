@@ -198,6 +198,14 @@ public partial class GameServer
         PushQuestRewards(session, role, gold, diamond, exp, changed);
     }
 
+    // a daily task's row less the cost, scaled by its stars as xinhuanShow and ShangjinShow show a ring or
+    // bounty task's: by 1.19 to the power (stars - 1), gold rounded up and the rest down; items as they are
+    void GiveDailyRow(Session session, RoleState role, StandInDaily row, int cost)
+    {
+        float relate = (float)Math.Pow(1.19f, Math.Max(role.DailyOf(row.Id).Star, (byte)1) - 1);
+        GiveDaily(session, role, (int)Math.Ceiling(row.Gold * relate), (int)(row.Diamond * relate) - cost, (int)(row.Exp * relate), row.ItemId, row.ItemCount);
+    }
+
     //1103 i taskId -> b 0, i taskId | b 2 bag full | b 3 not done or taken already
     void DailyReward(Session session, PacketReader request)
     {
@@ -216,10 +224,11 @@ public partial class GameServer
         }
         role.DailyOf(taskId).Rewarded = true;
         session.Reply(1103, new PacketWriter().Byte(0).Int(taskId));
-        GiveDaily(session, role, row.Gold, row.Diamond, row.Exp, row.ItemId, row.ItemCount);
-        if (row.Type == 5)
+        GiveDailyRow(session, role, row, 0);
+        if (row.Type == 5 || row.Type == 2 || row.Type == 6)
         {
-            // the next online reward starts counting: the list again, with it
+            // the next online reward starts counting, or a chain's next task opens (its reward task
+            // done once reached): the list again, with it
             PushDailyTasks(session, role);
         }
     }
@@ -363,7 +372,8 @@ public partial class GameServer
         progress.Done = (short)row.Count;
         progress.Rewarded = true;
         session.Reply(1109, new PacketWriter().Byte(0).Int(taskId));
-        GiveDaily(session, role, row.Gold, row.Diamond - RingFinishCost, row.Exp, row.ItemId, row.ItemCount);
+        GiveDailyRow(session, role, row, RingFinishCost);
+        PushDailyTasks(session, role);
     }
 
     //1110 i taskId -> i taskId, b state (0 one star up, 1 failed or refused), b star

@@ -24,6 +24,10 @@ public partial class GameServer
         AddTask(rows, new StandInTask(1003, 1, 1002, 300, 10, 200,
             new int[][] { new int[] { 2001, 1 }, new int[] { 2002, 1 }, new int[] { 2003, 1 }, new int[] { 2004, 1 } },
             new StandInCondition[] { new StandInCondition(3, 1, 101, 1) }));
+        // 1005 the tutorial fight, a side task from 赵铁匠: the first touch of the second 山贼 plays the local
+        // battle (PVE_State), which the stand-in never sees, so the other two count
+        AddTask(rows, new StandInTask(1005, 2, 1003, 100, 0, 50, new int[0][],
+            new StandInCondition[] { new StandInCondition(4, 2, 201, 2) }));
         // 7001 side task at 林长老 with no objective and a story on accepting (StoryMessage 1)
         AddTask(rows, new StandInTask(7001, 2, -1, 50, 0, 20, new int[0][], new StandInCondition[0]));
         // 7002 side task at 林长老 with no objective whose hand-in breaks a golden egg (break_egg_rule 1)
