@@ -121,8 +121,16 @@ public class BattleTests
     public void Task1005sFightPlaysTheLocalScriptAfterTheCameraGuides()
     {
         EnterDungeon("新手");
-        // accepted, as the task list marks it
-        TaskMgr.Instance().GetTaskByTaskID(1005).hasAccept = true;
+        // 1001-1003 done: 1005 accepted as 赵铁匠's dialog accepts it, its objective still open
+        RoleState role = BagTests.Role();
+        foreach (int id in new int[] { 1001, 1002, 1003 })
+        {
+            role.DoneTasks[id] = 1L;
+        }
+        TaskData task = TaskMgr.Instance().GetTaskByTaskID(1005);
+        Task_RequestServer.AcceptTask(1005);
+        Assert.True(GameHarness.RunUntil(delegate { return task.hasAccept; }, 300));
+        Assert.False(task.IsComplete);
         Touch(Pve_Mgr.Instance().GetMonsterByIndex(1));
 
         // the local script (camp 1's line of LocalBattle): the camp's young hero against two bandits;
@@ -138,7 +146,11 @@ public class BattleTests
         Assert.True(GameHarness.RunUntil(delegate { return MyUI_SceneMgr.Instance().HasOpened(12); }, 3000));
         Assert.True(Battle_Ctr.Instance().GetIsWin());
         Assert.Null(Pve_Mgr.Instance().GetMonsterByIndex(1));
-        // the server saw no fight
-        Assert.Empty(BagTests.Role().Killed);
+        // the server saw no fight; another bandit's counts
+        Assert.Empty(role.Killed);
+        HomeTests.Click(MyUI_SceneMgr.Instance().GetSceneObj(12).transform.Find("CloseBtn").gameObject);
+        Touch(Pve_Mgr.Instance().GetMonsterByIndex(0));
+        Assert.True(GameHarness.RunUntil(delegate { return task.conditions[0].curCount == 1; }, 3000));
+        Assert.False(task.IsComplete);
     }
 }

@@ -105,6 +105,42 @@ public class RingQuestTests
         Assert.True(Until(delegate { return Person_RoleInfo.Instance().diamond == diamond - 10 - 20; }));
     }
 
+    // each ring pays its row scaled by its stars, as the window shows it; the last one's reward brings
+    // the chain's reward task, claimable in the window at once
+    [Fact]
+    public void EachRingPaysAsItsStarsShowAndTheChainRewardFollowsTheLast()
+    {
+        Enter("星赏", 18);
+        xinhuanShow ring = Ring();
+        for (byte star = 1; star <= 2; star++)
+        {
+            Press(ring, "RefreshBtn");
+            Confirm();
+            Assert.True(Until(delegate { return Daily(7201).startLevel == star; }));
+        }
+        Assert.Equal("239", ring.nowCircle[0].labelcount.text);
+        Assert.Equal("119", ring.nowCircle[1].labelcount.text);
+        Person_RoleInfo me = Person_RoleInfo.Instance();
+        int gold = me.gold;
+        int exp = me.experience;
+        // 赵铁匠 seen: the reward from the task trace's ring line
+        Task_RequestServer.MutualTask(102, 0, string.Empty);
+        Assert.True(Until(delegate { return Daily(7201).taskState == 1; }));
+        GameHarness.Tap(Task_Main.Instance(), "RingBtn");
+        Assert.True(Until(delegate { return me.gold == gold + 239 && me.experience == exp + 119; }));
+
+        Task_RequestServer.MutualTask(101, 0, string.Empty);
+        Assert.True(Until(delegate { return Daily(7202).taskState == 1; }));
+        GameHarness.Tap(Task_Main.Instance(), "RingBtn");
+        Assert.True(Until(delegate { return Daily(7203).taskState == 1; }));
+        ring = xinhuanShow.Instance();
+        Assert.True(ring.lingqu_btn.transform.parent.collider.enabled);
+        Assert.True(TaskTests.Shows("恭喜完成星环天书，请领取额外奖励"));
+        gold = me.gold;
+        Press(ring, "ClaimBtn");
+        Assert.True(Until(delegate { return Daily(7203).taskState == 2 && me.gold == gold + 500; }));
+    }
+
     [Fact]
     public void TheTaskTraceOpensTheBountyFromLevel22()
     {
@@ -178,11 +214,9 @@ public class RingQuestTests
         new Daily_SendMessageHandler().xingHuanTianShuComplete(7602);
         Assert.True(Until(delegate { return Daily(7602).taskState == 2; }));
 
-        // the list again (as at the daily refresh) redraws the open window: the extra prize is due
+        // the list follows the last bounty's reward: the extra prize is due as the window opens
         ShangjinShow bounty = Bounty();
-        Assert.False(bounty.lingqu_btn.collider.enabled);
-        new Daily_SendMessageHandler().getDailyTaskInfo();
-        Assert.True(Until(delegate { return bounty.lingqu_btn.collider.enabled; }));
+        Assert.True(bounty.lingqu_btn.collider.enabled);
         Assert.True(TaskTests.Shows("恭喜完成赏金任务，请领取额外奖励"));
         int gold = Person_RoleInfo.Instance().gold;
         Press(bounty, "ClaimBtn");
