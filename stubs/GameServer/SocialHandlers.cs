@@ -279,7 +279,7 @@ public partial class GameServer
         foreach (Session other in SocialOnline())
         {
             RoleState to = other.Role;
-            bool reaches = channel == 0 || (channel == 1 && to.SceneId == role.SceneId) || (channel == 2 && to == role);
+            bool reaches = channel == 0 || (channel == 1 && to.SceneId == role.SceneId) || (channel == 2 && (to == role || (role.Team != null && to.Team == role.Team)));
             if (reaches && to.InChat && !to.BlackList.Contains(role.Id))
             {
                 other.Push(904, new PacketWriter().Byte(channel).Long(role.Id).String(role.Name).Byte(1).String(text));

@@ -96,6 +96,33 @@ public class ChatTests
         }
     }
 
+    // V1, V2: a team line reaches each member of the sender's team, and a member's reaches the leader
+    [Fact]
+    public void TeamChatReachesTheTeam()
+    {
+        Enter("领队人");
+        Person_RoleInfo.Instance().level = 15;
+        using (OtherPlayer other = new OtherPlayer("跟队人"))
+        {
+            other.EnterScene(1);
+            Team_SendMessage.InviteTeamNumber(other.Id, other.Name, "清河镇", 1);
+            other.WaitFor(602);
+            other.Send(603, new PacketWriter());
+            Assert.True(GameHarness.RunUntil(delegate { return Team_Mgr.Instance().IsHaveTeam(); }, 100));
+            Part("Channel").GetComponent<UIPopupList>().selection = "组队";
+            Say("集合");
+            PacketReader line = other.WaitFor(904);
+            Assert.Equal(2, line.ReadByte());
+            line.ReadLong();
+            Assert.Equal("领队人", line.ReadString());
+            line.ReadByte();
+            Assert.Equal("集合", line.ReadString());
+            other.Send(903, new PacketWriter().Byte(2).String("收到"));
+            Assert.True(GameHarness.RunUntil(delegate { return Count(Chat_MessageRecord.getInstance().getChatPartyRecord()) == 2; }, 300));
+            Assert.Equal("跟队人", Last(Chat_MessageRecord.getInstance().getChatPartyRecord()).roleName);
+        }
+    }
+
     [Fact]
     public void MaskedWorldChannelIsNotKept()
     {
