@@ -619,7 +619,7 @@ public partial class GameServer
     // ---- formations ----
 
     //616 b matrixId -> b 0; 617 b n, b matrixId, {l id, b cell}*n to the team (the leader's), or to the
-    // role alone for its own formation
+    // role alone for its own formation, with its role record (103), where the client reads its matrix id
     void ChangeMatrix(Session session, PacketReader request)
     {
         byte matrix = request.ReadByte();
@@ -644,6 +644,7 @@ public partial class GameServer
         {
             role.MatrixId = matrix;
             session.Push(617, new PacketWriter().Byte(1).Byte(matrix).Long(role.Id).Byte(role.MatrixPos));
+            PushRoleRecord(role);
         }
     }
 

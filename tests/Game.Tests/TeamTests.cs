@@ -207,6 +207,20 @@ public class TeamTests
         other.Dispose();
     }
 
+    // J10: the role's own formation, from 1 to 4 and back to 1 (the role record brings the one in use)
+    [Fact]
+    public void TheOwnFormationIsChosenAndChosenBack()
+    {
+        GameHarness.EnterMainCity("阵法者");
+        RoleState role = GameHarness.server.FindRoleByName("阵法者");
+        TeamControl team = OpenTeamWindow();
+        GameHarness.Tap(team, "Formations/4");
+        Assert.True(GameHarness.RunUntil(delegate { return Person_RoleInfo.Instance().matrixID == 4; }, 100));
+        GameHarness.Wait(150);
+        GameHarness.Tap(team, "Formations/1");
+        Assert.True(GameHarness.RunUntil(delegate { return role.MatrixId == 1 && Person_RoleInfo.Instance().matrixID == 1; }, 100));
+    }
+
     // the role's own row (16_TeamList) and cell, and the role's head dragged onto another cell (618)
     [Fact]
     public void TheOwnRowAndTheRolesFormationDrag()
