@@ -11,7 +11,7 @@ using System.IO;
 public static class ItemTable
 {
     // Items columns
-    public const int Type = 2, LevelReq = 3, Clamp = 4, LifeTime = 5, MaxCount = 6, SalePrice = 7, Quality = 8, EquipPos = 9, RuneExp = 17;
+    public const int Type = 2, LevelReq = 3, Clamp = 4, LifeTime = 5, MaxCount = 6, SalePrice = 7, Quality = 8, EquipPos = 9, Script = 10, RuneExp = 17;
 
     static Dictionary<string, List<string[]>> tables = new Dictionary<string, List<string[]>>();
     static readonly object tablesLock = new object();
@@ -364,7 +364,7 @@ public partial class GameServer
         session.Reply(709, new PacketWriter().Byte(0).Short(pos));
     }
 
-    //714 s slot -> worn at the item's EquipPos (the worn one to the slot), b 0 | b 1
+    //714 s slot -> worn at the item's EquipPos (the worn one to the slot), b 0 | b 1; then the role record (103)
     void EquipPutOn(Session session, PacketReader request)
     {
         RoleState role = session.Role;
@@ -385,9 +385,10 @@ public partial class GameServer
         }
         item.Pos = equipPos;
         session.Reply(714, new PacketWriter().Byte(0), "ok (" + item.ItemId + " worn at " + equipPos + ")");
+        PushRoleRecord(role);
     }
 
-    //715 s worn slot, s bag slot -> b 0, s from, s to | b 1
+    //715 s worn slot, s bag slot -> b 0, s from, s to | b 1; then the role record (103)
     void EquipTakeOff(Session session, PacketReader request)
     {
         RoleState role = session.Role;
@@ -401,6 +402,7 @@ public partial class GameServer
         }
         item.Pos = to;
         session.Reply(715, new PacketWriter().Byte(0).Short(from).Short(to));
+        PushRoleRecord(role);
     }
 
     //an equipment in the bag or worn, or null
@@ -464,6 +466,10 @@ public partial class GameServer
         equip.Strength++;
         PushItemChanges(session, 0, new List<BagItem> { equip });
         session.Reply(721, new PacketWriter().Byte(0), "ok (" + equip.Strength + " times)");
+        if (equip.Pos < 0)
+        {
+            PushRoleRecord(role);
+        }
     }
 
     //710 s slot, b type (1 scrolls, 0 diamonds for the scrolls short) -> new append attributes, b 0
@@ -490,6 +496,10 @@ public partial class GameServer
         RoleState.RollAttrs(equip, BagDice);
         PushItemChanges(session, 0, new List<BagItem> { equip });
         session.Reply(710, new PacketWriter().Byte(0));
+        if (equip.Pos < 0)
+        {
+            PushRoleRecord(role);
+        }
     }
 
     //712 s slot -> each append attribute nearer its maximum, b 0 | b 1 (none to bless) | b 2 (bless
@@ -516,6 +526,10 @@ public partial class GameServer
         }
         PushItemChanges(session, 0, new List<BagItem> { equip });
         session.Reply(712, new PacketWriter().Byte(0));
+        if (equip.Pos < 0)
+        {
+            PushRoleRecord(role);
+        }
     }
 
     //725 s slot -> the equipment broken into strengthen stones (quality - 1) and a recast scroll:

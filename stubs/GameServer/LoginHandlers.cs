@@ -228,12 +228,13 @@ public partial class GameServer
         PacketWriter w = new PacketWriter();
         w.Long(role.Id).String(role.Name).Byte(role.Camp).Short(role.Level);
         w.Int(role.MaxExp == -1 ? -1 : role.Exp).Int(role.MaxExp);
-        w.Int(role.MaxHP).Int(0).Int(role.MaxMP).Int(0);
-        w.Short(role.Force).Short(0).Short(role.Spirit).Short(0).Short(role.Inforce).Short(0);
-        w.Short(role.Agility).Short(0).Short(role.Endurance).Short(0);
-        w.Int(role.OutAttack).Int(0).Int(role.OutDefence).Int(0).Int(role.InAttack).Int(0).Int(role.InDefence).Int(0);
-        // violence, duck, hit, avoid rates, each with its addition
-        w.Int(5).Int(0).Int(5).Int(0).Int(90).Int(0).Int(5).Int(0);
+        // each attribute with what the worn equipment adds (RoleState.WornAdds)
+        w.Int(role.MaxHP).Int(role.WornAdds(6)).Int(role.MaxMP).Int(role.WornAdds(7));
+        w.Short(role.Force).Short(role.WornAdds(1)).Short(role.Spirit).Short(role.WornAdds(2)).Short(role.Inforce).Short(role.WornAdds(3));
+        w.Short(role.Agility).Short(role.WornAdds(4)).Short(role.Endurance).Short(role.WornAdds(5));
+        w.Int(role.OutAttack).Int(role.WornAdds(8)).Int(role.OutDefence).Int(role.WornAdds(9)).Int(role.InAttack).Int(role.WornAdds(10)).Int(role.InDefence).Int(role.WornAdds(11));
+        // violence (暴击), duck (闪避), hit, avoid (免暴) rates
+        w.Int(5).Int(role.WornAdds(12)).Int(5).Int(role.WornAdds(14)).Int(90).Int(role.WornAdds(15)).Int(5).Int(role.WornAdds(13));
         w.Int(role.SceneId).Int(role.Gold).Int(role.Diamond);
         // matrix id, formation position
         w.Byte(role.MatrixId).Byte(role.MatrixPos).Short(role.Energy);

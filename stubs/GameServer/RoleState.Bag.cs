@@ -1,5 +1,6 @@
 // Stand-in for the game server (not rebuilt): the bag, equipment forging, runes and item buffs of one role.
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 
 /// <summary>
 /// One append attribute of an equipment (Achattri: type 1..15, value, its maximum).
@@ -46,6 +47,35 @@ public partial class RoleState
             }
         }
         return null;
+    }
+
+    // the Items script's bonuses by attribute type (Item_Equip.GetShuxingString: 1 力道 .. 15 命中)
+    static readonly string[] bonusTypes = { "", "Lidao", "Yuanqi", "Neili", "Shenfa", "Jingu", "MaxHp", "MaxMp", "Atk", "Def", "Matk", "Mdef", "Crit", "Avoid", "Dodge", "Hit" };
+
+    //what the worn equipment adds to an attribute type (the role record's additions): each piece's
+    // base from its script, strengthened as GlobalFunc.caculateEquipBaseAndAdditionAttribute, and its
+    // append attributes
+    public int WornAdds(int type)
+    {
+        int sum = 0;
+        foreach (BagItem item in Items)
+        {
+            if (item.Pos >= 0)
+            {
+                continue;
+            }
+            Match bonus = Regex.Match(ItemTable.Text(item.ItemId, ItemTable.Script), @"increase(\w+)Bonus\((\d+)\)");
+            if (bonus.Success && System.Array.IndexOf(bonusTypes, bonus.Groups[1].Value) == type)
+            {
+                float times = (float)System.Math.Pow(1.08f, System.Math.Min(5, (int)item.Strength)) * (item.Strength > 5 ? (float)System.Math.Pow(1.35f, item.Strength - 5) : 1);
+                sum += (int)System.Math.Ceiling(int.Parse(bonus.Groups[2].Value) * times);
+            }
+            foreach (BagAttr attr in item.Attrs)
+            {
+                sum += attr.Type == type ? attr.Value : 0;
+            }
+        }
+        return sum;
     }
 
     //the first empty bag slot, 0 when the bag is full

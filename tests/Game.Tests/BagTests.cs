@@ -255,12 +255,14 @@ public class BagTests
         Assert.True(Person_RoleInfo.Instance().getAllBuff()[3002] >= firstEnd);
     }
 
-    // C10, C11: a bag equipment's tooltip puts it on, a worn one's takes it off into the bag; another
-    // camp's weapon is refused.
+    // C10, C11, Y1: a bag equipment's tooltip puts it on, a worn one's takes it off into the bag, and the
+    // role record's additions follow (the armour's defence and its 力道 on the stats); another camp's
+    // weapon is refused.
     [Fact]
     public void PuttingOnAndTakingOffEquipmentMovesItBetweenBagAndBody()
     {
         Enter("穿戴");
+        GameHarness.server.BagDice = new Dice(0);
         int slot = ShopTests.Buy(3101, 1);
         int sword = Give(2000 + (Person_RoleInfo.Instance().camp == 2 ? 1 : 2), 1);
         Bag_Ui ui = OpenBag();
@@ -270,10 +272,14 @@ public class BagTests
         Until(delegate { return Item_Mgr.Instance().GetItem(-3) != null; });
         Assert.Equal(3101, Item_Mgr.Instance().GetItem(-3).Id);
         Assert.Null(At(slot));
+        Person_RoleInfo role = Person_RoleInfo.Instance();
+        Until(delegate { return role.outDefenceAddition == 8; });
+        Assert.Equal((role.force + 1).ToString(), ui.attributePanel.itemHostDetail.transform.Find("value").GetComponent<UILabel>().text);
 
         GameHarness.Tap(ui, "Bag/Grid-3");
         GameHarness.Tap(ui.Tooltip_zhuanbei.transform, "UnEquip");
         Until(delegate { return Item_Mgr.Instance().GetItem(-3) == null; });
+        Until(delegate { return role.outDefenceAddition == 0 && role.forceAddition == 0; });
         Assert.True(Item_Mgr.Instance().GetItemByID(3101).Slot > 0);
 
         GameHarness.Tap(ui, "Bag/Grid" + sword);

@@ -81,8 +81,7 @@ public class CharacterTests
     [Fact]
     public void TheOfferedEquipmentIsPutOnAndTheModelFollowsItsLook()
     {
-        GameHarness.EnterMainCity("换装");
-        Person_RoleInfo.Instance().level = 5;
+        GameHarness.EnterMainCity("换装", 5);
         GameObject bare = GameObject.FindWithTag("Player");
 
         // C10, Y2: armour with no model of its own leaves the look as it was: nothing rebuilt

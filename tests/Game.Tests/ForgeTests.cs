@@ -165,6 +165,33 @@ public class ForgeTests
         Assert.Equal(diamond - 10, Person_RoleInfo.Instance().diamond);
     }
 
+    // D2, D4: a worn armour strengthened with diamonds, then blessed: the role record's additions follow
+    // (defence 8 strengthened once: 9).
+    [Fact]
+    public void ForgingAWornPieceRaisesTheRolesAttributes()
+    {
+        BagTests.Enter("锻身");
+        GameHarness.server.BagDice = new BagTests.Dice(0);
+        int armor = ShopTests.Buy(3101, 1);
+        ShopTests.Buy(16, 1);
+        Bag_Ui bag = BagTests.OpenBag();
+        GameHarness.Tap(bag, "Bag/Grid" + armor);
+        GameHarness.Tap(bag.Tooltip_zhuanbeiCompare.transform, "Equip");
+        Person_RoleInfo role = Person_RoleInfo.Instance();
+        BagTests.Until(delegate { return role.outDefenceAddition == 8 && role.forceAddition == 1; });
+        GameHarness.Tap(bag, "close");
+
+        OpenForge(null);
+        Put(-3, "Main");
+        TapPanel("Strength");
+        GameHarness.Tap(GameHarness.Dialog().yesButton.gameObject);
+        BagTests.Until(delegate { return role.outDefenceAddition == 9; });
+        GameHarness.Tap(EquipChangeManage.getInstance(), "chongzhu");
+        Put(-3, "Equip");
+        TapPanel("Bless");
+        BagTests.Until(delegate { return role.forceAddition == 2; });
+    }
+
     // D4: bless raises the attributes while scrolls last.
     [Fact]
     public void BlessRaisesTheAttributesWhileScrollsLast()
