@@ -18,7 +18,7 @@ public partial class GameServer
 
     // a role beaten by the boss, until it revives; what it is offered (JSON type 7)
     HashSet<RoleState> bossDead = new HashSet<RoleState>();
-    static readonly string BossReliveOffer = "{\"type\":7,\"msg\":\"花费" + BossReliveDiamonds + "元宝立即复活\",\"entry\":{\"1\":\"元宝复活\",\"2\":\"取消\"}}";
+    static readonly string BossReliveOffer = "{\"type\":7,\"msg\":\"花费" + BossReliveDiamonds + "钻石立即复活\",\"entry\":{\"1\":\"钻石复活\",\"2\":\"取消\"}}";
 
     // 1801 asks this first (TalkToNpc): true when the NPC is one of these and is answered.
     //1801 i npcId, b isJson, [str tag] -> i npcId, b 1, str json
@@ -77,7 +77,7 @@ public partial class GameServer
         }
         if (role.Diamond < BossReliveDiamonds)
         {
-            return Message(1, "元宝不足");
+            return Message(1, "钻石不足");
         }
         role.Diamond -= BossReliveDiamonds;
         session.Push(703, new PacketWriter().Int(-BossReliveDiamonds));

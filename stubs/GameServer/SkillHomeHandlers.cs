@@ -31,7 +31,6 @@ public partial class GameServer
     const int AddQueueDiamond = 100;
     const int FirstSkillSlotDiamond = 50;
     const int SecondSkillSlotDiamond = 100;
-    const int SkillBookDiamond = 10;
     const int MercenaryMax = 30;
     const int StudySkillDiamond = 20;
     const int LoyaltyItem = 4002;
@@ -186,9 +185,14 @@ public partial class GameServer
             HomeBuilding hall = role.BuildingOfType(8);
             lingxiu = (int)Math.Floor(next[2] / (1.1f + (hall != null ? hall.Level : 0) * 0.01f));
         }
-        int diamond = type == 1 ? SkillBookDiamond : 0;
         int items = chart ? chartItemCounts[level + 1] : 0;
-        if (role.Level < next[0] || role.Gold < next[1] || role.SkillPoints < lingxiu || role.Diamond < diamond || role.CountOf(ChartItem) < items)
+        // the level's skill book (StudySkill): those owned are spent, those short (type 1) cost diamonds
+        // each, as Skill_Slot shows it; no book, no diamonds
+        int[] book = chart ? new int[] { -1, 0 } : SkillBook(id, level + 1);
+        int books = Math.Min(book[1], role.CountOf(book[0]));
+        int diamond = type == 1 ? (book[1] - books) * BagConstant("diamond_cost_per_item_on_skill_upgrade") : 0;
+        if (role.Level < next[0] || role.Gold < next[1] || role.SkillPoints < lingxiu || role.Diamond < diamond || role.CountOf(ChartItem) < items
+            || (type == 0 && books < book[1]))
         {
             session.Reply(502, new PacketWriter().Byte(1), "refused (level, gold, lingxiu, diamonds or items short)");
             return;
@@ -196,6 +200,10 @@ public partial class GameServer
         if (items > 0)
         {
             PushTaken(session, role.BagTake(ChartItem, items));
+        }
+        if (books > 0)
+        {
+            PushTaken(session, role.BagTake(book[0], books));
         }
         role.Skills[id] = (short)(level + 1);
         session.Reply(502, new PacketWriter().Byte(0).Short(level + 1).Int(id), "ok (skill " + id + " to " + (level + 1) + ")");
@@ -206,6 +214,19 @@ public partial class GameServer
             role.SkillPoints -= lingxiu;
             PushRoleRecord(role);
         }
+    }
+
+    //{book item, count} a skill's level needs (StudySkill's first one), {-1, 0} for none
+    static int[] SkillBook(int id, int level)
+    {
+        foreach (string[] row in ItemTable.Rows("StudySkill", 21))
+        {
+            if (row[0] == id.ToString() && row[1] == level.ToString() && row[8].Split(',')[0] != "-1")
+            {
+                return new int[] { int.Parse(row[8].Split(',')[0]), int.Parse(row[9].Split(',')[0]) };
+            }
+        }
+        return new int[] { -1, 0 };
     }
 
     //503 i n, {b slot, i skillId}*n -> b 0, i n, {b slot, i skillId}*n (the bar as kept)
@@ -792,7 +813,8 @@ public partial class GameServer
         }
     }
 
-    //1234 l merId, b type (1 hp, 2 atk, 3 def, 4 matk, 5 mdef) -> b 0, l merId, b type, i value, b crit | b 1 item short, 2 full
+    //1234 l merId, b type (1 hp, 2 atk, 3 def, 4 matk, 5 mdef) -> b 0, l merId, b type, i value, b crit | b 1 item short, 2 full;
+    // the bag (701) before the answer, whose handler shows the item count
     void MercenaryPotential(Session session, PacketReader request)
     {
         long id = request.ReadLong();
@@ -816,8 +838,8 @@ public partial class GameServer
         }
         role.TakeFromBag(PotentialItem, 1);
         m.Potential[type - 1] += 5;
-        session.Reply(1234, new PacketWriter().Byte(0).Long(m.Id).Byte(type).Int(5).Byte(0));
         PushBag(session, role);
+        session.Reply(1234, new PacketWriter().Byte(0).Long(m.Id).Byte(type).Int(5).Byte(0));
     }
 
     // ---------- prisons and slaves ----------

@@ -265,8 +265,8 @@ public class MercenaryTests
         Assert.Equal(kept, role.Mercenaries[0].Zizhi[0]);
     }
 
-    // H13: the potential panel's outer-attack button trains it with the potential item; with none, it
-    // offers the item from the shop (commodity 153).
+    // H13: the potential panel's outer-attack button trains it with the potential item, whose count the
+    // panel shows spent; with none, it offers the item from the shop (commodity 153).
     [Fact]
     public void PotentialIsTrainedWithItsItem()
     {
@@ -283,6 +283,7 @@ public class MercenaryTests
         GameHarness.Tap(ui, "PotentialPanel/2");
         Assert.True(SkillHome.Until(delegate { return Home().getSoldierById(mer.id).atkPotential == 5; }));
         Assert.True(SkillHome.Until(delegate { return ui.waiGongLabels[0].text == "5"; }));
+        Assert.Equal("0", ui.potentialItemCount.text);
     }
 
     // H14: the tenth level lets a second mercenary fight (1224).

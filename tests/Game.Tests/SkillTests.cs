@@ -28,8 +28,8 @@ public class SkillTests
         Assert.Contains(500, Skill(10001 + role.Camp * 100).slots);
     }
 
-    // F3: the row's upgrade button, greyed while the role's level is too low, pays the missing skill book with
-    // diamonds; the row shows the new level.
+    // F3: the row's upgrade button, greyed while the role's level is too low; a level that needs no skill
+    // book costs no diamonds; the row shows the new level.
     [Fact]
     public void ASkillIsUpgradedFromItsRow()
     {
@@ -42,7 +42,9 @@ public class SkillTests
         row = OpenSkills();
         GameHarness.Tap(row.upbutton);
         Skill_Dat heart = Skill(10001 + role.Camp * 100);
-        Assert.True(SkillHome.Until(delegate { return heart.CurLevel == 2 && Person_RoleInfo.Instance().diamond == 90; }));
+        Assert.True(SkillHome.Until(delegate { return heart.CurLevel == 2; }));
+        GameHarness.Wait(10);
+        Assert.Equal(100, Person_RoleInfo.Instance().diamond);
         Assert.Equal(heart.name + "[2/" + heart.GetMaxLevel() + "]", row.nameAndLevel.text);
     }
 

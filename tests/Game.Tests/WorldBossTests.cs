@@ -103,7 +103,7 @@ public class WorldBossTests
         GameHarness.Tap(bar, "FindPathBtn");
         Assert.True(GameHarness.RunUntil(delegate { return GameHarness.Dialog() != null; }, 1500));
         Assert.Equal(1, player.dLDIsDie);
-        Assert.Equal("花费10元宝立即复活", GameHarness.Dialog().message.text);
+        Assert.Equal("花费10钻石立即复活", GameHarness.Dialog().message.text);
         Assert.Equal((3000 - me.BossDamage) + "/3000", bar.bloodLabel.text);
         Assert.True(me.BossDamage > 0);
 
