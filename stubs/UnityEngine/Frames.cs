@@ -54,7 +54,8 @@ namespace UnityEngine
         // ---- public entry ----
 
         // One frame: queued main-thread actions, Start, FixedUpdate, the triggers, Update, invokes and coroutines,
-        // the animations' events, LateUpdate, end-of-frame coroutines, then the destroys and level loads of the frame.
+        // the animations' events, LateUpdate, Start of what the frame made (Unity starts it within the frame),
+        // end-of-frame coroutines, then the destroys and level loads of the frame.
         public static void Step()
         {
             inStep = true;
@@ -75,15 +76,7 @@ namespace UnityEngine
                 frameCount++;
                 time += DeltaTime;
 
-                MonoBehaviour[] list = behaviours.ToArray();
-                foreach (MonoBehaviour mb in list)
-                {
-                    if (!mb.m_Destroyed && mb.m_On && !mb.m_Started)
-                    {
-                        mb.m_Started = true;
-                        mb.CallMessage("Start");
-                    }
-                }
+                RunStarts();
                 CallAll("FixedUpdate");
                 Physics.SendTriggers();
                 ResumeCoroutines(Fixed);
@@ -92,6 +85,7 @@ namespace UnityEngine
                 ResumeCoroutines(Normal);
                 Animation.SampleAll();
                 CallAll("LateUpdate");
+                RunStarts();
                 ResumeCoroutines(EndOfFrame);
                 RunDestroys();
             }
@@ -101,6 +95,18 @@ namespace UnityEngine
             }
             RunPendingLoads();
             Input.EndFrame();
+        }
+
+        private static void RunStarts()
+        {
+            foreach (MonoBehaviour mb in behaviours.ToArray())
+            {
+                if (!mb.m_Destroyed && mb.m_On && !mb.m_Started)
+                {
+                    mb.m_Started = true;
+                    mb.CallMessage("Start");
+                }
+            }
         }
 
         // Steps until the condition holds, at most maxFrames frames; returns whether it held.
