@@ -1,5 +1,6 @@
-// Scene "Loading_login", the first in the build: Loading_login, and the "Server" object that the code
-// keeps for the whole run (Server calls DontDestroyOnLoad on it) with everything that listens to it.
+// Scene "Loading_login", the first in the build: Loading_login, the "Server" object that the code
+// keeps for the whole run (Server calls DontDestroyOnLoad on it) with everything that listens to it,
+// and the UI root, kept as well: the game keeps the windows it opens across a load.
 using UnityEngine;
 
 public static class BootScene
@@ -61,5 +62,9 @@ public static class BootScene
 		// loads GameText (the invite's words).
 		message.AddComponent<Team_AcceptMessage>();
 		message.AddComponent<TextInGame>();
+
+		GameObject ui = Build.Root("UI");
+		UiRoot.Create(ui);
+		Object.DontDestroyOnLoad(ui);
 	}
 }

@@ -21,7 +21,7 @@ public static class DragonBoatScene
 		area.transform.position = new Vector3(20f, 0f, 20f);
 		area.AddComponent<Battle_FightAll>();
 
-		GameObject screen = Build.Child(GameObject.Find("UI/UI Root"), "DLDUI");
+		GameObject screen = Build.Root("DLDUI");
 		DLDUIManager dld = screen.AddComponent<DLDUIManager>();
 		dld.timeLabel = Build.Label(screen, "Time", string.Empty);
 		dld.curScoreLabel = Build.Label(screen, "Score", string.Empty);

@@ -1,5 +1,5 @@
 // Scene "Login": the sign-in screen (LoginControl with its panels), the copy, update and model
-// loaders it calls, "Game" with LoadAssert, and the UI root with its camera.
+// loaders it calls, "Game" with LoadAssert and the camera its anchors take.
 using UnityEngine;
 
 public static class LoginScene
@@ -71,7 +71,7 @@ public static class LoginScene
 		GameObject game = Build.Root("Game");
 		game.tag = "Game";
 		game.AddComponent<LoadAssert>();
-		UiRoot.Create(game);
+		Build.Child(game, "Camera").AddComponent<Camera>();
 	}
 
 	// One entry of the server list: its name, state mark and background, clicked to choose it.

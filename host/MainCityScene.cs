@@ -1,6 +1,6 @@
 // The main city, the scene the teleport table names for scene id 1 (CGlobal.SCENE_NAME, "MainCity02"):
-// its camera, the floor, the scene's music, its UI root with the main screen (UI 1: the one opened on
-// the way in goes with the Login scene) and the model maker; the characters come from the 302 reply.
+// its camera, the floor, the scene's music and the model maker; the main screen (UI 1) is the one the
+// game opened on the way in, kept with the UI root; the characters come from the 302 reply.
 using UnityEngine;
 
 public static class MainCityScene
@@ -8,12 +8,6 @@ public static class MainCityScene
 	public static string Name { get { return CGlobal.SCENE_NAME; } }
 
 	public static void Create()
-	{
-		CreateWithScreen();
-	}
-
-	// The scene's objects, and its main screen.
-	public static GameObject CreateWithScreen()
 	{
 		Camera main = Build.Root("Main Camera").AddComponent<Camera>();
 		main.gameObject.tag = "MainCamera";
@@ -33,13 +27,11 @@ public static class MainCityScene
 
 		Build.Root("DressUp_Mgr").AddComponent<DressUp_Mgr>();
 
-		UiRoot.Create(Build.Root("UI"));
 		// the camera and cursor anchor a dragged head goes under (Item_Drag); the floor tap's marker (Click_Floor)
 		GameObject game = Build.Root("Game");
 		game.tag = "Game";
 		game.AddComponent<Input_Click>().PointPrefab = Build.Prefab("Host/ClickPoint").transform;
 		Build.Child(game, "Camera").AddComponent<Camera>();
 		Build.Child(Build.Child(game, "Cursor"), "Anchor - Center");
-		return (GameObject)Object.Instantiate(Build.Prefab("A_NewUIPerfabs/MainCityUI"));
 	}
 }

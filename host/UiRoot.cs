@@ -1,6 +1,7 @@
-// The UI root each scene holds: MyUI_SceneMgr, the UI camera (tagged "UICamera"), the listener used
-// when sound is off, and the overlays: the chat bubbles over players (HUDControl), the icon carried
-// in a drag (MyUI_Cursor), the success stamp (SuccessAim); CreateWindow puts tips under the root.
+// The UI root, built once and kept through loads: MyUI_SceneMgr, the UI camera (tagged "UICamera"),
+// the listener used when sound is off, and the overlays: the chat bubbles over players (HUDControl),
+// the icon carried in a drag (MyUI_Cursor), the success stamp (SuccessAim); CreateWindow puts tips
+// under the root.
 using UnityEngine;
 
 public static class UiRoot
@@ -51,5 +52,15 @@ public static class UiRoot
 		aim.gameObject.SetActive(false);
 		stamp.AddComponent<SuccessAim>().aimSprite = aim;
 		return mgr;
+	}
+}
+
+// On the views the game opens on the Login scene for the city and keeps across the load (the main
+// screen, the login reward): they stay with the UI root, as the rest of the UI.
+public class KeptOnLoad : MonoBehaviour
+{
+	void Awake()
+	{
+		DontDestroyOnLoad(gameObject);
 	}
 }

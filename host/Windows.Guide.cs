@@ -64,7 +64,7 @@ public static partial class Windows
 	// (0 equipment, 2 skills, 3 home, 4 formation, 5 forge, 9 arena, 10 dungeons, 11 ranking, 15 mercenaries), each
 	// with a spot for the kid and one for the arrow, and a tap on it ends the guide; the task guides: each accepted
 	// task opens the menu and points at the skill button, and while the dungeon task is on the kid tells its lines
-	// when the screen comes up.
+	// when the screen's right side comes up (hidden at home and in a fight).
 	static void MainCityGuide(GameObject root)
 	{
 		ZhuJieMianGuide guide = root.AddComponent<ZhuJieMianGuide>();
@@ -96,12 +96,13 @@ public static partial class Windows
 		arrow.type = GameGuideBase.TYPE.Accept;
 		arrow.preGuide = skill.AddComponent<GGBMenu>();
 		arrow.arrowHost = Build.Prefab("Host/GuideArrow");
-		GGBKid kid = Build.Add<GGBKid>(root, "TaskKid");
+		GameObject right = root.transform.Find("AnchorRight").gameObject;
+		GGBKid kid = Build.Add<GGBKid>(right, "TaskKid");
 		kid.buttonId = RalmeviaGuideButtonID.FubenFirstGuide;
 		kid.type = GameGuideBase.TYPE.Awake;
 		kid.kidHost = Build.Prefab("Host/GuideKid").GetComponent<RalmeviaGuideKidShow>();
 		root.AddComponent<GameGuideAcceptController>();
-		root.AddComponent<GameGuideAwakeController>();
+		right.AddComponent<GameGuideAwakeController>();
 	}
 
 	// A window's step guide (BaseUIGuide, kept only while the accepted main task's guide row names its id): the

@@ -368,6 +368,7 @@ public static partial class Windows
 	{
 		GameObject root = Build.Root("LoginRewardUI");
 		root.AddComponent<MyUI_Id>().Id = 77;
+		root.AddComponent<KeptOnLoad>();
 		Activity_Reward reward = root.AddComponent<Activity_Reward>();
 		reward.desLabel = Build.Label(root, "Des", string.Empty);
 		reward.itemName = Build.Label(root, "ItemName", string.Empty);

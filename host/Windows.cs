@@ -169,6 +169,7 @@ public static partial class Windows
 	{
 		GameObject root = Build.Root("MainCityUI");
 		root.AddComponent<MyUI_Id>().Id = 1;
+		root.AddComponent<KeptOnLoad>();
 		MainCityUIShow show = root.AddComponent<MainCityUIShow>();
 		show.menuTweenObj = new GameObject[0];
 		GameObject topLeft = Build.Child(root, "AnchorTopLeft");

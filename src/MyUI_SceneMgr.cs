@@ -1041,8 +1041,6 @@ public class MyUI_SceneMgr : MonoBehaviour
     Transform[] objs_ri = null;
     public void DldUIShow(bool ac)
     {
-        // The main screen is the scene's own: the one kept in mainCityUI went with the Login scene.
-        mainCityUI = CreateSecondaryUI.Instance().gameObject;
         // Child lists are cached on the first call, so children added to the main screen later are
         // not toggled.
         if (objs_tr == null)

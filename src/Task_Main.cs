@@ -29,9 +29,6 @@ public class Task_Main : MonoBehaviour
         // Set in Awake so other scripts can reach the tracker from their own Start, whatever order
         // the Starts run in.
         mInstance = this;
-        // Built here, not in Start: Pve_Server.OnLevelWasLoaded sets these items on the screen the
-        // city scene brings, before its Start.
-        CreateItems();
     }
 
     void OnDestroy()
@@ -44,7 +41,7 @@ public class Task_Main : MonoBehaviour
     /// Builds the title item with no task first. UpdateMainTaskItem later fills it in place through
     /// titleItem.
     /// </summary>
-    void CreateItems()
+    void Start()
     {
         GameObject obj = (GameObject)Object.Instantiate(taskItemPrefab);
 

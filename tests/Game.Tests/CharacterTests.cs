@@ -121,13 +121,17 @@ public class CharacterTests
         // no buff: no button
         Assert.True(GameHarness.RunUntil(delegate { return !Screen("AnchorBottom/Menu/switchBuffStatus").activeSelf; }, 300));
 
-        // C14: a buff item bought and used from the bag lights the button, which shows the buff's item
+        // C14: a buff item bought and used from the bag lights the button
         int slot = ShopTests.Buy(3002, 1);
         Bag_Ui bag = BagTests.OpenBag();
         GameHarness.Tap(bag, "Bag/Grid" + slot);
         GameHarness.Tap(bag.Tooltip_Daoju.transform, "Buttons/PropUse");
         GameHarness.Tap(bag, "close");
         Assert.True(GameHarness.RunUntil(delegate { return Screen("AnchorBottom/Menu/switchBuffStatus").activeSelf; }, 300));
+
+        // held at a new sign-in (718 comes to the main screen opened on the Login scene): shown in the city
+        GameHarness.SignInAgain();
+        Assert.True(Screen("AnchorBottom/Menu/switchBuffStatus").activeSelf);
         BuffStatus buffs = BuffStatus.instance();
         Assert.False(buffs.gameObject.activeSelf);
         GameHarness.TapMenu("switchBuffStatus");

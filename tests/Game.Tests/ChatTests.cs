@@ -131,12 +131,8 @@ public class ChatTests
             GameHarness.Wait(30);
             Assert.Equal(0, Count(Chat_MessageRecord.getInstance().getChatSceneRecord()));
 
-            // the war's main screen starts its chat, which logs in (901): the lines come again
-            GameHarness.TapMenu("CityMap");
-            GameHarness.Tap(GameHarness.Window(36).transform, "Map2");
-            GameHarness.Tap(GameHarness.Dialog().yesButton.gameObject);
-            Assert.True(GameHarness.RunUntil(delegate { return Application.loadedLevelName == DragonBoatScene.Name && Chat_Send.Instance() != null; }, 600));
-            other.EnterScene(GameServer.DragonBoatSceneId);
+            // a new sign-in's main screen starts its chat, which logs in (901): the lines come again
+            GameHarness.SignInAgain();
             other.Send(903, new PacketWriter().Byte(1).String("回来了"));
             Assert.True(GameHarness.RunUntil(delegate { return Count(Chat_MessageRecord.getInstance().getChatSceneRecord()) == 1; }, 300));
         }
@@ -168,10 +164,10 @@ public class ChatTests
         channel.selection = "世界";
         Say("世界一句");
 
-        // V4: the world tab first (no world line, only the refusal); then the current and the system channels
+        // V4: the world tab first (no world line, only the system's: the arrival, the refusal); then the current and
+        // the system channels
         string[] lines = Lines();
-        Assert.Single(lines);
-        Assert.EndsWith("您身上没有喇叭道具", lines[0]);
+        Assert.Equal(new string[] { "到达清河镇", "您身上没有喇叭道具" }, Array.ConvertAll(lines, delegate(string line) { return line.Substring(line.IndexOf(':') + 1); }));
         GameHarness.Tap(Part("Tab1"));
         lines = Lines();
         Assert.Single(lines);

@@ -184,7 +184,7 @@ public class DungeonTests
     }
 
     // K10: the gate appears where the last bandit stood once it is beaten; walking into it takes the
-    // player back to the town left.
+    // player back to the town left, and the exit the main screen showed since the dungeon's 302 goes.
     [Fact]
     public void WalkingIntoTheGateAfterTheLastBanditLeavesTheDungeon()
     {
@@ -193,10 +193,13 @@ public class DungeonTests
         BeatTheBandits();
         GameObject gate = GameObject.FindWithTag("Door");
         Assert.Equal("Fuben01", Application.loadedLevelName);
+        GameObject exit = CreateSecondaryUI.Instance().FubenExit;
+        Assert.True(exit.activeSelf);
 
         GameHarness.TapFloor(gate.transform.position);
         Assert.True(GameHarness.RunUntil(delegate { return Application.loadedLevelName == "MainCity02" && GameObject.FindWithTag("Player") != null; }, 600));
         Assert.Equal(1, Person_RoleInfo.Instance().sceneID);
+        Assert.False(exit.activeSelf);
     }
 
     // K7: the chooser's energy button offers the energy commodity; bought, the energy rises by its 20

@@ -128,4 +128,15 @@ public static class GameHarness
     {
         RunUntil(delegate { return false; }, frames);
     }
+
+    // The SDK's logout (the account change) and a new sign-in of the same role, back in the city.
+    public static void SignInAgain()
+    {
+        LoginTests.Logout();
+        LoginTests.TapStart();
+        if (!RunUntil(LoginTests.InCity, 1500))
+        {
+            throw new Exception("the main city was not reached again");
+        }
+    }
 }

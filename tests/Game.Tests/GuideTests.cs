@@ -2,8 +2,8 @@ using UnityEngine;
 using Xunit;
 
 // NG. Guides, as the main screen shows them: a menu window locked until its task is accepted, the task guides
-// (every accepted task points at the skill button; the dungeon task's kid tells its lines when the screen comes
-// up) and the main-screen guide of the accepted main task; the guides of the windows its icons open. Guide row 1
+// (every accepted task points at the skill button; the dungeon task's kid tells its lines when the screen's side
+// comes up) and the main-screen guide of the accepted main task; the guides of the windows its icons open. Guide row 1
 // ties task 1002 to FubenFirstGuide (the dungeon window's guide); row 11000 ties 1003 to the ranking's guide and
 // locks UI 72 until 1003 is accepted; row 11001 ties 1000 to the formation window's hand.
 [Collection("Game")]
@@ -60,15 +60,23 @@ public class GuideTests
         Assert.Null(GameHarness.Window(109));
     }
 
-    // The main screen comes up again in the task's dungeon.
+    // The main screen's side comes up again after a fight in the task's dungeon (the screen is the sign-in's).
     [Fact]
     public void TheMainScreenKidTellsTheDungeonTaskWhenTheScreenComesUp()
     {
         GameHarness.EnterMainCity("引路人");
         Accept("引路人", 1002, 1001);
         Sence_RequestServer.Instance().SenceChange(100001);
-        Assert.True(GameHarness.RunUntil(delegate { return Application.loadedLevelName == "Fuben01" && GameObject.Find("GuideKid(Clone)") != null; }, 600));
-        RalmeviaGuideKidShow kid = GameObject.Find("GuideKid(Clone)").GetComponent<RalmeviaGuideKidShow>();
+        Assert.True(GameHarness.RunUntil(delegate { return Application.loadedLevelName == "Fuben01" && Pve_Mgr.Instance().GetAllMonsters().Count > 0; }, 600));
+        Assert.Null(GameObject.Find("GuideLayer(Clone)/GuideKid(Clone)"));
+        // a fight hides the screen's side; the player then stands back where he came in, away from the others
+        Transform player = GameObject.FindWithTag("Player").transform;
+        Vector3 entry = player.position;
+        BattleTests.Touch(Pve_Mgr.Instance().GetAllMonsters()[0]);
+        Assert.True(GameHarness.RunUntil(delegate { return !CreateSecondaryUI.Instance().transform.Find("AnchorRight").gameObject.activeSelf; }, 300));
+        player.position = entry;
+        Assert.True(GameHarness.RunUntil(delegate { return GameObject.Find("GuideLayer(Clone)/GuideKid(Clone)") != null; }, 3000));
+        RalmeviaGuideKidShow kid = GameObject.Find("GuideLayer(Clone)/GuideKid(Clone)").GetComponent<RalmeviaGuideKidShow>();
         Assert.Equal("GuideLayer(Clone)", kid.transform.parent.name);
         Assert.True(GameHarness.RunUntil(delegate { return kid.text == "点击赵铁匠进入竹林小径"; }, 300));
         Assert.True(GameHarness.RunUntil(delegate { return kid.text == "击败山贼后回来复命"; }, 500));

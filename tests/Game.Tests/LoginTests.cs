@@ -393,7 +393,7 @@ public class LoginTests
 
     // ---- helpers ----
 
-    static bool InCity()
+    internal static bool InCity()
     {
         return Application.loadedLevelName == CGlobal.SCENE_NAME && GameObject.FindWithTag("Player") != null;
     }
@@ -410,7 +410,7 @@ public class LoginTests
     }
 
     // The start button of the server choice (signs in with the Duoku stand-in).
-    static void TapStart()
+    internal static void TapStart()
     {
         GameHarness.Wait(61);
         HomeTests.Click(StartButton());
@@ -450,7 +450,7 @@ public class LoginTests
     }
 
     // The Duoku SDK tells the game its user logged out: back to the sign-in, everything cleared.
-    static void Logout()
+    internal static void Logout()
     {
         GameObject.Find("Server").SendMessage("OnDuokuCallback", "logout");
         Assert.True(GameHarness.RunUntil(delegate { return GameObject.Find("LoginControl/ChooseServerUI") != null; }, 300));

@@ -150,9 +150,11 @@ public class RechargeTests
         // a new process: no offer seen yet (the flag is static and outlives an account change)
         Activity_Reward.canGetReward = false;
         GameHarness.EnterMainCity("签到人");
-        // 1602 comes with the entry, before the city loads: that load shows its window
+        // 1602 comes with the entry, before the city loads: the window it filled then is the one the load shows
         GameObject window = GameHarness.Window(77);
         Assert.True(window.activeSelf);
+        Assert.Equal(QJFile.Instance().GetFItem(101).name, window.GetComponent<Activity_Reward>().itemName.text);
+        Assert.Equal("每日登录奖励", window.GetComponent<Activity_Reward>().desLabel.text);
 
         int potions = ShopTests.Count(101);
         GameHarness.Tap(window.transform, "GetBtn");
