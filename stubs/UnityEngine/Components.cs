@@ -508,16 +508,7 @@ namespace UnityEngine
         // (destroyed, disabled) gets no exit.
         internal static void SendTriggers()
         {
-            List<Collider> colliders = new List<Collider>();
-            foreach (GameObject go in Frames.objects)
-            {
-                if (go.m_Destroyed || !go.activeInHierarchy) continue;
-                foreach (Component c in go.m_Components)
-                {
-                    Collider collider = c as Collider;
-                    if (collider != null && collider.enabled) colliders.Add(collider);
-                }
-            }
+            List<Collider> colliders = EnabledColliders();
             List<Collider[]> now = new List<Collider[]>();
             for (int i = 0; i < colliders.Count; i++)
             {
@@ -584,24 +575,35 @@ namespace UnityEngine
         {
             Vector3 dir = direction.normalized;
             List<RaycastHit> hits = new List<RaycastHit>();
+            foreach (Collider collider in EnabledColliders())
+            {
+                float enter;
+                if (Enter(collider.bounds, origin, dir, out enter) && enter <= distance)
+                {
+                    RaycastHit hit = new RaycastHit();
+                    hit.m_Collider = collider;
+                    hit.point = origin + dir * enter;
+                    hit.distance = enter;
+                    hits.Add(hit);
+                }
+            }
+            return hits.ToArray();
+        }
+
+        // Each enabled collider of an active object.
+        private static List<Collider> EnabledColliders()
+        {
+            List<Collider> colliders = new List<Collider>();
             foreach (GameObject go in Frames.objects)
             {
                 if (go.m_Destroyed || !go.activeInHierarchy) continue;
                 foreach (Component c in go.m_Components)
                 {
                     Collider collider = c as Collider;
-                    float enter;
-                    if (collider != null && collider.enabled && Enter(collider.bounds, origin, dir, out enter) && enter <= distance)
-                    {
-                        RaycastHit hit = new RaycastHit();
-                        hit.m_Collider = collider;
-                        hit.point = origin + dir * enter;
-                        hit.distance = enter;
-                        hits.Add(hit);
-                    }
+                    if (collider != null && collider.enabled) colliders.Add(collider);
                 }
             }
-            return hits.ToArray();
+            return colliders;
         }
 
         // The distance at which the ray enters the box (0 when it starts inside), by the slabs of its three axes.
