@@ -72,9 +72,7 @@ public partial class GameServer
     // client has played the fight.
     void BossFight(Session session, int npcId, RoleState role)
     {
-        List<BattleUnit> self = new List<BattleUnit>();
-        self.Add(RoleUnit(role, role.MatrixPos));
-        AddFormation(self, role);
+        List<BattleUnit> self = RoleSide(role);
         BattleUnit boss = new BattleUnit();
         boss.Type = 1;
         boss.Id = bossNpc;

@@ -455,13 +455,11 @@ public partial class GameServer
         }
         string[] egg = eggs[dailyRandom.Next(eggs.Count)];
         session.Reply(806, new PacketWriter().Byte(int.Parse(egg[1])), "ok (egg " + egg[1] + ", rule " + rule + ")");
-        string[] counts = egg[3].Split(',');
-        for (int i = 0; i < counts.Length; i++)
+        foreach (KeyValuePair<int, int> prize in ItemList(egg[2], egg[3]))
         {
-            int itemId = int.Parse(egg[2].Split(',')[i]);
-            if (DailyBagRoom(role, itemId, int.Parse(counts[i])))
+            if (DailyBagRoom(role, prize.Key, prize.Value))
             {
-                GiveDaily(session, role, 0, 0, 0, itemId, int.Parse(counts[i]));
+                GiveDaily(session, role, 0, 0, 0, prize.Key, prize.Value);
             }
         }
     }

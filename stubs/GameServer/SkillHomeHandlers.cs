@@ -1145,13 +1145,7 @@ public partial class GameServer
     // and its formation; true when the role wins
     bool PrisonFight(Session session, RoleState role, RoleState other)
     {
-        List<BattleUnit> self = new List<BattleUnit>();
-        self.Add(RoleUnit(role, role.MatrixPos));
-        AddFormation(self, role);
-        List<BattleUnit> them = new List<BattleUnit>();
-        them.Add(RoleUnit(other, other.MatrixPos));
-        AddFormation(them, other);
-        BattleScript battle = new BattleScript(self, them);
+        BattleScript battle = new BattleScript(RoleSide(role), RoleSide(other));
         session.Push(401, battle.Write(3, 255, null));
         return battle.SelfWins;
     }

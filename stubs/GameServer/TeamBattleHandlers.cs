@@ -122,10 +122,14 @@ public partial class GameServer
     {
         int index = request.ReadByte();
         RoleState role = session.Role;
-        StandInScene scene;
+        StandInScene scene = null;
+        if (role != null)
+        {
+            scenes.TryGetValue(role.SceneId, out scene);
+        }
         // a hero-kill boss is known by its egg rule
-        int at = role != null && scenes.TryGetValue(role.SceneId, out scene) && scene.EggRule != -1 ? (index == scene.EggRule ? 0 : 255) : index;
-        if (role == null || !scenes.TryGetValue(role.SceneId, out scene) || at >= scene.Monsters.Length)
+        int at = scene != null && scene.EggRule != -1 ? (index == scene.EggRule ? 0 : 255) : index;
+        if (scene == null || at >= scene.Monsters.Length)
         {
             Log("401 -> not answered (no monster " + index + ")");
             return;
@@ -265,6 +269,15 @@ public partial class GameServer
             unit.Worn[-pos - 1] = role.Worn(pos);
         }
         return unit;
+    }
+
+    // the role at its own cell and the mercenaries of its formation, a side of a fight
+    static List<BattleUnit> RoleSide(RoleState role)
+    {
+        List<BattleUnit> side = new List<BattleUnit>();
+        side.Add(RoleUnit(role, role.MatrixPos));
+        AddFormation(side, role);
+        return side;
     }
 
     // the mercenaries of the role's formation, each at its cell
