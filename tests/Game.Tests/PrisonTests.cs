@@ -63,6 +63,15 @@ public class PrisonTests
         }, 3000);
     }
 
+    // at home, a tap on the master who stands at its centre, until the ransom's choice asks
+    static void TapMaster()
+    {
+        Transform center = Home_PrisionCtr.Instance().homeCenter;
+        Assert.True(SkillHome.Until(delegate { return center.childCount == 1; }));
+        GameHarness.Tap(center.GetChild(0).gameObject);
+        Assert.True(SkillHome.Until(delegate { return GameHarness.Dialog() != null; }));
+    }
+
     // UI 153 round the first prison's slave, once its ring has turned in (it closes only then)
     static Home_PrisionItem Ring()
     {
@@ -194,10 +203,7 @@ public class PrisonTests
         Assert.Equal("恶霸", Home().getSlaveOwner(role.Id).ownerName);
 
         SkillHome.GoHome();
-        Transform center = Home_PrisionCtr.Instance().homeCenter;
-        Assert.True(SkillHome.Until(delegate { return center.childCount == 1; }));
-        GameHarness.Tap(center.GetChild(0).gameObject);
-        Assert.True(SkillHome.Until(delegate { return GameHarness.Dialog() != null; }));
+        TapMaster();
         Assert.Equal("请选择战斗赎身或者钻石赎身", GameHarness.Dialog().message.text);
         SkillHome.Yes();
         Assert.True(SkillHome.Until(delegate { return GameHarness.Dialog() != null && GameHarness.Dialog().message.text == "是否消耗100钻石进行赎身"; }));
@@ -214,17 +220,13 @@ public class PrisonTests
         Assert.Equal(0, GameHarness.server.Enslave(GameHarness.server.AddOtherRole("恶霸丁", 1, 5), role, -1));
         Assert.True(SkillHome.Until(delegate { return Home().getSlaveOwner(role.Id) != null; }));
         SkillHome.GoHome();
-        Transform center = Home_PrisionCtr.Instance().homeCenter;
-        Assert.True(SkillHome.Until(delegate { return center.childCount == 1; }));
-        GameHarness.Tap(center.GetChild(0).gameObject);
-        Assert.True(SkillHome.Until(delegate { return GameHarness.Dialog() != null; }));
+        TapMaster();
         GameHarness.Tap(GameHarness.Dialog().cancelButton.gameObject);
         Assert.True(FightSays("战斗失败，未能赎身\n请再接再厉"));
         Assert.NotNull(Home().getSlaveOwner(role.Id));
 
         SkillHome.Update(role, delegate { role.Level = 15; });
-        GameHarness.Tap(center.GetChild(0).gameObject);
-        Assert.True(SkillHome.Until(delegate { return GameHarness.Dialog() != null; }));
+        TapMaster();
         GameHarness.Tap(GameHarness.Dialog().cancelButton.gameObject);
         Assert.True(FightSays("你已经获得自由啦!"));
         Assert.Null(Home().getSlaveOwner(role.Id));
