@@ -29,7 +29,6 @@ public partial class GameServer
     const int LotteryCost = 10;         // daily_plate_lottery_cost_diamand
     const int MagicLotteryGold = 100;   // the second draw's price in gold
     static readonly int[] digCosts = new int[] { 0, 5, 10 };  // treasure_iron/sliver/gold_cost
-    const int HeroKillResetCost = 20;
     const int HeroKillResetsPerDay = 2; // max_reset_dump_finish_count_limit_times
 
     // Resources tdbk: {item, count, gold, diamond, exp} of draws 1..5 (the card draw shows four other prizes)
@@ -412,7 +411,8 @@ public partial class GameServer
         AdvanceDaily(session, role, 7301);
     }
 
-    //312 i sceneId -> i sceneId, l lastComplete, b resets, l lastReset (the boss may be fought again)
+    //312 i sceneId -> i sceneId, l lastComplete, b resets, l lastReset (the boss may be fought again),
+    // for a diamond a level as Daily_HeroKill asks
     void ResetHeroKill(Session session, PacketReader request)
     {
         int sceneId = request.ReadInt();
@@ -423,14 +423,14 @@ public partial class GameServer
         }
         byte resets;
         role.HeroKillResets.TryGetValue(sceneId, out resets);
-        if (resets >= HeroKillResetsPerDay || role.Diamond < HeroKillResetCost)
+        if (resets >= HeroKillResetsPerDay || role.Diamond < role.Level)
         {
             Log("312 -> not answered (no resets left or not enough diamonds)");
             return;
         }
         role.HeroKillResets[sceneId] = ++resets;
         session.Reply(312, new PacketWriter().Int(sceneId).Long(0).Byte(resets).Long(NowMillis()));
-        PushQuestRewards(session, role, 0, -HeroKillResetCost, 0, new List<BagItem>());
+        PushQuestRewards(session, role, 0, -role.Level, 0, new List<BagItem>());
     }
 
     //806 b 1, b eggRule (hero kill) | b 2, i taskId -> b egg (break_egg_rule num): one egg of the rule

@@ -290,15 +290,16 @@ public class DailyTests
         Assert.Null(GameHarness.Window(48));
     }
 
+    // S12: and a VIP 7 resets a boss beaten for a diamond a level, once the diamonds reach
     [Fact]
-    public void HeroKillsBossBeatenInItsOwnSceneOffersItsEggs()
+    public void HeroKillsBossBeatenInItsOwnSceneOffersItsEggsAndIsReset()
     {
         RoleState role = SkillHome.Enter("英雄");
         GameHarness.TapMenu("OpenHeroKill");
         Assert.True(TaskTests.Prompted("您还不够13级"));
         Assert.Null(GameHarness.Window(57));
 
-        SkillHome.Update(role, delegate { role.Level = 13; });
+        SkillHome.Update(role, delegate { role.Level = 13; role.VipLevel = 7; });
         GameHarness.TapMenu("OpenHeroKill");
         Daily_HeroKill kill = GameHarness.Window(57).GetComponent<Daily_HeroKill>();
         Assert.Equal("竹林篇", kill.curTitle.text);
@@ -323,6 +324,24 @@ public class DailyTests
         Daily_HeroKillReward eggs = Daily_HeroKillReward.Instance();
         HomeTests.Click(eggs.egg[0].transform.Find("Button").gameObject);
         Assert.True(GameHarness.RunUntil(delegate { return eggs.rewardMsg.text.Contains("金蛋奖励"); }, 200));
+
+        GameHarness.Tap(CreateSecondaryUI.Instance(), "AnchorTopRight/FubenExit");
+        SkillHome.Yes();
+        Assert.True(GameHarness.RunUntil(delegate { return Application.loadedLevelName == "MainCity02" && GameObject.FindWithTag("Player") != null; }, 600));
+        SkillHome.Update(role, delegate { role.Diamond = 12; });
+        GameHarness.TapMenu("OpenHeroKill");
+        kill = GameHarness.Window(57).GetComponent<Daily_HeroKill>();
+        GameHarness.Tap(kill, "Board1/Boss1/ChallengeBtn");
+        Assert.Equal("是否消费13钻石重置", GameHarness.Dialog().message.text);
+        SkillHome.Yes();
+        Assert.True(GameHarness.RunUntil(delegate { return GameHarness.Dialog() != null && GameHarness.Dialog().message.text == "您的钻石不足，请前往充值"; }, 100));
+        GameHarness.Tap(GameHarness.Dialog().cancelButton.gameObject);
+        Assert.Equal(12, role.Diamond);
+
+        SkillHome.Update(role, delegate { role.Diamond = 100; });
+        GameHarness.Tap(kill, "Board1/Boss1/ChallengeBtn");
+        SkillHome.Yes();
+        Assert.True(GameHarness.RunUntil(delegate { return !Pve_Mgr.Instance().isTodayCompleteFb(200011) && Person_RoleInfo.Instance().diamond == 87; }, 100));
     }
 
     [Fact]
