@@ -37,9 +37,8 @@ public partial class GameServer
         new int[] { 101, 1, 0, 0, 0 }, new int[] { 47, 1, 0, 0, 0 }, new int[] { 0, 0, 500, 0, 0 }, new int[] { 0, 0, 0, 0, 300 },
         new int[] { 101, 2, 0, 0, 0 }
     };
-    // Resources dateSign: the sign-in counts that earn a reward, and that reward's gold
+    // Resources dateSign: the sign-in counts that earn a reward
     static readonly byte[] signMilestones = new byte[] { 1, 3, 5, 7, 15 };
-    const int SignRewardGold = 100;
 
     Random dailyRandom = new Random(7);
 
@@ -320,22 +319,46 @@ public partial class GameServer
         {
             return;
         }
-        int gold = 0;
+        List<byte> due = new List<byte>();
         foreach (byte key in signMilestones)
         {
             if (role.SignIns.Count >= key && !role.SignRewards.Contains(key))
             {
-                role.SignRewards.Add(key);
-                gold += SignRewardGold;
+                due.Add(key);
             }
         }
-        if (gold == 0)
+        if (due.Count == 0)
         {
             session.Reply(1107, new PacketWriter().Byte(3), "refused (nothing to claim)");
             return;
         }
         session.Reply(1107, new PacketWriter().Byte(0));
-        GiveDaily(session, role, gold, 0, 0, 0, 0);
+        foreach (byte key in due)
+        {
+            role.SignRewards.Add(key);
+            GiveSignRow(session, role, key);
+        }
+    }
+
+    // the dateSign row Daily_SignIn shows for the role's level stage (rounded up to 5) and the milestone:
+    // {level, count, allEncourage, items, counts, gold, diamond, exp} and the same for a VIP from column 8,
+    // which a VIP role is paid
+    void GiveSignRow(Session session, RoleState role, byte key)
+    {
+        string[] sign = null;
+        foreach (string[] row in ItemTable.Rows("dateSign", 13))
+        {
+            if (row[0] == ((role.Level + 4) / 5 * 5).ToString() && row[1] == key.ToString() && row[2] == "0")
+            {
+                sign = row;
+            }
+        }
+        int vip = role.VipLevel > 0 ? 5 : 0;
+        GiveDaily(session, role, int.Parse(sign[5 + vip]), int.Parse(sign[6 + vip]), int.Parse(sign[7 + vip]), 0, 0);
+        foreach (KeyValuePair<int, int> item in ItemList(sign[3 + vip], sign[4 + vip]))
+        {
+            GiveDaily(session, role, 0, 0, 0, item.Key, item.Value);
+        }
     }
 
     // the ring or bounty task the role is on, or null

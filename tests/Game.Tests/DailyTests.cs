@@ -52,8 +52,10 @@ public class DailyTests
         // the first day's milestone is due: the same button claims it, then is off
         Assert.True(Until(delegate { return window.buttonLabel.text == "领奖"; }));
         int gold = Person_RoleInfo.Instance().gold;
+        int potions = Item_Mgr.Instance().getItemCountByID(101);
         GameHarness.Tap(window, "SignBtn");
-        Assert.True(Until(delegate { return Person_RoleInfo.Instance().gold == gold + 100; }));
+        // the row the window shows (dateSign, level stage 5, day 1): 100 gold and a 金疮药
+        Assert.True(Until(delegate { return Person_RoleInfo.Instance().gold == gold + 100 && Item_Mgr.Instance().getItemCountByID(101) == potions + 1; }));
         Assert.True(sign.todaySing());
         Assert.False(window.transform.Find("SignBtn").collider.enabled);
 
@@ -132,14 +134,31 @@ public class DailyTests
         Assert.True(Until(delegate { return Daily(7203).taskState == 2; }));
     }
 
-    // above level 10 the sign-in window shows its stage's rewards (dateSign holds each stage up to level 100)
+    // above level 10 the sign-in window shows its stage's rewards (dateSign holds each stage up to level 100);
+    // a VIP role's claim pays the VIP row, and a milestone claimed is not claimed again
     [Fact]
-    public void TheSignInWindowShowsItsRewardsAtLevel19()
+    public void TheSignInWindowShowsItsRewardsAtLevel19AndAVipIsPaidTheVipRow()
     {
         GameHarness.EnterMainCity("签到十九", 19);
+        RoleState role = GameHarness.server.FindRoleByName("签到十九");
+        SkillHome.Update(role, delegate { role.VipLevel = 1; });
         GameHarness.Tap(Hub(), "SignIn");
         Daily_SignIn window = GameHarness.Window(59).GetComponent<Daily_SignIn>();
-        Assert.True(Until(delegate { return Daily_SignInTime.getIntance().hadGetSignData && window.ItemGrid.transform.childCount > 0; }));
+        Assert.True(Until(delegate { return Daily_SignInTime.getIntance().hadGetSignData && window.vipGrid.transform.childCount > 0; }));
+        Assert.Equal("200", window.vipGrid.transform.GetChild(0).GetComponent<DailyActivity_PropItem>().amountLabel.text);
+        GameHarness.Tap(window, "SignBtn");
+        Assert.True(Until(delegate { return window.buttonLabel.text == "领奖"; }));
+        int gold = Person_RoleInfo.Instance().gold;
+        int potions = Item_Mgr.Instance().getItemCountByID(101);
+        GameHarness.Tap(window, "SignBtn");
+        Assert.True(Until(delegate { return Person_RoleInfo.Instance().gold == gold + 200 && Item_Mgr.Instance().getItemCountByID(101) == potions + 2; }));
+
+        GameHarness.Tap(window, "CloseBtn");
+        GameHarness.Tap(Hub(), "SignIn");
+        window = GameHarness.Window(59).GetComponent<Daily_SignIn>();
+        Assert.True(Until(delegate { return window.buttonLabel.text == "已签到"; }));
+        Assert.False(window.transform.Find("SignBtn").collider.enabled);
+        Assert.Equal(gold + 200, role.Gold);
     }
 
     [Fact]
