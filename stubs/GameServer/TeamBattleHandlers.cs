@@ -362,13 +362,24 @@ public partial class GameServer
     }
 
     //315 i teleportId -> each of its scenes may be fought again today (312 each), then b 0; b 1 when
-    // the diamonds do not reach
+    // the diamonds do not reach; b 2 (nothing shown) when none of its scenes was cleared today
     void ResetDungeon(Session session, PacketReader request)
     {
         int dungeon = request.ReadInt();
         RoleState role = session.Role;
-        int price = role == null ? 0 : ResetPrice(role, dungeon);
-        if (role == null || role.Diamond < price)
+        bool cleared = false;
+        DungeonRecord done;
+        foreach (KeyValuePair<int, int> pair in dungeonOfScene)
+        {
+            cleared |= role != null && pair.Value == dungeon && role.Dungeons.TryGetValue(pair.Key, out done) && done.LastComplete >= TaskTodayMillis();
+        }
+        if (!cleared)
+        {
+            session.Reply(315, new PacketWriter().Byte(2), "refused (nothing cleared today)");
+            return;
+        }
+        int price = ResetPrice(role, dungeon);
+        if (role.Diamond < price)
         {
             session.Reply(315, new PacketWriter().Byte(1), "refused (diamonds)");
             return;

@@ -370,9 +370,10 @@ public class DungeonTests
         Assert.False(PlayerPrototypeManage.getInstance().IsWaitingPartyDungeont());
     }
 
-    // K12: a matched party enters the first path together and clears it; its reset costs the level
+    // K12: a matched party enters the first path together and clears it; its reset costs the level, and
+    // a second reset with nothing cleared is refused
     [Fact]
-    public void TheSamsarasPartyEntersItsPathAndTheResetCostsTheLevel()
+    public void TheSamsarasPartyEntersItsPathAndTheResetCostsTheLevelOnce()
     {
         EnterAtLevel("轮回者", 29);
         GameHarness.Tap(FromHub("Jiudao", 86).transform, "StartBtn");
@@ -398,5 +399,10 @@ public class DungeonTests
         Assert.Equal("重置所有需要29钻石", GameHarness.Dialog().message.text);
         SkillHome.Yes();
         Assert.True(GameHarness.RunUntil(delegate { return !Pve_Mgr.Instance().isTodayCompleteFb(5301) && Person_RoleInfo.Instance().diamond == 71; }, 100));
+        GameHarness.Tap(ui, "ResetBtn");
+        SkillHome.Yes();
+        GameHarness.Wait(30);
+        Assert.Equal(71, Person_RoleInfo.Instance().diamond);
+        Assert.Equal(71, GameHarness.server.FindRoleByName("轮回者").Diamond);
     }
 }
