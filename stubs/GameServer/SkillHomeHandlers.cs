@@ -39,6 +39,8 @@ public partial class GameServer
     const int BuyLoyaltyValue = 20;
     const int ZizhiRefreshDiamond = 10;
     const int PotentialItem = 4003;
+    // the mercenaries' potentialArg (Home_SoldierInfo), sent with each
+    const float PotentialArg = 1f;
     const int MultiRecruitDiamond = 45;
     const int RansomDiamond = 100;
     // mercenary_star_value_prototype: bone item -> gengu it adds
@@ -502,7 +504,7 @@ public partial class GameServer
         {
             w.Int(m.Wuhun);
         }
-        w.String(m.Model).String(m.Name).Float(1f).Float(1f).Long(0).Float(1f);
+        w.String(m.Model).String(m.Name).Float(1f).Float(1f).Long(0).Float(PotentialArg);
         // potentials in the order hp, atk, matk, def, mdef
         w.Int(m.Potential[0]).Int(m.Potential[1]).Int(m.Potential[3]).Int(m.Potential[2]).Int(m.Potential[4]);
     }
@@ -831,15 +833,18 @@ public partial class GameServer
             session.Reply(1234, new PacketWriter().Byte(1), "refused (item short)");
             return;
         }
-        if (m.Potential[type - 1] >= 10 * m.Level)
+        // the cap the window shows (Home_SoldierInfo): level x growth x potentialArg, as sent with the mercenary
+        int cap = (int)(m.Level * m.Up[type - 1] * PotentialArg);
+        if (m.Potential[type - 1] >= cap)
         {
             session.Reply(1234, new PacketWriter().Byte(2), "refused (potential full)");
             return;
         }
+        int value = Math.Min(5, cap - m.Potential[type - 1]);
         role.TakeFromBag(PotentialItem, 1);
-        m.Potential[type - 1] += 5;
+        m.Potential[type - 1] += value;
         PushBag(session, role);
-        session.Reply(1234, new PacketWriter().Byte(0).Long(m.Id).Byte(type).Int(5).Byte(0));
+        session.Reply(1234, new PacketWriter().Byte(0).Long(m.Id).Byte(type).Int(value).Byte(0));
     }
 
     // ---------- prisons and slaves ----------

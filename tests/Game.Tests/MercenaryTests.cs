@@ -266,7 +266,8 @@ public class MercenaryTests
     }
 
     // H13: the potential panel's outer-attack button trains it with the potential item, whose count the
-    // panel shows spent; with none, it offers the item from the shop (commodity 153).
+    // panel shows spent, up to the cap it shows (level 1 x growth 2); with none, it offers the item from
+    // the shop (commodity 153).
     [Fact]
     public void PotentialIsTrainedWithItsItem()
     {
@@ -281,9 +282,27 @@ public class MercenaryTests
         Assert.True(SkillHome.Until(delegate { return Item_Mgr.Instance().getItemCountByID(4003) == 1; }));
 
         GameHarness.Tap(ui, "PotentialPanel/2");
-        Assert.True(SkillHome.Until(delegate { return Home().getSoldierById(mer.id).atkPotential == 5; }));
-        Assert.True(SkillHome.Until(delegate { return ui.waiGongLabels[0].text == "5"; }));
+        Assert.True(SkillHome.Until(delegate { return Home().getSoldierById(mer.id).atkPotential == 2; }));
+        Assert.True(SkillHome.Until(delegate { return ui.waiGongLabels[0].text == "2"; }));
+        Assert.Equal("2", ui.waiGongLabels[1].text);
         Assert.Equal("0", ui.potentialItemCount.text);
+    }
+
+    // H13: at the cap the answer is "full", and the item is kept
+    [Fact]
+    public void PotentialAtItsCapIsRefusedAsFull()
+    {
+        SkillHome.Enter("佣兵子");
+        Home_SoldierInfo mer = Held();
+        BagTests.Give(4003, 2);
+        Home_MercenaryUI ui = Mercenaries();
+        GameHarness.Tap(ui, "SelectedPotentialPanel");
+        GameHarness.Tap(ui, "PotentialPanel/2");
+        Assert.True(SkillHome.Until(delegate { return ui.potentialItemCount.text == "1"; }));
+        GameHarness.Tap(ui, "PotentialPanel/2");
+        Assert.True(SkillHome.Until(delegate { return TeamTests.Tip() == "潜力值已达到最大"; }));
+        Assert.Equal(2, Home().getSoldierById(mer.id).atkPotential);
+        Assert.Equal("1", ui.potentialItemCount.text);
     }
 
     // H14: the tenth level lets a second mercenary fight (1224).
