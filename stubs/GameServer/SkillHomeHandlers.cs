@@ -208,14 +208,15 @@ public partial class GameServer
             PushTaken(session, role.BagTake(book[0], books));
         }
         role.Skills[id] = (short)(level + 1);
-        session.Reply(502, new PacketWriter().Byte(0).Short(level + 1).Int(id), "ok (skill " + id + " to " + (level + 1) + ")");
         ChargeGold(session, role, next[1]);
         ChargeDiamond(session, role, diamond);
+        // the record before the answer, whose handler refreshes the open windows with the lingxiu left
         if (lingxiu > 0)
         {
             role.SkillPoints -= lingxiu;
             PushRoleRecord(role);
         }
+        session.Reply(502, new PacketWriter().Byte(0).Short(level + 1).Int(id), "ok (skill " + id + " to " + (level + 1) + ")");
     }
 
     //{book item, count} a skill's level needs (StudySkill's first one), {-1, 0} for none

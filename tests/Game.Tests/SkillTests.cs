@@ -28,24 +28,46 @@ public class SkillTests
         Assert.Contains(500, Skill(10001 + role.Camp * 100).slots);
     }
 
-    // F3: the row's upgrade button, greyed while the role's level is too low; a level that needs no skill
-    // book costs no diamonds; the row shows the new level.
+    // F3: the row's upgrade button, greyed while the role's level is too low; level 2 of the camp's skill
+    // (伏魔棍法) needs two 武学残页 (StudySkill): with one held, the other is offered for 10 diamonds, and the upgrade
+    // takes the one held; the row shows the new level.
     [Fact]
-    public void ASkillIsUpgradedFromItsRow()
+    public void ASkillIsUpgradedFromItsRowWithTheBooksShortPaidInDiamonds()
     {
         RoleState role = SkillHome.Enter("技能乙");
         Skill_Slot row = OpenSkills();
         Assert.False(row.upbutton.collider.enabled);
 
         SkillHome.Update(role, delegate { role.Level = 2; role.SkillPoints = 120; });
+        BagTests.Give(3301, 1);
         GameHarness.TapMenu("FightSkill");
         row = OpenSkills();
         GameHarness.Tap(row.upbutton);
+        Assert.True(SkillHome.Until(delegate { return GameHarness.Dialog() != null; }));
+        Assert.Equal("技能书不足，是否用 10钻石代替?", GameHarness.Dialog().message.text);
+        SkillHome.Yes();
         Skill_Dat heart = Skill(10001 + role.Camp * 100);
         Assert.True(SkillHome.Until(delegate { return heart.CurLevel == 2; }));
         GameHarness.Wait(10);
-        Assert.Equal(100, Person_RoleInfo.Instance().diamond);
+        Assert.Equal(90, Person_RoleInfo.Instance().diamond);
+        Assert.Equal(0, Item_Mgr.Instance().getItemCountByID(3301));
         Assert.Equal(heart.name + "[2/" + heart.GetMaxLevel() + "]", row.nameAndLevel.text);
+    }
+
+    // F3: with fewer diamonds than the books short cost, the offer's "yes" sends the player to recharge
+    [Fact]
+    public void TooFewDiamondsForTheBooksLeaveTheSkillAsItWas()
+    {
+        RoleState role = SkillHome.Enter("技能辛");
+        SkillHome.Update(role, delegate { role.Level = 2; role.SkillPoints = 120; role.Diamond = 10; });
+        Skill_Slot row = OpenSkills();
+        GameHarness.Tap(row.upbutton);
+        Assert.True(SkillHome.Until(delegate { return GameHarness.Dialog() != null; }));
+        Assert.Equal("技能书不足，是否用 20钻石代替?", GameHarness.Dialog().message.text);
+        GameHarness.Tap(GameHarness.Dialog().yesButton.gameObject);
+        Assert.True(SkillHome.Until(delegate { return GameHarness.Dialog() != null && GameHarness.Dialog().message.text == "您的钻石不足，请前往充值"; }));
+        Assert.Equal(1, Skill(10001 + role.Camp * 100).CurLevel);
+        Assert.Equal(10, Person_RoleInfo.Instance().diamond);
     }
 
     // F4: the camp's skill dropped on the bar's first slot; closing the window saves the bar, which the
@@ -153,8 +175,8 @@ public class SkillTests
         Assert.Equal("0/2", ui.itemCount.text);
     }
 
-    // F10: the lingxiu hall opens the heart-law window; its button, greyed while the role has too little
-    // lingxiu, learns the next level with it.
+    // F10, F1: the lingxiu hall opens the heart-law window; its button, greyed while the role has too
+    // little lingxiu, learns the next level with it.
     [Fact]
     public void AHeartLawIsUpgradedWithLingxiuFromItsWindow()
     {
@@ -169,10 +191,14 @@ public class SkillTests
         Assert.Equal("所需灵修: 99", HeartGui.Instance().count_LX.text);
         Assert.False(HeartGui.Instance().up_btn_Des.isEnabled);
 
+        // level 2 takes the two 武学残页 it needs; the lingxiu left is shown with the new level
         SkillHome.Update(role, delegate { role.SkillPoints = 120; });
+        BagTests.Give(3301, 2);
         GameHarness.Tap(HeartGui.Instance(), "Grid/Heart1");
         GameHarness.Tap(HeartGui.Instance(), "Up");
-        Assert.True(SkillHome.Until(delegate { return Skill(heart).CurLevel == 2 && Person_RoleInfo.Instance().skillPoints == 21; }));
+        Assert.True(SkillHome.Until(delegate { return Skill(heart).CurLevel == 2; }));
+        Assert.Equal("灵修: 21", HeartGui.Instance().lingxiuValue.text);
+        Assert.Equal(0, Item_Mgr.Instance().getItemCountByID(3301));
         // at the top level there is no next level: the window keeps its lines and its button goes grey
         Assert.True(SkillHome.Until(delegate { return !HeartGui.Instance().up_btn_Des.isEnabled; }));
         Assert.Equal(Skill(heart).GetLevel(2).Descript, HeartGui.Instance().currentDes.text);
