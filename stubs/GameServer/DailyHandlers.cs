@@ -12,13 +12,19 @@ public partial class GameServer
         new StandInDaily(7102, 1, 1, -1, -1, 119, 0, 0, 47, 1),       // one lottery draw
         new StandInDaily(7201, 2, 1, -1, 102, 200, 0, 100, 0, 0),     // ring 1: see 赵铁匠
         new StandInDaily(7202, 2, 1, 7201, 101, 200, 0, 100, 0, 0),   // ring 2: see 林长老
-        new StandInDaily(7203, 2, 1, 7202, -1, 500, 5, 300, 101, 2),  // ring reward
+        new StandInDaily(7203, 2, 1, 7206, -1, 500, 5, 300, 101, 2),  // ring reward, after the fifth ring
+        new StandInDaily(7204, 2, 1, 7202, 201, 200, 0, 100, 0, 0),   // ring 3: beat a 山贼 in 竹林小径
+        new StandInDaily(7205, 2, 1, 7204, 102, 200, 0, 100, 0, 0),   // ring 4: see 赵铁匠
+        new StandInDaily(7206, 2, 1, 7205, 101, 200, 0, 100, 0, 0),   // ring 5: see 林长老
         new StandInDaily(7301, 3, 1, -1, -1, 300, 0, 0, 0, 0),        // treasure hunt extra reward
         new StandInDaily(7501, 5, 0, -1, -1, 0, 5, 0, 0, 0),          // online reward at once
         new StandInDaily(7502, 5, 10, 7501, -1, 0, 10, 0, 0, 0),      // online reward after 10 minutes
         new StandInDaily(7601, 6, 1, -1, 101, 300, 0, 150, 0, 0),     // bounty: see 林长老
         new StandInDaily(7602, 6, 1, 7601, 201, 300, 0, 150, 0, 0),   // bounty: beat a 山贼 in 竹林小径
-        new StandInDaily(7603, 6, 1, 7602, -1, 600, 0, 300, 0, 0),    // bounty reward
+        new StandInDaily(7603, 6, 1, 7606, -1, 600, 0, 300, 0, 0),    // bounty reward, after the fifth bounty
+        new StandInDaily(7604, 6, 1, 7602, 102, 300, 0, 150, 0, 0),   // bounty: see 赵铁匠
+        new StandInDaily(7605, 6, 1, 7604, 201, 300, 0, 150, 0, 0),   // bounty: beat another 山贼
+        new StandInDaily(7606, 6, 1, 7605, 101, 300, 0, 150, 0, 0),   // bounty: see 林长老
         new StandInDaily(9101, 4, 1, -1, 1, 0, 0, 0, 101, 5),         // VIP 1 welfare (target: the VIP level)
         new StandInDaily(9102, 4, 1, -1, 2, 0, 0, 0, 101, 10),        // VIP 2 welfare
     };
