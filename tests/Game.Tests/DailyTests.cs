@@ -124,6 +124,11 @@ public class DailyTests
         Send().xingHuanTianShuComplete(7202);
         Assert.True(Until(delegate { return Daily(7202).taskState == 2; }));
         Assert.True(Until(delegate { return Person_RoleInfo.Instance().diamond == diamond - 10 - 20; }));
+        foreach (int id in new int[] { 7204, 7205, 7206 })
+        {
+            Send().xingHuanTianShuComplete(id);
+            Assert.True(Until(delegate { return Daily(id).taskState == 2; }));
+        }
 
         // the ring reward is due once the rings before it are done
         Send().getDailyTaskInfo();

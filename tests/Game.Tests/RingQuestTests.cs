@@ -71,7 +71,7 @@ public class RingQuestTests
         xinhuanShow ring = xinhuanShow.Instance();
         Assert.Equal("[37ff10]赵铁匠[-]  [ff960d][0/1][-]", ring.destination.text);
         Assert.Equal("[00660e]清河镇[-]", ring.map.text);
-        Assert.Equal("星环环数 : 0/2", ring.myProgressText.text);
+        Assert.Equal("星环环数 : 0/5", ring.myProgressText.text);
         Assert.Equal("200", ring.nowCircle[0].labelcount.text);
         Assert.Equal("500", ring.afterFiveCircle[0].labelcount.text);
     }
@@ -105,10 +105,9 @@ public class RingQuestTests
         Assert.True(Until(delegate { return Person_RoleInfo.Instance().diamond == diamond - 10 - 20; }));
     }
 
-    // each ring pays its row scaled by its stars, as the window shows it; the last one's reward brings
-    // the chain's reward task, claimable in the window at once
+    // each ring pays its row scaled by its stars, as the window shows it
     [Fact]
-    public void EachRingPaysAsItsStarsShowAndTheChainRewardFollowsTheLast()
+    public void EachRingPaysAsItsStarsShow()
     {
         Enter("星赏", 18);
         xinhuanShow ring = Ring();
@@ -128,17 +127,42 @@ public class RingQuestTests
         Assert.True(Until(delegate { return Daily(7201).taskState == 1; }));
         GameHarness.Tap(Task_Main.Instance(), "RingBtn");
         Assert.True(Until(delegate { return me.gold == gold + 239 && me.experience == exp + 119; }));
+    }
 
-        Task_RequestServer.MutualTask(101, 0, string.Empty);
-        Assert.True(Until(delegate { return Daily(7202).taskState == 1; }));
-        GameHarness.Tap(Task_Main.Instance(), "RingBtn");
-        Assert.True(Until(delegate { return Daily(7203).taskState == 1; }));
-        ring = xinhuanShow.Instance();
+    // the window counts the chain's five rings; the chain's reward is refused before the last is done and
+    // follows it, claimable as the window opens
+    [Fact]
+    public void TheRingWindowCountsFiveRingsAndTheChainRewardFollowsTheLast()
+    {
+        RoleState role = Enter("五环", 18);
+        SkillHome.Update(role, delegate { role.VipLevel = 4; });
+        Assert.True(Until(delegate { return VIP_DataManage.getInstance().getPlayerVIPLevel() == 4; }));
+        int[] rings = new int[] { 7201, 7202, 7204, 7205, 7206 };
+        xinhuanShow ring;
+        for (int i = 0; i < rings.Length; i++)
+        {
+            int id = rings[i];
+            ring = Ring();
+            Assert.Equal("星环环数 : " + i + "/5", ring.myProgressText.text);
+            Assert.False(ring.lingqu_btn.transform.parent.collider.enabled);
+            Press(ring, "FinishBtn");
+            Confirm();
+            Assert.True(Until(delegate { return Daily(id).taskState == 2; }));
+            if (i == 3)
+            {
+                // the chain's reward pressed with the last ring still open
+                Press(ring, "ClaimBtn");
+                Assert.True(TaskTests.Shows("未完成所有任务 不能领取奖励"));
+                Assert.Equal(0, Daily(7203).taskState);
+            }
+        }
+        ring = Ring();
+        Assert.Equal("星环环数 : 5/5", ring.myProgressText.text);
         Assert.True(ring.lingqu_btn.transform.parent.collider.enabled);
         Assert.True(TaskTests.Shows("恭喜完成星环天书，请领取额外奖励"));
-        gold = me.gold;
+        int gold = Person_RoleInfo.Instance().gold;
         Press(ring, "ClaimBtn");
-        Assert.True(Until(delegate { return Daily(7203).taskState == 2 && me.gold == gold + 500; }));
+        Assert.True(Until(delegate { return Daily(7203).taskState == 2 && Person_RoleInfo.Instance().gold == gold + 500; }));
     }
 
     [Fact]
@@ -154,7 +178,7 @@ public class RingQuestTests
         GameHarness.Tap(trace, "BountyBtn");
         ShangjinShow bounty = ShangjinShow.Instance();
         Assert.Equal("[37ff10]林长老[-]  [ff960d][0/1][-]", bounty.destination.text);
-        Assert.Equal("0/2", bounty.myProgressText.text);
+        Assert.Equal("0/5", bounty.myProgressText.text);
         Assert.Equal("300", bounty.nowCircle[0].labelcount.text);
         Assert.False(bounty.lingqu_btn.collider.enabled);
     }
@@ -209,10 +233,13 @@ public class RingQuestTests
         Assert.True(Until(delegate { return Daily(7601).taskState == 1; }));
         ShangjinShow.GetReward();
         Assert.True(Until(delegate { return Daily(7601).taskState == 2; }));
-        // the 山贼 left to VIP 4's finish at once
+        // the four bounties left to VIP 4's finish at once
         SkillHome.Update(role, delegate { role.VipLevel = 4; });
-        new Daily_SendMessageHandler().xingHuanTianShuComplete(7602);
-        Assert.True(Until(delegate { return Daily(7602).taskState == 2; }));
+        foreach (int id in new int[] { 7602, 7604, 7605, 7606 })
+        {
+            new Daily_SendMessageHandler().xingHuanTianShuComplete(id);
+            Assert.True(Until(delegate { return Daily(id).taskState == 2; }));
+        }
 
         // the list follows the last bounty's reward: the extra prize is due as the window opens
         ShangjinShow bounty = Bounty();
@@ -258,7 +285,7 @@ public class RingQuestTests
         Assert.True(popUp.GetComponent<xinhuanComplete>() == null);
         ShangjinComplete done = popUp.GetComponent<ShangjinComplete>();
         Assert.Equal("2", done.number_2.spriteName);
-        Assert.Equal("2", done.total_2.spriteName);
+        Assert.Equal("5", done.total_2.spriteName);
 
         // on: the reward of the task done, and the bounty window
         HomeTests.Click(popUp.transform.Find("ContinueBtn").gameObject);
