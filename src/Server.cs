@@ -88,8 +88,15 @@ public class Server : MonoBehaviour
             }
         }
 
-        // One at a time, so a message a handler has not seen yet stays queued if a handler throws.
-        while (true)
+        // One at a time, so a message a handler has not seen yet stays queued if a handler throws;
+        // only those that had arrived when Update began: an answer to a request a handler sends now
+        // waits for the next frame, as over a network.
+        int count;
+        lock (netLock)
+        {
+            count = revMsgs.Count;
+        }
+        for (; count > 0; count--)
         {
             Msg msg = null;
             lock (netLock)

@@ -262,9 +262,12 @@ public class TaskTests
         GameHarness.Tap(dialog.getPrizePanel.GetComponent<GetMissionPrize>().changeButton);
         Assert.True(GameHarness.RunUntil(delegate { return Task(1001).IsHandOver && Person_RoleInfo.Instance().gold == gold + 100; }, 500));
         Assert.True(GameHarness.RunUntil(delegate { return Item_Mgr.Instance().getItemCountByID(101) == potions + 2; }, 500));
-        // the next main task is offered now; a guide's task cannot be given up in the log
-        Assert.Same(Task(1002), TaskMgr.Instance().getCanZhuTaskList());
-        Task_RequestServer.AcceptTask(1002);
+        // Q5: his dialog offers the next main task at once and takes it; a guide's task cannot be given
+        // up in the log
+        Assert.True(GameHarness.RunUntil(delegate { return getmission.Instance() != null && getmission.Instance().getPrizePanel.activeSelf; }, 300));
+        GetMissionPrize offer = getmission.Instance().getPrizePanel.GetComponent<GetMissionPrize>();
+        Assert.Equal(Task(1002).BeginDes, offer.missionDscribe.text);
+        GameHarness.Tap(offer.changeButton);
         Assert.True(GameHarness.RunUntil(delegate { return Task(1002).hasAccept; }, 500));
         GameHarness.TapMenu("TaskPanel");
         GameHarness.Tap(GameHarness.Window(28).GetComponent<Task_Control>(), "GiveUpBtn");
