@@ -141,8 +141,9 @@ public static partial class Windows
 	}
 
 	// UI 56, the bag and character panel: the money, the stats, the model's stage, the six worn
-	// equipment cells and 16 bag cells (13-16 beyond the 12 open), the tabs (2, 3 and 6 lay their items
-	// out on pages of cells), the tooltips a cell opens, the sale dialog, the buttons.
+	// equipment cells and 24 bag cells (13-24 beyond the 12 open, as far as bagExpend grows the bag), the
+	// tabs (2, 3 and 6 lay their items out on pages of cells), the tooltips a cell opens, the sale dialog,
+	// the buttons.
 	static GameObject PersonUI()
 	{
 		GameObject root = Build.Root("PersonUI");
@@ -182,7 +183,7 @@ public static partial class Windows
 		ui.attributePanel = stats;
 
 		GameObject bag = Build.Child(root, "Bag");
-		for (int slot = -6; slot <= 16; slot++)
+		for (int slot = -6; slot <= 24; slot++)
 		{
 			if (slot == 0)
 			{

@@ -173,6 +173,19 @@ public class BagTests
         Assert.Equal(80, Person_RoleInfo.Instance().diamond);
         Assert.Equal("16", ui.largelabel.text);
         Assert.Equal(string.Empty, Cell(ui, 13).icon.spriteName);
+
+        // the page's locked cells past 16 grow it on to 24, four at a time: the last one offers 17-20
+        GameHarness.Tap(ui, "Bag/Grid24");
+        Assert.Equal("扩充背包需要消耗 40 个钻石", GameHarness.Dialog().message.text);
+        GameHarness.Tap(GameHarness.Dialog().yesButton.gameObject);
+        Until(delegate { return Bag_Ui.largeNumber == 20; });
+        Assert.Equal(string.Empty, Cell(ui, 20).icon.spriteName);
+        Assert.Equal("suozhu01", Cell(ui, 24).icon.spriteName);
+        SkillHome.Update(Role(), delegate { Role().Diamond = 80; });
+        GameHarness.Tap(ui, "Bag/Grid21");
+        GameHarness.Tap(GameHarness.Dialog().yesButton.gameObject);
+        Until(delegate { return Bag_Ui.largeNumber == 24; });
+        Assert.Equal(string.Empty, Cell(ui, 24).icon.spriteName);
     }
 
     // C8: in sale mode a tap on a cell offers its whole stack; one less each tap, then sold for gold.
