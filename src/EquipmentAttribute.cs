@@ -281,7 +281,7 @@ public class EquipmentAttribute : MonoBehaviour {
 	
 	void Sale() {
 		Close();
-		MyUI_SceneMgr.Instance().OpenUI(8, false);
+		MyUI_SceneMgr.Instance().OpenUI(8, false).gameObject.SetActive(true);
 	}
 	
 	void Close() {

@@ -133,7 +133,7 @@ public class PropUseSale : MonoBehaviour {
     {
         // The detail dialog closes first so its scale is restored before the sell UI (id 8) opens.
         Close();
-        MyUI_SceneMgr.Instance().OpenUI(8, false);
+        MyUI_SceneMgr.Instance().OpenUI(8, false).gameObject.SetActive(true);
     }
     /// <summary>
     ///  关闭方法

@@ -189,11 +189,13 @@ public class BagTests
     }
 
     // C8: in sale mode a tap on a cell offers its whole stack; one less each tap, then sold for gold.
-    // UI 8, the item tooltip's sale dialog, refuses a count of 0.
+    // UI 8, the item tooltip's sale dialog, refuses a count of 0 or more than held; it shows again for
+    // a second sale, from the armour's tooltip.
     [Fact]
     public void SellingTakesTheCountAndPaysGold()
     {
         Enter("卖药");
+        int armour = ShopTests.Buy(3101, 1);
         int gold = Person_RoleInfo.Instance().gold;
         Bag_Ui ui = OpenBag();
         GameHarness.Tap(ui, "sale");
@@ -220,6 +222,17 @@ public class BagTests
         dialog.SendMessage("OnSubmit");
         Assert.True(ShopTests.Prompted("出售数量不能为0"));
         Assert.Equal("3", dialog.SaleLabel.text);
+        dialog.transform.Find("Count").GetComponent<UIInput>().text = "9";
+        dialog.SendMessage("OnSubmit");
+        Assert.True(ShopTests.Prompted("出售数量不能大于道具数量"));
+        GameHarness.Tap(dialog, "DoSale");
+        Until(delegate { return At(1) == null; });
+        Assert.False(dialog.gameObject.activeSelf);
+
+        GameHarness.Tap(ui, "Bag/Grid" + armour);
+        GameHarness.Tap(ui.Tooltip_zhuanbeiCompare.transform, "Sale");
+        Assert.True(dialog.gameObject.activeSelf);
+        Assert.Equal("1", dialog.SaleLabel.text);
     }
 
     // C9, C12: a gift box's tooltip tells what it is and its use button opens it: its items and gold
