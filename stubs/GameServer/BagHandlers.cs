@@ -245,7 +245,7 @@ public partial class GameServer
         session.Push(703, new PacketWriter().Int(delta));
     }
 
-    //718 push (after the role record): b n, {i buffId, l remaining ms}*n
+    //718 push (after the first scene entry): b n, {i buffId, l remaining ms}*n
     void PushBuffs(Session session, RoleState role)
     {
         long now = NowMillis();

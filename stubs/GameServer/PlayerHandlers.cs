@@ -14,7 +14,6 @@ public partial class GameServer
         PushDungeons(session, role);
         // 1208 mercenaries: i n, {record}*n (SkillHomeHandlers)
         session.Push(1208, WriteMercenaries(role));
-        PushBuffs(session, role);
         // 117 staging awards: s n (none)
         session.Push(117, new PacketWriter().Short(0));
         PushSocialOnEnter(session, role);

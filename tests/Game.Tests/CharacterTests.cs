@@ -120,25 +120,28 @@ public class CharacterTests
         // no buff: no button
         Assert.True(GameHarness.RunUntil(delegate { return !Screen("AnchorBottom/Menu/switchBuffStatus").activeSelf; }, 300));
 
-        // C14: a buff item bought and used from the bag lights the button
+        // C14: a buff item bought and used from the bag lights the button, whose first tap opens the list
         int slot = ShopTests.Buy(3002, 1);
         Bag_Ui bag = BagTests.OpenBag();
         GameHarness.Tap(bag, "Bag/Grid" + slot);
         GameHarness.Tap(bag.Tooltip_Daoju.transform, "Buttons/PropUse");
         GameHarness.Tap(bag, "close");
         Assert.True(GameHarness.RunUntil(delegate { return Screen("AnchorBottom/Menu/switchBuffStatus").activeSelf; }, 300));
-
-        // held at a new sign-in (718 comes to the main screen opened on the Login scene): shown in the city
-        GameHarness.SignInAgain();
-        Assert.True(Screen("AnchorBottom/Menu/switchBuffStatus").activeSelf);
         BuffStatus buffs = BuffStatus.instance();
-        Assert.False(buffs.gameObject.activeSelf);
         GameHarness.TapMenu("switchBuffStatus");
         Assert.True(buffs.gameObject.activeSelf);
         Assert.Equal(QJFile.Instance().GetFItem(3002).name, buffs.hostItem.l_name.text);
-        Assert.StartsWith("剩余时间:", buffs.hostItem.l_time.text);
         GameHarness.TapMenu("switchBuffStatus");
         Assert.False(buffs.gameObject.activeSelf);
+
+        // held at a new sign-in (718 comes a moment after the scene entry, to the main screen started by then): shown in the city
+        GameHarness.SignInAgain();
+        Assert.True(GameHarness.RunUntil(delegate { return Screen("AnchorBottom/Menu/switchBuffStatus").activeSelf; }, 300));
+        buffs = BuffStatus.instance();
+        Assert.False(buffs.gameObject.activeSelf);
+        GameHarness.TapMenu("switchBuffStatus");
+        Assert.True(buffs.gameObject.activeSelf);
+        Assert.StartsWith("剩余时间:", buffs.hostItem.l_time.text);
     }
 
     [Fact]
