@@ -609,7 +609,8 @@ public partial class GameServer
 
     //423 l rivalId -> 401 battle (type 5). The winner gains 10 points (119 to each side); both sides
     // get the fight marker (120) and 424 the win/fail counts; the loser is dead (122) until it revives (317).
-    // A dead role neither fights nor is fought (both phones of a touch ask: the second finds the loser dead).
+    // A dead role, or one whose fight has not ended (its 120 end), neither fights nor is fought (both
+    // phones of a touch ask: the second finds the loser dead).
     void DldAttack(Session session, PacketReader request)
     {
         RoleState role = session.Role;
@@ -619,9 +620,10 @@ public partial class GameServer
             Log("423 against an unknown rival: not answered");
             return;
         }
-        if (role.DldDead || rival.DldDead)
+        long now = NowMillis();
+        if (role.DldDead || rival.DldDead || role.DldFightEnd > now || rival.DldFightEnd > now)
         {
-            Log("423 with a dead role: not answered");
+            Log("423 with a dead role or one still in a fight: not answered");
             return;
         }
         ArenaBattle battle = new ArenaBattle(role, rival);
@@ -631,7 +633,9 @@ public partial class GameServer
         winner.DldWins++;
         loser.DldFails++;
         session.Push(401, battle.WriteBattle(5));
-        long fightEnd = NowMillis() + 10000;
+        long fightEnd = now + 10000;
+        role.DldFightEnd = fightEnd;
+        rival.DldFightEnd = fightEnd;
         PacketWriter counts = new PacketWriter().Byte(2);
         foreach (RoleState side in new RoleState[] { role, rival })
         {

@@ -23,4 +23,6 @@ public partial class RoleState
     public int DldFails;
     // dead (122) until revived
     public bool DldDead;
+    // the end of its last fight (ms, as 120 tells it)
+    public long DldFightEnd;
 }

@@ -124,15 +124,21 @@ public class DragonBoatTests
         Assert.StartsWith("夺龙舟", rules.desLabel.text);
     }
 
+    // P6: a beaten role revives after the countdown; walking into the winner while the winner's fight has
+    // not ended (its 120 end) starts no second fight: the winner is not beaten with its win screen on
     [Fact]
-    public void ABeatenRoleRevivesAfterTheCountdown()
+    public void ABeatenRoleRevivesAfterTheCountdownAndCannotFightAWinnerStillInItsFight()
     {
-        EnterTheWar("落水者");
+        GameObject me = EnterTheWar("落水者");
+        Walk(me, new Vector3(20f, 0f, 20f));
         Player player = Pve_Mgr.Instance().GetPlayerById(Person_RoleInfo.Instance().Id);
-        using (OtherPlayer rival = new OtherPlayer("强敌"))
+        using (OtherPlayer rival = Rival("强敌"))
         {
             // the rival, far stronger, strikes first and wins
             GameHarness.server.ArenaRole(rival.Id).Level = 30;
+            Transform other = Pve_Mgr.Instance().GetPlayerById(rival.Id).transform;
+            rival.Send(305, new PacketWriter().Float(22f).Float(22f).Int(GameServer.DragonBoatSceneId));
+            Assert.True(GameHarness.RunUntil(delegate { return Vector3.Distance(other.position, new Vector3(22f, 0f, 22f)) < 0.5f; }, 300));
             rival.Send(423, new PacketWriter().Long(Person_RoleInfo.Instance().Id));
             DLDFailUI fail = Window<DLDFailUI>(91);
             Assert.Equal(1, player.dLDIsDie);
@@ -141,6 +147,12 @@ public class DragonBoatTests
             Assert.True(GameHarness.RunUntil(delegate { return fail.reLiveBtn.collider.enabled; }, 1000));
             GameHarness.Tap(fail.reLiveBtn.gameObject);
             Assert.True(GameHarness.RunUntil(delegate { return player.dLDIsDie == 0; }, 500));
+
+            GameHarness.TapFloor(other.position);
+            Assert.True(GameHarness.RunUntil(delegate { return Vector3.Distance(me.transform.position, other.position) < 1f; }, 600));
+            GameHarness.Wait(30);
+            Assert.Equal(1, ServerRole().DldFails);
+            Assert.False(GameHarness.server.ArenaRole(rival.Id).DldDead);
         }
     }
 
