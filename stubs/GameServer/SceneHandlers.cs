@@ -151,21 +151,10 @@ public partial class GameServer
         }
         bool first = !session.SceneEnteredBefore;
         session.SceneEnteredBefore = true;
-        // the buff list (718) refreshes the main screen, which the client opens in the frame that reads
-        // the role record (103) and starts at that frame's end; this reply may be read in the same frame,
-        // so the list comes a moment later
+        // the buff list (718) refreshes the main screen, which has started by the frame that reads this reply
         if (first)
         {
-            System.Threading.Tasks.Task.Delay(300).ContinueWith(delegate
-            {
-                lock (stateLock)
-                {
-                    if (session.Role == role && session.Entered)
-                    {
-                        PushBuffs(session, role);
-                    }
-                }
-            });
+            PushBuffs(session, role);
         }
         if (SceneEntered != null)
         {
