@@ -114,15 +114,12 @@ public partial class RoleState
                 changed.Add(item);
             }
         }
-        for (short pos = 0; count > 0 && pos < BagSlots; pos++)
+        for (int pos = FirstFreeSlot(); count > 0 && pos != 0; pos = FirstFreeSlot())
         {
-            if (QuestItemAt(pos) == null)
-            {
-                BagItem item = new BagItem(itemId, System.Math.Min(count, QuestStackOf(itemId)), pos);
-                count -= item.Count;
-                Items.Add(item);
-                changed.Add(item);
-            }
+            BagItem item = new BagItem(itemId, System.Math.Min(count, QuestStackOf(itemId)), pos);
+            count -= item.Count;
+            Items.Add(item);
+            changed.Add(item);
         }
         return changed;
     }
@@ -138,18 +135,6 @@ public partial class RoleState
             }
         }
         return count;
-    }
-
-    public BagItem QuestItemAt(int pos)
-    {
-        foreach (BagItem item in Items)
-        {
-            if (item.Pos == pos)
-            {
-                return item;
-            }
-        }
-        return null;
     }
 
     //adds experience; returns true when the level went up

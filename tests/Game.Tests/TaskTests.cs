@@ -365,4 +365,50 @@ public class TaskTests
         GameHarness.Tap(Task_Main.Instance(), "Area/UnfoldBtn");
         Assert.Equal(5, Task_Main.Instance().transform.Find("Area/Grid").childCount);
     }
+
+    // The NPC tapped, the task's row in its dialog, its reward panel's button.
+    static void HandIn(int npcId, int taskId)
+    {
+        TapNpc(npcId);
+        Assert.True(GameHarness.RunUntil(delegate { return getmission.Instance() != null && Row(getmission.Instance(), taskId) != null; }, 300));
+        GameHarness.Tap(Row(getmission.Instance(), taskId).gameObject);
+        Assert.True(GameHarness.RunUntil(delegate { return getmission.Instance().getPrizePanel.activeSelf; }, 300));
+        GameHarness.Tap(getmission.Instance().getPrizePanel.GetComponent<GetMissionPrize>().changeButton);
+    }
+
+    // C10: handed in, 1003's weapon comes into a bag slot of its own, which the better-equipment prompt
+    // puts on; handed in with a full bag, the task is refused and nothing given.
+    [Fact]
+    public void ATasksRewardWeaponComesIntoTheBagAndIsPutOn()
+    {
+        GameHarness.EnterMainCity("赏兵", 5);
+        GameHarness.server.BagDice = new BagTests.Dice(0);
+        RoleState role = GameHarness.server.FindRoleByName("赏兵");
+        role.DoneTasks[1001] = 1L;
+        role.DoneTasks[1002] = 1L;
+        GameHarness.SignInAgain();
+        Task_RequestServer.AcceptTask(1003);
+        Assert.True(GameHarness.RunUntil(delegate { return Task(1003).hasAccept; }, 500));
+        // the talk with 林长老
+        TapNpc(101);
+        Assert.True(GameHarness.RunUntil(delegate { return Task(1003).IsComplete; }, 500));
+        BagTests.Give(3101, 11);
+
+        HandIn(101, 1003);
+        Assert.True(GameHarness.RunUntil(delegate { return Prompted("背包已满，请整理。"); }, 300));
+        Assert.False(Task(1003).IsHandOver);
+
+        // an armour put on from the prompt frees a slot; handed in again, the weapon is offered there
+        Transform offer = CreateSecondaryUI.Instance().transform.Find("AnchorBottom/PromptUseEquip");
+        GameHarness.Tap(offer.gameObject);
+        Assert.True(GameHarness.RunUntil(delegate { return Item_Mgr.Instance().GetItem(-3) != null; }, 300));
+        // (an NPC answers one tap in 2 s)
+        GameHarness.Wait(120);
+        HandIn(101, 1003);
+        Assert.True(GameHarness.RunUntil(delegate { return Task(1003).IsHandOver && offer.gameObject.activeSelf; }, 300));
+        Assert.True(Item_Mgr.Instance().GetItemByID(2001).Slot > 0);
+        GameHarness.Tap(offer.gameObject);
+        Assert.True(GameHarness.RunUntil(delegate { return Person_RoleInfo.Instance().outAttackAddition == 12; }, 300));
+        Assert.Equal(2001, Item_Mgr.Instance().GetItem(-5).Id);
+    }
 }
