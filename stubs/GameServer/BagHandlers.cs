@@ -616,6 +616,10 @@ public partial class GameServer
         }
         PushItemChanges(session, 0, new List<BagItem> { equip });
         session.Reply(711, new PacketWriter().Byte(0), "ok (" + runes.Count + " runes)");
+        if (equip.Pos < 0)
+        {
+            PushRoleRecord(role);
+        }
     }
 
     static int CountIn(Dictionary<byte, int> runes, int itemId)
@@ -655,6 +659,10 @@ public partial class GameServer
         PushItemChanges(session, 0, new List<BagItem> { equip });
         PushItemChanges(session, 1, role.BagAdd(runeId, 1, BagDice));
         session.Reply(724, new PacketWriter().Byte(0));
+        if (equip.Pos < 0)
+        {
+            PushRoleRecord(role);
+        }
     }
 
     //713 i main rune, i n, {i rune, i count}*n, i luck item (0 none) -> b 0, i new rune id | b 1

@@ -53,8 +53,8 @@ public partial class RoleState
     static readonly string[] bonusTypes = { "", "Lidao", "Yuanqi", "Neili", "Shenfa", "Jingu", "MaxHp", "MaxMp", "Atk", "Def", "Matk", "Mdef", "Crit", "Avoid", "Dodge", "Hit" };
 
     //what the worn equipment adds to an attribute type (the role record's additions): each piece's
-    // base from its script, strengthened as GlobalFunc.caculateEquipBaseAndAdditionAttribute, and its
-    // append attributes
+    // base from its script, strengthened as GlobalFunc.caculateEquipBaseAndAdditionAttribute, its
+    // append attributes and its runes' values from their scripts (as GlobalFunc.equipmentBattleValue)
     public int WornAdds(int type)
     {
         int sum = 0;
@@ -73,6 +73,11 @@ public partial class RoleState
             foreach (BagAttr attr in item.Attrs)
             {
                 sum += attr.Type == type ? attr.Value : 0;
+            }
+            foreach (int rune in item.Runes.Values)
+            {
+                bonus = Regex.Match(ItemTable.Text(rune, ItemTable.Script), @"increase(\w+)Bonus\((\d+)\)");
+                sum += bonus.Success && System.Array.IndexOf(bonusTypes, bonus.Groups[1].Value) == type ? int.Parse(bonus.Groups[2].Value) : 0;
             }
         }
         return sum;

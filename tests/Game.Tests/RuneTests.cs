@@ -42,6 +42,35 @@ public class RuneTests
         Assert.Equal(gold - 120, Person_RoleInfo.Instance().gold);
     }
 
+    // E1, Y1: a rune set into the worn armour counts in the role record's additions, and taking it out
+    // takes it off again; a rune dropped on a socket that holds one is refused.
+    [Fact]
+    public void ARuneInAWornPieceCountsOnTheRole()
+    {
+        BagTests.Enter("符身");
+        GameHarness.server.BagDice = new BagTests.Dice(0);
+        int armor = ShopTests.Buy(3101, 1);
+        int rune = ShopTests.Buy(3201, 2);
+        Bag_Ui bag = BagTests.OpenBag();
+        GameHarness.Tap(bag, "Bag/Grid" + armor);
+        GameHarness.Tap(bag.Tooltip_zhuanbeiCompare.transform, "Equip");
+        Person_RoleInfo role = Person_RoleInfo.Instance();
+        BagTests.Until(delegate { return role.forceAddition == 1; });
+        GameHarness.Tap(bag, "close");
+
+        ForgeTests.OpenForge("xiangqian");
+        ForgeTests.Put(-3, "Equip");
+        ForgeTests.Put(rune, "Rune0");
+        TapPanel("Rune");
+        BagTests.Until(delegate { return role.forceAddition == 6; });
+        ForgeTests.Put(rune, "Rune0");
+        Assert.True(ShopTests.Prompted("请先拆除此处的符文"));
+
+        TapPanel("Divide0");
+        GameHarness.Tap(GameHarness.Dialog().yesButton.gameObject);
+        BagTests.Until(delegate { return role.forceAddition == 1; });
+    }
+
     // E3: a main rune and two more of its kind (their count asked) compose into the next level; with
     // nothing dropped the button asks for runes.
     [Fact]
