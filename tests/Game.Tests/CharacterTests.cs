@@ -134,7 +134,7 @@ public class CharacterTests
         GameHarness.TapMenu("switchBuffStatus");
         Assert.False(buffs.gameObject.activeSelf);
 
-        // held at a new sign-in (718 comes a moment after the scene entry, to the main screen started by then): shown in the city
+        // held at a new sign-in (718 follows the scene entry, to the main screen started by then): shown in the city
         GameHarness.SignInAgain();
         Assert.True(GameHarness.RunUntil(delegate { return Screen("AnchorBottom/Menu/switchBuffStatus").activeSelf; }, 300));
         buffs = BuffStatus.instance();
