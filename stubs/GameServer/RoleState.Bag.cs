@@ -64,23 +64,25 @@ public partial class RoleState
             {
                 continue;
             }
-            Match bonus = Regex.Match(ItemTable.Text(item.ItemId, ItemTable.Script), @"increase(\w+)Bonus\((\d+)\)");
-            if (bonus.Success && System.Array.IndexOf(bonusTypes, bonus.Groups[1].Value) == type)
-            {
-                float times = (float)System.Math.Pow(1.08f, System.Math.Min(5, (int)item.Strength)) * (item.Strength > 5 ? (float)System.Math.Pow(1.35f, item.Strength - 5) : 1);
-                sum += (int)System.Math.Ceiling(int.Parse(bonus.Groups[2].Value) * times);
-            }
+            float times = (float)System.Math.Pow(1.08f, System.Math.Min(5, (int)item.Strength)) * (item.Strength > 5 ? (float)System.Math.Pow(1.35f, item.Strength - 5) : 1);
+            sum += (int)System.Math.Ceiling(ScriptBonus(item.ItemId, type) * times);
             foreach (BagAttr attr in item.Attrs)
             {
                 sum += attr.Type == type ? attr.Value : 0;
             }
             foreach (int rune in item.Runes.Values)
             {
-                bonus = Regex.Match(ItemTable.Text(rune, ItemTable.Script), @"increase(\w+)Bonus\((\d+)\)");
-                sum += bonus.Success && System.Array.IndexOf(bonusTypes, bonus.Groups[1].Value) == type ? int.Parse(bonus.Groups[2].Value) : 0;
+                sum += ScriptBonus(rune, type);
             }
         }
         return sum;
+    }
+
+    //what an item's script (increaseXBonus(N)) adds to an attribute type, 0 for another type
+    static int ScriptBonus(int itemId, int type)
+    {
+        Match bonus = Regex.Match(ItemTable.Text(itemId, ItemTable.Script), @"increase(\w+)Bonus\((\d+)\)");
+        return bonus.Success && System.Array.IndexOf(bonusTypes, bonus.Groups[1].Value) == type ? int.Parse(bonus.Groups[2].Value) : 0;
     }
 
     //the first empty bag slot, 0 when the bag is full
