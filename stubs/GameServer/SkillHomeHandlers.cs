@@ -188,13 +188,13 @@ public partial class GameServer
             lingxiu = (int)Math.Floor(next[2] / (1.1f + (hall != null ? hall.Level : 0) * 0.01f));
         }
         int items = chart ? chartItemCounts[level + 1] : 0;
-        // the level's skill book (StudySkill): those owned are spent, those short (type 1) cost diamonds
-        // each, as Skill_Slot shows it; no book, no diamonds
+        // the level's skill book (StudySkill): those owned are spent, up to the count; those short cost
+        // diamonds each with type 1, as Skill_Slot offers it, and nothing with a normal upgrade (type 0,
+        // which HeartGui sends without asking for books); no book, no diamonds
         int[] book = chart ? new int[] { -1, 0 } : SkillBook(id, level + 1);
         int books = Math.Min(book[1], role.CountOf(book[0]));
         int diamond = type == 1 ? (book[1] - books) * BagConstant("diamond_cost_per_item_on_skill_upgrade") : 0;
-        if (role.Level < next[0] || role.Gold < next[1] || role.SkillPoints < lingxiu || role.Diamond < diamond || role.CountOf(ChartItem) < items
-            || (type == 0 && books < book[1]))
+        if (role.Level < next[0] || role.Gold < next[1] || role.SkillPoints < lingxiu || role.Diamond < diamond || role.CountOf(ChartItem) < items)
         {
             session.Reply(502, new PacketWriter().Byte(1), "refused (level, gold, lingxiu, diamonds or items short)");
             return;

@@ -191,14 +191,12 @@ public class SkillTests
         Assert.Equal("所需灵修: 99", HeartGui.Instance().count_LX.text);
         Assert.False(HeartGui.Instance().up_btn_Des.isEnabled);
 
-        // level 2 takes the two 武学残页 it needs; the lingxiu left is shown with the new level
+        // the window asks for no 武学残页 (its upgrade is a normal one); the lingxiu left is shown with the new level
         SkillHome.Update(role, delegate { role.SkillPoints = 120; });
-        BagTests.Give(3301, 2);
         GameHarness.Tap(HeartGui.Instance(), "Grid/Heart1");
         GameHarness.Tap(HeartGui.Instance(), "Up");
         Assert.True(SkillHome.Until(delegate { return Skill(heart).CurLevel == 2; }));
         Assert.Equal("灵修: 21", HeartGui.Instance().lingxiuValue.text);
-        Assert.Equal(0, Item_Mgr.Instance().getItemCountByID(3301));
         // at the top level there is no next level: the window keeps its lines and its button goes grey
         Assert.True(SkillHome.Until(delegate { return !HeartGui.Instance().up_btn_Des.isEnabled; }));
         Assert.Equal(Skill(heart).GetLevel(2).Descript, HeartGui.Instance().currentDes.text);
