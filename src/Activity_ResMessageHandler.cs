@@ -11,6 +11,10 @@ public class Activity_ResMessageHandler:MonoBehaviour {
             Server.Instance().OnRev -= new Server.RevMsg(OnRevMsg);
     }
 
+    void OnDestroy() {
+        Destroy();
+    }
+
     /// <summary>
     /// One Msg can carry several packets. Each is dispatched by id, and unknown ids are ignored.
     /// </summary>
