@@ -219,7 +219,7 @@ public class AudioPlayerManager
                 }
                 AudioClip tmpAudio = audio.clip;
                 UnityEngine.Object.Destroy(audio);
-                if (tmpAudio != null)
+                if (tmpAudio != null && !isClipPlayingElsewhere(allAudioSources, audio, tmpAudio))
                 {
                     Resources.UnloadAsset(tmpAudio);
                     tmpAudio = null;
@@ -253,6 +253,18 @@ public class AudioPlayerManager
         }
         AudioSource newAudio = (AudioSource)go.AddComponent(typeof(AudioSource));
         return newAudio;
+    }
+
+    private static bool isClipPlayingElsewhere(AudioSource[] sources, AudioSource self, AudioClip clip)
+    {
+        foreach (AudioSource other in sources)
+        {
+            if (other != null && other != self && other.isPlaying && other.clip == clip)
+            {
+                return true;
+            }
+        }
+        return false;
     }
 
 }
