@@ -10,12 +10,11 @@ public class AutoText
     }
 
     /// <summary>
-    /// Typing counts as done when index reaches Length - 1, not Length. A one-character text is
-    /// done at index 0.
+    /// Typing counts as done when index reaches Length, once every character has been shown.
     /// </summary>
     public bool IsEnd()
     {
-        if (index == sText.Length - 1)
+        if (index >= sText.Length)
             return true;
 
         return false;
@@ -45,7 +44,7 @@ public class AutoTextCtr : MonoBehaviour
         {
             if (!Texts[i].IsEnd())
             {
-                if (Texts[i].index == 0)
+                if (Texts[i].index == 0 && !HasLoop(Texts[i]))
                 {
                     AutoTextLoop autoTextLoop = this.gameObject.AddComponent<AutoTextLoop>();
                     autoTextLoop.Text = Texts[i];
@@ -53,10 +52,9 @@ public class AutoTextCtr : MonoBehaviour
                 }
                 else
                 {
-                    // Shows all but the final character, matching how AutoTextLoop stops at index
-                    // Length - 1.
-                    mLabel.text = Texts[i].sText.Substring(0, Texts[i].sText.Length - 1);
-                    Texts[i].index = Texts[i].sText.Length - 1;
+                    // Shows the whole text, matching how AutoTextLoop stops at index Length.
+                    mLabel.text = Texts[i].sText;
+                    Texts[i].index = Texts[i].sText.Length;
                 }
 
                 if (i == Texts.Count - 1)
@@ -66,5 +64,13 @@ public class AutoTextCtr : MonoBehaviour
             }
         }
         return true;
+    }
+
+    private bool HasLoop(AutoText text)
+    {
+        foreach (AutoTextLoop loop in GetComponents<AutoTextLoop>())
+            if (loop.Text == text)
+                return true;
+        return false;
     }
 }
