@@ -552,6 +552,7 @@ public class Bag_Generic : MonoBehaviour
         Bag_Ui.isDrag = true;
         Bag_Generic BagGrid = source.GetComponent<Bag_Generic>();
         Item pitem = Item_Mgr.Instance().GetItem(BagGrid.Slot) as Item;
+        int sourceSlot = BagGrid.Slot;
         if (pitem != null)
         {
             // The target must be a main-bag slot from 1 up to Bag_Ui.largeNumber, or an empty
@@ -651,7 +652,7 @@ public class Bag_Generic : MonoBehaviour
                 }
                 // Sent last, after the local swap, so the screen already shows the result before
                 // the server replies.
-                Bag_RequestServer.Move((short)BagGrid.Slot, (short)Slot);
+                Bag_RequestServer.Move((short)sourceSlot, (short)Slot);
             }
         }
     }
