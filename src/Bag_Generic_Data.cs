@@ -90,7 +90,18 @@ public class Bag_Generic_Data : MonoBehaviour
     private void SetIcon(Item[] s_items)
     {
         // Stops at the shorter of the two lists; surplus items are not shown and surplus cells
-        // keep their previous contents.
+        // are cleared.
+        for (int i = s_items.Length; i < Items.Count; i++)
+        {
+            Items[i].sprit.atlas = null;
+            Items[i].m_amount.text = string.Empty;
+            Items[i].Slot = CGlobal.QJ_NONE;
+            AwardItem.setGridBackColor(-1, Items[i].itemBackColorObject);
+            if (null != Items[i].sale)
+            {
+                Items[i].sale.gameObject.SetActive(false);
+            }
+        }
         for (int i = 0; i < s_items.Length && i < Items.Count; i++)
         {
             Items[i].bagdata = this;
@@ -200,6 +211,10 @@ public class Bag_Generic_Data : MonoBehaviour
 				continue;
 			}
 			item = mgrBag.GetItem(grid.Slot) as Item;
+			if(item == null)
+			{
+				continue;
+			}
 			if(slotAndCount != null && slotAndCount.ContainsKey(grid.Slot))
 			{
 				// The count shown is the bag count minus the amount already committed for this
