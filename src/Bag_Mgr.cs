@@ -251,6 +251,8 @@ public class Bag_Mgr
 		// Iterates backwards so that removing an entry does not skip the next one.
 		for(int i = Grids.Count - 1; i >= 0; --i)
 		{
+            if (Grids[i] == null)
+                continue;
             Bag_Grid_Linshi grid = Grids[i].GetComponent<Bag_Grid_Linshi>();
 			if (null != grid)
 			{
