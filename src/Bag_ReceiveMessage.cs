@@ -625,13 +625,13 @@ public class Bag_ReceiveMessage : MonoBehaviour
 			}
 			else
 			{
-				// Entries whose count did not change are left out of the reward popup but are
+				// Entries whose count did not grow are left out of the reward popup but are
 				// still applied below.
-				if(itemTemp.count == item.count)
+				if(itemTemp.count <= item.count)
 				{
 					continue;
 				}
-				// Example: a slot going from 3 to 5 reports +2; a drop reports a negative amount.
+				// Example: a slot going from 3 to 5 reports +2.
 				notifyCounts.Add(itemTemp.count-item.count);
 				newIdOfSigleLanguage.Add(itemTemp.pos);
 			}
@@ -928,9 +928,11 @@ public class Bag_ReceiveMessage : MonoBehaviour
 				for (byte i = 0; i < count; ++i) {
 						int buffId = ReadData.Singleton ().ReadInt ();
 						DressUp_Mgr.Instance ().RemoveModelBuff (roleId, buffId);
-						// removeBuff is called on the local player even when roleId belongs to
-						// another role; only the UI refresh checks isSelf.
-						player.removeBuff (buffId);
+						// removeBuff is called on the local player only when roleId is the
+						// local player.
+						if (isSelf) {
+								player.removeBuff (buffId);
+						}
 				}
 				if (isSelf && BuffStatus.instance () != null) {
 						BuffStatus.instance ().refrushUI ();
@@ -1294,5 +1296,6 @@ public class Bag_ReceiveMessage : MonoBehaviour
 	void OnDestroy()
 	{
 		Person_RoleInfo.Instance().battleMsgHandler-=battleMessageHandler;
+		server.OnRev -= ReceiveMessage;
 	}
 }
