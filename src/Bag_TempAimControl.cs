@@ -21,7 +21,7 @@ public class Bag_TempAimControl : MonoBehaviour {
         if (items.Length > 0)
         {
             // The timer runs only while overflow items are waiting. When the list is empty it
-            // stops and keeps its last sprite.
+            // stops and the default sprite is shown.
             aimControl += Time.deltaTime;
             // The sprite switches every 0.5s, and from 1.0s on the timer resets to 0. The exact
             // values 0 and 0.5 fall into the reset branch.
@@ -40,6 +40,7 @@ public class Bag_TempAimControl : MonoBehaviour {
         }
         else
         {
+            aimSprite.spriteName = defaultSpriteName;
         }
 	}
 }
