@@ -593,10 +593,10 @@ public class BattleSceneControl : MonoBehaviour
         //FightInfo buff和HP/MP的Depth要对应用出技能的Depth，将数据格式化
         for (int i = 0; i < roundInfo.FightInfos.Count; i++)
         {
-            // This pass moves shallower Depth entries toward the front. j starts at 1 and is not
-            // bounded by i, so it is not a strict stable sort. Index 0 ends up holding the minimum
-            // Depth.
-            for (int j = 1; j < roundInfo.FightInfos.Count; j++)
+            // This pass moves shallower Depth entries toward the front. j starts after i, so each
+            // index i ends up holding the minimum Depth of the entries from i onward. It is not a
+            // stable sort.
+            for (int j = i + 1; j < roundInfo.FightInfos.Count; j++)
             {
                 if (roundInfo.FightInfos[i].Depth > roundInfo.FightInfos[j].Depth)
                 {
