@@ -94,7 +94,7 @@ public class BattleTopRankItem : MonoBehaviour {
 	public void SetNotSelected()
 	{
 		background.spriteName = spriteNames[0];
-		if(player.id == Person_RoleInfo.Instance().Id)
+		if(player != null && player.id == Person_RoleInfo.Instance().Id)
 			background.color = self;
 	}
 
