@@ -52,9 +52,13 @@ public class Battle_Effect : MonoBehaviour
         {
             // Translate works in local space, so a rotated effect would drift away from the world
             // direction it was given.
-            self.Translate(direction * Time.deltaTime * speed);
-            // An arrival radius of 0.2 units; a high speed could step past it in one frame and
-            // never trigger the hit.
+            float step = Time.deltaTime * speed;
+            if (Vector3.Distance(self.position, targetPos) <= step)
+                self.position = targetPos;
+            else
+                self.Translate(direction * step);
+            // An arrival radius of 0.2 units; a step long enough to reach the target lands on it
+            // instead of passing it.
             if (Vector3.Distance(self.position, targetPos) < 0.2f)
             {
                 // The source must carry Battle_Obj; the hit fires on the source before the effect
