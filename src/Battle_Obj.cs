@@ -198,9 +198,10 @@ public class Battle_Obj : QJBase
 				Hp = 0;
 				PlayerState = STATE_DEAD;
 				animation.CrossFade(CGlobal.ANIMA_NAME[CGlobal.ANIMA_DEAD]);
-				// Assumes the bar was created by CrBlood; the null check on blood only comes
-				// later.
-				blood.GetComponent<ShowDifBar>().GoDisappear();
+				// The bar exists only if CrBlood created it.
+				if (null != blood){
+					blood.GetComponent<ShowDifBar>().GoDisappear();
+				}
 				RemoveAllBuff();
 			}
 			
@@ -314,7 +315,9 @@ public class Battle_Obj : QJBase
 			Hp = 0;
 			PlayerState = STATE_DEAD;
 			animation.CrossFade(CGlobal.ANIMA_NAME[CGlobal.ANIMA_DEAD]);
-			blood.GetComponent<ShowDifBar>().GoDisappear();
+			if (null != blood){
+				blood.GetComponent<ShowDifBar>().GoDisappear();
+			}
 			RemoveAllBuff();
 		}
 		if (Battle_Scene.Instance() == null) {
@@ -407,7 +410,7 @@ public class Battle_Obj : QJBase
 	private GameObject GetBuffPrefab(string name)
 	{
 		string path = "EBuff/" + name;
-		GameObject obj= Resources.Load(path, typeof(Transform)) as GameObject;
+		GameObject obj= Resources.Load(path, typeof(GameObject)) as GameObject;
 		return obj;
 	}
 	
@@ -434,7 +437,7 @@ public class Battle_Obj : QJBase
 		if(null != obj_buff)
 		{
 			// The clone is parented to this unit, so it follows it and is destroyed with it.
-			Transform obj = Transform.Instantiate(obj_buff, 
+			Transform obj = Transform.Instantiate(obj_buff.transform, 
 												GetCreateAnchor(obj_buff.GetComponent<Battle_Buff>().createPos).position,
 												GetEffectRotation()) as Transform;
 			if(null != obj)
