@@ -35,6 +35,7 @@ public class Button_Unfold : MonoBehaviour
         else
         {
             isfold = false;
+            CancelInvoke("EnableCollider");
             distance = 0f;
             foreach (var item in buttonObjs)
             {
