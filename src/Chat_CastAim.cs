@@ -111,7 +111,9 @@ public class Chat_CastAim : MonoBehaviour {
 			
 			UILabel firstLabel = firstCastObj.GetComponent<UILabel>();
 			
-			firstLabel.text = chatMessage[castMessageIndex].content;
+			if( chatMessage[castMessageIndex] != null ) {
+				firstLabel.text = chatMessage[castMessageIndex].content;
+			}
 			
 			castMessageIndex ++;
 			
