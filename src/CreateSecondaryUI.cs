@@ -850,9 +850,9 @@ public class CreateSecondaryUI : MonoBehaviour {
     private void OpenHeroKill()
     {
         TeleportAndTown tat = QJFile.Instance().GetTeleport(Person_RoleInfo.Instance().sceneID);
-        // tat is dereferenced without a null check. Town 0 blocks the feature, as does being in a
+        // A null teleport entry counts as being in town. Town 0 blocks the feature, as does being in a
         // team.
-        if (tat.town == 0)
+        if (tat != null && tat.town == 0)
         {
             MyUI_SceneMgr.Instance().OpenUI(10, "副本中无法进行英雄杀");
             return;
