@@ -135,9 +135,8 @@ public class DailyActivity_Item : MonoBehaviour
 		switch(stage)
 		{
 		    case GotoParticipate://前去参与
-			    // A task not yet done shows a greyed button labelled with the claim text, not
-			    // "前去参与".
-			    Skill_GUI.grayOrShowButton(buttonSprite.transform.parent.gameObject,buttonSpriteNames[2],false,buttonLabelNames[1]);
+			    // A task not yet done shows an active button labelled "前去参与".
+			    Skill_GUI.grayOrShowButton(buttonSprite.transform.parent.gameObject,buttonSpriteNames[0],true,buttonLabelNames[0]);
 			    break;
             case GetReward://领取奖励
 			    Skill_GUI.grayOrShowButton(buttonSprite.transform.parent.gameObject,buttonSpriteNames[1],true,buttonLabelNames[1]);

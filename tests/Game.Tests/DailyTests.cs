@@ -86,7 +86,11 @@ public class DailyTests
         Assert.Null(GameHarness.Window(48));
         DailyActivity_Item row = GameHarness.Window(49).GetComponentInChildren<DailyActivity_Item>();
         Assert.Equal("0/1", row.progressLabel.text);
-        Assert.False(row.transform.Find("AttendBtn").collider.enabled);
+        // an undone task's button goes to it and claims nothing
+        Assert.Equal("前去参与", row.buttonShowLabel.text);
+        GameHarness.Tap(row, "AttendBtn");
+        Assert.Null(GameHarness.Window(49));
+        Assert.Equal(0, Daily(7102).taskState);
     }
 
     [Fact]
