@@ -413,6 +413,9 @@ public class Daily_DataManage {
 		if(allDailyTaskGroupPrototype.Count <= 0){
 			QJFile.Instance().LoadDailyTaskGroupData("dailyTaskGroup");
 		}
+		if(allDailyTaskPrototype.Count <= 0){
+			QJFile.Instance().LoadDailyTaskPrototypeData("dailyTask");
+		}
 		
 		int levelRange = getLevelRange();
 		byte weekDay = getCurrentWeekDay();
@@ -606,9 +609,8 @@ public class Daily_DataManage {
 		
 			if(huanXingTianShuDailyTask.Count < 5){
 				for(int i = 0 ; i < tempTask.Count ; i ++){
-					// Unlike the reward path, this loop does not check whether the successor is
-					// already in the list.
-					if(tempTask[i].predecessorsDailyQuestId == id){
+					// As in the reward path, a successor already in the list is skipped.
+					if(tempTask[i].predecessorsDailyQuestId == id && !huanXingTianShuDailyTask.ContainsKey(tempTask[i].taskId)){
 						huanXingTianShuDailyTask.Add(tempTask[i].taskId, tempTask[i]);
 					}
 				}
@@ -762,7 +764,7 @@ public class Daily_DataManage {
 		
 			if(shangjinDailyTask.Count < 5){
 				for(int i = 0 ; i < tempTask.Count ; i ++){
-					if(tempTask[i].predecessorsDailyQuestId == id){
+					if(tempTask[i].predecessorsDailyQuestId == id && !shangjinDailyTask.ContainsKey(tempTask[i].taskId)){
 						shangjinDailyTask.Add(tempTask[i].taskId, tempTask[i]);
 					}
 				}
