@@ -59,7 +59,7 @@ public class Daily_TimeRefresh : MonoBehaviour {
 	/// </summary>
 	public void startDailyTaskTiming(int taskId)
 	{
-		if (dailyTaskOnline.Count == 0)
+		if (dailyTaskOnline.Count == 0 && !IsInvoking ("dailyTaskTimefresh"))
 		{
 			dailyTaskOnline.Add (taskId, 0);
 			Invoke ("dailyTaskTimefresh", refreshTime);
