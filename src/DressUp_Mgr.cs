@@ -276,7 +276,7 @@ public class DressUp_Mgr : MonoBehaviour {
         if (modelId.weaponId == -1 && modelId.headwearId == -1 && modelId.headId == -1 && modelId.chestId == -1 && modelId.footId == -1) {
             // 如果一件装备都没有
             modelId.weaponId = 1000 * clamp + 5;
-            modelId.chestId = 1000 * clamp + 3;
+            modelId.chestId = 10000 * clamp + 3;
         } else { // 如果有任何装备
             if (modelId.weaponId == -1) {
                 modelId.weaponId = 1000 * clamp + 5;
