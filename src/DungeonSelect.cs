@@ -184,8 +184,8 @@ public class DungeonSelect : MonoBehaviour
                         // Picks the last dungeon in dictionary key order whose first entry is at
                         // or below the player's level. The loop stops at the first one that is too
                         // high, so this relies on the keys being in ascending level order. If the
-                        // first dungeon is already too high, tatInfo stays null and the next call
-                        // throws.
+                        // first dungeon is already too high, tatInfo stays null and the first card
+                        // chosen by SinglePvESelect is kept.
                         if (singleDungeonDic[key][0].roleLevel > Person_RoleInfo.Instance().level)
                             break;
                         num++;
@@ -195,8 +195,10 @@ public class DungeonSelect : MonoBehaviour
                     // index. Example: three pass, giving index 2.
                     num--;
                     
-                    ChangeSelect(tatInfo.teleportId);
-                    AutoSelectMap(num, true);
+                    if (tatInfo != null) {
+                        ChangeSelect(tatInfo.teleportId);
+                        AutoSelectMap(num, true);
+                    }
                 } else {
                     // 当前显示的副本的序号
                     int showedIndex = 0;
@@ -282,8 +284,8 @@ public class DungeonSelect : MonoBehaviour
     void PartyPvESelect()
     {
         // While waiting in the matchmaking queue the screen cannot be switched. The same guard is
-        // in SinglePvESelect.
-        if (PlayerPrototypeManage.getInstance().IsWaitingPartyDungeont()) {
+        // in SinglePvESelect, but here it does not apply while a match notice is being shown.
+        if (!showMatchUI && PlayerPrototypeManage.getInstance().IsWaitingPartyDungeont()) {
             MyUI_SceneMgr.Instance().OpenUI((short)10, "正在匹配中，不能变更副本选项!请先退出匹配。");
             return;
         }
@@ -310,6 +312,7 @@ public class DungeonSelect : MonoBehaviour
             if (existTransform != dungeonChooseItem.transform)
             {
                 existTransform.name = "Item(Del)";
+                existTransform.parent = null;
                 Destroy(existTransform.gameObject);
                 existNum--;
             }
@@ -394,6 +397,7 @@ public class DungeonSelect : MonoBehaviour
             if (existTransform != dungeonChooseItem.transform)
             {
                 existTransform.name = "Item(Del)";
+                existTransform.parent = null;
                 Destroy(existTransform.gameObject);
                 existNum--;
             }
@@ -1133,6 +1137,10 @@ public class DungeonSelect : MonoBehaviour
         showMatchUI = true;
 
         curSceneId = curMatchFBId;
+        if (dungeonType != DungeonSelect.DungeonType.PartyType)
+        {
+            PartyPvESelect();
+        }
         TeleportAndTown tatInfo = (QJFile.Instance().GetTeleport(curMatchFBId));
         if (tatInfo.sceneTitle == "普通")
         {
