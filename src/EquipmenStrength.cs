@@ -210,8 +210,9 @@ public class EquipmenStrength : MonoBehaviour {
          int Cout = Item_Mgr.Instance().getItemCountByID(RECAST_ITEM_ID);
          if (null != chongzhuXiaohao)
          {
-             // Here the cost is worked out from EquipLevel, while Recast uses Quality.
-             chongzhuXiaohao.text = caculateChongzhuCost(equip.EquipLevel) + "/" + Cout;
+             // Here the cost is worked out from Quality, as in Recast.
+             FItem fItem = QJFile.Instance().GetFItem(equip.Id);
+             chongzhuXiaohao.text = caculateChongzhuCost(fItem != null ? fItem.Quality : equip.EquipLevel) + "/" + Cout;
          }
          if (null != zhufuXiaohao)
          {
@@ -294,7 +295,8 @@ public class EquipmenStrength : MonoBehaviour {
             int haveRecastCount = Item_Mgr.Instance().getItemCountByID(RECAST_ITEM_ID);
             if (null != chongzhuXiaohao)
             {
-                chongzhuXiaohao.text = caculateChongzhuCost(equip.EquipLevel) + "/" + haveRecastCount;
+                FItem fItem = QJFile.Instance().GetFItem(equip.Id);
+                chongzhuXiaohao.text = caculateChongzhuCost(fItem != null ? fItem.Quality : equip.EquipLevel) + "/" + haveRecastCount;
             }
             if (null != zhufuXiaohao)
             {
