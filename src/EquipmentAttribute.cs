@@ -370,12 +370,13 @@ public class EquipmentAttribute : MonoBehaviour {
 	/// </summary>
 	public void reSetEquipMessage(int pos) {
         	
-		// countBase is not reset here, only in OnDisable, so repeated fills while the panel stays
-		// enabled keep adding to it.
+		// countBase is reset here as well as in OnDisable, so repeated fills while the panel stays
+		// enabled start from zero.
 		ClearClone();
 		Item_Equip equip = null;
 		FItem fi = null;
 		countAdd = 0;
+		countBase = 0;
 		//宏观装备穿上时进入对比模式,判断的是name字段
         if (this.gameObject.name == "equipCompare_left")
         {
@@ -390,6 +391,10 @@ public class EquipmentAttribute : MonoBehaviour {
                 return;
             }
             equip = Item_Mgr.Instance().GetItem(fi.EquipPos) as Item_Equip;
+            if (equip == null)
+            {
+                return;
+            }
             pias = shortPias;
             equipedBattleValue = GlobalFunc.equipmentBattleValue(equip);
         }
@@ -404,8 +409,8 @@ public class EquipmentAttribute : MonoBehaviour {
             equipBattleValue = GlobalFunc.equipmentBattleValue(equip);
         }
 
-		// fi is assumed non-null here. In the comparison branch equip is the worn item and may be
-		// null, which would throw on equip.Id.
+		// fi is assumed non-null here. In the comparison branch equip is the worn item and has
+		// been checked for null above.
 		fi = QJFile.Instance().GetFItem(equip.Id);
 		setGridBackColor(fi.Quality);
 		iconSprite.atlas = equip.iconAtlas;
@@ -713,6 +718,7 @@ public class EquipmentAttribute : MonoBehaviour {
         ClearClone();
 
         countAdd = 0;
+        countBase = 0;
         equipBattleValue = GlobalFunc.equipmentBattleValue(equip);
         setGridBackColor(quailty);
         iconSprite.atlas = equip.iconAtlas;
@@ -864,8 +870,8 @@ public class EquipmentAttribute : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Fills the panel for a companion. Its five stats are added without touching countBase, so the
-	/// base background height depends on the count left from earlier fills.
+	/// Fills the panel for a companion. Its five stats set countBase to five, so the base
+	/// background height matches them.
 	/// </summary>
 	public void ShowDetail(Home_SoldierInfo soldier)
 	{
@@ -894,6 +900,7 @@ public class EquipmentAttribute : MonoBehaviour {
         SetLabelText(UIGrid_base, "外防:  " + soldier.def);
         SetLabelText(UIGrid_base, "内攻:  " + soldier.matk);
         SetLabelText(UIGrid_base, "内防:  " + soldier.mdef);
+        countBase = 5;
 
 		
 		fujia.SetActive(false);
