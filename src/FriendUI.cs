@@ -463,6 +463,7 @@ public class FriendUI : MonoBehaviour
         CreateSecondaryUI.Instance().StopFriendRequestAim();//停止好友请求图标
         ShowFriendCountOrBlack(true);
         ResetPageState();
+        reqSelectedFriendList.Clear();
         allPages[2].SetActive(true);
         ChangeSelectState(allGrids[2], null);
         pageButtons[2].enabled = false;
@@ -559,6 +560,7 @@ public class FriendUI : MonoBehaviour
     {
         ShowFriendCountOrBlack(true);
         ResetPageState();
+        comSelectedFriendList.Clear();
         allPages[3].SetActive(true);
         ChangeSelectState(allGrids[3], null);
         pageButtons[3].enabled = false;
