@@ -48,6 +48,8 @@ public class FuliUI : MonoBehaviour
                 foreach (int key in curTask.encourage.Keys)
                 {
                     item = QJFile.Instance().GetFItem(key);
+                    if (item == null)
+                        continue;
 
                     GameObject itemObj = Instantiate(itemPrefab) as GameObject;
                     itemObj.GetComponent<AwardItem>().SetActivityText(item.IconId.ToString(), curTask.encourage[key], item.Quality);
