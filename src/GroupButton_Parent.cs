@@ -14,12 +14,14 @@ public class GroupButton_Parent : MonoBehaviour {
 	protected string selectName;
 
 	protected void OnClick()  {
+		tableSprites.RemoveAll(s => s == null);
 		foreach (UISlicedSprite es in tableSprites) {
 			es.spriteName = normalName;
 		}
 	}
 	
 	protected void AddItemSprite(UISlicedSprite sprite) {
+		tableSprites.RemoveAll(s => s == null);
 		tableSprites.Add(sprite);
 	}
 }
