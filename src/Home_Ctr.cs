@@ -36,6 +36,7 @@ public class Home_Ctr : MonoBehaviour {
 			}
             else
             {
+                mInstance.OnEnable();
                 Home_PrisionCtr.Instance().Init();
                 Home_MainUI.Instance().Init();
 			}
