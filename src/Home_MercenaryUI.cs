@@ -416,7 +416,7 @@ public class Home_MercenaryUI : MonoBehaviour
 		// without sending a confirmation for a mercenary that no longer exists.
 		if (selectedMer.id == convertMerId)
 		{
-			destroyCurMer = true;
+			destroyCurMer = talentOkCancelObj.activeSelf;
 			CloseLevelUpDialog();
 			CloseStudySkill();
 			CloseFeedLoyalty();
@@ -1513,7 +1513,7 @@ public class Home_MercenaryUI : MonoBehaviour
 	}
 
     /// <summary>
-    /// Unlike the other tabs, this one does not settle a pending aptitude refresh before switching.
+    /// Like the info and star tabs, this one settles a pending aptitude refresh before switching.
     /// </summary>
     void SelectedPotentialPanel()
     {
@@ -1528,6 +1528,7 @@ public class Home_MercenaryUI : MonoBehaviour
         if (refreshZizhiGuide != null)
             return;
 
+        JudgeAndAutoUseNewState();
         ChangeTagBtnState(3);
         UpdateMerPotentialPanel();
         merPotentialPanel.SetActive(true);
