@@ -175,6 +175,8 @@ public class Home_PrisionCtr : MonoBehaviour
 				// 别人家园的空监牢隐藏名字
 				if(Home_Ctr.homeOwnerId	!= Person_RoleInfo.Instance().Id){
 					prisionNames[i].transform.parent.gameObject.SetActive(false);
+				}else{
+					prisionNames[i].transform.parent.gameObject.SetActive(true);
 				}
 				
 			
