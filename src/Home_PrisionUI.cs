@@ -38,6 +38,8 @@ public class Home_PrisionUI : MonoBehaviour
 
 	private Enemy selectedAvailablePlayer = null;
 
+	private long selectedJailId;
+
 	private List<Enemy> enemyPlayerList;
 
 	private Enemy selectedEnemyPlayer;
@@ -377,6 +379,8 @@ public class Home_PrisionUI : MonoBehaviour
 			return;
 		}
 		
+		// The jail this screen was opened for while it is free, else the free jail found above.
+		selectedJailId = curPrisionBuilding.camp == CGlobal.QJ_NONE ? curPrisionBuilding.playerBuildingId : selfBuildingId;
 		string selectedName = selectedPlayer.transform.FindChild("Infor").FindChild("mingzi").GetComponent<UILabel>().text;
 		for(int i = 0 ; i < availablePlayerList.Count ; ++ i)
 		{
@@ -394,9 +398,8 @@ public class Home_PrisionUI : MonoBehaviour
 	
 	void DoCatchAvailablePlayer()
 	{
-		// Captures into the jail this screen was opened for, not into the free jail found in
-		// CatchAvailablePlayer.
-		messageHandler.prisonSlave(selectedAvailablePlayer.id ,  curPrisionBuilding.playerBuildingId ,
+		// Captures into the jail chosen in CatchAvailablePlayer.
+		messageHandler.prisonSlave(selectedAvailablePlayer.id ,  selectedJailId ,
 		                                     selectedAvailablePlayer.name);
 	}
 
