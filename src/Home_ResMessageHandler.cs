@@ -187,6 +187,7 @@ public class Home_ResMessageHandler : MonoBehaviour {
 			short buildingLevel=ReadData.Singleton().ReadShort();
 			building.buildingLevel=buildingLevel;
 			long buildingTime=ReadData.Singleton().ReadLong();
+			building.buildingTime=buildingTime;
 			// A value of 0 means a prisoner record follows: id, level, name, camp, six equipment
 			// ids, end time and state. Any other value has no extra fields to read.
 			byte prison=ReadData.Singleton().ReadByte();
