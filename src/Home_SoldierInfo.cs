@@ -82,9 +82,9 @@ public class Home_SoldierInfo
     public static long GetBestRecruitTime()
     {
         int jiuguanLevel = Home_PlayerDataManage.getInstance().getJiuGuanBuilding().buildingLevel;
-        // This multiplies, so time grows with tavern level: level 10 gives 259200000 * 1.2 =
-        // 311040000 ms.
-        return Mathf.FloorToInt((float)BEST_RECRUIT_TIME * (1.1f + jiuguanLevel * 0.01f));
+        // This divides, so time shrinks as tavern level rises: level 10 gives 259200000 / 1.2 =
+        // 216000000 ms.
+        return Mathf.FloorToInt((float)BEST_RECRUIT_TIME / (1.1f + jiuguanLevel * 0.01f));
     }
 
     public const Int32 TYPE_HP                  = 0;
