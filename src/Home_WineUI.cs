@@ -102,13 +102,16 @@ public class Home_WineUI : MonoBehaviour
         {
             wineLevel = currentBuilding.buildingLevel;
         }
-        // Both level lookups are used without a null check, so a missing prototype for the next
-        // level will throw when the building is at its top level.
+        // The next-level prototype is missing when the building is at its top level, so its
+        // labels are only filled when it exists.
         Home_BuildingLevelPrototype currentBuildingLevelPro = Home_PrototypeDataManage.getIntance().getBuildingLevelByIdAndLevel(WINE_PROTOTYPE_ID, wineLevel);
         Home_BuildingLevelPrototype nextBuildingLevelPro = Home_PrototypeDataManage.getIntance().getBuildingLevelByIdAndLevel(WINE_PROTOTYPE_ID, wineLevel + 1);
         wineInfors[0].text = currentBuildingLevelPro.description;
-        wineInfors[1].text = nextBuildingLevelPro.description;
-        wineInfors[2].text = "元宝" + nextBuildingLevelPro.coin.ToString();
+        if (null != nextBuildingLevelPro)
+        {
+            wineInfors[1].text = nextBuildingLevelPro.description;
+            wineInfors[2].text = "元宝" + nextBuildingLevelPro.coin.ToString();
+        }
         wineInfors[4].text = "Lv: " + wineLevel.ToString();
 
         // Cancel before restarting so repeated calls keep a single one-second UpdateTime loop
