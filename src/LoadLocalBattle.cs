@@ -36,7 +36,7 @@ public class LoadLocalBattle{
 			return ;
 		}
 		string text = textAsset.text;
-		string[] msgs = text.Split('\n');
+		string[] msgs = text.Split(new char[]{'\r','\n'}, StringSplitOptions.RemoveEmptyEntries);
 		
 		byte camp = 0; 
 		// A file with only one line loads nothing.
@@ -45,7 +45,7 @@ public class LoadLocalBattle{
 			for(int i=0; i<msgs.Length;++i)
 			{
 				string t = msgs[i];
-				string[] strings =t.Split(' ');
+				string[] strings =t.Split(new char[]{' '}, StringSplitOptions.RemoveEmptyEntries);
 				List<byte> list = new List<byte>();
 				
 				// Camp ids follow line order from 1; past 255 the byte wraps to 0 and later
