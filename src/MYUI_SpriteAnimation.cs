@@ -63,7 +63,10 @@ public class MYUI_SpriteAnimation : MonoBehaviour {
         if (loop)
         {
             // Looping starts a new coroutine and ends this one, so the frames start again from 0.
-            OnEnable();
+            if (spriteNames != null && spriteNames.Length > 0)
+            {
+                OnEnable();
+            }
             yield break;
         }
         else
