@@ -164,7 +164,7 @@ public class MailUI : MonoBehaviour
             }
 
             //创建所有的邮件列表Item，并用MailListItem脚本给每个Item设置相应的信息
-            foreach (int systemMailKey in systemMails.Keys)
+            foreach (long systemMailKey in systemMails.Keys)
             {
                 GameObject mailItem = Instantiate(listItemPrefab) as GameObject;
                 mailItem.GetComponent<MailListItem>().SetContent(systemMails[systemMailKey]);
