@@ -50,6 +50,7 @@ public class MyUI_TextUpdate : MonoBehaviour
                     char c = text[i];
 
                     Font font = lab.font.dynamicFont;
+                    if (font == null) break;
                     CharacterInfo info;
 
                     if (!font.GetCharacterInfo(c, out info, lab.font.dynamicFontSize, lab.font.dynamicFontStyle))
