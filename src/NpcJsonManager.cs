@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 using System.Collections.Generic;
 using LitJson;
 public class JsonBase
@@ -67,7 +68,7 @@ public class NpcJsonManager
         {
             jb = new CommonJson();
             jb.type = type;
-            if (jsonData["msg"] != null)
+            if (HasField(jsonData, "msg"))
             {
                 jb.msg = (string)jsonData["msg"];
             }
@@ -79,7 +80,7 @@ public class NpcJsonManager
         {
             jb = new JsonSeeRule();
             jb.type = type;
-            if (jsonData["msg"] != null)
+            if (HasField(jsonData, "msg"))
             {
                 jb.msg = (string)jsonData["msg"];
             }
@@ -91,11 +92,11 @@ public class NpcJsonManager
         {
             jb = new JsonSelectOptions();
             jb.type = type;
-            if (jsonData["msg"] != null)
+            if (HasField(jsonData, "msg"))
             {
                 jb.msg = (string)jsonData["msg"];
             }
-            if (jsonData["entry"] != null)
+            if (HasField(jsonData, "entry"))
             {
                 ((JsonSelectOptions)jb).optionEntryDic=CovertJsonTooptionEntryDic(jsonData["entry"]);
             }
@@ -111,11 +112,11 @@ public class NpcJsonManager
         {
             jb = new JsonBuyItems();
             jb.type = type;
-            if (jsonData["msg"] != null)
+            if (HasField(jsonData, "msg"))
             {
                 jb.msg = (string)jsonData["msg"];
             }
-            if (jsonData["entry"] != null)
+            if (HasField(jsonData, "entry"))
             {
                 JsonData itemJsonData = jsonData["entry"];
                 ((JsonBuyItems)jb).buyItemDic = CovertJsonToBuyItemDic(itemJsonData);
@@ -137,11 +138,11 @@ public class NpcJsonManager
         {
             jb = new JsonRankList();
             jb.type = type;
-            if (jsonData["msg"] != null)
+            if (HasField(jsonData, "msg"))
             {
                 jb.msg = (string)jsonData["msg"];
             }
-            if (jsonData["entry"] != null)
+            if (HasField(jsonData, "entry"))
             {
                 JsonData rankJsonData = jsonData["entry"];
                 ((JsonRankList)jb).rankDic = CovertJsonToRankDic(rankJsonData);
@@ -162,15 +163,15 @@ public class NpcJsonManager
         {
             jb = new JsonTimer();
             jb.type = type;
-            if (jsonData["msg"] != null)
+            if (HasField(jsonData, "msg"))
             {
                 jb.msg = (string)jsonData["msg"];
             }
-            if (jsonData["countdown"] != null)
+            if (HasField(jsonData, "countdown"))
             {
                 ((JsonTimer)jb).countdown = (int)jsonData["countdown"];
             }
-            if (jsonData["entry"] != null)
+            if (HasField(jsonData, "entry"))
             {
                 ((JsonTimer)jb).optionEntryDic=CovertJsonTooptionEntryDic(jsonData["entry"]);
             }
@@ -179,16 +180,21 @@ public class NpcJsonManager
         {
             jb = new JsonTimerSpend();
             jb.type = type;
-            if (jsonData["msg"] != null)
+            if (HasField(jsonData, "msg"))
             {
                 jb.msg = (string)jsonData["msg"];
             }
-            if (jsonData["entry"] != null)
+            if (HasField(jsonData, "entry"))
             {
                 ((JsonTimerSpend)jb).optionEntryDic = CovertJsonTooptionEntryDic(jsonData["entry"]);
             }
         }
         return jb;
+    }
+
+    private static bool HasField(JsonData data, string key)
+    {
+        return ((IDictionary)data).Contains(key) && data[key] != null;
     }
 
     /// <summary>
