@@ -46,6 +46,7 @@ public class Npc_Pick : MonoBehaviour {
 
     void OnDisable()
     {
-        click.OnMouseClick -= new Input_Click.MouseClick(OnClick);
+        if (click != null)
+            click.OnMouseClick -= new Input_Click.MouseClick(OnClick);
     }
 }
