@@ -636,6 +636,7 @@ public class PVP_ChallengeOther : MonoBehaviour
 		if (canFight == false)
 			return false;
 
+		canFight = false;
 		CloseRankPlayerShow();
 
 		return true;
