@@ -531,10 +531,10 @@ public class PVP_Server : MonoBehaviour
 
 
 		// Swaps whenever FightInfos[i] is deeper than any later-scanned j, moving lower depths
-		// toward the front; j starts at 1, not i + 1.
+		// toward the front; j starts at i + 1.
 		for(int i = 0; i < info.FightInfos.Count; ++i)
 		{
-			for(int j = 1; j < info.FightInfos.Count; ++j)
+			for(int j = i + 1; j < info.FightInfos.Count; ++j)
 			{
 				if(info.FightInfos[i].Depth > info.FightInfos[j].Depth)
 				{
