@@ -438,7 +438,7 @@ public class Player : MonoBehaviour
 	
 	public void UpgradeSpecial(){
 		GameObject shengxing = Instantiate(upgrdePrefab, transform.position, transform.rotation) as GameObject;
-		AudioPlay play = upgrdePrefab.GetComponent<AudioPlay>();
+		AudioPlay play = shengxing.GetComponent<AudioPlay>();
 		play.setIsMyself(IsMyself);
 	}
 	
