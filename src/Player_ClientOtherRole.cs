@@ -1,11 +1,14 @@
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
 
 public class Player_ClientOtherRole : MonoBehaviour {
 	
 	public Transform clientRole;
 	
 	GameObject pathObj;
+	
+	List<GameObject> pendingUpgradeTips = new List<GameObject>();
 	
 	public void showClientRole(int camp,string name, long ID, int level, GameObject otherPlayer)
 	{
@@ -44,6 +47,7 @@ public class Player_ClientOtherRole : MonoBehaviour {
 		upgradeObj.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
 		UIAnimCtr.AnimScale(upgradeObj, new float[] {1f}, new Vector3[] {new Vector3(1f, 1f ,1f)}, false);	
 		UIAnimCtr.AnimPos(upgradeObj, new float[] {1f}, new Vector3[] {upgradeObj.transform.localPosition + new Vector3(0, 150, 0)}, false);
+		pendingUpgradeTips.Add(upgradeObj);
 		yield return new WaitForSeconds(1f);
 		if(gameObject.activeSelf)
 		{
@@ -51,6 +55,7 @@ public class Player_ClientOtherRole : MonoBehaviour {
 		}
 		else
 		{
+			pendingUpgradeTips.Remove(upgradeObj);
 			deleteTipsObj(upgradeObj);
 		}
 	}
@@ -66,6 +71,7 @@ public class Player_ClientOtherRole : MonoBehaviour {
 			UIAnimCtr.AnimPos(upgradeObj, new float[] {1f}, new Vector3[] {upgradeObj.transform.localPosition + new Vector3(0, 100, 0)}, false);
 
 			yield return new WaitForSeconds(1f);
+			pendingUpgradeTips.Remove(upgradeObj);
 			deleteTipsObj(upgradeObj);
 		}
 	}
@@ -149,6 +155,15 @@ public class Player_ClientOtherRole : MonoBehaviour {
 		}
 		
 		GlobalFunc.canClick("ss",2f);
+	}
+	
+	void OnDisable()
+	{
+		foreach(GameObject tip in pendingUpgradeTips)
+		{
+			deleteTipsObj(tip);
+		}
+		pendingUpgradeTips.Clear();
 	}
 	
 	/// <summary>
