@@ -371,6 +371,7 @@ public class PropUseSale : MonoBehaviour {
         }
 
         // The current scale is saved before shrinking, so RestoreButtonAreaMask can put it back.
+        RestoreButtonAreaMask();
         oriBgScale = itemPopDialog.transform.localScale;
         maskBtnArea = !isActiveBtnArea;
         if (Use_btn != null)
