@@ -839,8 +839,10 @@ public class Pve_Server : QJBase
         Transform npcT = pveMgr.NpcCr(npcTemp);
 
 
-        // In a town scene the NPC is created without the drop animation or the forced exit.
-        if (QJFile.Instance().GetTeleport(Person_RoleInfo.Instance().sceneID).town == 1)
+        // In a town scene the NPC is created without the drop animation or the forced exit; a
+        // scene without a teleport entry counts as a town.
+        TeleportAndTown npcScene = QJFile.Instance().GetTeleport(Person_RoleInfo.Instance().sceneID);
+        if (npcScene == null || npcScene.town == 1)
         {
             return;
        }
