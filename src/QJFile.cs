@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using System.IO;
+using System.Globalization;
 /// <summary>
 /// 技能文件中技能的类型 
 /// </summary>
@@ -1732,7 +1733,7 @@ public class QJFile
                 i++;
                 temp.imageId = int.Parse(documents[index + i]);
                 i++;
-                temp.modelScale = float.Parse(documents[index + i]);
+                temp.modelScale = float.Parse(documents[index + i], CultureInfo.InvariantCulture);
                 i++;
                 npcTypes.Add(temp);
             }
@@ -1772,7 +1773,7 @@ public class QJFile
                 i++;
                 temp.modelName = documents[index + i];
                 i++;
-                temp.scale = float.Parse(documents[index + i]);
+                temp.scale = float.Parse(documents[index + i], CultureInfo.InvariantCulture);
                 i++;
                 temp.isElite = int.Parse(documents[index + i]);
                 i++;
@@ -2468,35 +2469,35 @@ public class QJFile
             {
                 temp.clamp = int.Parse(documents[index + i]);
                 i++;
-                temp.nameOffset = float.Parse(documents[index + i]);
+                temp.nameOffset = float.Parse(documents[index + i], CultureInfo.InvariantCulture);
                 i++;
-                temp.idleRate = float.Parse(documents[index + i]);
+                temp.idleRate = float.Parse(documents[index + i], CultureInfo.InvariantCulture);
                 i++;
-                temp.runRate = float.Parse(documents[index + i]);
+                temp.runRate = float.Parse(documents[index + i], CultureInfo.InvariantCulture);
                 i++;
-                temp.attackRate = float.Parse(documents[index + i]);
+                temp.attackRate = float.Parse(documents[index + i], CultureInfo.InvariantCulture);
                 i++;
-                temp.beAttackRate = float.Parse(documents[index + i]);
+                temp.beAttackRate = float.Parse(documents[index + i], CultureInfo.InvariantCulture);
                 i++;
-                temp.selfConjureRate = float.Parse(documents[index + i]);
+                temp.selfConjureRate = float.Parse(documents[index + i], CultureInfo.InvariantCulture);
                 i++;
-                temp.enemyConjureRate = float.Parse(documents[index + i]);
+                temp.enemyConjureRate = float.Parse(documents[index + i], CultureInfo.InvariantCulture);
                 i++;
-                temp.spAttack1Rate = float.Parse(documents[index + i]);
+                temp.spAttack1Rate = float.Parse(documents[index + i], CultureInfo.InvariantCulture);
                 i++;
-                temp.spAttack2Rate = float.Parse(documents[index + i]);
+                temp.spAttack2Rate = float.Parse(documents[index + i], CultureInfo.InvariantCulture);
                 i++;
-                temp.winRate = float.Parse(documents[index + i]);
+                temp.winRate = float.Parse(documents[index + i], CultureInfo.InvariantCulture);
                 i++;
-                temp.deadRate = float.Parse(documents[index + i]);
+                temp.deadRate = float.Parse(documents[index + i], CultureInfo.InvariantCulture);
                 i++;
-                temp.danceRate = float.Parse(documents[index + i]);
+                temp.danceRate = float.Parse(documents[index + i], CultureInfo.InvariantCulture);
                 i++;
-                temp.provokeRate = float.Parse(documents[index + i]);
+                temp.provokeRate = float.Parse(documents[index + i], CultureInfo.InvariantCulture);
                 i++;
-                temp.workRate = float.Parse(documents[index + i]);
+                temp.workRate = float.Parse(documents[index + i], CultureInfo.InvariantCulture);
                 i++;
-                temp.buffOffset = float.Parse(documents[index + i]);
+                temp.buffOffset = float.Parse(documents[index + i], CultureInfo.InvariantCulture);
             }
             modelInfors.Add(temp);
         }
@@ -2525,7 +2526,7 @@ public class QJFile
                 i++;
                 temp.donateDiamondCount = int.Parse(documents[index + i]);
                 i++;
-                temp.price = float.Parse(documents[index + i]);
+                temp.price = float.Parse(documents[index + i], CultureInfo.InvariantCulture);
                 i++;
                 temp.channelId = int.Parse(documents[index + i]);
                 i++;
@@ -2647,7 +2648,7 @@ public class QJFile
                 {
                     temp.itemDic.Add(int.Parse(ids[k]), int.Parse(counts[k]));
                 }
-                temp.chargeAmount = float.Parse(documents[i + j]);
+                temp.chargeAmount = float.Parse(documents[i + j], CultureInfo.InvariantCulture);
                 j++;
                 temp.description = documents[i + j];
                 j++;
