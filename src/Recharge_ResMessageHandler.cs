@@ -8,6 +8,11 @@ public class Recharge_ResMessageHandler : UnityEngine.MonoBehaviour
 		Server.Instance().OnRev += OnRevMsg;
 	}
 	
+	void OnDestroy()
+	{
+		Destroy();
+	}
+	
 	void Destroy()
 	{
 		if(null != Server.Instance())
