@@ -51,7 +51,7 @@ public class RuneMosaic : MonoBehaviour
 			equipAch.SetSlot(equip.Slot);
 			equipAch.SetImage(equip.iconAtlas, equip.iconName);
 			// Negative slots mean the equipment is being worn.
-			equipAch.isEnabled = equip.Slot < 0;
+			equipAch.isEquiped = equip.Slot < 0;
 			equipAchName.text =GlobalFunc.GetItemGradeColorStr(equip.EquipLevel) + equip.Name;
 		}
 	}
