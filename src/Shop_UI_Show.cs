@@ -161,8 +161,8 @@ public class Shop_UI_Show : MonoBehaviour {
             buyItemCount.text = buyCommodityCount.ToString();
             return;
         }
-        // Zero is rejected here; a negative number passes this check and is assigned below.
-        if (number == 0) {
+        // Zero or a negative number is rejected here.
+        if (number <= 0) {
             MyUI_SceneMgr.Instance().OpenUI((int)SCENE_ID.Tip1, "购买数量不能为0");  
             buyItemCount.text = buyCommodityCount.ToString();
             return;
