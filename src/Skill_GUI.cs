@@ -458,7 +458,7 @@ public class Skill_GUI : MonoBehaviour {
 		for(int i=0; i<skillslots.Length; ++i)
 		{
 			MyUI_SlotData dat = Skill_Mgr.Instance().GetSkillData(skillslots[i].Slot);
-			if(skillID == dat.Id)
+			if(dat != null && skillID == dat.Id)
 			{
 				skillslots[i].UpdataSkillExplain();
 				break;
