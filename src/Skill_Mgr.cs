@@ -251,9 +251,11 @@ public class Skill_Mgr
 								for (int j=1; j<=5; j++) {
 										if (skill.slots.Contains (j)) {
 												equipCount++;
-												// A skill is added once per bar slot it holds, so a
+												// An unspecialized skill is added once per bar slot it holds, so a
 												// skill in two bar slots appears twice here.
-												tempList.Add (skill.Id);
+												if (!skill.isSpecialize) {
+														tempList.Add (skill.Id);
+												}
 										}
 								}
 						}
@@ -269,7 +271,10 @@ public class Skill_Mgr
 				} else {
 						maxNum = num1 < num2 ? num1 : num2;
 				}
-				// Takes equipped skills in list order, including ones already specialized; each is
+				if (tempList.Count < maxNum) {
+						maxNum = tempList.Count;
+				}
+				// Takes unspecialized equipped skills in list order; each is
 				// moved to the list end and its Id returned.
 				for (int i=0; i<maxNum; i++) {
 						Skill_Dat skill = GetSkillDataById (tempList [i]) as Skill_Dat;
@@ -349,15 +354,16 @@ public class Skill_Mgr
 										//如果条下道具数量大于
 
 										if (itemSource != null && itemSource.count >= number) {
-												return 0;
+												continue;
 										}
 										
 										// An id or count of -1 marks no real item requirement.
 										if (skill2id == -1 || number == -1) {
-												return 0;
+												continue;
 										}
 										return 1;
 								}
+								return 0;
 						}
 				}
 				//武学无法升级,已达到最高级
@@ -650,14 +656,15 @@ public class Skill_Mgr
 										//如果条下道具数量大于
 
 										if (itemSource != null && itemSource.count >= number) {
-												return true;
+												continue;
 										}
 										
 										if (skill2id == -1 || number == -1) {
-												return true;
+												continue;
 										}
 										return false;
 								}
+								return true;
 						}
 				}
 				//武学无法升级,已达到最高级
