@@ -329,9 +329,8 @@ public class Skill_Slot : MyUI_Slot
                         Anim.gameObject.active = true;
                     }
                 }
-                // data2 is null-checked only for the selection step above. If GetLevel(CurLevel)
-                // returns null, data2.name throws here.
-                if (Skill_GUI.Instance())
+                // The detail panel is filled only when GetLevel(CurLevel) returns a level.
+                if (data2 != null && Skill_GUI.Instance())
                 {
                     // Names longer than 4 characters are cut to 3 plus "...", so "ABCDE" shows as
                     // "ABC...".
@@ -733,8 +732,8 @@ public class Skill_Slot : MyUI_Slot
             Collider lastHit = UICamera.lastHit.collider;
             Skill_Dat data = Skill_Mgr.Instance().GetSkillData(Slot) as Skill_Dat;
             // On release, a bar skill is cleared unless the pointer is over the collider named
-            // "09_JN_Xiedai". lastHit is assumed non-null.
-            if (null != data && 0 < data.slots.Count && Slot <= 5 && Slot >= 1 && !IsLock && lastHit.name != "09_JN_Xiedai")
+            // "09_JN_Xiedai". With no collider under the pointer, the skill is cleared too.
+            if (null != data && 0 < data.slots.Count && Slot <= 5 && Slot >= 1 && !IsLock && (null == lastHit || lastHit.name != "09_JN_Xiedai"))
             {
                 data.slots.Remove(this.Slot);
                 Skill_GridMgr.Instance().UpdateAllIcon();
