@@ -146,7 +146,7 @@ public class TabSelect : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Tabs 1 and 6 skip the same-tab check, so clicking them again still destroys the built pages;
+	/// Tab 1 skips the same-tab check, so clicking it again still destroys the built pages;
 	/// SelectTable then builds nothing, because select is unchanged.
 	/// </summary>
 	void SelectTable1()
@@ -192,6 +192,8 @@ public class TabSelect : MonoBehaviour {
 	}
 	void SelectTable6()
 	{
+		if ( select == 6 )
+			return; 
 		destroyCreate();
 		MyUI_SceneMgr.Instance().CloseSingleUI();
 		SelectTable(6);
