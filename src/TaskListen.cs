@@ -40,6 +40,8 @@ public class TaskListen : MonoBehaviour
             return;
 
         pathdata = data;
+        pathindex = 0;
+        NpcTask = null;
         // Already in the target scene, so skip all scene-change handling.
         if (Person_RoleInfo.Instance().sceneID != data.SceneId)
         {
