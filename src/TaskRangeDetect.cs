@@ -42,7 +42,7 @@ public class TaskRangeDetect : MonoBehaviour
                 {
                     if (task_conditions[j].type == detectConditionType)
                     {
-                        if (cutScenePref != null)
+                        if (cutScenePref != null && Camera.main != null)
                         {
                             // The camera under Game is disabled and the main camera hidden so only
                             // the cutscene camera renders; ResumCamera undoes both.
