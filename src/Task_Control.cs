@@ -615,9 +615,9 @@ public class Task_Control : MonoBehaviour {
     /// </summary>
     void CleanGridList(UIGrid grid)
     {
-        foreach (Transform child in grid.transform)
+        for (int i = grid.transform.childCount - 1; i >= 0; i--)
         {
-            NGUITools.Destroy(child.gameObject);
+            NGUITools.Destroy(grid.transform.GetChild(i).gameObject);
         }
     }
 
