@@ -162,10 +162,10 @@ public class Task_Main : MonoBehaviour
     //button event
     void StopTaskTraceGuide()
     {
-        // Only the first grid child is checked, which Start makes the main title item.
-        if (null != taskGrid && taskGrid.transform.childCount > 0 && taskGrid.transform.GetChild(0) != null)
+        // Only the main title item is checked.
+        if (null != titleItem)
         {
-            Transform hands = taskGrid.transform.GetChild(0).FindChild("HandParent");
+            Transform hands = titleItem.FindChild("HandParent");
 
             if (hands != null && hands.childCount != 0)
             {
