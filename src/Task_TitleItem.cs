@@ -84,8 +84,8 @@ public class Task_TitleItem : MonoBehaviour
         if (taskData != null && Person_RoleInfo.Instance().level < taskData.minLevelLimit)
         {
             TeleportAndTown teledata = QJFile.Instance().GetTeleport(Person_RoleInfo.Instance().sceneID);
-            // No null check here, unlike the later GetTeleport calls.
-            if (teledata.town == 1)
+            // Null-checked here, like the later GetTeleport calls.
+            if (teledata != null && teledata.town == 1)
             {
                 ZhuJieMianGuide guide = ZhuJieMianGuide.Instance();
                 if (guide != null)
@@ -166,8 +166,9 @@ public class Task_TitleItem : MonoBehaviour
             {
                 if (taskData.ID == 141 || taskData.ID == 145) //强化任务
                 {
-                    // zjm is not null-checked here; the call throws if there is no guide.
-                    zjm.SendMessage("StrengthenUI");
+                    // zjm is null when there is no guide.
+                    if (zjm != null)
+                        zjm.SendMessage("StrengthenUI");
                     return;
                 }
 
@@ -219,7 +220,8 @@ public class Task_TitleItem : MonoBehaviour
                         //如果是副本
                         if (condition.SceneId >= 100000 && condition.SceneId < 200000)
                         {
-                            zjm.SendMessage("OpenDungeon");
+                            if (zjm != null)
+                                zjm.SendMessage("OpenDungeon");
 
                             return;
                         }
