@@ -103,6 +103,7 @@ public class TeamMate_RoleInit : MonoBehaviour
         sprite.spriteName = camp.ToString();
 
         name =teamData.name;
+        playerName.text = name;
 
         roleId = teamData.MemId;
 
