@@ -71,8 +71,7 @@ public class Team_AcceptMessage : MonoBehaviour
     }
 
     /// <summary>
-    /// A single shared object; QueryDupNumber overwrites its fields for every entry, so teamInfor
-    /// can hold this one reference at most once.
+    /// Holds the most recent entry; QueryDupNumber creates a new object for every entry it reads.
     /// </summary>
     teamPlayerInfor MyInfor = new teamPlayerInfor();
         static Team_AcceptMessage m_Instance = null;
@@ -650,6 +649,7 @@ public class Team_AcceptMessage : MonoBehaviour
             string RoleName = ReadData.Singleton().ReadString();
             byte Camp = ReadData.Singleton().ReadByte();
             short Level = ReadData.Singleton().ReadShort();
+            MyInfor = new teamPlayerInfor();
             MyInfor.MyRoleName = RoleName;
             MyInfor.MyCamp = Camp;
             MyInfor.MyLevel = Level;
@@ -657,8 +657,7 @@ public class Team_AcceptMessage : MonoBehaviour
             // uses to remove them.
             MyInfor.personUniqueId = Person_RoleInfo.Instance().Id;
 
-            // Contains compares references, so after the first entry this is always the same
-            // object and nothing more is added.
+            // Contains compares references, so each entry is a distinct object and is added.
             if (!teamInfor.Contains(MyInfor))
             {
                 teamInfor.Add(MyInfor);
@@ -932,10 +931,15 @@ public class Team_AcceptMessage : MonoBehaviour
         for (int j = 0; j < roleList.Count; j++)
         {
             Team_Dat tempData = Team_Mgr.Instance().GetTeamDatabyId(roleList[j]);
-            tempName += tempData.name + ",";
+            if (tempData != null)
+                tempName += tempData.name + ",";
+            else if (roleList[j] == Person_RoleInfo.Instance().Id)
+                tempName += Person_RoleInfo.Instance().name + ",";
         }
-        // With zero roles tempName is empty and Length - 1 is -1, so Substring throws.
-        tempName = tempName.Substring(0, tempName.Length - 1);
+        // A role matching alone is not in the team list and is named from its own record; when no
+        // names were found tempName is empty and the trailing comma cut is skipped.
+        if (tempName.Length > 0)
+            tempName = tempName.Substring(0, tempName.Length - 1);
 
         tempName += "的可进入次数不足，无法申请匹配";
         MyUI_SceneMgr.Instance().OpenUI(10, tempName);
@@ -965,9 +969,13 @@ public class Team_AcceptMessage : MonoBehaviour
         for (int j = 0; j < roleList.Count; j++)
         {
             Team_Dat tempData = Team_Mgr.Instance().GetTeamDatabyId(roleList[j]);
-            tempName += tempData.name + ",";
+            if (tempData != null)
+                tempName += tempData.name + ",";
+            else if (roleList[j] == Person_RoleInfo.Instance().Id)
+                tempName += Person_RoleInfo.Instance().name + ",";
         }
-        tempName = tempName.Substring(0, tempName.Length - 1);
+        if (tempName.Length > 0)
+            tempName = tempName.Substring(0, tempName.Length - 1);
 
         tempName += "未完成前置副本，无法申请匹配";
         MyUI_SceneMgr.Instance().OpenUI(10, tempName);
