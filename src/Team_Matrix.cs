@@ -66,11 +66,15 @@ public class Team_Matrix : MonoBehaviour {
                 temp.matrixID = matrixID;
                 int index = matrixInitis.GetPosition(Team_Mgr.Instance().GetMatrixIndex(), Team_Mgr.Instance().GetMatrixPosition());
                 // GetPosition returns -1 when the saved position is not among the old formation's
-                // slots, and Indexs[-1] would then throw.
-                int slot = Indexs[index];
+                // slots; the player then takes this formation's first slot.
+                int slot = index >= 0 ? Indexs[index] : Indexs[0];
                 //当前id
                 temp.MemId = Person_RoleInfo.Instance().Id;
                 temp.Slot = slot;
+                temp.name = Person_RoleInfo.Instance().name;
+                temp.level = Person_RoleInfo.Instance().level;
+                temp.clamp = Person_RoleInfo.Instance().camp;
+                temp.isLeader = 1;
                 Team_Mgr.Instance().SetMatrixIndex(matrixID);
                 Team_Mgr.Instance().SetMatrixPosition(slot);
                 Team_Mgr.Instance().SaveData(temp);
