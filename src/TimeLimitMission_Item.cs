@@ -126,6 +126,7 @@ public class FTLMRemaining
         bool checkTime = false;
         TimeSpan ts = TimeSpan.MaxValue;
         TimeSpan tsEnd = TimeSpan.MaxValue;
+        TimeSpan tsNext = TimeSpan.MaxValue;
         // Pairs are scanned from the last one back, stopping at the first window that contains
         // now.
         for (int i = times.Length - 2; i >= 0 && !checkTime; i -= 2) //逆向查找
@@ -133,7 +134,9 @@ public class FTLMRemaining
             ts = today.AddSeconds(times[i]) - now;
             tsEnd = today.AddSeconds(times[i+1]) - now;
             checkTime = ts.TotalMilliseconds < 0 && tsEnd.TotalMilliseconds > 0;
+            if (ts.TotalMilliseconds > 0 && ts < tsNext) tsNext = ts;
         }
+        if (!checkTime && tsNext != TimeSpan.MaxValue) ts = tsNext;
         // A negative ts after the scan means the earliest start has already passed, so the
         // countdown points to the same time tomorrow; for example -1h becomes 23:00:00.
         if (ts.TotalMilliseconds < 0)//当天的活动全部结束了
