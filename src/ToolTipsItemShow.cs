@@ -95,8 +95,9 @@ public class ToolTipsItemShow : MonoBehaviour {
 			return;
 		}
 		
-		// Saves the scale before shrinking; RestoreButtonAreaMask only restores when the mask was
-		// applied, so repeated opens without Close keep shrinking by 65 each time.
+		// Restores any earlier mask, then saves the scale before shrinking; RestoreButtonAreaMask
+		// only restores when the mask was applied.
+		RestoreButtonAreaMask();
 		oriBgScale = itemPopDialog.transform.localScale;
 		maskBtnArea = !isActiveBtnArea;
 		if(maskBtnArea)
