@@ -213,10 +213,11 @@ public class ToolTipsShow : MonoBehaviour {
 			
 			equipToolTips.SetActive(true);
 			itemToolTips.SetActive(false);
-			// Clears labels from the previous show; countBase is reset only by OnDisable, so
-			// showing twice without hiding keeps adding to it.
+			// Clears labels, counters and background height from the previous show.
 			ClearClone();
 			countAdd = 0;
+			countBase = 0;
+			backAll.localScale = backAllInitScale;
 			
 			AwardItem.setGridBackColor(quailty, itemEquipGradeShow);
 		    
