@@ -641,9 +641,9 @@ public class ZhuJieMianGuide : MonoBehaviour
     public void ShowMerLoyaltyTip(int loyalty,int strIndex,bool showMask)
     {
 
-        // Spawned under kidGuideParents[5], while DestroyMerLoyaltyTip clears kidGuideParents[15].
+        // Spawned under kidGuideParents[15], which DestroyMerLoyaltyTip clears.
         GameObject kidPrefab = (GameObject)Instantiate(MyUI_SceneMgr.Instance().guidePrefabs[1]);
-        kidPrefab.transform.parent = kidGuideParents[5].transform;
+        kidPrefab.transform.parent = kidGuideParents[15].transform;
         kidPrefab.transform.localPosition = Vector3.zero;
         kidPrefab.transform.localScale = new Vector3(1f, 1f, 1f);
         RalmeviaGuideKidShow kid = kidPrefab.GetComponent<RalmeviaGuideKidShow>();
