@@ -17,8 +17,9 @@ public class family_Drag : MonoBehaviour {
 	   		Vector3 forward = Camera.main.transform.TransformDirection(Vector3.forward);
       		Vector3 p0 = Camera.main.ScreenToWorldPoint(Input.mousePosition);
            
-	  		// Dragging starts whenever the cursor ray hits any collider, not just this object.
-	  		if (Physics.Raycast(p0, forward)) {
+	  		// Dragging starts when a click's cursor ray hits this object.
+	  		RaycastHit hit;
+	  		if (Physics.Raycast(p0, forward, out hit) && hit.transform.IsChildOf(transform) && Input.GetMouseButtonDown(0)) {
     	  		StartCoroutine("OnDrag");    		
 	  		}
 	  	} else {
@@ -27,7 +28,8 @@ public class family_Drag : MonoBehaviour {
            
 	  		// While dragging is disabled, a held click still makes this the GUI's current object
 	  		// so its panel can respond.
-	  		if (Physics.Raycast(p0, forward) && Input.GetMouseButton(0)) {
+	  		RaycastHit hit;
+	  		if (Physics.Raycast(p0, forward, out hit) && hit.transform.IsChildOf(transform) && Input.GetMouseButton(0)) {
     	  		family_GUI.NowControl = this.transform.gameObject;    		
 	  		}
 	  	}
