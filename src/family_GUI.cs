@@ -352,6 +352,8 @@ public class family_GUI : MonoBehaviour {
 			okornotMove = true;
 			moveBuilding (true);
 			stayOrBuid = true;
+			int turns = Mathf.RoundToInt (NowControl.transform.localEulerAngles.y / 90f) % 4;
+			Orientation = turns == 1 ? Ori.left : turns == 2 ? Ori.down : turns == 3 ? Ori.right : Ori.up;
 			
 		}
 
@@ -513,6 +515,7 @@ public class family_GUI : MonoBehaviour {
 			GameObject CreatBuilding = (GameObject)Instantiate (one.Farmlands [0], one.cubeGround [1, 3].transform.position + new Vector3 (0, 1.2f, 0), centerBuild.rotation);
 			Open(OKorNot);
 			okornotMove = true;
+			Orientation = Ori.up;
 			
 			family_Building building = CreatBuilding.GetComponent<family_Building> ();
 			building.CanDrag = true;
@@ -560,7 +563,7 @@ public class family_GUI : MonoBehaviour {
 			
 			long buildid = building.buildingId;
 			
-			if(buildid == -1){
+			if(buildid != -1){
 				Family_RequestServer.RemoveBuilding(buildid);
 			}
 
