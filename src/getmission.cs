@@ -101,6 +101,7 @@ public class getmission : MonoBehaviour
 		EveryDayTask.Clear();
 		ImcompleteTask.Clear();
 		AllTask.Clear();
+		npcJson = null;
         
         if (null != nowNPC)
         {
