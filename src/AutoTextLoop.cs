@@ -27,12 +27,12 @@ public class AutoTextLoop : MonoBehaviour
             {
                 TimeRec = 0;
                 Text.index++;
+                mLabel.text = Text.sText.Substring(0, Text.index);
                 if (Text.IsEnd())
                 {
                     Destroy(this);
                     return;
                 }
-                mLabel.text = Text.sText.Substring(0, Text.index);
             }
         }
     }
