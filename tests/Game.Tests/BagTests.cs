@@ -262,6 +262,26 @@ public class BagTests
         Assert.Null(GameHarness.Window(85));
     }
 
+    // C9: a gift box used from the items tab leaves the list one cell shorter.
+    [Fact]
+    public void AGiftBoxUsedFromTheItemsTabShortensItsList()
+    {
+        Enter("空格");
+        int slot = ShopTests.Buy(3001, 1);
+        int stone = ShopTests.Buy(3011, 1);
+        Bag_Ui ui = OpenBag();
+        GameHarness.Tap(ui, "TabBtn3");
+        Bag_Generic[] cells = ui.tabSelect.itemTabParent.GetComponentsInChildren<Bag_Generic>();
+        Assert.Equal(slot, cells[1].Slot);
+        Assert.Equal(stone, cells[2].Slot);
+        GameHarness.Tap(cells[1].gameObject);
+        GameHarness.Tap(ui.Tooltip_Daoju.GetComponent<PropUseSale>(), "Buttons/PropUse");
+        Until(delegate { return GameHarness.Window(85) != null; });
+        Assert.Equal(stone, cells[1].Slot);
+        Assert.Equal(CGlobal.QJ_NONE, cells[2].Slot);
+        Assert.Null(cells[2].sprit.atlas);
+    }
+
     // C14: a buff item's use adds its buff; using another renews it.
     [Fact]
     public void ABuffItemAddsItsBuffAndUsingItAgainRenewsIt()
