@@ -544,7 +544,7 @@ public partial class GameServer
         {
             return (long)Math.Floor(86400000f / (1.1f + level * 0.01f));
         }
-        return (long)Math.Floor(259200000f * (1.1f + level * 0.01f));
+        return (long)Math.Floor(259200000f / (1.1f + level * 0.01f));
     }
 
     //1206 b kind (1 general, 2 good, 3 best), b free -> b 0, b kind, b free, recruit | b 1
