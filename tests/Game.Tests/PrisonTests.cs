@@ -107,6 +107,24 @@ public class PrisonTests
         Assert.True(SkillHome.Until(delegate { return ShopTests.Prompted("建筑等级不得超过玩家等级，无法升级"); }));
     }
 
+    // I3: the prison's upgrade from its window; signed in again while it runs, the window still shows
+    // the time it counts down.
+    [Fact]
+    public void APrisonsUpgradeStillCountsDownAfterANewSignIn()
+    {
+        RoleState role = SkillHome.Enter("监牢升");
+        SkillHome.Update(role, delegate { role.Level = 10; });
+        TapPrison(1);
+        Assert.True(SkillHome.Until(delegate { return Home_PrisionUI.Instance() != null; }));
+        GameHarness.Tap(Home_PrisionUI.Instance(), "UpgradeBtn");
+        Assert.True(SkillHome.Until(delegate { return Home().getPrisonBuilding(role.Id)[0].buildingLevel == 2; }));
+        GameHarness.Tap(Home_PrisionUI.Instance(), "CloseBtn");
+
+        GameHarness.SignInAgain();
+        TapPrison(1);
+        Assert.True(SkillHome.Until(delegate { return Home_PrisionUI.Instance() != null && Home_PrisionUI.Instance().upgradeTimeLabels[0].text == "冷却时间："; }));
+    }
+
     // I1, I4: a tap on the empty prison in the home opens its window with its level and the players to
     // capture; one is captured from there by the fight it plays and named on the prison's board.
     [Fact]
