@@ -102,6 +102,21 @@ public class HomeTests
         Assert.Equal("酒馆 Lv.2", Home_Ctr.Instance().allNames[0].text);
     }
 
+    // G2: the tavern's window opens at the tavern's top level (3), which has no next level to show.
+    [Fact]
+    public void TheTavernsWindowOpensAtItsTopLevel()
+    {
+        RoleState role = SkillHome.Enter("家园顶");
+        role.BuildingOfType(3).Level = 3;
+        GameHarness.SignInAgain();
+        SkillHome.GoHome();
+        GameHarness.Tap(Home_Ctr.Instance(), "JiuGuan");
+        Assert.True(SkillHome.Until(delegate { return Home_WineUI.Instance() != null; }));
+        Home_WineUI wine = Home_WineUI.Instance();
+        Assert.Equal("Lv: 3", wine.wineInfors[4].text);
+        Assert.Equal("今日5/5免费机会", wine.freeRecruitCountInfors[0].text);
+    }
+
     // G3: the home screen's first queue slot asks for the diamonds the time left costs (600 s:
     // ceil(600^0.6) = 47) and ends the upgrade.
     [Fact]
