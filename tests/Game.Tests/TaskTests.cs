@@ -347,6 +347,17 @@ public class TaskTests
         GameHarness.Tap(row, "FlyBtn");
         Assert.True(GameHarness.RunUntil(delegate { return Task(1001).IsComplete; }, 1500));
         Assert.True(Vector3.Distance(GameObject.FindWithTag("Player").transform.position, Npc(102).transform.position) <= 2f);
+
+        // another row tapped shows only its own rewards, the gold and the experience
+        foreach (Task_Item each in log.GetComponentsInChildren<Task_Item>())
+        {
+            if (each.GetID() == 7001)
+            {
+                GameHarness.Tap(each.gameObject);
+            }
+        }
+        Assert.Equal(7001, log.GetCurTaskId());
+        Assert.Equal(2, log.transform.Find("AwardGrid").childCount);
     }
 
     [Fact]
