@@ -378,6 +378,22 @@ public class TaskTests
         Assert.False(Task_Main.Instance().transform.Find("Area/Grid").gameObject.activeSelf);
         GameHarness.Tap(Task_Main.Instance(), "Area/UnfoldBtn");
         Assert.Equal(5, Task_Main.Instance().transform.Find("Area/Grid").childCount);
+
+        // on the way to another task's NPC from the task log, the trace tapped turns the walk to its NPC
+        GameHarness.TapMenu("TaskPanel");
+        foreach (Task_Item each in GameHarness.Window(28).GetComponentsInChildren<Task_Item>())
+        {
+            if (each.GetID() == 7001)
+            {
+                GameHarness.Tap(each.gameObject);
+                GameHarness.Tap(each, "FlyBtn");
+            }
+        }
+        Assert.True(TaskListen.Instance().IsAutoPath());
+        GameHarness.Tap(TraceTitle().gameObject);
+        Assert.True(GameHarness.RunUntil(delegate { return !TaskListen.Instance().IsAutoPath(); }, 1500));
+        Vector3 at = GameObject.FindWithTag("Player").transform.position;
+        Assert.True(Vector3.Distance(at, Npc(102).transform.position) < Vector3.Distance(at, Npc(101).transform.position));
     }
 
     // The NPC tapped, the task's row in its dialog, its reward panel's button.
