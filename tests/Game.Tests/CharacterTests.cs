@@ -190,6 +190,7 @@ public class CharacterTests
             GameHarness.Tap(GameHarness.Dialog().yesButton.gameObject);
             GameObject mate = Screen("AnchorTopLeft/Duiyuan1");
             Assert.True(GameHarness.RunUntil(delegate { return mate.activeSelf; }, 300));
+            Assert.Equal("队长乙", mate.transform.Find("Name").GetComponent<UILabel>().text);
 
             // U1: the mate's head menu (a member's: befriend, block) befriends it
             GameHarness.Tap(mate.transform.Find("Menu").gameObject);
