@@ -112,7 +112,7 @@ public class DailyActivity_Tag : MonoBehaviour
 					}
 				}else if(id.Id == 57){
 					TeleportAndTown thisTown = QJFile.Instance().GetTeleport(Person_RoleInfo.Instance().sceneID);
-					if (thisTown.town == 0)//副本中禁止使用
+					if (thisTown != null && thisTown.town == 0)//副本中禁止使用
 					{
 						MyUI_SceneMgr.Instance().OpenUI(10,"副本中无法打开英雄杀");
 						return;
