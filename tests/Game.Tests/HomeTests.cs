@@ -192,6 +192,12 @@ public class HomeTests
         Assert.True(Home_Ctr.IsAtSelfHome());
         Assert.True(ui.buildingUpQueue.activeSelf && Home_Ctr.Instance().prisionNames[0].activeSelf);
         Assert.False(ui.backHomeButton.activeSelf);
+
+        // visited from the own home, the other home's tavern is shut again
+        CreateSecondaryUI.GoHome(other.Id, other.Name, other.Level);
+        Assert.True(SkillHome.Until(delegate { return Home_Ctr.homeOwnerId == other.Id && ui.backHomeButton.activeSelf; }));
+        Assert.False(Home_Ctr.Instance().mayDisabledColliders[0].enabled);
+        Assert.False(Home_Ctr.Instance().mayDisabledBuildingNames[0].activeSelf);
     }
 
     // G1, G7, B12: the main screen's home button enters the own home with its buildings' names (the
