@@ -263,6 +263,14 @@ public class MercenaryTests
         GameHarness.Wait(20);
         Assert.Equal(kept, Home().getSoldierById(mer.id).zizhiHp);
         Assert.Equal(kept, role.Mercenaries[0].Zizhi[0]);
+
+        // a refresh left open when the potential tab is chosen is kept, as the other tabs do
+        GameHarness.Tap(ui, "TalentPanel/Refresh/RefreshTalent");
+        SkillHome.Yes();
+        Assert.True(SkillHome.Until(delegate { return ui.talentOkCancelObj.activeSelf; }));
+        kept = Home().getSoldierById(mer.id).zizhiHp;
+        GameHarness.Tap(ui, "SelectedPotentialPanel");
+        Assert.True(SkillHome.Until(delegate { return role.Mercenaries[0].NewZizhi == null && role.Mercenaries[0].Zizhi[0] == kept; }));
     }
 
     // H13: the potential panel's outer-attack button trains it with the potential item, whose count the
