@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 public class TaobaoShop_Item : MonoBehaviour
 {
@@ -104,7 +105,7 @@ public class TaobaoShop_Item : MonoBehaviour
 		discount = 1f;
         try
         {
-			discount = float.Parse(values[week]);
+			discount = float.Parse(values[week], CultureInfo.InvariantCulture);
         }
         catch (Exception)
         {
@@ -115,7 +116,7 @@ public class TaobaoShop_Item : MonoBehaviour
 		int vipLevel = VIP_DataManage.getInstance().getPlayerVIPLevel();
 		// A VIP level past the end of the table means no VIP discount; a malformed entry here
 		// throws because it is not inside the try.
-		float curVipRate = valVips.Length > vipLevel ? float.Parse(valVips[vipLevel]) : 1f;
+		float curVipRate = valVips.Length > vipLevel ? float.Parse(valVips[vipLevel], CultureInfo.InvariantCulture) : 1f;
 
 		// The lower of the weekday and VIP rates wins, so the discounts never stack; rates of 0.8
 		// and 0.9 give 0.8.
