@@ -1,6 +1,6 @@
 // The arenas' windows: the single arena (67), the team match with its bet records (22) and their prize
 // claim (25), BattleTop (82); the world boss's: BossBatBloodUI under the main screen's AnchorBottom
-// (push 1901, O1), its damage ranking (93), the tip shown while walking to it (UI/PathTips), the
+// (push 1901), its damage ranking (93), the tip shown while walking to it (UI/PathTips), the
 // boss's and the war's NPCs; the dragon-boat war's fight mark (DLDStatePrefeb), its NPC windows
 // (101 rules, 102 exchange, 103 ranking), its fail (91), win (104) and record (106) windows.
 using UnityEngine;

@@ -1,4 +1,4 @@
-// The shared dialogs the game opens itself through MyUI_SceneMgr (INF7): UI 51 CommonDialog (OK/cancel,
+// The shared dialogs the game opens itself through MyUI_SceneMgr: UI 51 CommonDialog (OK/cancel,
 // also the spend confirmation) and UI 52 CommonPromptDialog (message with one OK button).
 using UnityEngine;
 

@@ -6,7 +6,7 @@ public partial class GameServer
         handlers[501] = QuerySkills;
     }
 
-    // The pushes the client waits for once its role record arrived (start.md §3).
+    // The pushes the client waits for once its role record arrived.
     void PushPlayerData(Session session, RoleState role)
     {
         PushBag(session, role);

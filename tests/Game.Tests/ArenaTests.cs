@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// M. The single arena (擂台, UI 67) from the main screen's button, and the team match (UI 22), against
+// The single arena (擂台, UI 67) from the main screen's button, and the team match (UI 22), against
 // the server stand-in, whose ranking opens with ten defenders (6001 strongest .. 6010 weakest, level 1).
 [Collection("Game")]
 public class ArenaTests

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// C. Bag and items, Y1 the character's attributes: the pushes filling Item_Mgr, Bag_Mgr and Person_RoleInfo,
+// Bag and items, the character's attributes: the pushes filling Item_Mgr, Bag_Mgr and Person_RoleInfo,
 // and the bag window (UI 56) the main screen opens, played with host's cells, tooltips and buttons.
 [Collection("Game")]
 public class BagTests
@@ -98,7 +98,7 @@ public class BagTests
         Assert.True(Array.Exists(notices, delegate(Chat_Message m) { return m != null && m.content.Contains("<精铁护甲>"); }));
     }
 
-    // C1, Y1: the main screen's button opens the bag on the role's money, stats and model, the first 12
+    // The main screen's button opens the bag on the role's money, stats and model, the first 12
     // cells open; the stats unfold; the items tab lays the bag out on a page; its close button closes it.
     [Fact]
     public void TheBagOpensOnItsCellsTabsStatsAndTheRolesModel()
@@ -135,7 +135,7 @@ public class BagTests
         Assert.Null(GameHarness.Window(56));
     }
 
-    // C5, C7: an item dragged to another cell moves there; the tidy button sorts it back.
+    // An item dragged to another cell moves there; the tidy button sorts it back.
     [Fact]
     public void AMovedItemKeepsItsNewSlotThroughATidy()
     {
@@ -153,7 +153,7 @@ public class BagTests
         Assert.Equal(3011, At(2).Id);
     }
 
-    // C6: a locked cell offers to open four more for bagExpend's diamonds, which the role must have.
+    // A locked cell offers to open four more for bagExpend's diamonds, which the role must have.
     [Fact]
     public void ExpandingTheBagSpendsDiamondsFromTheTable()
     {
@@ -188,7 +188,7 @@ public class BagTests
         Assert.Equal(string.Empty, Cell(ui, 24).icon.spriteName);
     }
 
-    // C8: in sale mode a tap on a cell offers its whole stack; one less each tap, then sold for gold.
+    // In sale mode a tap on a cell offers its whole stack; one less each tap, then sold for gold.
     // UI 8, the item tooltip's sale dialog, refuses a count of 0 or more than held; it shows again for
     // a second sale, from the armour's tooltip.
     [Fact]
@@ -235,7 +235,7 @@ public class BagTests
         Assert.Equal("1", dialog.SaleLabel.text);
     }
 
-    // C9, C12: a gift box's tooltip tells what it is and its use button opens it: its items and gold
+    // A gift box's tooltip tells what it is and its use button opens it: its items and gold
     // arrive, and UI 85 lists what came, each with its own tooltip, until OK.
     [Fact]
     public void UsingAGiftBoxGivesItsItemsAndGold()
@@ -262,7 +262,7 @@ public class BagTests
         Assert.Null(GameHarness.Window(85));
     }
 
-    // C9: a gift box used from the items tab leaves the list one cell shorter.
+    // A gift box used from the items tab leaves the list one cell shorter.
     [Fact]
     public void AGiftBoxUsedFromTheItemsTabShortensItsList()
     {
@@ -282,7 +282,7 @@ public class BagTests
         Assert.Null(cells[2].sprit.atlas);
     }
 
-    // C14: a buff item's use adds its buff; using another renews it.
+    // A buff item's use adds its buff; using another renews it.
     [Fact]
     public void ABuffItemAddsItsBuffAndUsingItAgainRenewsIt()
     {
@@ -301,7 +301,7 @@ public class BagTests
         Assert.True(Person_RoleInfo.Instance().getAllBuff()[3002] >= firstEnd);
     }
 
-    // C10, C11, Y1: a bag equipment's tooltip puts it on, a worn one's takes it off into the bag, and the
+    // A bag equipment's tooltip puts it on, a worn one's takes it off into the bag, and the
     // role record's additions follow (the armour's defence and its 力道 on the stats); another camp's
     // weapon is refused.
     [Fact]
@@ -334,7 +334,7 @@ public class BagTests
         Assert.Null(Item_Mgr.Instance().GetItem(-5));
     }
 
-    // C15: twelve armours bought at once: those beyond a full bag wait in the temporary bag, which the
+    // Twelve armours bought at once: those beyond a full bag wait in the temporary bag, which the
     // bag's last tab lists, and the main screen says to tidy.
     [Fact]
     public void GainsBeyondAFullBagWaitInTheTemporaryBag()
@@ -359,7 +359,7 @@ public class BagTests
         Assert.Null(At(slot));
     }
 
-    // C16: the bag's button opens the gold packs (UI 80); a pack asks first: "no" buys nothing,
+    // The bag's button opens the gold packs (UI 80); a pack asks first: "no" buys nothing,
     // "yes" pays its diamonds for its gold.
     [Fact]
     public void GoldPacksAreBoughtFromTheBag()

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// L. Battle: a monster of the first dungeon closes in on the player, PVE_State sends 401, the stand-in
+// Battle: a monster of the first dungeon closes in on the player, PVE_State sends 401, the stand-in
 // answers a whole battle script, and Battle_Ctr plays it on the frame loop to its end and award.
 [Collection("Game")]
 public class BattleTests

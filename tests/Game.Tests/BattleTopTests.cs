@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// N. BattleTop (战神榜, UI 82) from the main screen's button: the ranking opens with the server
+// BattleTop (战神榜, UI 82) from the main screen's button: the ranking opens with the server
 // stand-in's ten defenders, the weakest (6010) at rank 10.
 [Collection("Game")]
 public class BattleTopTests

@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Y. Character display and the main screen (UI 1): host's main screen as the game opens it, played by
+// Character display and the main screen (UI 1): host's main screen as the game opens it, played by
 // tapping its buttons.
 [Collection("Game")]
 public class CharacterTests
@@ -21,7 +21,7 @@ public class CharacterTests
         Person_HeadValue head = Screen("AnchorTopLeft/Head").GetComponent<Person_HeadValue>();
         GameHarness.Wait(1);
 
-        // Y3: as the role record gave them, and again when the record changes
+        // As the role record gave them, and again when the record changes
         Person_RoleInfo role = Person_RoleInfo.Instance();
         Assert.Equal(role.ernergy.ToString(), head.labels[0].text);
         Assert.Equal(role.level.ToString(), head.labels[1].text);
@@ -52,7 +52,7 @@ public class CharacterTests
         GameHarness.EnterMainCity("等回复");
         // the pushes that follow the entry have come (the last is the daily list, with the online timer)
         GameHarness.RunUntil(delegate { return Daily_DataManage.getInstance().GetCurTimerRewardDailyTask() != null; }, 3000);
-        // Y7: an awaited message within 4 s of its request shows nothing
+        // An awaited message within 4 s of its request shows nothing
         Msg_Delay.getInstance().addMsgTime(902, DateTime.Now);
         GameHarness.server.ChatBroadcast(2, "一");
         GameHarness.Wait(30);
@@ -84,7 +84,7 @@ public class CharacterTests
         GameHarness.EnterMainCity("换装", 5);
         GameObject bare = GameObject.FindWithTag("Player");
 
-        // C10, Y2: armour with no model of its own leaves the look as it was: nothing rebuilt
+        // Armour with no model of its own leaves the look as it was: nothing rebuilt
         WearOffered(3101, -3);
         Assert.Same(bare, GameObject.FindWithTag("Player"));
 
@@ -104,7 +104,7 @@ public class CharacterTests
         GameHarness.Tap(Screen("AnchorBottom/PromptHasBagTemp"));
         Assert.Null(GameHarness.Window(52));
 
-        // C15: a full bag puts the rest of what is bought in the temporary bag
+        // A full bag puts the rest of what is bought in the temporary bag
         ShopTests.Buy(3101, 12);
         Assert.True(GameHarness.RunUntil(delegate { return Item_Mgr.Instance().getBagState() == 1; }, 300));
         GameHarness.Tap(Screen("AnchorBottom/PromptHasBagTemp"));
@@ -120,7 +120,7 @@ public class CharacterTests
         // no buff: no button
         Assert.True(GameHarness.RunUntil(delegate { return !Screen("AnchorBottom/Menu/switchBuffStatus").activeSelf; }, 300));
 
-        // C14: a buff item bought and used from the bag lights the button, whose first tap opens the list
+        // A buff item bought and used from the bag lights the button, whose first tap opens the list
         int slot = ShopTests.Buy(3002, 1);
         Bag_Ui bag = BagTests.OpenBag();
         GameHarness.Tap(bag, "Bag/Grid" + slot);
@@ -170,7 +170,7 @@ public class CharacterTests
         Chat_CastAim cast = Screen("AnchorBottom/Cast").GetComponent<Chat_CastAim>();
         float start = cast.firstCastObj.transform.localPosition.y;
 
-        // V3: the rumour shows on the notice, which moves up
+        // The rumour shows on the notice, which moves up
         GameHarness.server.ChatBroadcast(1, "城东有宝");
         Assert.True(GameHarness.RunUntil(delegate { return cast.firstCastObj.GetComponent<UILabel>().text == "城东有宝"; }, 300));
         GameHarness.Wait(3);
@@ -192,7 +192,7 @@ public class CharacterTests
             Assert.True(GameHarness.RunUntil(delegate { return mate.activeSelf; }, 300));
             Assert.Equal("队长乙", mate.transform.Find("Name").GetComponent<UILabel>().text);
 
-            // U1: the mate's head menu (a member's: befriend, block) befriends it
+            // The mate's head menu (a member's: befriend, block) befriends it
             GameHarness.Tap(mate.transform.Find("Menu").gameObject);
             mate.GetComponent<TeamMate_RoleInit>().propList.selection = "加为好友";
             PacketReader request = leader.WaitFor(1702);

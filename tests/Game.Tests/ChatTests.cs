@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// V. Chat: the main screen's chat window, through Chat_SendMessageHandler's rules, the stand-in's channels,
+// Chat: the main screen's chat window, through Chat_SendMessageHandler's rules, the stand-in's channels,
 // and Chat_RecMassageHandler into Chat_MessageRecord, with a second player on its own connection.
 [Collection("Game")]
 public class ChatTests
@@ -54,7 +54,7 @@ public class ChatTests
     public void AWorldLineNeedsAHornAndOneLineInThreeSeconds()
     {
         Enter("吆喝人");
-        // V1: the chat slides in; with no horn the world line is refused
+        // The chat slides in; with no horn the world line is refused
         GameHarness.TapMenu("OpenChat");
         GameHarness.Wait(30);
         Assert.Equal(Vector3.zero, Part("").transform.localPosition);
@@ -78,7 +78,7 @@ public class ChatTests
         Assert.True(GameHarness.RunUntil(delegate { return Count(Chat_MessageRecord.getInstance().getChatWorldRecord()) == 2; }, 300));
     }
 
-    // V1: the input shows NGUI's prompt while empty, also after a line went out; a send then sends nothing
+    // The input shows NGUI's prompt while empty, also after a line went out; a send then sends nothing
     [Fact]
     public void AnEmptyLineIsNotSentBeforeOrAfterALine()
     {
@@ -109,7 +109,7 @@ public class ChatTests
             long id = other.Enter(43, "听众", 1);
             Assert.True(GameHarness.RunUntil(delegate { return Pve_Mgr.Instance().GetPlayerById(id) != null; }, 300));
             GameHarness.Tap(Part("Tab1"));
-            // V2: the other player's scene line, in the record, over his head and on the tab
+            // The other player's scene line, in the record, over his head and on the tab
             other.Send(903, new PacketWriter().Byte(1).String("你好"));
             Assert.True(GameHarness.RunUntil(delegate { return Count(Chat_MessageRecord.getInstance().getChatSceneRecord()) == 1; }, 300));
             Assert.Equal("听众", Last(Chat_MessageRecord.getInstance().getChatSceneRecord()).roleName);
@@ -118,7 +118,7 @@ public class ChatTests
         }
     }
 
-    // V1, V2: a team line reaches each member of the sender's team, and a member's reaches the leader
+    // A team line reaches each member of the sender's team, and a member's reaches the leader
     [Fact]
     public void TeamChatReachesTheTeam()
     {
@@ -151,7 +151,7 @@ public class ChatTests
         Enter("清静者");
         using (OtherPlayer other = new OtherPlayer("喇叭手"))
         {
-            // V6: the world box ticked
+            // The world box ticked
             GameHarness.Tap(Part("Masking/World"));
             Assert.True(SystemSetting_EntityMgr.Instance().GetMaskChannelWorld());
 
@@ -191,7 +191,7 @@ public class ChatTests
     public void BroadcastsGoToTheSystemAndRumourRecords()
     {
         Enter("听广播");
-        // V3: an operators' announcement (system), which scrolls over the screen, and a rumour
+        // An operators' announcement (system), which scrolls over the screen, and a rumour
         GameHarness.server.ChatBroadcast(2, "今晚八点停服维护");
         Assert.True(GameHarness.RunUntil(delegate { return Last(Chat_MessageRecord.getInstance().getChatSystemRecord()).content == "今晚八点停服维护"; }, 300));
         Assert.True(GameHarness.RunUntil(delegate { return Chat_Send.Instance().promptLabel.text == "今晚八点停服维护"; }, 30));
@@ -213,7 +213,7 @@ public class ChatTests
         channel.selection = "世界";
         Say("世界一句");
 
-        // V4: the world tab first (no world line, only the system's: the arrival, the refusal); then the current and
+        // The world tab first (no world line, only the system's: the arrival, the refusal); then the current and
         // the system channels
         string[] lines = Lines();
         Assert.Equal(new string[] { "到达清河镇", "您身上没有喇叭道具" }, Array.ConvertAll(lines, delegate(string line) { return line.Substring(line.IndexOf(':') + 1); }));
@@ -242,7 +242,7 @@ public class ChatTests
             GameObject menu = Part("Operate");
             GameHarness.Wait(1);
 
-            // V5: the line's menu acts on its sender; losing the selection hides it
+            // The line's menu acts on its sender; losing the selection hides it
             GameHarness.Tap(line);
             Assert.True(menu.activeSelf);
             menu.SendMessage("OnSelect", false);

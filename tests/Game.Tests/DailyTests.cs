@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// S. Daily activities and R. ring/bounty quests: Daily_SendMessageHandler → Server → the stand-in →
+// Daily activities and ring/bounty quests: Daily_SendMessageHandler → Server → the stand-in →
 // Daily_ResMessageHandler → Daily_DataManage, Daily_SignInTime, Person_RoleInfo.
 [Collection("Game")]
 public class DailyTests
@@ -318,7 +318,7 @@ public class DailyTests
         Assert.Null(GameHarness.Window(48));
     }
 
-    // S12: and a VIP 7 resets a boss beaten for a diamond a level, once the diamonds reach
+    // And a VIP 7 resets a boss beaten for a diamond a level, once the diamonds reach
     [Fact]
     public void HeroKillsBossBeatenInItsOwnSceneOffersItsEggsAndIsReset()
     {
@@ -345,7 +345,7 @@ public class DailyTests
             return Person_RoleInfo.Instance().sceneID == 200011 && GameObject.FindWithTag("Player") != null && Pve_Mgr.Instance().GetAllMonsters().Count == 1;
         }, 600));
 
-        // S13: the boss beaten offers its eggs (UI 62), which pay as its rule (break_egg_rule 1) says
+        // The boss beaten offers its eggs (UI 62), which pay as its rule (break_egg_rule 1) says
         BattleTests.Touch(Pve_Mgr.Instance().GetAllMonsters()[0]);
         Assert.True(GameHarness.RunUntil(delegate { return Daily_HeroKillReward.Instance() != null; }, 3000));
         Assert.Null(GameHarness.Window(12));
@@ -435,7 +435,7 @@ public class DailyTests
         Assert.Null(GameHarness.Window(36));
     }
 
-    // B9: UI 105 with the city well's options (a JSON type 2; no client code opens the window, so it
+    // UI 105 with the city well's options (a JSON type 2; no client code opens the window, so it
     // is opened here as the game would): a paid one asks first and its answer (317) is told; closing
     // sends the free one.
     [Fact]

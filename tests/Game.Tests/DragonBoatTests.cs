@@ -1,12 +1,12 @@
 using UnityEngine;
 using Xunit;
 
-// P. Dragon-boat war (夺龙舟), played in host's war scene (scene 2, 龙舟渡): its fighting area, where touching
+// Dragon-boat war (夺龙舟), played in host's war scene (scene 2, 龙舟渡): its fighting area, where touching
 // another player starts the fight (423), the war's screen, and its NPCs' exchange, ranking and rules.
 [Collection("Game")]
 public class DragonBoatTests
 {
-    // P1: the war mode is on in the war scene; walking into the fighting area folds the open menu (its
+    // The war mode is on in the war scene; walking into the fighting area folds the open menu (its
     // icon, as if tapped) and adds the fight trigger; walking out takes it off and sends the player to
     // the zero spot, which the others are told.
     [Fact]
@@ -45,7 +45,7 @@ public class DragonBoatTests
         }
     }
 
-    // P2, P3, P7: walking into a rival in the area starts the fight (battle type 5); the win shows its
+    // Walking into a rival in the area starts the fight (battle type 5); the win shows its
     // screen (UI 104), the war's screen the score, the win and the time left, and a notice (318);
     // its record button opens the scene's record (UI 106), the winner first.
     [Fact]
@@ -124,7 +124,7 @@ public class DragonBoatTests
         Assert.StartsWith("夺龙舟", rules.desLabel.text);
     }
 
-    // P6: a beaten role revives after the countdown; walking into the winner while the winner's fight has
+    // A beaten role revives after the countdown; walking into the winner while the winner's fight has
     // not ended (its 120 end) starts no second fight: the winner is not beaten with its win screen on
     [Fact]
     public void ABeatenRoleRevivesAfterTheCountdownAndCannotFightAWinnerStillInItsFight()

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// K. Dungeons: the chooser (UI 64) from the main screen's button, entering the first dungeon, clearing,
+// Dungeons: the chooser (UI 64) from the main screen's button, entering the first dungeon, clearing,
 // leaving and sweeping it, the party queue; from the activity hub the dragon-city trial (45) and the nine-path samsara (86).
 [Collection("Game")]
 public class DungeonTests
@@ -141,7 +141,7 @@ public class DungeonTests
         }, 600));
     }
 
-    // A15: every fight's experience goes through the server's one rule, whose role record (103) tells
+    // Every fight's experience goes through the server's one rule, whose role record (103) tells
     // the client a new level: the first dungeon's three bandits (90), then, entered again, one of them
     // once more (120 of the 100 the first level takes).
     [Fact]
@@ -159,7 +159,7 @@ public class DungeonTests
         Assert.Equal(200, Person_RoleInfo.Instance().maxExperience);
     }
 
-    // K2: an entry takes the energy the chooser asks (the hard way's 10, the easy one's 5), and the
+    // An entry takes the energy the chooser asks (the hard way's 10, the easy one's 5), and the
     // hard way, 竹林深处, is a dungeon of its own; with too little left the chooser says so.
     [Fact]
     public void AnEntryTakesTheChoosersEnergyAndTheHardWayIsEntered()
@@ -183,7 +183,7 @@ public class DungeonTests
         Assert.True(GameHarness.RunUntil(delegate { return Person_RoleInfo.Instance().sceneID == BattleTests.Dungeon && Person_RoleInfo.Instance().ernergy == 3; }, 600));
     }
 
-    // K10: the gate appears where the last bandit stood once it is beaten; walking into it takes the
+    // The gate appears where the last bandit stood once it is beaten; walking into it takes the
     // player back to the town left, and the exit the main screen showed since the dungeon's 302 goes.
     [Fact]
     public void WalkingIntoTheGateAfterTheLastBanditLeavesTheDungeon()
@@ -202,7 +202,7 @@ public class DungeonTests
         Assert.False(exit.activeSelf);
     }
 
-    // K7: the chooser's energy button offers the energy commodity; bought, the energy rises by its 20
+    // The chooser's energy button offers the energy commodity; bought, the energy rises by its 20
     [Fact]
     public void EnergyIsBoughtFromTheChooser()
     {
@@ -370,7 +370,7 @@ public class DungeonTests
         Assert.False(PlayerPrototypeManage.getInstance().IsWaitingPartyDungeont());
     }
 
-    // K12: a matched party enters the first path together and clears it; its reset costs the level, and
+    // A matched party enters the first path together and clears it; its reset costs the level, and
     // a second reset with nothing cleared is refused
     [Fact]
     public void TheSamsarasPartyEntersItsPathAndTheResetCostsTheLevelOnce()

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// D. Equipment forging: the forge window (UI 5) host's main screen and equipment tooltip open, its tabs,
+// Equipment forging: the forge window (UI 5) host's main screen and equipment tooltip open, its tabs,
 // the bag cells dragged onto its slots, its buttons; the equipment, stones and scrolls bought in the shop.
 [Collection("Game")]
 public class ForgeTests
@@ -64,7 +64,7 @@ public class ForgeTests
         return slots.ToArray();
     }
 
-    // D1: the main screen's button opens the forge on its strengthen tab with the role's gold; a tab
+    // The main screen's button opens the forge on its strengthen tab with the role's gold; a tab
     // button shows its panel on a page of its items and can't be pressed again; close closes it. The
     // bag's equipment tooltip opens it too (from UI/).
     [Fact]
@@ -96,7 +96,7 @@ public class ForgeTests
         Assert.NotNull(GameHarness.Window(5));
     }
 
-    // D2, D7: the equipment and a stone dropped on the strengthen slots; the button strengthens it with
+    // The equipment and a stone dropped on the strengthen slots; the button strengthens it with
     // the stone, then (no stone left) with diamonds after asking. A slot shows its equipment's tooltip.
     // With no equipment the button asks for one.
     [Fact]
@@ -135,7 +135,7 @@ public class ForgeTests
         Assert.Equal(diamond - 40, Person_RoleInfo.Instance().diamond);
     }
 
-    // D3: the recast tab rerolls the dropped equipment's attributes with a scroll, then (none left) with
+    // The recast tab rerolls the dropped equipment's attributes with a scroll, then (none left) with
     // diamonds after asking.
     [Fact]
     public void RecastRerollsTheAttributesWithScrollsOrDiamonds()
@@ -165,7 +165,7 @@ public class ForgeTests
         Assert.Equal(diamond - 10, Person_RoleInfo.Instance().diamond);
     }
 
-    // D2, D4: a worn armour strengthened with diamonds, then blessed: the role record's additions follow
+    // A worn armour strengthened with diamonds, then blessed: the role record's additions follow
     // (defence 8 strengthened once: 9).
     [Fact]
     public void ForgingAWornPieceRaisesTheRolesAttributes()
@@ -192,7 +192,7 @@ public class ForgeTests
         BagTests.Until(delegate { return role.forceAddition == 2; });
     }
 
-    // D4: bless raises the attributes while scrolls last.
+    // Bless raises the attributes while scrolls last.
     [Fact]
     public void BlessRaisesTheAttributesWhileScrollsLast()
     {
@@ -212,7 +212,7 @@ public class ForgeTests
         Assert.Equal(2, Equip(armor).ach_attris[0].nvalue);
     }
 
-    // D5: the divide tab breaks the dropped equipment into stones and a scroll.
+    // The divide tab breaks the dropped equipment into stones and a scroll.
     [Fact]
     public void DividingEquipmentGivesStonesAndAScroll()
     {
@@ -226,7 +226,7 @@ public class ForgeTests
         Assert.Null(Equip(armor));
     }
 
-    // D6: the inherit tab passes the source's strengthening and attributes to the target.
+    // The inherit tab passes the source's strengthening and attributes to the target.
     [Fact]
     public void InheritancePassesStrengthAndAttributesToTheTarget()
     {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// U. Friends: the friend window (UI 79) opened from the main screen, through Friends_SendMessageHandler and
+// Friends: the friend window (UI 79) opened from the main screen, through Friends_SendMessageHandler and
 // Friends_ResMessageHand, against a second player on its own connection.
 [Collection("Game")]
 public class FriendTests
@@ -65,7 +65,7 @@ public class FriendTests
             Assert.Equal("受邀者", RowName(ui, 0));
             Assert.True(Find(Friends().getPlayerFriendList(), other.Id).isOnLine);
 
-            // U4: the friend going off line is told
+            // The friend going off line is told
             other.Dispose();
             Assert.True(GameHarness.RunUntil(delegate { return Row(ui, 0).transform.Find("OffLine").gameObject.activeSelf; }, 300));
             Assert.False(Find(Friends().getPlayerFriendList(), other.Id).isOnLine);
@@ -81,7 +81,7 @@ public class FriendTests
             other.Send(1701, new PacketWriter().Byte(1).String("好客者"));
             Assert.True(GameHarness.RunUntil(delegate { return Friends().getPlayerRequestListById(other.Id) != null; }, 300));
 
-            // U2: the window opens on the waiting request
+            // The window opens on the waiting request
             FriendUI ui = OpenFriends();
             Assert.True(ui.allPages[2].activeSelf);
             Assert.Equal("来访者", RowName(ui, 2));
@@ -91,7 +91,7 @@ public class FriendTests
             Assert.Empty(Friends().getPlayerRequestList());
             Assert.Equal(Person_RoleInfo.Instance().Id, other.WaitFor(1704).ReadLong());
 
-            // U3: the new friend is on line, and is invited to a team
+            // The new friend is on line, and is invited to a team
             GameHarness.Tap(ui, "Tab0");
             Assert.Equal("来访者", RowName(ui, 0));
             Assert.False(Row(ui, 0).transform.Find("OffLine").gameObject.activeSelf);
@@ -112,7 +112,7 @@ public class FriendTests
         Enter("冷面客");
         using (OtherPlayer other = new OtherPlayer("纠缠者"))
         {
-            // U5 by name, on the black-list page
+            // Put on the black list by name, on its page
             FriendUI ui = OpenFriends();
             GameHarness.Tap(ui, "Tab1");
             Type(ui, 1, "纠缠者");
@@ -151,7 +151,7 @@ public class FriendTests
         Enter("交游者");
         using (OtherPlayer other = new OtherPlayer("路人"))
         {
-            // U6: the page asks for the list (once a minute at most), a player is picked and asked
+            // The page asks for the list (once a minute at most), a player is picked and asked
             Friends().updateLastRecommendTime(0);
             FriendUI ui = OpenFriends();
             GameHarness.Tap(ui, "Tab3");
@@ -177,7 +177,7 @@ public class FriendTests
             Assert.True(GameHarness.RunUntil(delegate { return Find(Friends().getPlayerFriendList(), other.Id) != null; }, 300));
             FriendUI ui = OpenFriends();
 
-            // U7: the chosen friend is invited; a level 1 home is not visited; a message is begun to him
+            // The chosen friend is invited; a level 1 home is not visited; a message is begun to him
             GameHarness.Tap(Row(ui, 0));
             GameHarness.Tap(ui, "Page0/TeamBtn");
             Assert.Equal("邀友者", other.WaitFor(602).ReadString());

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// NG. Guides, as the main screen shows them: a menu window locked until its task is accepted, the task guides
+// Guides, as the main screen shows them: a menu window locked until its task is accepted, the task guides
 // (every accepted task points at the skill button; the dungeon task's kid tells its lines when the screen's side
 // comes up) and the main-screen guide of the accepted main task; the guides of the windows its icons open. Guide row 1
 // ties task 1002 to FubenFirstGuide (the dungeon window's guide); row 11000 ties 1003 to the ranking's guide and

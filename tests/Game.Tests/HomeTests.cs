@@ -51,7 +51,7 @@ public static class SkillHome
     }
 }
 
-// G. Home: buildings, build queue, production land.
+// Home: buildings, build queue, production land.
 [Collection("Game")]
 public class HomeTests
 {
@@ -75,7 +75,7 @@ public class HomeTests
         return Home_WineUI.Instance();
     }
 
-    // G2, G6: the tavern's window refuses to raise the tavern above the role's level; at level 10 it
+    // The tavern's window refuses to raise the tavern above the role's level; at level 10 it
     // upgrades it for 200 gold, and the home screen's queue and the building list show it counting down.
     [Fact]
     public void ABuildingIsUpgradedFromItsWindowAndQueued()
@@ -102,7 +102,7 @@ public class HomeTests
         Assert.Equal("酒馆 Lv.2", Home_Ctr.Instance().allNames[0].text);
     }
 
-    // G2: the tavern's window opens at the tavern's top level (3), which has no next level to show.
+    // The tavern's window opens at the tavern's top level (3), which has no next level to show.
     [Fact]
     public void TheTavernsWindowOpensAtItsTopLevel()
     {
@@ -117,7 +117,7 @@ public class HomeTests
         Assert.Equal("今日5/5免费机会", wine.freeRecruitCountInfors[0].text);
     }
 
-    // G3: the home screen's first queue slot asks for the diamonds the time left costs (600 s:
+    // The home screen's first queue slot asks for the diamonds the time left costs (600 s:
     // ceil(600^0.6) = 47) and ends the upgrade.
     [Fact]
     public void AnUpgradeIsFinishedWithDiamondsFromTheQueue()
@@ -138,7 +138,7 @@ public class HomeTests
         Assert.Equal(TimeSpan.Zero, Home_BuildingUpQueue.getIntance().getBuildingTime(tavern.playerBuildingId));
     }
 
-    // G4: the home screen's second queue slot opens for 100 diamonds; with too few the recharge
+    // The home screen's second queue slot opens for 100 diamonds; with too few the recharge
     // dialog comes instead.
     [Fact]
     public void ASecondBuildQueueCostsDiamonds()
@@ -160,7 +160,7 @@ public class HomeTests
         Assert.True(SkillHome.Until(delegate { return Person_RoleInfo.Instance().buildingUpQueueCounts == 2 && Person_RoleInfo.Instance().diamond == 50; }));
     }
 
-    // G5 has no button (Home_SendMessageHandler.buildingUpCount has no caller): the reply's land.
+    // The production area's upgrade has no button (Home_SendMessageHandler.buildingUpCount has no caller): the reply's land.
     [Fact]
     public void AProductionLandIsAdded()
     {
@@ -169,7 +169,7 @@ public class HomeTests
         Assert.True(SkillHome.Until(delegate { return Home_PlayerDataManage.getInstance().getAllProduceLands(role.Id).Count == 1; }));
     }
 
-    // G1: another player's home, from level 10 on; its screen offers the way back and the capture
+    // Another player's home, from level 10 on; its screen offers the way back and the capture
     // (not the build queue); its empty prisons hide their names. Back home, the own screen returns.
     [Fact]
     public void AnotherPlayersHomeIsVisitedFromLevel10()
@@ -200,7 +200,7 @@ public class HomeTests
         Assert.False(Home_Ctr.Instance().mayDisabledBuildingNames[0].activeSelf);
     }
 
-    // G1, G7, B12: the main screen's home button enters the own home with its buildings' names (the
+    // The main screen's home button enters the own home with its buildings' names (the
     // camera goes to the home's spot), the home screen's button returns to the city (the camera back at
     // the role, which it follows).
     [Fact]
@@ -220,7 +220,7 @@ public class HomeTests
         Assert.True(Vector3.Distance(GameObject.FindWithTag("Player").transform.position, Camera.main.transform.position) < 20f);
     }
 
-    // G9: one finger dragging up and to the right turns the home's view round its centre and raises it.
+    // One finger dragging up and to the right turns the home's view round its centre and raises it.
     [Fact]
     public void TheHomeCameraTurnsAndRisesWithADrag()
     {
@@ -243,7 +243,7 @@ public class HomeTests
         Assert.True(control.target.eulerAngles.y > 0f);
     }
 
-    // G8: in the own home, a tap on the tavern opens UI 50, on the lingxiu hall UI 13; the home
+    // In the own home, a tap on the tavern opens UI 50, on the lingxiu hall UI 13; the home
     // screen's button opens the mercenaries (UI 92); each window's close button closes it.
     [Fact]
     public void TheBuildingsAndButtonsOpenTheHomesWindows()

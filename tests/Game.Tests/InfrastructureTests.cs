@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// INF. The services every job rests on: held battle messages, the server clock, duplicate requests,
+// The services every job rests on: held battle messages, the server clock, duplicate requests,
 // downloaded tables, the shared dialogs, the reset on reconnect and the NPC JSON messages.
 // (Framing and sending are in NetworkTests; the table encoding in EncodeAndDecodeTests.)
 [Collection("Game")]

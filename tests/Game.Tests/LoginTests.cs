@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// A. Login, account and role; B. scene and movement: through the game's own screens, server and stand-ins.
+// Login, account and role; scene and movement: through the game's own screens, server and stand-ins.
 [Collection("Game")]
 public class LoginTests
 {
@@ -14,12 +14,12 @@ public class LoginTests
         Assert.Equal(1, role.sceneID);
         Assert.Equal("MainCity02", Application.loadedLevelName);
         Assert.Empty(CGlobal.changeSceneList);
-        // A1: the list's two servers; the hidden one stays out of the choice
+        // The list's two servers; the hidden one stays out of the choice
         Assert.Equal(2, LoginControl.ipNameList.Count);
         Assert.Equal("本地服", LoginControl.selectedServer.name);
     }
 
-    // A6, A9: the screen refuses a name with a space or over six characters, the server one another
+    // The screen refuses a name with a space or over six characters, the server one another
     // account holds; back signs out of the SDK and goes to the server choice.
     [Fact]
     public void TheCreationScreenRefusesBadAndTakenNames()
@@ -44,7 +44,7 @@ public class LoginTests
         Assert.NotEqual(session, PlateformConnect.duokuSessionStr);
     }
 
-    // A13, A5: the SDK's logout reloads the sign-in; signing in again enters the one role at once.
+    // The SDK's logout reloads the sign-in; signing in again enters the one role at once.
     [Fact]
     public void AfterLogoutTheRoleLogsInAgain()
     {
@@ -59,7 +59,7 @@ public class LoginTests
         Assert.Equal("甲", Person_RoleInfo.Instance().name);
     }
 
-    // A5, A7: two roles are offered; the one tapped enters the city.
+    // Two roles are offered; the one tapped enters the city.
     [Fact]
     public void WithTwoRolesTheChosenOneEntersTheCity()
     {
@@ -79,7 +79,7 @@ public class LoginTests
         Assert.Equal(2, Person_RoleInfo.Instance().camp);
     }
 
-    // A8: a role goes only once "删除" is typed; without roles the screen returns to the server choice.
+    // A role goes only once "删除" is typed; without roles the screen returns to the server choice.
     [Fact]
     public void DeletingRolesNeedsTheWordAndEndsAtTheServerChoice()
     {
@@ -115,7 +115,7 @@ public class LoginTests
         Assert.True(GameObject.Find("LoginControl/ChooseServerUI").activeSelf);
     }
 
-    // A4: the queue window counts down with each renewed login (every 10 s) until the role list
+    // The queue window counts down with each renewed login (every 10 s) until the role list
     // comes; cancelling closes the connection and goes back to the server choice.
     [Fact]
     public void TheLoginQueueCountsDownOrIsCancelled()
@@ -142,7 +142,7 @@ public class LoginTests
         Assert.True(GameObject.Find("LoginControl/ChooseServerUI").activeSelf);
     }
 
-    // A1, A12: a list naming a higher version offers the download; a forced update (push 3) too.
+    // A list naming a higher version offers the download; a forced update (push 3) too.
     [Fact]
     public void ATooOldClientIsSentToTheDownload()
     {
@@ -164,7 +164,7 @@ public class LoginTests
         Assert.Null(UnityEngine.Object.FindObjectOfType(typeof(CreateRoleUI)));
     }
 
-    // A2: ten taps show the hidden server, which can then be chosen.
+    // Ten taps show the hidden server, which can then be chosen.
     [Fact]
     public void TenTapsShowTheHiddenServer()
     {
@@ -186,7 +186,7 @@ public class LoginTests
         Assert.Equal("当前服务器：内部测试服", login.chooseServerUIServerName.text);
     }
 
-    // A11: the account signing in on another phone puts this one out (104).
+    // The account signing in on another phone puts this one out (104).
     [Fact]
     public void SigningInElsewhereIsTold()
     {
@@ -198,7 +198,7 @@ public class LoginTests
         other.Dispose();
     }
 
-    // A11: a frozen account's role is not let in.
+    // A frozen account's role is not let in.
     [Fact]
     public void AFrozenAccountIsTold()
     {
@@ -213,7 +213,7 @@ public class LoginTests
         Assert.Equal("Login", Application.loadedLevelName);
     }
 
-    // A11: a request the server cannot read is answered with error 1, which drops what waits on replies.
+    // A request the server cannot read is answered with error 1, which drops what waits on replies.
     [Fact]
     public void AServerErrorClearsThePendingSceneChange()
     {
@@ -223,7 +223,7 @@ public class LoginTests
         Assert.True(GameHarness.RunUntil(delegate { return CGlobal.changeSceneList.Count == 0; }, 300));
     }
 
-    // B3, B2: a player already in the city is there on arrival (302) and walks (306); a tap on the
+    // A player already in the city is there on arrival (302) and walks (306); a tap on the
     // floor walks us there and reaches them (305 -> 306), not during a scene change; they leave (304)
     // and come back (303).
     [Fact]
@@ -238,7 +238,7 @@ public class LoginTests
         Assert.Equal("OtherPlayer", seen.gameObject.tag);
         Assert.Equal("路人", seen.Name);
 
-        // B5: tapping them opens the menu on them (once the main screen is up)
+        // Tapping them opens the menu on them (once the main screen is up)
         Assert.True(GameHarness.RunUntil(delegate { return CreateSecondaryUI.Instance() != null; }, 300));
         GameHarness.Tap(seen.gameObject);
         Player_ClientRoleInit menu = CreateSecondaryUI.Instance().GetComponent<Player_ClientOtherRole>().clientRole.GetComponent<Player_ClientRoleInit>();
@@ -251,7 +251,7 @@ public class LoginTests
         other.Send(305, new PacketWriter().Float(12f).Float(14f).Int(1));
         Assert.True(GameHarness.RunUntil(delegate { return Vector2.Distance(new Vector2(seen.transform.position.x, seen.transform.position.z), new Vector2(12f, 14f)) < 0.5f; }, 300));
 
-        // B2: a tap on the floor walks there and tells the others (305 -> 306), but not during a scene change
+        // A tap on the floor walks there and tells the others (305 -> 306), but not during a scene change
         GameObject me = GameObject.FindWithTag("Player");
         Vector3 spot = new Vector3(8f, 0f, 9f);
         CGlobal.changeSceneList.Add(1);
@@ -265,7 +265,7 @@ public class LoginTests
         Assert.Null(other.Next(306));
         Assert.True(GameHarness.RunUntil(delegate { return Vector3.Distance(me.transform.position, spot) < 0.5f; }, 300));
 
-        // B3: they leave (304) and come back (303), seen as they enter
+        // They leave (304) and come back (303), seen as they enter
         other.Dispose();
         Assert.True(GameHarness.RunUntil(delegate { return Pve_Mgr.Instance().GetPlayerById(otherId) == null; }, 300));
         OtherPlayer again = new OtherPlayer();
@@ -277,7 +277,7 @@ public class LoginTests
         again.Dispose();
     }
 
-    // B4: a monster the server brings into the scene (310) is made there, as a treasure hunt's guardian.
+    // A monster the server brings into the scene (310) is made there, as a treasure hunt's guardian.
     [Fact]
     public void AMonsterTheServerBringsInAppearsInTheScene()
     {
@@ -287,7 +287,7 @@ public class LoginTests
         Assert.True(Battle_Ctr.TreasureHuntMonster);
     }
 
-    // A1: versions compare by their numbers, so 1.10 is above the lowest 1.9 and no download is asked.
+    // Versions compare by their numbers, so 1.10 is above the lowest 1.9 and no download is asked.
     [Fact]
     public void ATwoDigitVersionIsNotTakenForAnOldOne()
     {
@@ -300,7 +300,7 @@ public class LoginTests
         Assert.Null(TipText());
     }
 
-    // A15: experience adds up (105); a new level (106, 107, then the record) sets level and
+    // Experience adds up (105); a new level (106, 107, then the record) sets level and
     // experience and fills the energy spent.
     [Fact]
     public void ExperienceRaisesTheLevelAndRefillsEnergy()
@@ -332,7 +332,7 @@ public class LoginTests
         Assert.NotNull(GameHarness.Window(57));
     }
 
-    // A16: a paid recharge raises the VIP level (115), shown on the main screen.
+    // A paid recharge raises the VIP level (115), shown on the main screen.
     [Fact]
     public void TheVipLevelShowsOnTheMainScreen()
     {
@@ -341,7 +341,7 @@ public class LoginTests
         Assert.True(GameHarness.RunUntil(delegate { return CreateSecondaryUI.Instance().VIPlevel.text == "VIP1"; }, 300));
     }
 
-    // B8: the arrival title (UI 47, sceneTitle) shows the town's picture, fades and closes itself; a
+    // The arrival title (UI 47, sceneTitle) shows the town's picture, fades and closes itself; a
     // scene change shows the loading screen with a tip of the tips table and its progress, gone with
     // the old scene.
     [Fact]
@@ -367,7 +367,7 @@ public class LoginTests
         Assert.True(loading == null);
     }
 
-    // Y5: each scene starts its music (music table) on the main camera, looping at the volume kept.
+    // Each scene starts its music (music table) on the main camera, looping at the volume kept.
     [Fact]
     public void EachSceneStartsItsMusic()
     {

@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// T. Mail and private messages: the mail window (UI 73) opened from the main screen, through the game's
+// Mail and private messages: the mail window (UI 73) opened from the main screen, through the game's
 // senders, Server, the stand-in and Mail_ResMessageHandler.
 [Collection("Game")]
 public class MailTests
@@ -45,7 +45,7 @@ public class MailTests
         EnterWithEmptyMailBox("读信人");
         GameHarness.RunUntil(delegate { return WelcomeMail() != null; }, 300);
         MailUI ui = OpenMail();
-        // T2: private messages first (none), then the system mail box
+        // Private messages first (none), then the system mail box
         Assert.True(ui.personMsgListPanel.activeSelf);
         Assert.Equal(0, ui.personMsgGrid.transform.childCount);
         GameHarness.Tap(ui, "Base/SystemMailBtn");
@@ -55,7 +55,7 @@ public class MailTests
         Assert.Equal("江湖来信", row.GetComponent<MailListItem>().titleLabel.text);
         Assert.True(row.Find("UnRead").gameObject.activeSelf);
 
-        // T6: the mail, its two potions, and read from now on
+        // The mail, its two potions, and read from now on
         GameHarness.Tap(row.gameObject);
         Assert.True(ui.systemMailContentPanel.activeSelf);
         Assert.Equal("欢迎来到清河镇，附上金疮药两瓶。", ui.systemMailContentContent.text);
@@ -76,7 +76,7 @@ public class MailTests
         GameHarness.Tap(ui, "Base/SystemMailBtn");
         GameHarness.Tap(ui.systemMailGrid.transform.GetChild(0).gameObject);
 
-        // T7: the two potions go to a bag slot as the client numbers them, and the mail is emptied
+        // The two potions go to a bag slot as the client numbers them, and the mail is emptied
         GameHarness.Tap(ui, "SystemMailContent/GetAwardBtn");
         Assert.True(GameHarness.RunUntil(delegate { return WelcomeMail().mailList[0].items.Count == 0; }, 300));
         Assert.True(GameHarness.RunUntil(delegate { return ShopTests.Count(101) == before + 2; }, 300));
@@ -92,14 +92,14 @@ public class MailTests
             other.Send(1001, new PacketWriter().Byte(0).Long(Person_RoleInfo.Instance().Id).String("好久不见"));
             Assert.True(GameHarness.RunUntil(delegate { return Mail_DataManager.GetInstance().GetPersonMsgPrototypeById(other.Id) != null; }, 300));
             MailUI ui = OpenMail();
-            // T3: the conversation, a bubble per message, read once opened
+            // The conversation, a bubble per message, read once opened
             GameHarness.Tap(ui.personMsgGrid.transform.GetChild(0).gameObject);
             Assert.True(ui.personMsgContentPanel.activeSelf);
             Assert.Equal("来信人", ui.personMsgContentTitle.text);
             Assert.Equal("好久不见", ui.personMsgContentItemParent.GetChild(0).Find("Content").GetComponent<UILabel>().text);
             Assert.Equal(1, Mail_DataManager.GetInstance().GetPersonMsgPrototypeById(other.Id).access);
 
-            // T4: the answer goes to the other player and stays in the conversation
+            // The answer goes to the other player and stays in the conversation
             ui.personMsgReplyInput.text = "别来无恙";
             GameHarness.Tap(ui, "PersonMsgContent/SendBtn");
             Assert.True(GameHarness.RunUntil(delegate { return ShopTests.Prompted("消息发送成功"); }, 300));
@@ -118,7 +118,7 @@ public class MailTests
         using (OtherPlayer other = new OtherPlayer("回信人"))
         {
             MailUI ui = OpenMail();
-            // T5: to a named player; the sent message is kept in the conversation with that player
+            // To a named player; the sent message is kept in the conversation with that player
             GameHarness.Tap(ui, "Base/WriteBtn");
             ui.targetNameInput.text = "回信人";
             ui.targetContentInput.text = "在吗";
@@ -142,7 +142,7 @@ public class MailTests
         GameHarness.RunUntil(delegate { return WelcomeMail() != null; }, 300);
         MailUI ui = OpenMail();
         GameHarness.Tap(ui, "Base/SystemMailBtn");
-        // T8: pick every mail, cancel, then pick one and delete
+        // Pick every mail, cancel, then pick one and delete
         GameHarness.Tap(ui, "SystemMailList/DeleteBtn");
         GameHarness.RunUntil(delegate { return !ui.allSelectObj.enabled; }, 100);
         GameHarness.Tap(ui, "SelectBar/AllSelectBtn");

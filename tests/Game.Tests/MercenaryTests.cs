@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// H. Mercenaries: recruiting in the tavern's window, the mercenaries' window and its panels.
+// Mercenaries: recruiting in the tavern's window, the mercenaries' window and its panels.
 [Collection("Game")]
 public class MercenaryTests
 {
@@ -46,7 +46,7 @@ public class MercenaryTests
         return (Home_MultiRecruit)Object.FindObjectOfType(typeof(Home_MultiRecruit));
     }
 
-    // H1: the free general recruit shows the mercenary and starts its cooldown; the next one, still
+    // The free general recruit shows the mercenary and starts its cooldown; the next one, still
     // cooling down, costs 10 diamonds.
     [Fact]
     public void AFreeRecruitStartsItsCooldownAndTheNextCostsDiamonds()
@@ -68,7 +68,7 @@ public class MercenaryTests
         Assert.True(SkillHome.Until(delegate { return Home().getAllSoldierInfos().Count == 3 && Person_RoleInfo.Instance().diamond == 90; }));
     }
 
-    // H3: what a new login gets: the role record with the recruit times, the server time (2), which
+    // What a new login gets: the role record with the recruit times, the server time (2), which
     // queues the cooldowns (MsgGenerate), and the list (1208).
     [Fact]
     public void TheMercenariesAndRecruitCooldownsComeBackAtLogin()
@@ -88,7 +88,7 @@ public class MercenaryTests
         Assert.False(Home_BuildingUpQueue.getIntance().buildingTimeInDictionaryByPlayerBuildingId(-1000));
     }
 
-    // H2, H15: the tavern's recruit of ten (recruit_multi_mercenary_count) for 45 diamonds opens UI 108
+    // The tavern's recruit of ten (recruit_multi_mercenary_count) for 45 diamonds opens UI 108
     // with an egg each; a tap on an egg swings the hammer, breaks the egg and shows the mercenary's head.
     [Fact]
     public void SeveralAreRecruitedAtOnceAndTheirEggsBroken()
@@ -109,7 +109,7 @@ public class MercenaryTests
         Assert.False(egg.egg.transform.parent.gameObject.activeSelf);
     }
 
-    // H4: the window lists the mercenaries and shows the first one's info; a tap on another shows
+    // The window lists the mercenaries and shows the first one's info; a tap on another shows
     // its own; its main skill's tip; the talent tab; the inheritance tab is only a notice.
     [Fact]
     public void TheMercenariesWindowShowsTheOneTappedOnItsPanels()
@@ -149,7 +149,7 @@ public class MercenaryTests
         Assert.True(ui.merTalentPanel.activeSelf);
     }
 
-    // H5: the level-up dialog offers the levels the soul points pay for (level 1 needs 50, level 2 100:
+    // The level-up dialog offers the levels the soul points pay for (level 1 needs 50, level 2 100:
     // one of 100), refuses two typed in, and raises one.
     [Fact]
     public void AMercenaryLevelsUpWithSoulPoints()
@@ -170,7 +170,7 @@ public class MercenaryTests
         Assert.True(SkillHome.Until(delegate { return ui.inforStateLabels[0].text == "等级：2"; }));
     }
 
-    // H6: a mercenary converted into 50 soul points leaves the list.
+    // A mercenary converted into 50 soul points leaves the list.
     [Fact]
     public void AMercenaryBecomesSoulPoints()
     {
@@ -184,7 +184,7 @@ public class MercenaryTests
         Assert.Equal("--/--", ui.inforWuhunLabel.text);
     }
 
-    // H7: the skill dialog learns a random mercenary skill for diamonds and shows it.
+    // The skill dialog learns a random mercenary skill for diamonds and shows it.
     [Fact]
     public void AMercenaryLearnsASkillForDiamonds()
     {
@@ -199,7 +199,7 @@ public class MercenaryTests
         Assert.True(SkillHome.Until(delegate { return ui.inforSDSkillName.text == QJFile.Instance().GetFSkill(4102).name; }));
     }
 
-    // H9: a bone item from the star panel raises the gengu towards the second star (2*2*15 + 2*100);
+    // A bone item from the star panel raises the gengu towards the second star (2*2*15 + 2*100);
     // with none, its button offers it from the shop (commodity 4001 - 373).
     [Fact]
     public void BoneItemsRaiseTheGengu()
@@ -220,7 +220,7 @@ public class MercenaryTests
         Assert.True(SkillHome.Until(delegate { return ui.starConLabel.text == "10/260"; }));
     }
 
-    // H10, H11: the loyalty dialog feeds a wine bought in the shop (+10), then buys 20 for 10 diamonds.
+    // The loyalty dialog feeds a wine bought in the shop (+10), then buys 20 for 10 diamonds.
     [Fact]
     public void LoyaltyIsFedWithWineOrBought()
     {
@@ -238,7 +238,7 @@ public class MercenaryTests
         Assert.True(SkillHome.Until(delegate { return ui.inforLoyaltyLabel.text == "90/100"; }));
     }
 
-    // H12: the talent panel refreshes the aptitude for gold and diamonds; discarded it goes back, kept
+    // The talent panel refreshes the aptitude for gold and diamonds; discarded it goes back, kept
     // it stays.
     [Fact]
     public void TheAptitudeIsRefreshedThenKeptOrDiscarded()
@@ -273,7 +273,7 @@ public class MercenaryTests
         Assert.True(SkillHome.Until(delegate { return role.Mercenaries[0].NewZizhi == null && role.Mercenaries[0].Zizhi[0] == kept; }));
     }
 
-    // H13: the potential panel's outer-attack button trains it with the potential item, whose count the
+    // The potential panel's outer-attack button trains it with the potential item, whose count the
     // panel shows spent, up to the cap it shows (level 1 x growth 2); with none, it offers the item from
     // the shop (commodity 153).
     [Fact]
@@ -296,7 +296,7 @@ public class MercenaryTests
         Assert.Equal("0", ui.potentialItemCount.text);
     }
 
-    // H13: at the cap the answer is "full", and the item is kept
+    // At the cap the answer is "full", and the item is kept
     [Fact]
     public void PotentialAtItsCapIsRefusedAsFull()
     {
@@ -313,7 +313,7 @@ public class MercenaryTests
         Assert.Equal("1", ui.potentialItemCount.text);
     }
 
-    // H14: the tenth level lets a second mercenary fight (1224).
+    // The tenth level lets a second mercenary fight (1224).
     [Fact]
     public void TheTenthLevelLetsASecondMercenaryFight()
     {

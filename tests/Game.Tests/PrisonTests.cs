@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// I. Prison and slaves: the prisons in the home, their windows (UI 152 to capture, UI 153 round a
+// Prison and slaves: the prisons in the home, their windows (UI 152 to capture, UI 153 round a
 // held slave), the slave's work and gain, release, ransom, the notices.
 [Collection("Game")]
 public class PrisonTests
@@ -83,7 +83,7 @@ public class PrisonTests
         return GameHarness.Window(153).GetComponent<Home_PrisionItem>();
     }
 
-    // I1, I2, I3: the empty prison's window lists the players near the role's level (not one far
+    // The empty prison's window lists the players near the role's level (not one far
     // above), again on a refresh, and the enemies who enslaved the role; its upgrade waits for the
     // role's level.
     [Fact]
@@ -107,7 +107,7 @@ public class PrisonTests
         Assert.True(SkillHome.Until(delegate { return ShopTests.Prompted("建筑等级不得超过玩家等级，无法升级"); }));
     }
 
-    // I3: the prison's upgrade from its window; signed in again while it runs, the window still shows
+    // The prison's upgrade from its window; signed in again while it runs, the window still shows
     // the time it counts down.
     [Fact]
     public void APrisonsUpgradeStillCountsDownAfterANewSignIn()
@@ -125,7 +125,7 @@ public class PrisonTests
         Assert.True(SkillHome.Until(delegate { return Home_PrisionUI.Instance() != null && Home_PrisionUI.Instance().upgradeTimeLabels[0].text == "冷却时间："; }));
     }
 
-    // I1, I4: a tap on the empty prison in the home opens its window with its level and the players to
+    // A tap on the empty prison in the home opens its window with its level and the players to
     // capture; one is captured from there by the fight it plays and named on the prison's board.
     [Fact]
     public void AnEmptyPrisonsWindowCapturesAPlayer()
@@ -147,7 +147,7 @@ public class PrisonTests
         Assert.Equal(other.Id, Home().getPrisonBuilding(Person_RoleInfo.Instance().Id)[0].salveId);
     }
 
-    // I4: a capture whose fight is lost (a stronger player, within 10 levels) leaves the prison empty.
+    // A capture whose fight is lost (a stronger player, within 10 levels) leaves the prison empty.
     [Fact]
     public void ACaptureLostInItsFightLeavesThePrisonEmpty()
     {
@@ -160,7 +160,7 @@ public class PrisonTests
         Assert.Equal(0, other.OwnerId);
     }
 
-    // I5, I7, I6: the ring puts the slave to look for lingxiu, speeds the search up for diamonds (with
+    // The ring puts the slave to look for lingxiu, speeds the search up for diamonds (with
     // too few, it offers the recharge); the lingxiu found shows by the prison and a tap collects it.
     [Fact]
     public void ASlaveWorksIsSpedUpAndItsGainCollected()
@@ -194,7 +194,7 @@ public class PrisonTests
         Assert.True(SkillHome.Until(delegate { return prison.prisonState == 1 && Person_RoleInfo.Instance().skillPoints == 10; }));
     }
 
-    // I8: the ring frees a slave not yet at work, after asking.
+    // The ring frees a slave not yet at work, after asking.
     [Fact]
     public void ASlaveIsReleased()
     {
@@ -209,7 +209,7 @@ public class PrisonTests
         Assert.Equal("监牢 Lv.1", Home_Ctr.Instance().allNames[2].text);
     }
 
-    // I10, I9: an enslaved role is told its master, who stands in its home; a tap on him offers the
+    // An enslaved role is told its master, who stands in its home; a tap on him offers the
     // ransom, and the diamonds set the role free.
     [Fact]
     public void AnEnslavedRoleIsToldAndBuysItselfFree()
@@ -229,7 +229,7 @@ public class PrisonTests
         Assert.True(SkillHome.Until(delegate { return Home().getSlaveOwner(role.Id) == null && Person_RoleInfo.Instance().diamond == 0; }));
     }
 
-    // I9: the fight for freedom against the master (401 type 3): lost at level 1 against his 5, won
+    // The fight for freedom against the master (401 type 3): lost at level 1 against his 5, won
     // once the role is stronger.
     [Fact]
     public void AnEnslavedRoleFightsItsMasterForFreedom()
@@ -250,7 +250,7 @@ public class PrisonTests
         Assert.Null(Home().getSlaveOwner(role.Id));
     }
 
-    // I11: an enslaved role sees its master's head, level and the time left on the main screen.
+    // An enslaved role sees its master's head, level and the time left on the main screen.
     [Fact]
     public void TheMastersHeadShowsOnTheMainScreen()
     {
@@ -265,7 +265,7 @@ public class PrisonTests
         Assert.Matches("^(00:00:00|23:59:5[0-9])$", show.salveLeftTime.text);
     }
 
-    // I12: in the own home, a prison whose slave's time ends is emptied when it ends (Home_PrisionUpdate
+    // In the own home, a prison whose slave's time ends is emptied when it ends (Home_PrisionUpdate
     // waits for that moment on the server clock), and the next home from the server (as after a login)
     // agrees.
     [Fact]
@@ -298,7 +298,7 @@ public class PrisonTests
         Assert.Equal("监牢 Lv.1", Home_Ctr.Instance().allNames[2].text);
     }
 
-    // I12: every 5 minutes of the clock, a prison whose slave's gain waits to be collected has the
+    // Every 5 minutes of the clock, a prison whose slave's gain waits to be collected has the
     // main screen's helper (ZhuJieMianGuide, with the UI root's guide kid) say so.
     [Fact]
     public void AWaitingGainIsToldEveryFiveMinutes()

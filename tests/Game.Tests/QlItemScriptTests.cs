@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// QL3/QL4/QL6 beyond QlInterpreterTests: the item functions of each script part applied to a rune and to
+// Beyond QlInterpreterTests: the item functions of each script part applied to a rune and to
 // equipment, and the interpreter's own test scene.
 [Collection("Game")]
 public class QlItemScriptTests

@@ -2,7 +2,7 @@ using com.bratedex.uaa.duoku;
 using UnityEngine;
 using Xunit;
 
-// X. Recharge, VIP, welfare and activities: the windows from the main screen (UI 37, 76, 78, 90, 94) and the
+// Recharge, VIP, welfare and activities: the windows from the main screen (UI 37, 76, 78, 90, 94) and the
 // welfare hub (UI 151), through the game's senders, the stand-in, the Duoku pay stand-in (unpaid unless the
 // test says otherwise) and the handlers they fill.
 [Collection("Game")]
@@ -72,7 +72,7 @@ public class RechargeTests
         PayAnswers pay = Listen();
         int diamond = Person_RoleInfo.Instance().diamond;
 
-        // X1: the rows of the recharge table; row 0, 60 diamonds for 6 yuan
+        // The rows of the recharge table; row 0, 60 diamonds for 6 yuan
         RechargeUI ui = OpenRecharge();
         Assert.Equal("60", ui.diamondCounts[0].text);
         Assert.Equal("￥:6元", ui.prices[0].text);
@@ -102,7 +102,7 @@ public class RechargeTests
     {
         GameHarness.EnterMainCity("测试员");
         int diamond = Person_RoleInfo.Instance().diamond;
-        // X2: nine taps ask nothing; the tenth asks the 1-yuan recharge of 10 diamonds
+        // Nine taps ask nothing; the tenth asks the 1-yuan recharge of 10 diamonds
         RechargeUI ui = OpenRecharge();
         PayAnswers pay = Listen();
         for (int i = 0; i < 9; i++)
@@ -124,7 +124,7 @@ public class RechargeTests
         {
             GameHarness.Tap(GameHarness.Window(78).transform, "CloseBtn");
         }
-        // X9: page 2 of the activities, on its accumulated-recharge awards; X8: not reached, not to be taken
+        // Page 2 of the activities, on its accumulated-recharge awards: not reached, not to be taken
         GameHarness.TapMenu("buttonOpenAwardActivity");
         ItemPur_UIShow awards = GameHarness.Window(90).GetComponentInChildren<ItemPur_UIShow>();
         ItemLine_UIShow line = awards.parentGrid.GetComponentInChildren<ItemLine_UIShow>();
@@ -172,7 +172,7 @@ public class RechargeTests
     public void TheActivitiesShowWithTheirTabs()
     {
         GameHarness.EnterMainCity("看公告");
-        // X9: the main screen's button opens page 1 on its first activity (the first scene load opens
+        // The main screen's button opens page 1 on its first activity (the first scene load opens
         // it only when no login reward is offered)
         GameHarness.TapMenu("buttonOpenActivity");
         Activity_UIShow ui = Activity_UIShow.getInstance();
@@ -209,7 +209,7 @@ public class RechargeTests
         GameHarness.TapMenu("buttonOpenVIP");
         VIP_UIShow ui = GameHarness.Window(76).GetComponent<VIP_UIShow>();
 
-        // X3: VIP 0 sees level 1: 60 to recharge, its privilege, its welfare (金疮药 ×5), nothing to take
+        // VIP 0 sees level 1: 60 to recharge, its privilege, its welfare (金疮药 ×5), nothing to take
         Assert.Equal("0", ui.curVipLevelLabel.text);
         Assert.Equal("1", ui.selectVipLevelLabels[0].text);
         Assert.Equal("60", ui.costLabel.text);
@@ -242,7 +242,7 @@ public class RechargeTests
         GameHarness.TapMenu("buttonOpenVIP");
         VIP_UIShow ui = GameHarness.Window(76).GetComponent<VIP_UIShow>();
 
-        // X4: VIP 1's welfare, 金疮药 ×5; the button goes grey
+        // VIP 1's welfare, 金疮药 ×5; the button goes grey
         int potions = ShopTests.Count(101);
         GameHarness.Tap(ui, "FuliBtn");
         Assert.True(GameHarness.RunUntil(delegate { return ShopTests.Count(101) == potions + 5; }, 300));
@@ -262,7 +262,7 @@ public class RechargeTests
         GameHarness.EnterMainCity("福利厅");
         Assert.True(GameHarness.RunUntil(delegate { return VIP_DataManage.getInstance().getVIPEncourageTask(1) != null; }, 500));
 
-        // X5: before any recharge every panel invites
+        // Before any recharge every panel invites
         FuliUI ui = OpenFuli();
         Assert.Equal("感恩大回馈，VIP玩家每日可领取稀有道具!", ui.vipPanel.isVip.text);
         Assert.True(ui.vipPanel.openDetailBtn.gameObject.activeSelf);
@@ -308,7 +308,7 @@ public class RechargeTests
         GameHarness.Tap(bonus.btnHost.transform.parent.GetChild(3).gameObject);
         LimitTimeActivityUI ui = bonus.conn.GetComponentInChildren<LimitTimeActivityUI>();
 
-        // X12: the tier of 6 yuan (金疮药 ×10), nothing recharged: not to be taken
+        // The tier of 6 yuan (金疮药 ×10), nothing recharged: not to be taken
         Assert.Equal("0元", ui.chargelabel.text);
         Assert.StartsWith("活动时间还剩：", ui.timelabel.text);
         LimitTimeItemLine shown = ui.parentGrid.GetComponentInChildren<LimitTimeItemLine>();
@@ -332,7 +332,7 @@ public class RechargeTests
         GameHarness.EnterMainCity("首充");
         RechargeJsUI ui = OpenBonus();
 
-        // X13: 首充, 累充, 月卡, 限时充值; no recharge yet, so it opens on the first
+        // 首充, 累充, 月卡, 限时充值; no recharge yet, so it opens on the first
         Transform tabs = ui.btnHost.transform.parent;
         Assert.Equal(4, tabs.childCount);
         Assert.Equal("首次充值", ui.btnHost.GetComponentInChildren<UILabel>().text);
@@ -345,7 +345,7 @@ public class RechargeTests
         Assert.Equal(2, first.itemHost.transform.parent.childCount);
         int camp = Person_RoleInfo.Instance().camp;
         Assert.Equal((2000 + camp).ToString(), first.equipHost.GetComponent<AwardItem>().sprite.spriteName);
-        // Y2: the camp's model wearing the pack, turning in the window at the UI's scale
+        // The camp's model wearing the pack, turning in the window at the UI's scale
         ObjId model = first.playerConn.GetComponentInChildren<ObjId>();
         Assert.Equal(camp, model.Id);
         Assert.Equal(320f, model.Scale.x);

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// R. Ring quests (UI 58, xinhuanShow) and bounty quests (UI 87, ShangjinShow): the windows the game opens,
+// Ring quests (UI 58, xinhuanShow) and bounty quests (UI 87, ShangjinShow): the windows the game opens,
 // their buttons → Daily_SendMessageHandler / TaskListen → the stand-in → Daily_ResMessageHandler →
 // Daily_DataManage and back into the window.
 [Collection("Game")]

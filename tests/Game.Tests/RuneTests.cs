@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// E. Runes: the forge's rune and compose tabs (UI 5), and the rune lottery (UI 81) the main screen
+// Runes: the forge's rune and compose tabs (UI 5), and the rune lottery (UI 81) the main screen
 // opens, played with their buttons and the bag cells dragged onto their slots; runes and equipment
 // bought in the shop.
 [Collection("Game")]
@@ -18,7 +18,7 @@ public class RuneTests
         GameHarness.Tap(manage.equipChangeInterface[manage.equipChange].transform, button);
     }
 
-    // E1, E2: the equipment and a rune dropped on the rune tab's slots; the button sets it in; its
+    // The equipment and a rune dropped on the rune tab's slots; the button sets it in; its
     // remove button takes it out for LevelReq*100*(1+0.2*Quality) gold after asking.
     [Fact]
     public void ARuneIsEmbeddedAndRemovedForGold()
@@ -42,7 +42,7 @@ public class RuneTests
         Assert.Equal(gold - 120, Person_RoleInfo.Instance().gold);
     }
 
-    // E1, Y1: a rune set into the worn armour counts in the role record's additions, and taking it out
+    // A rune set into the worn armour counts in the role record's additions, and taking it out
     // takes it off again; a rune dropped on a socket that holds one is refused.
     [Fact]
     public void ARuneInAWornPieceCountsOnTheRole()
@@ -71,7 +71,7 @@ public class RuneTests
         BagTests.Until(delegate { return role.forceAddition == 1; });
     }
 
-    // E3: a main rune and two more of its kind (their count asked) compose into the next level; with
+    // A main rune and two more of its kind (their count asked) compose into the next level; with
     // nothing dropped the button asks for runes.
     [Fact]
     public void RunesComposeIntoTheNextLevelByTheirExp()
@@ -101,7 +101,7 @@ public class RuneTests
         return GameHarness.Window(81).GetComponent<FuWenEncourage>();
     }
 
-    // E4: a roll for the level's gold climbs a level or pays out a rune, which its cell shows; with too little gold it offers
+    // A roll for the level's gold climbs a level or pays out a rune, which its cell shows; with too little gold it offers
     // the gold packs instead.
     [Fact]
     public void TheRuneLotteryClimbsOrPaysOutARune()
@@ -122,7 +122,7 @@ public class RuneTests
         Assert.Equal(0, FuWenEncourage.Current_Index);
         Assert.Equal(gold - 300, Person_RoleInfo.Instance().gold);
         Assert.Equal(3201, lottery.contents[0].id);
-        // E6: a won rune's cell shows what it is
+        // A won rune's cell shows what it is
         GameHarness.Tap(lottery, "Content0");
         Assert.Equal(QJFile.Instance().GetFItem(3201).name, lottery.itemControler.textLabels[0].text);
 
@@ -132,7 +132,7 @@ public class RuneTests
         Assert.Equal("您的元宝不足，是否购买？", GameHarness.Dialog().message.text);
     }
 
-    // E5: a level's jump button needs VIP 3, then starts the lottery there for its diamonds.
+    // A level's jump button needs VIP 3, then starts the lottery there for its diamonds.
     [Fact]
     public void JumpingALotteryLevelNeedsVip3AndDiamonds()
     {
@@ -151,7 +151,7 @@ public class RuneTests
         Assert.Equal(diamond - 100, Person_RoleInfo.Instance().diamond);
     }
 
-    // E6: the lottery's rune words: one button adds its panel and takes it away again, the other shows
+    // The lottery's rune words: one button adds its panel and takes it away again, the other shows
     // the window's own, hidden at first.
     [Fact]
     public void TheRuneWordsPanelOpensAndClosesOnEachClick()

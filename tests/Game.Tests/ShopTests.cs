@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// W. Shop: the shop (UI 83) from the main screen and its purchase window (UI 74), the gold packs (UI 80),
+// Shop: the shop (UI 83) from the main screen and its purchase window (UI 74), the gold packs (UI 80),
 // through ShopMgr, Shop_SendMessageHandler, the stand-in and Shop_ResMessageHandler (and the bag's
 // 702/703/707 for what was paid and bought).
 [Collection("Game")]
@@ -65,7 +65,7 @@ public class ShopTests
         GameHarness.EnterMainCity("逛店人");
         ShopMgr.Instance().clearAllShopItems();
         TaobaoShop shop = OpenShop();
-        // W1: a row per commodity of the day, with its name, what is left today and its price
+        // A row per commodity of the day, with its name, what is left today and its price
         Assert.Contains(9001, ShopMgr.Instance().getAllShopItems());
         TaobaoShop_Item row = Row(shop, 9001);
         Assert.EndsWith("金疮药礼包[-]", row.iconName.text);
@@ -81,7 +81,7 @@ public class ShopTests
         int potions = Count(101);
         TaobaoShop shop = OpenShop();
 
-        // W2: commodity 9001, the first 2 at 10 silver, the next at 15
+        // Commodity 9001, the first 2 at 10 silver, the next at 15
         GameHarness.Tap(Row(shop, 9001), "BuyBtn");
         Shop_UI_Show buy = GameHarness.Window(74).GetComponent<Shop_UI_Show>();
         Assert.Equal("金疮药礼包", buy.buyItemName.text);
@@ -143,7 +143,7 @@ public class ShopTests
         Assert.Equal("一千元宝", window.commodityName[0].text);
         Assert.Equal("10", window.needDiamond[0].text);
 
-        // W3: a pack, confirmed
+        // A pack, confirmed
         int gold = Person_RoleInfo.Instance().gold;
         int diamond = Person_RoleInfo.Instance().diamond;
         GameHarness.Tap(window, "Pack1");

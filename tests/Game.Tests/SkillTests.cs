@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// F. Skills and heart-law (心法): the skill list, the skill window and its jobs, the heart-law window.
+// Skills and heart-law (心法): the skill list, the skill window and its jobs, the heart-law window.
 [Collection("Game")]
 public class SkillTests
 {
@@ -28,7 +28,7 @@ public class SkillTests
         Assert.Contains(500, Skill(10001 + role.Camp * 100).slots);
     }
 
-    // F3: the row's upgrade button, greyed while the role's level is too low; level 2 of the camp's skill
+    // The row's upgrade button, greyed while the role's level is too low; level 2 of the camp's skill
     // (伏魔棍法) needs two 武学残页 (StudySkill): with one held, the other is offered for 10 diamonds, and the upgrade
     // takes the one held; the row shows the new level.
     [Fact]
@@ -54,7 +54,7 @@ public class SkillTests
         Assert.Equal(heart.name + "[2/" + heart.GetMaxLevel() + "]", row.nameAndLevel.text);
     }
 
-    // F3: with fewer diamonds than the books short cost, the offer's "yes" sends the player to recharge
+    // With fewer diamonds than the books short cost, the offer's "yes" sends the player to recharge
     [Fact]
     public void TooFewDiamondsForTheBooksLeaveTheSkillAsItWas()
     {
@@ -70,7 +70,7 @@ public class SkillTests
         Assert.Equal(10, Person_RoleInfo.Instance().diamond);
     }
 
-    // F4: the camp's skill dropped on the bar's first slot; closing the window saves the bar, which the
+    // The camp's skill dropped on the bar's first slot; closing the window saves the bar, which the
     // next skill list brings back.
     [Fact]
     public void TheSkillBarIsSavedWhenTheWindowCloses()
@@ -87,7 +87,7 @@ public class SkillTests
         Assert.Equal(10001 + role.Camp * 100, ((Skill_Dat)Skill_Mgr.Instance().GetSkillData(1)).Id);
     }
 
-    // F4: one-click carry puts the learned camp's skill on the bar, the chart's skill (铁布衫) kept off
+    // One-click carry puts the learned camp's skill on the bar, the chart's skill (铁布衫) kept off
     [Fact]
     public void OneClickCarryLeavesTheChartsSkillOff()
     {
@@ -102,7 +102,7 @@ public class SkillTests
         Assert.Equal(10001 + role.Camp * 100, role.SkillBar[1]);
     }
 
-    // F7: a locked slot of the bar asks for VIP 4 first; at VIP 4 it opens for diamonds.
+    // A locked slot of the bar asks for VIP 4 first; at VIP 4 it opens for diamonds.
     [Fact]
     public void ALockedBarSlotIsOpenedAtVip4()
     {
@@ -122,7 +122,7 @@ public class SkillTests
         Assert.Equal(200, Person_RoleInfo.Instance().diamond);
     }
 
-    // F8, F5, F6: a specialist point bought (VIP 5, 100 diamonds), spent on the selected skill, and the
+    // A specialist point bought (VIP 5, 100 diamonds), spent on the selected skill, and the
     // specialisation reset for 100 diamonds.
     [Fact]
     public void ASpecialistPointIsBoughtUsedAndReset()
@@ -146,7 +146,7 @@ public class SkillTests
         Assert.False(row.favoritor.enabled);
     }
 
-    // F9: the chart tab lists the chart's skill (StudySkill category 6) and the page its next level
+    // The chart tab lists the chart's skill (StudySkill category 6) and the page its next level
     // needs; with none in the bag its upgrade offers the page from the shop (commodity 154), bought
     // with gold; then the upgrade spends it.
     [Fact]
@@ -175,7 +175,7 @@ public class SkillTests
         Assert.Equal("0/2", ui.itemCount.text);
     }
 
-    // F10, F1: the lingxiu hall opens the heart-law window; its button, greyed while the role has too
+    // The lingxiu hall opens the heart-law window; its button, greyed while the role has too
     // little lingxiu, learns the next level with it.
     [Fact]
     public void AHeartLawIsUpgradedWithLingxiuFromItsWindow()
@@ -202,7 +202,7 @@ public class SkillTests
         Assert.Equal(Skill(heart).GetLevel(2).Descript, HeartGui.Instance().currentDes.text);
     }
 
-    // F2: the main screen's button opens the skills of the role's camp; a tap on one shows its
+    // The main screen's button opens the skills of the role's camp; a tap on one shows its
     // details; the chart tab shows the chart; the button closes the window.
     [Fact]
     public void TheSkillWindowListsTheCampsSkillsAndShowsTheOneTapped()

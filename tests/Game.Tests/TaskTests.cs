@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Q. Tasks and story: the game's own senders → Server → the stand-in → TaskServer → TaskMgr, the NPCs and StoryShow.
+// Tasks and story: the game's own senders → Server → the stand-in → TaskServer → TaskMgr, the NPCs and StoryShow.
 [Collection("Game")]
 public class TaskTests
 {
@@ -104,7 +104,7 @@ public class TaskTests
         return TraceTitle().GetComponentInChildren<Task_ContentItem>().content;
     }
 
-    // B10: the well keeper answers a talk with its options (JSON type 2) in the NPC dialog (UI 30); the
+    // The well keeper answers a talk with its options (JSON type 2) in the NPC dialog (UI 30); the
     // prayer chosen is paid with diamonds and its answer told; the close button ends the talk.
     [Fact]
     public void AnNpcOffersItsOptionsAndAnswersTheOneChosen()
@@ -123,7 +123,7 @@ public class TaskTests
         Assert.Null(GameHarness.Window(30));
     }
 
-    // B10, B9: the meditation master answers a talk with a timer (JSON type 6), which the player keeps;
+    // The meditation master answers a talk with a timer (JSON type 6), which the player keeps;
     // the scene shows its countdown (UI 91, from 317), then the button sends its option (317), whose
     // answer is told.
     [Fact]
@@ -193,7 +193,7 @@ public class TaskTests
         Assert.Null(GameObject.Find("CutScene(Clone)"));
     }
 
-    // Q14: walking into the city's teleport NPC lists its dungeons (UI 21) under its name; the entry's
+    // Walking into the city's teleport NPC lists its dungeons (UI 21) under its name; the entry's
     // normal way leads into the dungeon.
     [Fact]
     public void WalkingIntoTheTeleportNpcListsItsDungeonsAndOneIsEntered()
@@ -217,7 +217,7 @@ public class TaskTests
         Assert.True(GameHarness.RunUntil(delegate { return Application.loadedLevelName == "Fuben01" && Person_RoleInfo.Instance().sceneID == 100001; }, 600));
     }
 
-    // Q14: the entry's hard way leads into the first dungeon's hard scene (teleport 5001, 竹林深处)
+    // The entry's hard way leads into the first dungeon's hard scene (teleport 5001, 竹林深处)
     [Fact]
     public void TheTeleportNpcsEntryTakesTheHardWay()
     {
@@ -262,7 +262,7 @@ public class TaskTests
         GameHarness.Tap(dialog.getPrizePanel.GetComponent<GetMissionPrize>().changeButton);
         Assert.True(GameHarness.RunUntil(delegate { return Task(1001).IsHandOver && Person_RoleInfo.Instance().gold == gold + 100; }, 500));
         Assert.True(GameHarness.RunUntil(delegate { return Item_Mgr.Instance().getItemCountByID(101) == potions + 2; }, 500));
-        // Q5: his dialog offers the next main task at once and takes it; a guide's task cannot be given
+        // His dialog offers the next main task at once and takes it; a guide's task cannot be given
         // up in the log
         Assert.True(GameHarness.RunUntil(delegate { return getmission.Instance() != null && getmission.Instance().getPrizePanel.activeSelf; }, 300));
         GetMissionPrize offer = getmission.Instance().getPrizePanel.GetComponent<GetMissionPrize>();
@@ -406,7 +406,7 @@ public class TaskTests
         GameHarness.Tap(getmission.Instance().getPrizePanel.GetComponent<GetMissionPrize>().changeButton);
     }
 
-    // C10: handed in, 1003's weapon comes into a bag slot of its own, which the better-equipment prompt
+    // Handed in, 1003's weapon comes into a bag slot of its own, which the better-equipment prompt
     // puts on; handed in with a full bag, the task is refused and nothing given.
     [Fact]
     public void ATasksRewardWeaponComesIntoTheBagAndIsPutOn()

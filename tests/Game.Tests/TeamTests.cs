@@ -4,7 +4,7 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-// J. Team and formation, in the team window (UI 2) the main screen's button opens. The game's role plays
+// Team and formation, in the team window (UI 2) the main screen's button opens. The game's role plays
 // with a second player (OtherPlayer). An invite is sent as the player menu's Invite sends it (the menus'
 // selection does not reach their handlers here).
 [Collection("Game")]
@@ -207,7 +207,7 @@ public class TeamTests
         other.Dispose();
     }
 
-    // J10: the role's own formation, from 1 to 4 and back to 1 (the role record brings the one in use)
+    // The role's own formation, from 1 to 4 and back to 1 (the role record brings the one in use)
     [Fact]
     public void TheOwnFormationIsChosenAndChosenBack()
     {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// O. The world boss: the server stand-in's boss appears (1901), is struck (1904) and falls (1902);
+// The world boss: the server stand-in's boss appears (1901), is struck (1904) and falls (1902);
 // the damage ranking (1903) fills the ranking window (UI 93).
 [Collection("Game")]
 public class WorldBossTests
