@@ -28,7 +28,7 @@ public static partial class Windows
 		RegisterDaily();
 		RegisterSocial();
 		RegisterShop();
-		RegisterFamily();
+		RegisterDialogs();
 		RegisterGuide();
 	}
 
@@ -41,7 +41,7 @@ public static partial class Windows
 	static partial void RegisterDaily();
 	static partial void RegisterSocial();
 	static partial void RegisterShop();
-	static partial void RegisterFamily();
+	static partial void RegisterDialogs();
 	static partial void RegisterGuide();
 
 	// Role creation (no role yet) and role choice (several roles).

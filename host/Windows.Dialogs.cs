@@ -4,7 +4,7 @@ using UnityEngine;
 
 public static partial class Windows
 {
-	static partial void RegisterFamily()
+	static partial void RegisterDialogs()
 	{
 		Frames.RegisterPrefab("A_NewUIPerfabs/CommonDialog", CommonDialog);
 		Frames.RegisterPrefab("A_NewUIPerfabs/CommonPromptDialog", CommonPromptDialog);
