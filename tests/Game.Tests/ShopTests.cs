@@ -98,6 +98,15 @@ public class ShopTests
         // the day's record: 2 of 5 left, and the next one costs 15
         Assert.True(GameHarness.RunUntil(delegate { return Row(shop, 9001).descLabel.text == "剩余个数 2/5"; }, 300));
         Assert.Equal(15, ShopMgr.Instance().GetCurCommodityPrice(9001, 1));
+
+        // a count typed below one is refused with the tip, and the count shown before it is bought
+        GameHarness.Tap(Row(shop, 9001), "BuyBtn");
+        Transform again = GameHarness.Window(74).transform;
+        again.Find("Count").GetComponent<UIInput>().text = "-2";
+        GameHarness.Tap(again, "BuyBtn");
+        Assert.True(GameHarness.RunUntil(delegate { return Prompted("购买数量不能为0"); }, 300));
+        Assert.True(GameHarness.RunUntil(delegate { return Row(shop, 9001).descLabel.text == "剩余个数 1/5"; }, 300));
+        Assert.Equal(gold - 50, Person_RoleInfo.Instance().gold);
     }
 
     // The record after each purchase is the day's whole one: bought up to the limit in two goes, the
