@@ -75,6 +75,19 @@ public class TaskTests
         return null;
     }
 
+    // The task log's row of that task.
+    static Task_Item LogRow(Component log, int taskId)
+    {
+        foreach (Task_Item each in log.GetComponentsInChildren<Task_Item>())
+        {
+            if (each.GetID() == taskId)
+            {
+                return each;
+            }
+        }
+        return null;
+    }
+
     // The player walked up to the NPC (TaskListen stops once the player does).
     public static bool WalkedTo(int npcId)
     {
@@ -336,26 +349,12 @@ public class TaskTests
         Assert.Equal(3, log.transform.Find("AwardGrid").childCount);
 
         // the row's go button: to 赵铁匠, whom the player talks to on arrival
-        Task_Item row = null;
-        foreach (Task_Item each in log.GetComponentsInChildren<Task_Item>())
-        {
-            if (each.GetID() == 1001)
-            {
-                row = each;
-            }
-        }
-        GameHarness.Tap(row, "FlyBtn");
+        GameHarness.Tap(LogRow(log, 1001), "FlyBtn");
         Assert.True(GameHarness.RunUntil(delegate { return Task(1001).IsComplete; }, 1500));
         Assert.True(Vector3.Distance(GameObject.FindWithTag("Player").transform.position, Npc(102).transform.position) <= 2f);
 
         // another row tapped shows only its own rewards, the gold and the experience
-        foreach (Task_Item each in log.GetComponentsInChildren<Task_Item>())
-        {
-            if (each.GetID() == 7001)
-            {
-                GameHarness.Tap(each.gameObject);
-            }
-        }
+        GameHarness.Tap(LogRow(log, 7001).gameObject);
         Assert.Equal(7001, log.GetCurTaskId());
         Assert.Equal(2, log.transform.Find("AwardGrid").childCount);
     }
@@ -381,14 +380,9 @@ public class TaskTests
 
         // on the way to another task's NPC from the task log, the trace tapped turns the walk to its NPC
         GameHarness.TapMenu("TaskPanel");
-        foreach (Task_Item each in GameHarness.Window(28).GetComponentsInChildren<Task_Item>())
-        {
-            if (each.GetID() == 7001)
-            {
-                GameHarness.Tap(each.gameObject);
-                GameHarness.Tap(each, "FlyBtn");
-            }
-        }
+        Task_Item other = LogRow(GameHarness.Window(28).transform, 7001);
+        GameHarness.Tap(other.gameObject);
+        GameHarness.Tap(other, "FlyBtn");
         Assert.True(TaskListen.Instance().IsAutoPath());
         GameHarness.Tap(TraceTitle().gameObject);
         Assert.True(GameHarness.RunUntil(delegate { return !TaskListen.Instance().IsAutoPath(); }, 1500));
