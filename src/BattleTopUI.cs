@@ -363,15 +363,12 @@ public class BattleTopUI : MonoBehaviour {
 
     public void Challenge(BattleTop_Player player)
     {
-        // selectedPlayer is stored before the checks, so it changes even when the challenge is
-        // refused. GoHome, AddFriend and Talk read the same field.
-        selectedPlayer = player;
         if (BattleTop_DataManage.getInstance().battleTopCanBattleTimes == 0)
         {
             MyUI_SceneMgr.Instance().OpenUI(10, "当天剩余挑战次数不足");
             return;
         }
-        if(selectedPlayer.name == Person_RoleInfo.Instance().name)
+        if(player.name == Person_RoleInfo.Instance().name)
         {
             MyUI_SceneMgr.Instance().OpenUI(10, "不能挑战自己");
             return;
@@ -387,8 +384,10 @@ public class BattleTopUI : MonoBehaviour {
         {
             return;
         }
-        // Set only after every check passes, so a refused challenge never locks later attempts.
+        // Set only after every check passes, so a refused challenge never locks later attempts
+        // nor changes the opponent that Fight battles (GoHome, AddFriend and Talk read the same field).
         canFight = false;
+        selectedPlayer = player;
         
         for (int i = 0; i < challengeSelfModelParent.childCount; i++)
         {

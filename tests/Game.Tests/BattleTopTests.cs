@@ -64,6 +64,8 @@ public class BattleTopTests
         Transform weakest = ui.gridParents[0].transform.GetChild(3);
         Assert.Equal("名次:10", Text(weakest, 1));
         GameHarness.Tap(weakest.gameObject);
+        // another opponent tapped during the challenge's intro is refused and changes nothing
+        GameHarness.Tap(ui.gridParents[0].transform.GetChild(0).gameObject);
         Assert.True(GameHarness.RunUntil(delegate { return Data().battleTopContinueWinTimes == 1; }, 500));
         Assert.Equal(4, Battle_Ctr.Instance().battleType);
 
