@@ -63,8 +63,8 @@ public static partial class Windows
 	// On the main screen (UI 1): the main-screen guide, whose icons are the menu buttons its task guides point at
 	// (0 equipment, 2 skills, 3 home, 4 formation, 5 forge, 9 arena, 10 dungeons, 11 ranking, 15 mercenaries), each
 	// with a spot for the kid and one for the arrow, and a tap on it ends the guide; the task guides: each accepted
-	// task opens the menu and points at the skill button, and while the dungeon task is on the kid tells its lines
-	// when the screen's right side comes up (hidden at home and in a fight).
+	// task with no guide row opens the menu and points at the skill button, and while the dungeon task is on the kid
+	// tells its lines when the screen's right side comes up (hidden at home and in a fight).
 	static void MainCityGuide(GameObject root)
 	{
 		ZhuJieMianGuide guide = root.AddComponent<ZhuJieMianGuide>();

@@ -54,16 +54,18 @@ public class GameGuideAcceptController : GameGuideController
     {        
         RalmeviaGuide ralmeviaGuide = QJFile.Instance().GetGuideByTaskId(taskId);
 
-        // The lookup result is always overwritten here, so every accepted task runs the
-        // SkillFirstGuide with these three lines.
-        ralmeviaGuide = new RalmeviaGuide();
-        ralmeviaGuide.buttonId = RalmeviaGuideButtonID.SkillFirstGuide;
-        ralmeviaGuide.helpInfors = new string[]
+        // A task with no guide row of its own runs the SkillFirstGuide with these three lines.
+        if (ralmeviaGuide == null)
         {
-            "大侠，请点击按钮可升级技能",
-            "大侠，请设置技能专精可强化技能效果哦！",
-            "大侠，请点击该按钮可快速携带技能"
-        }; 
+            ralmeviaGuide = new RalmeviaGuide();
+            ralmeviaGuide.buttonId = RalmeviaGuideButtonID.SkillFirstGuide;
+            ralmeviaGuide.helpInfors = new string[]
+            {
+                "大侠，请点击按钮可升级技能",
+                "大侠，请设置技能专精可强化技能效果哦！",
+                "大侠，请点击该按钮可快速携带技能"
+            }; 
+        }
 
         GameGuideBase guide = null;        
         if(ralmeviaGuide != null && guideMap.ContainsKey(ralmeviaGuide.buttonId))

@@ -2,10 +2,10 @@ using UnityEngine;
 using Xunit;
 
 // Guides, as the main screen shows them: a menu window locked until its task is accepted, the task guides
-// (every accepted task points at the skill button; the dungeon task's kid tells its lines when the screen's side
-// comes up) and the main-screen guide of the accepted main task; the guides of the windows its icons open. Guide row 1
-// ties task 1002 to FubenFirstGuide (the dungeon window's guide); row 11000 ties 1003 to the ranking's guide and
-// locks UI 72 until 1003 is accepted; row 11001 ties 1000 to the formation window's hand.
+// (an accepted task with no guide row points at the skill button; the dungeon task's kid tells its lines when the
+// screen's side comes up) and the main-screen guide of the accepted main task; the guides of the windows its icons
+// open. Guide row 1 ties task 1002 to FubenFirstGuide (the dungeon window's guide); row 11000 ties 1003 to the
+// ranking's guide and locks UI 72 until 1003 is accepted; row 11001 ties 1000 to the formation window's hand.
 [Collection("Game")]
 public class GuideTests
 {
@@ -94,6 +94,8 @@ public class GuideTests
         Assert.True(GameHarness.RunUntil(delegate { return kid.chatLabel.text == "恭喜激活了【副本】"; }, 300));
         Assert.False(MenuButton("TeamUI").collider.enabled);
         Assert.True(GameHarness.RunUntil(delegate { return dungeon.Find("Arrow").childCount == 1; }, 300));
+        // the task's own guide row names no accept guide, so the skill button gets no arrow
+        Assert.Null(GameObject.Find("GuideLayer(Clone)/GuideArrow(Clone)"));
 
         GameHarness.TapMenu("OpenDungeon");
         Assert.Equal(0, dungeon.Find("Arrow").childCount);
