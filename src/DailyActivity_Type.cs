@@ -33,7 +33,9 @@ public class DailyActivity_Type : MonoBehaviour {
 		//创建某个类型的任务列表
 		List<DailyTaskPrototype> currentInfo = Daily_DataManage.getInstance().getCurrentDailyTaskPrototype();
 		foreach (var item in currentInfo) {
-			DAC.CreateContent(item);
+			if(item.taskType == activity_type){
+				DAC.CreateContent(item);
+			}
 		}
 	}
 }
