@@ -103,14 +103,13 @@ public class Item_Fuwen : Item
         }
         else if (add_crit_no != CGlobal.QJ_NONE)
         {
-			// add_crit_no is given 14 and add_shanbi 13. In GetShuxingString, 13 is 免暴 and 14 is
-			// 闪避.
-			type = 14;
+			// The codes of GetShuxingString: 13 is 免暴, 14 is 闪避.
+			type = 13;
             return add_crit_no;
         }
         else if (add_shanbi != CGlobal.QJ_NONE)
         {
-			type = 13;
+			type = 14;
             return add_shanbi;
         }
 		else if (add_hit != CGlobal.QJ_NONE)
