@@ -465,8 +465,7 @@ public class Skill_Mgr
 	
 	
 		/// <summary>
-		/// Picks the slot of the nth skill that can be upgraded or is specialized, counting from 1;
-		/// Ids are passed where slot numbers are expected.
+		/// Picks the slot of the nth skill that can be upgraded or is specialized, counting from 1.
 		/// </summary>
 		public void GetSkillSlotByRanking (int iRanking, ref int iSlot)
 		{
@@ -475,7 +474,7 @@ public class Skill_Mgr
 						Skill_Dat skill = Skills [i] as Skill_Dat;
 
 						//取出还能升级的技能或者是专精后的技能
-						if (judgeRise (skill.Id) == 0 || judgeSpecialize (skill.Id)) {
+						if (judgeRise (skill.slots [0]) == 0 || judgeSpecialize (skill.slots [0])) {
 								n = n + 1;
 								if (iRanking == n) {
 										for (int j=0; j<skill.slots.Count; j++) {
